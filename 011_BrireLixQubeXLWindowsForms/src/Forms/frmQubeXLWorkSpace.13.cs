@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+using BrireLix.Spatial.StoryBoard;
+using BrireLix.Spatial.VU;
+
+namespace BrireLix.QubeXL.Windows.Forms.Forms
+{
+    public partial class frmQubeXLWorkSpace : DevExpress.XtraBars.Ribbon.RibbonForm, IUIUpdate, IStoryBoard, IViewState
+    {
+        private IEnumerable<IViewState> OpenViews()
+        {
+            // The workspace itself is yielded first, so it always leads the list. It is also an
+            // open form, so the loop can yield it again if it is visible.
+            yield return this;
+
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form.Visible && form is IViewState view)
+                    yield return view;
+            }
+        }
+
+        private IEnumerable<IUIUpdate> UpdateTargets()
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                // The workspace is excluded here so a broadcast does not loop back to itself.
+                if (form is IUIUpdate target && form != this)
+                    yield return target;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BrireLix.Spatial
+{
+  public interface ILocatable
+  {
+    SPoint3D Position { get; }
+  }
+}

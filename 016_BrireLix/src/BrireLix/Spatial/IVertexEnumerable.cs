@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BrireLix.Spatial
+{
+    public interface IVertexEnumerable
+    {
+        IEnumerable<SPoint3D> Vertices { get; }
+    }
+}

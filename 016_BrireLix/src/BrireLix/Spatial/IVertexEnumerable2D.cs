@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BrireLix.Spatial
+{
+    public interface IVertexEnumerable2D
+    {
+        IEnumerable<SPoint2D> Vertices2D { get; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using BrireLix.Algorithms.Dynamic;
+
+namespace BrireLix.Spatial.Tesselation
+{
+    public interface ITesselator
+    {
+        string Name { get; }
+        Axes Axes { get; }
+        IList<Geometry> BoundaryGeometries { get; }
+        IEnumerable<Geometry> Tesselation { get; }
+        
+    }
+}

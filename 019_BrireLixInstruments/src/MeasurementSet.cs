@@ -1,0 +1,410 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using System.Xml;
+
+namespace BrireLix.Instruments
+{
+	/// <summary>
+	/// A list of station readings that also keeps an "original" copy, so edits can be detected and
+	/// undone.
+	/// </summary>
+	public class MeasurementSet : IList<StationMeasurements>
+	{
+		private List<StationMeasurements> _items = new List<StationMeasurements>();
+		private List<StationMeasurements> _original = new List<StationMeasurements>();
+		private int _currentIndex = -1;
+
+		public MeasurementSet()
+		{
+		}
+
+		public IList<StationMeasurements> OriginalList
+		{
+			get
+			{
+				return _original;
+			}
+		}
+
+		/// <summary>
+		/// Each entry is deep-copied through its XML text, so later edits to the live items leave
+		/// the snapshot untouched.
+		/// </summary>
+		public void SnapshotOriginal()
+		{
+			_original.Clear();
+			foreach (StationMeasurements sm in _items)
+			{
+				StationMeasurements s = new StationMeasurements();
+				s.FromString(sm.ToString());
+				_original.Add(s);
+			}
+		}
+
+		/// <summary>
+		/// Copies again in the other direction, so the restored items do not share objects with the
+		/// snapshot.
+		/// </summary>
+		public void RevertToOriginal()
+		{
+			_items.Clear();
+			foreach (StationMeasurements sm in _original)
+			{
+				StationMeasurements s = new StationMeasurements();
+				s.FromString(sm.ToString());
+				_items.Add(s);
+			}
+		}
+
+		public Boolean CurrentSetChanged()
+		{
+			// Compares serialized text by position; it assumes the snapshot has at least as many
+			// entries as the live list up to the current index, otherwise the indexer throws.
+			return _currentIndex > -1 && _currentIndex < _items.Count && this[_currentIndex].ToString() != _original[_currentIndex].ToString();
+		}
+
+		private string _source;
+		public String Source
+		{
+			get
+			{
+				return _source;
+			}
+			set
+			{
+				_source = value;
+			}
+		}
+
+		public int CurrentIndex
+		{
+			get
+			{
+				return _currentIndex;
+			}
+			set
+			{
+				_currentIndex = value;
+			}
+		}
+
+		public override String ToString()
+		{
+			StringBuilder sb = new StringBuilder();
+			XmlWriter xw = XmlWriter.Create(sb);
+			ToXml(xw);
+			xw.Close();
+			return sb.ToString();
+		}
+
+		public void ToXml(XmlWriter xw)
+		{
+			xw.WriteStartElement("MeasurementSet");
+			xw.WriteAttributeString("CurrentIndex", _currentIndex.ToString());
+			// A null source is not String.Empty, so it still writes an element; WriteString with
+			// null writes empty text.
+			if (_source != String.Empty)
+			{
+				xw.WriteStartElement("Source");
+				xw.WriteString(_source);
+				xw.WriteEndElement();
+			}
+			foreach (StationMeasurements sm in _items)
+			{
+				sm.ToXml(xw);
+			}
+			// The snapshot is nested inside the set so one document restores both lists.
+			xw.WriteStartElement("OriginalMeasurementSet");
+			foreach (StationMeasurements sm in _original)
+			{
+				sm.ToXml(xw);
+			}
+			xw.WriteEndElement();
+			xw.WriteEndElement();
+		}
+
+		private int GetIntAttribute(XmlNode xn, String s)
+		{
+			XmlNode x = xn.Attributes.GetNamedItem(s);
+			if (x == null)
+			{
+				// A missing CurrentIndex loads as -1, meaning no current set.
+				return -1;
+			}
+			return Int32.Parse(x.Value);
+		}
+
+		private Int64 GetLongAttribute(XmlNode xn, String s)
+		{
+			XmlNode x = xn.Attributes.GetNamedItem(s);
+			if (x == null)
+			{
+				return -1;
+			}
+			return Int64.Parse(x.Value);
+		}
+
+		private String GetStringAttribute(XmlNode xn, String s)
+		{
+			XmlNode x = xn.Attributes.GetNamedItem(s);
+			if (x == null)
+			{
+				return String.Empty;
+			}
+			return x.Value;
+		}
+
+		private String GetElementText(XmlNode xn, String s)
+		{
+			XmlNode x = xn.SelectSingleNode(s);
+			if (x == null)
+			{
+				return String.Empty;
+			}
+			return x.InnerText;
+		}
+
+		public void FromXml(XmlNode xn)
+		{
+			_currentIndex = GetIntAttribute(xn, "CurrentIndex");
+			_source = GetElementText(xn, "Source");
+			_items.Clear();
+			// Items are read from Measurements/Measurement paths, so this depends on the element
+			// names written by StationMeasurements.ToXml.
+			foreach (XmlNode node in xn.SelectNodes("Measurements/Measurement"))
+			{
+				StationMeasurements sm = new StationMeasurements();
+				sm.FromXml(node);
+				_items.Add(sm);
+			}
+			_original.Clear();
+			// The relative path here makes sure only snapshot entries are read, not the live ones.
+			foreach (XmlNode node in xn.SelectNodes("OriginalMeasurementSet/Measurements/Measurement"))
+			{
+				StationMeasurements sm = new StationMeasurements();
+				sm.FromXml(node);
+				_original.Add(sm);
+			}
+		}
+
+		public void FromString(String st)
+		{
+			XmlDocument xd = new XmlDocument();
+			xd.LoadXml(st);
+			FromXml(xd.DocumentElement);
+		}
+
+		public int IndexOf(StationMeasurements item)
+		{
+			return _items.IndexOf(item);
+		}
+
+		public void Insert(int index, StationMeasurements item)
+		{
+			_items.Insert(index, item);
+		}
+
+		public void RemoveAt(int index)
+		{
+			_items.RemoveAt(index);
+		}
+
+		public StationMeasurements this[int index]
+		{
+			get
+			{
+				return _items[index];
+			}
+			set
+			{
+				_items[index] = value;
+			}
+		}
+
+		public void Add(StationMeasurements item)
+		{
+			_items.Add(item);
+		}
+
+		public void Clear()
+		{
+			_items.Clear();
+		}
+
+		public bool Contains(StationMeasurements item)
+		{
+			return _items.Contains(item);
+		}
+
+		public void CopyTo(StationMeasurements[] array, int arrayIndex)
+		{
+			_items.CopyTo(array, arrayIndex);
+		}
+
+		public int Count
+		{
+			get
+			{
+				return _items.Count;
+			}
+		}
+
+		public bool IsReadOnly
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		public bool Remove(StationMeasurements item)
+		{
+			return _items.Remove(item);
+		}
+
+		public IEnumerator<StationMeasurements> GetEnumerator()
+		{
+			return _items.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return _items.GetEnumerator();
+		}
+
+		/// <summary>
+		/// One builder is shared by all CSV helpers and handed to each station, so the export
+		/// methods must not run at the same time on one set.
+		/// </summary>
+		StringBuilder _csv = new StringBuilder();
+		private void AppendQuoted(String s)
+		{
+			_csv.Append('"');
+			if (s != null)
+			{
+				// Embedded quotes are escaped with a backslash rather than doubled.
+				_csv.Append(s.Replace("\"", "\\\""));
+			}
+			_csv.Append('"');
+		}
+
+		private void AppendValue(object s)
+		{
+			if (s != null)
+			{
+				_csv.Append(s.ToString());
+			}
+		}
+
+		private void AppendSeparator()
+		{
+			_csv.Append(',');
+		}
+
+		private void AppendNewLine()
+		{
+			_csv.Append("\r\n");
+		}
+
+		public StringBuilder CSVStringBuilder
+		{
+			get
+			{
+				return _csv;
+			}
+			set
+			{
+				_csv = value;
+			}
+		}
+
+		/// <summary>
+		/// Starts a new builder so repeated exports do not stack up.
+		/// </summary>
+		public String MeasurementSetToCSV()
+		{
+			_csv = new StringBuilder();
+			MeasurementSetToStringBuilder();
+			return _csv.ToString();
+		}
+
+		/// <summary>
+		/// Appends to whatever builder is current, so it can be used to add several sets to one
+		/// CSV.
+		/// </summary>
+		public void MeasurementSetToStringBuilder()
+		{
+			AddCsvHeader();
+			foreach (StationMeasurements sm in this)
+			{
+				StationMeasurementsToStringBuilder(sm);
+			}
+		}
+
+		public String StationMeasurementsToCsv(StationMeasurements sm)
+		{
+			_csv = new StringBuilder();
+			AddCsvHeader();
+			AddStationRow(sm);
+			// The station writes its target rows into this same builder, after its own row.
+			sm.CSVStringBuilder = _csv;
+			sm.AddCsvRows();
+			return _csv.ToString();
+		}
+
+		public void StationMeasurementsToStringBuilder(StationMeasurements sm)
+		{
+			AddStationRow(sm);
+			sm.CSVStringBuilder = _csv;
+			sm.AddCsvRows();
+		}
+
+		private void AddStationRow(StationMeasurements sm)
+		{
+			AppendQuoted(sm.StationName); AppendSeparator();
+			AppendQuoted(sm.StationCode); AppendSeparator();
+			AppendValue(sm.InstrumentHeight); AppendSeparator();
+			// Empty fields keep the station row aligned with the header, leaving target name,
+			// code, height and the two angles blank.
+			AppendSeparator(); AppendSeparator();
+			AppendSeparator(); AppendSeparator();
+			AppendSeparator();
+
+			AppendValue(sm.X); AppendSeparator();
+			AppendValue(sm.Y); AppendSeparator();
+			AppendValue(sm.Z); AppendSeparator();
+			AppendQuoted(sm.Location); AppendSeparator();
+
+			AppendQuoted(sm.Surveyor); AppendSeparator();
+			AppendQuoted(sm.FieldBook); AppendSeparator();
+			AppendQuoted(sm.FieldBookPage);
+
+			AppendNewLine();
+		}
+
+		public void AddCsvHeader()
+		{
+			AppendQuoted("Station Name"); AppendSeparator();
+			AppendQuoted("Station Code"); AppendSeparator();
+			AppendQuoted("Station Height"); AppendSeparator();
+			AppendQuoted("Target Name"); AppendSeparator();
+			AppendQuoted("Target Code"); AppendSeparator();
+			AppendQuoted("Target Height"); AppendSeparator();
+			AppendQuoted("Vertical Angle"); AppendSeparator();
+			AppendQuoted("Horizontal Angle"); AppendSeparator();
+
+			AppendQuoted("Easting"); AppendSeparator();
+			AppendQuoted("Northing"); AppendSeparator();
+			AppendQuoted("Height"); AppendSeparator();
+			AppendQuoted("Location"); AppendSeparator();
+
+			AppendQuoted("Surveyor"); AppendSeparator();
+			AppendQuoted("Field Book"); AppendSeparator();
+			AppendQuoted("Field Book Page");
+
+			AppendNewLine();
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Runtime.Serialization;
+using System.ServiceModel;
+
+namespace BrireLix.MineModeller.Connect {
+    /// <summary>
+    /// Enumeração de status de Licenças
+    /// </summary>
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "LicenseAction.LicenseStatus", Namespace = "http://schemas.datacontract.org/2004/07/BrireLix.Licensing.Service")]
+    public enum LicenseActionLicenseStatus : int {
+
+        [EnumMember()]
+        Granted = 0,
+
+        [EnumMember()]
+        Returned = 1,
+
+        [EnumMember()]
+        Denied = 2,
+
+        [EnumMember()]
+        TimedOut = 3,
+    }
+
+    /// <summary>
+    /// Contrato do serviço de licenças
+    /// </summary>
+    [GeneratedCode("System.ServiceModel", "4.0.0.0")]
+    [ServiceContract(ConfigurationName = "LicenseService.IRequestService")]
+    public interface IRequestService {
+
+        [OperationContract(Action = "http://tempuri.org/IRequestService/ReLoad", ReplyAction = "http://tempuri.org/IRequestService/ReLoadResponse")]
+        ReLoadResponse ReLoad(ReLoadRequest request);
+
+        [OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IRequestService/ReLoad", ReplyAction = "http://tempuri.org/IRequestService/ReLoadResponse")]
+        System.IAsyncResult BeginReLoad(ReLoadRequest request, System.AsyncCallback callback, object asyncState);
+        
+        ReLoadResponse EndReLoad(System.IAsyncResult result);
+
+        [OperationContract(Action = "http://tempuri.org/IRequestService/GetKey", ReplyAction = "http://tempuri.org/IRequestService/GetKeyResponse")]
+        GetKeyResponse GetKey(GetKeyRequest request);
+
+        [OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IRequestService/GetKey", ReplyAction = "http://tempuri.org/IRequestService/GetKeyResponse")]
+        System.IAsyncResult BeginGetKey(GetKeyRequest request, System.AsyncCallback callback, object asyncState);        
+
+        GetKeyResponse EndGetKey(System.IAsyncResult result);
+
+        [OperationContract(Action = "http://tempuri.org/IRequestService/ReleaseKey", ReplyAction = "http://tempuri.org/IRequestService/ReleaseKeyResponse")]
+        ReleaseKeyResponse ReleaseKey(ReleaseKeyRequest request);
+
+        [OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IRequestService/ReleaseKey", ReplyAction = "http://tempuri.org/IRequestService/ReleaseKeyResponse")]
+        System.IAsyncResult BeginReleaseKey(ReleaseKeyRequest request, System.AsyncCallback callback, object asyncState);
+
+        ReleaseKeyResponse EndReleaseKey(System.IAsyncResult result);
+
+        [OperationContract(Action = "http://tempuri.org/IRequestService/GetProducts", ReplyAction = "http://tempuri.org/IRequestService/GetProductsResponse")]
+        GetProductsResponse GetProducts(GetProductsRequest request);
+
+        [OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IRequestService/GetProducts", ReplyAction = "http://tempuri.org/IRequestService/GetProductsResponse")]
+        System.IAsyncResult BeginGetProducts(GetProductsRequest request, System.AsyncCallback callback, object asyncState);
+
+        GetProductsResponse EndGetProducts(System.IAsyncResult result);
+
+        [OperationContract(Action = "http://tempuri.org/IRequestService/GetLicenses", ReplyAction = "http://tempuri.org/IRequestService/GetLicensesResponse")]
+        GetLicensesResponse GetLicenses(GetLicensesRequest request);
+
+        [OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IRequestService/GetLicenses", ReplyAction = "http://tempuri.org/IRequestService/GetLicensesResponse")]
+        System.IAsyncResult BeginGetLicenses(GetLicensesRequest request, System.AsyncCallback callback, object asyncState);
+
+        GetLicensesResponse EndGetLicenses(System.IAsyncResult result);
+
+        [OperationContract(Action = "http://tempuri.org/IRequestService/GetLicenseActions", ReplyAction = "http://tempuri.org/IRequestService/GetLicenseActionsResponse")]
+        GetLicenseActionsResponse GetLicenseActions(GetLicenseActionsRequest request);
+
+        [OperationContract(AsyncPattern = true, Action = "http://tempuri.org/IRequestService/GetLicenseActions", ReplyAction = "http://tempuri.org/IRequestService/GetLicenseActionsResponse")]
+        System.IAsyncResult BeginGetLicenseActions(GetLicenseActionsRequest request, System.AsyncCallback callback, object asyncState);
+
+        GetLicenseActionsResponse EndGetLicenseActions(System.IAsyncResult result);
+
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+interface IByteAccessor : IDisposable {
+    void ReadByte(int index, out byte value);
+
+    void UpdateByte(int index, ref byte value);
+}

@@ -1,0 +1,5 @@
+namespace BrireLix.Spatial.SqlServer {
+public interface ILocatable {
+    SPoint3D Position { get; }
+}
+}

@@ -1,0 +1,9 @@
+namespace BrireLix.Spatial.SqlServer {
+public enum ParameterType {
+    String,
+    Number,
+    Integer,
+    Boolean,
+    Choice
+}
+}

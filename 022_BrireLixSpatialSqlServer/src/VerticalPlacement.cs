@@ -1,0 +1,7 @@
+namespace BrireLix.Spatial.SqlServer {
+public enum VerticalPlacement {
+    Top,
+    VCenter,
+    Bottom
+}
+}

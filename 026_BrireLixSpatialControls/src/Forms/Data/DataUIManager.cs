@@ -1,0 +1,28 @@
+using DevExpress.XtraBars.Docking.Helpers;
+using BrireLix.Spatial.VU;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace BrireLix.Spatial.Controls.Forms.Data
+{
+    /// <summary>
+    /// Finds open data windows that show a given data object.
+    /// </summary>
+    public static class DataUIManager
+    {
+        /// <summary>
+        /// Matches by reference equality, so only forms holding that very object are returned;
+        /// forms not implementing IDataUI are skipped.
+        /// </summary>
+        public static IEnumerable<IDataUI> GetUI(object data)
+        {
+            foreach (var f in Application.OpenForms)
+            {
+                var dataForm = f as IDataUI;
+                if (dataForm != null && dataForm.Data == data)
+                    yield return dataForm;
+
+            }
+        }
+    }
+}

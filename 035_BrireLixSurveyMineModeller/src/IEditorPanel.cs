@@ -1,0 +1,15 @@
+/// <summary>
+/// Contract between an editor panel and its hosting container.
+/// </summary>
+internal interface IEditorPanel
+{
+    bool Close();
+
+    bool Save();
+
+    bool CanClose();
+
+    void SetContainer(BrireLix.Survey.MineModeller.IEditContainer container);
+
+    void Print();
+}

@@ -1,0 +1,23 @@
+/*
+ * Treats strings that differ only in case as equal keys, hashing their lower-cased form so that
+ * equal keys share a hash.
+ */
+using System;
+using System.Collections.Generic;
+
+internal sealed class CaseInsensitiveComparer : IEqualityComparer<string>
+{
+	public CaseInsensitiveComparer()
+	{
+	}
+
+	public bool Equals(string x, string y)
+	{
+		return string.Compare(x,y,true)==0;
+	}
+
+	public int GetHashCode(string s)
+	{
+		return s.ToLower().GetHashCode();
+	}
+}
