@@ -28,11 +28,12 @@ namespace MineModeller
         {
             get
             {
-                // CodeBase is a URI string, and Uri.LocalPath turns its directory back into a
-                // plain file path.
+                // CodeBase is a URI string: Uri.LocalPath turns it back into a plain file path
+                // before its directory is taken (the directory of the URI string itself is no URI
+                // under Mono).
                 var exec = GetType().Assembly.CodeBase;
-                var uri = new System.Uri(Path.GetDirectoryName(exec));
-                return uri.LocalPath;
+                var uri = new System.Uri(exec);
+                return Path.GetDirectoryName(uri.LocalPath);
             }
         }
         

@@ -17,7 +17,14 @@ namespace MineModeller
             // stays attached to the GUI.
             if (args.GetLength(0) == 0)
             {
-                FreeConsole();
+                try
+                {
+                    FreeConsole();
+                }
+                catch (DllNotFoundException)
+                {
+                    // Kernel32 is a Windows library: under Mono there is nothing to release.
+                }
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 Application.Run(new MainForm());
