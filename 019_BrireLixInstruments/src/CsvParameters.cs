@@ -131,7 +131,10 @@ namespace BrireLix.Instruments
                 {
                     if (param.IsDms)
                     {
-                        args[0] = AngleConversion.ParseDms(_file.CurrentRow[param.ColumnIndex].ToString());
+                        // A column typed as numbers holds 45.3 for "45.3000"; the minute and second
+                        // digits are written out again before the DMS text is read.
+                        object cell = _file.CurrentRow[param.ColumnIndex];
+                        args[0] = AngleConversion.ParseDms(cell is double d ? d.ToString("0.0000######", nf) : cell.ToString());
                     }
                     else
                     {

@@ -171,9 +171,8 @@ namespace BrireLix.Instruments
 			_currentIndex = GetIntAttribute(xn, "CurrentIndex");
 			_source = GetElementText(xn, "Source");
 			_items.Clear();
-			// Items are read from Measurements/Measurement paths, so this depends on the element
-			// names written by StationMeasurements.ToXml.
-			foreach (XmlNode node in xn.SelectNodes("Measurements/Measurement"))
+			// Items are read from the ExchangeStation elements that StationMeasurements.ToXml writes.
+			foreach (XmlNode node in xn.SelectNodes("ExchangeStation"))
 			{
 				StationMeasurements sm = new StationMeasurements();
 				sm.FromXml(node);
@@ -181,7 +180,7 @@ namespace BrireLix.Instruments
 			}
 			_original.Clear();
 			// The relative path here makes sure only snapshot entries are read, not the live ones.
-			foreach (XmlNode node in xn.SelectNodes("OriginalMeasurementSet/Measurements/Measurement"))
+			foreach (XmlNode node in xn.SelectNodes("OriginalMeasurementSet/ExchangeStation"))
 			{
 				StationMeasurements sm = new StationMeasurements();
 				sm.FromXml(node);

@@ -222,13 +222,13 @@ namespace BrireLix.Instruments
 
 			public void Add(Double va, Double sd)
 			{
-				// A reading at or above 180 degrees is face right; subtracting 180 puts it on the
-				// face-left scale before it is summed.
+				// A reading at or above 180 degrees is face right; face-left and face-right readings
+				// add up to 360, so 360 minus it puts it on the face-left scale before it is summed.
 				if (va >= 180)
 				{
 					_transitCount++;
 					_sdTransitSum += sd;
-					_vaTransitSum += (va - 180);
+					_vaTransitSum += (360 - va);
 				}
 				else
 				{

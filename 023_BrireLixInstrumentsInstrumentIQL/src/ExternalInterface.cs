@@ -21,7 +21,7 @@ namespace BrireLix.Instruments.InstrumentIQLink
         [DllImport("user32")] public static extern int RegisterWindowMessage(string message);
 
         public static Mutex AppMutex = new Mutex(false, MutexName);
-        public static readonly int WM_PTDEVINTSHOW = RegisterWindowMessage("WM_PTDEVINTSHOW");
+        public static int WM_PTDEVINTSHOW => RegisterWindowMessage("WM_PTDEVINTSHOW");
 
         public static bool IsActive()
         {
@@ -72,7 +72,7 @@ namespace BrireLix.Instruments.InstrumentIQLink
                 client.Connect(new IPEndPoint(IPAddress.Loopback, Settings.Default.ListenerPort));
                 NetworkStream stream = client.GetStream();
 
-                byte[] text = Encoding.ASCII.GetBytes("Get Data");
+                byte[] text = Encoding.ASCII.GetBytes("GetInstrumentData");
                 stream.Write(text, 0, text.Length);
 
                 StringBuilder buff = new StringBuilder();
