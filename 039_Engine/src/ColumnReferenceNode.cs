@@ -5,7 +5,7 @@ using BrireLix.SQL.Engine;
 /// <summary>
 /// A parse node that represents a reference to a column
 /// </summary>
-internal sealed class ColumnReferenceNode : ParseNode
+internal sealed partial class ColumnReferenceNode : ParseNode
 {
     private QualifiedName Column;
 

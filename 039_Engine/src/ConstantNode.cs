@@ -7,7 +7,7 @@ using BrireLix.SQL.Engine;
 /// <summary>
 /// Leaf node holding a literal value. It has no children.
 /// </summary>
-internal sealed class ConstantNode : ParseNode
+internal sealed partial class ConstantNode : ParseNode
 {
     private object literal_value;
 

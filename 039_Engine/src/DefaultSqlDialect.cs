@@ -21,7 +21,7 @@ internal sealed class DefaultSqlDialect : ISQLDialect
         Type t = o.GetType();
         if (t == typeof(DateTime))
         {
-            return "\'" + ((DateTime)o).ToString("dd/MMM/yyyy hh:mm:ss") + "\'";
+            return "\'" + ((DateTime)o).ToString("dd/MMM/yyyy HH:mm:ss") + "\'";
         }
         if (t == typeof(string))
         {

@@ -7,7 +7,7 @@ using BrireLix.SQL.Engine;
 /// Unary operator node wrapping one operand; the operand is evaluated before the operator is
 /// checked, so an unknown operator still evaluates its operand first.
 /// </summary>
-internal sealed class UnaryNode : ParseNode
+internal sealed partial class UnaryNode : ParseNode
 {
     OperatorCode operatorCode;
     ParseNode operand;

@@ -5,7 +5,7 @@ using BrireLix.SQL.Engine;
 /// <summary>
 /// A parse node that represents a reference to a table
 /// </summary>
-internal sealed class LeafNode : ParseNode
+internal sealed partial class LeafNode : ParseNode
 {
     private TableReference Reference3;
 

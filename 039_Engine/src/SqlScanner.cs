@@ -17,7 +17,7 @@ internal sealed class SqlScanner
     /// The trailing (char)0 also lets NUL end a name; an end of text is handled separately through
     /// PeekChar returning -1.
     /// </summary>
-    private string nameEndChars = ",\r\n\t " + (char)0;
+    private string nameEndChars = ",\r\n\t ()" + (char)0;
     /// <summary>
     /// Keyword lookup ignores case, so "and" and "And" are both rejected as names.
     /// </summary>
@@ -43,6 +43,37 @@ internal sealed class SqlScanner
         this.keywords.Add("BIGINT", "BIGINT");
         this.keywords.Add("BINARY", "BINARY");
         this.keywords.Add("BIT", "BIT");
+        // The words the statement parser matches as keywords are no names either.
+        this.keywords.Add("ASC", "ASC");
+        this.keywords.Add("BY", "BY");
+        this.keywords.Add("CASE", "CASE");
+        this.keywords.Add("CROSS", "CROSS");
+        this.keywords.Add("DESC", "DESC");
+        this.keywords.Add("DISTINCT", "DISTINCT");
+        this.keywords.Add("ELSE", "ELSE");
+        this.keywords.Add("END", "END");
+        this.keywords.Add("EXCEPT", "EXCEPT");
+        this.keywords.Add("FROM", "FROM");
+        this.keywords.Add("FULL", "FULL");
+        this.keywords.Add("GROUP", "GROUP");
+        this.keywords.Add("HAVING", "HAVING");
+        this.keywords.Add("IN", "IN");
+        this.keywords.Add("INNER", "INNER");
+        this.keywords.Add("JOIN", "JOIN");
+        this.keywords.Add("LEFT", "LEFT");
+        this.keywords.Add("LIKE", "LIKE");
+        this.keywords.Add("MINUS", "MINUS");
+        this.keywords.Add("NOT", "NOT");
+        this.keywords.Add("ON", "ON");
+        this.keywords.Add("OR", "OR");
+        this.keywords.Add("ORDER", "ORDER");
+        this.keywords.Add("OUTER", "OUTER");
+        this.keywords.Add("RIGHT", "RIGHT");
+        this.keywords.Add("SELECT", "SELECT");
+        this.keywords.Add("THEN", "THEN");
+        this.keywords.Add("UNION", "UNION");
+        this.keywords.Add("WHEN", "WHEN");
+        this.keywords.Add("WHERE", "WHERE");
     }
 
     /// <summary>
@@ -642,9 +673,9 @@ internal sealed class SqlScanner
         int saved = pos;
         if (!MatchKeyword(pattern))
             return false;
-        // The literal text "<suffix>" must follow the keyword directly; otherwise the position
-        // rewinds to before the keyword.
-        if (!MatchText("<suffix>"))
+        // An opening parenthesis must follow the keyword; otherwise the position rewinds to before
+        // the keyword.
+        if (!MatchText("("))
         {
             pos = saved;
             return false;

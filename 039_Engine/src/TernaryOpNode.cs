@@ -6,7 +6,7 @@ using BrireLix.SQL.Engine;
 /// <summary>
 /// Node for BETWEEN and NOT BETWEEN, with the tested value and two bounds.
 /// </summary>
-internal sealed class TernaryOpNode : ParseNode
+internal sealed partial class TernaryOpNode : ParseNode
 {
     private OperatorCode operatorCode;
     private ParseNode leftArg;

@@ -5,7 +5,7 @@ namespace BrireLix.SQL.Engine
 	using System.Collections.Generic;
 
     // represents an aggregate placeholder in a aggregate expression like Count(*) or Max(Salary)
-    public class AggregateNode : ParseNode
+    public partial class AggregateNode : ParseNode
     {
         AggregateTypeCode aggregateKind;
         ParseNode operand;

@@ -11,7 +11,7 @@ namespace BrireLix.SQL.Engine
   /// <summary>
   /// Description of BinaryOpNode.
   /// </summary>
-  public class BinaryOpNode : ParseNode
+  public partial class BinaryOpNode : ParseNode
   {
     OperatorCode operatorCode;
 
@@ -168,13 +168,11 @@ namespace BrireLix.SQL.Engine
     }
 
     /// <summary>
-    /// Evaluates both operands and yields no value of its own.
+    /// Evaluates both operands and compares them by the operator.
     /// </summary>
     public override object Evaluate()
     {
-        leftNode.Evaluate();
-        rightNode.Evaluate();
-        return null;
+        return CompareValues(leftNode.Evaluate(), rightNode.Evaluate());
     }
 
     public override IEnumerable<ParseNode> Arguments

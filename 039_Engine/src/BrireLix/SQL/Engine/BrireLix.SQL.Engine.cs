@@ -68,7 +68,7 @@ internal sealed partial class TernaryOpNode : BrireLix.SQL.Engine.ParseNode
     {
         get
         {
-            yield return operand;
+            yield return leftArg;
             yield return lower;
             yield return upper;
         }

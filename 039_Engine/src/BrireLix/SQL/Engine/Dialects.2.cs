@@ -25,7 +25,7 @@ namespace BrireLix.SQL.Engine
        {"OracleOleDB", new NoTableAliasDialect()},
        {"MSAccess", new AccessSqlDialect()},
        {"OleDB", new MinimalDialect()},
-       {"SqlServerOleDB", new SqlServerDialect()},
+       {"SqlServerOleDB", new MicrosoftSQLDialect()},
        {"Sqlite", new FlatSchemaDialect()},
        {"PostgreSQL", new PostgreSQLDialect()}};
         }

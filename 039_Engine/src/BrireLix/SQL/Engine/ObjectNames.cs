@@ -39,7 +39,8 @@ namespace BrireLix.SQL.Engine
 		/// <returns>The normalized name.</returns>
 		public static string Normalize(string name, ISQLDialect dialect)
 		{
-		  if (name == null)
+		  // Without a dialect there are no quotes to add or remove.
+		  if (name == null || dialect == null)
 			return name;
 		  if (name == "*")
 			return name;

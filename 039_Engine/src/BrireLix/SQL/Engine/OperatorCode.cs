@@ -195,6 +195,7 @@ public enum OperatorCode
     /// <summary>
     /// Used when no type has been specified
     /// </summary>
-    Unknown
+    Unknown,
+    Paren
 }
 }

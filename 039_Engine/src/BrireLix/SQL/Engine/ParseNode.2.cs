@@ -122,7 +122,21 @@ namespace BrireLix.SQL.Engine
     {
 			get;
 		}
-    public abstract object Evaluate();
+    /// <summary>
+    /// The node's value; nodes with no value of their own, such as queries and joins, give null.
+    /// </summary>
+    public virtual object Evaluate()
+    {
+        return null;
+    }
+
+    /// <summary>
+    /// Child nodes for a tree walk; by default the arguments.
+    /// </summary>
+    public virtual IEnumerable<ParseNode> Children
+    {
+        get { return Arguments; }
+    }
         
     public virtual void Read(System.IO.BinaryReader r)
     {

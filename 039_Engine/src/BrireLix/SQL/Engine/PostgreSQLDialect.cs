@@ -36,7 +36,7 @@ namespace BrireLix.SQL.Engine
 			{
 				// Dates use the pattern yyyy-MM-dd hh:mm:ss inside single quotes, with no
 				// fractional seconds or time zone.
-				string s_ret = "'" + ((DateTime)value).ToString("yyyy-MM-dd hh:mm:ss") + "'";
+				string s_ret = "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") + "'";
 				return s_ret;
 			}
 			else if (valueType == typeof(System.String))

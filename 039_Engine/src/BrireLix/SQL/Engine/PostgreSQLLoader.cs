@@ -26,6 +26,18 @@ namespace BrireLix.SQL.Engine
 		{}
 		
 		/// <summary>
+		/// Npgsql runs one command at a time on a connection, so each outer level is read in full
+		/// before the commands of the next level run.
+		/// </summary>
+		private static DbDataReader Preload(NpgsqlCommand command)
+		{
+			DataTable rows = new DataTable();
+			using (DbDataReader reader = command.ExecuteReader(CommandBehavior.Default))
+				rows.Load(reader);
+			return rows.CreateDataReader();
+		}
+
+		/// <summary>
 		/// Reads all schemas and tables for a specific PostgreSQL source.
 		/// </summary>
 		/// <param name="connectionString">PostgreSQL connection string to open the source.</param>
@@ -36,7 +48,7 @@ namespace BrireLix.SQL.Engine
 		{
 			// The pool setting is added only for this connection. ConnectionString below keeps the
 			// caller's original string.
-			using (NpgsqlConnection oleDbConnection = new NpgsqlConnection(connectionString + "PoolSize=1"))
+			using (NpgsqlConnection oleDbConnection = new NpgsqlConnection(connectionString + ";Maximum Pool Size=1"))
 			{
 				// Open the connection.
 				oleDbConnection.Open();
@@ -53,7 +65,7 @@ namespace BrireLix.SQL.Engine
 				// Load the databases.
 				using (NpgsqlCommand schemaCommand = new NpgsqlCommand("SELECT datname FROM pg_database where datistemplate = false", oleDbConnection))
 				{
-					using (DbDataReader schemaReader = schemaCommand.ExecuteReader(CommandBehavior.Default))
+					using (DbDataReader schemaReader = Preload(schemaCommand))
 					{
 						while (schemaReader.Read())
 						{
@@ -69,7 +81,7 @@ namespace BrireLix.SQL.Engine
 								// spliced into the SQL; schemas come back ordered by name.
 								databaseCommand.Parameters.AddWithValue("@catalog", dataBase);
 
-								using (DbDataReader tableReader = databaseCommand.ExecuteReader(CommandBehavior.Default))
+								using (DbDataReader tableReader = Preload(databaseCommand))
 								{
 									while (tableReader.Read())
 									{
@@ -86,7 +98,7 @@ namespace BrireLix.SQL.Engine
 											tableCommand.Parameters.AddWithValue("@catalog", dataBase);
 											tableCommand.Parameters.AddWithValue("@schema", schemaName);
 
-											using (DbDataReader tableDataReader = tableCommand.ExecuteReader(CommandBehavior.Default))
+											using (DbDataReader tableDataReader = Preload(tableCommand))
 											{
 												while (tableDataReader.Read())
 												{

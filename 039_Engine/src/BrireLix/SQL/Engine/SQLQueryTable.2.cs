@@ -9,7 +9,7 @@ namespace BrireLix.SQL.Engine
     /// A table as used in one query, with an optional alias. Table is null when the name could not
     /// be resolved, and UnknownTableReference then describes it.
     /// </summary>
-    public class SQLQueryTable
+    public partial class SQLQueryTable
     {
         private SQLQueryRelationList relations = new SQLQueryRelationList();
         private SQLTable table = null;

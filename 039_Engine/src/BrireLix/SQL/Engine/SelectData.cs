@@ -28,7 +28,7 @@ namespace BrireLix.SQL.Engine {
 	/// <summary>
 	/// Parse structure
 	/// </summary>
-	public class SelectNode : ParseNode {
+	public partial class SelectNode : ParseNode {
 		private List<SelectColumn> columns = new List<SelectColumn>();
 		private List<ParseNode> groupBy = new List<ParseNode>();
 		private List<OrderItem> orderBy = new List<OrderItem>();
@@ -89,7 +89,7 @@ namespace BrireLix.SQL.Engine {
 		/// </summary>
 		private static void CollectTableReferences(List<TableReference> list, ParseNode node) {
 			if ( node.ID == ParseNodeID.TableReference ) {
-				list.Add((node as TableNode).en());
+				list.Add((node as LeafNode).Reference2());
 			}
 			else {
 				foreach ( ParseNode argument in node.Arguments ) {
@@ -105,13 +105,13 @@ namespace BrireLix.SQL.Engine {
 			if ( node == null ) return;
 			switch ( node.ID ) {
 				case ParseNode.ParseNodeID.TableReference: {
-						TableNode trn = node as TableNode;
-						SQLTable tbl = source.Locate(trn.en());
+						LeafNode trn = node as LeafNode;
+						SQLTable tbl = source.Locate(trn.Reference2());
 						// An unresolved table is still listed, carrying the original reference, so
 						// the caller can report it instead of losing it.
 						SQLQueryTable sqt = new SQLQueryTable(tbl, trn.Alias);
 						if ( tbl == null ) {
-							sqt.UnknownTableReference = trn.en();
+							sqt.UnknownTableReference = trn.Reference2();
 						}
 						tableList.Add(sqt);
 					}
@@ -121,11 +121,11 @@ namespace BrireLix.SQL.Engine {
 					// collection.
 					throw new SQLEngineException(StringTable.fz(-511720074));
 				case ParseNode.ParseNodeID.Join: {
-						JoinNode jn = node as JoinNode;
+						ExpressionPairNode jn = node as ExpressionPairNode;
 						List<SQLQueryTable> leftList = new List<SQLQueryTable>();
 						List<SQLQueryTable> rightList = new List<SQLQueryTable>();
-						CollectQueryTables(leftList, source, jn.mz());
-						CollectQueryTables(rightList, source, jn.ew());
+						CollectQueryTables(leftList, source, jn[0]);
+						CollectQueryTables(rightList, source, jn[1]);
 						ParseNode criteria = jn.ex();
 						// Joins without a condition simply concatenate both sides.
 						if ( criteria == null ) {
@@ -148,15 +148,15 @@ namespace BrireLix.SQL.Engine {
 							if ( criterion.ID == ParseNode.ParseNodeID.BinaryOp ) {
 								BinaryOpNode bon = criterion as BinaryOpNode;
 								switch ( bon.Operator ) {
-									case OperatorCode.EQ:
-									case OperatorCode.GE:
-									case OperatorCode.GT:
-									case OperatorCode.LE:
-									case OperatorCode.LT:
-									case OperatorCode.NE: {
+									case OperatorCode.Equals:
+									case OperatorCode.GreaterThanOrEquals:
+									case OperatorCode.GreaterThan:
+									case OperatorCode.LessThanOrEquals:
+									case OperatorCode.LessThan:
+									case OperatorCode.NotEquals: {
 											if ( bon.Left.ID == ParseNode.ParseNodeID.Reference && bon.Right.ID == ParseNode.ParseNodeID.Reference ) {
-												IdentifierNode refLeft = bon.Left as IdentifierNode;
-												IdentifierNode refRight = bon.Right as IdentifierNode;
+												ColumnReferenceNode refLeft = bon.Left as ColumnReferenceNode;
+												ColumnReferenceNode refRight = bon.Right as ColumnReferenceNode;
 												SQLQueryTable leftTable = null;
 												SQLQueryTable rightTable = null;
 												int leftColumnIndex = -1;
@@ -166,12 +166,12 @@ namespace BrireLix.SQL.Engine {
 												// nearest table of that side is assumed (last on the
 												// left, first on the right) and the column index
 												// stays -1.
-												if ( !refLeft.fd().gh(leftList, out leftTable, out leftColumnIndex) &&
-													!refLeft.fd().gh(rightList, out leftTable, out leftColumnIndex) ) {
+												if ( !refLeft.Column2().FindSource(leftList, out leftTable, out leftColumnIndex) &&
+													!refLeft.Column2().FindSource(rightList, out leftTable, out leftColumnIndex) ) {
 													leftTable = leftList[leftList.Count - 1];
 												}
-												if ( !refRight.fd().gh(leftList, out rightTable, out rightColumnIndex) &&
-													!refRight.fd().gh(rightList, out rightTable, out rightColumnIndex) ) {
+												if ( !refRight.Column2().FindSource(leftList, out rightTable, out rightColumnIndex) &&
+													!refRight.Column2().FindSource(rightList, out rightTable, out rightColumnIndex) ) {
 													rightTable = rightList[0];
 												}
 												SQLQueryRelation sqr = new SQLQueryRelation(leftTable, rightTable, bon.ToString());
@@ -179,8 +179,8 @@ namespace BrireLix.SQL.Engine {
 												sqr.RightColumnIndex = rightColumnIndex;
 												// LeftAll or FullOuter keeps all rows of the left
 												// table; RightAll or FullOuter keeps all right rows.
-												sqr.AllLeft = (jn.ev() == JoinNode.JoinKind.FullOuter || jn.ev() == JoinNode.JoinKind.LeftAll);
-												sqr.AllRight = (jn.ev() == JoinNode.JoinKind.FullOuter || jn.ev() == JoinNode.JoinKind.RightAll);
+												sqr.AllLeft = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Left);
+												sqr.AllRight = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Right);
 												sqr.ExpressionNode = bon;
 												// Tables are appended once per criterion, so a join
 												// with two ANDed conditions lists its tables twice.
@@ -192,8 +192,8 @@ namespace BrireLix.SQL.Engine {
 												// references relate the adjacent tables of the two
 												// sides.
 												SQLQueryRelation sqr = new SQLQueryRelation(leftList[leftList.Count - 1], rightList[0], bon.ToString());
-												sqr.AllLeft = (jn.ev() == JoinNode.JoinKind.FullOuter || jn.ev() == JoinNode.JoinKind.LeftAll);
-												sqr.AllRight = (jn.ev() == JoinNode.JoinKind.FullOuter || jn.ev() == JoinNode.JoinKind.RightAll);
+												sqr.AllLeft = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Left);
+												sqr.AllRight = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Right);
 												sqr.ExpressionNode = bon;
 												tableList.AddRange(leftList);
 												tableList.AddRange(rightList);
@@ -202,8 +202,8 @@ namespace BrireLix.SQL.Engine {
 										break;
 									default: {
 											SQLQueryRelation sqr = new SQLQueryRelation(leftList[leftList.Count - 1], rightList[0], bon.ToString());
-											sqr.AllLeft = (jn.ev() == JoinNode.JoinKind.FullOuter || jn.ev() == JoinNode.JoinKind.LeftAll);
-											sqr.AllRight = (jn.ev() == JoinNode.JoinKind.FullOuter || jn.ev() == JoinNode.JoinKind.RightAll);
+											sqr.AllLeft = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Left);
+											sqr.AllRight = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Right);
 											sqr.ExpressionNode = bon;
 											tableList.AddRange(leftList);
 											tableList.AddRange(rightList);

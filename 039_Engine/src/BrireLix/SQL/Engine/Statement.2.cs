@@ -50,7 +50,7 @@ public sealed class Statement
 
     #region "Parsing"
 
-    private SqlTokenizer parser;
+    private SqlScanner parser;
 
     private void StatementParseError( string msg )
     {
@@ -65,7 +65,7 @@ public sealed class Statement
     public void ParseStatement()
     {
         // create the parser for this text
-        parser = new SqlTokenizer( text );
+        parser = new SqlScanner( text );
 
         // create the parse context
         parser.Dialect( dialect );
@@ -112,21 +112,20 @@ public sealed class Statement
             return expr;
 
         // check set operator
-        SetOperationNode.SetOperator op;
-        // The keywords matched here are the tokens given as they stand, checked in this order, and
-        // an ALL directly after the first one selects the UnionAll form.
-        if ( parser.MatchKeyword( "|" ) )
+        UnionNode.SetOperator op;
+        // An ALL directly after UNION selects the UnionAll form.
+        if ( parser.MatchKeyword( "union" ) )
         {
             // with or without duplicates
             if ( parser.MatchKeyword( "ALL" ) )
-                op = SetOperationNode.SetOperator.UnionAll;
+                op = UnionNode.SetOperator.UnionAll;
             else
-                op = SetOperationNode.SetOperator.Union;
+                op = UnionNode.SetOperator.Union;
         }
-        else if ( parser.MatchKeyword( "&&" ) )
-            op = SetOperationNode.SetOperator.Except;
-        else if ( parser.MatchKeyword( "||" ) )
-            op = SetOperationNode.SetOperator.Except;
+        else if ( parser.MatchKeyword( "except" ) )
+            op = UnionNode.SetOperator.Except;
+        else if ( parser.MatchKeyword( "minus" ) )
+            op = UnionNode.SetOperator.Except;
         else
             return expr;
 
@@ -137,7 +136,7 @@ public sealed class Statement
         if ( operand2 == null )
             StatementParseError( "Expected parameter to additive operator" );
 
-        return new SetOperationNode( op, expr, operand2 );
+        return new UnionNode( op, expr, operand2 );
     }
 
     /// <summary>
@@ -186,7 +185,7 @@ public sealed class Statement
         {
             op = OperatorCode.In;
         }
-        else if ( parser.MatchText( "&lt;" ) )
+        else if ( parser.MatchText( "<=" ) )
         {
             if ( parser.MatchKeyword( "ANY" ) )
                 op = OperatorCode.LessThanOrEqualsAny;
@@ -195,7 +194,7 @@ public sealed class Statement
             else
                 op = OperatorCode.LessThanOrEquals;
         }
-        else if ( parser.MatchText( "&gt;" ) )
+        else if ( parser.MatchText( ">=" ) )
         {
             if ( parser.MatchKeyword( "ANY" ) )
                 op = OperatorCode.GreaterThanOrEqualsAny;
@@ -306,7 +305,7 @@ public sealed class Statement
                 if ( tmpExpr2 == null )
                     StatementParseError( "Expected second parameter to BETWEEEN operator" );
 
-                return new BetweenNode( op, expr, tmpExpr, tmpExpr2 );
+                return new TernaryOpNode( op, expr, tmpExpr, tmpExpr2 );
 
             default:
 
@@ -475,7 +474,7 @@ public sealed class Statement
             if ( term == null )
                 StatementParseError( "Invalid operand to the negative (-) operator" );
 
-            return new UnaryOpNode( OperatorCode.Negate, term );
+            return new UnaryNode( OperatorCode.Negate, term );
         }
 
         // parse element
@@ -545,7 +544,7 @@ public sealed class Statement
         }
 
         // is it a column or a function
-        IdentifierNode2 column = parser.ReadColumnName();
+        QualifiedName column = parser.ReadColumnName();
         if ( column != null )
         {
             // A name directly followed by "(" is a function call; otherwise it is a column
@@ -577,11 +576,11 @@ public sealed class Statement
                 if ( !parser.MatchText( ")" ) )
                     StatementParseError( "Expecting close parenthesis )" );
 
-                return new FunctionCallNode( column, inlist.ToArray() );
+                return new FunctionNode( column, inlist.ToArray() );
             }
             else
             {
-                return new IdentifierNode( column );
+                return new ColumnReferenceNode( column );
             }
         }
 
@@ -773,7 +772,7 @@ public sealed class Statement
             // having?
             if ( parser.MatchKeyword( "having" ) )
             {
-                ParseNode havingNode = ParseTerm();
+                ParseNode havingNode = ParseBooleanExpression();
                 if ( havingNode == null )
                     StatementParseError( "Expression in SELECT HAVING clause expected" );
 
@@ -824,42 +823,42 @@ public sealed class Statement
         ParseNode bestFrom = null;
         while ( true )
         {
-            JoinNode.JoinKind type = JoinNode.JoinKind.Unspecified;
+            JoinType type = JoinType.Inner;
             bool needsJoinKeyword = true;
 
             // look for join statement
             if ( parser.MatchKeyword( "inner" ) )
             {
-                type = JoinNode.JoinKind.Inner;
+                type = JoinType.Inner;
             }
             else if ( parser.MatchKeyword( "cross" ) )
             {
-                type = JoinNode.JoinKind.Cross;
+                type = JoinType.Cross;
             }
             else if ( parser.MatchText( "," ) )
             {
                 // A comma is an implicit cross join and needs no JOIN keyword.
-                type = JoinNode.JoinKind.Cross;
+                type = JoinType.Cross;
                 needsJoinKeyword = false;
             }
             else if ( parser.MatchKeyword( "left" ) )
             {
                 parser.MatchKeyword( "outer" );
-                type = JoinNode.JoinKind.Left;
+                type = JoinType.Left;
             }
             else if ( parser.MatchKeyword( "right" ) )
             {
                 parser.MatchKeyword( "outer" );
-                type = JoinNode.JoinKind.Right;
+                type = JoinType.Right;
             }
             else if ( parser.MatchKeyword( "full" ) )
             {
                 parser.MatchKeyword( "outer" );
-                type = JoinNode.JoinKind.Full;
+                type = JoinType.Full;
             }
             else if ( parser.MatchKeyword( "join" ) )
             {
-                // A bare JOIN keeps the kind Unspecified, so the ON clause below becomes required.
+                // A bare JOIN is an inner join.
                 needsJoinKeyword = false;
             }
             else
@@ -886,15 +885,15 @@ public sealed class Statement
                 if ( criteria == null )
                     StatementParseError( "Boolean expression expected after ON in FROM list" );
             }
-            else if ( type != JoinNode.JoinKind.Cross )
+            else if ( type != JoinType.Cross )
                 StatementParseError( "Expected ON criteria for join in FROM list" );
 
             // The first join wraps from1; later joins wrap the join built so far, extending the
             // tree on the left.
             if ( bestFrom == null )
-                bestFrom = new JoinNode( type, from1, from2, criteria );
+                bestFrom = new ExpressionPairNode( type, from1, from2, criteria );
             else
-                bestFrom = new JoinNode( type, bestFrom, from2, criteria );
+                bestFrom = new ExpressionPairNode( type, bestFrom, from2, criteria );
         }
     }
 
@@ -921,7 +920,7 @@ public sealed class Statement
             if ( tr == null )
                 return null;
 
-            from1 = new TableNode( tr );
+            from1 = new LeafNode( tr );
         }
 
         // alias
@@ -1010,7 +1009,7 @@ public sealed class Statement
                 StatementParseError( "NOT operator expects boolean expression after it" );
 
             // make subroutine
-            return new UnaryOpNode( OperatorCode.Not, op );
+            return new UnaryNode( OperatorCode.Not, op );
         }
         else
         {

@@ -14,22 +14,22 @@ public static class ValueQueries
     public static IDictionary<string, IDBDataQuery> List = MakeList();
     private static IDictionary<string, IDBDataQuery> MakeList()
     {
-        // Lookup uses SourceNameComparer, so which spellings of a key match depends on that
-        // comparer. Several keys share the same kind of query object, each with its own instance.
-        return new Dictionary<string, IDBDataQuery>(new SourceNameComparer())
+        // Keys are the dialect names that SQLSource also looks up in Dialects.List, matched ignoring
+        // case. Several keys share the same kind of query object, each with its own instance.
+        return new Dictionary<string, IDBDataQuery>(new CaseInsensitiveComparer())
         {
-            { "SqlDb", new SqlDataQuery() },
-            { "OleDb", new DefaultDataQuery() },
+            { Constants.SqlServer, new SqlDataQuery() },
+            { Constants.OleDB, new OleDbDataQuery() },
 
             // ADO.NET Providers
-            { "SQLite", new SqlDataQuery() },
-            { "Oracle", new ExtendedDataQuery() },
-            { "AS400", new DefaultDataQuery() },
-            { "Odbc", new DefaultDataQuery() },
-            { "MySql", new DefaultDataQuery() },
-            { "Access", new DefaultDataQuery() },
-            { "VistaDB", new ValueOnlyDataQuery() },
-            { "PostgreSQL", new PostgreSQLvalueQuery() }
+            { Constants.MSSQL, new SqlDataQuery() },
+            { Constants.Oracle, new OracleDataQuery() },
+            { "AS400", new OleDbDataQuery() },
+            { "Odbc", new OleDbDataQuery() },
+            { "MySql", new OleDbDataQuery() },
+            { Constants.MSAccess, new OleDbDataQuery() },
+            { Constants.Sqlite, new SQLiteDataQuery() },
+            { Constants.PostgreSQL, new PostgreSQLvalueQuery() }
         };
     }
 }
