@@ -11,7 +11,7 @@ namespace BrireLix.Spatial
 
 		public static SVUColor SVUColor(this Color col)
 		{
-			return BrireLix.Spatial.SVUColor.FromArgb(col.A, col.R, col.G, col.B);
+			return BrireLix.Spatial.SqlServer.SVUColor.FromArgb(col.A, col.R, col.G, col.B);
 		}
 
 		public static Color Flip(this Color col)

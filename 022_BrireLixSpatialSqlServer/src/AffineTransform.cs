@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using BrireLix.Mathematics;
-using BrireLix.Spatial.SqlServer.Toolkit;
 namespace BrireLix.Spatial.SqlServer
 {
 	/// <summary>

@@ -180,13 +180,13 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public bool FromString(StringParser sp)
         {
-            if (sp.PassDouble(out _Depth) == false)
+            if (sp.PassDouble(ref _Depth) == false)
                 return false;
 
-            if (sp.PassDouble(out _Azimuth) == false)
+            if (sp.PassDouble(ref _Azimuth) == false)
                 throw new SpatialVUException("Expected Azimuth in degrees");
 
-            if (sp.PassDouble(out _Zenith) == false)
+            if (sp.PassDouble(ref _Zenith) == false)
                 throw new SpatialVUException("Expected Zenith in degrees");
 
             return true;

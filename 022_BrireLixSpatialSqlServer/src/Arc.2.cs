@@ -7,7 +7,6 @@ namespace BrireLix.Spatial.SqlServer {
 /// Normally the angles are between 0 and 2 PI and the end angle is greater than the start angle. 
 /// Angles continue around counter-clockwise unless the clockwise flag is set.
 /// </summary>
-[Serializable]
 public sealed partial class Arc : BoundedGeometry, IVertexEnumerable2D {
     /// <summary>
     /// Approximates the arc with points spaced 2π / ARC_LINE_SEGMENT_COUNT apart, ending exactly at

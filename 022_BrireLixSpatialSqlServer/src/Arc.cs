@@ -8,7 +8,7 @@ using System.IO;
 namespace BrireLix.Spatial.SqlServer 
 {
     [Serializable]
-    public sealed class Arc : BoundedGeometry, IVertexEnumerable2D
+    public sealed partial class Arc : BoundedGeometry, IVertexEnumerable2D
     {
         /// <summary>
         /// The default arc is a full unit circle around the origin: start 0, end 2*pi,
@@ -736,14 +736,6 @@ namespace BrireLix.Spatial.SqlServer
             return ToLineString().Distance(rhs);
         }
 
-        public IEnumerable<SPoint2D> Vertices2D
-        {
-            get
-            {
-                return new OrdinateVertexEnumerator(this);
-            }
-        }
-        
 
         public override Geometry TransformCoordinates(int newSrid)
         {

@@ -6,7 +6,6 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// Segmented Arc
     /// </summary>
-    [Serializable()]
     public sealed partial class ArcZ : BoundedGeometry, IVertexEnumerable
     {
         /// <summary>

@@ -13,7 +13,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// The StartAngle and EndAngle setters keep the private data members _StartAngle and _EndAngle between 0 and 2*pi.
 	/// </summary>
 	[System.Serializable]
-	public sealed class ArcZ:BoundedGeometry,IVertexEnumerable
+	public sealed partial class ArcZ:BoundedGeometry,IVertexEnumerable
 	{
 #region ECMA Standard conformance
 
@@ -903,25 +903,25 @@ namespace BrireLix.Spatial.SqlServer
                     // Stops when the angle is back at StartAngle (including the first pass, since
                     // index starts at -2) or after about LineSegments steps; the last vertex is
                     // always the exact EndAngle point so rounding never leaves a gap at the end.
-                    if (curAngle == StartAngle || (index +2 >= BoundedGeometry.LineSegments && index != 0))
+                    if (curAngle == StartAngle || (index +2 >= Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT && index != 0))
                     {
                         // Might as well add 0, assuming Arcs are apt to be shorter than 2*Pi; 
                         // Only done to reduce a few places of error
-                        yield return Center3D + Math.Cos(EndAngle) * Vx3D + Math.Sin(EndAngle) * Vy3D;
+                        yield return Center3D + Vx3D * Math.Cos(EndAngle) + Vy3D * Math.Sin(EndAngle);
                         break;
                     }
                     ++index;
-                    yield return Center3D + Math.Cos(curAngle) * Vx3D + Math.Sin(curAngle) * Vy3D;
+                    yield return Center3D + Vx3D * Math.Cos(curAngle) + Vy3D * Math.Sin(curAngle);
                     if (_ClockWise)
                     {
                         // Step is 2*pi / LineSegments. For example, with 36 segments each step is
                         // 10 degrees, so a 90 degree arc yields about 10 vertices.
-                        curAngle -= Math.PI * 2 / BoundedGeometry.LineSegments;
+                        curAngle -= Math.PI * 2 / Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT;
                         while (curAngle < 0) curAngle += Math.PI * 2;
                     }
                     else
                     {
-                        curAngle += 2 * Math.PI / BoundedGeometry.LineSegments;
+                        curAngle += 2 * Math.PI / Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT;
                         while (curAngle > Math.PI * 2) curAngle -= Math.PI * 2;
                     }
                     // Clamps the step to EndAngle so the last segment ends exactly on the arc end.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    [Serializable()]
     public sealed partial class BlockZ : BoundedGeometry, IVertexEnumerable, IVertexSnapable, IVertexEditable
     {
         /// <summary>

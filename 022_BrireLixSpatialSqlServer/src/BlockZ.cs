@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// half a size from the centre.
 	/// </summary>
 	[Serializable]
-	public sealed class BlockZ : BoundedGeometry, IVertexEnumerable, IVertexSnapable, IVertexEditable
+	public sealed partial class BlockZ : BoundedGeometry, IVertexEnumerable, IVertexSnapable, IVertexEditable
 	{
 		#region Invariants
 		private SPoint3D _CenterPoint;

@@ -13,6 +13,8 @@ namespace BrireLix.Spatial.SqlServer
     [TypeConverter(typeof(BoundingBoxTypeConverter))]
 	public struct BoundingBox : IBinarySerialize, INullable
 	{
+		/// <summary>The axes a sweep can extrude along.</summary>
+		public const int SweepAxis_X = 0, SweepAxis_Y = 1, SweepAxis_Z = 2;
 		public SPoint3D Lower;
 		public SPoint3D Upper;
 		public bool		Empty;
@@ -108,7 +110,7 @@ namespace BrireLix.Spatial.SqlServer
 		}
 
         [Browsable(false)]
-		public TinSurface Envelope()
+		public TinZ Envelope()
 		{
 			return new Box3D()
 			{

@@ -1,15 +1,13 @@
 using System;
 using System.IO;
 using System.Text;
-using BrireLix.Algorithms.Triangulation;
-using BrireLix.Geodesy;
 namespace BrireLix.Spatial.SqlServer {
     /// <summary>
     /// A box stored as a closed triangulated surface over eight vertices; the base point and three
     /// edge vectors are read back from vertex differences, not held in fields.
     /// </summary>
     [Serializable()]
-    public sealed class Box3D : TinSurface {
+    public sealed class Box3D : TinZ {
         public Box3D() {
             CreateUnitCube();
         }
@@ -115,16 +113,16 @@ namespace BrireLix.Spatial.SqlServer {
         /// Index 0 to 5 selects lower, upper, left, right, front, back, matching the facet pairs
         /// that CreateUnitCube adds in that order.
         /// </summary>
-        public TinSurface GetSide(int index) {
+        public TinZ GetSide(int index) {
             if (index < 0 || index >= 6) {
               throw new SpatialVUException("Invalid side index");
             }
             // The side takes the whole box's bounds, not bounds of its own two triangles.
-            TinSurface side = new TinSurface() { Vertices = {  Bounds = this.Bounds() } };
+            TinZ side = new TinZ() { Vertices = {  Bounds = this.Bounds() } };
             // Facets 2*index and 2*index+1 are the two triangles of one face, which holds only
             // while CreateUnitCube keeps adding two facets per face in the same order.
-            TinSurface.Facet a = Facets[index * 2];
-            TinSurface.Facet b = Facets[index * 2 + 1];
+            TinZ.Facet a = Facets[index * 2];
+            TinZ.Facet b = Facets[index * 2 + 1];
             side.AddFacet(a.Vertex1.Position, a.Vertex2.Position, a.Vertex3.Position);
             side.AddFacet(b.Vertex1.Position, b.Vertex2.Position, b.Vertex3.Position);
             return side;
@@ -145,7 +143,7 @@ namespace BrireLix.Spatial.SqlServer {
           AddVertex(new SPoint3D(1.0, 1.0, 1.0)); // 6
           AddVertex(new SPoint3D(0.0, 1.0, 1.0)); // 7
 
-          TinSurface.VertexSet v = this.Vertices;
+          TinZ.VertexSet v = this.Vertices;
           // Facets are *very* carefully ordered to give correct orientation
           // FYI: X is multiplied with Y to get Z.......
           // Lower layer

@@ -68,19 +68,5 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
-        /// <summary>
-        /// Emits the points about each input point in turn, so the output holds nDivisions points
-        /// per input in input order.
-        /// </summary>
-        public static IEnumerable<SPoint2D> PointsAbout(IEnumerable<SPoint2D> points, Double dRadius, Int32 nDivisions)
-        {
-            foreach(SPoint2D c in points)
-            {
-                foreach(SPoint2D p in GeometryOps.PointsAbout(c, dRadius, nDivisions))
-                {
-                    yield return p;
-                }
-            }
-        }
     }
 }

@@ -12,7 +12,7 @@ using System.Globalization;
 using System.Linq;
 using BrireLix.Spatial.SqlServer;
 
-internal sealed class GridValueSequence
+internal sealed partial class GridValueSequence
 {
     private List<SPoint2D>[,] buckets;
     private BoundingBox2D bounds;

@@ -1,15 +1,13 @@
 using System;
 using System.IO;
 using System.Text;
-using BrireLix.Algorithms.Triangulation;
-using BrireLix.Geodesy;
 namespace BrireLix.Spatial.SqlServer {
     /// <summary>
     /// A cap of an ellipsoid built from a center and three axis vectors, stored as a triangle mesh
     /// that is rebuilt whenever a defining value changes.
     /// </summary>
     [Serializable()]
-    public sealed class Cap : TinSurface {
+    public sealed class Cap : TinZ {
         private SPoint3D _Center;
         private SPoint3D _Vx;
         private SPoint3D _Vy;

@@ -5,7 +5,7 @@ using System.Text;
 using System.IO;
 namespace BrireLix.Spatial.SqlServer
 {
-	public class ComplexZ :
+	public partial class ComplexZ :
 			BoundedGeometry,
 			IVertexEnumerable
 	{
@@ -412,7 +412,7 @@ namespace BrireLix.Spatial.SqlServer
 		}
 		public override Geometry Boundary()
 		{
-			TinSurface res = new TinSurface();
+			TinZ res = new TinZ();
 			res.Vertices.Bounds = this.Vertices.Bounds;
 			foreach ( Facet f in this.facetList )
 			{
@@ -425,9 +425,9 @@ namespace BrireLix.Spatial.SqlServer
 			}
 			return res;
 		}
-		public TinSurface GetMarkedBoundary()
+		public TinZ GetMarkedBoundary()
 		{
-			TinSurface res = new TinSurface();
+			TinZ res = new TinZ();
 			res.Vertices.Bounds = this.Vertices.Bounds;
 			foreach ( Facet f in this.facetList )
 			{
@@ -981,7 +981,7 @@ namespace BrireLix.Spatial.SqlServer
 			this.Vertices.ReprojectVertices( tx );
 			this.MakeDirty();
 		}
-		public class Facet
+		public partial class Facet
 		{
 			private Vertex firstVertex;
 			private Vertex secondVertex;
@@ -1225,7 +1225,7 @@ namespace BrireLix.Spatial.SqlServer
 				return this.firstVertex == vertex || this.secondVertex == vertex || this.thirdVertex == vertex;
 			}
 		}
-		public class Simplex
+		public partial class Simplex
 		{
 			private bool isMarked;
 			private Vertex firstVertex;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
-using Microsoft.SqlServer.Types;
 using Microsoft.SqlServer.Server;
 using System.IO;
 
@@ -16,7 +15,7 @@ namespace BrireLix.Spatial.SqlServer
     /// axis vector and a top radius factor.
     /// </summary>
     [Serializable]
-    public sealed class Cone : TinSurface
+    public sealed class Cone : TinZ
     {
         #region Fields
 
@@ -166,7 +165,7 @@ namespace BrireLix.Spatial.SqlServer
 
             // Added in both cases: it is the apex of a pointed cone or the centre of the top cap
             // of a frustum.
-            TinSurface.Vertex topP = AddVertexNoCheck(_BasePoint + _Vz);
+            TinZ.Vertex topP = AddVertexNoCheck(_BasePoint + _Vz);
 
             // Create bottom edge
 

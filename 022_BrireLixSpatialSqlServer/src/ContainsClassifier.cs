@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Microsoft.SqlServer.Server;
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
-using Microsoft.SqlServer.Types;
 using System.Collections;
 
 

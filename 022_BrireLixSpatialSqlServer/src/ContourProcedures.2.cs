@@ -14,14 +14,14 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         private static IEnumerable<object> Contours(UdtGeometry baseObject, IProgressMonitor progress, double height, int count, double levelInterval, double smoothingTolerance)
         {
-            TinSurface surface = baseObject.BaseObject() as TinSurface;
+            TinZ surface = baseObject.BaseObject() as TinZ;
 
             if (surface == null)
             {
                 MultiPointZ points = baseObject.BaseObject() as MultiPointZ;
                 if (points != null)
                 {
-                    surface = Geometry.BuildTinFromPoints(points, progress) as TinSurface;
+                    surface = Geometry.BuildTinFromPoints(points, progress) as TinZ;
                 }
                 else
                     throw new SpatialVUException("Contours expects a TinZ or MultiPointZ as first parameter");
@@ -45,14 +45,14 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         private static IEnumerable<object> FilledContours(UdtGeometry baseObject, IProgressMonitor progress, double height, int count, double levelInterval)
         {
-            TinSurface surface = baseObject.BaseObject() as TinSurface;
+            TinZ surface = baseObject.BaseObject() as TinZ;
 
             if (surface == null)
             {
                 MultiPointZ points = baseObject.BaseObject() as MultiPointZ;
                 if (points != null)
                 {
-                    surface = Geometry.BuildTinFromPoints(points, progress) as TinSurface;
+                    surface = Geometry.BuildTinFromPoints(points, progress) as TinZ;
                 }
                 else
                     throw new SpatialVUException("FilledContours expects a TinZ or MultiPointZ as first parameter");

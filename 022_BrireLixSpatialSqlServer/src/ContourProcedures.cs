@@ -9,7 +9,7 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// Contour generating procedures
     /// </summary>
-    public static class ContourProcedures
+    public static partial class ContourProcedures
     {
         /// <summary>
         /// Row object handed from Contours to ContoursValues; the fill method casts it back, so the

@@ -61,8 +61,8 @@ namespace BrireLix.Spatial.SqlServer
       wktTo = wktTo.Replace("\"Mercator_Auxiliary_Sphere\"", "\"Mercator_1SP\"");
       
       CoordinateSystemFactory fac = new CoordinateSystemFactory();
-      ICoordinateSystem cs1 = fac.CreateFromWkt(wktFrom);
-      ICoordinateSystem cs2 = fac.CreateFromWkt(wktTo);
+      CoordinateSystem cs1 = fac.CreateFromWkt(wktFrom);
+      CoordinateSystem cs2 = fac.CreateFromWkt(wktTo);
 
       CoordinateTransformationFactory mycttf = 
         new CoordinateTransformationFactory();
@@ -807,8 +807,8 @@ namespace BrireLix.Spatial.SqlServer
       Pair<int> p = new Pair<int>(sridFrom, sridTo);
 
       CoordinateSystemFactory fac = new CoordinateSystemFactory();
-      ICoordinateSystem cs1 = fac.CreateFromWkt(wktFrom);
-      ICoordinateSystem cs2 = fac.CreateFromWkt(wktTo);
+      CoordinateSystem cs1 = fac.CreateFromWkt(wktFrom);
+      CoordinateSystem cs2 = fac.CreateFromWkt(wktTo);
 
       CoordinateTransformationFactory mycttf = new CoordinateTransformationFactory();
 
@@ -1244,7 +1244,7 @@ namespace BrireLix.Spatial.SqlServer
       {
         CoordinateSystemFactory fac = new CoordinateSystemFactory();
 
-        ICoordinateSystem sys = fac.CreateFromWkt(wkt);
+        CoordinateSystem sys = fac.CreateFromWkt(wkt);
 
         res.Name = sys.Name;
 

@@ -24,20 +24,6 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
-        /// <summary>
-        /// Every field name, in field list order, whatever its type.
-        /// </summary>
-        public IEnumerable<String> FieldNames
-        {
-            get
-            {
-                foreach (Field field in fieldList)
-                {
-                    yield return field.Name;
-                }
-            }
-        }
-
         #endregion
     }
 }

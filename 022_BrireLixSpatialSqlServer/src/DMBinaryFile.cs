@@ -8,7 +8,7 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// Class managing access to Datamine binary files.
     /// </summary>
-    public class DMBinaryFile : IDisposable
+    public partial class DMBinaryFile : IDisposable
     {
         #region Declarations of local variables
 
@@ -279,10 +279,10 @@ namespace BrireLix.Spatial.SqlServer
                         val = "POINT_NO";
                     else
                     {
-                        var field = this.AccessField(i);
-                        if (field.FieldType == FieldTypeCode.TypeString)
+                        var @field = this.AccessField(i);
+                        if (@field.FieldType == FieldTypeCode.TypeString)
                             continue;
-                        val = field.Name;
+                        val = @field.Name;
                     }
                     yield return val;
                 }

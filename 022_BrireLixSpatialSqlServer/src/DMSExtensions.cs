@@ -205,7 +205,7 @@ namespace BrireLix.Spatial.SqlServer
             return SetSeconds(value.Value, seconds.Value);
         }
 
-        public static string WriteDMS(double? val)
+        public static string WriteDMS(this double? val)
         {
             if (!val.HasValue)
             {
@@ -227,7 +227,7 @@ namespace BrireLix.Spatial.SqlServer
             return Val.GetDegrees().ToString() + "º" + Val.GetMinutes().ToString("00") + "'" + secStr + "''";
         }
 
-        public static double? ReadDMS(string st)
+        public static double? ReadDMS(this string st)
         {
             if (st == null)
             {

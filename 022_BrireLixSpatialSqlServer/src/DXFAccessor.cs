@@ -24,7 +24,7 @@ namespace BrireLix.Spatial.SqlServer
     ///     <item><term>POINT</term><description>Import as PointZ</description></item>
     /// <item><term>LINE,POLYLINE,LWPOLYLINE</term><description>Import/Exported as LineStringZ</description></item>
     ///  <item><term>TEXT</term><description>Import as LineStringZ with Tag</description></item>
-    /// <item><term>3DFACE</term><description>Import as TinSurface</description></item>
+    /// <item><term>3DFACE</term><description>Import as TinZ</description></item>
     /// </list>
     /// <para>To write other types, such as Polygon, LineString, Facet, Aggregate, etc.
     /// write the value to the out stream manually.</para>
@@ -938,7 +938,7 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     faceFile.Init();
                     currtype = parser.PassDXF(faceFile);
-                    TinSurface t = new TinSurface();
+                    TinZ t = new TinZ();
                     t.AddVertex(new SPoint3D(faceFile.GetDouble(10), faceFile.GetDouble(20), faceFile.GetDouble(30)));
                     t.AddVertex(new SPoint3D(faceFile.GetDouble(11), faceFile.GetDouble(21), faceFile.GetDouble(31)));
                     t.AddVertex(new SPoint3D(faceFile.GetDouble(12), faceFile.GetDouble(22), faceFile.GetDouble(32)));

@@ -12,7 +12,7 @@ using System.Xml;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    public static class DataSetExtensions
+    public static partial class DataSetExtensions
     {
         #region Save/LoadBinary
         private const int BinaryVersionDS = 1;
@@ -855,7 +855,7 @@ namespace BrireLix.Spatial.SqlServer
             Geometry g = obj as Geometry;
             if ( g != null)
             {
-                OGCBinaryWriter obw = new OGCBinaryWriter(bw, OGCBinaryWriter.RepresentationType.wkbBrireLix);
+                OGCBinaryWriter obw = new OGCBinaryWriter(bw, OGCBinaryWriter.RepresentationType.Extended);
                 g.WriteOGC(obw);
                 obw.WriteAttributes(g);
                 return;

@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// of triangles around the centre.
 	/// </summary>
 	[Serializable]
-	public sealed class Disc : TinSurface
+	public sealed class Disc : TinZ
 	{
 		SPoint3D _BasePoint;
 		SPoint3D _Vx;

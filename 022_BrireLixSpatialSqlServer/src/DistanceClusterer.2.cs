@@ -37,7 +37,7 @@ namespace BrireLix.Spatial.SqlServer
 			// The lists left are the clumps
 
 			// Divide into clumps...
-			TinSurface tiny = new TinSurface();
+			TinZ tiny = new TinZ();
 			var ret = new List<List<T>>();
 			List<double> ad = new List<double>();
 
@@ -58,7 +58,7 @@ namespace BrireLix.Spatial.SqlServer
 
 
 			// The count passed is the number of coordinates, twice the number of points.
-			if ((tri = TinSurface.Triangulate2DPoints(ad.Count, ad.ToArray()))
+			if ((tri = TinZ.Triangulate2DPoints(ad.Count, ad.ToArray()))
 				!= IntPtr.Zero)
 			{
 				// Triangle structure is created
@@ -67,9 +67,9 @@ namespace BrireLix.Spatial.SqlServer
 				{
 					// We need to get the raw triangles out...most don't exist in the 
 					// main vertex set so do our best to reuse any that exist...
-					where = new int[TinSurface.TriangulateFacetCount(tri) * 3];
+					where = new int[TinZ.TriangulateFacetCount(tri) * 3];
 					facetTriCount = where.Length;
-					TinSurface.TriangulateFacets(tri, facetTriCount, where);
+					TinZ.TriangulateFacets(tri, facetTriCount, where);
 					for (int idx = 0; idx < facetTriCount; idx += 3)
 					{
 						tiny.TryAddFacet(where[idx], where[idx + 1], where[idx + 2]);
@@ -79,12 +79,12 @@ namespace BrireLix.Spatial.SqlServer
 				{
 					// The native triangulation is always released, even if copying the facets
 					// throws.
-					TinSurface.TriangulateRelease(tri);
+					TinZ.TriangulateRelease(tri);
 					tri = IntPtr.Zero;
 				}
 
 				// Remove facets that are longer than the maxDist...
-				var longFacets = new List<TinSurface.Facet>();
+				var longFacets = new List<TinZ.Facet>();
 				foreach (var facet in tiny.Facets)
 				{
 					// Edge lengths are ground distances between projected positions, not plain
@@ -105,7 +105,7 @@ namespace BrireLix.Spatial.SqlServer
 				foreach (var g in tiny.GetConnectedComponentsVertices())
 				{
 					var tags = new List<T>();
-					foreach (TinSurface.Vertex i in g)
+					foreach (TinZ.Vertex i in g)
 					{
 						var tag = (ClusterItem)i.Tag;
 						if (!completed.Contains(tag))
@@ -133,7 +133,7 @@ namespace BrireLix.Spatial.SqlServer
 				return ret;
 			}
 			// Reached only when the native triangulation returns no handle.
-			throw new SpatialVUException("Triangulation error: " + TinSurface.TriangulateError());
+			throw new SpatialVUException("Triangulation error: " + TinZ.TriangulateError());
 		}
 	}
 }

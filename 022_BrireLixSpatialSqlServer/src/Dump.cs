@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace BrireLix.Spatial.SqlServer
 {
 	[Serializable()]
-	public sealed class Dump : TinSurface
+	public sealed class Dump : TinZ
 	{
 		private double _BaselineHeight = 0.0;
 		private double _Slope = 0.0;
@@ -121,8 +121,8 @@ namespace BrireLix.Spatial.SqlServer
 		private void BuildMesh()
 		{
 			int i, j, li;
-			List<TinSurface.Vertex> topVertices;
-			List<TinSurface.Vertex> baseVertices;
+			List<TinZ.Vertex> topVertices;
+			List<TinZ.Vertex> baseVertices;
 			Triangulation<int> tri;
 			SPoint3D topVertex = default(SPoint3D), baseVertex = default(SPoint3D);
 			int n;
@@ -147,8 +147,8 @@ namespace BrireLix.Spatial.SqlServer
 			c = _BaseLine[0] - _BaseLine[ns - 2];
 
 			// Create all vertices first
-			topVertices = new List<TinSurface.Vertex>();
-			baseVertices = new List<TinSurface.Vertex>();
+			topVertices = new List<TinZ.Vertex>();
+			baseVertices = new List<TinZ.Vertex>();
 			for (i = 0; i < ns; ++i)
 			{
 				a = c;
@@ -373,7 +373,7 @@ namespace BrireLix.Spatial.SqlServer
 		#endregion
 
 		#region GeometryAlgorithms
-		public override bool Hook(double px, double py, PerspectiveTransform tx, double tolerance, Geometry.HookList list)
+		public override bool Hook(double px, double py, PerspectiveTransform tx, double tolerance, HookList list)
 		{
 			return base.Hook(px, py, tx, tolerance, list);
 		}

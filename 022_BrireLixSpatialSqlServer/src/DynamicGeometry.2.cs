@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using BrireLix.Spatial.SqlServer.Parameters;
+using static BrireLix.Spatial.SqlServer.Parameters;
 
 namespace BrireLix.Spatial.SqlServer
 {
     /// <summary>
     /// Dynamic geometry description
     /// </summary>
-    [Description("Dynamic Geometry object")]
-    [Serializable()]
     public partial class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapable
     {
         #region IVertexEnumerable Members

@@ -13,13 +13,13 @@ using ProjNet.CoordinateSystems.Transformations;
 
 using System.Collections;
 using BrireLix.Spatial.SqlServer.Scripting;
-using BrireLix.Spatial.Scripting;
+using BrireLix.Spatial.SqlServer.Scripting;
 
 namespace BrireLix.Spatial.SqlServer
 {
 [Serializable]
 [System.ComponentModel.Description("Dynamic Geometry object")]
-public class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapable
+public partial class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapable
 {
     private Geometry _GeneratedGeometry = null;
 
@@ -244,7 +244,7 @@ public class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapable
         {
             MemoryStream mstm = new MemoryStream();
             BinaryWriter w = new System.IO.BinaryWriter(mstm);
-            OGCBinaryWriter oc = new OGCBinaryWriter(w, OGCBinaryWriter.RepresentationType.WithAttributes);
+            OGCBinaryWriter oc = new OGCBinaryWriter(w, OGCBinaryWriter.RepresentationType.Extended);
             WriteOGC(oc);
             oc.WriteAttributes(this);
             w.Flush();
@@ -312,7 +312,7 @@ public class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapable
                 {
                     ComplexZ cpx = new ComplexZ();
                     cpx.TriangulateVertices(v, false);
-                    TinSurface t = cpx.Boundary() as TinSurface;
+                    TinZ t = cpx.Boundary() as TinZ;
                     t.FillIndentations();
                     return MakeSame(t);
                 }
@@ -783,12 +783,12 @@ public class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapable
 
         public IEnumerable<SPoint3D> Vertices
         {
-            get { return MakeEnumerable(); }
+            get { return ((IVertexEnumerable)this).Vertices; }
         }
 
         public IEnumerable<IEnumerable<SPoint3D>> SnapableVertices
         {
-            get { return MakeSnappableEnumerable(); }
+            get { return ((IVertexSnapable)this).SnapableVertices; }
         }
    }//class DynamicGeometry
 }

@@ -3,7 +3,6 @@ namespace BrireLix.Spatial.SqlServer
     using System;
     using System.Collections.Generic;
 
-    [Serializable]
     public sealed partial class Ellipse : BoundedGeometry, IVertexEnumerable2D
     {
         /// <summary>

@@ -11,7 +11,7 @@ using System.IO;
 namespace BrireLix.Spatial.SqlServer
 {
     [Serializable]
-    public sealed class Ellipse : BoundedGeometry, IVertexEnumerable2D
+    public sealed partial class Ellipse : BoundedGeometry, IVertexEnumerable2D
     {
         private SPoint2D _Vx = new SPoint2D( 1.0, 0.0 );
         private SPoint2D _Vy = new SPoint2D( 0.0, 1.0 );

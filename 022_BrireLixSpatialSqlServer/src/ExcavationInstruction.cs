@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using BrireLix.Spatial.Projection;
 using BrireLix.Algorithms;
 
 namespace BrireLix.Spatial.SqlServer

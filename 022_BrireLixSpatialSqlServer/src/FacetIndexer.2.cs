@@ -5,44 +5,6 @@ namespace BrireLix.Spatial.SqlServer
 
     public sealed partial class FacetIndexer
     {
-        IEnumerable<object> FacetsInBox(BoundingBox box)
-        {
-            // A fresh stamp per query marks facets already returned, so a facet spanning several
-            // cells is yielded once, and no per-query set is needed.
-            serialBase++;
-            var visitation = serialBase;
-
-            int minX, minY, minZ, maxX, maxY, maxZ;
-            CellRangeOf(box, out minX, out minY, out minZ, out maxX, out maxY, out maxZ);
-
-            for (var x = minX; x <= maxX; x++)
-            {
-
-                for (var y = minY; y <= maxY; y++)
-                {
-                    for (var z = minZ; z <= maxZ; z++)
-                    {
-                        var toVisit = facetGrid[x, y, z];
-                        if (toVisit == null)
-                            continue;
-
-                        var k = toVisit.Count;
-
-                        for (var i = 0; i < k; i++)
-                        {
-                            // Already yielded by this query through another cell.
-                            if (toVisit[i].Sentinal == visitation)
-                                continue;
-
-                            // Stamp before yielding; the caller may stop enumerating, and the
-                            // stamp must still mark the facet.
-                            toVisit[i].Sentinal = visitation;
-                            yield return toVisit[i];
-                        }
-                    }
-                }
-            }
-        }
 
         public sealed partial class Facet
         {

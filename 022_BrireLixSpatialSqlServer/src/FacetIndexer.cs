@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 namespace BrireLix.Spatial.SqlServer
 {
-	public sealed class FacetIndexer
+	public sealed partial class FacetIndexer
 	{
 		private List<Facet>[,,] facetGrid;
 		private List<Vertex>[,,] vertexGrid;
@@ -100,7 +100,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// holds vertices, every corner goes through GetOrAddVertex, so the second surface welds
 		/// onto vertices of the first within tolerance.
 		/// </summary>
-		public void AddSurface(TinSurface sf, bool isLeft)
+		public void AddSurface(TinZ sf, bool isLeft)
 		{
 			int i;
 			if (liveVertexCount == 0)
@@ -108,13 +108,13 @@ namespace BrireLix.Spatial.SqlServer
 				List<Vertex> vList = new List<Vertex>();
 				for (i = 0; i < sf.VertexCount; i++)
 				{
-					TinSurface.Vertex v = sf.Vertices[i];
+					TinZ.Vertex v = sf.Vertices[i];
 					// Overwrites Tag on the caller's vertices. It is used only as the index into
 					// vList for the facet loop below.
 					v.Tag = i;
 					vList.Add(CreateVertex(Map(v.Position)));
 				}
-				foreach (TinSurface.Facet f in sf.Facets)
+				foreach (TinZ.Facet f in sf.Facets)
 				{
 					AddFacet(vList[(int)f.Vertex1.Tag],
 						vList[(int)f.Vertex2.Tag],
@@ -124,7 +124,7 @@ namespace BrireLix.Spatial.SqlServer
 			}
 			else
 			{
-				foreach (TinSurface.Facet f in sf.Facets)
+				foreach (TinZ.Facet f in sf.Facets)
 				{
 					AddFacet(Map(f.Vertex1.Position),
 						Map(f.Vertex2.Position),
@@ -1239,8 +1239,8 @@ namespace BrireLix.Spatial.SqlServer
 					}
 				}
 			}
-			TinSurface visited = new TinSurface();
-			TinSurface unvisited = new TinSurface();
+			TinZ visited = new TinZ();
+			TinZ unvisited = new TinZ();
 			foreach (Facet f in facetStore)
 			{
 				if (f.Visited)
@@ -1342,7 +1342,7 @@ namespace BrireLix.Spatial.SqlServer
 			GeometryCollection rtn = new GeometryCollection();
 			for (int i = 1; i <= cnt; i++)
 			{
-				TinSurface direct = new TinSurface();
+				TinZ direct = new TinZ();
 				foreach (Facet f in facetStore)
 				{
 					if (!f.IsLeft) continue;
@@ -1469,7 +1469,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// left minus right. In the mixed case the inside parts are emitted reversed so their
 		/// normals face out of the result.
 		/// </summary>
-		public TinSurface BooleanOperation(bool leftInside, bool rightInside)
+		public TinZ BooleanOperation(bool leftInside, bool rightInside)
 		{
 			MakeConformable();
 			List<Facet> direct = new List<Facet>();
@@ -1547,7 +1547,7 @@ namespace BrireLix.Spatial.SqlServer
 					}
 				}
 			}
-			TinSurface rtn = new TinSurface();
+			TinZ rtn = new TinZ();
 			foreach (Facet f in direct)
 			{
 				rtn.AddFacet(UnMap(f.Vertex1.Position), UnMap(f.Vertex2.Position), UnMap(f.Vertex3.Position));
@@ -1559,9 +1559,9 @@ namespace BrireLix.Spatial.SqlServer
 			return rtn;
 		}
 
-		public TinSurface Surface(bool isLeft)
+		public TinZ Surface(bool isLeft)
 		{
-			TinSurface rtn = new TinSurface();
+			TinZ rtn = new TinZ();
 			foreach (Facet f in facetStore)
 			{
 				if (f.IsLeft != isLeft) continue;
@@ -1570,9 +1570,9 @@ namespace BrireLix.Spatial.SqlServer
 			return rtn;
 		}
 
-		public TinSurface SurfaceComponent(int component)
+		public TinZ SurfaceComponent(int component)
 		{
-			TinSurface rtn = new TinSurface();
+			TinZ rtn = new TinZ();
 			foreach (Facet f in facetStore)
 			{
 				if (f.Component != component) continue;
@@ -2701,7 +2701,7 @@ namespace BrireLix.Spatial.SqlServer
 			RemoveSlivers(0.999999999);
 			int c1, c2;
 			int cnt = CalculateComponents();
-			TinSurface tin;
+			TinZ tin;
 			int c2i;
 			bool[] done = new bool[cnt + 1];
 			bool[] isLefts = new bool[cnt + 1];
@@ -2726,7 +2726,7 @@ namespace BrireLix.Spatial.SqlServer
 				if (c2i >= 0)
 				{
 					done[c2i] = true;
-					tin = new TinSurface();
+					tin = new TinZ();
 					tin.Vertices.Bounds = gridBounds;
 					bool? overside = ComponentsOriented(c1, c2i);
 					// c1 is treated as upper when either its lowest or its highest Z exceeds the
@@ -3231,7 +3231,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// Vertex(i) is Edge(i).Vertex1. Belongs to one surface (IsLeft) and is linked from its
 		/// edges on that side only.
 		/// </summary>
-		public sealed class Facet
+		public sealed partial class Facet
 		{
 			private FacetType facetType;
 			bool isLeftSide;
@@ -4378,7 +4378,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// Chain of segments from Start. End null means a closed loop, followed round until Next
 		/// comes back to Start.
 		/// </summary>
-		public sealed class Path
+		public sealed partial class Path
 		{
 			public IntersectionSegment Start;
 			public IntersectionSegment End;

@@ -8,7 +8,7 @@ namespace BrireLix.Spatial.SqlServer
     /// Uniform 3D grid over a fixed box; each item is listed in every cell its bounding box
     /// overlaps, so one geometry can appear in many cells.
     /// </summary>
-    public class GeoIndexer
+    public partial class GeoIndexer
     {
         public class GeoItem
         {

@@ -7,10 +7,6 @@ namespace BrireLix.Spatial.SqlServer
     using System.ComponentModel;
     using BrireLix.Algorithms;
 
-    [Serializable]
-    [XmlSchemaProvider("MySchema")]
-    [Description("Geological Profile")]
-    [SpatialType(IsMining = true)]
     public partial class GeoProfile : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable, IXmlSerializable
     {
         public override IEnumerable<IEnumerable<SPoint3D>> GetVertexEnumerators()

@@ -18,7 +18,7 @@ namespace BrireLix.Spatial.SqlServer
     [System.Xml.Serialization.XmlSchemaProvider("MySchema")]
     [Description("Geological Profile")]
     [SpatialType(IsMining = true)]
-    public class GeoProfile : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable, System.Xml.Serialization.IXmlSerializable
+    public partial class GeoProfile : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable, System.Xml.Serialization.IXmlSerializable
     {
         SPoint3D basePoint;
         SPoint3D direction;

@@ -44,7 +44,7 @@ namespace BrireLix.Spatial.SqlServer
             ass.Value = volume;
 
 
-            if (g is TinSurface)
+            if (g is TinZ)
             {
                 var dVolume = g.Volume();
                 if (dVolume <= ass.Value)

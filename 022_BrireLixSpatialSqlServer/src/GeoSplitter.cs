@@ -243,14 +243,15 @@ namespace BrireLix.Spatial.SqlServer
                 while (vol > maxVol)
                 {
                     vol = vol - maxVol;
-                    double dist;
-                    var s = geo.ClippedAtVolume(area, direction, maxVol / area, Compare.Ignore, out dist);
+                    // The first maxVol / area of the line's length holds maxVol; dist is where it ends.
+                    double dist = Math.Min(maxVol / area, geo.Length());
+                    var s = geo.SegmentAtLocation(0, dist);
                     if (dist == 0)
                         break;
 
                     s.Tag = geo.Tag;
                     yield return s;
-                    geo = geo.Segment2D(dist, geo.Length());
+                    geo = geo.SegmentAtLocation(dist, geo.Length());
                 }
             yield return geo;
         }
@@ -1274,6 +1275,8 @@ namespace BrireLix.Spatial.SqlServer
                 set.ReadXml(setNode);
                 _PointSets.Add(set);
             }
+            // Setting BearingDegrees above calculated from the points not yet read; recalculate.
+            dirty = true;
         }
 
         /// <summary>

@@ -11,9 +11,6 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// A set of geomatic tapes with ties and points
     /// </summary>
-    [Serializable()]
-    [XmlSchemaProvider("MySchema")]
-    [System.ComponentModel.Description("GeoTapeSet")]
     public partial class GeoTapeSet : IBinarySerialize, IXmlSerializable, INullable
     {
         /// <summary>
@@ -151,24 +148,6 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// Gets all points from all tapes and sets
-        /// </summary>
-        public IEnumerable<GeoTapePoint> AllPoints
-        {
-            get
-            {
-                foreach (GeoTape tape in _Tapes)
-                {
-                    foreach (GeoTapePointSet pointSet in tape.PointSets)
-                    {
-                        foreach (GeoTapePoint point in pointSet.Points)
-                            yield return point;
-                    }
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets the entry types that may be placed at a position of the grid,
         /// judged by the entry before it
         /// </summary>
@@ -213,23 +192,5 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
-        /// <summary>
-        /// The type of an entry for the grid view of this set
-        /// </summary>
-        public enum GridEntryEnum : byte
-        {
-            /// <summary>
-            /// Declaration order sets the byte values, so reordering changes the stored or compared
-            /// values of existing entries.
-            /// </summary>
-            Tape,
-            Start,
-            End,
-            LeftTie,
-            RightTie,
-            Plane,
-            Point,
-            Tie,
-        }
     }
 }

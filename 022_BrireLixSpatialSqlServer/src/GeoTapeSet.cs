@@ -13,7 +13,7 @@ namespace BrireLix.Spatial.SqlServer {
 
     [Serializable()]
     [Description("GeoTapeSet"), XmlSchemaProvider("MySchema")]
-    public class GeoTapeSet : IBinarySerialize, IXmlSerializable, INullable {
+    public partial class GeoTapeSet : IBinarySerialize, IXmlSerializable, INullable {
         /// <summary>
         /// This is the LengthY that a new GridEntry starts with, so a Tape row created without an
         /// explicit length still passes the length check in FromGrid. Setting it to null makes such

@@ -8,10 +8,6 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// A geological traverse that defines geologic ties and survey points.
     /// </summary>
-    [SpatialType(IsMining = true)]
-    [Serializable]
-    [XmlSchemaProvider("MySchema")]
-    [System.ComponentModel.Description("Geological Traverse")]
     public partial class GeoTraverse : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable, IXmlSerializable
     {
         /// <summary>

@@ -9,7 +9,6 @@ using System.Data.SqlTypes;
 using System.ComponentModel;
 using Microsoft.SqlServer.Server;
 #if SELF_CONTAINED_APP
-using pt.algorithms;
 #else
 using BrireLix.Algorithms;
 #endif
@@ -37,7 +36,7 @@ namespace BrireLix.Spatial.SqlServer
     [XmlSchemaProvider("MySchema")]
     [System.ComponentModel.Description("Geological Traverse")]
     [SpatialType(IsMining=true)]
-    public class GeoTraverse : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable, IXmlSerializable
+    public partial class GeoTraverse : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable, IXmlSerializable
     {
         private bool isNull = true;
 

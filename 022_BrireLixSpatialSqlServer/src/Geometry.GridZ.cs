@@ -5,8 +5,6 @@ using System.ComponentModel;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    [Serializable]
-    [TypeConverter(typeof(ExpandableObjectConverter))]
     public sealed partial class GridZ : BoundedGeometry, IVertexEnumerable, IVertexSnapable, IList, ICollection, IEnumerable, ITypedList, IDisposable
     {
         public IEnumerable<IEnumerable<SPoint3D>> SelectSequences()

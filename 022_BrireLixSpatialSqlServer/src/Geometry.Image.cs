@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    [Serializable]
     public sealed partial class Image2D : BoundedGeometry, IVertexEnumerable2D, IVertexEditable, IDisposable
     {
 
@@ -20,19 +19,7 @@ namespace BrireLix.Spatial.SqlServer
         }
     }
     
-    [Serializable]
     public sealed partial class Image3D : BoundedGeometry, IVertexEnumerable, IVertexEditable, IDisposable
     {
-        public IEnumerable<SPoint3D> Vertices
-        {
-            get
-            {
-                // Image vertices are those of its exterior ring, in the ring's order.
-                foreach (SPoint3D p in this.ExteriorRing().Vertices)
-                {
-                    yield return p;
-                }
-            }
-        }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    [Serializable]
     public sealed partial class LineString : BoundedGeometry, IVertexEnumerable2D, IVertexEditable, IVertexSnapable
     {
         public IEnumerable<IEnumerable<SPoint3D>> SelectSequences()
@@ -20,17 +19,6 @@ namespace BrireLix.Spatial.SqlServer
                 foreach (SPoint2D pt in this.LineVertices)
                 {
                     yield return pt.Project3D();
-                }
-            }
-        }
-        public IEnumerable<SPoint2D> Vertices2D
-        {
-            get
-            {
-                // Vertices are returned as stored.
-                foreach (SPoint2D pt in this.LineVertices)
-                {
-                    yield return pt;
                 }
             }
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    [Serializable]
     public sealed partial class MultiLineString : GeometryCollection, IVertexEnumerable2D, IVertexEditable, IVertexSnapable
     {
         public IEnumerable<IEnumerable<SPoint3D>> SelectSequences()

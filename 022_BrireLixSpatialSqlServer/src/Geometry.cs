@@ -22,7 +22,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// </summary>
 	[Serializable()]
 	[XmlSchemaProvider("MySchema")]
-	[TypeConverter( typeof( GeometryTypeConverter ) )]
+	[TypeConverter( typeof( GeometryConverter ) )]
 	[Description( "Geometry object" )]
 	public class Geometry: IBinarySerialize, IXmlSerializable, INullable
 	{
@@ -34,6 +34,9 @@ namespace BrireLix.Spatial.SqlServer
 		internal bool _Selectable = true;
 		internal GeometryCollection _ParentCollection = null;
 		internal bool _Highlighted = false;
+		/// <summary>Selected by the user (besides Highlighted); Zorder is its place in the drawing order.</summary>
+		public bool Selected { get; set; }
+		public int Zorder { get; set; }
 		protected RenderAttributesSet _RenderAttributesSet = null;
 
 		/// <summary>
@@ -149,8 +152,8 @@ namespace BrireLix.Spatial.SqlServer
 						}
 						return 2;
 					}
-				case GeometryTypeCode.TINZ:
-				case GeometryTypeCode.GRIDZ:
+				case GeometryTypeCode.TIN_Z:
+				case GeometryTypeCode.GRID_Z:
 				// Any code not listed, including new types, is treated as 3D.
 				default:
 					return 3;
@@ -338,7 +341,7 @@ namespace BrireLix.Spatial.SqlServer
 			BinaryWriter bw = new BinaryWriter( m );
 			// The SpatialLite representation includes the SRID. Attributes are appended after the
 			// geometry body, so readers must call ReadAttributes after the geometry is read.
-			OGCBinaryWriter obw = new OGCBinaryWriter( bw, OGCBinaryWriter.RepresentationType.xit_SpatialLite );
+			OGCBinaryWriter obw = new OGCBinaryWriter( bw, OGCBinaryWriter.RepresentationType.Extended );
 			WriteOGC( obw );
 			// Attributes are taken from the unwrapped object, so a wrapper's own settings are not
 			// written.
@@ -422,7 +425,7 @@ namespace BrireLix.Spatial.SqlServer
 				// Triangulating as an outer boundary fills every gap, which is why the boundary
 				// here is convex.
 				cz.TriangulateVertices( ive, false ); //build as if an outer, so convex hull
-				TinSurface tz = cz.Boundary() as TinSurface;
+				TinZ tz = cz.Boundary() as TinZ;
 				// Indentations are filled so that the resulting surface has no concave edges.
 				tz.FillIndentations();
 				return MakeSame( tz );
@@ -749,8 +752,8 @@ namespace BrireLix.Spatial.SqlServer
 		[Category( "Misc" )]
 		[Description( "Bounds of this geometry" )]
 		[ReadOnly( true )]
-		virtual public Spatial.BoundingBox Bounds() {
-			return Spatial.BoundingBox.Null;
+		virtual public BoundingBox Bounds() {
+			return BoundingBox.Null;
 		}
 		#region ICENSING
 		internal static void VerifyLicense( SqlConnection conn ) {
@@ -917,7 +920,7 @@ namespace BrireLix.Spatial.SqlServer
 		}
  
 		/// <summary>
-		/// Maps each type code to the class created when reading. Two codes map to TinSurface, so
+		/// Maps each type code to the class created when reading. Two codes map to TinZ, so
 		/// both read into the same class. Adding a geometry type requires an entry here for binary
 		/// and text reading to work.
 		/// </summary>
@@ -942,7 +945,7 @@ namespace BrireLix.Spatial.SqlServer
 				{(GeometryTypeCode)1, typeof(Point)},
 				{(GeometryTypeCode)3, typeof(Polygon)},
 				{(GeometryTypeCode)1003, typeof(PolygonZ)},
-				{(GeometryTypeCode)1016, typeof(TinSurface)},
+				{(GeometryTypeCode)1016, typeof(TinZ)},
 				{(GeometryTypeCode)1104, typeof(Tetrahedron)},
 				{(GeometryTypeCode)1105, typeof(Spheroid)},
 				{(GeometryTypeCode)1106, typeof(Cone)},
@@ -959,7 +962,7 @@ namespace BrireLix.Spatial.SqlServer
                 {(GeometryTypeCode)1116, typeof(BlockZ)},
                 {(GeometryTypeCode)1117, typeof(RingSurface)},
                 {(GeometryTypeCode)1113, typeof(GridZ)},
-                {(GeometryTypeCode)11016, typeof(TinSurface)},
+                {(GeometryTypeCode)11016, typeof(TinZ)},
                 {(GeometryTypeCode)1119, typeof(GeoProfile)},
 				{(GeometryTypeCode)1120, typeof(GeoTape)},
 				{(GeometryTypeCode)1121, typeof(GeoTraverse)},
@@ -1387,13 +1390,13 @@ namespace BrireLix.Spatial.SqlServer
 									mp.Add( pt );
 								}
 							}
-						} else if ( t == typeof( TinSurface ) ) {
+						} else if ( t == typeof( TinZ ) ) {
 							//merge the tins
-							g = new TinSurface();
-							foreach ( TinSurface pt in gc._Objects ) {
+							g = new TinZ();
+							foreach ( TinZ pt in gc._Objects ) {
 								if ( pt.IsEmpty() == 0 ) {
 									// TIN members are merged one at a time into a growing surface,
-									// starting from an empty TinSurface.
+									// starting from an empty TinZ.
 									g = Geometry.MergeTins( g, pt ); 
 								}
 							}
@@ -2146,7 +2149,7 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="normal"></param>
         /// <returns></returns>
         static public Geometry BuildTinFromPoints( Geometry rhs, SPoint3D normal ) {
-            return TinSurface.BuildFromPoints( rhs, normal );
+            return TinZ.BuildFromPoints( rhs, normal );
         }
 
         /// <summary>
@@ -2157,14 +2160,14 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="dotNormal">distance from plane</param>
         /// <returns>TIN on one side or other of plane</returns>
         static public Geometry Slice( Geometry tin, SPoint3D normal, double dotNormalFrom, double dotNormalTo ) {
-            TinSurface tz = tin.BaseObject() as TinSurface;
+            TinZ tz = tin.BaseObject() as TinZ;
             if ( tz != null ) {
                 // The final argument is fixed at true for both TIN and point input.
                 return tz.Slice( normal, dotNormalFrom, dotNormalTo, true ); ;
             } else {
                 MultiPointZ mpz = tin.BaseObject() as MultiPointZ;
                 if ( mpz != null ) {
-                    tz = BuildTinFromPoints( mpz, normal ) as TinSurface;
+                    tz = BuildTinFromPoints( mpz, normal ) as TinZ;
                     return tz.Slice( normal, dotNormalFrom, dotNormalTo, true );
                 } else {
                     throw new SpatialVUException( "Slice expects a TinZ or MultiPointZ as first parameter" );
@@ -2180,7 +2183,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="interval">interval between contours</param>
 		/// <returns>Contours</returns>
 		static public Geometry ContoursAtPositions( Geometry tin, Geometry along, double interval ) {
-			TinSurface tz = tin.BaseObject() as TinSurface;
+			TinZ tz = tin.BaseObject() as TinZ;
 			if ( tz == null ) {
 				throw new SpatialVUException( "ContourAtPositions expects a TinZ as first parameter" );
 			}
@@ -2195,7 +2198,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="dotNormal">distance from plane</param>
 		/// <returns>Contour</returns>
 		static public Geometry Contour( Geometry tin, SPoint3D normal, double dotNormal, double tension = 0d ) {
-			TinSurface tz = tin.BaseObject() as TinSurface;
+			TinZ tz = tin.BaseObject() as TinZ;
 			if ( tz != null ) {
 				Geometry ret = tz.Contour( normal, dotNormal, false ); ;
 				// A tension of exactly 1 skips smoothing. The default tension of 0 does smooth.
@@ -2208,7 +2211,7 @@ namespace BrireLix.Spatial.SqlServer
 				if ( mpz != null ) {
 					// Points are triangulated first, using the section normal, before the contour
 					// is cut.
-					tz = BuildTinFromPoints( mpz, normal ) as TinSurface;
+					tz = BuildTinFromPoints( mpz, normal ) as TinZ;
 					Geometry ret = tz.Contour( normal, dotNormal, false ); ;
 					if ( tension != 1d ) {
 						ret.SmoothInPlace( tension );
@@ -2217,6 +2220,28 @@ namespace BrireLix.Spatial.SqlServer
 				} else {
 					throw new SpatialVUException( "Contour expects a TinZ or MultiPointZ as first parameter" );
 				}
+			}
+		}
+
+		/// <summary>
+		/// The contours of this TIN (or point set) at count levels from levelFrom, interval apart:
+		/// the rows of the Contours table function.
+		/// </summary>
+		public System.Collections.IEnumerable Contours( SPoint3D normal, double levelFrom, double interval, int count, double tension = 0d ) {
+			for ( int i = 0; i < count; i++ ) {
+				double level = levelFrom + i * interval;
+				yield return new ContourProcedures.ContourItem { Geometry = Contour( this, normal, level, tension ), Level = level };
+			}
+		}
+
+		/// <summary>
+		/// The bands of this TIN (or point set) between consecutive levels: the rows of the
+		/// FilledContours table function. The tension is not used by bands.
+		/// </summary>
+		public System.Collections.IEnumerable FilledContours( SPoint3D normal, double levelFrom, double interval, int count, double tension = 0d ) {
+			for ( int i = 0; i < count; i++ ) {
+				double level = levelFrom + i * interval;
+				yield return new ContourProcedures.FilledContourItem { Geometry = Slice( this, normal, level, level + interval ), LevelFrom = level, LevelTo = level + interval };
 			}
 		}
 
@@ -2246,7 +2271,7 @@ namespace BrireLix.Spatial.SqlServer
 			if ( lsz1 == null || lsz2 == null ) {
 				throw new SpatialVUException( "BuildTriangulatedSurfaceFromTwoStrings expects two linestring arguments" );
 			}
-			return new TinSurface( lsz1, lsz2 );
+			return new TinZ( lsz1, lsz2 );
 		}
 
 		/// <summary>
@@ -2271,7 +2296,7 @@ namespace BrireLix.Spatial.SqlServer
 					lstring.Add( ls );
 				}
 			}
-			return new TinSurface( lstring.ToArray() );
+			return new TinZ( lstring.ToArray() );
 		}
 
 		/// <summary>
@@ -2281,7 +2306,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="rhs"></param>
 		/// <returns></returns>
 		static public Geometry BuildTinFromRingAndPoints( Geometry ringGeo, Geometry ptsGeo ) {
-			return TinSurface.BuildFromRingAndPoints( ringGeo, ptsGeo );
+			return TinZ.BuildFromRingAndPoints( ringGeo, ptsGeo );
 		}
 
 
@@ -2293,8 +2318,8 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="rhs"></param>
 		/// <returns></returns>
 		static public Geometry MergeTins( Geometry lhs, Geometry rhs ) {
-			TinSurface tz1 = lhs.BaseObject() as TinSurface;
-			TinSurface tz2 = rhs.BaseObject() as TinSurface;
+			TinZ tz1 = lhs.BaseObject() as TinZ;
+			TinZ tz2 = rhs.BaseObject() as TinZ;
 			return tz1.Merge( tz2 );
 		}
 
@@ -2305,7 +2330,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="rhs"></param>
 		/// <returns></returns>
 		static public Geometry StitchTins( Geometry s1, Geometry s2 ) {
-			return TinSurface.Stitch( s1.BaseObject(), s2.BaseObject() );
+			return TinZ.Stitch( s1.BaseObject(), s2.BaseObject() );
 		}
 
 
@@ -2316,7 +2341,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="rhs"></param>
 		/// <returns></returns>
 		static public Geometry BuildTinFromLinesAndRay( Geometry lineStrings, SPoint3D ray, double backwards = 0d ) {
-			return TinSurface.BuildFromLinesAndRay( lineStrings.BaseObject(), ray, backwards );
+			return TinZ.BuildFromLinesAndRay( lineStrings.BaseObject(), ray, backwards );
 		}
 
 
@@ -2329,7 +2354,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="rhs"></param>
 		/// <returns></returns>
 		static public Geometry BuildPipe( Geometry line, Geometry shape2D, SPoint3D startDirection, SPoint3D endDirection, bool closeStart, bool closeEnd ) {
-			return TinSurface.BuildPipe( line, shape2D, startDirection, endDirection, closeStart, closeEnd );
+			return TinZ.BuildPipe( line, shape2D, startDirection, endDirection, closeStart, closeEnd );
 		}
 
 		/// <summary>
@@ -2339,7 +2364,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="splitBy"></param>
 		/// <returns></returns>
 		static public Geometry SplitSurface( Geometry surfaceToSplit, Geometry splitBy ) {
-			TinSurface tz = surfaceToSplit.BaseObject() as TinSurface;
+			TinZ tz = surfaceToSplit.BaseObject() as TinZ;
 			if ( tz == null ) {
 				throw new SpatialVUException( "SplitSurface only applies to Tin Z objects" );
 			}
@@ -2357,7 +2382,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="height">How high for a vertical cut it is</param>
 		/// <returns></returns>
 		static public Geometry BuildSimpleWall( SPoint3D from, SPoint3D to, double topWidth, double slope, double height ) { 
-			return TinSurface.BuildWall( from, to, topWidth, slope, height );
+			return TinZ.BuildWall( from, to, topWidth, slope, height );
 		}
 
 		/// <summary>
@@ -2374,7 +2399,7 @@ namespace BrireLix.Spatial.SqlServer
 			} else {
 				MultiLineStringZ mlz = baseCentreLine.BaseObject() as MultiLineStringZ;
 				if ( mlz != null ) {
-					TinSurface tzret = null;
+					TinZ tzret = null;
 					foreach ( Geometry g in ( mlz.Objects ) ) {
 						// Each member line becomes its own wall. Later walls are merged into the
 						// first one, which is returned.
@@ -2926,7 +2951,7 @@ namespace BrireLix.Spatial.SqlServer
 		public static Geometry FromShapefileBlob( byte[] blob ) {
 			// No bounding box is passed to the reader, so the blob is read without a bounds
 			// filter.
-			return ShapeFile.GeometryFromShapeBlob( new FastBinaryReader( new System.IO.MemoryStream( blob ), blob.Length ), blob.Length, Spatial.BoundingBox.Null );
+			return ShapeFile.GeometryFromShapeBlob( new FastBinaryReader( new System.IO.MemoryStream( blob ), blob.Length ), blob.Length, BoundingBox.Null );
 		}
 
 		/// <summary>

@@ -17,7 +17,6 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// A collection of geometries.
     /// </summary>
-    [Serializable]
     public partial class GeometryCollection : BoundedGeometry, IEnumerable<Geometry>, IVertexEnumerable, IVertexSnapable, IVertexEditable
     {
         /// <summary>

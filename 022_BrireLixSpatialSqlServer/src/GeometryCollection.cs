@@ -13,7 +13,7 @@ using System.Data;
 namespace BrireLix.Spatial.SqlServer
 {
     [Serializable]
-    public class GeometryCollection : BoundedGeometry, IEnumerable<Geometry>, IEnumerable, IVertexEnumerable, IVertexSnapable, IVertexEditable
+    public partial class GeometryCollection : BoundedGeometry, IEnumerable<Geometry>, IEnumerable, IVertexEnumerable, IVertexSnapable, IVertexEditable
     {
         #region Triangulation Imports
         private const double TriangulationRes = 0.0001;
@@ -1036,7 +1036,7 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public Geometry BuildSurface(SPoint3D normal)
         {
-            TinSurface surface = new TinSurface();
+            TinZ surface = new TinZ();
             BoundingBox bbox = BoundingBox.Null;
             Geometry firstOne = null;
             foreach (Geometry g in _Objects)
@@ -1058,7 +1058,7 @@ namespace BrireLix.Spatial.SqlServer
             SPoint3D origin = firstOne.Centroid().UnderlyingPoint;
             SPoint3D xBase, yBase;
             normal.GetBase(out xBase, out yBase);
-            List<TinSurface.Vertex> verts = new List<TinSurface.Vertex>();
+            List<TinZ.Vertex> verts = new List<TinZ.Vertex>();
 
             // We need to transform the information into 2d space for Geogram Triangulator
             SPoint3D dif = bbox.Lower - origin;
@@ -1129,7 +1129,7 @@ namespace BrireLix.Spatial.SqlServer
         /// counterparts, and nested collections recurse. Types not listed here are silently
         /// ignored.
         /// </summary>
-        public static void AddGeometryToTriangulation(TinSurface rc, List<TinSurface.Vertex> verts, ref SPoint3D xBase, ref SPoint3D yBase, ref SPoint3D origin, IntPtr triang, Geometry geo)
+        public static void AddGeometryToTriangulation(TinZ rc, List<TinZ.Vertex> verts, ref SPoint3D xBase, ref SPoint3D yBase, ref SPoint3D origin, IntPtr triang, Geometry geo)
         {
             geo = geo.BaseObject();
             GeometryCollection gc = geo as GeometryCollection;
@@ -1163,17 +1163,17 @@ namespace BrireLix.Spatial.SqlServer
                 AddVertexToTriangulation(rc, verts, ref xBase, ref yBase, ref origin, triang, pointZ.UnderlyingPoint);
                 return;
             }
-            TinSurface tinSurface = geo as TinSurface;
+            TinZ tinSurface = geo as TinZ;
             if( tinSurface != null )
             {
                 // Marks are cleared first so that each shared edge pair is sent only once. The
                 // edge and its Other twin are marked together.
-                foreach( TinSurface.Edge e in tinSurface.Edges )
+                foreach( TinZ.Edge e in tinSurface.Edges )
                 {
                     e.Marked = false;
                 }
 
-                foreach (TinSurface.Edge e in tinSurface.Edges)
+                foreach (TinZ.Edge e in tinSurface.Edges)
                 {
                     if (!e.Marked)
                     {
@@ -1241,9 +1241,9 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
-        static private TinSurface.Vertex AddVertexToTriangulation(TinSurface surface, List<TinSurface.Vertex> verts, ref SPoint3D xBase, ref SPoint3D yBase, ref SPoint3D origin, IntPtr triang, SPoint3D pt)
+        static private TinZ.Vertex AddVertexToTriangulation(TinZ surface, List<TinZ.Vertex> verts, ref SPoint3D xBase, ref SPoint3D yBase, ref SPoint3D origin, IntPtr triang, SPoint3D pt)
         {
-            TinSurface.Vertex v = surface.Vertices.Add(pt);
+            TinZ.Vertex v = surface.Vertices.Add(pt);
             // A null Tag marks a vertex not yet sent to the triangulator. Setting it keeps a
             // position shared by several geometries from being inserted twice, which keeps verts
             // aligned one-to-one with the native point order.
@@ -1275,7 +1275,7 @@ namespace BrireLix.Spatial.SqlServer
         /// The reverse flag is passed through, but LinestringVertices yields points in their stored
         /// order regardless of it.
         /// </summary>
-        static private void AddLinestringToTriangulation(TinSurface surface, List<TinSurface.Vertex> verts, ref SPoint3D xBase, ref SPoint3D yBase, ref SPoint3D origin, IntPtr triang, LineStringZ lineString, bool reverse, bool isClosed)
+        static private void AddLinestringToTriangulation(TinZ surface, List<TinZ.Vertex> verts, ref SPoint3D xBase, ref SPoint3D yBase, ref SPoint3D origin, IntPtr triang, LineStringZ lineString, bool reverse, bool isClosed)
         {
             // Maintain the list of the vertices
             List<double> allPoints = new List<double>();
@@ -1284,7 +1284,7 @@ namespace BrireLix.Spatial.SqlServer
                 // Vertices already known to the surface are left out of allPoints, so the ring or
                 // linestring passed natively holds only new points. A shape whose vertices were
                 // all added earlier sends a count of zero.
-                TinSurface.Vertex v = surface.Vertices.Add(pt);
+                TinZ.Vertex v = surface.Vertices.Add(pt);
                 if (v.Tag == null)
                 {
                     v.Tag = 0;
@@ -1309,13 +1309,13 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
-        static private void AddLinestringToTriangulation(TinSurface surface, List<TinSurface.Vertex> verts, ref SPoint3D xBase, ref SPoint3D yBase, ref SPoint3D origin, IntPtr triang, LineString lineString, bool reverse, bool isClosed)
+        static private void AddLinestringToTriangulation(TinZ surface, List<TinZ.Vertex> verts, ref SPoint3D xBase, ref SPoint3D yBase, ref SPoint3D origin, IntPtr triang, LineString lineString, bool reverse, bool isClosed)
         {
             // Maintain the list of the vertices
             List<double> allPoints = new List<double>();
             foreach (SPoint3D pt in LinestringVertices(xBase, yBase, lineString, reverse))
             {
-                TinSurface.Vertex v = surface.Vertices.Add(pt);
+                TinZ.Vertex v = surface.Vertices.Add(pt);
                 if (v.Tag == null)
                 {
                     v.Tag = 0;

@@ -180,7 +180,7 @@ namespace BrireLix.Spatial.SqlServer
         /// Iterator body runs only when enumerated, so the sentinel is bumped on the first
         /// MoveNext, not on the call.
         /// </summary>
-        public IEnumerable TouchingBounds(BoundingBox bounds)
+        public IEnumerable<TaggedGeometry> TouchingBounds(BoundingBox bounds)
         {
             // Boxes missing every added shape return nothing without scanning cells.
             if (bounds.Intersects(_ActualBounds))

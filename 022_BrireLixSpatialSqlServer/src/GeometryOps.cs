@@ -982,7 +982,7 @@ namespace BrireLix.Spatial.SqlServer
             // The facet indexer is built and then not used. The returned TIN is new and holds no
             // points.
             FacetIndexer fi = new FacetIndexer(bb, 16, 16, 16);
-            TinSurface tin = new TinSurface();
+            TinZ tin = new TinZ();
             return (tin);
         }
 
@@ -1130,6 +1130,23 @@ namespace BrireLix.Spatial.SqlServer
                 double dy = radius * Math.Sin(i * 2 * Math.PI / count);
                 yield return pt + new SPoint2D(dx, dy);
             }
+        }
+        /// <summary>
+        /// The strip A,B,C,C,B,D of one segment buffered by radius: A and B lie either side of a, C and D
+        /// either side of b.
+        /// </summary>
+        private static IEnumerable<SPoint2D> ExtrusionOfSinglePoint(SPoint2D a, SPoint2D b, double radius)
+        {
+            SPoint2D d = b - a;
+            double len = Math.Sqrt(d.X * d.X + d.Y * d.Y);
+            if (len == 0) yield break;
+            SPoint2D n = new SPoint2D(-d.Y * radius / len, d.X * radius / len);
+            yield return a + n;
+            yield return a - n;
+            yield return b + n;
+            yield return b + n;
+            yield return a - n;
+            yield return b - n;
         }
         /// <summary>
         /// Triangle strip approximation
@@ -2121,7 +2138,7 @@ namespace BrireLix.Spatial.SqlServer
                     yield return center + vx * sx + vy * sy + vz * sz;
                 }
             }
-            vz = -vz;
+            vz = vz * -1.0;
             sz = Math.Sin(-ipd / 2) * 0.75;
             for (int i = 0; i < hCnt; i++)
             {
@@ -2340,7 +2357,7 @@ namespace BrireLix.Spatial.SqlServer
             geo = geo.BaseObject();
             if (geo.GeometryCode == GeometryTypeCode.DYNAMIC)
                 geo = geo.GeneratedGeometry;
-            TinSurface tin = geo as TinSurface;
+            TinZ tin = geo as TinZ;
             if (tin != null)
             {
                 return tin.Contains(new PointZ(pt)) == 1 ? true : false;
@@ -2389,7 +2406,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             if (geo.GeometryCode == GeometryTypeCode.DYNAMIC)
                 geo = geo.GeneratedGeometry;
-            TinSurface tin = geo as TinSurface;
+            TinZ tin = geo as TinZ;
             if (tin != null)
             {
                 geo = tin.Boundary();
@@ -2440,7 +2457,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             if (geo.GeometryCode == GeometryTypeCode.DYNAMIC)
                 geo = geo.GeneratedGeometry;
-            TinSurface tin = geo as TinSurface;
+            TinZ tin = geo as TinZ;
             if (tin != null)
             {
                 return tin;

@@ -314,15 +314,15 @@ namespace BrireLix.Spatial.SqlServer
             {
                 return 0;
             }
-            if (!_Vx.PracticallyEqual(gtx._Vx))
+            if (!_Vx.PracticallyEqual(gtx._Vx, Parameters.TheParameters.TOLERANCE3D))
             {
                 return 0;
             }
-            if (!_Vy.PracticallyEqual(gtx._Vy))
+            if (!_Vy.PracticallyEqual(gtx._Vy, Parameters.TheParameters.TOLERANCE3D))
             {
                 return 0;
             }
-            if (!_Loc.PracticallyEqual(gtx._Loc))
+            if (!_Loc.PracticallyEqual(gtx._Loc, Parameters.TheParameters.TOLERANCE3D))
             {
                 return 0;
             }

@@ -173,7 +173,8 @@ namespace BrireLix.Spatial.SqlServer
         {
             if(discan == null) throw new SpatialVUException("No GRD file is open for reading");
             if (discan.End) return false;
-            var sp = GetNextVector(discan);
+            // Records hold the position relative to the header origin, as Write stores it.
+            var sp = _Origin + GetNextVector(discan);
             switch (_DT)
             {
                     

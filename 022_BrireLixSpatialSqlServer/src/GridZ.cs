@@ -18,7 +18,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// </summary>
 	[Serializable]
 	[TypeConverter(typeof(ExpandableObjectConverter))]
-	public sealed class GridZ : BoundedGeometry, IVertexEnumerable, IVertexSnapable, IList, ITypedList, IDisposable
+	public sealed partial class GridZ : BoundedGeometry, IVertexEnumerable, IVertexSnapable, IList, ITypedList, IDisposable
 	{
 		#region Private Fields
 		private SPoint3D _Location;
@@ -355,7 +355,7 @@ namespace BrireLix.Spatial.SqlServer
 			// gives 3 cells covering 9 units.
 			int nx = (int)(bounds.Width() / cellSize), ny = (int)(bounds.Height() / cellSize);
 			if (nx * ny > 100000000)
-				throw new GartaRaException("Cell size is too small for grid");
+				throw new ProcessingException("Cell size is too small for grid");
 			//this is as much to do with graphics limitations as anything else so there is no need for a prop constant
 			_Location = bounds.Lower;
 			// The plane is set at z = 0, and a zero Vz with NZ = 1 makes the grid flat.
@@ -377,7 +377,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			int nx = (int)(bounds.Width() / cellSize), ny = (int)(bounds.Height() / cellSize), nz = (int)(bounds.Depth() / cellSize);
 			if (nx * ny * nz > 100000000)
-				throw new GartaRaException("Cell size is too small for grid");
+				throw new ProcessingException("Cell size is too small for grid");
 			//this is as much to do with graphics limitations as anything else so there is no need for a prop constant
 			_Location = bounds.Lower;
 			Vx3D = new SPoint3D(cellSize, 0, 0);
@@ -458,10 +458,10 @@ namespace BrireLix.Spatial.SqlServer
 		/// grid axis might be skewed.
 		/// </summary>
 		/// <returns>A 3D geometry.</returns>
-		public TinSurface Enclosure()
+		public TinZ Enclosure()
 		{
 			// The counts scale the edge vectors, so the box spans the whole grid from its corner.
-			return MakeSame(new Box3D(_Location, _Vx * _NX, _Vy * _NY, _Vz * _NZ)) as TinSurface;
+			return MakeSame(new Box3D(_Location, _Vx * _NX, _Vy * _NY, _Vz * _NZ)) as TinZ;
 		}
 
 		#region IO
@@ -579,46 +579,46 @@ namespace BrireLix.Spatial.SqlServer
 		/// <summary>
 		/// Reads the string and populates the object. Provided the string is valid the string can be anywhere within the larger parsed string and the string can contain
 		/// multiple objects.
-		/// Throws a GartaRaException if the data is bad. As this is meant for use by SQL Server, generates SQL Server errors that tell the user where and how
+		/// Throws a ProcessingException if the data is bad. As this is meant for use by SQL Server, generates SQL Server errors that tell the user where and how
 		/// the deserialisation went wrong.
 		/// </summary>
 		/// <param name="sp">Active string parser.</param>
 		public override void FromString(StringParser sp)
 		{
 			if (!sp.PassGeoCode(this.GeometryType))
-				throw new GartaRaException("Expected '" + this.GeometryType + "' in GridZ representation");
+				throw new ProcessingException("Expected '" + this.GeometryType + "' in GridZ representation");
 			if (!sp.Pass("("))
-				throw new GartaRaException("Expected '(' after '" + this.GeometryType + "' in GridZ representation");
+				throw new ProcessingException("Expected '(' after '" + this.GeometryType + "' in GridZ representation");
 
 			// The text form reads the location and the three vectors, separated by commas,
 			// followed by the three counts. ToStringBuilder writes the same layout.
 			if (!_Location.FromString(sp))
-				throw new GartaRaException("Expected location coordinates after ( in GridZ representation");
+				throw new ProcessingException("Expected location coordinates after ( in GridZ representation");
 
 			if (!sp.Pass(","))
-				throw new GartaRaException("Expected ',' after location coordinates in GridZ representation");
+				throw new ProcessingException("Expected ',' after location coordinates in GridZ representation");
 			if (!_Vx.FromString(sp))
-				throw new GartaRaException("Expected coordinates of the X vector after , in GridZ representation");
+				throw new ProcessingException("Expected coordinates of the X vector after , in GridZ representation");
 
 
 			if (!sp.Pass(","))
-				throw new GartaRaException("Expected ',' after X vector coordinates in GridZ representation");
+				throw new ProcessingException("Expected ',' after X vector coordinates in GridZ representation");
 			if (!_Vy.FromString(sp))
-				throw new GartaRaException("Expected coordinates of the Y vector after , in GridZ representation");
+				throw new ProcessingException("Expected coordinates of the Y vector after , in GridZ representation");
 
 			if (!sp.Pass(","))
-				throw new GartaRaException("Expected ',' after Y vector coordinates in GridZ representation");
+				throw new ProcessingException("Expected ',' after Y vector coordinates in GridZ representation");
 			if (!_Vz.FromString(sp))
-				throw new GartaRaException("Expected coordinates of the Z vector after , in GridZ representation");
+				throw new ProcessingException("Expected coordinates of the Z vector after , in GridZ representation");
 
 			if (!sp.Pass(","))
-				throw new GartaRaException("Expected ',' after Z vector coordinates in GridZ representation");
+				throw new ProcessingException("Expected ',' after Z vector coordinates in GridZ representation");
 			if (!sp.PassInt(ref this._NX))
-				throw new GartaRaException("Expected NX as an integer in GridZ representation");
+				throw new ProcessingException("Expected NX as an integer in GridZ representation");
 			if (!sp.PassInt(ref this._NY))
-				throw new GartaRaException("Expected NY as an integer in GridZ representation");
+				throw new ProcessingException("Expected NY as an integer in GridZ representation");
 			if (!sp.PassInt(ref this._NZ))
-				throw new GartaRaException("Expected NZ as an integer in GridZ representation");
+				throw new ProcessingException("Expected NZ as an integer in GridZ representation");
 
 			//mark points as having changed
 			MakeDirty();
@@ -790,7 +790,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <returns></returns>
 		public override bool Hook(double px, double py, PerspectiveTransform tx, double tolerance, HookList list)
 		{
-			TinSurface box = ToSurface3D();
+			TinZ box = ToSurface3D();
 			HookList locList = new HookList();
 			bool b = box.Hook(px, py, tx, tolerance, locList);
 			if (b)
@@ -847,12 +847,12 @@ namespace BrireLix.Spatial.SqlServer
 		/// <summary>
 		/// Converts the grid to a surface.
 		/// </summary>
-		public TinSurface ToSurface3D()
+		public TinZ ToSurface3D()
 		{
 			return EnclosureSurface();
 		}
 
-		private TinSurface EnclosureSurface()
+		private TinZ EnclosureSurface()
 		{
 			return Enclosure();
 		}
@@ -869,9 +869,9 @@ namespace BrireLix.Spatial.SqlServer
 			IGridVariable iGridVariable;
 			iGridVariable = _Variables[_Variables.GetIndex(varName)];
 			if (iGridVariable.ComponentType != typeof(float) && iGridVariable.ComponentType != typeof(double))
-				throw new GartaRaException("GetVariableSurface only operates on variables of type float or double");
+				throw new ProcessingException("GetVariableSurface only operates on variables of type float or double");
 
-			TinSurface tin = new TinSurface();
+			TinZ tin = new TinZ();
 			int[,] vi = new int[_NX, _NY];
 			int v0, v1, v2, v3;
 			int ix, iy, iz;
@@ -965,14 +965,14 @@ namespace BrireLix.Spatial.SqlServer
 			IGridVariable set1, set2;
 			int[,] topTriangles;
 			int[,] bottomTriangles;
-			TinSurface top = new TinSurface();
-			TinSurface bottom = new TinSurface();
+			TinZ top = new TinZ();
+			TinZ bottom = new TinZ();
 
 			set1 = _Variables[_Variables.GetIndex(topVar)];
 			set2 = _Variables[_Variables.GetIndex(bottomVar)];
 			if ((set1.ComponentType != typeof(float) && set1.ComponentType != typeof(double)) ||
 				(set2.ComponentType != typeof(float) && set2.ComponentType != typeof(double)))
-				throw new GartaRaException("GetEnclosedSurface only operates on variables of type float or double");
+				throw new ProcessingException("GetEnclosedSurface only operates on variables of type float or double");
 
 			topTriangles = new int[_NX, _NY];
 			bottomTriangles = new int[_NX, _NY];
@@ -1033,7 +1033,7 @@ namespace BrireLix.Spatial.SqlServer
 			return sf;
 		}
 
-		private void FillSurfacePair<T1, T2>(TinSurface top, TinSurface bottom, T1[,,] set1, T2[,,] set2, int[,] topTriangles, int[,] bottomTriangles) where T1 : IConvertible where T2 : IConvertible
+		private void FillSurfacePair<T1, T2>(TinZ top, TinZ bottom, T1[,,] set1, T2[,,] set2, int[,] topTriangles, int[,] bottomTriangles) where T1 : IConvertible where T2 : IConvertible
 		{
 			int ix, iy;
 			double v1, v2;
@@ -1529,7 +1529,7 @@ namespace BrireLix.Spatial.SqlServer
 			const uint SURFER7_GRID_TAG = 0x44495247;		// ("GRID")
 			const uint SURFER7_DATA_TAG = 0x41544144;		// ("DATA")
 
-			BrireLix.Utility.StreamParser sp;
+			StreamParser sp;
 			GridZ gr = new GridZ();
 			using (FileStream fs = File.OpenRead(fileName))
 			{
@@ -1560,7 +1560,7 @@ namespace BrireLix.Spatial.SqlServer
 							segLength = br.ReadInt32();
 						} while (tag != SURFER7_GRID_TAG);	// grid structure tag
 						if (tag != SURFER7_GRID_TAG)
-							throw new GartaRaException("Grid section not found in Surfer 7 GRD file");
+							throw new ProcessingException("Grid section not found in Surfer 7 GRD file");
 
 						// The grid section length is measured from here, so the data tag is found
 						// even if the section holds more fields than are read here.
@@ -1578,18 +1578,18 @@ namespace BrireLix.Spatial.SqlServer
 						// The section length is checked before seeking, so a corrupt length cannot
 						// move the position past the end of the stream.
 						if (segLength < 0 || next + segLength > br.BaseStream.Length)
-							throw new GartaRaException("Invalid grid section length in Surfer 7 GRD file");
+							throw new ProcessingException("Invalid grid section length in Surfer 7 GRD file");
 						br.BaseStream.Position = next + segLength;
 
 						tag = br.ReadInt32();					// go to the data section to read it
 						segLength = br.ReadInt32();
 						if (tag != SURFER7_DATA_TAG)
-							throw new GartaRaException("Data section not found after grid section in Surfer 7 GRD file");
+							throw new ProcessingException("Data section not found after grid section in Surfer 7 GRD file");
 						// The cell count is checked against the remaining bytes before any storage
 						// is allocated. The product is widened to long so a large header cannot
 						// overflow the check.
 						if (nx < 0 || ny < 0 || (long)nx * ny * sizeof(double) > br.BaseStream.Length - br.BaseStream.Position)
-							throw new GartaRaException("Grid dimensions do not match the data in Surfer 7 GRD file");
+							throw new ProcessingException("Grid dimensions do not match the data in Surfer 7 GRD file");
 						// The counts are set through the properties so that the variable storage
 						// is resized before Add allocates "Data".
 						gr.NX = nx;
@@ -1648,7 +1648,7 @@ namespace BrireLix.Spatial.SqlServer
 							// Each cell takes a four-byte float. The product is widened to long
 							// before it is compared with the remaining length.
 							if (nx < 0 || ny < 0 || (long)nx * ny * sizeof(float) > br.BaseStream.Length - br.BaseStream.Position)
-								throw new GartaRaException("Grid dimensions do not match the data in Surfer 6 GRD file");
+								throw new ProcessingException("Grid dimensions do not match the data in Surfer 6 GRD file");
 							gr.NX = nx;
 							gr.NY = ny;
 							gr.NZ = 1;
@@ -1674,10 +1674,10 @@ namespace BrireLix.Spatial.SqlServer
 
 						//read as 6 ascii
 						br.BaseStream.Position = 0;
-						sp = new BrireLix.Utility.StreamParser(new StreamReader(fs), 512000);
+						sp = new StreamParser(new StreamReader(fs), 512000);
 						if (!sp.Pass("DSAA", false))
 						{
-							throw new GartaRaException("Invalid Surfer 6/7 binary or ascii grid file");
+							throw new ProcessingException("Invalid Surfer 6/7 binary or ascii grid file");
 						}
 						sp.PassLine();
 						int numx = 0, numy = 0;
@@ -1695,7 +1695,7 @@ namespace BrireLix.Spatial.SqlServer
 						// Each text value needs at least one byte, so a cell count larger than the
 						// file length cannot be valid.
 						if (numx < 0 || numy < 0 || (long)numx * numy > fs.Length)
-							throw new GartaRaException("Grid dimensions do not match the data in Surfer ascii grid file");
+							throw new ProcessingException("Grid dimensions do not match the data in Surfer ascii grid file");
 						gr.NX = numx;
 						gr.NY = numy;
 						gr.NZ = 1;
@@ -1794,9 +1794,9 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			int ix, iy;
 			double zbot, zval;
-			TinSurface s = surface.BaseObject() as TinSurface;
+			TinZ s = surface.BaseObject() as TinZ;
 			if (s == null)
-				throw new GartaRaException("Expected a TinZ in Addsurface method");
+				throw new ProcessingException("Expected a TinZ in Addsurface method");
 			System.Collections.Generic.IList<SPoint3D> locs;
 			double[, ,] data;
 			// The facet index has 16 divisions on each axis. It is built once so that each cell's
@@ -1812,7 +1812,7 @@ namespace BrireLix.Spatial.SqlServer
 			// and is rejected.
 			data = iv.RawData as double[, ,];
 			if (data == null)
-				throw new GartaRaException("Existing variable in grid should have double component type");
+				throw new ProcessingException("Existing variable in grid should have double component type");
 
 			double zMin = s.Bounds().Lower.Z;
 			double zMax = s.Bounds().Upper.Z;
@@ -1868,15 +1868,15 @@ namespace BrireLix.Spatial.SqlServer
 		/// </summary>
 		/// <param name="topVarName">Name of variable for top surface.</param>
 		/// <param name="bottomVarName">Name of variable for bottom surface.</param>
-		/// <param name="surface">TinSurface that represents the surface to be added.</param>
+		/// <param name="surface">TinZ that represents the surface to be added.</param>
 		public void AddSurface(String topVarName, String bottomVarName, Geometry surface)
 		{
 			int ix, iy;
 			SPoint3D p, panchor, pnext;
 
-			TinSurface s = surface.BaseObject() as TinSurface;
+			TinZ s = surface.BaseObject() as TinZ;
 			if (s == null)
-				throw new GartaRaException("Expected a TinZ in Addsurface method");
+				throw new ProcessingException("Expected a TinZ in Addsurface method");
 			System.Collections.Generic.IList<SPoint3D> locs;
 			FacetIndexer fi = new FacetIndexer(s.Bounds(), 16, 16, 16);
 			fi.AddSurface(s, true);
@@ -1966,11 +1966,11 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			IGridVariable iGridVariable = _Variables[variableNo];
 			if (iGridVariable.ComponentType != typeof(float) && iGridVariable.ComponentType != typeof(double))
-				throw new GartaRaException("ClearOutsidePerimeter only operates on variables of type float or double");
+				throw new ProcessingException("ClearOutsidePerimeter only operates on variables of type float or double");
 
 			perimeter = perimeter.BaseObject();
 			MultiPolygon mpol = null;
-			TinSurface tin = null;
+			TinZ tin = null;
 			// Every 2D or 3D polygon or line form is reduced to a 2D MultiPolygon. Lines are
 			// closed into polygon rings, and Z values are dropped by Project2D.
 			if (perimeter is Polygon)
@@ -1992,10 +1992,10 @@ namespace BrireLix.Spatial.SqlServer
 					ppol.Add(new Polygon(new LineString[] { ln.Project2D() as LineString }));
 				mpol = ppol;
 			}
-			else if (perimeter is TinSurface)
-				tin = perimeter as TinSurface;
+			else if (perimeter is TinZ)
+				tin = perimeter as TinZ;
 			else
-				throw new GartaRaException("Invalid perimeter Geometry");
+				throw new ProcessingException("Invalid perimeter Geometry");
 
 			if (mpol != null)
 			{
@@ -2097,7 +2097,7 @@ namespace BrireLix.Spatial.SqlServer
 			else if (iv.ComponentType == typeof(byte))
 				(iv as GridVariable<byte>).SetValue((byte)value);
 			else
-				throw new GartaRaException("Invalid variable type for setting numeric value");
+				throw new ProcessingException("Invalid variable type for setting numeric value");
 		}
 		
 		/// <summary>
@@ -2125,7 +2125,7 @@ namespace BrireLix.Spatial.SqlServer
 			else if (iv.ComponentType == typeof(byte))
 				(iv as GridVariable<byte>).SetValue(0);
 			else
-				throw new GartaRaException("Invalid variable type for clearing value");
+				throw new ProcessingException("Invalid variable type for clearing value");
 		}
 		/// <summary>
 		/// Returns a linear index into an array from x,y and z index.
@@ -2253,32 +2253,32 @@ namespace BrireLix.Spatial.SqlServer
 			// processing too.
 			iv.ProgressHandler = this.ProgressHandler;
 			if (iv is GridVariable<double>)
-				(iv as GridVariable<double>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<double>.PointProcessDelegate(delegate(double val,GridVariable<double>.LocationCell loc)
+				(iv as GridVariable<double>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<double>.PointProcessDelegate(delegate(double val,LocationCell loc)
 				{
 					proc(val, new LocationCell { Location = loc.Location, Ix = loc.Ix, Iy = loc.Iy, Iz = loc.Iz, Vx = loc.Vx, Vy = loc.Vy, Vz = loc.Vz});
 				}));
 			else if (iv is GridVariable<decimal>)
-				(iv as GridVariable<decimal>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<decimal>.PointProcessDelegate(delegate(decimal val, GridVariable<decimal>.LocationCell loc)
+				(iv as GridVariable<decimal>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<decimal>.PointProcessDelegate(delegate(decimal val, LocationCell loc)
 				{
 					proc(val, new LocationCell { Location = loc.Location, Ix = loc.Ix, Iy = loc.Iy, Iz = loc.Iz, Vx = loc.Vx, Vy = loc.Vy, Vz = loc.Vz });
 				}));
 			else if (iv is GridVariable<float>)
-				(iv as GridVariable<float>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<float>.PointProcessDelegate(delegate(float val, GridVariable<float>.LocationCell loc)
+				(iv as GridVariable<float>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<float>.PointProcessDelegate(delegate(float val, LocationCell loc)
 				{
 					proc(val, new LocationCell { Location = loc.Location, Ix = loc.Ix, Iy = loc.Iy, Iz = loc.Iz, Vx = loc.Vx, Vy = loc.Vy, Vz = loc.Vz });
 				}));
 			else if (iv is GridVariable<int>)
-				(iv as GridVariable<int>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<int>.PointProcessDelegate(delegate(int val, GridVariable<int>.LocationCell loc)
+				(iv as GridVariable<int>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<int>.PointProcessDelegate(delegate(int val, LocationCell loc)
 				{
 					proc(val, new LocationCell { Location = loc.Location, Ix = loc.Ix, Iy = loc.Iy, Iz = loc.Iz, Vx = loc.Vx, Vy = loc.Vy, Vz = loc.Vz });
 				}));
 			else if (iv is GridVariable<short>)
-				(iv as GridVariable<short>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<short>.PointProcessDelegate(delegate(short val, GridVariable<short>.LocationCell loc)
+				(iv as GridVariable<short>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<short>.PointProcessDelegate(delegate(short val, LocationCell loc)
 				{
 					proc(val, new LocationCell { Location = loc.Location, Ix = loc.Ix, Iy = loc.Iy, Iz = loc.Iz, Vx = loc.Vx, Vy = loc.Vy, Vz = loc.Vz });
 				}));
 			else if (iv is GridVariable<byte>)
-				(iv as GridVariable<byte>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<byte>.PointProcessDelegate(delegate(byte val, GridVariable<byte>.LocationCell loc)
+				(iv as GridVariable<byte>).ProcessPoints(_Location, _Vx, _Vy, _Vz, new GridVariable<byte>.PointProcessDelegate(delegate(byte val, LocationCell loc)
 				{
 					proc(val, new LocationCell { Location = loc.Location, Ix = loc.Ix, Iy = loc.Iy, Iz = loc.Iz, Vx = loc.Vx, Vy = loc.Vy, Vz = loc.Vz });
 				}));
@@ -2888,7 +2888,7 @@ namespace BrireLix.Spatial.SqlServer
 			// The count variable is indexed with the same indices as the grid, so its dimensions
 			// must match exactly.
 			if (cv != null && !ConformsWith(cv))
-				throw new GartaRaException("Count variable does not conform with grid");
+				throw new ProcessingException("Count variable does not conform with grid");
 			//we can search horizontally
 			int i, j, k;
 			List<PointSearchItem> result = new List<PointSearchItem>();
@@ -2978,7 +2978,7 @@ namespace BrireLix.Spatial.SqlServer
 								// is read as a flat list of x y z triples separated by single
 								// spaces.
 								if (g.Contains("("))
-									gp = StringGeometry.Parse(g);
+									gp = Geometry.Parse(g);
 								else
 								{
 									List<SPoint3D> l = new List<SPoint3D>();
@@ -2993,12 +2993,12 @@ namespace BrireLix.Spatial.SqlServer
 										SPoint3D p = new SPoint3D(xx, yy, zz);
 										l.Add(p);
 									}
-									gp = new LineStringZ(l);
+									gp = new LineStringZ(l.ToArray());
 								}
 
 								// The first geometry found is kept as it is. Later ones are
 								// unioned into a copy, so no neighbour's geometry is altered.
-								geoms[i] = geoms[i] == null ? gp : geoms[i].Clone().BaseObject().Union(gp.CanonicalForm().BaseObject());
+								geoms[i] = geoms[i] == null ? gp : geoms[i].Clone().BaseObject().Union(gp.BaseObject());
 							}
 							else
 							{
@@ -3091,7 +3091,7 @@ namespace BrireLix.Spatial.SqlServer
 					// during evaluation.
 					gradeVars[i] = sourceGrid.Variables[gradeVariables[i]] ;
 					if (gradeVars[i] == null)
-						throw new GartaRaException("Grade variable '" + gradeVariables[i] + "' does not exist in grid");
+						throw new ProcessingException("Grade variable '" + gradeVariables[i] + "' does not exist in grid");
 				}
 			}
 

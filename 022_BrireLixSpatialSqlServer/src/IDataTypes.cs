@@ -672,11 +672,7 @@ namespace BrireLix.Spatial.SqlServer
 
 	#region Stope Implementation
 
-	[Serializable]
-	[XmlSchemaProvider("MySchema")]
-	[Description("Stope object")]
-	[SpatialType(IsMining = true)]
-	public class Stope : IBinarySerialize, IXmlSerializable, INullable
+	public partial class Stope : IBinarySerialize, IXmlSerializable, INullable
 	{
 		#region Data Members
 

@@ -23,7 +23,7 @@ namespace BrireLix.Spatial.SqlServer
 
 		protected SPoint2D _Vy;
 
-		private TinSurface _Surface3D;
+		private TinZ _Surface3D;
 
 		private string _ImageType = "";
 
@@ -603,27 +603,27 @@ namespace BrireLix.Spatial.SqlServer
 			return true;
 		}
 
-		public TinSurface ToSurface3D()
+		public TinZ ToSurface3D()
 		{
 			try
 			{
 				// The triangulated surface is built once and cached; position setters call
 				// MakeDirty, so any rebuild after a change relies on the base class.
 				if(_Surface3D == null)
-					_Surface3D = this.MakeSame(BuildTriangulatedSurface()) as TinSurface;
+					_Surface3D = this.MakeSame(BuildTriangulatedSurface()) as TinZ;
 			}
 			catch(SpatialVUException)
 			{
 				// A failure while building yields an empty surface, so hooking simply finds
 				// nothing instead of throwing.
-				_Surface3D = new TinSurface();
+				_Surface3D = new TinZ();
 			}
 			return _Surface3D;
 		}
 
-		private TinSurface BuildTriangulatedSurface()
+		private TinZ BuildTriangulatedSurface()
 		{
-            TinSurface t = new TinSurface();
+            TinZ t = new TinZ();
 
 			SPoint2D p = _Location+_Vx;
 			// The two facets split the parallelogram along the diagonal from base to base+Vx+Vy.
@@ -740,13 +740,6 @@ namespace BrireLix.Spatial.SqlServer
 			return Enclosure().Distance(rhs);
 		}
 
-        public IEnumerable<SPoint2D> Vertices2D
-        {
-			get
-			{
-				return new ExteriorVertices2D(this);
-			}
-        }
         #endregion
         #region CoordTXC
 

@@ -1,18 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using BrireLix.Spatial.LinearEquations;
 
 namespace BrireLix.Spatial.SqlServer
 {
     [Serializable]
-    public sealed class Image3D : BoundedGeometry, IVertexEnumerable, IVertexEditable, IDisposable
+    public sealed partial class Image3D : BoundedGeometry, IVertexEnumerable, IVertexEditable, IDisposable
     {
         private byte[]          _Data;
   	private SPoint3D	_Location;
 		private SPoint3D	_Vx;
         private SPoint3D        _Vy;
-        private TinSurface             _Surface3D;
+        private TinZ             _Surface3D;
         private object                 _Image;
         private string                  _ImageType = "";
         private int                     _Width = -1;
@@ -224,14 +223,14 @@ namespace BrireLix.Spatial.SqlServer
             return new LineStringZ(new SPoint3D[] { _Location, _Location + _Vx, _Location + _Vx + _Vy, _Location + Vy3D, _Location }) { SRID = _SRID };
         }
 
-        public TinSurface Enclosure()
+        public TinZ Enclosure()
         {
-            TinSurface temp=new TinSurface();
+            TinZ temp=new TinZ();
             // The parallelogram is split into two triangles along the diagonal from _Location to
             // the opposite corner _Location + _Vx + _Vy.
             temp.AddFacet(_Location + _Vx, _Location, _Location + _Vx + _Vy);
             temp.AddFacet(_Location + _Vx + _Vy, _Location, _Location + _Vy);
-            return MakeSame(temp) as TinSurface;
+            return MakeSame(temp) as TinZ;
         }
 
         public override void Read(BinaryReader rr)
@@ -507,7 +506,7 @@ namespace BrireLix.Spatial.SqlServer
             return res.BaseObject();
         }
 
-        public TinSurface ToSurface3D()
+        public TinZ ToSurface3D()
         {
             try
             {
@@ -518,12 +517,12 @@ namespace BrireLix.Spatial.SqlServer
             {
                 // A failure caches an empty surface. The build is not retried until a placement
                 // change clears the cache.
-                _Surface3D = new TinSurface();
+                _Surface3D = new TinZ();
             }
             return _Surface3D;
         }
 
-        private TinSurface SurfaceFromEnclosure()
+        private TinZ SurfaceFromEnclosure()
         {
             return Enclosure();
         }

@@ -7,7 +7,6 @@ using System.Text;
 using Microsoft.SqlServer.Server;
 
 using BrireLix.Spatial;
-using BrireLix.Spatial.Native;
 
 namespace BrireLix.Spatial.SqlServer
 {
@@ -292,7 +291,7 @@ namespace BrireLix.Spatial.SqlServer
             int objectNo = 0;
             int trisolationNo = 0;
             int facetNo = 0;
-            TinSurface currentTin = new TinSurface();
+            TinZ currentTin = new TinZ();
             currentTin.SRID = srid;
             while(!parser.End)
             {
@@ -577,7 +576,7 @@ namespace BrireLix.Spatial.SqlServer
 					createCommand += "[" + field.Name.Replace("]", "]]") + "]";
 					createCommand += " ";
 					// Real fields map to SQL real. Every other field type becomes varchar(200).
-					if (field.FieldType == DMBinaryFile.FieldTypeEnum.Real)
+					if (field.FieldType == DMBinaryFile.FieldTypeCode.TypeNumber)
 						createCommand += "real";
 					else
 						createCommand += "varchar(200)";
@@ -601,7 +600,7 @@ namespace BrireLix.Spatial.SqlServer
 				{
 					if (fieldNo > 0)
 						commandText.Append(',');
-					if (dmFile.AccessField(fieldNo).FieldType == DMBinaryFile.FieldTypeEnum.Real)
+					if (dmFile.AccessField(fieldNo).FieldType == DMBinaryFile.FieldTypeCode.TypeNumber)
 					{
 						commandText.Append(NumberFormatter.ToString(dmFile.GetFloatFieldValue(fieldNo)));
 					}
@@ -1253,7 +1252,7 @@ namespace BrireLix.Spatial.SqlServer
         /// Returns the 1-based position of the facet across this edge, or 0 when the edge has no
         /// neighbour and lies on the surface boundary.
         /// </summary>
-        private static int GetTriNumber(TinSurface tin, TinSurface.Edge edge)
+        private static int GetTriNumber(TinZ tin, TinZ.Edge edge)
         {
             if (edge.Other == null)
                 return 0;
@@ -1347,13 +1346,13 @@ namespace BrireLix.Spatial.SqlServer
                     else
                         geom = reader.GetValue(geomField) as Geometry;
 
-                    TinSurface tin = geom as TinSurface;
+                    TinZ tin = geom as TinZ;
                     // Every row must hold a TIN surface or the export stops.
                     if (tin == null)
                         throw new SpatialVUException("Surpac DTM export encountered a geometry that was not a Triangulated surface");
 
                     int baseVertex = vertexCount;
-                    foreach (TinSurface.Vertex vertex in tin.Vertices)
+                    foreach (TinZ.Vertex vertex in tin.Vertices)
                     {
                         stirngWriter.Write(vertexCount.ToString());
                         stirngWriter.Write(", ");
@@ -1370,7 +1369,7 @@ namespace BrireLix.Spatial.SqlServer
                     
                     {
                         int numTris = 1;
-                        foreach(TinSurface.Facet facet in tin.Facets)
+                        foreach(TinZ.Facet facet in tin.Facets)
                         {
                             dtmWriter.Write(numTris.ToString());
                             dtmWriter.Write(", ");

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Text;
 using System.Xml;
-using Gis.Geometries;
 
 namespace BrireLix.Spatial.SqlServer
 {

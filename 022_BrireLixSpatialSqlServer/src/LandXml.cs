@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using System.Xml;
-using Gis.Geometries;
 
 namespace BrireLix.Spatial.SqlServer
 {
@@ -232,7 +231,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			// Construct TIN from surface definition in xml
 
-			TinSurface tin = new TinSurface();
+			TinZ tin = new TinZ();
 			int a;
 			int b;
 			int c;

@@ -114,13 +114,3 @@ return 0;
 }
 }
 }
-sealed class LinkedNode
-{
-internal Int64 Offset;
-internal ChainLink Start;
-internal ChainLink End;
-internal LinkedNode Next;
-public LinkedNode()
-{
-}
-}

@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// Represents a series of coordinates along a curve or within a polygon
 	/// </summary>
 	[Serializable]
-	public sealed class LineString : BoundedGeometry, IVertexEnumerable2D, IVertexEditable, IVertexSnapable
+	public sealed partial class LineString : BoundedGeometry, IVertexEnumerable2D, IVertexEditable, IVertexSnapable
 	{
 		#region Member variables
 
@@ -1259,13 +1259,13 @@ namespace BrireLix.Spatial.SqlServer
 					// Each segment is yielded as a vertex pair. A final degenerate pair holds the
 					// last vertex so it can be snapped to on its own.
 					yield return new SPoint3D[]{
-						LineVertices[ j ],
-						LineVertices[ j + 1 ]
+						LineVertices[ j ].Project3D(),
+						LineVertices[ j + 1 ].Project3D()
                 };
 				}
 				yield return new SPoint3D[]{
-					LineVertices[ LineVertices.Count - 1 ],
-					LineVertices[ LineVertices.Count - 1 ]
+					LineVertices[ LineVertices.Count - 1 ].Project3D(),
+					LineVertices[ LineVertices.Count - 1 ].Project3D()
 				};
 			}
 		}
@@ -1553,10 +1553,10 @@ namespace BrireLix.Spatial.SqlServer
 				 return MakeSame( new LineStringZ( LineVertices[ 0 ].Project3D() + d2, LineVertices[ 0 ].Project3D() + d1 ) );
 			if ( VertexCount == 0 )
 				return Geometry.Null;
-			TinSurface tin = new TinSurface();
+			TinZ tin = new TinZ();
 			tin.Vertices.Bounds = Bounds();
-			List<TinSurface.Vertex> toppers = new List<TinSurface.Vertex>();
-			List<TinSurface.Vertex> bottoms = new List<TinSurface.Vertex>();
+			List<TinZ.Vertex> toppers = new List<TinZ.Vertex>();
+			List<TinZ.Vertex> bottoms = new List<TinZ.Vertex>();
 			// Each vertex adds one top and one bottom vertex, so toppers[i] and bottoms[i] stay
 			// paired by index in the facet loop below.
 			foreach ( var ppp in LineVertices ) {
@@ -1801,8 +1801,8 @@ namespace BrireLix.Spatial.SqlServer
 		private IEnumerable<SPoint3D> Vertices3D()
 		{
 			for ( int i = 0; i < LineVertices.Count - 1; i++ )
-				yield return LineVertices[ i ];
-			yield return LineVertices[ LineVertices.Count - 1 ];
+				yield return LineVertices[ i ].Project3D();
+			yield return LineVertices[ LineVertices.Count - 1 ].Project3D();
 		}
 
 

@@ -578,9 +578,9 @@ namespace BrireLix.Spatial.SqlServer
         public override Geometry Intersection(Geometry rhs)
         {
             rhs = rhs.TransformCoordinates(SRID);
-            // This compares exact types; subclasses of TinSurface fall through to the final else
+            // This compares exact types; subclasses of TinZ fall through to the final else
             // and give an empty geometry.
-            if (rhs.GetType() == typeof(TinSurface))
+            if (rhs.GetType() == typeof(TinZ))
             {
                 return rhs.Intersection(this);
             }
@@ -675,11 +675,11 @@ namespace BrireLix.Spatial.SqlServer
         public override Geometry Difference(Geometry rhs)
         {
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 // The facet index spans only this line's bounds, using an 8x8x8 grid.
                 FacetIndexer fi = new FacetIndexer(Bounds(), 8, 8, 8);
-                fi.AddSurface(rhs as TinSurface, true);
+                fi.AddSurface(rhs as TinZ, true);
                 IList<SPoint3D> intersections;
                 LineStringZ path, difference;
                 MultiLineStringZ result;
@@ -844,7 +844,7 @@ namespace BrireLix.Spatial.SqlServer
         public override int Intersects(Geometry rhs)
         {
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 return rhs.Intersects(this);
             }
@@ -921,9 +921,9 @@ namespace BrireLix.Spatial.SqlServer
         public override string Relation(Geometry rhs)
         {
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
-                return (rhs as TinSurface).Relation(this);
+                return (rhs as TinZ).Relation(this);
             }
             else if (rhs.GetType() == typeof(LineStringZ))
             {
@@ -958,9 +958,9 @@ namespace BrireLix.Spatial.SqlServer
         public override double Distance(Geometry rhs)
         {
             rhs = rhs.BaseObject().TransformCoordinates(SRID);
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
-                return(rhs as TinSurface).Distance(this);
+                return(rhs as TinZ).Distance(this);
             }
             else if (rhs.GetType() == typeof(LineStringZ))
             {
@@ -1732,11 +1732,11 @@ namespace BrireLix.Spatial.SqlServer
             {
                 return Geometry.Null;
             }
-            TinSurface tin = new TinSurface();
+            TinZ tin = new TinZ();
             tin.Vertices.Bounds = Bounds();
-            List<TinSurface.Vertex> topVertices, botVertices;
-            topVertices = new List<TinSurface.Vertex>();
-            botVertices = new List<TinSurface.Vertex>();
+            List<TinZ.Vertex> topVertices, botVertices;
+            topVertices = new List<TinZ.Vertex>();
+            botVertices = new List<TinZ.Vertex>();
             //Add vertices
             foreach (SPoint3D p in LineVertices)
             {
@@ -2652,6 +2652,16 @@ namespace BrireLix.Spatial.SqlServer
             public RoadParameters()
             {
             }
+
+            // Blend weights for InterpolateBetween: the second line's weight rises linearly from 0 to 1
+            // over the first fade fraction of the run and the first line's weight is its complement.
+            static double Fade(double t, double fade) { return fade <= 0 ? 1.0 : Math.Min(1.0, t / fade); }
+            public Func<double, double> ProjectBenchToFaceDoll { get { return t => 1.0 - Fade(t, InsideFade); } }
+            public Func<double, double> ProjectDollToCrest { get { return t => Fade(t, InsideFade); } }
+            public Func<double, double> ProjectBenchToCrestDoll { get { return t => 1.0 - Fade(t, OutsideFade); } }
+            public Func<double, double> ProjectFaceToDoll { get { return t => Fade(t, OutsideFade); } }
+            public Func<double, double> BenchToCrestDollar { get { return t => 1.0 - Fade(t, InsideFade); } }
+            public Func<double, double> DollarToFace { get { return t => Fade(t, InsideFade); } }
         }
     }
 }

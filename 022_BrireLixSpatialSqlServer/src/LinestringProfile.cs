@@ -6,7 +6,7 @@ namespace BrireLix.Spatial.SqlServer
     /// Measures positions along a polyline by both 3D length and horizontal length, with one
     /// SegmentProfile per pair of consecutive points.
     /// </summary>
-    public class LinestringProfile
+    public partial class LinestringProfile
     {
         private IList<SPoint3D> points;
         private List<SegmentProfile> segments = new List<SegmentProfile>();

@@ -180,9 +180,9 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
-        internal TinSurface ReadTinFromText(StreamParser sin)
+        internal TinZ ReadTinFromText(StreamParser sin)
         {
-            TinSurface model = new TinSurface();
+            TinZ model = new TinZ();
 
             sin.PassLine();
 
@@ -256,9 +256,9 @@ namespace BrireLix.Spatial.SqlServer
             return model;
         }
 
-        internal TinSurface ReadTinFromBinary(BinaryReader br, int offsTable)
+        internal TinZ ReadTinFromBinary(BinaryReader br, int offsTable)
         {
-            TinSurface model = new TinSurface();
+            TinZ model = new TinZ();
 
             br.BaseStream.Position = offsTable;
             int nPoint = br.ReadInt32();
@@ -311,7 +311,7 @@ namespace BrireLix.Spatial.SqlServer
             return model;
         }
 
-        public TinSurface LoadDTM(Stream str)
+        public TinZ LoadDTM(Stream str)
         {
             long pos = str.Position;
             int b = str.ReadByte();
@@ -335,7 +335,7 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
-        public TinSurface LoadDTM(string filename)
+        public TinZ LoadDTM(string filename)
         {
             using (FileStream str = File.OpenRead(filename))
             {

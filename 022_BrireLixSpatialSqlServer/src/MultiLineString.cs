@@ -13,7 +13,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// Summary description for MultiLineString.
 	/// </summary>
 	[Serializable]
-	public sealed class MultiLineString : GeometryCollection, IVertexEnumerable2D, IVertexEditable, IVertexSnapable
+	public sealed partial class MultiLineString : GeometryCollection, IVertexEnumerable2D, IVertexEditable, IVertexSnapable
 	{
 		#region Constructors
 
@@ -889,11 +889,6 @@ namespace BrireLix.Spatial.SqlServer
 
 
 		#region IVertexEnumerable2D Members
-
-		public System.Collections.Generic.IEnumerable<SPoint2D> Vertices2D
-		{
-			get { return GetVertices2D(); }
-		}
 
 		#endregion
 

@@ -9,7 +9,7 @@ namespace BrireLix.Spatial.SqlServer
     /// Summary description for MultiLineString.
     /// </summary>
     [Serializable]
-    public class MultiLineStringZ : GeometryCollection, IVertexEnumerable, IVertexEditable, IVertexSnapable
+    public partial class MultiLineStringZ : GeometryCollection, IVertexEnumerable, IVertexEditable, IVertexSnapable
     {
         /// <summary>
         /// Construct a null geometry.
@@ -503,11 +503,11 @@ namespace BrireLix.Spatial.SqlServer
             // compared.
             rhs = rhs.TransformCoordinates(SRID);
 
-            // Subclasses of TinSurface handle the operation themselves, with this collection as
+            // Subclasses of TinZ handle the operation themselves, with this collection as
             // the argument.
-            if (rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
-                return (rhs as TinSurface).Intersection(this);
+                return (rhs as TinZ).Intersection(this);
             }
             else if (rhs.GetType() == typeof(LineStringZ))
             {
@@ -666,12 +666,12 @@ namespace BrireLix.Spatial.SqlServer
         {
             rhs = rhs.TransformCoordinates(SRID);
 
-            if (rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 // Facets of the surface are indexed in an 8×8×8 grid over this geometry's bounds,
                 // so each segment is tested only against nearby facets.
                 FacetIndexer fi = new FacetIndexer(this.Bounds(), 8, 8, 8);
-                fi.AddSurface(rhs as TinSurface, true);
+                fi.AddSurface(rhs as TinZ, true);
                 MultiLineStringZ ths = this;
                 MultiLineStringZ result = new MultiLineStringZ();
                 LineStringZ ls = new LineStringZ();
@@ -906,7 +906,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             rhs = rhs.TransformCoordinates(SRID);
 
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 return rhs.Intersects(this);
             }
@@ -1022,9 +1022,9 @@ namespace BrireLix.Spatial.SqlServer
         {
             rhs = rhs.TransformCoordinates(SRID);
 
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
-                return (rhs as TinSurface).Relation(this);
+                return (rhs as TinZ).Relation(this);
             }
             else if (rhs.GetType() == typeof(LineStringZ))
             {
@@ -1062,9 +1062,9 @@ namespace BrireLix.Spatial.SqlServer
         {
             rhs = rhs.BaseObject().TransformCoordinates(SRID);
 
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
-                return (rhs as TinSurface).Distance(this);
+                return (rhs as TinZ).Distance(this);
             }
             else if (rhs.GetType() == typeof(LineStringZ))
             {

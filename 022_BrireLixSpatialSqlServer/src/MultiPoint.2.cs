@@ -9,14 +9,13 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// Represents a collection of SQL Points that have no particular topological order
     /// </summary>
-    [Serializable]
     public sealed partial class MultiPoint : GeometryCollection, IVertexEnumerable2D, IVertexSnapable, IVertexEnumerable
     {
         /// <summary>
         /// Each point becomes its own one-vertex sequence, so callers see one group per point
         /// rather than a single flat run of vertices.
         /// </summary>
-        public override IEnumerable<IEnumerable<SPoint3D>> GetVertices3D()
+        public IEnumerable<IEnumerable<SPoint3D>> GetVertices3D()
         {
             foreach (Point pnt in _Objects)
             {
@@ -48,7 +47,7 @@ namespace BrireLix.Spatial.SqlServer
                 yield break;
 
             Polygon clipPolygon = boundary.BaseObject() as Polygon;
-            TinSurface tin = TinSurface.BuildFromPoints(this.Project3D(), new SPoint3D(0d, 0d, -1d));
+            TinZ tin = TinZ.BuildFromPoints(this.Project3D(), new SPoint3D(0d, 0d, -1d));
 
             // A zero extent means no size was given; one tenth of the triangulation bounds size is
             // used instead.
@@ -59,7 +58,7 @@ namespace BrireLix.Spatial.SqlServer
             if (clipPolygon != null)
                 boundarySize = clipPolygon.Bounds().Size();
 
-            foreach (TinSurface.Vertex vertex in tin.Vertices)
+            foreach (TinZ.Vertex vertex in tin.Vertices)
             {
                 // Vertices on the triangulation hull have no edge on their outer side, so extra
                 // bisectors are taken from facets whose opposite edge lies on the hull.
@@ -67,9 +66,9 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     Geometry cell = null;
                     int count = 0;
-                    foreach (TinSurface.Edge edge in vertex.Edges)
+                    foreach (TinZ.Edge edge in vertex.Edges)
                     {
-                        TinSurface.Vertex other = edge.Vertex2;
+                        TinZ.Vertex other = edge.Vertex2;
                         Polygon halfPlane = CreateSegmentPolygon(vertex.Position.Project(), other.Position.Project(), boundarySize);
                         if (cell == null)
                             cell = halfPlane;
@@ -77,13 +76,13 @@ namespace BrireLix.Spatial.SqlServer
                             cell = cell.Intersection(halfPlane);
                         count++;
 
-                        TinSurface.Facet facet = edge.Facet;
+                        TinZ.Facet facet = edge.Facet;
                         if (facet != null)
                         {
                             // The edge facing the neighbour is on the hull when it has no twin or
                             // its twin has no facet; its far end is then added as another
                             // neighbour.
-                            TinSurface.Edge opposite = facet.OppositeEdge(other);
+                            TinZ.Edge opposite = facet.OppositeEdge(other);
                             if (opposite.Other == null || opposite.Other.Facet == null)
                             {
                                 other = opposite.Vertex1 == vertex ? opposite.Vertex2 : opposite.Vertex1;
@@ -132,9 +131,9 @@ namespace BrireLix.Spatial.SqlServer
                     // Interior cells intersect one half-plane per edge, sized by interiorSize
                     // rather than boundarySize.
                     Geometry cell = null;
-                    foreach (TinSurface.Edge edge in vertex.Edges)
+                    foreach (TinZ.Edge edge in vertex.Edges)
                     {
-                        TinSurface.Vertex other = edge.Vertex2;
+                        TinZ.Vertex other = edge.Vertex2;
                         if (cell == null)
                             cell = CreateSegmentPolygon(vertex.Position.Project(), other.Position.Project(), interiorSize);
                         else

@@ -13,7 +13,7 @@ namespace BrireLix.Spatial.SqlServer
     /// A set of (x,y) coordinate pairs.
     /// </summary>
     [Serializable]
-    public sealed class MultiPoint : 
+    public sealed partial class MultiPoint : 
         GeometryCollection,
         IVertexEnumerable2D,
         IVertexSnapable,
@@ -778,10 +778,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 // The enumerable reads the live list through the delegate, so points removed or
                 // added later change what is enumerated.
-                return new Simple2DEnumerable ( _Objects.Count, delegate(int index)
-                    {
-                    return (_Objects[index] as Point)._Point;
-                    });
+                return GetVertices2D();
             }
         }
 
@@ -858,10 +855,7 @@ namespace BrireLix.Spatial.SqlServer
             get
             {
                 // Each 2D point is lifted to 3D, one vertex per point.
-                return new SimpleVertexEnumerator3(this.VertexCount, delegate(int index)
-                {
-                    Point pt = _Objects[index] as Point;
-                    return pt._Point.Project3D();});
+                return GetVertices3D();
                 
             }
         }
@@ -897,11 +891,7 @@ namespace BrireLix.Spatial.SqlServer
         /// <returns>A geometry corresponding to each point defined</returns>
         public IEnumerable<Geometry> Voronoi(Geometry BoundingPolygon, double maxInternalCellSize = 0.0, double maxExternalCellSize = 0.0)
         {
-            List<SPoint2D> points = new List<SPoint2D>();
-            foreach (Point pt in _Objects)
-                points.Add(pt._Point);
-
-            return GeometryOps.Voronoi(points, BoundingPolygon);
+            return VoronoiPolygons(BoundingPolygon, maxExternalCellSize, maxInternalCellSize);
          }
 
         Polygon CreateSegmentPolygon(SPoint2D a, SPoint2D b, double siz)

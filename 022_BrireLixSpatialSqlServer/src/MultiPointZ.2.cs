@@ -6,7 +6,6 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// Represents a collection of SQL Points in 3D that have no particular topological order
     /// </summary>
-    [Serializable]
     public sealed partial class MultiPointZ : GeometryCollection, IVertexEnumerable, IVertexSnapable
     {
         /// <summary>

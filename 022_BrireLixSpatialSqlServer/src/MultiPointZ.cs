@@ -8,7 +8,7 @@ namespace BrireLix.Spatial.SqlServer {
     /// A collection of points
     /// </summary>
     [Serializable()]
-    public sealed class MultiPointZ : GeometryCollection, IVertexEnumerable, IVertexSnapable
+    public sealed partial class MultiPointZ : GeometryCollection, IVertexEnumerable, IVertexSnapable
     {
         #region Constructors
         /// <summary>
@@ -623,10 +623,10 @@ namespace BrireLix.Spatial.SqlServer {
             // rhs is brought into this SRID first so that the coordinate comparisons are
             // meaningful.
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 FacetIndexer fi = new FacetIndexer(Bounds(), 8, 8, 8);
-                fi.AddSurface(rhs as TinSurface, true);
+                fi.AddSurface(rhs as TinZ, true);
 
                 // return the points of ours that are inside Give object...
                 MultiPointZ res = new MultiPointZ();
@@ -706,10 +706,10 @@ namespace BrireLix.Spatial.SqlServer {
         public override Geometry Difference(Geometry rhs)
         {
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 FacetIndexer fi = new FacetIndexer(Bounds(), 8, 8, 8);
-                fi.AddSurface(rhs as TinSurface, true);
+                fi.AddSurface(rhs as TinZ, true);
 
                 // return the points of ours that are outside the given object...
                 MultiPoint res = new MultiPoint();
@@ -810,7 +810,7 @@ namespace BrireLix.Spatial.SqlServer {
 
                 return MakeSame(ret);
             }
-            else if (rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            else if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 // Difference must return a MultiPointZ for these types; other types give null
                 // here.
@@ -921,14 +921,14 @@ namespace BrireLix.Spatial.SqlServer {
         /// <summary>
         /// Returns true if any point in one MultiPointZ intersects
         /// another MultiPointZ otherwise false.
-        /// TinSurface, LineStringZ and MultiLineStringZ are delegated to the rhs.
+        /// TinZ, LineStringZ and MultiLineStringZ are delegated to the rhs.
         /// </summary>
         /// <param name="rhs"></param>
         /// <returns></returns>
         public override int Intersects(Geometry rhs) {
             rhs = rhs.TransformCoordinates(SRID);
             // Surfaces and lines are handled by the rhs, which knows its own geometry.
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface))) {
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ))) {
                 return rhs.Intersects(this);
             }
             if (rhs.GetType() == typeof(LineStringZ)) {
@@ -972,7 +972,7 @@ namespace BrireLix.Spatial.SqlServer {
                 if (ContainsPoint((rhs as PointZ)._Point3D)) {
                     return 1;
                 }
-            } else if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface))) {
+            } else if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ))) {
                 // A point set cannot contain a surface or a line.
                 return 0;
             } else if (rhs.GetType() == typeof(LineStringZ)) {
@@ -994,7 +994,7 @@ namespace BrireLix.Spatial.SqlServer {
         }
         public override string Relation(Geometry rhs) {
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface))) {
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ))) {
                 // The rhs computes the relation with itself first, so the matrix is transposed to
                 // put this set first.
                 return new GeometryRelation(rhs.Relation(this)).Transpose().ToString();
@@ -1031,8 +1031,8 @@ namespace BrireLix.Spatial.SqlServer {
         /// <returns></returns>
         public override double Distance(Geometry rhs) {
             rhs = rhs.BaseObject().TransformCoordinates(SRID);
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface))) {
-                TinSurface t = rhs as TinSurface;
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ))) {
+                TinZ t = rhs as TinZ;
                 return t.Distance(this);
             }
             if (rhs.GetType() == typeof(LineStringZ)) {

@@ -7,14 +7,13 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     ///     Contains a collection of SQLPolygons
     /// </summary>
-    [Serializable]
     public sealed partial class MultiPolygon : GeometryCollection, IVertexEnumerable2D, IVertexSnapable, IVertexEditable
     {
         /// <summary>
         /// Each ring is its own sequence: the exterior ring first, then that polygon's interior
         /// rings, polygon by polygon.
         /// </summary>
-        public override IEnumerable<IEnumerable<SPoint3D>> GetVertices3D()
+        public IEnumerable<IEnumerable<SPoint3D>> GetVertices3D()
         {
             foreach (Polygon p in _Objects)
             {
@@ -27,7 +26,7 @@ namespace BrireLix.Spatial.SqlServer
         /// <summary>
         /// The 2D vertices are projected to 3D, one per vertex, in ring order.
         /// </summary>
-        private static IEnumerable<SPoint3D> EnumerateVertices3D(LineString line)
+        internal static IEnumerable<SPoint3D> EnumerateVertices3D(LineString line)
         {
             foreach (SPoint2D pnt in line.LineVertices)
                 yield return pnt.Project3D();

@@ -1243,7 +1243,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			get 
 			{ 
-				return new PolygonVertexEnumerator(-2){emi=this};
+				return GetVertices2D();
 			}
 		}
 		
@@ -1331,7 +1331,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             get
             {
-                return new PolygonRingSourceEnumerator(-2){elr = this}; 
+                return GetVertices3D();
             }
         }
 
@@ -1564,11 +1564,9 @@ namespace BrireLix.Spatial.SqlServer
                 ring = m3;
                 interiorPoint = m3.InteriorPoint();
             }
-        }
-            
-        internal static IEnumerable<SPoint3D> EnumerateVertices3D(LineString m1)
-        {
-            return new LineVertex3DEnumerator(-2){emc=m1};
+            public LineString eln() { return ring; }
+            internal override LineString NestingRing { get { return ring; } }
+            internal override SPoint2D NestingPoint { get { return interiorPoint; } }
         }
             
         private sealed class StartPointComparer : IComparer<Geometry>

@@ -6,13 +6,12 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     ///     Contains a collection of SQLPolygons
     /// </summary>
-    [Serializable]
     public partial class MultiPolygonZ : GeometryCollection, IVertexEnumerable, IVertexSnapable, IVertexEditable
     {
         /// <summary>
         /// Each ring's vertices are returned as they are, exterior ring first, then interior rings.
         /// </summary>
-        public override IEnumerable<IEnumerable<SPoint3D>> GetVertices3D()
+        public IEnumerable<IEnumerable<SPoint3D>> GetVertices3D()
         {
             foreach (PolygonZ p in _Objects)
             {
@@ -25,7 +24,7 @@ namespace BrireLix.Spatial.SqlServer
         /// <summary>
         /// This is a flat sequence in the same order, with ring boundaries lost.
         /// </summary>
-        public override IEnumerable<SPoint3D> LineVertices()
+        public IEnumerable<SPoint3D> LineVertices()
         {
             foreach (PolygonZ p in _Objects)
             {

@@ -669,11 +669,11 @@ namespace BrireLix.Spatial.SqlServer
         }
         public override Geometry ToSurface()
         {
-            TinSurface res = new TinSurface();
-            List<TinSurface> tlist = new List<TinSurface>();
+            TinZ res = new TinZ();
+            List<TinZ> tlist = new List<TinZ>();
             foreach (PolygonZ poly in _Objects)
             {
-                tlist.Add(poly.ToSurface() as TinSurface);
+                tlist.Add(poly.ToSurface() as TinZ);
             }
             res.MergWithList(tlist);
             return MakeSame(res);
@@ -778,13 +778,17 @@ namespace BrireLix.Spatial.SqlServer
                 projectedRing = leftToRight;
                 interiorPoint = leftToRight.InteriorPoint();
             }
+            public LineString enr() { return projectedRing; }
+            public LineStringZ gnc() { return originalRing; }
+            internal override LineString NestingRing { get { return projectedRing; } }
+            internal override SPoint2D NestingPoint { get { return interiorPoint; } }
         }
 
         public IEnumerable<SPoint3D> Vertices
         {
             get
             {
-                return new PolygonZVertexEnumerator(-2) { emv = this };
+                return LineVertices();
             }
         }
 
@@ -873,7 +877,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             get
             {
-                return new PolygonZRingSourceEnumerator(-2) { eni = this };
+                return GetVertices3D();
             }
         }
 

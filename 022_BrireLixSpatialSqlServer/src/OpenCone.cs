@@ -9,7 +9,7 @@ namespace BrireLix.Spatial.SqlServer
   /// a circle at the top, and a single vertex at the small side of the cone.
   /// </summary>
   [Serializable]
-  public sealed class OpenCone : TinSurface
+  public sealed class OpenCone : TinZ
   {
 
     private SPoint3D _BasePoint;

@@ -598,7 +598,7 @@ namespace BrireLix.Spatial.SqlServer
 						{
 							// Unquoted mode is what ValueString uses, matching the unquoted text
 							// it writes.
-							temp = sp.PassString();
+							temp = sp.PassString('\0');
 						}
 
 						value = temp;

@@ -503,8 +503,10 @@ namespace BrireLix.Spatial.SqlServer
         {
 
             MAX_TOSTRING_SIZE = 1000;
-            TOLERANCE2D = 0.001;
-            TOLERANCE3D = 0.00000001;
+            // The defaults of the other copy of this class (Parameters.2.cs): the edge indexers merge
+            // vertices closer than TOLERANCE2D * 10000 in their unit square, so 0.001 merged them all.
+            TOLERANCE2D = 1E-09;
+            TOLERANCE3D = 1E-06;
             ARC_LINE_SEGMENT_COUNT = 32;
             BUFFER_ARC_LINE_SEGMENT_COUNT = 32;
 

@@ -428,15 +428,15 @@ namespace BrireLix.Spatial.SqlServer
             }
             // The surface is triangulated from the ring, crests, inner toes and road edges along
             // +Z.
-            TinSurface ts = Geometry.BuildTin(gc, SPoint3D.ZAxis) as TinSurface;
+            TinZ ts = Geometry.BuildTin(gc, SPoint3D.ZAxis) as TinZ;
 
             // Capping flips the axis to -Z and triangulates only the last crest. This needs at
             // least one bench, because the index is Count - 1 and an empty set throws.
             if (close)
             {
-                TinSurface final = Geometry.BuildTin(
+                TinZ final = Geometry.BuildTin(
                     new GeometryCollection(new Geometry[] { benches[benches.Count - 1].Crest }), SPoint3D.ZAxis * -1)
-                    as TinSurface;
+                    as TinZ;
                 ts.MergWith(final);
             }
             return ts;

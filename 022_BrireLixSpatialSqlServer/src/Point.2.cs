@@ -10,7 +10,6 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     ///     Represents a simple point geometry
     /// </summary>
-    [Serializable]
     public sealed partial class Point : Geometry, IVertexEnumerable2D, IVertexSnapable, IVertexEditable
     {
         /// <summary>

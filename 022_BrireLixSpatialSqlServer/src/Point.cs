@@ -4,7 +4,6 @@ using System.IO;
 using System.Collections.Generic;
 
 using BrireLix.Spatial;
-using BrireLix.Projections;
 
 namespace BrireLix.Spatial.SqlServer
 {
@@ -12,7 +11,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// A spatial abstraction for a 2D point.
 	/// </summary>
 	[Serializable]
-    public sealed class Point:Geometry
+    public sealed partial class Point:Geometry
         , IVertexEnumerable2D
         , IVertexSnapable
 		, IVertexEditable

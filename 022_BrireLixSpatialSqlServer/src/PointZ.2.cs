@@ -6,7 +6,6 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     ///     Represents a simple point geometry
     /// </summary>
-    [Serializable]
     public sealed partial class PointZ : Geometry, ILocatable, IVertexEnumerable, IVertexSnapable, IVertexEditable
     {
         /// <summary>

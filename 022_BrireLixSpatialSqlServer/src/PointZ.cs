@@ -9,7 +9,7 @@ namespace BrireLix.Spatial.SqlServer
     /// 3D point geometry
     /// </summary>
     [Serializable()]
-    public sealed class PointZ : Geometry,ILocatable,IVertexEnumerable,IVertexSnapable,IVertexEditable
+    public sealed partial class PointZ : Geometry,ILocatable,IVertexEnumerable,IVertexSnapable,IVertexEditable
     {
         internal SPoint3D _Point3D;
 
@@ -230,9 +230,9 @@ namespace BrireLix.Spatial.SqlServer
             // comparison below uses one coordinate system.
             rhs = rhs.TransformCoordinates(SRID);
             Type type = rhs.GetType();
-            // Surface types answer the intersection themselves, and only subclasses of TinSurface
+            // Surface types answer the intersection themselves, and only subclasses of TinZ
             // are tested here.
-            if (type.IsSubclassOf(typeof(TinSurface)))
+            if (type.IsSubclassOf(typeof(TinZ)))
                 return rhs.Intersection(this);
             else if (type == typeof(LineStringZ))
             {
@@ -264,7 +264,7 @@ namespace BrireLix.Spatial.SqlServer
                 PointZ pi = rhs as PointZ;
                 // Two points count as intersecting when they lie within the 3D tolerance of each
                 // other.
-                if (pi._Point3D.PracticallyEqual(this._Point3D, Algorithms.Parameters.TheParameters.TOLERANCE3D))
+                if (pi._Point3D.PracticallyEqual(this._Point3D, Parameters.TheParameters.TOLERANCE3D))
                     return Clone();
                 else return MakeSame(new Geometry());
             }
@@ -320,8 +320,8 @@ namespace BrireLix.Spatial.SqlServer
         {
             rhs = rhs.TransformCoordinates(SRID);
             Type type = rhs.GetType();
-            if (type == typeof(TinSurface)
-                || type.IsSubclassOf(typeof(TinSurface)))
+            if (type == typeof(TinZ)
+                || type.IsSubclassOf(typeof(TinZ)))
                 return rhs.SymmetricDifference(this);
             else if (type == typeof(LineStringZ))
                 return rhs.SymmetricDifference(this);
@@ -371,7 +371,7 @@ namespace BrireLix.Spatial.SqlServer
             PointZ og = rhs as PointZ;
 
             // This equality uses the 2D tolerance against the full 3D distance.
-            if (_Point3D.DistanceTo(og._Point3D) > Algorithms.Parameters.TheParameters.TOLERANCE2D)
+            if (_Point3D.DistanceTo(og._Point3D) > Parameters.TheParameters.TOLERANCE2D)
                 return 0;
             return 1;
         }
@@ -388,8 +388,8 @@ namespace BrireLix.Spatial.SqlServer
         {
             rhs = rhs.TransformCoordinates(SRID);
             Type type = rhs.GetType();
-            if (type == typeof(TinSurface)
-                || type.IsSubclassOf(typeof(TinSurface)))
+            if (type == typeof(TinZ)
+                || type.IsSubclassOf(typeof(TinZ)))
                 return rhs.Contains(this);
             else if (type == typeof(LineStringZ))
                 return rhs.Contains(this);
@@ -413,8 +413,8 @@ namespace BrireLix.Spatial.SqlServer
         {
             rhs = rhs.TransformCoordinates(SRID);
             Type type = rhs.GetType();
-            if (type == typeof(TinSurface)
-                || type.IsSubclassOf(typeof(TinSurface)))
+            if (type == typeof(TinZ)
+                || type.IsSubclassOf(typeof(TinZ)))
                 return rhs.Intersects(this);
             else if (type == typeof(LineStringZ))
                 return rhs.Intersects(this);
@@ -446,8 +446,8 @@ namespace BrireLix.Spatial.SqlServer
         {
             rhs = rhs.TransformCoordinates(SRID);
             Type type = rhs.GetType();
-            if (type == typeof(TinSurface)
-                || type.IsSubclassOf(typeof(TinSurface)))
+            if (type == typeof(TinZ)
+                || type.IsSubclassOf(typeof(TinZ)))
                 return new GeometryRelation(rhs.Relation(this)).Transpose().ToString();
             else if (type == typeof(LineStringZ))
                 return new GeometryRelation(rhs.Relation(this)).Transpose().ToString();
@@ -480,9 +480,9 @@ namespace BrireLix.Spatial.SqlServer
             rhs = rhs.BaseObject().TransformCoordinates(SRID);
 
             Type type = rhs.GetType();
-            if (type == typeof(TinSurface)
-                || type.IsSubclassOf(typeof(TinSurface)))
-                return (rhs as TinSurface).Distance(this);
+            if (type == typeof(TinZ)
+                || type.IsSubclassOf(typeof(TinZ)))
+                return (rhs as TinZ).Distance(this);
             else if (type == typeof(LineStringZ))
                 return rhs.Distance(this);
             else if (type == typeof(MultiLineStringZ))

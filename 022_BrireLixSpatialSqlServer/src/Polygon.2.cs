@@ -10,7 +10,6 @@ namespace BrireLix.Spatial.SqlServer;
 /// <summary>
 /// A polygon object
 /// </summary>
-[Serializable]
 public sealed partial class Polygon : BoundedGeometry, IVertexEnumerable2D, IVertexSnapable, IVertexEditable
 {
     /// <summary>
@@ -39,12 +38,6 @@ public sealed partial class Polygon : BoundedGeometry, IVertexEnumerable2D, IVer
             foreach (var ring in _InteriorRings)
                 yield return LineVertices3D(ring);
         }
-    }
-
-    static IEnumerable<SPoint3D> LineVertices3D(LineString line)
-    {
-        foreach (var vertex in line.LineVertices)
-            yield return vertex.Project3D();
     }
 
 }

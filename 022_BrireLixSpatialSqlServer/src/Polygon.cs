@@ -6,8 +6,6 @@ using System.Data.SqlTypes;
 using System.Runtime.InteropServices;
 using Ionic.Zlib;
 using BrireLix.Algorithms;
-using BrireLix.Algorithms.Models;
-using BrireLix.Algorithms.Triangulation;
 
 // The basic definition of the Polygon.
 // Allows holes.
@@ -16,12 +14,12 @@ using BrireLix.Algorithms.Triangulation;
 namespace BrireLix.Spatial.SqlServer
 {
     [Serializable]
-    public sealed class Polygon : BoundedGeometry, IVertexEnumerable2D, IVertexSnapable, IVertexEditable
+    public sealed partial class Polygon : BoundedGeometry, IVertexEnumerable2D, IVertexSnapable, IVertexEditable
     {
         internal LineString _ExteriorRing = new LineString();
         internal List<LineString> _InteriorRings = new List<LineString>();
 
-        private TinSurface _Surface3D;
+        private TinZ _Surface3D;
 
         private const double TriangulationRes = 0.0001;
 
@@ -313,7 +311,7 @@ namespace BrireLix.Spatial.SqlServer
             int y;
             int pass;
             SPoint2D p;
-            var b = (Bounds() as BoundingBox).Project();
+            var b = (Bounds()).Project();
             if (b.Empty)
                 return Geometry.Null;
             // Derive a sensible bounding box and a sensible detail level
@@ -818,7 +816,7 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public Geometry BooleanOperation(Polygon rhs, bool leftInside, bool rightInside)
         {
-            BoundingBox BEnv = Bounds() as BoundingBox;
+            BoundingBox BEnv = Bounds();
             // Early exit only for an intersection of disjoint boxes. A difference or union of
             // disjoint shapes still has to produce output.
             if (!BEnv.Intersects(rhs.Bounds()) && leftInside && rightInside)
@@ -827,8 +825,8 @@ namespace BrireLix.Spatial.SqlServer
 
             // The box must cover both operands. Otherwise MapLong of the right-hand rings would
             // fall outside the integer range set up for this one.
-            BEnv = Bounds() as BoundingBox;
-            BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+            BEnv = Bounds();
+            BEnv = BEnv.Union(rhs.Bounds());
 
             List<List<ClipperLib.IntPoint>> sps = new List<List<ClipperLib.IntPoint>>();
 
@@ -883,16 +881,16 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public Geometry BooleanOperation(LineString rhs, bool rightInside)
         {
-            BoundingBox BEnv = Bounds() as BoundingBox;
+            BoundingBox BEnv = Bounds();
             if (!(BEnv.Intersects(rhs.Bounds())) && (rightInside))
                 return MakeSame(new MultiLineString());
 
-            BEnv = Bounds() as BoundingBox;
+            BEnv = Bounds();
             if (!(BEnv.Intersects(rhs.Bounds())) && (rightInside))
                 return MakeSame(new LineString());
 
-            BEnv = Bounds() as BoundingBox;
-            BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+            BEnv = Bounds();
+            BEnv = BEnv.Union(rhs.Bounds());
 
             List<List<ClipperLib.IntPoint>> sps = new List<List<ClipperLib.IntPoint>>();
 
@@ -942,12 +940,12 @@ namespace BrireLix.Spatial.SqlServer
         public Geometry BooleanOperation(MultiLineString rhs, bool rightInside)
         {
             // Boundary doesn't have to be closed
-            BoundingBox BEnv = Bounds() as BoundingBox;
+            BoundingBox BEnv = Bounds();
             if (!(BEnv.Intersects(rhs.Bounds())) && (rightInside))
                 return MakeSame(new MultiLineString());
 
-            BEnv = Bounds() as BoundingBox;
-            BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+            BEnv = Bounds();
+            BEnv = BEnv.Union(rhs.Bounds());
 
             List<List<ClipperLib.IntPoint>> sps = new List<List<ClipperLib.IntPoint>>();
 
@@ -998,7 +996,7 @@ namespace BrireLix.Spatial.SqlServer
         /// to null, or callers get a stale surface. If the triangulation throws SpatialVUException,
         /// an empty surface is cached instead, so the attempt is not repeated.
         /// </summary>
-        public TinSurface ToSurface()
+        public TinZ ToSurface()
         {
             try
             {
@@ -1007,7 +1005,7 @@ namespace BrireLix.Spatial.SqlServer
             }
             catch (SpatialVUException)
             {
-                _Surface3D = new TinSurface();
+                _Surface3D = new TinZ();
             }
             return _Surface3D;
         }
@@ -1018,41 +1016,41 @@ namespace BrireLix.Spatial.SqlServer
         /// left and holes with the inside on their right. This matches the orientation that
         /// FromString and Validate enforce.
         /// </summary>
-        private TinSurface TriangulateToSurface()
+        private TinZ TriangulateToSurface()
         {
-            TinSurface s = new TinSurface();
+            TinZ s = new TinZ();
             s.Vertices.Bounds = _Bounds;
 
 
-            var triangulator = new Triangulation<TinSurface.Vertex>();
-            Triangulation<TinSurface.Vertex>.TPoint v;
-            List<Triangulation<TinSurface.Vertex>.TPoint> cs;
-            var coords = new List<Triangulation<TinSurface.Vertex>.TPoint>();
+            var triangulator = new Triangulation<TinZ.Vertex>();
+            Triangulation<TinZ.Vertex>.TPoint v;
+            List<Triangulation<TinZ.Vertex>.TPoint> cs;
+            var coords = new List<Triangulation<TinZ.Vertex>.TPoint>();
             foreach (var v2 in ((_ExteriorRing.FilterDistance(TriangulationRes) as LineString)).LineVertices)
             {
-                coords.Add(new Triangulation<TinSurface.Vertex>.TPoint(v2.X, v2.Y));
+                coords.Add(new Triangulation<TinZ.Vertex>.TPoint(v2.X, v2.Y));
             }
             // Fewer than three distinct exterior points cannot form a triangle, so the surface
             // stays empty.
             if (coords.Count < 3)
                 return s;
-            triangulator.AddConstraintString(coords, Triangulation<TinSurface.Vertex>.ConstraintType.LeftIn, true);
+            triangulator.AddConstraintString(coords, Triangulation<TinZ.Vertex>.ConstraintType.LeftIn, true);
             foreach (var ring in _InteriorRings)
             {
-                cs = new List<Triangulation<TinSurface.Vertex>.TPoint>();
+                cs = new List<Triangulation<TinZ.Vertex>.TPoint>();
                 var foo = ((ring.FilterDistance(TriangulationRes) as LineString));
                 foreach (var v2 in foo.Vertices2D)
                 {
-                    cs.Add(new Triangulation<TinSurface.Vertex>.TPoint(v2.X, v2.Y));
+                    cs.Add(new Triangulation<TinZ.Vertex>.TPoint(v2.X, v2.Y));
                 }
-                triangulator.AddConstraintString(cs, Triangulation<TinSurface.Vertex>.ConstraintType.RightIn, true);
+                triangulator.AddConstraintString(cs, Triangulation<TinZ.Vertex>.ConstraintType.RightIn, true);
             }
 
             // Triangulation failures are swallowed. Whatever triangles were produced before the
             // failure still go into the surface.
             try
             {
-                triangulator.Triangulate(Triangulation<TinSurface.Vertex>.TriangulationType.Polygon);
+                triangulator.Triangulate(Triangulation<TinZ.Vertex>.TriangulationType.Polygon);
             }
             catch (Exception)
             {
@@ -1072,12 +1070,12 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 s.AddFacet(tri.Points[0].Tag, tri.Points[1].Tag, tri.Points[2].Tag);
             }
-            return MakeSame(s) as TinSurface;
+            return MakeSame(s) as TinZ;
         }
 
-        private TinSurface TriangulateWithHoles()
+        private TinZ TriangulateWithHoles()
         {
-            TinSurface s = new TinSurface();
+            TinZ s = new TinZ();
             s.Vertices.Bounds = _Bounds;
             var v = new List<double>();
             foreach (SPoint2D vt in Vertices2D)
@@ -1148,7 +1146,7 @@ namespace BrireLix.Spatial.SqlServer
                 Triangulate2DPolyRelease(tess);
             }
 
-            return MakeSame(s) as TinSurface;
+            return MakeSame(s) as TinZ;
         }
 
 
@@ -1288,8 +1286,8 @@ namespace BrireLix.Spatial.SqlServer
             // Every ring of a MultiPolygon goes into a single clip set.
             if (rhs.GetType() == typeof(Polygon) || rhs.GetType() == typeof(MultiPolygon))
             {
-                BoundingBox BEnv = Bounds() as BoundingBox;
-                BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+                BoundingBox BEnv = Bounds();
+                BEnv = BEnv.Union(rhs.Bounds());
 
                 List<List<ClipperLib.IntPoint>> sps = new List<List<ClipperLib.IntPoint>>();
 
@@ -1497,7 +1495,7 @@ namespace BrireLix.Spatial.SqlServer
             if (_ExteriorRing.VertexCount == 0)
                 return 0;
 
-            BoundingBox BEnv = Bounds() as BoundingBox;
+            BoundingBox BEnv = Bounds();
             if (!BEnv.Intersects(rhs.Bounds()))
                 return 0;
 
@@ -1506,8 +1504,8 @@ namespace BrireLix.Spatial.SqlServer
                 Polygon rhse = rhs as Polygon;
                 if (rhse._ExteriorRing.VertexCount == 0)
                     return 0;
-                BEnv = Bounds() as BoundingBox;
-                BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+                BEnv = Bounds();
+                BEnv = BEnv.Union(rhs.Bounds());
                 // Edges of this polygon are tagged 0 and edges of the other shape are tagged 1.
                 // Contains(tag, point) asks about the shape with that tag.
                 var g2 = new EdgeIndexer2D(BEnv.Project(), VertexCount + rhs.VertexCount);
@@ -1526,8 +1524,8 @@ namespace BrireLix.Spatial.SqlServer
                 MultiPolygon rhse = rhs as MultiPolygon;
                 if (rhse.NumGeometries() == 0)
                     return 0;
-                BEnv = Bounds() as BoundingBox;
-                BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+                BEnv = Bounds();
+                BEnv = BEnv.Union(rhs.Bounds());
                 EdgeIndexer2D g4 = new EdgeIndexer2D(BEnv.Project(), VertexCount + rhs.VertexCount);
                 AddEdges(g4, 0);
                 rhse.IndexEdges(g4, 1);
@@ -1545,8 +1543,8 @@ namespace BrireLix.Spatial.SqlServer
                 LineString rhse = rhs as LineString;
                 if (rhse.VertexCount == 0)
                     return 0;
-                BEnv = Bounds() as BoundingBox;
-                BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+                BEnv = Bounds();
+                BEnv = BEnv.Union(rhs.Bounds());
                 EdgeIndexer2D g6 = new EdgeIndexer2D(BEnv.Project(), VertexCount + rhs.VertexCount);
                 AddEdges(g6, 0);
                 rhse.AddEdgesTo(g6, 1);
@@ -1561,8 +1559,8 @@ namespace BrireLix.Spatial.SqlServer
                 MultiLineString rhse = rhs as MultiLineString;
                 if (rhse.NumGeometries() == 0)
                     return 0;
-                BEnv = Bounds() as BoundingBox;
-                BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+                BEnv = Bounds();
+                BEnv = BEnv.Union(rhs.Bounds());
                 EdgeIndexer2D g7 = new EdgeIndexer2D(BEnv.Project(), VertexCount + rhs.VertexCount);
                 AddEdges(g7, 0);
                 rhse.IndexEdges(g7, 1);
@@ -1656,7 +1654,7 @@ namespace BrireLix.Spatial.SqlServer
             EdgeIndexer2D gg;
             LineString rhse;
             Polygon rhse2;
-            BoundingBox BEnv = Bounds() as BoundingBox;
+            BoundingBox BEnv = Bounds();
 
             if (!(BEnv.Intersects(rhs.Bounds())))
                 return HandleDisjointRelation(rhs);
@@ -1729,8 +1727,8 @@ namespace BrireLix.Spatial.SqlServer
                 if (rhse.VertexCount == 0)
                     return "FFFFFFFF2";
 
-                BEnv = Bounds() as BoundingBox;
-                BEnv = BEnv.Union(rhse.Bounds()) as BoundingBox;
+                BEnv = Bounds();
+                BEnv = BEnv.Union(rhse.Bounds());
                 gg = new EdgeIndexer2D(BEnv.Project(), VertexCount + rhs.VertexCount);
                 AddEdges(gg, 0);
                 rhse.AddEdgesTo(gg, 1);
@@ -1783,8 +1781,8 @@ namespace BrireLix.Spatial.SqlServer
                 if (rhse2.ExteriorRing().VertexCount == 0)
                     return "FFFFFFFF2";
 
-                BEnv = Bounds() as BoundingBox;
-                BEnv = BEnv.Union(rhs.Bounds()) as BoundingBox;
+                BEnv = Bounds();
+                BEnv = BEnv.Union(rhs.Bounds());
 
                 gg = new EdgeIndexer2D(BEnv.Project(), VertexCount + rhs.VertexCount);
 
@@ -2526,24 +2524,24 @@ namespace BrireLix.Spatial.SqlServer
             }
             if (VertexCount == 0)
                 return Geometry.Null;
-            var s = new TinSurface();
+            var s = new TinZ();
             s.Vertices.Bounds = Bounds();
             List<LineString> rings = new List<LineString>() { _ExteriorRing };
             rings.AddRange(_InteriorRings);
             // Only the first ring, the exterior, uses LeftIn and the first wall winding. Holes use
             // RightIn and the opposite winding, so the wall facets of holes face into the hole.
             var reverse = true;
-            var tr = new Triangulation<Pair<TinSurface.Vertex>>();
+            var tr = new Triangulation<Pair<TinZ.Vertex>>();
             foreach (var ring in rings)
             {
-                var top = new List<TinSurface.Vertex>();
-                var bottom = new List<TinSurface.Vertex>();
-                var coords = new List<Triangulation<Pair<TinSurface.Vertex>>.TPoint>();
+                var top = new List<TinZ.Vertex>();
+                var bottom = new List<TinZ.Vertex>();
+                var coords = new List<Triangulation<Pair<TinZ.Vertex>>.TPoint>();
                 foreach (var vert in ring.Vertices2D)
                 {
                     SPoint3D v = vert.Project3D();
-                    Triangulation<Pair<TinSurface.Vertex>>.TPoint tpp = new Triangulation<Pair<TinSurface.Vertex>>.TPoint(vert.X, vert.Y);
-                    tpp.Tag = new Pair<TinSurface.Vertex>(s.AddVertex(v + vDown), s.AddVertex(v + vUp));
+                    Triangulation<Pair<TinZ.Vertex>>.TPoint tpp = new Triangulation<Pair<TinZ.Vertex>>.TPoint(vert.X, vert.Y);
+                    tpp.Tag = new Pair<TinZ.Vertex>(s.AddVertex(v + vDown), s.AddVertex(v + vUp));
 
                     top.Add(tpp.Tag.Left);
                     bottom.Add(tpp.Tag.Right);
@@ -2551,7 +2549,7 @@ namespace BrireLix.Spatial.SqlServer
 
                 }
 
-                tr.AddConstraintString(coords, reverse ? Triangulation<Pair<TinSurface.Vertex>>.ConstraintType.LeftIn : Triangulation<Pair<TinSurface.Vertex>>.ConstraintType.RightIn, true);
+                tr.AddConstraintString(coords, reverse ? Triangulation<Pair<TinZ.Vertex>>.ConstraintType.LeftIn : Triangulation<Pair<TinZ.Vertex>>.ConstraintType.RightIn, true);
 
 
                 // This makes the fundamental assumption that closed strings have the first and last
@@ -2580,7 +2578,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 try
                 {
-                    tr.Triangulate(Triangulation<Pair<TinSurface.Vertex>>.TriangulationType.Polygon);
+                    tr.Triangulate(Triangulation<Pair<TinZ.Vertex>>.TriangulationType.Polygon);
                 }
                 catch (Exception)
                 {
@@ -2739,7 +2737,7 @@ namespace BrireLix.Spatial.SqlServer
             foreach (var ro in _InteriorRings)
                 foreach (var lsi in ro.ClipPlane(dir.Project(), value, true).Objects)
                 {
-                    lss.Add(lsi);
+                    lss.Add((LineString)lsi);
                 }
 
             // The clipped hole pieces are attached only when the exterior yields exactly one

@@ -17,9 +17,9 @@ namespace BrireLix.Spatial.SqlServer
 {
     /// <summary>Represents a polygon. A polygon is a simple surface that is defined by one exterior boundary and zero or more interior boundaries.</summary>
     [Serializable]
-    public sealed class PolygonZ : BoundedGeometry, IVertexEnumerable, IVertexSnapable, IVertexEditable
+    public sealed partial class PolygonZ : BoundedGeometry, IVertexEnumerable, IVertexSnapable, IVertexEditable
     {
-		private TinSurface _Surface3D = null;
+		private TinZ _Surface3D = null;
 		#region native methods
 		private const double TriangulationRes = 0.0001;
 
@@ -663,7 +663,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 // If triangulation fails, an empty surface is cached so it is not retried on every
                 // call; the failure persists until the next edit clears the cache.
-                _Surface3D = new TinSurface();
+                _Surface3D = new TinZ();
             }
             return _Surface3D;
         }
@@ -671,9 +671,9 @@ namespace BrireLix.Spatial.SqlServer
         /// This variant uses the native triangulator and is not called from the shown code;
         /// ToSurface uses TriangulateSurface.
         /// </summary>
-        private TinSurface TriangulateSurfaceNative()
+        private TinZ TriangulateSurfaceNative()
         {
-            TinSurface retVal = new TinSurface();
+            TinZ retVal = new TinZ();
             retVal.Vertices.Bounds = _Bounds;
             // The area vector's direction is the ring's plane normal. Its length near zero means
             // the ring is degenerate (collinear or empty), so an empty surface is returned.
@@ -759,12 +759,12 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 // Any native failure is swallowed, so the result can be an empty or partial
                 // surface.
-                return MakeSame(retVal) as TinSurface;
+                return MakeSame(retVal) as TinZ;
             }
         }
-        private TinSurface TriangulateSurface()
+        private TinZ TriangulateSurface()
         {
-            TinSurface retVal = new TinSurface();
+            TinZ retVal = new TinZ();
             retVal.Vertices.Bounds = _Bounds;
 
             SPoint3D norm = _ExteriorRing.AreaVector();
@@ -774,7 +774,7 @@ namespace BrireLix.Spatial.SqlServer
             norm = norm / len;
             SPoint3D here0 = _ExteriorRing[0];
             norm.GetBase(out SPoint3D dir1, out SPoint3D dir2);
-            List<Triangulation<TinSurface.Vertex>.TPoint> ext = new List<Triangulation<TinSurface.Vertex>.TPoint>();
+            List<Triangulation<TinZ.Vertex>.TPoint> ext = new List<Triangulation<TinZ.Vertex>.TPoint>();
 
 			// add exterior ring
 			Point3DList vtxList = (_ExteriorRing.FilterDistance(TriangulationRes) as LineStringZ).LineVertices;
@@ -783,53 +783,53 @@ namespace BrireLix.Spatial.SqlServer
 			for (int i = 0; i < nExt - 1; i++)
 			{
 				SPoint3D there = vtxList[i] - here0;
-				Triangulation<TinSurface.Vertex>.TPoint tpt = new Triangulation<TinSurface.Vertex>.TPoint(there.Dot(dir1), there.Dot(dir2)
+				Triangulation<TinZ.Vertex>.TPoint tpt = new Triangulation<TinZ.Vertex>.TPoint(there.Dot(dir1), there.Dot(dir2)
 					, retVal.AddVertex(vtxList[i]));
 				ext.Add(tpt);
 			}
 			// Fewer than three distinct points cannot form a triangle, so an empty surface is
 			// returned.
 			if (ext.Count < 3) return retVal;
-			Triangulation<TinSurface.Vertex> trig = new Triangulation<TinSurface.Vertex>();
+			Triangulation<TinZ.Vertex> trig = new Triangulation<TinZ.Vertex>();
             // The exterior keeps its interior on the left (LeftIn), while holes use RightIn so
             // that their inside is excluded. This depends on the rings having opposite
             // orientations.
-            trig.AddConstraintString(ext, Triangulation<TinSurface.Vertex>.ConstraintType.LeftIn, true);
+            trig.AddConstraintString(ext, Triangulation<TinZ.Vertex>.ConstraintType.LeftIn, true);
             foreach (LineStringZ subRing in _InteriorRings)
             {
-                List<Triangulation<TinSurface.Vertex>.TPoint> sub = new List<Triangulation<TinSurface.Vertex>.TPoint>();
+                List<Triangulation<TinZ.Vertex>.TPoint> sub = new List<Triangulation<TinZ.Vertex>.TPoint>();
                 // add interior ring(s)
                 Point3DList vtxList2 = (subRing.FilterDistance(TriangulationRes) as LineStringZ).LineVertices;
                 nExt = vtxList2.Count;
                 for (int i = 0; i < nExt - 1; i++)
                 {
                     SPoint3D there = vtxList2[i] - here0;
-                    Triangulation<TinSurface.Vertex>.TPoint tpt = new Triangulation<TinSurface.Vertex>.TPoint(there.Dot(dir1), there.Dot(dir2)
+                    Triangulation<TinZ.Vertex>.TPoint tpt = new Triangulation<TinZ.Vertex>.TPoint(there.Dot(dir1), there.Dot(dir2)
                         , retVal.AddVertex(vtxList2[i]));
                     sub.Add(tpt);
                 }
-                trig.AddConstraintString(sub, Triangulation<TinSurface.Vertex>.ConstraintType.RightIn, true);
+                trig.AddConstraintString(sub, Triangulation<TinZ.Vertex>.ConstraintType.RightIn, true);
             }
             try
             {
                 // Triangulation failures are ignored, and whatever triangles were included are
                 // still used.
-                trig.Triangulate(Triangulation<TinSurface.Vertex>.TriangulationType.Polygon);
+                trig.Triangulate(Triangulation<TinZ.Vertex>.TriangulationType.Polygon);
             }
             catch (Exception)
             {
             }
-            foreach(Triangulation<TinSurface.Vertex>.Triangle tri in trig.IncludedTriangles())
+            foreach(Triangulation<TinZ.Vertex>.Triangle tri in trig.IncludedTriangles())
             {
-                TinSurface.Vertex a = tri.Points[0].Tag;
-                TinSurface.Vertex b = tri.Points[1].Tag;
-                TinSurface.Vertex c = tri.Points[2].Tag;
+                TinZ.Vertex a = tri.Points[0].Tag;
+                TinZ.Vertex b = tri.Points[1].Tag;
+                TinZ.Vertex c = tri.Points[2].Tag;
                 // Triangulator points without a tag are not ring vertices, so facets touching them
                 // are skipped.
                 if (a != null && b != null && c != null)
                     retVal.TryAddFacet(a, b, c);
             }
-            return MakeSame(retVal) as TinSurface;
+            return MakeSame(retVal) as TinZ;
         }
         /// <summary>Returns a geometry that represents the point set intersection of this geometry and another geometry.</summary>
         public override Geometry Intersection(Geometry rhs)
@@ -1669,7 +1669,7 @@ namespace BrireLix.Spatial.SqlServer
             }
             if (VertexCount == 0)
                 return Geometry.Null;
-            TinSurface retVal = new TinSurface();
+            TinZ retVal = new TinZ();
 
             SPoint3D norm = _ExteriorRing.AreaVector();
             double len = norm.Length();
@@ -1684,26 +1684,26 @@ namespace BrireLix.Spatial.SqlServer
             // The first ring, the exterior, uses LeftIn and a wall winding opposite to the holes.
             // side is cleared after the first pass so every hole uses the reverse.
             bool side = true;
-            Triangulation<Pair<TinSurface.Vertex>> trig = new Triangulation<Pair<TinSurface.Vertex>>();
+            Triangulation<Pair<TinZ.Vertex>> trig = new Triangulation<Pair<TinZ.Vertex>>();
             foreach (LineStringZ ring in allRings)
             {
-                List<TinSurface.Vertex> tupTop = new List<TinSurface.Vertex>();
-                List<TinSurface.Vertex> tupBottom = new List<TinSurface.Vertex>();
-                List<Triangulation<Pair<TinSurface.Vertex>>.TPoint> sub = new List<Triangulation<Pair<TinSurface.Vertex>>.TPoint>();
+                List<TinZ.Vertex> tupTop = new List<TinZ.Vertex>();
+                List<TinZ.Vertex> tupBottom = new List<TinZ.Vertex>();
+                List<Triangulation<Pair<TinZ.Vertex>>.TPoint> sub = new List<Triangulation<Pair<TinZ.Vertex>>.TPoint>();
                 // add the ring's top and bottom vertices
                 foreach (SPoint3D pt3 in ring.Vertices)
                 {
                     SPoint3D there = pt3 - here0;
-                    Triangulation<Pair<TinSurface.Vertex>>.TPoint tpt = 
-                        new Triangulation<Pair<TinSurface.Vertex>>.TPoint(there.Dot(dir1), there.Dot(dir2));
+                    Triangulation<Pair<TinZ.Vertex>>.TPoint tpt = 
+                        new Triangulation<Pair<TinZ.Vertex>>.TPoint(there.Dot(dir1), there.Dot(dir2));
                     // Each 2D point is tagged with its top (Left) and bottom (Right) vertices, so
                     // one triangulation serves for both caps.
-                    tpt.Tag = new Pair<TinSurface.Vertex>(retVal.AddVertex(pt3 + up), retVal.AddVertex(pt3 + down));
+                    tpt.Tag = new Pair<TinZ.Vertex>(retVal.AddVertex(pt3 + up), retVal.AddVertex(pt3 + down));
                     tupTop.Add(tpt.Tag.Left);
                     tupBottom.Add(tpt.Tag.Right);
                     sub.Add(tpt);
                 }
-                trig.AddConstraintString(sub, side ? Triangulation<Pair<TinSurface.Vertex>>.ConstraintType.LeftIn : Triangulation<Pair<TinSurface.Vertex>>.ConstraintType.RightIn, true);
+                trig.AddConstraintString(sub, side ? Triangulation<Pair<TinZ.Vertex>>.ConstraintType.LeftIn : Triangulation<Pair<TinZ.Vertex>>.ConstraintType.RightIn, true);
                 // Wall quads are built from consecutive vertices. Because the ring repeats its
                 // closing point, the last segment closes the wall.
                 for (int i = tupTop.Count, j = 1; j < i; j++)
@@ -1726,13 +1726,13 @@ namespace BrireLix.Spatial.SqlServer
             {
                 try
                 {
-                    trig.Triangulate(Triangulation<Pair<TinSurface.Vertex>>.TriangulationType.Polygon);
+                    trig.Triangulate(Triangulation<Pair<TinZ.Vertex>>.TriangulationType.Polygon);
                 }
                 catch (Exception)
                 {
 
                 }
-                foreach (Triangulation<Pair<TinSurface.Vertex>>.Triangle tri in trig.GetIncludedTriangles())
+                foreach (Triangulation<Pair<TinZ.Vertex>>.Triangle tri in trig.GetIncludedTriangles())
                 {
                     if (closeTop)
                         retVal.AddFacet(tri.Points[0].Tag.Left, tri.Points[1].Tag.Left, tri.Points[2].Tag.Left);

@@ -340,7 +340,7 @@ namespace BrireLix.Spatial.SqlServer
 			{
 				for (int i1 = 0; i1 < _Objects.Count; i1++)
 				{
-					GeometryZ g1 = (GeometryZ)_Objects[i1];
+					Geometry g1 = _Objects[i1];
 					LineStringZ ls = g1.BaseObject() as LineStringZ;
 					foreach (SPoint3D v in ls.LineVertices)
 					{
@@ -578,7 +578,7 @@ namespace BrireLix.Spatial.SqlServer
 			{
 				for (int i1 = 0; i1 < _Objects.Count; i1++)
 				{
-					GeometryZ g1 = (GeometryZ)_Objects[i1];
+					Geometry g1 = _Objects[i1];
 					LineStringZ ls = g1.BaseObject() as LineStringZ;
 					yield return ls.LineVertices;
 				}

@@ -8,7 +8,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 
-using BrireLix.Spatial.SqlServer.GridZ;
+using static BrireLix.Spatial.SqlServer.GridZ;
 
 #endregion
 

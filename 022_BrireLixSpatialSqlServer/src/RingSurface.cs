@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Linq;
-using BrireLix.Spatial.Utilities;
 
 namespace BrireLix.Spatial.SqlServer
 {
@@ -14,7 +13,7 @@ namespace BrireLix.Spatial.SqlServer
     [SpatialType(IsMining = true)]
     public sealed class RingSurface : MultiLineStringZ
     {
-        private TinSurface _Surface;
+        private TinZ _Surface;
         public RingSurface()
         {
         }
@@ -76,17 +75,17 @@ namespace BrireLix.Spatial.SqlServer
         }
 
 
-        private TinSurface BuildSurface()
+        private TinZ BuildSurface()
         {
-            var tin = new TinSurface();
+            var tin = new TinZ();
             tin.Vertices.Bounds = Bounds();
-            var rings = new List<IList<TinSurface.Vertex>>();
+            var rings = new List<IList<TinZ.Vertex>>();
             // Null rings are skipped, so the rings on either side of a null become neighbours in
             // the triangulation.
             foreach (LineStringZ ls in _Objects)
                 if (ls != null)
                 {
-                    var row = new List<TinSurface.Vertex>();
+                    var row = new List<TinZ.Vertex>();
                     foreach (var vertex in ls.Vertices)
                         row.Add(tin.AddVertex(vertex));
                     rings.Add(row);
@@ -95,7 +94,7 @@ namespace BrireLix.Spatial.SqlServer
             // With fewer than two rings no facets are added.
             for (var i = 0; i < rings.Count - 1; i++)
                 tin.AddFacetsBetween(rings[i], rings[i + 1]);
-            return MakeSame(tin) as TinSurface;
+            return MakeSame(tin) as TinZ;
         }
 
 

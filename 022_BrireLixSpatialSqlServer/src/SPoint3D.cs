@@ -7,7 +7,7 @@ using System.Data.SqlTypes;
 namespace BrireLix.Spatial.SqlServer
 {
     [SerializableAttribute]
-    [System.ComponentModel.TypeConverter(typeof(SPoint3DConverter))]
+    [System.ComponentModel.TypeConverter(typeof(Point3DConverter))]
     public struct SPoint3D : IBinarySerialize, INullable, System.Collections.Generic.IEnumerable<double>
     {
         #region Fields
@@ -189,7 +189,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             return (FromAzimuthZenith(azimuthDegrees*Math.PI/180.0,zenithDegrees*Math.PI/180.0,length));
         }
-        public static SPoint3D FromAzimuthZenith(double azimuth,double zenith,double length)
+        public static SPoint3D FromAzimuthZenith(double azimuth,double zenith,double length = 1.0)
         {
             // This converts the compass azimuth back to a mathematical angle, the inverse of
             // Azimuth. The zenith argument is an elevation from horizontal, so azimuth 0 and

@@ -12,8 +12,6 @@ namespace BrireLix.Spatial.SqlServer;
 /// <summary>
 /// A colour value that may be null
 /// </summary>
-[Serializable]
-[TypeConverter(typeof(ExpandableObjectConverter))]
 public partial struct SVUColor : IBinarySerialize, INullable
 {
     /// <summary>

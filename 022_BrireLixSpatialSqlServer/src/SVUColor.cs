@@ -232,6 +232,11 @@ namespace BrireLix.Spatial.SqlServer
         {
             return new SVUColor(255, r, g, b);
         }
+        // The channels under the short names that the XML writer and other parts read.
+        public byte A { get { return AlphaChannel; } }
+        public byte R { get { return RedChannel; } }
+        public byte G { get { return GreenChannel; } }
+        public byte B { get { return BlueChannel; } }
         public byte AlphaChannel
         {
             get

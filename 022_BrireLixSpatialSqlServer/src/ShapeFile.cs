@@ -838,7 +838,7 @@ namespace BrireLix.Spatial.SqlServer {
 			}
 
 			if (type == ShapeType.MultiPatch) {
-				TinSurface tin = new TinSurface();
+				TinZ tin = new TinZ();
 				MultiPolygonZ multi = new MultiPolygonZ();
 				int numParts = rdr.ReadInt32();
 				int numPts = rdr.ReadInt32();
@@ -1340,9 +1340,9 @@ namespace BrireLix.Spatial.SqlServer {
 				}
 
 				case ShapeType.MultiPatch: {
-					TinSurface tin = geo as TinSurface;
+					TinZ tin = geo as TinZ;
 					if (tin == null) {
-						throw new Exception("Expected TinSurface type in Export");
+						throw new Exception("Expected TinZ type in Export");
 					}
 					wrtr.Write(tin.Bounds().Lower.X);
 					wrtr.Write(tin.Bounds().Lower.Y);
@@ -1365,7 +1365,7 @@ namespace BrireLix.Spatial.SqlServer {
 
 					// points
 					for (i = 0; i < tin.Facets.Count; ++i) {
-						TinSurface.Facet f = tin.Facets[i];
+						TinZ.Facet f = tin.Facets[i];
 						wrtr.Write(f[0].Position.X);
 						wrtr.Write(f[0].Position.Y);
 
@@ -1382,7 +1382,7 @@ namespace BrireLix.Spatial.SqlServer {
 
 					// z-values
 					for (i = 0; i < tin.Facets.Count; ++i) {
-						TinSurface.Facet f = tin.Facets[i];
+						TinZ.Facet f = tin.Facets[i];
 						wrtr.Write(f[0].Position.Z);
 						wrtr.Write(f[1].Position.Z);
 						wrtr.Write(f[2].Position.Z);

@@ -89,7 +89,7 @@ namespace BrireLix.Spatial.SqlServer {
             }
 
             svu.Create(fileName, this.shpfile.Bounds, list, iDepth);
-            svu.Index.eol(this.shpfile.Bounds);
+            svu.Index.Clear(); // the index was just made for these bounds; start it empty
 
             // Rewinds the geometry reader, so any rows already pulled through Read do not shorten
             // the export.

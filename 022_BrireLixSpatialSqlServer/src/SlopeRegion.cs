@@ -7,7 +7,6 @@ using System.ComponentModel;
 
 using System.Data.SqlTypes;
 using System.Data.SqlClient;
-using BrireLix.Algorithms.DataFactory.Binary;
 using BrireLix.Spatial;
 
 namespace BrireLix.Spatial.SqlServer {
@@ -15,7 +14,7 @@ namespace BrireLix.Spatial.SqlServer {
     /// Single slope region with an index label, a direction and a slope. It round-trips through XML
     /// attributes and a binary layout used for database storage.
     /// </summary>
-    [Serializable, XmlSchemaProvider("MySchema"), TypeConverter(typeof(GeometryTypeConverter)), Description("Slope region object"),SpatialType(IsMining=true)]
+    [Serializable, XmlSchemaProvider("MySchema"), TypeConverter(typeof(GeometryConverter)), Description("Slope region object"),SpatialType(IsMining=true)]
     public class SlopeRegion : IBinarySerialize, IXmlSerializable, System.Data.SqlTypes.INullable
     {
         private string _Index = string.Empty;

@@ -10,7 +10,6 @@ using System.IO;
 using System.Data.SqlTypes;
 using System.Linq;
 
-using BrireLix.Algorithms.DataFactory.Binary;
 using BrireLix.Spatial;
 
 namespace BrireLix.Spatial.SqlServer

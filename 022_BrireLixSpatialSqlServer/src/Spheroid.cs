@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.SqlServer
     /// </summary>
     [Serializable]
     public sealed class Spheroid
-        : TinSurface
+        : TinZ
     {
         private SPoint3D _Center;
         private SPoint3D _Vx;
@@ -148,7 +148,7 @@ namespace BrireLix.Spatial.SqlServer
                 }
             }
             // Top most vertex
-            TinSurface.Vertex vTop = AddVertexNoCheck(_Center + _Vz);
+            TinZ.Vertex vTop = AddVertexNoCheck(_Center + _Vz);
 
             // Bottom most triangles
             for (i2 = 0; i2 < _HorizontalSegments - 1; i2++)

@@ -8,7 +8,7 @@ namespace BrireLix.Spatial.SqlServer
     /// to do the interpolation.  The Catmull-Rom spline maps a continuous curve
     /// through a set of points p1,p2,p3 and p4
     /// </summary>
-    public class Spline3D
+    public partial class Spline3D
     {
         private Spline splineX;
         private Spline splineY;

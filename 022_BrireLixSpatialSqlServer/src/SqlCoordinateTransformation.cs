@@ -1,5 +1,5 @@
 using Microsoft.SqlServer.Server;
-using Pair = BrireLix.Pair<int>;
+using Pair = BrireLix.Spatial.SqlServer.Pair<int>;
 using ProjNet.CoordinateSystems;
 
 using System;
@@ -102,11 +102,11 @@ namespace BrireLix.Spatial.SqlServer
             // parse and the transform is built.
             Pair pair = new Pair(sridFrom, sridTo);
             
-            // Create ICoordinateSystem objects for each WKT
+            // Create CoordinateSystem objects for each WKT
             CoordinateSystemFactory csFactory = new CoordinateSystemFactory();
             // A malformed WKT throws here, before anything is stored.
-            ICoordinateSystem csFrom = csFactory.CreateFromWkt(wktFrom);
-            ICoordinateSystem csTo = csFactory.CreateFromWkt(wktTo);
+            CoordinateSystem csFrom = csFactory.CreateFromWkt(wktFrom);
+            CoordinateSystem csTo = csFactory.CreateFromWkt(wktTo);
             // Create a transform
             ICoordinateTransformation ctFrom = new ProjNet.CoordinateSystems.Transformations.CoordinateTransformationFactory().CreateFromCoordinateSystems(csFrom, csTo); 
 

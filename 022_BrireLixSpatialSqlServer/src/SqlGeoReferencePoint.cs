@@ -6,7 +6,6 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Data.SqlTypes;
-using BrireLix.Numerics;
 
 namespace BrireLix.Spatial.SqlServer
 {

@@ -1,7 +1,6 @@
 namespace BrireLix.Spatial.SqlServer {
     using Microsoft.SqlServer.Server;
     using BrireLix.Algorithms;
-    using BrireLix.Algorithms.MathML;
     using System;
     using System.ComponentModel;
     using System.Data;
@@ -12,7 +11,6 @@ namespace BrireLix.Spatial.SqlServer {
     using System.Xml;
     using System.Xml.Schema;
     using System.Xml.Serialization;
-    using BrireLix.Spatial.SqlServer.Strategy.Database;
 
     /// <summary>
     /// Implementation of methods that work with geometry objects
@@ -109,8 +107,7 @@ namespace BrireLix.Spatial.SqlServer {
                 case GeometryTypeCode.MULTILINESTRING:
                 case GeometryTypeCode.MULTIPOLYGON:
                 case GeometryTypeCode.ARC:
-                case GeometryTypeCode.IMAGE:
-                case GeometryTypeCode.GRID:
+                case GeometryTypeCode.IMAGE2D:
                     // These types are always reported as planar, whatever their stored coordinates
                     // hold.
                     return 2;

@@ -7,7 +7,7 @@ using Microsoft.SqlServer.Server;
 
 namespace BrireLix.Spatial.SqlServer
 {
-	public static class SqlKml
+	public static partial class SqlKml
 	{
 		[SqlMethod(IsDeterministic = true)]
 		public static Geometry FromKmlFragment(String kml)

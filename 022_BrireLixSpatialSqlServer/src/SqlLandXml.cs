@@ -24,7 +24,8 @@ namespace BrireLix.Spatial.SqlServer
 			string filter, string col1XPath, string col2XPath, string col3XPath, string col4XPath)
 		{
 			// The file path is resolved on the server.
-			XmlDocument xmlDocument = Core.LoadXmlDocument(fileName);
+			XmlDocument xmlDocument = new XmlDocument();
+			xmlDocument.Load(fileName);
 
 			return XmlQuery(xmlDocument, filter, col1XPath, col2XPath, col3XPath, col4XPath);
 		}
@@ -38,6 +39,20 @@ namespace BrireLix.Spatial.SqlServer
 			col2 = p.Parser.GetQueryInnerText(p.ColumnPaths[1], p.Node);
 			col3 = p.Parser.GetQueryInnerText(p.ColumnPaths[2], p.Node);
 			col4 = p.Parser.GetQueryInnerText(p.ColumnPaths[3], p.Node);
+		}
+
+		// One row per geometry node that the filter selects, each carrying the parser and the four
+		// column XPaths for FillSelectedLandXmlGeometries.
+		private static System.Collections.IEnumerable XmlQuery(XmlDocument xmlDocument, string filter, params string[] columnPaths)
+		{
+			return XmlQuery(xmlDocument.OuterXml, filter, columnPaths);
+		}
+
+		private static System.Collections.IEnumerable XmlQuery(string xml, string filter, params string[] columnPaths)
+		{
+			LandXML parser = new LandXML(xml);
+			foreach (XmlNode node in parser.GeometryNodes(filter))
+				yield return new LandXmlGeometryResult(node, columnPaths, parser);
 		}
 
 		private sealed class LandXmlGeometryResult

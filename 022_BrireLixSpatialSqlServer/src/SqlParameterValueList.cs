@@ -9,7 +9,7 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Microsoft.SqlServer.Server;
 using BrireLix.Spatial;
-using BrireLix.Spatial.Scripting;
+using BrireLix.Spatial.SqlServer.Scripting;
 
 namespace BrireLix.Spatial.SqlServer
 {

@@ -68,7 +68,7 @@ namespace BrireLix.Spatial.SqlServer
         /// TIN being assembled from facet lines. It is handed out as the geometry and replaced once
         /// a record is complete.
         /// </summary>
-        TinSurface triTmp;
+        TinZ triTmp;
         /// <summary>
         /// Fields gathered from the vertices of the facets read so far. They become Descriptions
         /// when the TIN is returned.
@@ -317,9 +317,9 @@ namespace BrireLix.Spatial.SqlServer
 
                 case DataTypeEnum.DTM:
                     {
-                        // DTM export accepts only TinSurface geometries. Anything else stops the
+                        // DTM export accepts only TinZ geometries. Anything else stops the
                         // export with an exception.
-                        if (!(geometry is TinSurface tinz))
+                        if (!(geometry is TinZ tinz))
                         {
                             throw new SpatialVUException("Surpac DTM export encountered a geometry that was not a Triangulated surface");
                         }
@@ -330,7 +330,7 @@ namespace BrireLix.Spatial.SqlServer
 
                         // Every vertex is written under string number 1 with all descriptions, so
                         // a vertex is written once per TIN.
-                        foreach (TinSurface.Vertex vertex in tinz.Vertices)
+                        foreach (TinZ.Vertex vertex in tinz.Vertices)
                         {
                             outFile.Write("1");
                             outFile.Write(", ");
@@ -357,7 +357,7 @@ namespace BrireLix.Spatial.SqlServer
 
                         int i = 1;
                         // Facets are numbered from 1 within each TRISOLATION block.
-                        foreach (TinSurface.Facet facet in tinz.Facets)
+                        foreach (TinZ.Facet facet in tinz.Facets)
                         {
                             trisoFile.Write(i.ToString());
                             trisoFile.Write(", ");
@@ -393,7 +393,7 @@ namespace BrireLix.Spatial.SqlServer
         /// Returns the facet index value (which begins at 1 for us) that is on the other side of the specified edge,
         /// relative to its 'parent' facet. If the specified edge does not have any neighbours then it returns 0.
         /// </summary>
-        private static int fiFindEdgeIdx(TinSurface oTINS, TinSurface.Edge oTINSEdge)
+        private static int fiFindEdgeIdx(TinZ oTINS, TinZ.Edge oTINSEdge)
         {
             // An edge with no opposite half lies on the boundary of the surface.
             if (oTINSEdge.Other != null)
@@ -490,10 +490,10 @@ namespace BrireLix.Spatial.SqlServer
         /// <summary>
         /// Starts an empty TIN whose vertex bounds cover every point in the string file.
         /// </summary>
-        TinSurface TryAddNewVertex()
+        TinZ TryAddNewVertex()
         {
             ResetVertices();
-            TinSurface res = new TinSurface();
+            TinZ res = new TinZ();
             res.Vertices.Bounds = bounds;
             return res;
         }
@@ -934,7 +934,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             private List<string> fqualia = new List<string>();
             private SPoint3D floc;
-            private TinSurface.Vertex flink;
+            private TinZ.Vertex flink;
 
             public StringRecord(SPoint3D loc)
             {
@@ -951,7 +951,7 @@ namespace BrireLix.Spatial.SqlServer
                 get { return floc; }
             }
 
-            public TinSurface.Vertex Vertex
+            public TinZ.Vertex Vertex
             {
                 get { return flink; }
                 set { flink = value; }

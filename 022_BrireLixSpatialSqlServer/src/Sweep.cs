@@ -23,6 +23,16 @@ namespace BrireLix.Spatial.SqlServer
 
         public Sweep() { }
 
+        // The extrusion settings that the block evaluators record on a sweep (axis as a
+        // BoundingBox.SweepAxis_* value); the 2D sweep itself does not read them.
+        public int SweepExtrusionAxis { get; set; }
+        public double SweepMinimum { get; set; }
+        public double SweepMaximum { get; set; }
+        public double SweepMinimumTransformed { get; set; }
+        public double SweepMaximumTransformed { get; set; }
+        public double SweepStart { get; set; }
+        public double SweepSpacing { get; set; }
+
         public double Upper 
         {
             get { return _upper; }

@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.SqlServer
     /// vertices.
     /// </summary>
     [Serializable]
-    public sealed class Tetrahedron : TinSurface
+    public sealed class Tetrahedron : TinZ
     {
         public Tetrahedron() { }
         public Tetrahedron(SPoint3D p1, SPoint3D p2, SPoint3D p3, SPoint3D p4)

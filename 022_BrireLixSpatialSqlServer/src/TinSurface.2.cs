@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace BrireLix.Spatial.SqlServer
 {
-	public partial class TinSurface : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
+	public partial class TinZ : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
 	{
 
 		#region Internal calls
@@ -18,7 +18,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			// Each vertex's Tag maps it to its copy in the new surface. Tags are cleared at the
 			// end so this map does not leak into later code that uses Tag.
-			TinSurface tin = new TinSurface();
+			TinZ tin = new TinZ();
 			tin.Vertices.Bounds = this.Bounds();
 			foreach (Vertex v in _Vertices)
 			{
@@ -84,7 +84,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="leftInside">Are we interested in regions that are inside this surface?</param>
 		/// <param name="rightInside">Are we interested in regions that are inside the other surface?</param>
 		/// <returns>The resulting surface</returns>
-		internal TinSurface BooleanOperation(TinSurface rhs, bool leftInside, bool rightInside)
+		internal TinZ BooleanOperation(TinZ rhs, bool leftInside, bool rightInside)
 		{
 			IntPtr mesh1 = IntPtr.Zero;
 			IntPtr mesh2 = IntPtr.Zero;
@@ -101,13 +101,13 @@ namespace BrireLix.Spatial.SqlServer
 				// A status is read even when the handle is zero, so the message reports why
 				// creation failed. Both inputs must be closed surfaces before any boolean
 				// operation runs.
-				if (mesh1 == IntPtr.Zero || StatusManifold(mesh1) != OP_ManifoldStatus.MANIFOLD_COMPLETE)
+				if (mesh1 == IntPtr.Zero || StatusManifold(mesh1) != ManifoldError.NoError)
 					throw new SpatialVUException(String.Format("First surface is not a proper closed surface: {0}", StatusManifold(mesh1)));
 				Double[] vertices2;
 				Int32[] faces2;
 				rhs.GetArrays(out vertices2, out faces2);
 				mesh2 = CreateManifold(vertices2.Length, vertices2, faces2.Length / 3, faces2, false);
-				if (mesh2 == IntPtr.Zero || StatusManifold(mesh2) != OP_ManifoldStatus.MANIFOLD_COMPLETE)
+				if (mesh2 == IntPtr.Zero || StatusManifold(mesh2) != ManifoldError.NoError)
 					throw new SpatialVUException(String.Format("Second surface is not a proper closed surface: {0}", StatusManifold(mesh2)));
 
 				// Perform the operation
@@ -146,7 +146,7 @@ namespace BrireLix.Spatial.SqlServer
 
 				if (meshr == IntPtr.Zero)
 					throw new SpatialVUException("Failed to create boolean result mesh");
-				if (StatusManifold(meshr) != OP_ManifoldStatus.MANIFOLD_COMPLETE)
+				if (StatusManifold(meshr) != ManifoldError.NoError)
 					throw new SpatialVUException(String.Format("Result surface is not a proper closed surface: {0}", StatusManifold(meshr)));
 
 				// The result is copied into managed objects before the finally block frees the
@@ -167,11 +167,11 @@ namespace BrireLix.Spatial.SqlServer
 			}
 		}
 
-		static TinSurface FromManifold(IntPtr mesh)
+		static TinZ FromManifold(IntPtr mesh)
 		{
 			try
 			{
-				TinSurface tin = new TinSurface();
+				TinZ tin = new TinZ();
 				Int32 cVertices = ManifoldVertexCount(mesh);
 				Int32 cFaces = ManifoldFaceCount(mesh);
 				Double[] verts = new Double[cVertices * 3];
@@ -208,7 +208,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <returns>A set of surfaces</returns>
 		public Geometry Split(Geometry rhs)
 		{
-			TinSurface tin2 = rhs.BaseObject() as TinSurface;
+			TinZ tin2 = rhs.BaseObject() as TinZ;
 			if (tin2 == null)
 				throw new SpatialVUException("Split only applies to Tin Z objects");
 			// do combination of bounding boxes
@@ -218,7 +218,7 @@ namespace BrireLix.Spatial.SqlServer
 			return indexer.Split();
 		}
 
-		public void CutAndFill(TinSurface baseSurface, out IList<Geometry> cuts, out IList<Geometry> fills)
+		public void CutAndFill(TinZ baseSurface, out IList<Geometry> cuts, out IList<Geometry> fills)
 		{
 			FacetIndexer indexer = new FacetIndexer(Bounds().Union(baseSurface.Bounds()), 64, 64, 64);
 			indexer.AddSurface(this, true);
@@ -226,7 +226,7 @@ namespace BrireLix.Spatial.SqlServer
 			indexer.CutAndFill(out cuts, out fills);
 		}
 
-		public void CutAndFillGrid(TinSurface baseSurface, double cellSize, CutAndFillLevelList values)
+		public void CutAndFillGrid(TinZ baseSurface, double cellSize, CutAndFillLevelList values)
 		{
 			BoundingBox bbox = Bounds().Union(baseSurface.Bounds());
 			// The cell counts are truncated, so a part cell at the far edge is dropped. For
@@ -501,11 +501,11 @@ namespace BrireLix.Spatial.SqlServer
 		/// <param name="close">Close the hole with a matching TIN at the bottom of the extrusion</param>
 		/// <param name="flatten">Flatten the extrusion height</param>
 		/// <returns>A new TIN resulting from the operation</returns>
-		public TinSurface ExtrudeToPlane(SPoint3D direction, SPoint3D planePoint, Boolean close, Boolean flatten)
+		public TinZ ExtrudeToPlane(SPoint3D direction, SPoint3D planePoint, Boolean close, Boolean flatten)
 		{
 			// The work is done on a clone, so this surface is left unchanged. The clone's bounds
 			// must include planePoint, because new vertices are added out there.
-			TinSurface tin = Clone() as TinSurface;    // the return value - we modify this instead
+			TinZ tin = Clone() as TinZ;    // the return value - we modify this instead
 			tin.Vertices.Bounds = Bounds().UnionPoint(planePoint);
 			// The boundary is taken before any vertices or facets are added. The side walls must
 			// follow the original rim, not the new bottom.

@@ -8,19 +8,19 @@ using BrireLix;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    public partial class TinSurface : BoundedGeometry,
+    public partial class TinZ : BoundedGeometry,
                        IVertexEnumerable,
                        IVertexEditable,
                        IVertexSnapable
     {
-        public TinSurface.Vertex LookupVertex(SPoint3D pt)
+        public TinZ.Vertex LookupVertex(SPoint3D pt)
         {
             return this._Vertices.Lookup(pt);
         }
 
         public void CalcNormals()
         {
-            foreach (TinSurface.Facet f in _Facets)
+            foreach (TinZ.Facet f in _Facets)
                 f.CalcNormal();
         }
 
@@ -34,7 +34,7 @@ namespace BrireLix.Spatial.SqlServer
 
         public override void TransformInPlace(AffineTransform tx)
         {
-            foreach (TinSurface.Vertex v in Vertices)
+            foreach (TinZ.Vertex v in Vertices)
                 v.Position = tx.Apply(v.Position);
             // Moving the vertices changes the facet orientations, so the normals are recomputed
             // before cached state is invalidated.
@@ -53,7 +53,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             return _Facets.Count;
         }
-        private PolygonZ FacetToPolygonZ(TinSurface.Facet fc)
+        private PolygonZ FacetToPolygonZ(TinZ.Facet fc)
         {
             return new PolygonZ(new LineStringZ(fc[0].Position, fc[1].Position, fc[2].Position, fc[0].Position));
         }
@@ -175,9 +175,9 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         // This builds a surface from the points, triangulated in the plane perpendicular to the normal
-        public static TinSurface BuildFromPoints(Geometry rhs, SPoint3D normal)
+        public static TinZ BuildFromPoints(Geometry rhs, SPoint3D normal)
         {
-            TinSurface rc = new TinSurface();
+            TinZ rc = new TinZ();
             rc.Vertices.Bounds = rhs.Bounds();
             rc.SRID = rhs.SRID;
             MultiPointZ mp = rhs.BaseObject().GetVertices() as MultiPointZ;
@@ -245,7 +245,7 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
-        public static TinSurface BuildFrom2DPoints(IEnumerable<SPoint2D> pts)
+        public static TinZ BuildFrom2DPoints(IEnumerable<SPoint2D> pts)
         {
             int i;
             int[] facets;
@@ -256,7 +256,7 @@ namespace BrireLix.Spatial.SqlServer
             BoundingBox ibx = new BoundingBox() { Empty = true };
             foreach (SPoint2D pt in pts)
                 ibx.UnionWithSPoint3D(pt.Project3D());
-            TinSurface rc = new TinSurface();
+            TinZ rc = new TinZ();
             rc.Vertices.Bounds = ibx;
             if (pts == null)
                 return rc;
@@ -307,9 +307,9 @@ namespace BrireLix.Spatial.SqlServer
         }
         // This takes a ring and the other points, builds a surface which is a 
         // skin above the ring which fits the points and which includes the points
-        public static TinSurface BuildFromRingAndPoints(Geometry ringGeo, Geometry ptsGeo)
+        public static TinZ BuildFromRingAndPoints(Geometry ringGeo, Geometry ptsGeo)
         {
-            TinSurface rc = new TinSurface();
+            TinZ rc = new TinZ();
             rc.Vertices.Bounds = ringGeo.Bounds().Union(ptsGeo.Bounds());
             rc.SRID = ringGeo.BaseObject().SRID;
             LineStringZ ring = ringGeo.BaseObject() as LineStringZ;
@@ -336,18 +336,18 @@ namespace BrireLix.Spatial.SqlServer
             return rc;
         }
 
-        private static void InsertPointsAboveSurface(TinSurface rc, MultiPointZ pts, SPoint3D normal)
+        private static void InsertPointsAboveSurface(TinZ rc, MultiPointZ pts, SPoint3D normal)
         {
             Facet fc;
             Vertex vNew;
             foreach (SPoint3D pt in pts.Vertices)
             {
                 fc = null;
-                foreach (TinSurface.Facet f in rc._Facets)
+                foreach (TinZ.Facet f in rc._Facets)
                 {
                     // A point is matched to the first facet that the unit segment along the normal
                     // hits, looking both above and below the point.
-                    if (f.IntersectSegment(pt, pt + normal) != Geometry.Relation.DISJOINT || f.IntersectSegment(pt, pt - normal) != Geometry.Relation.DISJOINT)
+                    if (f.IntersectSegment(pt, pt + normal) != Facet.IntersectionType.NoIntersection || f.IntersectSegment(pt, pt - normal) != Facet.IntersectionType.NoIntersection)
                     {
                         fc = f;
                         break;
@@ -374,7 +374,7 @@ namespace BrireLix.Spatial.SqlServer
             return;
         }
 
-        private static void EarClipTriangulate(TinSurface rc, List<PlanarVertex> vtxes)
+        private static void EarClipTriangulate(TinZ rc, List<PlanarVertex> vtxes)
         {
             // The outer loop repeats passes until one pass removes nothing, so an ill-formed ring
             // ends the loop instead of spinning forever.
@@ -471,10 +471,10 @@ namespace BrireLix.Spatial.SqlServer
         }
 
 
-        public TinSurface Merge(TinSurface rhs)
+        public TinZ Merge(TinZ rhs)
         {
             BoundingBox ibx = this.Bounds().Union(rhs.Bounds());
-            TinSurface rc = Clone() as TinSurface;
+            TinZ rc = Clone() as TinZ;
             rc.Vertices.Bounds = ibx;
             foreach (Facet fc in rhs._Facets)
                 rc.AddFacet(fc.Vertex1.Position, fc.Vertex2.Position, fc.Vertex3.Position);
@@ -482,19 +482,19 @@ namespace BrireLix.Spatial.SqlServer
             return rc;
         }
 
-        public void MergWithList(IList<TinSurface> elements)
+        public void MergWithList(IList<TinZ> elements)
         {
             BoundingBox ibx = this.Bounds();
-            foreach (TinSurface elem in elements)
+            foreach (TinZ elem in elements)
                 ibx.UnionWithBox(elem.Bounds());
             this._Vertices.Bounds = ibx;
-            foreach (TinSurface elem in elements)
-                foreach (TinSurface.Facet fc in elem.Facets)
+            foreach (TinZ elem in elements)
+                foreach (TinZ.Facet fc in elem.Facets)
                     this.TryAddFacet(fc.Vertex1.Position, fc.Vertex2.Position, fc.Vertex3.Position);
             SetBounds(ibx);
             _CentroidDirty = true;
         }
-        public void MergWith(TinSurface element)
+        public void MergWith(TinZ element)
         {
             BoundingBox ibx = this.Bounds();
             ibx.UnionWithBox(element.Bounds());
@@ -528,20 +528,20 @@ namespace BrireLix.Spatial.SqlServer
         public override Geometry Close()
         {
             MultiLineStringZ bnds = this.Boundary() as MultiLineStringZ;
-            TinSurface rc = this.Clone() as TinSurface;
+            TinZ rc = this.Clone() as TinZ;
             foreach (LineStringZ lnz in bnds)
             {
                 // This is necessary because the polygon is actually a lake to the RHS.  we need the facet on the other side.
                 lnz.Reverse();
-                TinSurface tx = BuildFromRingAndPoints(lnz, new MultiPointZ());
-                foreach (TinSurface.Facet t in tx.Facets)
+                TinZ tx = BuildFromRingAndPoints(lnz, new MultiPointZ());
+                foreach (TinZ.Facet t in tx.Facets)
                     rc.TryAddFacet(t.Vertex1.Position, t.Vertex2.Position, t.Vertex3.Position);
             }
             return rc;
         }
         public static Geometry StitchRings(Geometry g1, Geometry g2)
         {
-            TinSurface rc = new TinSurface();
+            TinZ rc = new TinZ();
             rc.Vertices.Bounds = g1.Bounds().Union(g2.Bounds());
             rc.SRID = g1.SRID;
             LineStringZ ls1 = g1.BaseObject() as LineStringZ;
@@ -662,10 +662,10 @@ namespace BrireLix.Spatial.SqlServer
         }
         public static Geometry Stitch(Geometry g1, Geometry g2)
         {
-            TinSurface rc = new TinSurface();
+            TinZ rc = new TinZ();
             LineStringZ ring1 = null, ring2 = null;
-            TinSurface s1 = g1.BaseObject() as TinSurface;
-            TinSurface s2 = g2.BaseObject() as TinSurface;
+            TinZ s1 = g1.BaseObject() as TinZ;
+            TinZ s2 = g2.BaseObject() as TinZ;
             rc.Vertices.Bounds = g1.Bounds().Union(g2.Bounds());
             rc.SRID = g1.SRID;
 
@@ -675,9 +675,9 @@ namespace BrireLix.Spatial.SqlServer
             // Figure out the start and end ring to stich between the geometries..
             // It could be a perimeter, or a line..
 
-            return Geometry.MergeTins(TinSurface.StitchRings(ring1, ring2), rc);
+            return Geometry.MergeTins(TinZ.StitchRings(ring1, ring2), rc);
         }
-        static private void AddGeometryForStitch(Geometry g1, Geometry g2, TinSurface s1, out LineStringZ ring1, TinSurface rc)
+        static private void AddGeometryForStitch(Geometry g1, Geometry g2, TinZ s1, out LineStringZ ring1, TinZ rc)
         {
             ring1 = null;
             if (s1 != null)
@@ -858,8 +858,8 @@ namespace BrireLix.Spatial.SqlServer
                 }
             }
             else
-                return geometry.MakeSame(new TinSurface());
-            TinSurface rc = new TinSurface();
+                return geometry.MakeSame(new TinZ());
+            TinZ rc = new TinZ();
             rc.Vertices.Bounds = geometry.Bounds();
             // With backwards set to 0, the strip runs from each line to the line offset by ray.
             // Otherwise it runs from the offset ray * backwards to the offset ray.
@@ -897,12 +897,12 @@ namespace BrireLix.Spatial.SqlServer
         //
         public static Geometry BuildPipe(Geometry line, Geometry shape2D, SPoint3D startDirection, SPoint3D endDirection, Boolean closeStart, Boolean closeEnd)
         {
-            TinSurface rc;
+            TinZ rc;
             LineString shape = shape2D.BaseObject() as LineString;
             if (shape == null)
                 throw new SpatialVUException("Shape must be of type linestring in BuildPipe");
             if (line.BaseObject() is LineStringZ)
-                return TinSurface.BuildPipeLineString(line, ref startDirection, ref endDirection, closeStart, closeEnd, shape);
+                return TinZ.BuildPipeLineString(line, ref startDirection, ref endDirection, closeStart, closeEnd, shape);
             MultiLineStringZ mls = line.BaseObject() as MultiLineStringZ;
             if (mls != null)
             {
@@ -911,7 +911,7 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     // Each linestring becomes its own pipe, and the pipes are merged into the
                     // first one. An empty multilinestring returns null.
-                    TinSurface tnz = TinSurface.BuildPipeLineString((LineStringZ)ls, ref startDirection, ref endDirection, closeStart, closeEnd, shape) as TinSurface;
+                    TinZ tnz = TinZ.BuildPipeLineString((LineStringZ)ls, ref startDirection, ref endDirection, closeStart, closeEnd, shape) as TinZ;
                     if (rc == null)
                         rc = tnz;
                     else

@@ -7,7 +7,7 @@ using BrireLix.Algorithms;
 
 namespace BrireLix.Spatial.SqlServer
 {   // Triangulated Irregular Network in XYZ
-    public partial class TinSurface : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
+    public partial class TinZ : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
     {
         public static Geometry BuildPipeLineString(Geometry line, ref SPoint3D startDirection, ref SPoint3D endDirection,
             bool closeStart, bool closeEnd, LineString ring)
@@ -37,7 +37,7 @@ namespace BrireLix.Spatial.SqlServer
                 ring3d.Add(vert.Project3D());
             }
 
-            TinSurface retVal = new TinSurface();
+            TinZ retVal = new TinZ();
             // triangulate the ring - this is used for the ends if the tube
             Triangulation<int> triRing = new Triangulation<int>();
             if (closeStart|| closeEnd)
@@ -308,9 +308,9 @@ namespace BrireLix.Spatial.SqlServer
         /// A box-like wall with a flat top of width topWidth centred on from-to, and sides sloping
         /// outwards by slope horizontal units per unit of height down to height below the top line.
         /// </summary>
-        public static TinSurface BuildWall(SPoint3D from, SPoint3D to, double topWidth, double slope, double height)
+        public static TinZ BuildWall(SPoint3D from, SPoint3D to, double topWidth, double slope, double height)
         {
-            TinSurface retVal = new TinSurface();
+            TinZ retVal = new TinZ();
 
             SPoint3D dir = to - from;
             double len = dir.Length();
@@ -356,7 +356,7 @@ namespace BrireLix.Spatial.SqlServer
 
         // This is the flatness check for Slice(), Contour() and Cut().  It checks if two facets that have an edge
         // in common are not increasing or decreasing in dot product from the DistanceAlong
-        private static bool IsFlat(TinSurface.Edge edge, SPoint3D normal, double pDotN, double tol)
+        private static bool IsFlat(TinZ.Edge edge, SPoint3D normal, double pDotN, double tol)
         {
             // don't recourse outside the surface!
             if (edge.Facet == null || edge.Other == null || edge.Other.Facet == null)
@@ -380,7 +380,7 @@ namespace BrireLix.Spatial.SqlServer
             return true;
         }
 
-        private static void MarkEdge(TinSurface.Edge edge)
+        private static void MarkEdge(TinZ.Edge edge)
         {
             edge.Marked = true;
             Edge e0 = edge.Other;
@@ -404,7 +404,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 return Null;
             }
-            TinSurface subject = (TinSurface)Clone();
+            TinZ subject = (TinZ)Clone();
             // Facet marks record removed facets so TrimRemoved can drop them together at the end.
             subject.StartNewFacetMarking();
 
@@ -415,7 +415,7 @@ namespace BrireLix.Spatial.SqlServer
 
                 // Facets lying wholly above dotNormalFrom or at or below dotNormalTo are dropped
                 // before splitting so fewer edges need cutting.
-                if (dots.All(d => d.Largerthan(dotNormalFrom)) || dots.All(d => d.LessThanOrEqual(dotNormalTo)))
+                if (dots.All(d => d > dotNormalFrom) || dots.All(d => d <= dotNormalTo))
                 {
                     removeDirect.Add(facet);
                 }
@@ -548,7 +548,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 RingBuffer<double> dots = new RingBuffer<double>(new[] { facet.Vertex1.Position, facet.Vertex2.Position, facet.Vertex3.Position }.Select(pp => pp.Dot(normal)));
 
-                if (dots.All(d => d.Largerthan(dotNormalFrom)) || dots.All(d => d.LessThanOrEqual(dotNormalTo)))
+                if (dots.All(d => d > dotNormalFrom) || dots.All(d => d <= dotNormalTo))
                 {
                     removeDirect.Add(facet);
                 }
@@ -982,7 +982,7 @@ namespace BrireLix.Spatial.SqlServer
         public override Geometry ConformTriangulatedSurfaceWith(Geometry rhs)
         {
             // the 'this' surface is first
-            TinSurface otherSurface = rhs as TinSurface;
+            TinZ otherSurface = rhs as TinZ;
             if (otherSurface == null)
             {
                 return Geometry.Null;
@@ -996,7 +996,7 @@ namespace BrireLix.Spatial.SqlServer
             return indexer.Surface(true);
         }
 
-        public MultiLineStringZ IntersectionCurves(TinSurface rhs)
+        public MultiLineStringZ IntersectionCurves(TinZ rhs)
         {
             FacetIndexer indexer = new FacetIndexer(Bounds().Union(rhs.Bounds()), 8, 8, 8);
             indexer.AddSurface(this, true);
@@ -1007,9 +1007,9 @@ namespace BrireLix.Spatial.SqlServer
         public override Geometry Intersection(Geometry rhs)
         {
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
-                return BooleanOperation(rhs as TinSurface, true, true);
+                return BooleanOperation(rhs as TinZ, true, true);
             }
             if (rhs.GetType() == typeof(LineStringZ))
             {

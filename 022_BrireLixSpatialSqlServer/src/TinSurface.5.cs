@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Runtime;
 using System.Linq;
-using BrireLix.Systems;
 using BrireLix.Algorithms;
 namespace BrireLix.Spatial.SqlServer
 {
 	/// <summary>
 	/// A three dimensional surface using triangular facets to model the surface
 	/// </summary>
-	public partial class TinSurface : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
+	public partial class TinZ : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
 	{
 		#region Methods
 		#region Base Methods
@@ -18,11 +17,11 @@ namespace BrireLix.Spatial.SqlServer
 			// The right side is brought into this surface's SRID first, so that all coordinates
 			// compare in one frame.
 			rhs = rhs.TransformCoordinates(SRID);
-			// The right side is accepted either as exactly a TinSurface or as any subclass of it.
+			// The right side is accepted either as exactly a TinZ or as any subclass of it.
 			// The two flags passed to BooleanOperation are what tell this difference apart from
 			// the union below.
-			if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
-				return BooleanOperation(rhs as TinSurface, true, false);
+			if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
+				return BooleanOperation(rhs as TinZ, true, false);
 			else if (rhs.GetType() == typeof(Polygon) || rhs.GetType() == typeof(MultiPolygon) ||
 			         rhs.GetType() == typeof(LineString) || rhs.GetType() == typeof(MultiLineString) ||
 			         rhs.GetType() == typeof(MultiPoint) || rhs.GetType() == typeof(Point))
@@ -31,7 +30,7 @@ namespace BrireLix.Spatial.SqlServer
 				return Clone();
 			return Clone();
 		}
-		public GeometryCollection SplitClosed(TinSurface rhs)
+		public GeometryCollection SplitClosed(TinZ rhs)
 		{
 			// The index covers the union of both bounding boxes with 64 cells per axis, so facets
 			// from either surface fall inside it. The boolean marks which of the two surfaces a
@@ -44,8 +43,8 @@ namespace BrireLix.Spatial.SqlServer
 		public override Geometry Union(Geometry rhs)
 		{
 			rhs = rhs.TransformCoordinates(SRID);
-			if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
-				return BooleanOperation(rhs as TinSurface, false, false);
+			if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
+				return BooleanOperation(rhs as TinZ, false, false);
 			else
 			{
 				GeometryCollection gc = new GeometryCollection();
@@ -57,7 +56,7 @@ namespace BrireLix.Spatial.SqlServer
 		public override Geometry SymmetricDifference(Geometry rhs)
 		{
 			rhs = rhs.TransformCoordinates(SRID);
-			if (rhs.GetType() != typeof(TinSurface) && !rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+			if (rhs.GetType() != typeof(TinZ) && !rhs.GetType().IsSubclassOf(typeof(TinZ)))
 				throw new SpatialVUException("Incompatible types in symdifference between " + GetType().Name + " and " + rhs.GetType().Name);
 			return new Geometry();
 		}
@@ -105,14 +104,14 @@ namespace BrireLix.Spatial.SqlServer
 			if (base.Equals(rhs) == 0)
 				return 0;
 			rhs = rhs.TransformCoordinates(SRID);
-			TinSurface rt = rhs as TinSurface;
+			TinZ rt = rhs as TinZ;
 			if (rt.Edges.Count != Edges.Count)
 				return 0;
 			// Both sides are compared in canonical form, so two surfaces that hold the same
 			// vertices and edges in a different order can still match index by index.
 			rt = rt.CanonicalForm();
 			int i, j;
-			TinSurface lhs = CanonicalForm();
+			TinZ lhs = CanonicalForm();
 			for (j = 0; j < rt.Vertices.Count; j++)
 			{
 				// Vertices are matched by position within TOLERANCE3D, not by exact equality.
@@ -158,9 +157,9 @@ namespace BrireLix.Spatial.SqlServer
 			// A cheap bounding box test rejects far-apart shapes before any index is built.
 			if (Bounds().Intersects(rhs.Bounds()) == false)
 				return 0;
-			if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+			if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
 			{
-				TinSurface rt = rhs as TinSurface;
+				TinZ rt = rhs as TinZ;
 				// The index is sized by the combined vertex count of both surfaces.
 				FacetIndexer fi = new FacetIndexer(Bounds().Union(rhs.Bounds()), rt.VertexCount + VertexCount);
 				// The surface with more vertices is always added first. The flag still records
@@ -406,11 +405,11 @@ namespace BrireLix.Spatial.SqlServer
 		public override string Relation(Geometry rhs)
 		{
 			rhs = rhs.TransformCoordinates(SRID);
-			if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+			if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
 			{
 				FacetIndexer fi = new FacetIndexer(Bounds().Union(rhs.Bounds()), 8, 8, 8);
 				fi.AddSurface(this, true);
-				fi.AddSurface(rhs as TinSurface, false);
+				fi.AddSurface(rhs as TinZ, false);
 				return fi.RelateSurfaces().ToString();
 			}
 			else if (rhs.GetType() == typeof(LineStringZ))
@@ -446,9 +445,9 @@ namespace BrireLix.Spatial.SqlServer
 			rhs = rhs.TransformCoordinates(SRID);
 			double dt = double.MaxValue;
 			int i;
-			if (rhs.GetType() == typeof(TinSurface) || rhs.GetType().IsSubclassOf(typeof(TinSurface)))
+			if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
 			{
-				TinSurface rt = rhs as TinSurface;
+				TinZ rt = rhs as TinZ;
 				// The Gram inverse of every facet is computed once up front and reused for every
 				// facet pair. This avoids recomputing it inside the double loop.
 				Matrix2D[] m2d = new Matrix2D[_Facets.Count];
@@ -587,7 +586,7 @@ namespace BrireLix.Spatial.SqlServer
 			if (_SRID == newSrid)
 				return this;
 			CoordinateTransformation ctx = new CoordinateTransformation(_SRID, newSrid);
-			TinSurface pr = Clone() as TinSurface;
+			TinZ pr = Clone() as TinZ;
 			pr.Vertices.TransformVertices(ctx);
 			pr._SRID = newSrid;
 			// The vertices have moved, so any cached derived state is marked dirty.
@@ -605,7 +604,7 @@ namespace BrireLix.Spatial.SqlServer
 		}
 		public override Geometry TransformCoordinateSystem(CoordinateTransformation tx)
 		{
-			TinSurface rt = Clone() as TinSurface;
+			TinZ rt = Clone() as TinZ;
 			rt.Vertices.TransformVertices(tx);
 			rt.MakeDirty();
 			return MakeSame(rt);
@@ -617,7 +616,7 @@ namespace BrireLix.Spatial.SqlServer
 		}
 		public override Geometry Project2D()
 		{
-			TinSurface rt = Clone() as TinSurface;
+			TinZ rt = Clone() as TinZ;
 			foreach (Vertex v in rt.Vertices)
 				v.Position = new SPoint3D(v.Position.X, v.Position.Y, 0);
 			rt.MakeDirty();
@@ -627,9 +626,9 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			return GeometryOps.FitPlane((IVertexEnumerable)this, ref normal, ref centroid);
 		}
-		public TinSurface CanonicalForm()
+		public TinZ CanonicalForm()
 		{
-			TinSurface rt = Clone() as TinSurface;
+			TinZ rt = Clone() as TinZ;
 			rt.Vertices.Canonicalize();
 			// The edges are sorted so that Equals can compare them position by position.
 			rt._Edges.Sort(new EdgeComparer());
@@ -669,7 +668,7 @@ namespace BrireLix.Spatial.SqlServer
 			// combined size of 50 and a direction of (0,0,-2) (length 2) give (0,0,-100).
 			direction = direction * (bb.Size() * 2.0) / direction.Length();
 			// Make a surface of the ray intersection with the Tin
-			TinSurface tzz = Geometry.BuildTinFromLinesAndRay(gT, direction, -1.0) as TinSurface;
+			TinZ tzz = Geometry.BuildTinFromLinesAndRay(gT, direction, -1.0) as TinZ;
 			// When no ray surface can be built from the shape, as with points, each point is
 			// instead cast as a single ray against the facets.
 			if (tzz.IsNull == false)
@@ -873,7 +872,7 @@ namespace BrireLix.Spatial.SqlServer
 			foreach (Facet f in lf)
 				RemoveFacet(f, false);
 		}
-		public TinSurface GetConnectedSurface(Facet facet)
+		public TinZ GetConnectedSurface(Facet facet)
 		{
 			IList<Facet> lf = GetConnectedFacets(facet);
 			if (lf.Count == 0)
@@ -881,7 +880,7 @@ namespace BrireLix.Spatial.SqlServer
 			// Every vertex that has edges is copied, including vertices that belong to other
 			// components.
 			List<Vertex> lvs = new List<Vertex>(from vs in _Vertices where vs.Edges.Count > 0 select vs);
-			TinSurface z = MakeSame(new TinSurface()) as TinSurface;
+			TinZ z = MakeSame(new TinZ()) as TinZ;
 			BoundingBox bb = BoundingBox.Null;
 			foreach (Vertex v in lvs)
 			{

@@ -11,12 +11,12 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// TIN geometry - Triangulated Irregular Network
     /// </summary>
-    public partial class TinSurface : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
+    public partial class TinZ : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
     {
         // Find connected components of the TIN
-        public IList<TinSurface> GetConnectedComponents()
+        public IList<TinZ> GetConnectedComponents()
         {
-            List<TinSurface> ComponentList = new List<TinSurface>();
+            List<TinZ> ComponentList = new List<TinZ>();
             // CalculateComponents leaves every vertex tag set to the identifier object of its
             // component, and the filters below compare tags with that object by reference.
             int Components = CalculateComponents();        // Cleans up tags too
@@ -32,7 +32,7 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     // MakeSame copies the surrounding geometry settings onto the new surface, so
                     // each component keeps the properties of this TIN.
-                    TinSurface C = MakeSame(new TinSurface()) as TinSurface;
+                    TinZ C = MakeSame(new TinZ()) as TinZ;
                     BoundingBox B = BoundingBox.Null;
 
                     // Find all the facets in this
@@ -377,25 +377,25 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         // === Read from OFF file
-        public static TinSurface FromOffFile(string fileName)
+        public static TinZ FromOffFile(string fileName)
         {
             using (FileStream F = File.OpenRead(fileName))
             {
-                TinSurface T = FromOffStream(F);
+                TinZ T = FromOffStream(F);
                 F.Close();
                 return T;
             }
         }
 
-        public static TinSurface FromOffStream(Stream str)
+        public static TinZ FromOffStream(Stream str)
         {
             // The parser reads from a buffer of 512000 characters.
             return FromOffStreamParser(new StreamParser(new StreamReader(str), 512000));
         }
 
-        private static TinSurface FromOffStreamParser(StreamParser sp)
+        private static TinZ FromOffStreamParser(StreamParser sp)
         {
-            TinSurface T = new TinSurface();
+            TinZ T = new TinZ();
             int i, j, k, count;
 
             List<SPoint3D> L = new List<SPoint3D>();
@@ -553,7 +553,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         // === Read from Geogram file
-        public static TinSurface FromGeogramFile(string fileName)
+        public static TinZ FromGeogramFile(string fileName)
         {
             // The native mesh handle must always be freed, even when conversion throws, so the
             // delete is in a finally block.
@@ -655,7 +655,7 @@ namespace BrireLix.Spatial.SqlServer
             // Output is a list made of the multipolygon type code and one flat list holding the
             // three positions of each facet, separated by commas.
             sb.Append('[');         // Enclosing list for the triangles
-            sb.Append((int)WkbGeometryTypes.wkbMultiPolygon);
+            sb.Append((int)GeometryTypeCode.MULTIPOLYGON);
             sb.Append(",[");        // First ring
 
             // There is no outer ring ordering for TIN polygons
@@ -683,7 +683,7 @@ namespace BrireLix.Spatial.SqlServer
         // === Thin the mesh: vertices within the tolerance are merged
         public override Geometry Thin(double tolerance)
         {
-            TinSurface tz = new TinSurface();
+            TinZ tz = new TinZ();
             tz.Vertices.Bounds = this.Bounds();
             tz.Vertices.Tolerance = tolerance;
             foreach (Vertex v in Vertices)
@@ -708,7 +708,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         // === Clean geometry using geogram
-        public TinSurface Clean()
+        public TinZ Clean()
         {
             // Fails with SpatialVUException when the native side cannot build the mesh, and any
             // exception during conversion is wrapped the same way.
@@ -751,7 +751,7 @@ namespace BrireLix.Spatial.SqlServer
         // Signed distance of the anchor from the plane through three points
         private static double OrientationDistance(ref SPoint3D v1, ref SPoint3D v2, ref SPoint3D v3, ref PlaneAnchor anchor)
         {
-            return ((v2 - v1) * (v3 - v1)).Dot(v1 - anchor.Origin);
+            return ((v2 - v1) * (v3 - v1)).Dot(v1 - anchor.Point);
         }
 
         // Find or create the copy of a vertex in the target surface
@@ -762,7 +762,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 return mapped;
             }
-            v.Tag = buffer.Target.AddVertexNoCheck(v.Position);
+            v.Tag = buffer.Result.AddVertexNoCheck(v.Position);
             return v.Tag as Vertex;
         }
 
@@ -957,8 +957,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         // === Edge class - Connection between two vertices with threading
-        [TypeConverter(typeof(ExpandableObjectConverter))]
-        public sealed class Edge
+        public sealed partial class Edge
         {
             private Vertex firstVertex, secondVertex;        // Vertices at each end
             private Edge otherEdge;            // An adjacent edge, if there is one
@@ -1029,122 +1028,8 @@ namespace BrireLix.Spatial.SqlServer
             }
 
             // === Find non-facet neighbour edges
-            public IEnumerable<Edge> NeighbourFacetEdges
-            {
-                // Only a free edge, with no facet, yields anything; an edge that has a facet
-                // produces an empty sequence.
-                get
-                {
-                    if (this.Facet == null)         // This is a non-facet edge, so go around the facet
-                    {
-                        // Goes round facet in same direction as the edge
-                        if (this.Other == null || Other.Facet == null)
-                        {
-                            Edge ce = this;
-                            while (true)
-                            {
-                                // Jump over facet's third edge
-                                ce = ce.Vertex1.EdgeConnecting(ce.Vertex2.FacetOppositeEdgeBetweenVertices(ce.Vertex1, ce.Vertex2));
-                                if (ce == null)
-                                {
-                                    throw new SpatialVUException("Failed to find neighbour edges");
-                                }
-                                yield return ce;
-                                if (ce == this)              // Back to start
-                                {
-                                    break;
-                                }
-                                if (ce.Other == null)    // Reach boundary
-                                {
-                                    break;
-                                }
-                                else
-                                {
-                                    ce = ce.Other;  // Hop to the other side
-                                }
-                            }
-                        }
-                        else    // Go in reverse direction round the facet
-                        {
-                            Edge ce = this.Other;
-                            while (true)
-                            {
-                                ce = ce.Vertex2.FacetOppositeEdgeBetweenVertices(ce.Vertex1, ce.Vertex2);
-                                if (ce == null)
-                                {
-                                    throw new SpatialVUException("Failed to find neighbour edges");
-                                }
-                                yield return ce;
-                                if (ce == this)              // Back to start
-                                {
-                                    break;
-                                }
-                                if (ce.Other == null || ce.Other.Facet == null)    // Reach boundary
-                                {
-                                    break;
-                                }
-                                else
-                                {
-                                    ce = ce.Other;  // Hop to the other side
-                                }
-                            }
-                        }
-                    }
-                }
-            }
 
             // === Find touching edges - i.e. connected AND non-facet
-            public IEnumerable<Edge> TouchingEdges
-            {
-                get
-                {
-                    // A free edge expects one free edge at its start vertex, or two when it has an
-                    // opposite edge; any other count is treated as a non-manifold vertex.
-                    if (this.Vertex1.Edges.Count(e => e.Facet == null) != (Other == null ? 1 : 2))
-                    {
-                        // There are unexpected non-facet edges at the vertex
-                        throw new SpatialVUException("Found unexpected manifold configuration");
-                    }
-                    if (this.Facet == null)
-                    {   // This edge is a free edge, so find in the opposite direction
-                        Edge ce = this.Other;
-                        while (true)
-                        {
-                            // Jump over facet's third edge - which might be a cul-de-sac
-                            ce = ce.Vertex1.EdgeConnecting(ce.Vertex2.FacetOppositeEdgeBetweenVertices(ce.Vertex1, ce.Vertex2));
-                            if (ce == null)
-                            {
-                                throw new SpatialVUException("Failed to find another segment of wire");
-                            }
-                            yield return ce;
-                            if (ce == this)              // Back to start
-                            {
-                                break;
-                            }
-                            if (ce.Other == null)    // Reach another wire
-                            {
-                                if (ce.Vertex2.Edges.Count(e => e.Facet == null) != (ce.Other == null ? 1 : 2))
-                                {
-                                    // There are unexpected non-facet edges at the vertex
-                                    throw new SpatialVUException("Found unexpected manifold configuration");
-                                }
-                                break;
-                            }
-                            else
-                            {
-                                // Partway through the walk the vertex must carry no free edges,
-                                // since a free edge there would mean a branch in the wire.
-                                if (ce.Vertex2.Edges.Count(e => e.Facet == null) != 0)
-                                {
-                                    // There are unexpected non-facet edges at the vertex
-                                    throw new SpatialVUException("Found unexpected manifold configuration");
-                                }
-                                ce = ce.Other;  // Hop to the other side
-                            }
-                        }
-                    }
-                }
-            }
 
             public Edge NextBoundingEdge()      // Finds the first bounding edge from Vertex2
             {

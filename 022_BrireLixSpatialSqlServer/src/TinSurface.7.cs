@@ -5,11 +5,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Ionic.Zlib;
-using BrireLix.Miscellaneous;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    public partial class TinSurface : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
+    public partial class TinZ : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
     {
         public enum ManifoldError
         {
@@ -791,7 +790,7 @@ namespace BrireLix.Spatial.SqlServer
 
         struct ClipBuffer
         {
-            public TinSurface Surface;
+            public TinZ Result;
         }
     }
 }

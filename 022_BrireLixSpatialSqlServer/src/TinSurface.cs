@@ -6,11 +6,11 @@ using System.Runtime.InteropServices;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    #region TinSurface
+    #region TinZ
 
-    /// <summary> A TinSurface is a 3D surface composed of triangles </summary>
+    /// <summary> A TinZ is a 3D surface composed of triangles </summary>
     [Serializable()]
-    public partial class TinSurface : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
+    public partial class TinZ : BoundedGeometry, IVertexEnumerable, IVertexEditable, IVertexSnapable
     {
         #region Geogram external
 
@@ -118,26 +118,26 @@ namespace BrireLix.Spatial.SqlServer
 
         #region Constructors
 
-        public TinSurface()
+        public TinZ()
         {
             ;
         }
 
-        /// <summary> Construct a TinSurface from a list of TinSurface's by concatenating them </summary>
-        public TinSurface(IList<TinSurface> elements) : this()
+        /// <summary> Construct a TinZ from a list of TinZ's by concatenating them </summary>
+        public TinZ(IList<TinZ> elements) : this()
         {
             BoundingBox bx = BoundingBox.Null;
-            foreach (TinSurface g in elements)
+            foreach (TinZ g in elements)
                 bx.UnionWithBox(g.Bounds());
 
             _Vertices.Bounds = bx;
 
-            foreach (TinSurface g in elements)
+            foreach (TinZ g in elements)
                 foreach (Facet f in g.Facets)
                     TryAddFacet(f.Vertex1.Position, f.Vertex2.Position, f.Vertex3.Position);
         }
 
-        public TinSurface(LineStringZ left, LineStringZ right)
+        public TinZ(LineStringZ left, LineStringZ right)
         {
             // Vertex bounds must be set before AddVertex. The facets between the strings are built
             // by AddFacetsBetween.
@@ -159,7 +159,7 @@ namespace BrireLix.Spatial.SqlServer
         /// Builds a strip of facets between each pair of consecutive line strings. With all strings
         /// empty, the result stays empty.
         /// </summary>
-        public TinSurface(params LineStringZ[] strings)
+        public TinZ(params LineStringZ[] strings)
         {
             BoundingBox bx = BoundingBox.Null;
             foreach (LineStringZ l in strings)
@@ -320,10 +320,10 @@ namespace BrireLix.Spatial.SqlServer
         public override Geometry ClipPlane(SPoint3D dir, double value)
         {
             if (_Vertices.Count == 0)
-                return new TinSurface();
+                return new TinZ();
 
             ClipBuffer tr;
-            tr.Result = new TinSurface();
+            tr.Result = new TinZ();
             try
             {
                 // Tag maps each source vertex to its copy in the result so that shared vertices
@@ -402,7 +402,7 @@ namespace BrireLix.Spatial.SqlServer
                 foreach (LineStringZ l in tr.Result.Boundary() as MultiLineStringZ)
                 {
                     l.Reverse();
-                    TinSurface t = TinSurface.BuildFromRingAndPoints(l, new MultiPointZ());
+                    TinZ t = TinZ.BuildFromRingAndPoints(l, new MultiPointZ());
                     foreach (Facet f in t.Facets)
                         tr.Result.TryAddFacet(f.Vertex1.Position, f.Vertex2.Position, f.Vertex3.Position);
                 }
@@ -744,17 +744,17 @@ namespace BrireLix.Spatial.SqlServer
 
 
         #region Static functions
-        public static TinSurface Parse(string s)
+        public static TinZ Parse(string s)
         {
             StringParser sp = new StringParser(s);
-            TinSurface g = new TinSurface();
+            TinZ g = new TinZ();
             g.FromString(sp);
             return g;
         }
 
-        public static TinSurface Null
+        public static TinZ Null
         {
-            get { return new TinSurface(); }
+            get { return new TinZ(); }
         }
 
         #endregion
@@ -765,7 +765,7 @@ namespace BrireLix.Spatial.SqlServer
 
         public override Geometry Clone()
         {
-            TinSurface to = new TinSurface();
+            TinZ to = new TinZ();
             to.Vertices.Bounds = this.Bounds();
 
             // First pass: copy each vertex and record its copy in Tag. Second pass: rebuild the
@@ -902,9 +902,9 @@ namespace BrireLix.Spatial.SqlServer
         #endregion
 
         #region Editing
-        public TinSurface Discretize(int decimals, double tolerance)
+        public TinZ Discretize(int decimals, double tolerance)
         {
-            TinSurface result = new TinSurface();
+            TinZ result = new TinZ();
             result.Vertices.Bounds = Bounds();
             // The temporary tolerance merges vertices that are close after rounding. It is reset
             // to the global 3D tolerance before returning, so later edits use the normal value.
@@ -928,7 +928,7 @@ namespace BrireLix.Spatial.SqlServer
 
         public override void FilterDistanceInPlace(double tolerance)
         {
-            TinSurface result = new TinSurface();
+            TinZ result = new TinZ();
             result.Vertices.Bounds = Bounds();
             result.Vertices.Tolerance = tolerance;
 

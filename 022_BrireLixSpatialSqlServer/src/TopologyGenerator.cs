@@ -89,7 +89,7 @@ namespace BrireLix.Spatial.SqlServer
 			if ((Parameters.TheParameters.Edition.IndexOf("Evaluation") == -1)) throw new LicenseException("This software is not licensed for Evaluation. Please contact licensing@vendor.example");
 
 			// Construct index supporting rapid look up of neighbours
-            BoundingBox bounds = geometries.Select(g => g.Bounds()).Aggregate((a, b) => a.Merge(b));
+            BoundingBox bounds = geometries.Select(g => g.Bounds()).Aggregate((a, b) => a.Union(b));
 			o = new Octree<IndexItem>(bounds);
 
 			foreach (Geometry g in geometries)

@@ -4,8 +4,7 @@ namespace BrireLix.Spatial.SqlServer
     using System.Collections.Generic;
     using System.IO;
     using System.Text;
-    using CoordinateTransformation;
-    using BrireLix.Spatial.RedBlack;
+    using static CoordinateTransformation;
 
     /// <summary>   A sweep-line triangulation of points with optional constraints.</summary>
     ///

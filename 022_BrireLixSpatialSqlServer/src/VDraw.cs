@@ -1,3 +1,4 @@
+using Ionic.Zip;
 using BrireLix.Spatial.SqlServer.FastXml;
 using System;
 using System.Collections.Generic;
@@ -10,7 +11,7 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// A helper class for interfacing to VulcanDesign files
     /// </summary>
-    public class VDraw
+    public partial class VDraw
     {
         private Node currentNode;
 
@@ -358,7 +359,7 @@ namespace BrireLix.Spatial.SqlServer
             // A geometry with no colour of its own is drawn in the given default colour.
             SVUColor t = g?.WorkingRenderAttributes?.Colour ?? defaultColour;
             string itemType = String.Empty;
-            if (g is TinSurface)
+            if (g is TinZ)
             {
                 itemType = @"dwPolyface";
             }
@@ -432,11 +433,11 @@ namespace BrireLix.Spatial.SqlServer
             {
                 #region Polyface
 
-                TinSurface gm = g as TinSurface;
+                TinZ gm = g as TinZ;
 
                 //vertices
                 CreateCountNode(vUS, gm.Vertices.Count);
-                foreach (TinSurface.Vertex v in gm.Vertices)
+                foreach (TinZ.Vertex v in gm.Vertices)
                 {
                     new Node(vUS, "P").AddAttribute("F", "Item").AddAttribute("T", "Vertex").AddAttribute("V", v.Position.ToString().Replace(' ', ','));
                 }
@@ -445,7 +446,7 @@ namespace BrireLix.Spatial.SqlServer
                 // Each facet is written as five items: its three vertex numbers, the first again
                 // to close it, and -1 to end it.
                 CreateCountNode(fL, gm.Facets.Count * 5);
-                foreach (TinSurface.Facet f in gm.Facets)
+                foreach (TinZ.Facet f in gm.Facets)
                 {
                     // Face entries number vertices from one, so the list index is raised by one.
                     new Node(fL, "P").AddAttribute("F", "_Item").AddAttribute("V", (gm.Vertices.IndexOf(f.Vertex1) + 1).ToString());
@@ -480,4 +481,192 @@ namespace BrireLix.Spatial.SqlServer
             return new Node(ent, "P").AddAttribute("F", @"_Count").AddAttribute("T", "Int32").AddAttribute("V", cnt.ToString());
         }
     }
+
+   #region VDraw
+   public unsafe partial class VDraw
+      {
+      #region Methods
+      /// <summary>
+      /// Loads every entry of a zip archive into a table named after the entry.
+      /// </summary>
+      public IEnumerable<DataTable> ReadTables(string zipFileName)
+         {
+         // The archive is opened only when enumeration starts, and each table is built as it is
+         // requested.
+         ZipFile zip = new ZipFile(zipFileName);
+         foreach (ZipEntry entry in zip.Entries)
+            {
+            DataTable table = LoadIntoDataTable(entry.OpenReader());
+            table.TableName = entry.FileName;
+            yield return table;
+            }
+         }
+
+      /// <summary>
+      /// Loads every entry of a zip archive as a document.
+      /// </summary>
+      public static IEnumerable<FastXml.Document> ReadDocuments(string zipFileName)
+         {
+         // The documents are loaded lazily, one entry per step of the enumeration.
+         ZipFile zip = new ZipFile(zipFileName);
+         foreach (ZipEntry entry in zip.Entries)
+            {
+            FastXml.Document document = new FastXml.Document();
+            document.FileName = entry.FileName;
+            document.Load(entry.OpenReader());
+            yield return document;
+            }
+         }
+
+      /// <summary>
+      /// The geometries of a drawing, tagged with their level names.
+      /// </summary>
+      public IEnumerable<Geometry> ReadGeometries(FastXml.Document document)
+         {
+         Dictionary<string, string> levelnumbers = new Dictionary<string, string>(new CaseInsensitiveStringComparer());
+         FastXml.NodeNavigator attNumber = new FastXml.NodeNavigator("P@F=\"Name\"?@V");
+         FastXml.NodeNavigator numberNav = new FastXml.NodeNavigator("P@F=\"Handle\"?@V");
+         FastXml.NodeNavigator entNav = new FastXml.NodeNavigator(".?@T");
+         FastXml.NodeNavigator layerNav = new FastXml.NodeNavigator("H@F=\"Layer\"?@V");
+         FastXml.NodeNavigator item = new FastXml.NodeNavigator("O@F=\"VertexList\"/P@T=\"Vertex\"?@V");
+         FastXml.NodeNavigator itemg = new FastXml.NodeNavigator("O@F=\"VertexList\"/P@T=\"gPoint\"?@V");
+         FastXml.NodeNavigator idx = new FastXml.NodeNavigator("O@F=\"FaceList\"/P@F=\"_Item\"?@V");
+         FastXml.NodeNavigator streamed = new FastXml.NodeNavigator("O@F=\"VertexList\"/P@F=\"streamed\"?@V");
+
+         foreach (FastXml.Document.MatchResult result in SearchNodes(document))
+            {
+            FastXml.Node node = result.BottomNode;
+            currentNode = node;
+            // Level records only fill the table that maps handles to names. They yield no
+            // geometry.
+            if (object.ReferenceEquals(result.Match, levelMatch))
+               {
+               levelnumbers[numberNav.Value(node, null)] = attNumber.Value(node, null);
+               continue;
+               }
+            // Entities inside block definitions or dimension styles are skipped.
+            if ((node.LookupAncestor("O", "F", "Blocks") != null) || (node.LookupAncestor("O", "F", "DimStyles") != null))
+               continue;
+
+            Geometry g = null;
+            string vdWhat = entNav.Value(node, null);
+            string layer = layerNav.Value(node, null);
+            // Dictionary lookups throw on a null key, so an entity with no layer is looked up as
+            // an empty string.
+            if (layer == null)
+               layer = "";
+            string levelName;
+            // An unknown layer leaves levelName null, and the geometry's Tag is then null.
+            levelnumbers.TryGetValue(layer, out levelName);
+
+            switch (vdWhat)
+               {
+               case "VDPOLYFACE_SYBEVAN":
+               case "dwPolyface":
+                  {
+                  TinZ tinz = new TinZ();
+                  List<SPoint3D> verts = new List<SPoint3D>();
+                  SPoint3D v;
+                  BoundingBox box = new BoundingBox() { Empty = true };
+                  foreach (string coords in itemg.Values(node))
+                     {
+                     // Commas become spaces so that Parse sees whitespace-separated coordinates.
+                     v = SPoint3D.Parse(coords.Replace(',', ' '));
+                     verts.Add(v);
+                     box.UnionWithSPoint3D(v);
+                     }
+                  // The bounds come from the complete point list and are set before any vertex is
+                  // added.
+                  tinz.Vertices.Bounds = box;
+                  foreach (SPoint3D vv in verts)
+                     {
+                     tinz.Vertices.AddNoCheck(vv);
+                     }
+
+                  int nverts = 0;
+                  // Face indices arrive in groups of five. Only the first three values of each
+                  // group form a facet.
+                  int[] iv = new int[5];
+                  foreach (string indexTxt in idx.Values(node))
+                     {
+                     int index = 0;
+                     // A value that fails to parse counts as 0.
+                     int.TryParse(indexTxt, out index);
+                     // The stored indices are one-based. For example, 1 becomes vertex 0, and a 0
+                     // or an unparsable value becomes -1.
+                     iv[nverts] = index - 1;
+                     nverts++;
+                     if (nverts == 5)
+                        {
+                        // A group with any negative index among its first three is dropped, and
+                        // counting restarts for the next group.
+                        if ((iv[0] >= 0) && (iv[1] >= 0) && (iv[2] >= 0))
+                           tinz.TryAddFacet(iv[0],iv[1],iv[2]);
+                        nverts = 0;
+                        }
+                     }
+                  g = tinz;
+                  }
+                  break;
+               // Inserts and texts still yield a plain Geometry, so they carry their level name
+               // like every other entity.
+               case "vdInsert":
+               case "vdText":
+                  g = new Geometry();
+                  break;
+               case "vdPolyline":
+               case "dwPolyline":
+               case "VDPOLYLINE_SYBEVAN":
+                  {
+                  LineStringZ vl = new LineStringZ();
+                  foreach (string coords in item.Values(node))
+                     vl.Add(SPoint3D.Parse(coords.Replace(',', ' ')));
+                  foreach (string stream in streamed.Values(node))
+                     {
+                     // Each streamed record takes 32 bytes: two Int32 values followed by six
+                     // Single values.
+                     MemoryStream ms = new MemoryStream(Convert.FromBase64String(stream));
+                     BinaryReader br = new BinaryReader(ms);
+
+                     int remaining = -1;
+                     // Reading stops once the declared count runs out or the position passes
+                     // Length - 32.
+                     while((ms.Position < ms.Length - 32) && (remaining != 0))
+                        {
+                        // Only the first record's leading integer is read as the record count. In
+                        // later records that integer is read and discarded.
+                        if (remaining == -1)
+                           remaining= br.ReadInt32();
+                         else
+                           br.ReadInt32();
+                        br.ReadInt32();
+                        // Only the singles at offsets 8, 16 and 24 of a record become x, y and z.
+                        // The singles between them are skipped.
+                        float x = br.ReadSingle();
+                        br.ReadSingle();
+                        float y = br.ReadSingle();
+                        br.ReadSingle();
+                        float z = br.ReadSingle();
+                        br.ReadSingle();
+                        vl.Add(new SPoint3D(x, y, z));
+                        remaining--;
+                        }
+                     }
+                  g = vl;
+                  break;
+                  }
+               // Every unrecognised entity also yields a plain Geometry, so each matched node
+               // produces exactly one result.
+               default:
+                  g = new Geometry();
+                  break;
+               }
+
+            g.Tag = levelName;
+            yield return g;
+            }
+         }
+      #endregion
+      }
+   #endregion
 }

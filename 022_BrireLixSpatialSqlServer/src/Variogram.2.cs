@@ -13,11 +13,7 @@ namespace BrireLix.Spatial.SqlServer
     /// <summary>
     /// A Variogram is a set of average distances of points in the original set (pair, then increment distance, paired)
     /// </summary>
-    [Serializable]
     [TypeConverter(typeof(VariogramSpecConverter))]
-    [Description("Experimental variogram object")]
-    [XmlSchemaProvider("MySchema")]
-    [SpatialType(IsMining = true)]
     public partial class Variogram : IBinarySerialize, IXmlSerializable, INullable
     {
         #region Bucket enumeration

@@ -21,7 +21,7 @@ namespace BrireLix.Spatial.SqlServer
     [Description("Experimental variogram object")]
     [SpatialType(IsMining = true)]
     [XmlSchemaProvider("MySchema")]
-    public class Variogram : IBinarySerialize, IXmlSerializable, INullable
+    public partial class Variogram : IBinarySerialize, IXmlSerializable, INullable
     {
         #region VariogramSpecProxy
 

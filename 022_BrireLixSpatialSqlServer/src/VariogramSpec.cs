@@ -18,7 +18,7 @@ namespace BrireLix.Spatial.SqlServer
     [Serializable]
     [Description("Experimental variagram spec")]
     [XmlSchemaProvider("MySchema")]
-    [TypeConverter(typeof(VariogramSpecConverter))]
+    [TypeConverter(typeof(DelegatingExpandableConverter))]
     [SpatialType(IsMining = true)]
     public class VariogramSpec : IBinarySerialize, IXmlSerializable, INullable
     {

@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// <summary>
 	/// Wall
 	/// </summary>
-	[Serializable()] public sealed class Wall : TinSurface
+	[Serializable()] public sealed class Wall : TinZ
 	{
 		public Wall() : base()
 		{
@@ -196,7 +196,7 @@ namespace BrireLix.Spatial.SqlServer
 				SPoint3D centrePrev = default(SPoint3D);
 				SPoint3D baseNext = default(SPoint3D);
 				SPoint3D centreNext = default(SPoint3D);
-				List<TinSurface.Vertex> indices = new List<TinSurface.Vertex>();
+				List<TinZ.Vertex> indices = new List<TinZ.Vertex>();
 				for (int i = 0; i < nb; i++)
 				{
 					SPoint3D nextVec = toLast;
@@ -248,7 +248,7 @@ namespace BrireLix.Spatial.SqlServer
 			SPoint3D centrePrev1 = default(SPoint3D);
 			SPoint3D baseNext1 = default(SPoint3D);
 			SPoint3D centreNext1 = default(SPoint3D);
-			List<TinSurface.Vertex> indices1 = new List<TinSurface.Vertex>();
+			List<TinZ.Vertex> indices1 = new List<TinZ.Vertex>();
 			for (int i = 0; i < nb; i++)
 			{
 				SPoint3D prevVec = nextVec1;
@@ -531,7 +531,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			// The box starts empty, so a wall without vertices reports false.
 			_Bounds = new BoundingBox { Empty = true };
-			foreach (TinSurface.Vertex vertex in Vertices)
+			foreach (TinZ.Vertex vertex in Vertices)
 				_Bounds.UnionWithSPoint3D(vertex.Position);
 			return !_Bounds.Empty;
 		}

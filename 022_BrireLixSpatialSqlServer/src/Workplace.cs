@@ -17,7 +17,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// </summary>
 	[Serializable]
 	[XmlSchemaProvider("MySchema")]
-	[TypeConverter(typeof(GeometryTypeConverter))]
+	[TypeConverter(typeof(GeometryConverter))]
 	[Description("Workplace object")]
 	[SpatialType(IsMining = true)]
 	public class Workplace : IBinarySerialize, IXmlSerializable, INullable

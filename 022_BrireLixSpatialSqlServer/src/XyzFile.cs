@@ -24,6 +24,7 @@ namespace BrireLix.Spatial.SqlServer {
 
         public SPoint3D CurrentPoint {
             get { return _Pt; }
+            set { _Pt = value; }
         }
 
         public void Open(string path) {

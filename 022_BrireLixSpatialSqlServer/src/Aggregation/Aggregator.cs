@@ -98,7 +98,7 @@ namespace BrireLix.Spatial.SqlServer.Aggregation
             if  (selectedOnly == false)
                   new List<Geometry>(source.AllGeometries());
             else
-                  new List<Geometry>(source.AllGeometries().Where(r => r.IsSelected));
+                  new List<Geometry>(source.AllGeometries().Where(r => r.Selected));
             DataRow destRow;
             int sourceColIndex, destColIndex;
             AggregationItem ag;

@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
     /// An XML document.   This is a basic wrapper for the XML document with a simple set of interfaces supporting reading
     /// and writing the XML document. 
     /// </summary>
-    public class Document
+    public partial class Document
     {
         LoadProgressDelegate loadProgressHandler;
         Node rootNode = new Node(null, "", null);

@@ -7,40 +7,6 @@ namespace BrireLix.Spatial.SqlServer.FastXml
     public partial class NodeMatch
     {
         /// <summary>
-        /// Depth-first matches of this pattern chain below n. ".." moves the test to the parent
-        /// first, and a step with no Child is the last one, so n itself is the result.
-        /// </summary>
-        IEnumerable<Node> EnumerateMatches(Node n)
-        {
-            if (n == null)
-                yield break;
-
-            if (nodeName == "..")
-            {
-                n = n.Parent;
-                if (n == null)
-                    yield break;
-            }
-
-            if (!Matches(n))
-                yield break;
-
-            if (Child == null)
-            {
-                yield return n;
-                yield break;
-            }
-
-
-            if (!n.HasChildren())
-                yield break;
-
-            foreach (var child in n.Children)
-                foreach (var res in Child.EnumerateMatches(child))
-                    yield return res;
-            yield break;
-        }
-        /// <summary>
         /// "." and ".." use up this step on n itself or its parent, and the search goes on with
         /// Child; any other name is tested against the children of n.
         /// </summary>

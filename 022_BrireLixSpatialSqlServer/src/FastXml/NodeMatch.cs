@@ -7,7 +7,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
     /// <summary>
     /// A node matcher on the path to a node within the xml doc.
     /// </summary>
-    public class NodeMatch
+    public partial class NodeMatch
     {
         AttributeListMatch attributeMatches;
         NodeMatch childMatch;

@@ -3,7 +3,7 @@ using System.Text;
 
 namespace BrireLix.Spatial.SqlServer.FastXml
 {
-    public class NodeNavigator
+    public partial class NodeNavigator
     {
         string targetAttribute;
         string targetName = "";

@@ -41,7 +41,7 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
     {
       // Slope regions are only loaded through this event; before it fires every lookup falls back
       // to the default slope.
-      SlopeSettingsHandler.Instance.DefaultSlopeChanged += LoadSlopeRegions;
+      SlopeSettingsHandler.Instance.DefaultSlopeChanged += slope => LoadSlopeRegions(new SlopeRegionSet { Regions = SlopeSettingsHandler.Instance.Regions, DefaultSlope = slope });
     }
     public void ClearCache()
     {

@@ -3,7 +3,6 @@ using System.Data;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows;
-using BrireLix.Geometry.Extras;
 
 namespace BrireLix.Spatial.SqlServer.OptimumShell
 {

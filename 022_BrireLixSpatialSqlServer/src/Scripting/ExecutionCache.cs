@@ -9,7 +9,7 @@ namespace BrireLix.Spatial.SqlServer.Scripting
 	/// The cache will usually be trimmed on creation of a new ScriptLet object, where it removes the least-recently used
 	/// scripts if the size exceeds 5000 items.
 	/// </summary>
-	public class ExecutionCache
+	public partial class ExecutionCache
 	{
 		public static readonly ExecutionCache Default = new ExecutionCache();
 

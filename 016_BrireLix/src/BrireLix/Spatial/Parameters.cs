@@ -29,7 +29,9 @@ namespace BrireLix.Spatial
         {
             Cloud,
             File,
-            Server
+            Server,
+            // A licence without expiry (SpatialXL's WarnExpiry skips it); no check sets it.
+            Perpetual
         };
 
         public static readonly Parameters TheParameters = new();

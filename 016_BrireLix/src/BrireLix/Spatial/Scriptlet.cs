@@ -57,7 +57,7 @@ namespace BrireLix.Spatial {
         public static XmlQualifiedName MySchema(XmlSchemaSet xs) {
             XmlSerializer sr = new XmlSerializer(typeof(XmlSchema));
             // Schema is loaded from an embedded resource in the assembly that holds Geometry.
-            XmlSchema s = (XmlSchema)sr.Deserialize(new XmlTextReader(typeof(BrireLix.Spatial.Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.Scriptlet.xsd")), null);
+            XmlSchema s = (XmlSchema)sr.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.Scriptlet.xsd")), null);
             xs.XmlResolver = new XmlUrlResolver();
             xs.Add(s);
             return new XmlQualifiedName("Scriptlet");
@@ -467,7 +467,7 @@ namespace BrireLix.Spatial {
 
         public static XmlQualifiedName MySchema(XmlSchemaSet xs) {
             XmlSerializer sr = new XmlSerializer(typeof(XmlSchema));
-            XmlSchema s = (XmlSchema)sr.Deserialize(new XmlTextReader(typeof(BrireLix.Spatial.Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ScriptletList.xsd")), null);
+            XmlSchema s = (XmlSchema)sr.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ScriptletList.xsd")), null);
             xs.XmlResolver = new XmlUrlResolver();
             xs.Add(s);
             return new XmlQualifiedName("ScriptletList");

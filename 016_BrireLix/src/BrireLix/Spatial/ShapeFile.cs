@@ -710,7 +710,7 @@ namespace BrireLix.Spatial
                         }
 
                         if (muNumPoints > 0)
-                            mp.SetBoundsNoClear(gBounds);
+                            mp.SetBounds(gBounds);
 
                         return mp;
                     }
@@ -755,7 +755,7 @@ namespace BrireLix.Spatial
                         rdr.Position = dataStart + dataLength;
 
                         if (muNumPoints > 0)
-                            mpz.SetBoundsNoClear(gBounds);
+                            mpz.SetBounds(gBounds);
 
                         return mpz;
                     }
@@ -776,7 +776,7 @@ namespace BrireLix.Spatial
                         rdr.Position = dataStart + dataLength;
 
                         if (muNumPoints > 0)
-                            mp.SetBoundsNoClear(gBounds);
+                            mp.SetBounds(gBounds);
 
                         // Ignoring M Data
                         return mp;
@@ -903,7 +903,7 @@ namespace BrireLix.Spatial
                             retPoly.Add(new Polygon(new LineString[] { ls }));
 
                         if (polNumParts > 0)
-                            retPoly.SetBoundsNoClear(gBounds);
+                            retPoly.SetBounds(gBounds);
 
                         return retPoly;
                     }
@@ -987,7 +987,7 @@ namespace BrireLix.Spatial
                             retPoly.Add(new PolygonZ(new LineStringZ[] { ls }));
 
                         if (polNumParts > 0)
-                            retPoly.SetBoundsNoClear(gBounds);
+                            retPoly.SetBounds(gBounds);
 
                         return retPoly;
                     }
@@ -1033,7 +1033,7 @@ namespace BrireLix.Spatial
                         }
 
                         if (plNumParts > 0)
-                            Output.SetBoundsNoClear(gBounds);
+                            Output.SetBounds(gBounds);
 
                         return Output;
                     }
@@ -1082,7 +1082,7 @@ namespace BrireLix.Spatial
                         rdr.Position = dataStart + dataLength;
 
                         if (plNumParts > 0)
-                            Output.SetBoundsNoClear(gBounds);
+                            Output.SetBounds(gBounds);
 
                         return Output;
                     }
@@ -1162,7 +1162,7 @@ namespace BrireLix.Spatial
                         rdr.Position = dataStart + dataLength;
 
                         if (plNumParts > 0)
-                            Output.SetBoundsNoClear(gBounds);
+                            Output.SetBounds(gBounds);
 
                         return Output;
                     }
@@ -1282,20 +1282,20 @@ namespace BrireLix.Spatial
                         if (t0.Count == 0)
                         {
                             if (mpNumParts > 0)
-                                retObj.SetBoundsNoClear(gBounds);
+                                retObj.SetBounds(gBounds);
                             return retObj;
                         }
                         else if (retObj.VertexCount == 0)
                         {
                             if (mpNumParts > 0)
-                                t0.SetBoundsNoClear(gBounds);
+                                t0.SetBounds(gBounds);
                             return t0;
                         }
                         else
                         {
                             var gcoll = new GeometryCollection(new Geometry[] { retObj, t0 });
                             if (mpNumParts > 0)
-                                gcoll.SetBoundsNoClear(gBounds);
+                                gcoll.SetBounds(gBounds);
 
                             return gcoll;
                         }

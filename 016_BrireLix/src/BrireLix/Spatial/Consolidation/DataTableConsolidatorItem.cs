@@ -175,6 +175,8 @@ namespace BrireLix.Spatial.Consolidation
 
       _ValueColumnNames.Clear();
       _ValueColumnNames.AddRange(_ValueColumns.Keys);
+      // Numeric items give one value column, named after their type (ColumnCount is 1 for them).
+      if (_ItemDictionary.Count == 0) _ValueColumnNames.Add(Type.ToString());
       // Sorting fixes the output column order, whatever order the values arrived in.
       _ValueColumnNames.Sort();
 

@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.Tesselation
     /// this interface.  To implement a new tesselator simply extend
     /// this class, set the Name and override the GetGeometry
     /// </summary>
-    public abstract class BaseTesselator : ITesselator
+    public abstract partial class BaseTesselator : ITesselator
     {
         private int total;
         private int done;
@@ -141,7 +141,7 @@ namespace BrireLix.Spatial.Tesselation
                             if (Cancel)
                                 yield break;
                             var p = GetGeometry(i, j, k);
-                            if (p is Null) break;
+                            if (p.IsNull) break;
                             yield return p;
                             this.done++;
                         }

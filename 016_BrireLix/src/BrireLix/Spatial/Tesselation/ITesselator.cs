@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BrireLix.Algorithms.Dynamic;
 
 namespace BrireLix.Spatial.Tesselation
 {

@@ -204,9 +204,11 @@ namespace BrireLix.Spatial.U3D
             byte[] metadata = this.MetadataBytes;
 
             bw.Write((uint)metadata.Length);
-            foreach (uint d in dataArray)
+            // The writer's buffer is larger than its data: only the words that hold dataSize bytes
+            // are written, as Read expects.
+            for (uint w = 0; w < RoundUp4(dataSize); ++w)
             {
-                bw.Write(d);
+                bw.Write(dataArray[w]);
             }
 
             if (metadata.Length > 0)
