@@ -31,7 +31,13 @@ namespace BrireLix.Tests.Instruments
                 held.Wait();
                 try
                 {
-                    MeasurementSet got = ExternalInterface.Get();
+                    // The server starts listening on its worker thread: retry until it accepts.
+                    MeasurementSet got = null;
+                    for (int i = 0; got == null; i++)
+                    {
+                        try { got = ExternalInterface.Get(); }
+                        catch (System.Net.Sockets.SocketException) when (i < 50) { Thread.Sleep(100); }
+                    }
                     Assert.Null(server.GetError());
                     var m = Assert.Single(Assert.Single(got).MeasureMents);
                     Assert.Equal("STN1", got[0].StationName);
