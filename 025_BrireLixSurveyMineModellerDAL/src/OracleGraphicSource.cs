@@ -113,12 +113,12 @@ namespace BrireLix.Survey.MineModellerDAL
             return dt;
         }
 
-        protected virtual object ConvertFromGeo(BrireLix.Spatial.Geometry geo)
+        protected virtual object ConvertFromGeo(Geometry geo)
         {
             return OracleGeometryDecoder.OracleGeometry.FromGeometry(geo);
         }
 
-        protected virtual BrireLix.Spatial.Geometry ConvertToGeo(object obj)
+        protected virtual Geometry ConvertToGeo(object obj)
         {
             // CONVERT to/from OraceTypes and Geometry.
             return (obj as OracleGeometryDecoder.OracleGeometry).GetGeometry();

@@ -49,7 +49,7 @@ namespace BrireLix.Survey.MineModellerDAL
             {
                 OnProgress("Connecting...", 0);
                 conn.Open();
-                var cmd = new SqliteCommand("SELECT Name, Template from [tTemplate]", conn);
+                var cmd = new SqliteCommand("SELECT Name, Document FROM [" + data.Template.TableName + "]", conn);
                 var dr = cmd.ExecuteReader();
                 while (dr.Read())             
                     data.Template.Rows.Add(dr[0], (byte[])dr[1]);
@@ -110,14 +110,14 @@ namespace BrireLix.Survey.MineModellerDAL
                 OnProgress("Connecting...", 0);
                 conn.Open();
                 // rowid is selected explicitly because SELECT * does not return it. Every table
-                // here is filtered to a single peg group name through the @Name parameter.
-                LoadTable(data.PegJob, conn, "SELECT *, rowid FROM [" + data.PegJob.TableName + "] WHERE Name = @Name", pegGroup);
-                LoadTable(data.PegImport, conn, "SELECT *, rowid FROM [" + data.PegImport.TableName + "] WHERE Name = @Name", pegGroup);
-                LoadTable(data.Peg, conn, "SELECT *, rowid FROM [" + data.Peg.TableName + "] WHERE Name = @Name", pegGroup);
-                LoadTable(data.PegJobResult, conn, "SELECT *, rowid FROM [" + data.PegJobResult.TableName + "] WHERE Name = @Name", pegGroup);
-                LoadTable(data.PointJob, conn, "SELECT *, rowid FROM [" + data.PointJob.TableName + "] WHERE Name = @Name", pegGroup);
-                LoadTable(data.PointImport, conn, "SELECT *, rowid FROM [" + data.PointImport.TableName + "] WHERE Name = @Name", pegGroup);
-                LoadTable(data.Point, conn, "SELECT *, rowid FROM [" + data.Point.TableName + "] WHERE Name = @Name", pegGroup);
+                // here is filtered to a single peg group code through the @Name parameter.
+                LoadTable(data.PegJob, conn, "SELECT *, rowid FROM [" + data.PegJob.TableName + "] WHERE PegGroupCode = @Name", pegGroup);
+                LoadTable(data.PegImport, conn, "SELECT *, rowid FROM [" + data.PegImport.TableName + "] WHERE PegGroupCode = @Name", pegGroup);
+                LoadTable(data.Peg, conn, "SELECT *, rowid FROM [" + data.Peg.TableName + "] WHERE PegGroupCode = @Name", pegGroup);
+                LoadTable(data.PegJobResult, conn, "SELECT *, rowid FROM [" + data.PegJobResult.TableName + "] WHERE PegGroupCode = @Name", pegGroup);
+                LoadTable(data.PointJob, conn, "SELECT *, rowid FROM [" + data.PointJob.TableName + "] WHERE PegGroupCode = @Name", pegGroup);
+                LoadTable(data.PointImport, conn, "SELECT *, rowid FROM [" + data.PointImport.TableName + "] WHERE PegGroupCode = @Name", pegGroup);
+                LoadTable(data.Point, conn, "SELECT *, rowid FROM [" + data.Point.TableName + "] WHERE PegGroupCode = @Name", pegGroup);
             }
         }
 
@@ -323,13 +323,12 @@ namespace BrireLix.Survey.MineModellerDAL
 
         /// <summary>
         /// Deleted rows only keep their original values, which the Deleted view exposes. Each row
-        /// is matched on the first column only, and that condition is repeated colCount times.
+        /// is matched on its first colCount columns.
         /// </summary>
         private void UpdateDeletedRows(SqliteCommand cmd, string tblName, DataTable table, int colCount)
         {
             DataTable mod = new DataView(table, null, null, DataViewRowState.Deleted).ToTable();
             int count = mod.Rows.Count;
-            string colName = table.Columns[0].ColumnName;
             for (int row = 0; row < count; row++)
             {
                 string sql = "DELETE FROM '" + tblName + "'";
@@ -337,7 +336,7 @@ namespace BrireLix.Survey.MineModellerDAL
                 for (int i = 0; i < colCount; i++)
                 {
                     if (i > 0) sql += " AND ";
-                    sql += colName + " = " + GetNullableValueString(mod.Rows[row][colName]);
+                    sql += table.Columns[i].ColumnName + " = " + GetNullableValueString(mod.Rows[row][i]);
                 }
                 cmd.CommandText = sql;
                 cmd.ExecuteNonQuery();
@@ -357,9 +356,10 @@ namespace BrireLix.Survey.MineModellerDAL
         /// </summary>
         private void UpdateTable(SqliteCommand cmd, DataTable table, string tblName, string[] keyCols, int insKeyCols)
         {
-            UpdateInsertedRows(cmd, tblName, table);
-            UpdateModifiedRows(cmd, tblName, table, insKeyCols);
-            UpdateDeletedRows(cmd, tblName, table, insKeyCols);
+            // Rows are written to the table they are loaded from, named as the DataTable.
+            UpdateInsertedRows(cmd, table.TableName, table);
+            UpdateModifiedRows(cmd, table.TableName, table, insKeyCols);
+            UpdateDeletedRows(cmd, table.TableName, table, insKeyCols);
             table.AcceptChanges();
         }
 

@@ -27,7 +27,7 @@ namespace BrireLix.Survey.MineModellerDAL {
         }
 
         protected override bool IsGeo(Type type) {
-            return (type == typeof(BrireLix.Spatial.Geometry));
+            return (type == typeof(Geometry));
         }
     }
 }

@@ -70,13 +70,13 @@ namespace BrireLix.Survey.MineModellerDAL
 
 		protected virtual object ConvertFromGeo(Geometry geo)
 		{
-			return SqlGeometry.STGeomFromWKB(geo.ToWKB(), geo.SRID);
+			return Microsoft.SqlServer.Types.SqlGeometry.STGeomFromWKB(geo.ToWKB(), geo.SRID);
 		}
 
 		protected virtual Geometry ConvertToGeo(object obj)
 		{
 			// obj must be a SqlGeometry
-			SqlGeometry sqlGeo = obj as SqlGeometry;
+			var sqlGeo = obj as Microsoft.SqlServer.Types.SqlGeometry;
 			// if cast fails then return an empty geometry
 			if (sqlGeo == null)
 				return new Geometry();

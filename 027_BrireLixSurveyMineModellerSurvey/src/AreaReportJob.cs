@@ -269,7 +269,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
       {
         foreach (Geometry peri in m_ReducedPerimeters)
         {
-          if (peri.Intersects(reducedGeo) == IntersectionResult.Intersects)
+          if (peri.Intersects(reducedGeo) == 1)
           {
             return true;
           }
@@ -505,11 +505,11 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
     public override void ReadXML(XmlNode xn)
     {
-      // Read before the base data, which comes from the TemplateJob child element when that
+      // Read before the base data, which comes from the SurveyJob child element when that
       // element is present.
       m_FixedHeight = XmlHelper.AttributeNullableDouble(xn, "FixedHeight", null);
 
-      XmlNode xnTemplateJob = xn.SelectSingleNode("TemplateJob");
+      XmlNode xnTemplateJob = xn.SelectSingleNode(SurveyJob.XmlNodeName);
       if (xnTemplateJob != null)
         base.ReadXML(xnTemplateJob);
 

@@ -187,7 +187,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             azimuthGyroIndicatedNorth = XmlHelper.AttributeNullableDouble(xn, "AzimuthGyroIndicatedNorth", null);
             items.Clear();
 
-            XmlNode xndata = xn.SelectSingleNode("JobCommon");
+            XmlNode xndata = xn.SelectSingleNode("SurveyGyroJob");
             if (xndata != null)
                 base.ReadXML(xndata);
 

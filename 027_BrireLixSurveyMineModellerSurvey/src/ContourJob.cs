@@ -296,7 +296,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Undoes the view transform after rotating by the negative angle so the text is drawn
             // along the line.
-            drawTx = BrireLix.Spatial.AffineTransform.RotateAboutAxis(2, -angle) * tx.Inverse();
+            drawTx = AffineTransform.RotateAboutAxis(2, -angle) * tx.Inverse();
 
         }
 

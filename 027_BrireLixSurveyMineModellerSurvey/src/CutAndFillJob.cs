@@ -129,7 +129,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             /// </summary>
             public new int Add(object value)
             {
-                int result = base.Add(value as CutAndFillLevel);
+                base.Add(value as CutAndFillLevel);
+                int result = base.Count - 1;
                 //fire the ItemAdded event
                 if (ListChanged != null)
                 {
@@ -465,7 +466,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         {
             // The base job settings are read from their own child element, matching what
             // base.WriteXML writes inside the job element.
-            XmlNode node = xn.SelectSingleNode(SurveyJob.JobName);
+            XmlNode node = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             if (node != null)
             {
                 base.ReadXML(node);
@@ -541,7 +542,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 string ogc = perimeterNode.InnerText.Trim();
                 if (ogc != String.Empty)
                 {
-                    perimeter = BrireLix.Spatial.Geometry.FromWKT(ogc) as LineStringZ;
+                    perimeter = Geometry.FromWKT(ogc) as LineStringZ;
                 }
                 else
                 {
@@ -669,7 +670,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         /// </summary>
         public string IDList
         {
-            get { return ConcatenateList(levels.Select(lev => lev.ID)); }
+            get { return ConcatenateList(levels.Select(lev => lev.Index)); }
         }
 
         public string CutList

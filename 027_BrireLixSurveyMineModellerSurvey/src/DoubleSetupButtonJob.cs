@@ -1636,7 +1636,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             roofHeight = XmlHelper.AttributeNullableDouble(xn, "RoofHeight", null);
             isDoubleSetup = XmlHelper.AttributeBool(xn, "IsDoubleSetup", false);
 
-            XmlNode xnC = xn.SelectSingleNode(ComputationInfo.XmlNodeName);
+            XmlNode xnC = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             if (xnC != null)
             {
                 base.ReadXML(xnC);
@@ -1718,7 +1718,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 backCheckSD = XmlHelper.AttributeNullableDouble(xnBC, "BackCheckSD", null);
             }
 
-            XmlNode xnReadings = xn.SelectSingleNode(StationMeasurements.XmlNodeName);
+            XmlNode xnReadings = xn.SelectSingleNode("Measurements");
 
             // Readings are cleared even when the element is absent, so no measurements carry over
             // from an earlier load.
@@ -1753,13 +1753,14 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             xw.WriteAttributeString("IsDoubleSetup", this.isDoubleSetup.ToString());
 
             // The base data is written as a child element here, and ReadXML finds it again by
-            // ComputationInfo.XmlNodeName.
+            // SurveyJob.XmlNodeName.
             base.WriteXML(xw);
 
 
             newPeg.WriteXML(xw, "NewPeg");
             setupPeg.WriteXML(xw, "Setup");
-            backSightPeg.WriteXML(xw, "Backsight");
+            if (backSightPeg != null)
+                backSightPeg.WriteXML(xw, "Backsight");
 
             xw.WriteStartElement("Button1");
 
@@ -1799,7 +1800,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             xw.WriteAttributeString("BackCheckSD", backCheckSD.ToString());
             xw.WriteEndElement();
 
-            xw.WriteStartElement(StationMeasurements.XmlNodeName);
+            xw.WriteStartElement("Measurements");
             readings.ToXml(xw);
             xw.WriteEndElement();
 

@@ -277,7 +277,7 @@ Peg _fs= new Peg();
     public override void ReadXML(XmlNode xn)
     {
       //do the job stuff
-      XmlNode xs = xn.SelectSingleNode("job");
+      XmlNode xs = xn.SelectSingleNode(SurveyJob.XmlNodeName);
       if (xs != null)
       {
         base.ReadXML(xs);

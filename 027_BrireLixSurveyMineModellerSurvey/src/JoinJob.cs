@@ -384,7 +384,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
     public override void ReadXML(XmlNode xn)
     {
       //do the job stuff
-      XmlNode xs = xn.SelectSingleNode("job");
+      XmlNode xs = xn.SelectSingleNode(SurveyJob.XmlNodeName);
       if (xs != null)
       {
         base.ReadXML(xs);

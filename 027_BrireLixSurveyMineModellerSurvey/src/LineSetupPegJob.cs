@@ -332,7 +332,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         public override void ReadXML(XmlNode xn)
         {
             // Read base class parameters:
-            var baseNode = xn.SelectSingleNode("Base");
+            var baseNode = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             // The Base child is optional; without it the base class keeps its current values.
             if (baseNode != null) base.ReadXML(baseNode);
 
@@ -365,7 +365,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             }
 
             // Read the points from the list:
-            var pntNodes = xn.SelectNodes("PolarPegItem");
+            var pntNodes = xn.SelectNodes("PolarItem");
             // Clearing first makes a load into an existing job replace its points. Items are added
             // in document order, which is the order PegListPrintout prints them.
             points.Clear();
@@ -407,7 +407,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             xw.WriteEndElement();
 
             // Point items sit directly under the job element after BackSightData, where ReadXML's
-            // PolarPegItem lookup finds them.
+            // PolarItem lookup finds them.
             foreach (var pp in points)
                 pp.WriteXML(xw);
 

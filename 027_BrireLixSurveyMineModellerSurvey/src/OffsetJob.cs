@@ -327,7 +327,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             Enum.TryParse<MeasureSideEnum>(XmlHelper.Attribute(xn, "StartPosMeasurementSide", "Center"), out measureSide);
 
             // Read the base class parameters:
-            var base_ = xn.SelectSingleNode("Base");
+            var base_ = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             if (base_ != null) base.ReadXML(base_);
 
             // Read all the offset entries:

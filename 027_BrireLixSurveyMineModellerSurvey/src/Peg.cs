@@ -15,6 +15,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 {
     public class Peg
     {
+        public static readonly string XmlNodeName = "Peg";
         /// <summary>
         /// Shared by all pegs and by PolarPegItem's survey-coordinate properties; it only affects
         /// SX and SY, never the stored X, Y and Z.

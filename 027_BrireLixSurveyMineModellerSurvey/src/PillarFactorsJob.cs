@@ -128,13 +128,13 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         }
 
         /// <summary>
-        /// Base settings come from a Settings child when there is one; missing numeric attributes
+        /// Base settings come from a SurveyJob child when there is one; missing numeric attributes
         /// become 0. TotalPlanned and ExtractionPercentage are not read and keep their old values
         /// until Calculate runs.
         /// </summary>
         public override void ReadXML(XmlNode xn)
         {
-            XmlNode settings = xn.SelectSingleNode("Settings");
+            XmlNode settings = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             if (settings != null)
                 base.ReadXML(settings);
 

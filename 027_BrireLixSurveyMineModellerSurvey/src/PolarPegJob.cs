@@ -60,13 +60,13 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         }
 
         /// <summary>
-        /// Base settings come from a Settings child if present, and items come from PolarItem
-        /// children directly under xn. The list is cleared first, so loading twice does not
-        /// duplicate items.
+        /// Base settings come from the SurveyJob child that WriteXML writes, if present, and items
+        /// come from PolarItem children directly under xn. The list is cleared first, so loading
+        /// twice does not duplicate items.
         /// </summary>
         public override void ReadXML(XmlNode xn)
         {
-            XmlNode settings = xn.SelectSingleNode("Settings");
+            XmlNode settings = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             if (settings != null)
                 base.ReadXML(settings);
 

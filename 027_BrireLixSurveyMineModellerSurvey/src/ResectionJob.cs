@@ -333,7 +333,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         public override void ReadXML(XmlNode xn)
         {
             // The base job data is read only when its child element exists.
-            XmlNode ss = xn.SelectSingleNode(SurveyJob.XMLNodename);
+            XmlNode ss = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             {
                 if (ss != null)
                     base.ReadXML(ss);

@@ -1174,9 +1174,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             // RoofHeight is an attribute on the job element itself. The other values come from
             // child elements.
             this.roofHeight = XmlHelper.AttributeNullableDouble(xn, "RoofHeight", null);
-            // Base job fields are read from a nested "Job" element. If that element is absent, the
-            // base fields are left as they were.
-            XmlNode baseTag = xn.SelectSingleNode("Job");
+            // Base job fields are read from the nested SurveyJob element. If that element is absent,
+            // the base fields are left as they were.
+            XmlNode baseTag = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             if ((baseTag != null))
             {
                 base.ReadXML(baseTag);

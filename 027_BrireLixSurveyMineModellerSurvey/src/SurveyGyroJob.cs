@@ -101,7 +101,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         [TemplateFiller]
         public string CalculatedBearingToReferenceDMS
         {
-            get { return this.CalculatedBearingToReference.WriteDMS(); }
+            get { return ((double?)this.CalculatedBearingToReference).WriteDMS(); }
         }
 
         /// <summary>

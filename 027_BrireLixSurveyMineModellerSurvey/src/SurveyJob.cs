@@ -277,7 +277,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             if (doc.DocumentElement.Name == SingleSetupButtonJob.XmlNodeName) return SingleSetupButtonJob.FromXml(doc);
             if (doc.DocumentElement.Name == PolarPegJob.XmlNodeName) return PolarPegJob.FromXml(doc);
             if (doc.DocumentElement.Name == LineSetupPegJob.XmlNodeName) return LineSetupPegJob.FromXml(doc);
-            if (doc.DocumentElement.Name == "SurveyGyroJob") return TraverseJob.FromXml(doc);
+            if (doc.DocumentElement.Name == TraverseJob.XmlNodeName) return TraverseJob.FromXml(doc);
             if (doc.DocumentElement.Name == "TapesJob") return TapeJob.FromXml(doc);
             if (doc.DocumentElement.Name == SurveyJob.XmlNodeName)
             {

@@ -345,13 +345,13 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             ClosureField.X = XmlHelper.AttributeDouble(xn, "closureX", 0.0);
             ClosureField.Y = XmlHelper.AttributeDouble(xn, "closureY", 0.0);
             ClosureField.Z = XmlHelper.AttributeDouble(xn, "closureZ", 0.0);
-            XmlNode xnBase = xn.SelectSingleNode("surveyJob");
+            XmlNode xnBase = xn.SelectSingleNode(SurveyJob.XmlNodeName);
             if (xnBase != null)
             {
                 base.ReadXML(xnBase);
             }
-            // Without an errorTolerances element the current tolerance object is kept.
-            XmlNode xnTolerance = xn.SelectSingleNode("errorTolerances");
+            // Without a tolerances element the current tolerance object is kept.
+            XmlNode xnTolerance = xn.SelectSingleNode("tolerances");
             if (xnTolerance != null)
             {
                 ToleranceField = new ErrorTolerances();

@@ -285,7 +285,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         /// <seealso cref="int"/>
         /// <seealso cref="Int32"/>
         /// <seealso cref="String.Trim()"/>
-        public static int? AttributeNullableInt(XmlNode node, string attributeName, int? deflt)
+        public static int? AttributeNullableInt(XmlNode node, string attributeName, int? deflt = null)
         {
             // Absent, empty and whitespace-only values all give the default, so this reader can
             // hand back null for blank input. Only text with other characters is parsed, and it
@@ -410,7 +410,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         /// <seealso cref="Double.MaxValue"/>
         /// <seealso cref="Double.Parse"/>
         /// <seealso cref="Attribute(XmlNode,string,string)"/>
-        public static double? AttributeNullableDouble(XmlNode node, string attributeName, double? deflt)
+        public static double? AttributeNullableDouble(XmlNode node, string attributeName, double? deflt = null)
         {
             string val = Attribute(node, attributeName, null);
             // Same rules as AttributeDouble, except that the fallback may be null, so a blank

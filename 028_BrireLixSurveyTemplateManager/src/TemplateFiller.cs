@@ -18,7 +18,11 @@ namespace BrireLix.Survey.TemplateManager
         {
             DMS = 0,
             Decimal = 1,
-            String = 2
+            String = 2,
+            // The names the survey jobs write for the same three renderings.
+            Angle = DMS, Degrees = DMS,
+            Number = Decimal, Double = Decimal, Float = Decimal, Metric = Decimal,
+            None = String, Raw = String, Ignore = String
         }
 
     public class TemplateFiller

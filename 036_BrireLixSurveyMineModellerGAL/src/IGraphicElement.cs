@@ -7,7 +7,13 @@ namespace BrireLix.Survey.MineModellerGAL
     {
         LeftTop, LeftCenter, LeftBottom,
         CenterTop, CenterCenter, CenterBottom,
-        RightTop, RightCenter, RightBottom
+        RightTop, RightCenter, RightBottom,
+        // The names the hosts and screens write, for the same nine placements; the baseline row
+        // sits under the bottom row.
+        TopLeft = LeftTop, MiddleLeft = LeftCenter, BottomLeft = LeftBottom, Left = LeftCenter,
+        TopCenter = CenterTop, MiddleCenter = CenterCenter, BottomCenter = CenterBottom, Center = CenterCenter,
+        TopRight = RightTop, MiddleRight = RightCenter, BottomRight = RightBottom,
+        BaselineLeft, BaselineCenter, BaselineRight
     };
     /// <summary>
     /// Text settings such as height, font and alignment are only meaningful when IsText returns

@@ -33,10 +33,10 @@ namespace BrireLix.Tests.Instruments
                 {
                     // The server starts listening on its worker thread: retry until it accepts.
                     MeasurementSet got = null;
-                    for (int i = 0; got == null; i++)
+                    for (int i = 0; got == null && i < 50; i++)
                     {
                         try { got = ExternalInterface.Get(); }
-                        catch (System.Net.Sockets.SocketException) when (i < 50) { Thread.Sleep(100); }
+                        catch (System.Net.Sockets.SocketException) when (i < 49) { Thread.Sleep(100); }
                     }
                     Assert.Null(server.GetError());
                     var m = Assert.Single(Assert.Single(got).MeasureMents);

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Microsoft.SqlServer.Server;
 
 namespace BrireLix.Spatial.RoutingDB
 {

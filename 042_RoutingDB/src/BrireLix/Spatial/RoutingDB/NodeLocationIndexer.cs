@@ -7,7 +7,7 @@ namespace BrireLix.Spatial.RoutingDB;
     /// Uniform nx by ny grid over the given bounds. Points outside the bounds are clamped into the
     /// edge cells.
     /// </summary>
-    public class NodeLocationIndexer
+    public partial class NodeLocationIndexer
     {
         private List<NodeInfo>[,] cells;
         private float xMin;

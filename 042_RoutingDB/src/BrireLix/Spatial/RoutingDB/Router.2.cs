@@ -1,11 +1,5 @@
 using Google.OrTools.ConstraintSolver;
-using Google.OrTools.RoutingNew;
-using BrireLix.Algorithms.Combinatorics;
-using BrireLix.Spatial.GridGraphs;
-using BrireLix.Spatial.Hulls;
 using BrireLix.Spatial.Indexing;
-using BrireLix.Spatial.Measurement;
-using BrireLix.Structures;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 namespace BrireLix.Spatial.RoutingDB
 {
     using System;
-    using BrireLix.Algorithms.Collections;
     using System.IO;
     using System.Text;
     using System.Threading.Tasks;
@@ -14,7 +13,7 @@ namespace BrireLix.Spatial.RoutingDB
     /// <summary>
     /// The main routing class.
     /// </summary>
-    public class Router
+    public partial class Router
     {
         /// <summary>
         /// Global parameters associated wit the router.
@@ -1459,24 +1458,6 @@ namespace BrireLix.Spatial.RoutingDB
 
             return quals;
         }
-        /// <summary>
-        /// Produce a polygon represnting end-points for best accessibility overlay map!
-        /// </summary>
-        /// <param name="lst">The list of nodes in the analysed zone.</param>
-        /// <param name="optimizeAdditionalWeight">The main weighting.</param>
-        /// <param name="projWkt">The dataset()'s projection.</param>
-        /// <returns>Nodes as points with altitudes representing the lower cost in the optimised weighting.</returns>
-        IEnumerable<SPoint3D> GetWeightedPoints(IEnumerable<NodeWeights> lst, bool optimizeAdditionalWeight, string projWkt)
-        {
-            foreach (NodeWeights weights in lst)
-            {
-                var n1 = Nodes[LookupIndex(weights.NodeID)];
-                var n2 = optimizeAdditionalWeight ? weights.AdditionalWeight : weights.Weight;
-                yield return new SPoint3D(n1.X, n1.Y, n2);
-            }
-        }
-
-
         /// <summary>
         /// Compute drive polygons -- i.e. the distance range away from a given point.
         /// </summary>

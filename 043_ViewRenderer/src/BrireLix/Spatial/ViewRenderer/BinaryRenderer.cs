@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using Point = BrireLix.Spatial.SqlServer.Point;
 
 namespace BrireLix.Spatial.ViewRenderer
 {
@@ -27,7 +28,7 @@ namespace BrireLix.Spatial.ViewRenderer
         /// <summary>
         /// The current drawing attributes
         /// </summary>
-        private ViewRenderer.RenderAttributes					__RenderAttributes;
+        private RenderAttributes					__RenderAttributes;
 
         /// <summary>
         /// Ambient light level

@@ -22,25 +22,25 @@ namespace BrireLix.Spatial.ViewRenderer
 
 		private Image image = null;
 
-		private SPoint3D location = null;
+		private SPoint3D location;
 
-		private SPoint3D vx = null;
+		private SPoint3D vx;
 
-		private SPoint3D vy = null;
+		private SPoint3D vy;
 
-		private SPoint3D vxUnit = null;
+		private SPoint3D vxUnit;
 
-		private SPoint3D vyUnit = null;
+		private SPoint3D vyUnit;
 
-		private SPoint3D vzUnit = null;
+		private SPoint3D vzUnit;
 
 		private double vxLength;
 
 		private double vyLength;
 
-		private SPoint3D vxScaled = null;
+		private SPoint3D vxScaled;
 
-		private SPoint3D vyScaled = null;
+		private SPoint3D vyScaled;
 
 		private double maximumScale = 0.0;
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BrireLix.Spatial.ViewRenderer;
+using Point = System.Drawing.Point;
 // https://stackoverflow.com/questions/2946668/c-sharp-disable-warning-cs0067-the-field-x-is-never-used
 #pragma warning disable 414, 3021, 168
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using BrireLix.Spatial;
-using BrireLix.Spatial.Extensions;
     
 namespace BrireLix.Spatial.ViewRenderer
 {    

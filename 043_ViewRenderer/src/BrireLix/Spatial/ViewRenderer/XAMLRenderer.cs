@@ -15,7 +15,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.IO.Compression;
 using BrireLix.Spatial;
-using BrireLix.Spatial.ExtensionMethods;
+using Point = BrireLix.Spatial.SqlServer.Point;
 
 namespace BrireLix.Spatial.ViewRenderer
 {

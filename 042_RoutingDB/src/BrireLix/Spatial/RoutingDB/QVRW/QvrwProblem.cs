@@ -1,5 +1,3 @@
-using Google.OrTools.RoutingNew;
-using BrireLix.Spatial.Hulls;
 using BrireLix.Spatial.Indexing;
 using System;
 using System.Collections.Concurrent;
