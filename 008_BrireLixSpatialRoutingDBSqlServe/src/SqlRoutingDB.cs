@@ -330,6 +330,13 @@ namespace BrireLix.Spatial.RoutingDB.SqlServer
 		}
 
 		/// <summary>
+		/// FillRowMethodName of the route table functions: SQL Server looks for it in this class.
+		/// </summary>
+		public static void GetRouteTable(object obj, out string nodeID, out string prevNodeID, out float weight1, out float weight2,
+			out float x, out float y, out float prevX, out float prevY) =>
+			Router.GetRouteTable(obj, out nodeID, out prevNodeID, out weight1, out weight2, out x, out y, out prevX, out prevY);
+
+		/// <summary>
 		/// Returns the nodeID of the node closest to a coordinate.
 		/// </summary>
 		/// <param name="x"></param>

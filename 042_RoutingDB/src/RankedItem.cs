@@ -12,12 +12,12 @@ internal sealed partial class RankedItem : IComparable<RankedItem>
 
     public RankedItem(int nodeNumber, float weight, float additionalWeight, int vehicleCount, bool ExcludedFromPlan)
     {
-        NodeNumber = nodeNumber;
+        NodeID = nodeNumber;
         Weight = weight;
         AdditionalWeight = additionalWeight;
-        VehicleCount = vehicleCount;
-        UsedInCurrentPlan = false;
-        this.ExcludedFromPlan = ExcludedFromPlan;
+        PrevNodeID = vehicleCount;
+        Active = false;
+        OptimizeAdditionalWeight = ExcludedFromPlan;
     }
 
     /// <summary>
@@ -26,7 +26,7 @@ internal sealed partial class RankedItem : IComparable<RankedItem>
     /// </summary>
     public int CompareTo(RankedItem other)
     {
-        int ret = NodeNumber.CompareTo(other.NodeNumber);
+        int ret = NodeID.CompareTo(other.NodeID);
         if (ret == 0)
         {
             ret = AdditionalWeight.CompareTo(other.AdditionalWeight);

@@ -72,6 +72,11 @@ namespace BrireLix.Spatial.RoutingDB
         public float AdditionalWeight => _AdditionalWeight;
 
         /// <summary>
+        /// False when no route was found (weights of -1).
+        /// </summary>
+        public bool IsRouted => _Weight >= 0;
+
+        /// <summary>
         /// The actual edge vertices, these are in pure coordinate values and assumed to match the requested support projection requested
         /// during the route calculation.
         /// </summary>

@@ -54,7 +54,7 @@ namespace BrireLix.Spatial.RoutingDB
 
             // Converts metres per second into metres per configured time unit; e.g. with unit "m",
             // 1 m/s becomes 60 m per minute.
-            var offNetworkMoveTime = OffNetworkSpeedMetresPerSecond / Measurement.Time.Units["m"].ConvertTo(1.0, unit);
+            var offNetworkMoveTime = OffNetworkSpeedMetresPerSecond / Measurement.Time.Units["s"].ConvertTo(1.0, unit);
 
             foreach (var (x, y) in points)
             {

@@ -823,7 +823,7 @@ namespace BrireLix.Spatial.RoutingDB
                 float prevY = 0.0F;
                 if (nodeWeights.NodeID >= 0)
                 {
-                    nodeId = nodeIdList[nodeWeights.NodeID];
+                    nodeId = GetNodeId(nodeWeights.NodeID);
                     x = nodeList[nodeWeights.NodeID].X;
                     y = nodeList[nodeWeights.NodeID].Y;
                 }
@@ -831,7 +831,7 @@ namespace BrireLix.Spatial.RoutingDB
                 string prevNodeId = string.Empty;
                 if (nodeWeights.PrevNodeID >= 0)
                 {
-                    prevNodeId = nodeIdList[nodeWeights.PrevNodeID];
+                    prevNodeId = GetNodeId(nodeWeights.PrevNodeID);
                     prevX = nodeList[nodeWeights.PrevNodeID].X;
                     prevY = nodeList[nodeWeights.PrevNodeID].Y;
                 }
@@ -894,9 +894,9 @@ namespace BrireLix.Spatial.RoutingDB
             Unit u;
             CoordinateTransformation ct = new CoordinateTransformation(projWkt, ProjectionWKT);
             u = Measurement.Time.Lookup(SecondVariableUnits);
-            if (u == null) u = Measurement.Time.Units["seconds"];
+            if (u == null) u = Measurement.Time.Units["s"];
 
-            double speed = OffNetworkSpeedMetresPerSecond / Measurement.Time.Units["metres"].ConvertTo(1.0, u);
+            double speed = OffNetworkSpeedMetresPerSecond / Measurement.Time.Units["s"].ConvertTo(1.0, u);
 
             FindNearestNode(ct, X, Y, out int usedNdx, out double dist);
 
@@ -2487,9 +2487,9 @@ namespace BrireLix.Spatial.RoutingDB
 
             if (splits.Count == 0) //  Just construct a single link
             {
-                Add(nodeIdList[startNode.Node], nodeIdList[endNode.Node], weight, addWeight, name, verts);
+                Add(GetNodeId(startNode.Node), GetNodeId(endNode.Node), weight, addWeight, name, verts);
                 if (biDirectional)
-                    Add(nodeIdList[endNode.Node], nodeIdList[startNode.Node], weight, addWeight, name, ReverseVertices(verts));
+                    Add(GetNodeId(endNode.Node), GetNodeId(startNode.Node), weight, addWeight, name, ReverseVertices(verts));
             }
             else
             {
@@ -2502,13 +2502,13 @@ namespace BrireLix.Spatial.RoutingDB
                 if (startNode != splits[0].splitNode)
                 {
                     var left = SliceVertices(verts, 0, (int)System.Math.Floor(splits[0].firstSequence));
-                    var ret = Add(nodeIdList[startNode.Node], nodeIdList[splits[0].splitNode.Node], weight, addWeight, name, left);
+                    var ret = Add(GetNodeId(startNode.Node), GetNodeId(splits[0].splitNode.Node), weight, addWeight, name, left);
                     var proportion = PolylineLength(ret.Vertices) / totalLength;
                     ret.Weight *= proportion;
                     ret.AdditionalWeight *= proportion;
 
                     if (biDirectional)
-                        Add(nodeIdList[splits[0].splitNode.Node], nodeIdList[startNode.Node],
+                        Add(GetNodeId(splits[0].splitNode.Node), GetNodeId(startNode.Node),
                             weight * proportion, addWeight * proportion, name, ReverseVertices(left));
                 }
 
@@ -2520,13 +2520,13 @@ namespace BrireLix.Spatial.RoutingDB
                     {
                         var middle = SliceVertices(verts,
                             (int)System.Math.Ceiling(splits[i].firstSequence), (int)System.Math.Floor(splits[i + 1].firstSequence));
-                        var ret = Add(nodeIdList[node2], nodeIdList[node1], weight, addWeight, name, middle);
+                        var ret = Add(GetNodeId(node2), GetNodeId(node1), weight, addWeight, name, middle);
                         var proportion = PolylineLength(ret.Vertices) / totalLength;
                         ret.Weight *= proportion;
                         ret.AdditionalWeight *= proportion;
 
                         if (biDirectional)
-                            Add(nodeIdList[node1], nodeIdList[node2],
+                            Add(GetNodeId(node1), GetNodeId(node2),
                                 weight * proportion, addWeight * proportion, name, ReverseVertices(middle));
                     }
                 }
@@ -2535,13 +2535,13 @@ namespace BrireLix.Spatial.RoutingDB
                 if (endNode != last.splitNode)
                 {
                     var right = SliceVertices(verts, (int)System.Math.Ceiling(last.firstSequence), verts.Length / 2);
-                    var ret = Add(nodeIdList[last.splitNode.Node], nodeIdList[endNode.Node], weight, addWeight, name, right);
+                    var ret = Add(GetNodeId(last.splitNode.Node), GetNodeId(endNode.Node), weight, addWeight, name, right);
                     var proportion = PolylineLength(ret.Vertices) / totalLength;
                     ret.Weight *= proportion;
                     ret.AdditionalWeight *= proportion;
 
                     if (biDirectional)
-                        Add(nodeIdList[endNode.Node], nodeIdList[last.splitNode.Node],
+                        Add(GetNodeId(endNode.Node), GetNodeId(last.splitNode.Node),
                             weight * proportion, addWeight * proportion, name, ReverseVertices(right));
                 }
                 HashSet<LinkInfo> orig = new HashSet<LinkInfo>(splits.Select(sp => sp.touchedLink));
@@ -2686,7 +2686,7 @@ namespace BrireLix.Spatial.RoutingDB
             m_strLock.Append(secondUnitsLabel); // Second Variable Units
             var str = m_strLock.ToString();
             var bytes = System.Text.Encoding.Unicode.GetBytes(str);
-            var hash = System.Security.Cryptography.SHA256.Create("RoutingDB");
+            var hash = System.Security.Cryptography.SHA256.Create();
             var ret = hash.ComputeHash(bytes);
             var ret2 = Convert.ToBase64String(ret);
 
