@@ -1,12 +1,7 @@
 using System.Collections.Generic;
-using BrireLix.Spatial.VU.Data;
 using System.Drawing;
 using BrireLix.Spatial.ViewRenderer;
 using BrireLix.Spatial.Scripting;
-using BrireLix.Spatial.Drawing.Renderers;
-using BrireLix.Spatial.Data;
-using BrireLix.Spatial.Colours;
-using BrireLix.Spatial.VU.Drawing;
 
 namespace BrireLix.Spatial.VU
 {

@@ -11,7 +11,7 @@ namespace BrireLix.Spatial.VU
 	/// Compiles a user script over a layer's rows, grid cells or raster bands and evaluates it for
 	/// values and statistics.
 	/// </summary>
-	public class DataSourceComputedValue
+	public partial class DataSourceComputedValue
 	{
 		private Layer sourceLayer;
 		private string expressionText = string.Empty;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using BrireLix.Spatial.Drawing;
 using System.Drawing;
 
 namespace BrireLix.Spatial.VU

@@ -3,7 +3,6 @@ using System.Text;
 using System.Xml;
 using System.Drawing;
 using System.Reflection;
-using BrireLix.Spatial.VU.Presentation;
 
 namespace BrireLix.Spatial.VU
 {

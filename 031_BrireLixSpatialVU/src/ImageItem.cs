@@ -1,6 +1,5 @@
 using System;
 using BrireLix.Spatial;
-using BrireLix.Spatial.VU.Presentation;
 
 namespace BrireLix.Spatial.VU
 {

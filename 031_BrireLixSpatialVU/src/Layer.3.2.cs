@@ -361,7 +361,7 @@ namespace BrireLix.Spatial.VU
                     preparedScript = null;
                     if (!string.IsNullOrWhiteSpace(scriptSource))
                     {
-                        preparedScript = Engine.PrepareScript(scriptSource);
+                        preparedScript = Jint.Engine.PrepareScript(scriptSource);
                         engine = BrireLix.Spatial.VU.Layer.CreateScriptEngine();
                         engine.SetValue<ArrayWrapper>(StringTable.apa(-488139289), this);
                     }
@@ -385,7 +385,7 @@ namespace BrireLix.Spatial.VU
             }
         }
 
-        public class DataRowWrapper
+        public partial class DataRowWrapper
         {
             private DataRow row;
             private Prepared<Script>? preparedScript;
@@ -528,7 +528,7 @@ namespace BrireLix.Spatial.VU
                     preparedScript = null;
                     if (!string.IsNullOrWhiteSpace(scriptSource))
                     {
-                        preparedScript = Engine.PrepareScript(scriptSource);
+                        preparedScript = Jint.Engine.PrepareScript(scriptSource);
                         engine = BrireLix.Spatial.VU.Layer.CreateScriptEngine();
                         engine.SetValue<DataRowWrapper>(StringTable.apa(-488139289), this);
                     }
@@ -642,7 +642,7 @@ namespace BrireLix.Spatial.VU
                     preparedScript = null;
                     if (!string.IsNullOrWhiteSpace(scriptSource))
                     {
-                        preparedScript = Engine.PrepareScript(scriptSource);
+                        preparedScript = Jint.Engine.PrepareScript(scriptSource);
                         engine = BrireLix.Spatial.VU.Layer.CreateScriptEngine();
                         engine.SetValue<GridZWrapper>(StringTable.apa(-488141354), this);
                     }
@@ -773,7 +773,7 @@ namespace BrireLix.Spatial.VU
                     preparedScript = null;
                     if (!string.IsNullOrWhiteSpace(scriptSource))
                     {
-                        preparedScript = Engine.PrepareScript(scriptSource);
+                        preparedScript = Jint.Engine.PrepareScript(scriptSource);
                         engine = BrireLix.Spatial.VU.Layer.CreateScriptEngine();
                         engine.SetValue<TableRowWrapper>(StringTable.apa(-488139289), this);
                     }

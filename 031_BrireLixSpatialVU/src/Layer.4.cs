@@ -11,7 +11,6 @@ using BrireLix.Spatial.Tabular;
 namespace BrireLix.Spatial.VU
 {
 	/// <summary> A layer. </summary>
-	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public partial class Layer : IXmlPersistable, IDisposable, IModifyDetectable
 	{
 
@@ -103,7 +102,7 @@ namespace BrireLix.Spatial.VU
 			// least one element.
 			var first = new ImageItem(new PointF((float)points[0].X, (float)points[0].Y), image, this, firstScale);
 			if (this.AlignImageAlongObject && points.Length > 1)
-				first.SetDirection(points[1].X - points[0].X, points[1].Y - points[0].Y);
+				first.SetDirection((int)(points[1].X - points[0].X), (int)(points[1].Y - points[0].Y));
 			yield return first;
 
 			// A single point has no segments to walk.
@@ -149,7 +148,7 @@ namespace BrireLix.Spatial.VU
 				{
 					var item = new ImageItem(new PointF((float)x, (float)y), image, this, 1f);
 					if (this.AlignImageAlongObject)
-						item.SetDirection(points[segment + 1].X - points[segment].X, points[segment + 1].Y - points[segment].Y);
+						item.SetDirection((int)(points[segment + 1].X - points[segment].X), (int)(points[segment + 1].Y - points[segment].Y));
 					yield return item;
 				}
 
@@ -189,7 +188,7 @@ namespace BrireLix.Spatial.VU
 			var octree = this.geometryOctree;
 			if (octree != null)
 			{
-				foreach (var geometry in octree.TouchingBounds(bounds, tolerance))
+				foreach (var geometry in octree.TouchingBounds(bounds.Expand(tolerance)))
 				{
 					if (geometry.Bounds().Intersects(bounds))
 						yield return geometry;
@@ -261,7 +260,7 @@ namespace BrireLix.Spatial.VU
 					foreach (var row in rowSet)
 					{
 						for (int c = 0; c < geometryColumns.Count; c++)
-							yield return row[geometryColumns[c]] as Geometry;
+							yield return row.Values[geometryColumns[c]] as Geometry;
 					}
 				}
 			}

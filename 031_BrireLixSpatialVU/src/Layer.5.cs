@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading;
 using BrireLix.Spatial;
-using BrireLix.Spatial.Shapefile;
 using System.ComponentModel;
-using BrireLix.Spatial.VU.Scripting;
-using BrireLix.Spatial.VU.Coordinates;
-using BrireLix.Spatial.VU.Themes;
 using BrireLix.Spatial.VU.Relations;
-using BrireLix.Spatial.VU.SQLServer;
 
 namespace BrireLix.Spatial.VU
 {
@@ -252,7 +247,7 @@ namespace BrireLix.Spatial.VU
         {
             this.engine = mgr;
             // The child set is given the new engine as well, so nested layers follow it.
-            childSet.cvj(mgr);
+            childSet.AttachEngine(mgr);
         }
 
         [Browsable(false)]
@@ -459,23 +454,23 @@ namespace BrireLix.Spatial.VU
         {
             switch (lp)
             {
-                case LinePattern.DottedLine:
+                case LinePattern.Dot:
                     pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                     break;
-                case LinePattern.DashLine:
+                case LinePattern.Dash:
                     pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                     break;
-                case LinePattern.Dash2Line:
+                case LinePattern.DashDot:
                     pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
                     break;
-                case LinePattern.Dash3Line:
+                case LinePattern.DashDotDot:
                     pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDotDot;
                     break;
             }
             // Any pattern other than solid or none gets a custom dash of the given lengths, which
             // replaces the built-in dash style set above; lengths are in multiples of the pen
             // width.
-            if (lp != LinePattern.SolidLine && lp != LinePattern.None)
+            if (lp != LinePattern.Solid && lp != LinePattern.Null)
             {
                 pen.DashPattern = new float[] { dash, space };
             }
@@ -629,7 +624,7 @@ namespace BrireLix.Spatial.VU
                             var image = DefaultImage;
                             System.Drawing.PointF[] sd = new System.Drawing.PointF[3];
                             var rect = new System.Drawing.Rectangle(left, top, width, height);
-                            foreach (var ii in GetImageItems(points, image, rect, g.DpiX, 1f))
+                            foreach (var ii in GetImageItems(Array.ConvertAll(points, p => new System.Windows.Point(p.X, p.Y)), image, rect, g.DpiX, 1f))
                             {
                                 // Image size is turned from its own resolution to the graphics
                                 // resolution; for example a 32 pixel wide image at 96 dpi drawn at
@@ -652,13 +647,13 @@ namespace BrireLix.Spatial.VU
                                 }
                                 switch (ii.Layer.VerticalPlacement)
                                 {
-                                    case VerticalPlacement.Center:
+                                    case VerticalPlacement.VCenter:
                                         h = h / 2.0F;
                                         break;
-                                    case VerticalPlacement.Below:
+                                    case VerticalPlacement.Bottom:
                                         h = 0.0F;
                                         break;
-                                    case VerticalPlacement.Above:
+                                    case VerticalPlacement.Top:
                                         break;
                                 }
                                 ii.Shift(-w, -h);
@@ -773,17 +768,6 @@ namespace BrireLix.Spatial.VU
             // Converts millimetres to pixels from dots per inch: for example 25.4 mm at 96 dpi
             // gives 96 pixels.
             return (dist / 10.0 / 2.54) * dpcm;
-        }
-
-        internal IEnumerable<ImageItem> GetImageItems(System.Drawing.Point[] coords, ImageWrapper image, 
-            System.Drawing.Rectangle graphicsClip, double dpi, float imageMargin)
-        {
-            var poly = new ImagePolyline(image, graphicsClip,
-                                dpi, imageMargin);
-            foreach (ImageItem ii in poly.items_)
-            {
-                yield return ii;
-            }
         }
 
         /// <summary>
@@ -1181,9 +1165,11 @@ namespace BrireLix.Spatial.VU
                 ExecuteWhenLocked(dataLock, () =>
                 {
                     data = value;
+                    // The table leads back to its layer (Layer.FromObject) for undo, filters and relations.
+                    if (data is DataTable table) SetTableLayer(table);
                     // Cached bounds, sample geometry and count are reset with every new data
                     // object; a geometryCount of -1 marks the count as not yet worked out.
-                    bounds = null;
+                    bounds = BoundingBox.Null;
                     sampleGeometry = null;
                     geometryCount = -1;
                     // Dimension is inferred from the data: a grid draws as a surface and an image
@@ -1212,7 +1198,7 @@ namespace BrireLix.Spatial.VU
                         {
                             Dimension = dgf.Dimension;
                         }
-                        else if (f is BrireLix.Spatial.Feature && (f as BrireLix.Spatial.Feature).Geometry is BrireLix.Spatial.Geometry dgf2)
+                        else if (f is BrireLix.Spatial.Feature && (f as BrireLix.Spatial.Feature).Geometry is BrireLix.Spatial.SqlServer.Geometry dgf2)
                         {
                             Dimension = dgf2.Dimension;
                         }

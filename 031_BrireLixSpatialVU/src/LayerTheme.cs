@@ -635,7 +635,7 @@ namespace BrireLix.Spatial.VU
 			set { Layer.SetValue(ref _MaximumScaleText, value); }
 		}
 
-        private VerticalPlacement _VerticalPlacement = VerticalPlacement.Center;
+        private VerticalPlacement _VerticalPlacement = VerticalPlacement.VCenter;
 
         public VerticalPlacement VerticalPlacement
         {
@@ -1096,7 +1096,7 @@ namespace BrireLix.Spatial.VU
 						VerticalPlacement = VerticalPlacement.Bottom;
 						break;
 					default:
-						VerticalPlacement = VerticalPlacement.Center;
+						VerticalPlacement = VerticalPlacement.VCenter;
 						break;
 				}
 				switch (XmlHelper.Attribute(imagePlacement, "Horizontal", "Center").ToLower())
@@ -1126,7 +1126,7 @@ namespace BrireLix.Spatial.VU
 						TextVerticalPlacement = VerticalPlacement.Bottom;
 						break;
 					default:
-						TextVerticalPlacement = VerticalPlacement.Center;
+						TextVerticalPlacement = VerticalPlacement.VCenter;
 						break;
 				}
 				switch (XmlHelper.Attribute(textPlacement, "Horizontal", "Center").ToLower())

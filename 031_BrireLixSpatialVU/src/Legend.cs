@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Xml;
 using System.Collections.Generic;
 using BrireLix.Spatial.VU.Scene;

@@ -2,6 +2,7 @@ using BrireLix.Spatial.VU.Scene;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
@@ -28,7 +29,7 @@ namespace BrireLix.Spatial.VU
         private String text = String.Empty;
         private Object tag = null;
         private Boolean saveBackground = true;
-        private VerticalPlacement verticalPlacement = VerticalPlacement.Default;
+        private VerticalPlacement verticalPlacement = VerticalPlacement.VCenter;
         private HorizontalAlignment horizontalPlacement = HorizontalAlignment.Center;
         private SPoint3D position;
         private Int32 width = 10;
@@ -488,12 +489,12 @@ namespace BrireLix.Spatial.VU
             }
             switch (verticalPlacement)
             {
-                case (VerticalPlacement.Default):
+                case (VerticalPlacement.VCenter):
                     y -= height / 2;
                     break;
-                case (VerticalPlacement.Up):
+                case (VerticalPlacement.Top):
                     break;
-                case (VerticalPlacement.Down):
+                case (VerticalPlacement.Bottom):
                     y -= height;
                     break;
             }

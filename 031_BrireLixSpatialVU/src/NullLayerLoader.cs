@@ -10,7 +10,6 @@ using Jint;
 using Jint.Native;
 using Jint.Native.Function;
 using System.Windows;
-using ALLANO.Data;
 
 namespace BrireLix.Spatial.VU
 {
@@ -175,8 +174,6 @@ namespace BrireLix.Spatial.VU
             if (mEngine == null)
             {
 				mEngine = new Jint.Engine(cfg => cfg.AllowClr(typeof(System.Windows.Media.Colors).Assembly)
-										.AllowClr(typeof(ALLANO.Data.RelatedList<>).Assembly)
-										.AllowClr(typeof(DoublePoint).Assembly)
 										);
 			}
             return mEngine;

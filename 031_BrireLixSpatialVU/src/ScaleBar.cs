@@ -1,9 +1,6 @@
 using System;
 using System.Drawing;
-using BrireLix.Spatial.Hoops;
 using BrireLix.Spatial.ViewRenderer;
-using BrireLix.Spatial.VU.Data;
-using BrireLix.Spatial.VU.Legends;
 
 namespace BrireLix.Spatial.VU;
 

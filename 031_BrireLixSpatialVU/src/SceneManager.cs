@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -183,7 +184,7 @@ namespace BrireLix.Spatial.VU
         // The container has no name of its own, so the file name is used as its description.
         layer.Description = Path.GetFileName(path);
       }
-      layer.Path = path;
+      layer.SourcePath = path;
       layer.MakeImagePathsAbsolute(Path.GetDirectoryName(path));
       layer.MakeImagePathsAbsolute(Path.GetDirectoryName(path));
       layer.SetBaseline(false);
@@ -807,6 +808,9 @@ namespace BrireLix.Spatial.VU
       }
       set => this.editVertexSelectedHandleImage = value;
     }
+
+    /// <summary>Description given to the layer made for new objects when there is none.</summary>
+    public string NewObjectLayerName { get; set; } = "New Objects";
 
     public Layer NewObjectlayer
     {

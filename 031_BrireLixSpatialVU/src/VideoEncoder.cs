@@ -107,10 +107,10 @@ namespace BrireLix.Spatial.VU
     {
       RenderAttributes attr;
       if (
-        element.Geometry.GeometryCode == GeometryTypeCode.Polygon ||
-        element.Geometry.GeometryCode == GeometryTypeCode.Polygon_Z ||
-        element.Geometry.GeometryCode == GeometryTypeCode.MultiPolygon ||
-        element.Geometry.GeometryCode == GeometryTypeCode.MultiPolygon_Z
+        element.Geometry.GeometryCode == GeometryTypeCode.POLYGON ||
+        element.Geometry.GeometryCode == GeometryTypeCode.POLYGON_Z ||
+        element.Geometry.GeometryCode == GeometryTypeCode.MULTIPOLYGON ||
+        element.Geometry.GeometryCode == GeometryTypeCode.MULTIPOLYGON_Z
         )
       {
         attr = new RenderAttributes();
@@ -119,7 +119,7 @@ namespace BrireLix.Spatial.VU
 
         attr = new RenderAttributes();
         // With ByLevel colour and an unknown level, the colour is left at its default.
-        if (element.ColorMethod == SpatialVUDGN.DGNColorMethod.ByLevel)
+        if (element.ColorMethod == SpatialVUDGN.DGNColorMethod.ByLayer)
         {
           if (levels.ContainsKey(element.LevelNumber))
           {
@@ -150,7 +150,7 @@ namespace BrireLix.Spatial.VU
       else
       {
         attr = new RenderAttributes();
-        if (element.ColorMethod == SpatialVUDGN.DGNColorMethod.ByLevel)
+        if (element.ColorMethod == SpatialVUDGN.DGNColorMethod.ByLayer)
         {
           if (levels.ContainsKey(element.LevelNumber))
           {

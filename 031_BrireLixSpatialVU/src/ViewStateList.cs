@@ -102,7 +102,7 @@ namespace BrireLix.Spatial.VU
 			// Any existing bookmarks are dropped before reading, so a read replaces the list
 			// rather than merging.
 			Clear();
-			foreach (System.Xml.XmlNode b in xn.SelectNodes("viewstate"))
+			foreach (System.Xml.XmlNode b in xn.SelectNodes(LocationBookmark.NodeName))
 			{
 				LocationBookmark c = new LocationBookmark();
 				c.ReadXML(b);

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Xml;
 using System.Drawing.Design;
 using System.Xml.Schema;
-using BrireLix.Spatial.VU.Data;
 
 namespace BrireLix.Spatial.VU.Columns
 {

@@ -129,20 +129,20 @@ namespace BrireLix.Spatial.VU.Commands
                                         // tested; a single Z type switches the whole result to 3D.
                                         switch (geometry.GeometryCode)
                                         {
-                                            case GeometryTypeCode.Point:
-                                            case GeometryTypeCode.LineString:
-                                            case GeometryTypeCode.Polygon:
-                                            case GeometryTypeCode.MultiPoint:
-                                            case GeometryTypeCode.MultiLineString:
-                                            case GeometryTypeCode.MultiPolygon:
+                                            case GeometryTypeCode.POINT:
+                                            case GeometryTypeCode.LINESTRING:
+                                            case GeometryTypeCode.POLYGON:
+                                            case GeometryTypeCode.MULTIPOINT:
+                                            case GeometryTypeCode.MULTILINESTRING:
+                                            case GeometryTypeCode.MULTIPOLYGON:
                                                 handled = true;
                                                 break;
-                                            case GeometryTypeCode.PointZ:
-                                            case GeometryTypeCode.LineStringZ:
-                                            case GeometryTypeCode.PolygonZ:
-                                            case GeometryTypeCode.MultiPointZ:
-                                            case GeometryTypeCode.MultiLineStringZ:
-                                            case GeometryTypeCode.MultiPolygonZ:
+                                            case GeometryTypeCode.POINT_Z:
+                                            case GeometryTypeCode.LINESTRING_Z:
+                                            case GeometryTypeCode.POLYGON_Z:
+                                            case GeometryTypeCode.MULTIPOINT_Z:
+                                            case GeometryTypeCode.MULTILINESTRING_Z:
+                                            case GeometryTypeCode.MULTIPOLYGON_Z:
                                                 handled = true;
                                                 isAll2D = false;
                                                 break;
@@ -185,7 +185,7 @@ namespace BrireLix.Spatial.VU.Commands
                     {
                         // Non-point geometries add only the vertices of their outline that fall
                         // inside the selection solid.
-                        if (geometry.GeometryCode != GeometryTypeCode.PointZ)
+                        if (geometry.GeometryCode != GeometryTypeCode.POINT_Z)
                         {
                             if (geometry.ToLineString().Intersection(selectionArea) is IVertexEnumerable points)
                             {
@@ -209,7 +209,7 @@ namespace BrireLix.Spatial.VU.Commands
                     var selectedPoints = new List<SPoint2D>();
                     foreach (var geometry in geometriesToProcess)
                     {
-                        if (geometry.GeometryCode != GeometryTypeCode.Point)
+                        if (geometry.GeometryCode != GeometryTypeCode.POINT)
                         {
                             // 2D shapes are raised to 3D to intersect the solid, then flattened
                             // again.

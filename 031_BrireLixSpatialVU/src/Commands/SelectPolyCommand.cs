@@ -63,7 +63,7 @@ namespace BrireLix.Spatial.VU.Commands
             try
             {
                 Manager.Cursor = Cursors.WaitCursor;
-                LineString l = Manager.TrackedLineString;
+                LineStringZ l = Manager.TrackedLineString;
                 var a = l.AreaVector();
                 // The ring is made to wind against the view normal so that flipping and offsetting
                 // give an outward-facing closed solid.
@@ -114,13 +114,13 @@ namespace BrireLix.Spatial.VU.Commands
                                 {
                                     foreach (SpatialVUScene ActiveScene in layer.Engine.SceneList)
                                     {
-                                        var l = layer.DisplayedGeometries[ActiveScene.SceneSettings];
-                                        if (l == null)
+                                        var shown = layer.DisplayedGeometries[ActiveScene.SceneSettings];
+                                        if (shown == null)
                                             continue;
 
                                         filled.Add(layer);
 
-                                        foreach (Geometry ge in l)
+                                        foreach (Geometry ge in shown)
                                         {
                                             {
                                                 // Unlike the circle and line tools, this checks

@@ -28,7 +28,7 @@ namespace BrireLix.Spatial.VU.Commands
 
             // Only polygon and multipolygon highlights are kept, and they are the shapes being
             // split even though the list is called cutters.
-            cutters = Manager.HighlightedGeometries().Where(geom => geom.GeometryCode == GeometryTypeCode.Polygon || geom.GeometryCode == GeometryTypeCode.MultiPolygon).ToList();
+            cutters = Manager.HighlightedGeometries().Where(geom => geom.GeometryCode == GeometryTypeCode.POLYGON || geom.GeometryCode == GeometryTypeCode.MULTIPOLYGON).ToList();
             // With nothing to split the command ends here, so cutters stays null and the
             // double-click handler ends at once.
             if (cutters.Count() == 0)
@@ -141,7 +141,7 @@ namespace BrireLix.Spatial.VU.Commands
 
                         // Z geometries are cut in 2D projection, while other geometries are cut
                         // directly by the projected splitter.
-                        if (target.GeometryCode == GeometryTypeCode.MultiPolygonZ || target.GeometryCode == GeometryTypeCode.PolygonZ)
+                        if (target.GeometryCode == GeometryTypeCode.MULTIPOLYGON_Z || target.GeometryCode == GeometryTypeCode.POLYGON_Z)
                         {
                             half1 = target.Project2D().Difference(splitter.Project2D());
                             half2 = target.Project2D().Intersection(splitter.Project2D());

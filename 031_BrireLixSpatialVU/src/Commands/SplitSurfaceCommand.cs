@@ -26,7 +26,7 @@ namespace BrireLix.Spatial.VU.Commands
 
             // && binds tighter than ||, so the null check only protects the Polygon test and not
             // the MultiPolygon one.
-            cutters = Manager.HighlightedGeometries().Where(geom => geom != null && geom.GeometryCode == GeometryTypeCode.Polygon || geom.GeometryCode == GeometryTypeCode.MultiPolygon).ToList();
+            cutters = Manager.HighlightedGeometries().Where(geom => geom != null && geom.GeometryCode == GeometryTypeCode.POLYGON || geom.GeometryCode == GeometryTypeCode.MULTIPOLYGON).ToList();
             if (cutters.Count() == 0)
             {
                 MessageBox.Show("cmd_highlight_at_least_one_surface_to_use_as_cutter", "cmd_split_error", MessageBoxButtons.OK, MessageBoxIcon.Information);

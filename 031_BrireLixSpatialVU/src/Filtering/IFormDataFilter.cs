@@ -1,4 +1,3 @@
-using BrireLix.Spatial.VU.Scripting;
 using System.Drawing.Imaging;
 namespace BrireLix.Spatial.VU.Filtering
 {

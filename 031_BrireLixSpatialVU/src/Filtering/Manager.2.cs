@@ -3,9 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 
-using BrireLix.Spatial.Filtering;
 
-using SpatialVU;
 
 namespace BrireLix.Spatial.VU.Filtering {
     /// <summary>

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using System.Windows.Forms;
 using BrireLix.Spatial.Tabular;
 
 namespace BrireLix.Spatial.VU.Filtering
 {
-    public static class Manager
+    public static partial class Manager
     {
         public static readonly HashSet<IFormDataFilter> ExternalFilterhandlers = new HashSet<IFormDataFilter>();
 
@@ -16,10 +18,10 @@ namespace BrireLix.Spatial.VU.Filtering
         public static IEnumerable<IFormDataFilter> GetFilterFormsFor(DataTable dt)
         {
             List<IFormDataFilter> lifh = new List<IFormDataFilter>();
-            foreach (IExtensionForm iif in FormHelper.ExtensionForms.Values)
+            foreach (object iif in Application.OpenForms.Cast<object>().Concat(ExternalFilterhandlers))
             {
                 IFormDataFilter fdf = iif as IFormDataFilter;
-                if (fdf != null && fdf.FilterData == dt)
+                if (fdf != null && fdf.DataFiltered == (object)dt)
                 {
                     lifh.Add(fdf);
                 }
@@ -30,10 +32,10 @@ namespace BrireLix.Spatial.VU.Filtering
         public static IEnumerable<IFormDataFilter> GetFilterFormsFor(IRowSet rs)
         {
             List<IFormDataFilter> lifh = new List<IFormDataFilter>();
-            foreach (IExtensionForm iif in FormHelper.ExtensionForms.Values)
+            foreach (object iif in Application.OpenForms.Cast<object>().Concat(ExternalFilterhandlers))
             {
                 IFormDataFilter fdf = iif as IFormDataFilter;
-                if (fdf != null && fdf.FilterRowSet == rs)
+                if (fdf != null && fdf.DataFiltered == (object)rs)
                 {
                     lifh.Add(fdf);
                 }

@@ -6,7 +6,6 @@ using System.Data.SqlTypes;
 using System.Xml;
 using System.ComponentModel;
 using BrireLix.Spatial;
-using BrireLix.Spatial.Extensions;
 using BrireLix.Spatial.Tabular;
 
 using Jint;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -10,7 +11,6 @@ using System.Text;
 using System.Windows.Threading;
 using System.Xml;
 using BrireLix.Spatial;
-using BrireLix.Spatial.Hoops;
 using BrireLix.Spatial.ViewRenderer;
 using BrireLix.Spatial.VU.Scene;
 
@@ -773,14 +773,14 @@ namespace BrireLix.Spatial.VU.Scene
 			ScaleBar.Visible = XmlHelper.AttributeBool(node, "ShowScaleBar", false);
 			// Enum.Parse throws on an unknown alignment name, which leaves the settings applied
 			// only partly.
-			Legend.Alignment = (Legend.AlignmentEnum)Enum.Parse(typeof(Legend.AlignmentEnum), XmlHelper.Attribute(node, "LegendAlignment", Legend.AlignmentEnum.NearClip.ToString()));
+			Legend.Alignment = (Legend.AlignmentEnum)Enum.Parse(typeof(Legend.AlignmentEnum), XmlHelper.Attribute(node, "LegendAlignment", Legend.AlignmentEnum.Left.ToString()));
 			// Width comes back as an int, so a saved fractional pen width such as 2.5 fails the
 			// int read and falls back to the default width of 0. The default colour is
 			// half-transparent gray, not the opaque gray set in the field initialiser.
 			CrossHairPen = new Pen(Helpers.AttributeColor(node, "CrossHairPenColor", Color.FromArgb(128, Color.Gray)), XmlHelper.AttributeInt(node, "CrossHairPenWidth", 0));
 			DisplayCrossHair = XmlHelper.AttributeBool(node, "DisplayCrossHair", false);
 			CrossHairRadiusmm = XmlHelper.AttributeSingle(node, "CrossHairRadiusmm", 3f);
-			DisplayGrid.FromString(XmlHelper.Attribute(node, "DisplayGrid", DisplayGrid.DefaultValue));
+			DisplayGrid.FromString(XmlHelper.Attribute(node, "DisplayGrid", new DisplayGrid().ToString()));
 			EnableGrid = XmlHelper.AttributeBool(node, "EnableGrid", false);
 			DynamicLoadBufferFactor = XmlHelper.AttributeDouble(node, "DynamicLoadBufferFactor", 0.4);
 			// The old projection is captured before it is overwritten below, so the headless
@@ -790,8 +790,8 @@ namespace BrireLix.Spatial.VU.Scene
 			string projection = string.Empty;
 			if (e != null)
 			{
-				projection = XmlHelper.InnerText(e, string.Empty);
-				Engine.SRID = XmlHelper.AttributeInt(e, "srid");
+				projection = e.InnerText;
+				Engine.SRID = XmlHelper.AttributeInt(e, "srid", 0);
 			}
 			// This runs even with no SpatialReferenceDefinition element, so a scene without one
 			// clears the engine projection to an empty string.
@@ -804,7 +804,7 @@ namespace BrireLix.Spatial.VU.Scene
 			var scene = GetSpatialVUScene();
 			if (scene is not null)
 			{
-				scene.RendererType = (RendererType)Enum.Parse(typeof(RendererType), XmlHelper.Attribute(node, "MapType", RendererType.Graphics.ToString()));
+				scene.RendererType = (RendererType)Enum.Parse(typeof(RendererType), XmlHelper.Attribute(node, "MapType", RendererType.GDIPlus.ToString()));
 			}
 			// Only a headless scene re-bases the view here. It keeps the view scale constant
 			// across the ScaleInputFactor change, which would otherwise rescale it.
@@ -869,7 +869,7 @@ namespace BrireLix.Spatial.VU.Scene
 			RenderProps.MaxValues.DrawTime = XmlHelper.AttributeInt(node, "MaxDrawTime", 3000);
 			ActiveDepth = XmlHelper.AttributeDouble(node, "ActiveDepth", 0);
 			SnapDepth = XmlHelper.AttributeDouble(node, "SnapDepth", 100);
-			FillMode = (FillMode)Enum.Parse(typeof(FillMode), XmlHelper.Attribute(node, "FillMode", FillMode.Transparent.ToString()));
+			FillMode = (FillMode)Enum.Parse(typeof(FillMode), XmlHelper.Attribute(node, "FillMode", FillMode.Solid.ToString()));
 			HookResolution = XmlHelper.AttributeInt(node, "HookResolution", 8);
 			SnapResolution = XmlHelper.AttributeInt(node, "SnapResolution", 8);
 			DrawingVerticalTolerance = XmlHelper.AttributeDouble(node, "CrossHairDrawingVerticalTolerance", 1000);
@@ -880,7 +880,7 @@ namespace BrireLix.Spatial.VU.Scene
 			// The saved view is applied after the depth, scale and projection settings above, so
 			// SetViewState compares against the projection just loaded.
 			LocationBookmark vs = new LocationBookmark();
-			var vsNode = node.SelectSingleNode(LocationBookmark.XmlLocationBookmarkNodeName);
+			var vsNode = node.SelectSingleNode(LocationBookmark.NodeName);
 			if (vsNode is not null)
 			{
 				vs.ReadXML(vsNode);

@@ -1,5 +1,4 @@
 using BrireLix.Spatial.VU;
-using BrireLix.Spatial.VU.Layer;
 
 namespace BrireLix.Spatial
 {
@@ -337,7 +336,7 @@ namespace BrireLix.Spatial
         {
             DataTable retVal = this.dataTable.Clone();
 
-            ArrayWrapper aw = new ArrayWrapper(this.dataTable);
+            Layer.ArrayWrapper aw = new Layer.ArrayWrapper(this.dataTable);
             aw.Script = loadFilterScript;
 
             DataRow row;

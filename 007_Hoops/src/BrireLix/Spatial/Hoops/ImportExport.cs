@@ -4,6 +4,7 @@ using BrireLix.Spatial;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Point = BrireLix.Spatial.SqlServer.Point;
 
 namespace BrireLix.Spatial.Hoops
 {
@@ -170,7 +171,7 @@ namespace BrireLix.Spatial.Hoops
 							case VerticalPlacement.Top:
 								text.SetAlignment(HPS.Text.Alignment.TopLeft);
 								break;
-							case VerticalPlacement.Center:
+							case VerticalPlacement.VCenter:
 								text.SetAlignment(HPS.Text.Alignment.CenterLeft);
 								break;
 						}
@@ -184,7 +185,7 @@ namespace BrireLix.Spatial.Hoops
 							case VerticalPlacement.Top:
 								text.SetAlignment(HPS.Text.Alignment.TopRight);
 								break;
-							case VerticalPlacement.Center:
+							case VerticalPlacement.VCenter:
 								text.SetAlignment(HPS.Text.Alignment.CenterRight);
 								break;
 						}
@@ -198,7 +199,7 @@ namespace BrireLix.Spatial.Hoops
 							case VerticalPlacement.Top:
 								text.SetAlignment(HPS.Text.Alignment.TopCenter);
 								break;
-							case VerticalPlacement.Center:
+							case VerticalPlacement.VCenter:
 								text.SetAlignment(HPS.Text.Alignment.Center);
 								break;
 						}
@@ -420,15 +421,15 @@ namespace BrireLix.Spatial.Hoops
 					break;
 				case HPS.Text.Alignment.Center:
 					hp = HorizontalPlacement.Center;
-					vp = VerticalPlacement.Center;
+					vp = VerticalPlacement.VCenter;
 					break;
 				case HPS.Text.Alignment.CenterLeft:
 					hp = HorizontalPlacement.Left;
-					vp = VerticalPlacement.Center;
+					vp = VerticalPlacement.VCenter;
 					break;
 				case HPS.Text.Alignment.CenterRight:
 					hp = HorizontalPlacement.Right;
-					vp = VerticalPlacement.Center;
+					vp = VerticalPlacement.VCenter;
 					break;
 				case HPS.Text.Alignment.TopCenter:
 					hp = HorizontalPlacement.Center;

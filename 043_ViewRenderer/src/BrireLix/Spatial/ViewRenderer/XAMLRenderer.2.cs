@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using BrireLix.Spatial;
+using BrireLix.Spatial.Extensions;
     
 namespace BrireLix.Spatial.ViewRenderer
 {    
