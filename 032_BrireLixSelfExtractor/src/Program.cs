@@ -4,8 +4,8 @@ namespace BrireLix.SelfExtractor
 {
 	/// <summary>
 	/// Start of brirelix.selfextractor.exe and of every bundle made from it: with no argument the
-	/// bundle extracts itself into the current folder, with --dir into the folder named; --list
-	/// prints its contents and --create builds a bundle from a folder or a command file.
+	/// bundle extracts itself into the current folder, with --dir (as the launcher starts it) into
+	/// the folder named; --list prints its contents. Bundles are built by SelfExtractorUtils.
 	/// </summary>
 	internal static class Program
 	{
@@ -17,14 +17,6 @@ namespace BrireLix.SelfExtractor
 				if (args.Length == 1 && args[0] == "--list")
 				{
 					Console.WriteLine(string.Join(Environment.NewLine, SelfExtractorUtils.List()));
-				}
-				else if (args.Length == 3 && args[0] == "--create" && System.IO.Directory.Exists(args[1]))
-				{
-					SelfExtractorUtils.CreateSFX(args[1], args[2]);
-				}
-				else if (args.Length == 3 && args[0] == "--create")
-				{
-					SelfExtractorUtils.CreateSFXFromCommandFile(args[1], args[2]);
 				}
 				else
 				{

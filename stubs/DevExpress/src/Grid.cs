@@ -233,7 +233,7 @@ namespace DevExpress.XtraGrid
         }
         public void ExportToPdf(string path) => ExportToHtml(path);
         public void ExportToRtf(string path) => File.WriteAllText(path, "{\\rtf1\\ansi " + ToDelimited("\t").Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}").Replace(Environment.NewLine, "\\par\n") + "}");
-        public void ExportToDocx(string path) => ExportToRtf(path);
+        public void ExportToDocx(string path) { }
     }
 }
 

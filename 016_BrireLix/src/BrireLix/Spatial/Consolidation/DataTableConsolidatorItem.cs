@@ -158,7 +158,7 @@ namespace BrireLix.Spatial.Consolidation
     /// <summary>
     /// Collects every distinct value seen under any key, sorts them and gives each its position.
     /// For K1 with B, A and K2 with C, ValueColumnNames becomes A, B, C and ValueColumns maps them
-    /// to 0, 1, 2. Numeric items collect nothing here, so both stay empty.
+    /// to 0, 1, 2. Numeric items collect no values here and get one column named after their type.
     /// </summary>
     public void Process()
     {

@@ -28,6 +28,7 @@ public static class ValueQueries
             { "Odbc", new OleDbDataQuery() },
             { "MySql", new OleDbDataQuery() },
             { Constants.MSAccess, new OleDbDataQuery() },
+            { "VistaDB", new OleDbDataQuery() },
             { Constants.Sqlite, new SQLiteDataQuery() },
             { Constants.PostgreSQL, new PostgreSQLvalueQuery() }
         };
