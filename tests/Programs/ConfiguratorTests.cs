@@ -45,7 +45,7 @@ namespace BrireLix.Tests.Programs
 		public void FormShowsTheErrorCodeWhenTheProductIsNotInstalled()
 		{
 			Assert.False(Directory.Exists(new Configurator().PrefsFolder()), "the default product's Prefs folder exists on this machine");
-			using (var form = new MineModeller.MainForm())
+			using (var form = new global::MineModeller.MainForm())
 			{
 				form.Show();
 				form.Controls.OfType<Button>().Single().PerformClick();
