@@ -1,0 +1,216 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using BrireLix.Spatial.SqlServer;
+using Xunit;
+
+namespace BrireLix.Tests.SpatialSqlServer
+{
+    public class FileFormatTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "spatialsql-" + Guid.NewGuid().ToString("N"));
+
+        public FileFormatTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { Directory.Delete(dir, true); }
+
+        string F(string name) { return Path.Combine(dir, name); }
+
+        [Fact]
+        public void ShapefileWithDbf()
+        {
+            var w = new ShapeFileAccessor();
+            w.Create(F("a.shp"), "NAME,C10;LEN,N8");
+            w.CurrentRow[0] = Geometry.Parse("LINESTRING(0 0,3 4)");
+            w.CurrentRow[1] = "road";
+            w.CurrentRow[2] = 5;
+            w.Write();
+            w.Close();
+            var r = new ShapeFileAccessor();
+            r.Open(F("a.shp"));
+            DataRow row = r.Read();
+            Assert.Equal(5.0, ((Geometry)row[0]).Length(), 6);
+            Assert.Equal("road", row[1].ToString().Trim());
+            Assert.Null(r.Read());
+            r.Close();
+        }
+
+        [Fact]
+        public void Dxf()
+        {
+            var w = new DXFAccessor();
+            w.Create(F("a.dxf"));
+            w.CurrentRow[0] = Geometry.Parse("LINESTRING Z(0 0 1,3 4 1)");
+            w.CurrentRow[1] = "L1";
+            w.Write();
+            w.Close();
+            var r = new DXFAccessor();
+            r.Open(F("a.dxf"));
+            DataRow row = r.Read();
+            Assert.Equal(5.0, ((Geometry)row[0]).Length(), 6);
+            Assert.Equal("L1", row[1]);
+            r.Close();
+        }
+
+        [Fact]
+        public void SurpacString()
+        {
+            var w = new SurpacFile();
+            w.Create(F("a.str"), SurpacFile.DataTypeEnum.Strings);
+            w.Geometry = Geometry.Parse("LINESTRING Z(0 0 1,3 4 1,6 8 1)");
+            w.Write();
+            w.Close();
+            var r = new SurpacFile();
+            r.Open(F("a.str"), SurpacFile.DataTypeEnum.Strings);
+            Assert.True(r.Read());
+            Assert.Equal(10.0, r.Geometry.Length(), 6);
+            r.Close();
+        }
+
+        [Fact]
+        public void DatamineBinary()
+        {
+            var w = new DMBinaryFile();
+            w.AddField("XC", false);
+            w.AddField("GRADE", false);
+            w.Create(F("a.dm"));
+            for (int i = 0; i < 3; i++)
+            {
+                w.RecordNumber = i;
+                w.SetFieldValue(0, 10.0 * i);
+                w.SetFieldValue(1, 0.5 + i);
+            }
+            w.Close();
+            var r = new DMBinaryFile();
+            r.Open(F("a.dm"), true);
+            Assert.Equal(3, r.RecordCount);
+            r.RecordNumber = 2;
+            Assert.Equal(2.5, r.GetDoubleFieldValue(r.FindField("GRADE")), 5);
+            r.Close();
+        }
+
+        [Fact]
+        public void Grd()
+        {
+            var w = new GrdFile { Origin = new SPoint3D(100, 200, 0), CellSize = new SPoint3D(10, 10, 5) };
+            w.Create(F("a.grd"));
+            w.Geometry = Geometry.Parse("POINT Z(105 205 2)");
+            w.Fields.Add(1.5);
+            w.Write();
+            w.Close();
+            var r = new GrdFile();
+            r.Open(F("a.grd"), GrdFile.GridTypeEnum.Points);
+            Assert.True(r.Read());
+            Assert.Equal(1.5, r.Fields[0], 6);
+            Assert.Equal(105.0, r.Geometry.Centroid().UnderlyingPoint.X, 6);
+            r.Close();
+        }
+
+        [Fact]
+        public void SurferAsciiGrd()
+        {
+            File.WriteAllText(F("s.grd"), "DSAA\r\n3 2\r\n0 30\r\n0 20\r\n1 9\r\n1 2 3\r\n4 5 99\r\n");
+            GridZ grid = GridZ.LoadSurferGRD(F("s.grd"));
+            Assert.Equal(3, grid.NX);
+            Assert.Equal(2, grid.NY);
+            float[,,] data = (float[,,])grid.Variables[0].RawData;
+            Assert.Equal(5f, data[1, 1, 0]);
+            // Values outside the header's z range are blanks.
+            Assert.True(float.IsNaN(data[2, 1, 0]));
+        }
+
+        [Fact]
+        public void Csv()
+        {
+            var w = new CsvFile();
+            w.Create(F("a.csv"), new[] { "X", "Y", "NAME" });
+            w.CurrentRow[0] = 1.5; w.CurrentRow[1] = 2.5; w.CurrentRow[2] = "p1";
+            w.Write();
+            w.Close();
+            var r = new CsvFile();
+            r.Open(F("a.csv"));
+            DataRow row = r.Read();
+            Assert.Equal("p1", row["NAME"].ToString());
+            Assert.Equal(2.5, Convert.ToDouble(row["Y"]), 6);
+            r.Close();
+        }
+
+        [Fact]
+        public void Xyz()
+        {
+            var w = new XyzFile();
+            w.Create(F("a.xyz"));
+            w.CurrentPoint = new SPoint3D(1, 2, 3);
+            w.Write();
+            w.Close();
+            var r = new XyzFile();
+            r.Open(F("a.xyz"));
+            Assert.True(r.Read());
+            Assert.Equal(new SPoint3D(1, 2, 3), r.CurrentPoint);
+            Assert.False(r.Read());
+            r.Close();
+        }
+
+        [Fact]
+        public void Las()
+        {
+            File.WriteAllText(F("w1.las"),
+                "~Version\r\nVERS. 2.0 : CWLS\r\nWRAP. NO :\r\n" +
+                "~Well\r\nSTRT.M 10.0 : START\r\nSTOP.M 11.0 : STOP\r\nSTEP.M 0.5 : STEP\r\nNULL. -999.25 : NULL\r\nWELL. W1 : WELL\r\n" +
+                "~Curve\r\nDEPT.M : DEPTH\r\nGR.API : GAMMA\r\n" +
+                "~ASCII\r\n10.0 50\r\n10.5 60\r\n11.0 -999.25\r\n");
+            var las = new LogAsciiStandardFile();
+            las.Open(F("w1.las"));
+            WellTrace trace = las.Traces.First();
+            Assert.Equal(3, trace.EntryCount);
+            Assert.Equal(60.0, (double)trace.Entries.ElementAt(1).Values[1], 6);
+            Assert.True(double.IsNaN((double)trace.Entries.ElementAt(2).Values[1]));
+        }
+
+        [Fact]
+        public void Kml()
+        {
+            string kml = "<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document><Placemark><name>A</name>" +
+                "<LineString><coordinates>0,0,0 3,4,0</coordinates></LineString></Placemark></Document></kml>";
+            DataTable t = BrireLix.Spatial.SqlServer.Kml.LoadKmlIntoDataTable(kml, "");
+            Assert.Equal(1, t.Rows.Count);
+            Assert.True(((Geometry)t.Rows[0][0]).Length() > 0);
+        }
+
+        [Fact]
+        public void LandXml()
+        {
+            string xml = "<LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\"><CgPoints>" +
+                "<CgPoint name=\"P1\">200.0 100.0 5.0</CgPoint></CgPoints></LandXML>";
+            DataTable t = LandXML.LoadLandXmlIntoDataTable(xml, "");
+            Assert.Equal(1, t.Rows.Count);
+        }
+
+        [Fact]
+        public void GeoJsonWritten()
+        {
+            string json = Geometry.Parse("POINT(1 2)").ToGeoJSON();
+            Assert.Contains("\"type\": \"Point\"", json);
+            Assert.Contains("1", json);
+        }
+
+        [Fact]
+        public void Svu()
+        {
+            var w = new SVUFileAccessor();
+            w.Create(F("a.svu"), "NAME STRING, VAL DOUBLE", new BoundingBox(0, 0, 0, 10, 10, 10));
+            w.CurrentRow[0] = Geometry.Parse("POINT Z(1 2 3)");
+            w.CurrentRow[1] = "p";
+            w.CurrentRow[2] = 4.5;
+            w.Write();
+            w.Close();
+            var r = new SVUFileAccessor();
+            r.Open(F("a.svu"));
+            DataRow row = r.Read();
+            Assert.Equal("p", row[1]);
+            Assert.Equal(4.5, row[2]);
+            r.Close();
+        }
+    }
+}

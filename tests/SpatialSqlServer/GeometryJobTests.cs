@@ -1,0 +1,54 @@
+using System;
+using System.Data.SqlTypes;
+using BrireLix.Spatial.SqlServer;
+using Xunit;
+
+namespace BrireLix.Tests.SpatialSqlServer
+{
+    public class GeometryJobTests
+    {
+        [Fact]
+        public void WktAndWkbRoundTrip()
+        {
+            Geometry g = Geometry.Parse("POLYGON((0 0,10 0,10 10,0 10,0 0))");
+            Assert.IsType<Polygon>(g.BaseObject());
+            Geometry back = Geometry.FromWKB(g.AsBinary().Value);
+            Assert.Equal(g.AsText().ToSqlString().Value, back.AsText().ToSqlString().Value);
+            Assert.StartsWith("POLYGON", back.AsText().ToSqlString().Value);
+        }
+
+        [Fact]
+        public void AreaLengthBufferAndOverlay()
+        {
+            Geometry a = Geometry.Parse("POLYGON((0 0,10 0,10 10,0 10,0 0))");
+            Geometry b = Geometry.Parse("POLYGON((5 5,15 5,15 15,5 15,5 5))");
+            Assert.Equal(100.0, a.Area(), 6);
+            Assert.Equal(40.0, Geometry.Parse("LINESTRING(0 0,10 0,10 10,0 10,0 0)").Length(), 6);
+            Assert.Equal(25.0, a.Intersection(b).Area(), 3);
+            Assert.Equal(175.0, a.Union(b).Area(), 3);
+            // Polygons are buffered with mitred corners, so the square grows to 12 x 12.
+            Assert.Equal(144.0, a.Buffer(1.0).Area(), 3);
+        }
+
+        [Fact]
+        public void OgcPredicates()
+        {
+            Geometry a = Geometry.Parse("POLYGON((0 0,10 0,10 10,0 10,0 0))");
+            Geometry inside = Geometry.Parse("POINT(5 5)");
+            Geometry far = Geometry.Parse("POINT(50 50)");
+            Geometry touching = Geometry.Parse("POLYGON((10 0,20 0,20 10,10 10,10 0))");
+            Geometry overlapping = Geometry.Parse("POLYGON((5 5,15 5,15 15,5 15,5 5))");
+            Assert.Equal("FF2F11212", a.Relation(touching));
+            Assert.Equal(1, a.Touches(touching));
+            Assert.Equal(0, a.Touches(overlapping));
+            Assert.Equal(1, a.Overlaps(overlapping));
+            Assert.Equal(1, Geometry.Parse("LINESTRING(-5 5,15 5)").Crosses(a));
+            Assert.Equal(1, a.Contains(inside));
+            Assert.Equal(1, inside.Within(a));
+            Assert.Equal(1, a.Intersects(inside));
+            Assert.Equal(1, a.Disjoint(far));
+            Assert.Equal(0, a.Intersects(far));
+            Assert.Equal(Math.Sqrt(3200), a.Distance(far), 6);
+        }
+    }
+}
