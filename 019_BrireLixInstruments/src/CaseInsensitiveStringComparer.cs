@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-internal sealed class CaseInsensitiveStringComparer : IEqualityComparer<string>
+public sealed class CaseInsensitiveStringComparer : IEqualityComparer<string>
 {
     public CaseInsensitiveStringComparer()
     {
