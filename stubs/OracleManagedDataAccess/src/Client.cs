@@ -2,6 +2,7 @@
 // for .NET Framework and whose server does not run here: the ADO.NET classes its callers name.
 // Opening a connection always fails, as it would with no Oracle server to reach.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 
@@ -20,6 +21,7 @@ namespace Oracle.ManagedDataAccess.Client
         public override void Open() { throw NoServer(); }
         public override void Close() { }
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) { throw NoServer(); }
+        public new OracleTransaction BeginTransaction() { throw NoServer(); }
         protected override DbCommand CreateDbCommand() { return new OracleCommand(null, this); }
         internal static Exception NoServer() { return new InvalidOperationException("No Oracle server is available (stand-in for Oracle.ManagedDataAccess)."); }
     }
@@ -38,6 +40,8 @@ namespace Oracle.ManagedDataAccess.Client
         protected override DbConnection DbConnection { get { return Connection; } set { Connection = (OracleConnection)value; } }
         protected override DbTransaction DbTransaction { get; set; }
         protected override DbParameterCollection DbParameterCollection { get { throw OracleConnection.NoServer(); } }
+        public new OracleParameterCollection Parameters { get; } = new OracleParameterCollection();
+        public bool BindByName { get; set; }
         public override void Cancel() { }
         public override void Prepare() { }
         protected override DbParameter CreateDbParameter() { throw OracleConnection.NoServer(); }
@@ -53,7 +57,41 @@ namespace Oracle.ManagedDataAccess.Client
 
     public class OracleDataAdapter : DbDataAdapter
     {
+        public OracleDataAdapter() { }
         public OracleDataAdapter(OracleCommand selectCommand) { SelectCommand = selectCommand; }
+        public OracleDataAdapter(string selectText, OracleConnection connection) : this(new OracleCommand(selectText, connection)) { }
         public new OracleCommand SelectCommand { get { return (OracleCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
+    }
+
+    public enum OracleDbType { Int32, Int16, Byte, Int64, Date, NVarchar2, Blob, Double, Single, Decimal, Object }
+
+    public class OracleParameter : DbParameter
+    {
+        public OracleParameter(string name, OracleDbType type) { ParameterName = name; OracleDbType = type; }
+        public OracleDbType OracleDbType { get; set; }
+        public string UdtTypeName { get; set; }
+        public override DbType DbType { get; set; }
+        public override ParameterDirection Direction { get; set; }
+        public override bool IsNullable { get; set; }
+        public override string ParameterName { get; set; }
+        public override int Size { get; set; }
+        public override string SourceColumn { get; set; }
+        public override bool SourceColumnNullMapping { get; set; }
+        public override DataRowVersion SourceVersion { get; set; }
+        public override object Value { get; set; }
+        public override void ResetDbType() { DbType = DbType.String; }
+    }
+
+    public class OracleParameterCollection : List<OracleParameter>
+    {
+        public OracleParameter Add(string name, OracleDbType type) { var p = new OracleParameter(name, type); Add(p); return p; }
+    }
+
+    public class OracleTransaction : DbTransaction
+    {
+        protected override DbConnection DbConnection { get { return null; } }
+        public override IsolationLevel IsolationLevel { get { return IsolationLevel.ReadCommitted; } }
+        public override void Commit() { throw OracleConnection.NoServer(); }
+        public override void Rollback() { throw OracleConnection.NoServer(); }
     }
 }
