@@ -293,8 +293,8 @@ namespace BrireLix.Spatial.VU
 			return string.IsNullOrEmpty(MachineLock) || string.Equals(MachineLock, Environment.MachineName, StringComparison.OrdinalIgnoreCase);
 		}
 
-		/// <summary>The layers read from a project may only be shown on the machine they are locked to.</summary>
-		public bool CheckLicense() => VerifyMachine();
+		/// <summary>The layers read from a project are shown only under a valid product licence (the machine lock is checked apart).</summary>
+		public bool CheckLicense() => BrireLix.Spatial.Parameters.TheParameters.IsLicensed();
 
 		public bool IsModified() => modified || items.Any(l => l.IsModified());
 

@@ -195,7 +195,7 @@ namespace BrireLix.Spatial.VU
 		}
 
 		/// <summary>Centres the view of a width x height pixel area on the box and sets the scale so the box just fits.</summary>
-		public static void FitView(RenderProperties rp, BoundingBox box, int width, int height)
+		private static void FitView(RenderProperties rp, BoundingBox box, int width, int height)
 		{
 			rp.View.Center = (box.Lower + box.Upper) * 0.5;
 			RenderPropertyFunctions.GetWorldExtentsMetres(width, height, rp.UPIX, rp.UPIY, out double ex, out double ey);
@@ -253,7 +253,7 @@ namespace BrireLix.Spatial.VU
 		}
 
 		/// <summary>Hooks the visible geometries of the selectable layers within tolerance pixels of the screen point (the view's transform).</summary>
-		public static bool HookLayers(IEnumerable<Layer> layers, RenderProperties rp, int x, int y, double tolerance, HookList list)
+		private static bool HookLayers(IEnumerable<Layer> layers, RenderProperties rp, int x, int y, double tolerance, HookList list)
 		{
 			foreach (Layer l in layers.Where(l => l.EffectiveSelectability))
 			{
@@ -328,7 +328,7 @@ namespace BrireLix.Spatial.VU
 		}
 
 		/// <summary>Draws the layers (first drawn first, so later ones lie on top) with each geometry's theme attributes through the GDI renderer.</summary>
-		public static void RenderLayers(IEnumerable<Layer> layers, RenderProperties rp, Graphics g, Color backColour)
+		private static void RenderLayers(IEnumerable<Layer> layers, RenderProperties rp, Graphics g, Color backColour)
 		{
 			using (var r = new GDIRenderer(rp, g, backColour))
 			{

@@ -15,8 +15,7 @@ namespace ViewerDemo
 	/// Makes a small shapefile (three squares and two points) and a CSV of their names and values,
 	/// loads them into a layer of a SceneManager themed by value, puts a SpatialVUScene for that
 	/// manager on a form and shows it. The scene is licensed through the product licence: without
-	/// one the form shows the refusal, and the same layers are drawn through the GDI renderer
-	/// into a picture on the form (and to layers.png).
+	/// one the form shows the refusal.
 	/// Usage: ViewerDemo [outputFolder] [--screenshot file.png]
 	/// </summary>
 	internal static class Program
@@ -33,18 +32,6 @@ namespace ViewerDemo
 			Layer layer = LoadLayer(manager, MakeData(dir));
 			Console.WriteLine($"Layer '{layer.Key}': {layer.RecordCount()} records, bounds {layer.Bounds().Lower} - {layer.Bounds().Upper}");
 
-			// The same layers through the GDI renderer, fitted to the layer.
-			var props = new RenderProperties();
-			SpatialVUScene.FitView(props, layer.Bounds().ExpandByFactor(0.2), 480, 360);
-			var picture = new Bitmap(480, 360);
-			using (Graphics g = Graphics.FromImage(picture))
-			{
-				SpatialVUScene.RenderLayers(manager.LayerSet.ItemsPlusDescendentsReverse.Where(l => l.Visible), props, g, Color.White);
-			}
-			string png = Path.Combine(dir, "layers.png");
-			picture.Save(png);
-			Console.WriteLine("Rendered " + png);
-
 			Application.EnableVisualStyles();
 			var form = new Form { Text = "BrireLix viewer demo", ClientSize = new Size(960, 400) };
 			try
@@ -56,8 +43,7 @@ namespace ViewerDemo
 			catch (System.ComponentModel.LicenseException ex)
 			{
 				Console.WriteLine("SpatialVUScene refused: " + ex.Message);
-				form.Controls.Add(new PictureBox { Image = picture, Dock = DockStyle.Right, Width = 480 });
-				form.Controls.Add(new Label { Text = "SpatialVUScene refused: " + ex.Message + "\r\n\r\nThe layers of the same SceneManager,\r\ndrawn through the GDI renderer:", Dock = DockStyle.Fill, Padding = new Padding(12) });
+				form.Controls.Add(new Label { Text = "SpatialVUScene refused: " + ex.Message, Dock = DockStyle.Fill, Padding = new Padding(12) });
 			}
 			if (screenshot != null)
 			{

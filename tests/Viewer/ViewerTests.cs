@@ -42,8 +42,13 @@ namespace BrireLix.Tests.Viewer
 
 		private static RenderProperties FittedView(Layer layer, int width, int height)
 		{
+			// Centre the view on the layer and scale it so the layer's width fills the area.
+			BoundingBox box = layer.Bounds().ExpandByFactor(0.2);
 			var rp = new RenderProperties();
-			SpatialVUScene.FitView(rp, layer.Bounds().ExpandByFactor(0.2), width, height);
+			rp.View.Center = (box.Lower + box.Upper) * 0.5;
+			RenderPropertyFunctions.GetWorldExtentsMetres(width, height, rp.UPIX, rp.UPIY, out double ex, out double ey);
+			rp.View.ViewScaleMetresPerPixel(Math.Max((box.Upper.X - box.Lower.X) * rp.UnitsPerMeter / ex, (box.Upper.Y - box.Lower.Y) * rp.UnitsPerMeter / ey));
+			rp.ComputeView(width, height, new BinaryRenderer(rp));
 			return rp;
 		}
 
@@ -65,7 +70,16 @@ namespace BrireLix.Tests.Viewer
 			{
 				using (Graphics g = Graphics.FromImage(bm))
 				{
-					SpatialVUScene.RenderLayers(manager.LayerSet.ItemsPlusDescendentsReverse, rp, g, Color.White);
+					using (var r = new GDIRenderer(rp, g, Color.White))
+					{
+						r.StartDraw(null);
+						foreach (Geometry geo in layer.AllGeometries)
+						{
+							r.RenderAttributes = layer.RenderAttributesFor(geo);
+							r.Draw(geo);
+						}
+						r.EndDraw();
+					}
 				}
 				Assert.Equal(Color.Green.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(5, 5, 0))).ToArgb());
 				Assert.Equal(Color.Orange.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(25, 5, 0))).ToArgb());
@@ -97,20 +111,6 @@ namespace BrireLix.Tests.Viewer
 			}
 			// Halving the scale (zooming in) doubles the screen distance from the centre.
 			Assert.Equal(2.0, offsets[1] / offsets[0], 1);
-		}
-
-		[Fact]
-		public void FitViewShowsTheWholeLayer()
-		{
-			var manager = new SceneManager();
-			Layer layer = SquaresLayer(manager);
-			var rp = new RenderProperties();
-			SpatialVUScene.FitView(rp, layer.Bounds(), 400, 200);
-			PointF lo = rp.WorldCoordsToScreenF(layer.Bounds().Lower), hi = rp.WorldCoordsToScreenF(layer.Bounds().Upper);
-			Assert.InRange(lo.X, -1, 401); Assert.InRange(hi.X, -1, 401);
-			Assert.InRange(lo.Y, -1, 201); Assert.InRange(hi.Y, -1, 201);
-			// The layer is 50 wide and 10 high: the width fills the 400 pixels.
-			Assert.Equal(400, hi.X - lo.X, 0);
 		}
 
 		[Fact]
@@ -177,10 +177,13 @@ namespace BrireLix.Tests.Viewer
 			RenderProperties rp = FittedView(layer, 300, 120);
 			PointF onMiddle = rp.WorldCoordsToScreenF(new SPoint3D(25, 5, 0));
 			var list = new HookList();
-			Assert.True(SpatialVUScene.HookLayers(manager.LayerSet.ItemsPlusDescendents, rp, (int)onMiddle.X, (int)onMiddle.Y, 3, list));
+			foreach (Geometry geo in layer.AllGeometries) geo.Hook((int)onMiddle.X, (int)onMiddle.Y, rp.Transform, 3, list);
+			Assert.NotEmpty(list);
 			Assert.Equal("middle", ((DataRow)list[0].Geometry.Tag)["Name"]);
 			PointF between = rp.WorldCoordsToScreenF(new SPoint3D(15, 5, 0));
-			Assert.False(SpatialVUScene.HookLayers(manager.LayerSet.ItemsPlusDescendents, rp, (int)between.X, (int)between.Y, 3, new HookList()));
+			var none = new HookList();
+			foreach (Geometry geo in layer.AllGeometries) geo.Hook((int)between.X, (int)between.Y, rp.Transform, 3, none);
+			Assert.Empty(none);
 		}
 
 		[Fact]
