@@ -30,10 +30,10 @@ namespace DevExpress.XtraBars
     public enum ShowTabsInTitleBar { Default, True, False }
     public enum BarMenuMerge { Add, MergeItems, Remove, Replace }
 
-    public class ImageUri { public string Uri { get; set; } }
-    public class BarItemImageOptions : BaseImageOptions { public ImageUri ImageUri { get; } = new ImageUri(); public Image LargeImage { get; set; } public int LargeImageIndex { get; set; } = -1; public DefaultBoolean AllowGlyphSkinning { get; set; } public Image DisabledImage { get; set; } public Image DisabledLargeImage { get; set; } }
-    public class BarItemAppearance { public AppearanceObject Normal { get; } = new AppearanceObject(); public AppearanceObject Hovered { get; } = new AppearanceObject(); public AppearanceObject Pressed { get; } = new AppearanceObject(); public AppearanceObject Disabled { get; } = new AppearanceObject(); }
-    public class BarShortcut
+    public partial class ImageUri { public string Uri { get; set; } }
+    public partial class BarItemImageOptions : BaseImageOptions { public ImageUri ImageUri { get; } = new ImageUri(); public Image LargeImage { get; set; } public int LargeImageIndex { get; set; } = -1; public DefaultBoolean AllowGlyphSkinning { get; set; } public Image DisabledImage { get; set; } public Image DisabledLargeImage { get; set; } }
+    public partial class BarItemAppearance { public AppearanceObject Normal { get; } = new AppearanceObject(); public AppearanceObject Hovered { get; } = new AppearanceObject(); public AppearanceObject Pressed { get; } = new AppearanceObject(); public AppearanceObject Disabled { get; } = new AppearanceObject(); }
+    public partial class BarShortcut
     {
         public BarShortcut() { }
         public BarShortcut(Keys key) { Key = key; }
@@ -45,7 +45,7 @@ namespace DevExpress.XtraBars
         public static BarShortcut Empty { get; } = new BarShortcut();
         public override string ToString() => Key == Keys.None ? "" : new KeysConverter().ConvertToString(Key);
     }
-    public class BarManagerCategory
+    public partial class BarManagerCategory
     {
         public BarManagerCategory() { }
         public BarManagerCategory(string name) { Name = name; }
@@ -55,27 +55,27 @@ namespace DevExpress.XtraBars
         public Guid Guid { get; set; }
         public bool Visible { get; set; } = true;
     }
-    public class BarManagerCategoryCollection : List<BarManagerCategory>
+    public partial class BarManagerCategoryCollection : List<BarManagerCategory>
     {
         public void AddRange(BarManagerCategory[] c) => base.AddRange(c);
         public BarManagerCategory this[string name] => this.FirstOrDefault(c => c.Name == name);
         public int IndexOf(string name) => FindIndex(c => c.Name == name);
     }
 
-    public class ItemClickEventArgs : EventArgs
+    public partial class ItemClickEventArgs : EventArgs
     {
         public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
         public BarItem Item { get; }
         public BarItemLink Link { get; }
     }
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
-    public class ItemCancelEventArgs : CancelEventArgs { public ItemCancelEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; } public BarItem Item { get; } public BarItemLink Link { get; } }
+    public partial class ItemCancelEventArgs : CancelEventArgs { public ItemCancelEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; } public BarItem Item { get; } public BarItemLink Link { get; } }
     public delegate void ItemCancelEventHandler(object sender, ItemCancelEventArgs e);
-    public class ListItemClickEventArgs : EventArgs { public ListItemClickEventArgs(BarListItem item, int index) { Item = item; Index = index; } public BarListItem Item { get; } public int Index { get; } }
+    public partial class ListItemClickEventArgs : EventArgs { public ListItemClickEventArgs(BarListItem item, int index) { Item = item; Index = index; } public BarListItem Item { get; } public int Index { get; } }
     public delegate void ListItemClickEventHandler(object sender, ListItemClickEventArgs e);
 
     /// <summary>A command of a bar, menu or ribbon; every place it is shown gets its own ToolStripItem.</summary>
-    public class BarItem : Component
+    public partial class BarItem : Component
     {
         string caption = "";
         bool enabled = true;
@@ -172,7 +172,7 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarButtonItem : BarItem
+    public partial class BarButtonItem : BarItem
     {
         public BarButtonItem() { }
         public BarButtonItem(BarManager manager, string caption) { Manager = manager; Caption = caption; manager?.Items.Add(this); }
@@ -202,8 +202,8 @@ namespace DevExpress.XtraBars
         }
         protected override void UpdateView(ToolStripItem t, BarItemLink link) { base.UpdateView(t, link); if (t is ToolStripButton b) b.Checked = down; else if (t is ToolStripMenuItem m && ButtonStyle == BarButtonStyle.Check) m.Checked = down; }
     }
-    public class BarLargeButtonItem : BarButtonItem { }
-    public class BarCheckItem : BarItem
+    public partial class BarLargeButtonItem : BarButtonItem { }
+    public partial class BarCheckItem : BarItem
     {
         bool check;
         public BarCheckItem() { }
@@ -220,8 +220,8 @@ namespace DevExpress.XtraBars
         protected override void OnClick(ItemClickEventArgs a) => Checked = !Checked;
         protected override void UpdateView(ToolStripItem t, BarItemLink link) { base.UpdateView(t, link); if (t is ToolStripButton b) b.Checked = check; else if (t is ToolStripMenuItem m) m.Checked = check; }
     }
-    public class BarToggleSwitchItem : BarCheckItem { public bool BindableChecked { get => Checked; set => Checked = value; } public string ShortcutKeyDisplayString { get; set; } }
-    public class BarStaticItem : BarItem
+    public partial class BarToggleSwitchItem : BarCheckItem { public bool BindableChecked { get => Checked; set => Checked = value; } public string ShortcutKeyDisplayString { get; set; } }
+    public partial class BarStaticItem : BarItem
     {
         public BarStaticItemSize AutoSize { get; set; } = BarStaticItemSize.Content;
         public StringAlignment TextAlignment { get; set; }
@@ -235,16 +235,16 @@ namespace DevExpress.XtraBars
             return l;
         }
     }
-    public class BarHeaderItem : BarStaticItem
+    public partial class BarHeaderItem : BarStaticItem
     {
         public DefaultBoolean MultiColumn { get; set; }
         public OptionsMultiColumn OptionsMultiColumn { get; } = new OptionsMultiColumn();
         internal override ToolStripItem CreateView(BarItemLink link, bool inMenu, bool large) => new ToolStripLabel { Font = new Font(Control.DefaultFont, FontStyle.Bold) };
     }
-    public class OptionsMultiColumn { public int ColumnCount { get; set; } public DefaultBoolean ShowItemText { get; set; } public DefaultBoolean LargeImages { get; set; } public DefaultBoolean UseMaxItemWidth { get; set; } }
+    public partial class OptionsMultiColumn { public int ColumnCount { get; set; } public DefaultBoolean ShowItemText { get; set; } public DefaultBoolean LargeImages { get; set; } public DefaultBoolean UseMaxItemWidth { get; set; } }
 
     /// <summary>An item with an editor (its Edit settings) on the bar; EditValue kept in step with the editor.</summary>
-    public class BarEditItem : BarItem
+    public partial class BarEditItem : BarItem
     {
         public BarEditItem() { }
         public BarEditItem(BarManager manager) { Manager = manager; manager?.Items.Add(this); }
@@ -278,7 +278,7 @@ namespace DevExpress.XtraBars
     public enum BarEditItemCaptionAlignment { Default, Left, Top, Right }
 
     /// <summary>A sub menu: its links shown in a drop-down.</summary>
-    public class BarCustomContainerItem : BarItem, IBarLinksHolder
+    public partial class BarCustomContainerItem : BarItem, IBarLinksHolder
     {
         public BarCustomContainerItem() { ItemLinks = new BarItemLinkCollection(this); }
         public BarCustomContainerItem(BarManager manager, string caption) : this() { Manager = manager; Caption = caption; manager?.Items.Add(this); }
@@ -304,19 +304,19 @@ namespace DevExpress.XtraBars
             return d;
         }
     }
-    public class BarSubItem : BarCustomContainerItem { public BarSubItem() { } public BarSubItem(BarManager manager, string caption) : base(manager, caption) { } }
-    public class BarLinkContainerItem : BarSubItem { }
-    public class BarLinkContainerExItem : BarLinkContainerItem { }
-    public class BarButtonGroup : BarSubItem { }
-    public class BarMdiChildrenListItem : BarSubItem { }
-    public class BarDockingMenuItem : BarSubItem { }
-    public class BarToolbarsListItem : BarSubItem { }
-    public class BarWorkspaceMenuItem : BarSubItem { public WorkspaceManager WorkspaceManager { get; set; } }
-    public class SkinDropDownButtonItem : BarSubItem { public SkinDropDownButtonItem() { } public SkinDropDownButtonItem(BarManager m) { Manager = m; } }
-    public class SkinBarSubItem : BarSubItem { }
-    public class SkinPaletteDropDownButtonItem : BarSubItem { }
+    public partial class BarSubItem : BarCustomContainerItem { public BarSubItem() { } public BarSubItem(BarManager manager, string caption) : base(manager, caption) { } }
+    public partial class BarLinkContainerItem : BarSubItem { }
+    public partial class BarLinkContainerExItem : BarLinkContainerItem { }
+    public partial class BarButtonGroup : BarSubItem { }
+    public partial class BarMdiChildrenListItem : BarSubItem { }
+    public partial class BarDockingMenuItem : BarSubItem { }
+    public partial class BarToolbarsListItem : BarSubItem { }
+    public partial class BarWorkspaceMenuItem : BarSubItem { public WorkspaceManager WorkspaceManager { get; set; } }
+    public partial class SkinDropDownButtonItem : BarSubItem { public SkinDropDownButtonItem() { } public SkinDropDownButtonItem(BarManager m) { Manager = m; } }
+    public partial class SkinBarSubItem : BarSubItem { }
+    public partial class SkinPaletteDropDownButtonItem : BarSubItem { }
     /// <summary>A list of strings in a sub menu; ListItemClick raised with the index.</summary>
-    public class BarListItem : BarSubItem
+    public partial class BarListItem : BarSubItem
     {
         public StringCollection2 Strings { get; } = new StringCollection2();
         public int DataIndex { get; set; } = -1;
@@ -335,10 +335,10 @@ namespace DevExpress.XtraBars
             return d;
         }
     }
-    public class StringCollection2 : List<string> { public void AddRange(object[] s) { foreach (var x in s) Add(Convert.ToString(x)); } }
+    public partial class StringCollection2 : List<string> { public void AddRange(object[] s) { foreach (var x in s) Add(Convert.ToString(x)); } }
 
     /// <summary>A place of an item in a bar, menu or ribbon group.</summary>
-    public class BarItemLink
+    public partial class BarItemLink
     {
         internal BarItemLink(BarItem item, IBarLinksHolder holder) { Item = item; Holder = holder; }
         public BarItem Item { get; }
@@ -372,8 +372,8 @@ namespace DevExpress.XtraBars
         public void Focus() { }
         public void ShowPopup() { (Item.Views.FirstOrDefault(x => x.Tag == this) as ToolStripDropDownItem)?.ShowDropDown(); }
     }
-    public class BarEditItemLink : BarItemLink { internal BarEditItemLink(BarItem i, IBarLinksHolder h) : base(i, h) { } public void PostEditor() { (Item as BarEditItem)?.ActiveEditor?.DoValidate(); } public void HideEditor() { } public void ShowEditor() => (Item as BarEditItem)?.ShowEditor(); }
-    public class LinkPersistInfo
+    public partial class BarEditItemLink : BarItemLink { internal BarEditItemLink(BarItem i, IBarLinksHolder h) : base(i, h) { } public void PostEditor() { (Item as BarEditItem)?.ActiveEditor?.DoValidate(); } public void HideEditor() { } public void ShowEditor() => (Item as BarEditItem)?.ShowEditor(); }
+    public partial class LinkPersistInfo
     {
         public LinkPersistInfo(BarItem item) { Item = item; }
         public LinkPersistInfo(BarItem item, bool beginGroup) : this(item) { BeginGroup = beginGroup; }
@@ -387,7 +387,7 @@ namespace DevExpress.XtraBars
         public string Caption { get; }
         public int Width { get; }
     }
-    public class LinkPersistInfoCollection
+    public partial class LinkPersistInfoCollection
     {
         readonly BarItemLinkCollection links;
         internal LinkPersistInfoCollection(BarItemLinkCollection l) { links = l; }
@@ -397,7 +397,7 @@ namespace DevExpress.XtraBars
     }
     internal interface IBarLinksHolder { void LinksChanged(); }
     /// <summary>The links of a bar, menu, sub menu or ribbon group.</summary>
-    public class BarItemLinkCollection : IEnumerable<BarItemLink>
+    public partial class BarItemLinkCollection : IEnumerable<BarItemLink>
     {
         readonly List<BarItemLink> list = new List<BarItemLink>();
         readonly IBarLinksHolder holder;
@@ -447,7 +447,7 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarItems : CollectionBase, IEnumerable<BarItem>
+    public partial class BarItems : CollectionBase, IEnumerable<BarItem>
     {
         readonly BarManager manager;
         internal BarItems(BarManager m) { manager = m; }
@@ -462,9 +462,9 @@ namespace DevExpress.XtraBars
         protected override void OnInsertComplete(int index, object value) { var i = (BarItem)value; if (i.Manager == null) i.Manager = manager; manager.OnItemAdded(i); }
     }
 
-    public class OptionsBar { public bool AllowQuickCustomization { get; set; } = true; public bool DrawDragBorder { get; set; } = true; public bool UseWholeRow { get; set; } public bool MultiLine { get; set; } public bool DrawBorder { get; set; } = true; public bool AllowRename { get; set; } public bool DisableCustomization { get; set; } public bool DisableClose { get; set; } public bool RotateWhenVertical { get; set; } = true; public bool DrawSizeGrip { get; set; } public bool AllowCollapse { get; set; } public bool Hidden { get; set; } }
+    public partial class OptionsBar { public bool AllowQuickCustomization { get; set; } = true; public bool DrawDragBorder { get; set; } = true; public bool UseWholeRow { get; set; } public bool MultiLine { get; set; } public bool DrawBorder { get; set; } = true; public bool AllowRename { get; set; } public bool DisableCustomization { get; set; } public bool DisableClose { get; set; } public bool RotateWhenVertical { get; set; } = true; public bool DrawSizeGrip { get; set; } public bool AllowCollapse { get; set; } public bool Hidden { get; set; } }
     /// <summary>A toolbar (or the main menu / status bar) of a BarManager, shown as a ToolStrip.</summary>
-    public class Bar : Component, IBarLinksHolder
+    public partial class Bar : Component, IBarLinksHolder
     {
         ToolStrip strip;
         bool visible = true;
@@ -513,7 +513,7 @@ namespace DevExpress.XtraBars
         }
         void Fill() { strip.SuspendLayout(); var old = strip.Items.Cast<ToolStripItem>().ToList(); strip.Items.Clear(); foreach (var o in old) o.Dispose(); BarLinksHolder.Fill(strip.Items, ItemLinks, IsMainMenu); strip.ResumeLayout(); }
     }
-    public class Bars : List<Bar>
+    public partial class Bars : List<Bar>
     {
         readonly BarManager manager;
         internal Bars(BarManager m) { manager = m; }
@@ -523,14 +523,14 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>The strip area on a side of the form where the bars stand.</summary>
-    public class BarDockControl : Panel
+    public partial class BarDockControl : Panel
     {
         public BarDockControl() { AutoSize = true; AutoSizeMode = AutoSizeMode.GrowAndShrink; CausesValidation = false; }
         public BarManager Manager { get; set; }
         public BarDockControl(BarDockStyle style) : this() { }
     }
-    public class StandaloneBarDockControl : BarDockControl { public bool IsVertical { get; set; } }
-    public class BarAndDockingController : Component
+    public partial class StandaloneBarDockControl : BarDockControl { public bool IsVertical { get; set; } }
+    public partial class BarAndDockingController : Component
     {
         public BarAndDockingController() { }
         public BarAndDockingController(IContainer c) { c?.Add(this); }
@@ -543,12 +543,12 @@ namespace DevExpress.XtraBars
         public BarPropertiesBar PropertiesRibbon { get; } = new BarPropertiesBar();
         public static BarAndDockingController Default { get; } = new BarAndDockingController();
     }
-    public class BarPropertiesBar { public bool AllowLinkLighting { get; set; } public DefaultBoolean ScaleIcons { get; set; } public Size DefaultGlyphSize { get; set; } public Size DefaultLargeGlyphSize { get; set; } public bool AllowHtmlText { get; set; } }
-    public class BarAppearances { public AppearanceObject ItemsFont { get; } = new AppearanceObject(); public AppearanceObject Bar { get; } = new AppearanceObject(); public AppearanceObject Panel { get; } = new AppearanceObject(); public AppearanceObject PanelCaption { get; } = new AppearanceObject(); public AppearanceObject PageHeader { get; } = new AppearanceObject(); public AppearanceObject Item { get; } = new AppearanceObject(); public AppearanceObject SubMenu { get; } = new AppearanceObject(); }
+    public partial class BarPropertiesBar { public bool AllowLinkLighting { get; set; } public DefaultBoolean ScaleIcons { get; set; } public Size DefaultGlyphSize { get; set; } public Size DefaultLargeGlyphSize { get; set; } public bool AllowHtmlText { get; set; } }
+    public partial class BarAppearances { public AppearanceObject ItemsFont { get; } = new AppearanceObject(); public AppearanceObject Bar { get; } = new AppearanceObject(); public AppearanceObject Panel { get; } = new AppearanceObject(); public AppearanceObject PanelCaption { get; } = new AppearanceObject(); public AppearanceObject PageHeader { get; } = new AppearanceObject(); public AppearanceObject Item { get; } = new AppearanceObject(); public AppearanceObject SubMenu { get; } = new AppearanceObject(); }
 
-    public class OptionsLayoutBar : OptionsLayoutBase { public bool AllowAddNewItems { get; set; } = true; public bool AllowRemoveOldItems { get; set; } public bool AddNewGroups { get; set; } }
+    public partial class OptionsLayoutBar : OptionsLayoutBase { public bool AllowAddNewItems { get; set; } = true; public bool AllowRemoveOldItems { get; set; } public bool AddNewGroups { get; set; } }
     /// <summary>Holds the bars and items of a form; builds the strips when initialised.</summary>
-    public class BarManager : Component, ISupportInitialize
+    public partial class BarManager : Component, ISupportInitialize
     {
         Control form;
         int init;
@@ -647,11 +647,11 @@ namespace DevExpress.XtraBars
         public void RestoreFromRegistry() { if (RegistryPath != null) RestoreLayoutFromRegistry(RegistryPath); }
         internal void RaiseQueryShowPopupMenu(QueryShowPopupMenuEventArgs a) => QueryShowPopupMenu?.Invoke(this, a);
     }
-    public class QueryShowPopupMenuEventArgs : CancelEventArgs { public PopupMenu Menu { get; set; } public Control Control { get; set; } public Point Position { get; set; } }
+    public partial class QueryShowPopupMenuEventArgs : CancelEventArgs { public PopupMenu Menu { get; set; } public Control Control { get; set; } public Point Position { get; set; } }
     public delegate void QueryShowPopupMenuEventHandler(object sender, QueryShowPopupMenuEventArgs e);
 
     /// <summary>A popup menu of bar items, shown as a ContextMenuStrip.</summary>
-    public class PopupMenu : Component, IBarLinksHolder
+    public partial class PopupMenu : Component, IBarLinksHolder
     {
         ContextMenuStrip open;
         public PopupMenu() { ItemLinks = new BarItemLinkCollection(this); }
@@ -694,13 +694,13 @@ namespace DevExpress.XtraBars
         public void HidePopup() => open?.Close();
     }
 
-    public class PageClosingEventArgs : CancelEventArgs { public TabFormPage Page { get; set; } }
-    public class PageCreatedEventArgs : EventArgs { public TabFormPage Page { get; set; } }
-    public class TabFormSelectedPageChangedEventArgs : EventArgs { public TabFormPage Page { get; set; } public TabFormPage PrevPage { get; set; } }
-    public class TabFormPage : Component { public string Text { get; set; } public Control ContentContainer { get; set; } = new Panel { Dock = DockStyle.Fill }; public object Tag { get; set; } public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions(); public string Name { get; set; } }
-    public class TabFormPageCollection : List<TabFormPage> { public void AddRange(TabFormPage[] p) => base.AddRange(p); }
+    public partial class PageClosingEventArgs : CancelEventArgs { public TabFormPage Page { get; set; } }
+    public partial class PageCreatedEventArgs : EventArgs { public TabFormPage Page { get; set; } }
+    public partial class TabFormSelectedPageChangedEventArgs : EventArgs { public TabFormPage Page { get; set; } public TabFormPage PrevPage { get; set; } }
+    public partial class TabFormPage : Component { public string Text { get; set; } public Control ContentContainer { get; set; } = new Panel { Dock = DockStyle.Fill }; public object Tag { get; set; } public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions(); public string Name { get; set; } }
+    public partial class TabFormPageCollection : List<TabFormPage> { public void AddRange(TabFormPage[] p) => base.AddRange(p); }
     /// <summary>Tabs in a form's title area: a TabControl of pages.</summary>
-    public class TabFormControl : Control
+    public partial class TabFormControl : Control
     {
         readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
         public TabFormControl() { Dock = DockStyle.Top; Height = 28; Controls.Add(tabs); }
@@ -726,16 +726,16 @@ namespace DevExpress.XtraBars
         public void ClosePage(TabFormPage p) { var a = new PageClosingEventArgs { Page = p }; PageClosing?.Invoke(this, a); if (!a.Cancel) Pages.Remove(p); }
         public void SelectPage(TabFormPage p) { var prev = SelectedPage; SelectedPage = p; SelectedPageChanged?.Invoke(this, new TabFormSelectedPageChangedEventArgs { Page = p, PrevPage = prev }); }
     }
-    public class TabFormContentContainer : Panel { }
-    public class TabForm : XtraForm { public TabFormControl TabFormControl { get; set; } public ShowTabsInTitleBar ShowTabsInTitleBar { get; set; } }
+    public partial class TabFormContentContainer : Panel { }
+    public partial class TabForm : XtraForm { public TabFormControl TabFormControl { get; set; } public ShowTabsInTitleBar ShowTabsInTitleBar { get; set; } }
 }
 
 namespace DevExpress.XtraBars.ToolbarForm
 {
     /// <summary>A form with bars in its title: the bars shown in a strip at the top.</summary>
-    public class ToolbarForm : XtraForm { public ToolbarFormControl ToolbarFormControl { get; set; } }
-    public class ToolbarFormManager : BarManager { public ToolbarFormManager() { } public ToolbarFormManager(IContainer c) : base(c) { } }
-    public class ToolbarFormControl : Control, IBarLinksHolder
+    public partial class ToolbarForm : XtraForm { public ToolbarFormControl ToolbarFormControl { get; set; } }
+    public partial class ToolbarFormManager : BarManager { public ToolbarFormManager() { } public ToolbarFormManager(IContainer c) : base(c) { } }
+    public partial class ToolbarFormControl : Control, IBarLinksHolder
     {
         readonly ToolStrip strip = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden };
         public ToolbarFormControl() { Dock = DockStyle.Top; Height = 28; Controls.Add(strip); TitleItemLinks = new BarItemLinkCollection(this); }

@@ -6,999 +6,999 @@ using System.ComponentModel;
 namespace DevExpress.XtraBars
 {
     /// <summary>Links a control to its command bar items (plain).</summary>
-    public class CommandBarController : Component, ISupportInitialize { public CommandBarController() { } public CommandBarController(IContainer c) { c?.Add(this); } public object Control { get; set; } public object RichEditControl { get; set; } public object SpreadsheetControl { get; set; } public object DiagramControl { get; set; } public object DashboardDesigner { get; set; } public object GanttControl { get; set; } public System.Collections.Generic.List<BarItem> BarItems { get; } = new System.Collections.Generic.List<BarItem>(); public void BeginInit() { } public void EndInit() { } }
+    public partial class CommandBarController : Component, ISupportInitialize { public CommandBarController() { } public CommandBarController(IContainer c) { c?.Add(this); } public object Control { get; set; } public object RichEditControl { get; set; } public object SpreadsheetControl { get; set; } public object DiagramControl { get; set; } public object DashboardDesigner { get; set; } public object GanttControl { get; set; } public System.Collections.Generic.List<BarItem> BarItems { get; } = new System.Collections.Generic.List<BarItem>(); public void BeginInit() { } public void EndInit() { } }
 }
 namespace DevExpress.DashboardWin.Bars
 {
-    public class AddCalculatedFieldBarItem : XtraBars.BarButtonItem { }
-    public class AddFederationQueryBarItem : XtraBars.BarButtonItem { }
-    public class AddQueryBarItem : XtraBars.BarButtonItem { }
-    public class BoundImageToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class BubbleMapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class CardsToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class ChangeWeightedLegendTypeBarItem : XtraBars.BarButtonItem { }
-    public class ChartLayoutPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartLegendPositionPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartRotateBarItem : XtraBars.BarButtonItem { }
-    public class ChartShowLegendBarItem : XtraBars.BarButtonItem { }
-    public class ChartStylePageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartTargetDimensionsArgumentsBarItem : XtraBars.BarButtonItem { }
-    public class ChartTargetDimensionsPointsBarItem : XtraBars.BarButtonItem { }
-    public class ChartTargetDimensionsSeriesBarItem : XtraBars.BarButtonItem { }
-    public class ChartToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class ChartXAxisSettingsBarItem : XtraBars.BarButtonItem { }
-    public class ChartYAxisSettingsBarItem : XtraBars.BarButtonItem { }
-    public class ChoroplethMapShapeLabelsAttributeBarItem : XtraBars.BarButtonItem { }
-    public class ChoroplethMapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class ClearDataSourceFilterBarItem : XtraBars.BarButtonItem { }
-    public class ClearFilterBarItem : XtraBars.BarButtonItem { }
-    public class ColoringOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ComboBoxCheckedTypeBarItem : XtraBars.BarButtonItem { }
-    public class ComboBoxStandardTypeBarItem : XtraBars.BarButtonItem { }
-    public class CommonItemDesignRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ContentArrangeInColumnsBarItem : XtraBars.BarButtonItem { }
-    public class ContentArrangeInRowsBarItem : XtraBars.BarButtonItem { }
-    public class ContentArrangementCountBarItem : XtraBars.BarButtonItem { }
-    public class ContentArrangementRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ContentAutoArrangeBarItem : XtraBars.BarButtonItem { }
-    public class ConvertDashboardItemTypeBarItem : XtraBars.BarButtonItem { }
-    public class ConvertGeoPointMapBaseBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToBoundImageBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToBubbleMapBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToCardBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToChartBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToChoroplethMapBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToComboBoxBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToDateFilterBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToFilterElementsBaseBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToGaugeBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToGeoPointMapBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToGridBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToListBoxBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToPieBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToPieMapBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToPivotBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToRangeFilterBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToScatterChartBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToTextBoxBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToTreeViewBarItem : XtraBars.BarButtonItem { }
-    public class ConvertToTreemapBarItem : XtraBars.BarButtonItem { }
-    public class CrossDataSourceFilteringBarItem : XtraBars.BarButtonItem { }
-    public class DashboardAutomaticUpdatesBarItem : XtraBars.BarButtonItem { }
-    public class DashboardBackstageNewButton : XtraBars.BarButtonItem { }
-    public class DashboardBackstageOpenButton : XtraBars.BarButtonItem { }
-    public class DashboardBackstageRecentTab : XtraBars.BarButtonItem { }
-    public class DashboardBackstageSaveAsButton : XtraBars.BarButtonItem { }
-    public class DashboardBackstageSaveButton : XtraBars.BarButtonItem { }
-    public class DashboardBackstageViewControl : System.Windows.Forms.Control { }
-    public class DashboardBarController : XtraBars.CommandBarController { }
-    public class DashboardColorSchemeBarItem : XtraBars.BarButtonItem { }
-    public class DashboardDesignRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DashboardItemDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DashboardParametersBarItem : XtraBars.BarButtonItem { }
-    public class DashboardSkinDropDownButtonItem : XtraBars.BarSubItem { }
-    public class DashboardSkinPaletteRibbonGalleryBarItem : XtraBars.Ribbon.RibbonGalleryBarItem { }
-    public class DashboardSkinsBarItem : XtraBars.BarButtonItem { }
-    public class DashboardTitleBarItem : XtraBars.BarButtonItem { }
-    public class DataRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DataSourceFilteringRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DataSourceRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DataSourceRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DateFilterArrangementModeBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterAutoHeightArrangementModeBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterDatePickerLocationBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterEditDateTimePeriodsBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterExactTypeBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterFarDatePickerLocationBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterFromTypeBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterHiddenDatePickerLocationBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterHorizontalArrangementModeBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterInteractivityRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DateFilterLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DateFilterNearDatePickerLocationBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterRangeTypeBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterToTypeBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class DateFilterTypeBarItem : XtraBars.BarButtonItem { }
-    public class DateFilterVerticalArrangementModeBarItem : XtraBars.BarButtonItem { }
-    public class DeleteDataSourceBarItem : XtraBars.BarButtonItem { }
-    public class DeleteFederationQueryBarItem : XtraBars.BarButtonItem { }
-    public class DeleteGroupBarItem : XtraBars.BarButtonItem { }
-    public class DeleteItemBarItem : XtraBars.BarButtonItem { }
-    public class DeleteMongoDBQueryBarItem : XtraBars.BarButtonItem { }
-    public class DeleteQueryBarItem : XtraBars.BarButtonItem { }
-    public class DeleteTabContainerBarItem : XtraBars.BarButtonItem { }
-    public class DeleteTabPageBarItem : XtraBars.BarButtonItem { }
-    public class DisplayItemAsTabPageBarItem : XtraBars.BarButtonItem { }
-    public class DrillDownBarItem : XtraBars.BarButtonItem { }
-    public class DuplicateItemBarItem : XtraBars.BarButtonItem { }
-    public class EditActualColorsBarItem : XtraBars.BarButtonItem { }
-    public class EditDataSourceFilterBarItem : XtraBars.BarButtonItem { }
-    public class EditEFDataSourceBarItem : XtraBars.BarButtonItem { }
-    public class EditExcelDataSourceBarItem : XtraBars.BarButtonItem { }
-    public class EditExtractOptionsBarItem : XtraBars.BarButtonItem { }
-    public class EditExtractSourceBarItem : XtraBars.BarButtonItem { }
-    public class EditExtractSourceConnectionBarItem : XtraBars.BarButtonItem { }
-    public class EditExtractSourceQueryBarItem : XtraBars.BarButtonItem { }
-    public class EditFederationQueryBarItem : XtraBars.BarButtonItem { }
-    public class EditFilterBarItem : XtraBars.BarButtonItem { }
-    public class EditGroupNamesBarItem : XtraBars.BarButtonItem { }
-    public class EditItemNamesBarItem : XtraBars.BarButtonItem { }
-    public class EditJsonDataSourceBarItem : XtraBars.BarButtonItem { }
-    public class EditMongoDBConnectionBarItem : XtraBars.BarButtonItem { }
-    public class EditObjectDataSourceBarItem : XtraBars.BarButtonItem { }
-    public class EditOlapConnectionBarItem : XtraBars.BarButtonItem { }
-    public class EditQueryBarItem : XtraBars.BarButtonItem { }
-    public class EditQueryFilterBarItem : XtraBars.BarButtonItem { }
-    public class EditRulesBarItem : XtraBars.BarButtonItem { }
-    public class EditSqlConnectionBarItem : XtraBars.BarButtonItem { }
-    public class EditTabPageNamesBarItem : XtraBars.BarButtonItem { }
-    public class EditVisibleDataFilterBarItem : XtraBars.BarButtonItem { }
-    public class EditXpoConnectionBarItem : XtraBars.BarButtonItem { }
-    public class ExtractSourceRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FederationDataSourceQueryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FileNewBarItem : XtraBars.BarButtonItem { }
-    public class FileOpenBarItem : XtraBars.BarButtonItem { }
-    public class FileRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FileSaveAsBarItem : XtraBars.BarButtonItem { }
-    public class FileSaveBarItem : XtraBars.BarButtonItem { }
-    public class FilterElementEnableSearchBarItem : XtraBars.BarButtonItem { }
-    public class FilterElementItemOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FilterElementShowAllValueBarItem : XtraBars.BarButtonItem { }
-    public class FilterElementToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class FilterElementTypeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FilteringRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GalleryChartLegendPositionItem : XtraBars.BarButtonItem { }
-    public class GalleryChartSeriesTypeItem : XtraBars.BarButtonItem { }
-    public class GalleryMapLegendPositionItem : XtraBars.BarButtonItem { }
-    public class GalleryRangeFilterSeriesTypeItem : XtraBars.BarButtonItem { }
-    public class GalleryScatterChartLegendPositionItem : XtraBars.BarButtonItem { }
-    public class GalleryWeightedLegendPositionItem : XtraBars.BarButtonItem { }
-    public class GaugeShowCaptionsBarItem : XtraBars.BarButtonItem { }
-    public class GaugeStyleFullCircularBarItem : XtraBars.BarButtonItem { }
-    public class GaugeStyleHalfCircularBarItem : XtraBars.BarButtonItem { }
-    public class GaugeStyleLeftQuarterCircularBarItem : XtraBars.BarButtonItem { }
-    public class GaugeStyleLinearHorizontalBarItem : XtraBars.BarButtonItem { }
-    public class GaugeStyleLinearVerticalBarItem : XtraBars.BarButtonItem { }
-    public class GaugeStyleRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GaugeStyleRightQuarterCircularBarItem : XtraBars.BarButtonItem { }
-    public class GaugeStyleThreeForthCircularBarItem : XtraBars.BarButtonItem { }
-    public class GaugesLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GaugesToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class GeoPointMapClusterizationBarItem : XtraBars.BarButtonItem { }
-    public class GeoPointMapClusterizationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GeoPointMapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class GridAutoFitToContentsColumnWidthModeBarItem : XtraBars.BarButtonItem { }
-    public class GridAutoFitToGridColumnWidthModeBarItem : XtraBars.BarButtonItem { }
-    public class GridBandedRowsBarItem : XtraBars.BarButtonItem { }
-    public class GridColumnHeadersBarItem : XtraBars.BarButtonItem { }
-    public class GridColumnWidthModeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GridFilterRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GridFilterRowBarItem : XtraBars.BarButtonItem { }
-    public class GridHorizontalLinesBarItem : XtraBars.BarButtonItem { }
-    public class GridLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GridMergeCellsBarItem : XtraBars.BarButtonItem { }
-    public class GridStyleRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GridToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class GridUpdateTotalsBarItem : XtraBars.BarButtonItem { }
-    public class GridVerticalLinesBarItem : XtraBars.BarButtonItem { }
-    public class GridWordWrapBarItem : XtraBars.BarButtonItem { }
-    public class GroupIgnoreMasterFilterBarItem : XtraBars.BarButtonItem { }
-    public class GroupMasterFilterBarItem : XtraBars.BarButtonItem { }
-    public class GroupOperationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GroupToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class HistoryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class HomeRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class IgnoreMasterFiltersBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentBottomCenterBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentBottomLeftBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentBottomRightBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentCenterCenterBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentCenterLeftBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentCenterRightBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ImageAlignmentTopCenterBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentTopLeftBarItem : XtraBars.BarButtonItem { }
-    public class ImageAlignmentTopRightBarItem : XtraBars.BarButtonItem { }
-    public class ImageImportBarItem : XtraBars.BarButtonItem { }
-    public class ImageLoadBarItem : XtraBars.BarButtonItem { }
-    public class ImageOpenRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ImageSizeModeClipBarItem : XtraBars.BarButtonItem { }
-    public class ImageSizeModeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ImageSizeModeSqueezeBarItem : XtraBars.BarButtonItem { }
-    public class ImageSizeModeStretchBarItem : XtraBars.BarButtonItem { }
-    public class ImageSizeModeZoomBarItem : XtraBars.BarButtonItem { }
-    public class ImageToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class InsertBoundImageBarItem : XtraBars.BarButtonItem { }
-    public class InsertBubbleMapBarItem : XtraBars.BarButtonItem { }
-    public class InsertCardsBarItem : XtraBars.BarButtonItem { }
-    public class InsertChartBarItem : XtraBars.BarButtonItem { }
-    public class InsertChoroplethMapBarItem : XtraBars.BarButtonItem { }
-    public class InsertComboBoxBarItem : XtraBars.BarButtonItem { }
-    public class InsertDateFilterBarItem : XtraBars.BarButtonItem { }
-    public class InsertFilterElementSubItem : XtraBars.BarSubItem { }
-    public class InsertGaugesBarItem : XtraBars.BarButtonItem { }
-    public class InsertGeoPointMapBarItem : XtraBars.BarButtonItem { }
-    public class InsertGeoPointMapBarSubItem : XtraBars.BarSubItem { }
-    public class InsertGridBarItem : XtraBars.BarButtonItem { }
-    public class InsertGroupBarItem : XtraBars.BarButtonItem { }
-    public class InsertImageBarItem : XtraBars.BarButtonItem { }
-    public class InsertImagesBarSubItem : XtraBars.BarSubItem { }
-    public class InsertListBoxBarItem : XtraBars.BarButtonItem { }
-    public class InsertPieMapBarItem : XtraBars.BarButtonItem { }
-    public class InsertPiesBarItem : XtraBars.BarButtonItem { }
-    public class InsertPivotBarItem : XtraBars.BarButtonItem { }
-    public class InsertRangeFilterBarItem : XtraBars.BarButtonItem { }
-    public class InsertRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class InsertScatterChartBarItem : XtraBars.BarButtonItem { }
-    public class InsertTabContainerBarItem : XtraBars.BarButtonItem { }
-    public class InsertTextBoxBarItem : XtraBars.BarButtonItem { }
-    public class InsertTreeViewBarItem : XtraBars.BarButtonItem { }
-    public class InsertTreemapBarItem : XtraBars.BarButtonItem { }
-    public class InteractivitySettingsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ItemOperationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class LayoutOptionsBarItem : XtraBars.BarButtonItem { }
-    public class ListBoxCheckedTypeBarItem : XtraBars.BarButtonItem { }
-    public class ListBoxRadioTypeBarItem : XtraBars.BarButtonItem { }
-    public class ManageMongoDBQueriesBarItem : XtraBars.BarButtonItem { }
-    public class ManualGridColumnWidthModeBarItem : XtraBars.BarButtonItem { }
-    public class MapAfricaBarItem : XtraBars.BarButtonItem { }
-    public class MapAsiaBarItem : XtraBars.BarButtonItem { }
-    public class MapCanadaBarItem : XtraBars.BarButtonItem { }
-    public class MapDefaultShapefileBarItem : XtraBars.BarButtonItem { }
-    public class MapEuropeBarItem : XtraBars.BarButtonItem { }
-    public class MapFullExtentBarItem : XtraBars.BarButtonItem { }
-    public class MapImportBarItem : XtraBars.BarButtonItem { }
-    public class MapLegendPositionPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class MapLoadBarItem : XtraBars.BarButtonItem { }
-    public class MapLockNavigationBarItem : XtraBars.BarButtonItem { }
-    public class MapNavigationPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class MapNorthAmericaBarItem : XtraBars.BarButtonItem { }
-    public class MapShapeLabelsAttributePageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class MapShapeTitleAttributeBarItem : XtraBars.BarButtonItem { }
-    public class MapShapefileRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class MapShowLegendBarItem : XtraBars.BarButtonItem { }
-    public class MapSouthAmericaBarItem : XtraBars.BarButtonItem { }
-    public class MapUSABarItem : XtraBars.BarButtonItem { }
-    public class MapWorldCountriesBarItem : XtraBars.BarButtonItem { }
-    public class MasterFilterBarItem : XtraBars.BarButtonItem { }
-    public class MasterFilterRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class MongoDBDataSourceQueryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class MultipleValuesMasterFilterBarItem : XtraBars.BarButtonItem { }
-    public class NewDataSourceBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelPositionBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelPositionInsideBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelPositionOutsideBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelArgumentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelsArgumentAndPercentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelsArgumentValueAndPercentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelsBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelsNoneBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelsPercentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelsValueAndPercentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsDataLabelsValueBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PieLabelsTooltipsArgumentAndPercentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsTooltipsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsTooltipsArgumentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsTooltipsArgumentValueAndPercentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsTooltipsNoneBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsTooltipsPercentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsTooltipsValueAndPercentBarItem : XtraBars.BarButtonItem { }
-    public class PieLabelsTooltipsValueBarItem : XtraBars.BarButtonItem { }
-    public class PieMapIsWeightedBarItem : XtraBars.BarButtonItem { }
-    public class PieMapOptionsPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PieMapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class PieShowCaptionsBarItem : XtraBars.BarButtonItem { }
-    public class PieStyleDonutBarItem : XtraBars.BarButtonItem { }
-    public class PieStylePieBarItem : XtraBars.BarButtonItem { }
-    public class PieStyleRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PieTargetDimensionsArgumentsBarItem : XtraBars.BarButtonItem { }
-    public class PieTargetDimensionsPointsBarItem : XtraBars.BarButtonItem { }
-    public class PieTargetDimensionsSeriesBarItem : XtraBars.BarButtonItem { }
-    public class PieTooltipsBarItem : XtraBars.BarButtonItem { }
-    public class PiesToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class PivotAutoExpandColumnBarItem : XtraBars.BarButtonItem { }
-    public class PivotAutoExpandRowBarItem : XtraBars.BarButtonItem { }
-    public class PivotColumnTotalsPositionBarItem : XtraBars.BarButtonItem { }
-    public class PivotColumnTotalsPositionFarBarItem : XtraBars.BarButtonItem { }
-    public class PivotColumnTotalsPositionNearBarItem : XtraBars.BarButtonItem { }
-    public class PivotInitialStateBarItem : XtraBars.BarButtonItem { }
-    public class PivotInitialStateRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotLayoutTypeBarItem : XtraBars.BarButtonItem { }
-    public class PivotLayoutTypeCompactBarItem : XtraBars.BarButtonItem { }
-    public class PivotLayoutTypeTabularBarItem : XtraBars.BarButtonItem { }
-    public class PivotResetLayoutOptionsBarItem : XtraBars.BarButtonItem { }
-    public class PivotRowTotalsPositionBarItem : XtraBars.BarButtonItem { }
-    public class PivotRowTotalsPositionBottomBarItem : XtraBars.BarButtonItem { }
-    public class PivotRowTotalsPositionTopBarItem : XtraBars.BarButtonItem { }
-    public class PivotShowColumnGrandTotalsBarItem : XtraBars.BarButtonItem { }
-    public class PivotShowColumnTotalsBarItem : XtraBars.BarButtonItem { }
-    public class PivotShowGrandTotalsBarItem : XtraBars.BarButtonItem { }
-    public class PivotShowRowGrandTotalsBarItem : XtraBars.BarButtonItem { }
-    public class PivotShowRowTotalsBarItem : XtraBars.BarButtonItem { }
-    public class PivotShowTotalsBarItem : XtraBars.BarButtonItem { }
-    public class PivotToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class PivotValuesPositionBarItem : XtraBars.BarButtonItem { }
-    public class PivotValuesPositionColumnsBarItem : XtraBars.BarButtonItem { }
-    public class PivotValuesPositionRowsBarItem : XtraBars.BarButtonItem { }
-    public class QuickAccessHistoryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class QuickAccessRedoBarItem : XtraBars.BarButtonItem { }
-    public class QuickAccessUndoBarItem : XtraBars.BarButtonItem { }
-    public class RangeFilterEditDateTimePeriodsBarItem : XtraBars.BarButtonItem { }
-    public class RangeFilterInteractivityRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class RangeFilterSeriesTypeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class RangeFilterToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class RecentDashboardsControl : System.Windows.Forms.Control { }
-    public class RedoBarItem : XtraBars.BarButtonItem { }
-    public class RemoveDataItemsBarItem : XtraBars.BarButtonItem { }
-    public class RenameDataSourceBarItem : XtraBars.BarButtonItem { }
-    public class RenameFederationQueryBarItem : XtraBars.BarButtonItem { }
-    public class RenameMongoDBQueryBarItem : XtraBars.BarButtonItem { }
-    public class RenameQueryBarItem : XtraBars.BarButtonItem { }
-    public class ReorderTabsBarItem : XtraBars.BarButtonItem { }
-    public class ScatterChartLayoutPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ScatterChartLegendPositionPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ScatterChartPointLabelOptionsBarItem : XtraBars.BarButtonItem { }
-    public class ScatterChartPointLabelPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ScatterChartRotateBarItem : XtraBars.BarButtonItem { }
-    public class ScatterChartShowLegendBarItem : XtraBars.BarButtonItem { }
-    public class ScatterChartToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class ScatterChartXAxisSettingsBarItem : XtraBars.BarButtonItem { }
-    public class ScatterChartYAxisSettingsBarItem : XtraBars.BarButtonItem { }
-    public class ServerModeBarItem : XtraBars.BarButtonItem { }
-    public class SetCurrencyCultureBarItem : XtraBars.BarButtonItem { }
-    public class ShowGroupCaptionBarItem : XtraBars.BarButtonItem { }
-    public class ShowItemCaptionBarItem : XtraBars.BarButtonItem { }
-    public class ShowTabPageCaptionBarItem : XtraBars.BarButtonItem { }
-    public class SkinPaletteGalleryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class SkinsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class SqlDataSourceQueryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TabContainerOperationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TabContainerReorderTabsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TabContainerToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class TabPageIgnoreMasterFilterBarItem : XtraBars.BarButtonItem { }
-    public class TabPageLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TabPageMasterFilterBarItem : XtraBars.BarButtonItem { }
-    public class TabPageOperationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TabPageToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class TargetDimensionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TextBoxEditTextBarItem : XtraBars.BarButtonItem { }
-    public class TextBoxEditingRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TextBoxEditorBarController : XtraBars.CommandBarController { }
-    public class TextBoxEditorRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class TextBoxInsertFieldBarItem : XtraBars.BarButtonItem { }
-    public class TextBoxToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class TransposeItemBarItem : XtraBars.BarButtonItem { }
-    public class TreeViewAutoExpandBarItem : XtraBars.BarButtonItem { }
-    public class TreeViewLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TreeViewOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TreemapBottomLeftToTopRightLayoutDirectionBarItem : XtraBars.BarButtonItem { }
-    public class TreemapBottomRightToTopLeftLayoutDirectionBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupLabelsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupLabelsArgumentBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupLabelsBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupLabelsNoneBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TreemapGroupLabelsValueBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupTooltipsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupTooltipsArgumentBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupTooltipsBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupTooltipsNoneBarItem : XtraBars.BarButtonItem { }
-    public class TreemapGroupTooltipsValueBarItem : XtraBars.BarButtonItem { }
-    public class TreemapLayoutDirectionBarItem : XtraBars.BarButtonItem { }
-    public class TreemapLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TreemapSliceAndDiceLayoutAlgorithmBarItem : XtraBars.BarButtonItem { }
-    public class TreemapSquarifiedLayoutAlgorithmBarItem : XtraBars.BarButtonItem { }
-    public class TreemapStripedLayoutAlgorithmBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileLabelsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileLabelsArgumentBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileLabelsBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileLabelsNoneBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TreemapTileLabelsValueBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileTooltipsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileTooltipsArgumentBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileTooltipsBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileTooltipsNoneBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTileTooltipsValueBarItem : XtraBars.BarButtonItem { }
-    public class TreemapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class TreemapTopLeftToBottomRightLayoutDirectionBarItem : XtraBars.BarButtonItem { }
-    public class TreemapTopRightToBottomLeftLayoutDirectionBarItem : XtraBars.BarButtonItem { }
-    public class UndoBarItem : XtraBars.BarButtonItem { }
-    public class UpateDataExtractBarItem : XtraBars.BarButtonItem { }
-    public class UpdateDataBarItem : XtraBars.BarButtonItem { }
-    public class UseGlobalColorsBarItem : XtraBars.BarButtonItem { }
-    public class UseLocalColorsBarItem : XtraBars.BarButtonItem { }
-    public class ViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class WeightedLegendLinearBarItem : XtraBars.BarButtonItem { }
-    public class WeightedLegendNestedBarItem : XtraBars.BarButtonItem { }
-    public class WeightedLegendNoneBarItem : XtraBars.BarButtonItem { }
-    public class WeightedLegendPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class AddCalculatedFieldBarItem : XtraBars.BarButtonItem { }
+    public partial class AddFederationQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class AddQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class BoundImageToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class BubbleMapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class CardsToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class ChangeWeightedLegendTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class ChartLayoutPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartLegendPositionPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartRotateBarItem : XtraBars.BarButtonItem { }
+    public partial class ChartShowLegendBarItem : XtraBars.BarButtonItem { }
+    public partial class ChartStylePageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartTargetDimensionsArgumentsBarItem : XtraBars.BarButtonItem { }
+    public partial class ChartTargetDimensionsPointsBarItem : XtraBars.BarButtonItem { }
+    public partial class ChartTargetDimensionsSeriesBarItem : XtraBars.BarButtonItem { }
+    public partial class ChartToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class ChartXAxisSettingsBarItem : XtraBars.BarButtonItem { }
+    public partial class ChartYAxisSettingsBarItem : XtraBars.BarButtonItem { }
+    public partial class ChoroplethMapShapeLabelsAttributeBarItem : XtraBars.BarButtonItem { }
+    public partial class ChoroplethMapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class ClearDataSourceFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class ClearFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class ColoringOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ComboBoxCheckedTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class ComboBoxStandardTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class CommonItemDesignRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ContentArrangeInColumnsBarItem : XtraBars.BarButtonItem { }
+    public partial class ContentArrangeInRowsBarItem : XtraBars.BarButtonItem { }
+    public partial class ContentArrangementCountBarItem : XtraBars.BarButtonItem { }
+    public partial class ContentArrangementRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ContentAutoArrangeBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertDashboardItemTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertGeoPointMapBaseBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToBoundImageBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToBubbleMapBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToCardBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToChartBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToChoroplethMapBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToComboBoxBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToDateFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToFilterElementsBaseBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToGaugeBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToGeoPointMapBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToGridBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToListBoxBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToPieBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToPieMapBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToPivotBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToRangeFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToScatterChartBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToTextBoxBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToTreeViewBarItem : XtraBars.BarButtonItem { }
+    public partial class ConvertToTreemapBarItem : XtraBars.BarButtonItem { }
+    public partial class CrossDataSourceFilteringBarItem : XtraBars.BarButtonItem { }
+    public partial class DashboardAutomaticUpdatesBarItem : XtraBars.BarButtonItem { }
+    public partial class DashboardBackstageNewButton : XtraBars.BarButtonItem { }
+    public partial class DashboardBackstageOpenButton : XtraBars.BarButtonItem { }
+    public partial class DashboardBackstageRecentTab : XtraBars.BarButtonItem { }
+    public partial class DashboardBackstageSaveAsButton : XtraBars.BarButtonItem { }
+    public partial class DashboardBackstageSaveButton : XtraBars.BarButtonItem { }
+    public partial class DashboardBackstageViewControl : System.Windows.Forms.Control { }
+    public partial class DashboardBarController : XtraBars.CommandBarController { }
+    public partial class DashboardColorSchemeBarItem : XtraBars.BarButtonItem { }
+    public partial class DashboardDesignRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DashboardItemDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DashboardParametersBarItem : XtraBars.BarButtonItem { }
+    public partial class DashboardSkinDropDownButtonItem : XtraBars.BarSubItem { }
+    public partial class DashboardSkinPaletteRibbonGalleryBarItem : XtraBars.Ribbon.RibbonGalleryBarItem { }
+    public partial class DashboardSkinsBarItem : XtraBars.BarButtonItem { }
+    public partial class DashboardTitleBarItem : XtraBars.BarButtonItem { }
+    public partial class DataRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DataSourceFilteringRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DataSourceRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DataSourceRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DateFilterArrangementModeBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterAutoHeightArrangementModeBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterDatePickerLocationBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterEditDateTimePeriodsBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterExactTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterFarDatePickerLocationBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterFromTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterHiddenDatePickerLocationBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterHorizontalArrangementModeBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterInteractivityRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DateFilterLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DateFilterNearDatePickerLocationBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterRangeTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterToTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class DateFilterTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class DateFilterVerticalArrangementModeBarItem : XtraBars.BarButtonItem { }
+    public partial class DeleteDataSourceBarItem : XtraBars.BarButtonItem { }
+    public partial class DeleteFederationQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class DeleteGroupBarItem : XtraBars.BarButtonItem { }
+    public partial class DeleteItemBarItem : XtraBars.BarButtonItem { }
+    public partial class DeleteMongoDBQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class DeleteQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class DeleteTabContainerBarItem : XtraBars.BarButtonItem { }
+    public partial class DeleteTabPageBarItem : XtraBars.BarButtonItem { }
+    public partial class DisplayItemAsTabPageBarItem : XtraBars.BarButtonItem { }
+    public partial class DrillDownBarItem : XtraBars.BarButtonItem { }
+    public partial class DuplicateItemBarItem : XtraBars.BarButtonItem { }
+    public partial class EditActualColorsBarItem : XtraBars.BarButtonItem { }
+    public partial class EditDataSourceFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class EditEFDataSourceBarItem : XtraBars.BarButtonItem { }
+    public partial class EditExcelDataSourceBarItem : XtraBars.BarButtonItem { }
+    public partial class EditExtractOptionsBarItem : XtraBars.BarButtonItem { }
+    public partial class EditExtractSourceBarItem : XtraBars.BarButtonItem { }
+    public partial class EditExtractSourceConnectionBarItem : XtraBars.BarButtonItem { }
+    public partial class EditExtractSourceQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class EditFederationQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class EditFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class EditGroupNamesBarItem : XtraBars.BarButtonItem { }
+    public partial class EditItemNamesBarItem : XtraBars.BarButtonItem { }
+    public partial class EditJsonDataSourceBarItem : XtraBars.BarButtonItem { }
+    public partial class EditMongoDBConnectionBarItem : XtraBars.BarButtonItem { }
+    public partial class EditObjectDataSourceBarItem : XtraBars.BarButtonItem { }
+    public partial class EditOlapConnectionBarItem : XtraBars.BarButtonItem { }
+    public partial class EditQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class EditQueryFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class EditRulesBarItem : XtraBars.BarButtonItem { }
+    public partial class EditSqlConnectionBarItem : XtraBars.BarButtonItem { }
+    public partial class EditTabPageNamesBarItem : XtraBars.BarButtonItem { }
+    public partial class EditVisibleDataFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class EditXpoConnectionBarItem : XtraBars.BarButtonItem { }
+    public partial class ExtractSourceRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FederationDataSourceQueryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FileNewBarItem : XtraBars.BarButtonItem { }
+    public partial class FileOpenBarItem : XtraBars.BarButtonItem { }
+    public partial class FileRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FileSaveAsBarItem : XtraBars.BarButtonItem { }
+    public partial class FileSaveBarItem : XtraBars.BarButtonItem { }
+    public partial class FilterElementEnableSearchBarItem : XtraBars.BarButtonItem { }
+    public partial class FilterElementItemOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FilterElementShowAllValueBarItem : XtraBars.BarButtonItem { }
+    public partial class FilterElementToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class FilterElementTypeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FilteringRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GalleryChartLegendPositionItem : XtraBars.BarButtonItem { }
+    public partial class GalleryChartSeriesTypeItem : XtraBars.BarButtonItem { }
+    public partial class GalleryMapLegendPositionItem : XtraBars.BarButtonItem { }
+    public partial class GalleryRangeFilterSeriesTypeItem : XtraBars.BarButtonItem { }
+    public partial class GalleryScatterChartLegendPositionItem : XtraBars.BarButtonItem { }
+    public partial class GalleryWeightedLegendPositionItem : XtraBars.BarButtonItem { }
+    public partial class GaugeShowCaptionsBarItem : XtraBars.BarButtonItem { }
+    public partial class GaugeStyleFullCircularBarItem : XtraBars.BarButtonItem { }
+    public partial class GaugeStyleHalfCircularBarItem : XtraBars.BarButtonItem { }
+    public partial class GaugeStyleLeftQuarterCircularBarItem : XtraBars.BarButtonItem { }
+    public partial class GaugeStyleLinearHorizontalBarItem : XtraBars.BarButtonItem { }
+    public partial class GaugeStyleLinearVerticalBarItem : XtraBars.BarButtonItem { }
+    public partial class GaugeStyleRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GaugeStyleRightQuarterCircularBarItem : XtraBars.BarButtonItem { }
+    public partial class GaugeStyleThreeForthCircularBarItem : XtraBars.BarButtonItem { }
+    public partial class GaugesLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GaugesToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class GeoPointMapClusterizationBarItem : XtraBars.BarButtonItem { }
+    public partial class GeoPointMapClusterizationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GeoPointMapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class GridAutoFitToContentsColumnWidthModeBarItem : XtraBars.BarButtonItem { }
+    public partial class GridAutoFitToGridColumnWidthModeBarItem : XtraBars.BarButtonItem { }
+    public partial class GridBandedRowsBarItem : XtraBars.BarButtonItem { }
+    public partial class GridColumnHeadersBarItem : XtraBars.BarButtonItem { }
+    public partial class GridColumnWidthModeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GridFilterRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GridFilterRowBarItem : XtraBars.BarButtonItem { }
+    public partial class GridHorizontalLinesBarItem : XtraBars.BarButtonItem { }
+    public partial class GridLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GridMergeCellsBarItem : XtraBars.BarButtonItem { }
+    public partial class GridStyleRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GridToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class GridUpdateTotalsBarItem : XtraBars.BarButtonItem { }
+    public partial class GridVerticalLinesBarItem : XtraBars.BarButtonItem { }
+    public partial class GridWordWrapBarItem : XtraBars.BarButtonItem { }
+    public partial class GroupIgnoreMasterFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class GroupMasterFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class GroupOperationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GroupToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class HistoryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class HomeRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class IgnoreMasterFiltersBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentBottomCenterBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentBottomLeftBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentBottomRightBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentCenterCenterBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentCenterLeftBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentCenterRightBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ImageAlignmentTopCenterBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentTopLeftBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageAlignmentTopRightBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageImportBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageLoadBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageOpenRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ImageSizeModeClipBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageSizeModeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ImageSizeModeSqueezeBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageSizeModeStretchBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageSizeModeZoomBarItem : XtraBars.BarButtonItem { }
+    public partial class ImageToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class InsertBoundImageBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertBubbleMapBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertCardsBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertChartBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertChoroplethMapBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertComboBoxBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertDateFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertFilterElementSubItem : XtraBars.BarSubItem { }
+    public partial class InsertGaugesBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertGeoPointMapBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertGeoPointMapBarSubItem : XtraBars.BarSubItem { }
+    public partial class InsertGridBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertGroupBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertImageBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertImagesBarSubItem : XtraBars.BarSubItem { }
+    public partial class InsertListBoxBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertPieMapBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertPiesBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertPivotBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertRangeFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class InsertScatterChartBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertTabContainerBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertTextBoxBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertTreeViewBarItem : XtraBars.BarButtonItem { }
+    public partial class InsertTreemapBarItem : XtraBars.BarButtonItem { }
+    public partial class InteractivitySettingsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ItemOperationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class LayoutOptionsBarItem : XtraBars.BarButtonItem { }
+    public partial class ListBoxCheckedTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class ListBoxRadioTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class ManageMongoDBQueriesBarItem : XtraBars.BarButtonItem { }
+    public partial class ManualGridColumnWidthModeBarItem : XtraBars.BarButtonItem { }
+    public partial class MapAfricaBarItem : XtraBars.BarButtonItem { }
+    public partial class MapAsiaBarItem : XtraBars.BarButtonItem { }
+    public partial class MapCanadaBarItem : XtraBars.BarButtonItem { }
+    public partial class MapDefaultShapefileBarItem : XtraBars.BarButtonItem { }
+    public partial class MapEuropeBarItem : XtraBars.BarButtonItem { }
+    public partial class MapFullExtentBarItem : XtraBars.BarButtonItem { }
+    public partial class MapImportBarItem : XtraBars.BarButtonItem { }
+    public partial class MapLegendPositionPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class MapLoadBarItem : XtraBars.BarButtonItem { }
+    public partial class MapLockNavigationBarItem : XtraBars.BarButtonItem { }
+    public partial class MapNavigationPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class MapNorthAmericaBarItem : XtraBars.BarButtonItem { }
+    public partial class MapShapeLabelsAttributePageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class MapShapeTitleAttributeBarItem : XtraBars.BarButtonItem { }
+    public partial class MapShapefileRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class MapShowLegendBarItem : XtraBars.BarButtonItem { }
+    public partial class MapSouthAmericaBarItem : XtraBars.BarButtonItem { }
+    public partial class MapUSABarItem : XtraBars.BarButtonItem { }
+    public partial class MapWorldCountriesBarItem : XtraBars.BarButtonItem { }
+    public partial class MasterFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class MasterFilterRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class MongoDBDataSourceQueryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class MultipleValuesMasterFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class NewDataSourceBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelPositionBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelPositionInsideBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelPositionOutsideBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelArgumentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelsArgumentAndPercentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelsArgumentValueAndPercentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelsBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelsNoneBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelsPercentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelsValueAndPercentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsDataLabelsValueBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PieLabelsTooltipsArgumentAndPercentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsTooltipsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsTooltipsArgumentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsTooltipsArgumentValueAndPercentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsTooltipsNoneBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsTooltipsPercentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsTooltipsValueAndPercentBarItem : XtraBars.BarButtonItem { }
+    public partial class PieLabelsTooltipsValueBarItem : XtraBars.BarButtonItem { }
+    public partial class PieMapIsWeightedBarItem : XtraBars.BarButtonItem { }
+    public partial class PieMapOptionsPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PieMapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class PieShowCaptionsBarItem : XtraBars.BarButtonItem { }
+    public partial class PieStyleDonutBarItem : XtraBars.BarButtonItem { }
+    public partial class PieStylePieBarItem : XtraBars.BarButtonItem { }
+    public partial class PieStyleRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PieTargetDimensionsArgumentsBarItem : XtraBars.BarButtonItem { }
+    public partial class PieTargetDimensionsPointsBarItem : XtraBars.BarButtonItem { }
+    public partial class PieTargetDimensionsSeriesBarItem : XtraBars.BarButtonItem { }
+    public partial class PieTooltipsBarItem : XtraBars.BarButtonItem { }
+    public partial class PiesToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class PivotAutoExpandColumnBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotAutoExpandRowBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotColumnTotalsPositionBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotColumnTotalsPositionFarBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotColumnTotalsPositionNearBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotInitialStateBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotInitialStateRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotLayoutTypeBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotLayoutTypeCompactBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotLayoutTypeTabularBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotResetLayoutOptionsBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotRowTotalsPositionBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotRowTotalsPositionBottomBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotRowTotalsPositionTopBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotShowColumnGrandTotalsBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotShowColumnTotalsBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotShowGrandTotalsBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotShowRowGrandTotalsBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotShowRowTotalsBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotShowTotalsBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class PivotValuesPositionBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotValuesPositionColumnsBarItem : XtraBars.BarButtonItem { }
+    public partial class PivotValuesPositionRowsBarItem : XtraBars.BarButtonItem { }
+    public partial class QuickAccessHistoryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class QuickAccessRedoBarItem : XtraBars.BarButtonItem { }
+    public partial class QuickAccessUndoBarItem : XtraBars.BarButtonItem { }
+    public partial class RangeFilterEditDateTimePeriodsBarItem : XtraBars.BarButtonItem { }
+    public partial class RangeFilterInteractivityRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class RangeFilterSeriesTypeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class RangeFilterToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class RecentDashboardsControl : System.Windows.Forms.Control { }
+    public partial class RedoBarItem : XtraBars.BarButtonItem { }
+    public partial class RemoveDataItemsBarItem : XtraBars.BarButtonItem { }
+    public partial class RenameDataSourceBarItem : XtraBars.BarButtonItem { }
+    public partial class RenameFederationQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class RenameMongoDBQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class RenameQueryBarItem : XtraBars.BarButtonItem { }
+    public partial class ReorderTabsBarItem : XtraBars.BarButtonItem { }
+    public partial class ScatterChartLayoutPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ScatterChartLegendPositionPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ScatterChartPointLabelOptionsBarItem : XtraBars.BarButtonItem { }
+    public partial class ScatterChartPointLabelPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ScatterChartRotateBarItem : XtraBars.BarButtonItem { }
+    public partial class ScatterChartShowLegendBarItem : XtraBars.BarButtonItem { }
+    public partial class ScatterChartToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class ScatterChartXAxisSettingsBarItem : XtraBars.BarButtonItem { }
+    public partial class ScatterChartYAxisSettingsBarItem : XtraBars.BarButtonItem { }
+    public partial class ServerModeBarItem : XtraBars.BarButtonItem { }
+    public partial class SetCurrencyCultureBarItem : XtraBars.BarButtonItem { }
+    public partial class ShowGroupCaptionBarItem : XtraBars.BarButtonItem { }
+    public partial class ShowItemCaptionBarItem : XtraBars.BarButtonItem { }
+    public partial class ShowTabPageCaptionBarItem : XtraBars.BarButtonItem { }
+    public partial class SkinPaletteGalleryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class SkinsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class SqlDataSourceQueryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TabContainerOperationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TabContainerReorderTabsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TabContainerToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class TabPageIgnoreMasterFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class TabPageLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TabPageMasterFilterBarItem : XtraBars.BarButtonItem { }
+    public partial class TabPageOperationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TabPageToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class TargetDimensionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TextBoxEditTextBarItem : XtraBars.BarButtonItem { }
+    public partial class TextBoxEditingRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TextBoxEditorBarController : XtraBars.CommandBarController { }
+    public partial class TextBoxEditorRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class TextBoxInsertFieldBarItem : XtraBars.BarButtonItem { }
+    public partial class TextBoxToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class TransposeItemBarItem : XtraBars.BarButtonItem { }
+    public partial class TreeViewAutoExpandBarItem : XtraBars.BarButtonItem { }
+    public partial class TreeViewLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TreeViewOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TreemapBottomLeftToTopRightLayoutDirectionBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapBottomRightToTopLeftLayoutDirectionBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupLabelsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupLabelsArgumentBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupLabelsBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupLabelsNoneBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TreemapGroupLabelsValueBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupTooltipsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupTooltipsArgumentBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupTooltipsBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupTooltipsNoneBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapGroupTooltipsValueBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapLayoutDirectionBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TreemapSliceAndDiceLayoutAlgorithmBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapSquarifiedLayoutAlgorithmBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapStripedLayoutAlgorithmBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileLabelsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileLabelsArgumentBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileLabelsBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileLabelsNoneBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TreemapTileLabelsValueBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileTooltipsArgumentAndValueBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileTooltipsArgumentBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileTooltipsBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileTooltipsNoneBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTileTooltipsValueBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class TreemapTopLeftToBottomRightLayoutDirectionBarItem : XtraBars.BarButtonItem { }
+    public partial class TreemapTopRightToBottomLeftLayoutDirectionBarItem : XtraBars.BarButtonItem { }
+    public partial class UndoBarItem : XtraBars.BarButtonItem { }
+    public partial class UpateDataExtractBarItem : XtraBars.BarButtonItem { }
+    public partial class UpdateDataBarItem : XtraBars.BarButtonItem { }
+    public partial class UseGlobalColorsBarItem : XtraBars.BarButtonItem { }
+    public partial class UseLocalColorsBarItem : XtraBars.BarButtonItem { }
+    public partial class ViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class WeightedLegendLinearBarItem : XtraBars.BarButtonItem { }
+    public partial class WeightedLegendNestedBarItem : XtraBars.BarButtonItem { }
+    public partial class WeightedLegendNoneBarItem : XtraBars.BarButtonItem { }
+    public partial class WeightedLegendPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
 }
 namespace DevExpress.XtraDiagram.Bars
 {
-    public class RepositoryItemDiagramFontSizeEdit : XtraEditors.Repository.RepositoryItemComboBox { }
-    public class DiagramArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramBarController : XtraBars.CommandBarController { }
-    public class DiagramClipboardRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramCommandAutoSizeBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandAutoSize_AutoSizeBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandAutoSize_FillBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandAutoSize_NoneBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandBackgroundColorBarSplitButtonItem : XtraBars.BarSubItem { }
-    public class DiagramCommandBringForwardBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandBringToFrontBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandBringToFrontBarSplitButtonItem : XtraBars.BarSubItem { }
-    public class DiagramCommandChangeConnectorTypeBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandChangeConnectorType_CurvedBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandChangeConnectorType_RightAngleBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandChangeConnectorType_StraightBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandCircularLayoutBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandCollapseSelectedContainersBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerHeaderPaddingBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandContainerHeaderPadding_P0BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerHeaderPadding_P12BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerHeaderPadding_P16BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerHeaderPadding_P24BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerHeaderPadding_P32BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerHeaderPadding_P4BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerHeaderPadding_P8BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerPaddingBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandContainerPadding_P0BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerPadding_P12BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerPadding_P16BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerPadding_P24BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerPadding_P32BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerPadding_P4BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerPadding_P8BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandContainerStylesBarGalleryItem : XtraBars.Ribbon.RibbonGalleryBarItem { }
-    public class DiagramCommandCopyBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandCutBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandDecreaseFontSizeBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandFitToDrawingBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandFitToPageBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandFitToWidthBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandFlipImage_HorizontalBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandFlipImage_VerticalBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandFontFamilyBarEditItem : XtraBars.BarEditItem { }
-    public class DiagramCommandFontSizeBarEditItem : XtraBars.BarEditItem { }
-    public class DiagramCommandForegroundColorBarSplitButtonItem : XtraBars.BarSubItem { }
-    public class DiagramCommandImageToolsBringToFrontContainerBarSplitButtonItem : XtraBars.BarSubItem { }
-    public class DiagramCommandImageToolsRotateBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandImageToolsSendToBackContainerBarSplitButtonItem : XtraBars.BarSubItem { }
-    public class DiagramCommandImageToolsSetImageScaleBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandImageToolsSetImageScale_0_25BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandImageToolsSetImageScale_0_5BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandImageToolsSetImageScale_0_75BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandImageToolsSetImageScale_1BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandImageToolsSetImageScale_1_5BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandImageToolsSetImageScale_2BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandImageToolsSetImageScale_4BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandImageToolsStretchModeBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandIncreaseFontSizeBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandInsertContainerBarSplitButtonItem : XtraBars.BarSubItem { }
-    public class DiagramCommandInsertImageBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandLoadImageBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandMindMapTreeLayoutForSubordinates_HorizontalBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandMindMapTreeLayoutForSubordinates_VerticalBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandMindMapTreeLayout_HorizontalBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandMindMapTreeLayout_VerticalBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandPageOrientationBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandPageOrientation_HorizontalBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageOrientation_VerticalBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSizeBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandPageSize_A3BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_A4BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_A5BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_B4BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_B5BarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_ExecutiveBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_LegalBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_LetterBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_StatementBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPageSize_TabloidBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPanAndZoomPanelBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandPanesBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandPasteBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandPropertiesPanelBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandReLayoutBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandReLayoutPartsBarDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandResetSelectedImagesBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandRotate_Left90BarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandRotate_Right90BarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandSelectConnectorToolBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSelectEllipseToolBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSelectHexagonToolBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSelectPanToolBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSelectPointerToolBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSelectRectangleToolBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSelectRightTriangleToolBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSelectTextToolBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSendBackwardBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandSendToBackBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandSendToBackBarSplitButtonItem : XtraBars.BarSubItem { }
-    public class DiagramCommandSetHorizontalAlignment_CenterBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSetHorizontalAlignment_LeftBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSetHorizontalAlignment_RightBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSetPageParameters_PageSizeBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandSetSelectedImagesStretchMode_StretchBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSetSelectedImagesStretchMode_UniformBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSetSelectedImagesStretchMode_UniformToFillBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSetVerticalAlignment_BottomBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSetVerticalAlignment_CenterBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSetVerticalAlignment_TopBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandShapeStylesBarGalleryItem : XtraBars.Ribbon.RibbonGalleryBarItem { }
-    public class DiagramCommandShapesPanelBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandShowContainerHeaderBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandShowGridBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandShowPageBreaksBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandShowRulersBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSnapToGridBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandSnapToItemsBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandStatusBarZoomEditorBarEditItem : XtraBars.BarEditItem { }
-    public class DiagramCommandStrokeColorBarSplitButtonItem : XtraBars.BarSubItem { }
-    public class DiagramCommandSugiyamaLayout_DownBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandSugiyamaLayout_LeftBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandSugiyamaLayout_RightBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandSugiyamaLayout_UpBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandThemesBarGalleryItem : XtraBars.Ribbon.RibbonGalleryBarItem { }
-    public class DiagramCommandTipOverTreeLayoutForSubordinates_LeftToRightBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTipOverTreeLayoutForSubordinates_RightToLeftBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTipOverTreeLayout_LeftToRightBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTipOverTreeLayout_RightToLeftBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandToggleFontBoldBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandToggleFontItalicBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandToggleFontStrikethroughBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandToggleFontUnderlineBarCheckItem : XtraBars.BarCheckItem { }
-    public class DiagramCommandToolsContainerCheckDropDownItem : XtraBars.BarSubItem { }
-    public class DiagramCommandTreeLayoutForSubordinates_BottomToTopBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTreeLayoutForSubordinates_LeftToRightBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTreeLayoutForSubordinates_RightToLeftBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTreeLayoutForSubordinates_TopToBottomBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTreeLayout_DownBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTreeLayout_LeftBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTreeLayout_RightBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramCommandTreeLayout_UpBarButtonItem : XtraBars.BarButtonItem { }
-    public class DiagramContainerSizeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramContainerStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DiagramFontRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramFormatContainerRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DiagramFormatImageRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DiagramHomeRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DiagramImageToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class DiagramImageTools_ArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramImageTools_PictureRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramPageSetupRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramParagraphRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramReLayoutCircularHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
-    public class DiagramReLayoutMindMapTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
-    public class DiagramReLayoutPartsMindMapTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
-    public class DiagramReLayoutPartsTipOverTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
-    public class DiagramReLayoutPartsTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
-    public class DiagramReLayoutSugiyamaBarHeaderItem : XtraBars.BarHeaderItem { }
-    public class DiagramReLayoutTipOverTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
-    public class DiagramReLayoutTreeBarHeaderItem : XtraBars.BarHeaderItem { }
-    public class DiagramShapeStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramShowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramStatusBarShapeInfoBarStaticItem : XtraBars.BarStaticItem { }
-    public class DiagramThemesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramToolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramTreeLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DiagramViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DiagramZoomRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class RepositoryItemDiagramFontSizeEdit : XtraEditors.Repository.RepositoryItemComboBox { }
+    public partial class DiagramArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramBarController : XtraBars.CommandBarController { }
+    public partial class DiagramClipboardRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramCommandAutoSizeBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandAutoSize_AutoSizeBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandAutoSize_FillBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandAutoSize_NoneBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandBackgroundColorBarSplitButtonItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandBringForwardBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandBringToFrontBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandBringToFrontBarSplitButtonItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandChangeConnectorTypeBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandChangeConnectorType_CurvedBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandChangeConnectorType_RightAngleBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandChangeConnectorType_StraightBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandCircularLayoutBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandCollapseSelectedContainersBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerHeaderPaddingBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandContainerHeaderPadding_P0BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerHeaderPadding_P12BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerHeaderPadding_P16BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerHeaderPadding_P24BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerHeaderPadding_P32BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerHeaderPadding_P4BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerHeaderPadding_P8BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerPaddingBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandContainerPadding_P0BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerPadding_P12BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerPadding_P16BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerPadding_P24BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerPadding_P32BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerPadding_P4BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerPadding_P8BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandContainerStylesBarGalleryItem : XtraBars.Ribbon.RibbonGalleryBarItem { }
+    public partial class DiagramCommandCopyBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandCutBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandDecreaseFontSizeBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandFitToDrawingBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandFitToPageBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandFitToWidthBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandFlipImage_HorizontalBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandFlipImage_VerticalBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandFontFamilyBarEditItem : XtraBars.BarEditItem { }
+    public partial class DiagramCommandFontSizeBarEditItem : XtraBars.BarEditItem { }
+    public partial class DiagramCommandForegroundColorBarSplitButtonItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandImageToolsBringToFrontContainerBarSplitButtonItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandImageToolsRotateBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandImageToolsSendToBackContainerBarSplitButtonItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandImageToolsSetImageScaleBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandImageToolsSetImageScale_0_25BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandImageToolsSetImageScale_0_5BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandImageToolsSetImageScale_0_75BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandImageToolsSetImageScale_1BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandImageToolsSetImageScale_1_5BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandImageToolsSetImageScale_2BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandImageToolsSetImageScale_4BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandImageToolsStretchModeBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandIncreaseFontSizeBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandInsertContainerBarSplitButtonItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandInsertImageBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandLoadImageBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandMindMapTreeLayoutForSubordinates_HorizontalBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandMindMapTreeLayoutForSubordinates_VerticalBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandMindMapTreeLayout_HorizontalBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandMindMapTreeLayout_VerticalBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandPageOrientationBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandPageOrientation_HorizontalBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageOrientation_VerticalBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSizeBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandPageSize_A3BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_A4BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_A5BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_B4BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_B5BarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_ExecutiveBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_LegalBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_LetterBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_StatementBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPageSize_TabloidBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPanAndZoomPanelBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandPanesBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandPasteBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandPropertiesPanelBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandReLayoutBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandReLayoutPartsBarDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandResetSelectedImagesBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandRotate_Left90BarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandRotate_Right90BarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandSelectConnectorToolBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSelectEllipseToolBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSelectHexagonToolBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSelectPanToolBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSelectPointerToolBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSelectRectangleToolBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSelectRightTriangleToolBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSelectTextToolBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSendBackwardBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandSendToBackBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandSendToBackBarSplitButtonItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandSetHorizontalAlignment_CenterBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSetHorizontalAlignment_LeftBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSetHorizontalAlignment_RightBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSetPageParameters_PageSizeBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandSetSelectedImagesStretchMode_StretchBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSetSelectedImagesStretchMode_UniformBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSetSelectedImagesStretchMode_UniformToFillBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSetVerticalAlignment_BottomBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSetVerticalAlignment_CenterBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSetVerticalAlignment_TopBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandShapeStylesBarGalleryItem : XtraBars.Ribbon.RibbonGalleryBarItem { }
+    public partial class DiagramCommandShapesPanelBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandShowContainerHeaderBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandShowGridBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandShowPageBreaksBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandShowRulersBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSnapToGridBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandSnapToItemsBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandStatusBarZoomEditorBarEditItem : XtraBars.BarEditItem { }
+    public partial class DiagramCommandStrokeColorBarSplitButtonItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandSugiyamaLayout_DownBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandSugiyamaLayout_LeftBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandSugiyamaLayout_RightBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandSugiyamaLayout_UpBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandThemesBarGalleryItem : XtraBars.Ribbon.RibbonGalleryBarItem { }
+    public partial class DiagramCommandTipOverTreeLayoutForSubordinates_LeftToRightBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTipOverTreeLayoutForSubordinates_RightToLeftBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTipOverTreeLayout_LeftToRightBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTipOverTreeLayout_RightToLeftBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandToggleFontBoldBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandToggleFontItalicBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandToggleFontStrikethroughBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandToggleFontUnderlineBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class DiagramCommandToolsContainerCheckDropDownItem : XtraBars.BarSubItem { }
+    public partial class DiagramCommandTreeLayoutForSubordinates_BottomToTopBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTreeLayoutForSubordinates_LeftToRightBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTreeLayoutForSubordinates_RightToLeftBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTreeLayoutForSubordinates_TopToBottomBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTreeLayout_DownBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTreeLayout_LeftBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTreeLayout_RightBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramCommandTreeLayout_UpBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class DiagramContainerSizeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramContainerStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DiagramFontRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramFormatContainerRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DiagramFormatImageRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DiagramHomeRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DiagramImageToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class DiagramImageTools_ArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramImageTools_PictureRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramPageSetupRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramParagraphRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramReLayoutCircularHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class DiagramReLayoutMindMapTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class DiagramReLayoutPartsMindMapTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class DiagramReLayoutPartsTipOverTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class DiagramReLayoutPartsTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class DiagramReLayoutSugiyamaBarHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class DiagramReLayoutTipOverTreeHeaderBarHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class DiagramReLayoutTreeBarHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class DiagramShapeStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramShowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramStatusBarShapeInfoBarStaticItem : XtraBars.BarStaticItem { }
+    public partial class DiagramThemesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramToolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramTreeLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DiagramViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DiagramZoomRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
 }
 namespace DevExpress.XtraGantt.Ribbon
 {
-    public class GanttBarController : XtraBars.CommandBarController { }
-    public class GanttAllowResizeBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttFixedPanelBarSubItem : XtraBars.BarSubItem { }
-    public class GanttFixedPanelChartBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttFixedPanelDefaultBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttFixedPanelNoneBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttFixedPanelTreeBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttPanelVisibilityBarSubItem : XtraBars.BarSubItem { }
-    public class GanttPanelVisibilityBothBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttPanelVisibilityChartBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttPanelVisibilityDefaultBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttPanelVisibilityTreeBarCheckItem : XtraBars.BarCheckItem { }
-    public class GanttSplitViewRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class GanttViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class GanttBarController : XtraBars.CommandBarController { }
+    public partial class GanttAllowResizeBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttFixedPanelBarSubItem : XtraBars.BarSubItem { }
+    public partial class GanttFixedPanelChartBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttFixedPanelDefaultBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttFixedPanelNoneBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttFixedPanelTreeBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttPanelVisibilityBarSubItem : XtraBars.BarSubItem { }
+    public partial class GanttPanelVisibilityBothBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttPanelVisibilityChartBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttPanelVisibilityDefaultBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttPanelVisibilityTreeBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class GanttSplitViewRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class GanttViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
 }
 namespace DevExpress.XtraRichEdit.UI
 {
-    public class DisplayForReviewModeComboBox : XtraEditors.Repository.RepositoryItemComboBox { }
-    public class FloatingPictureToolsFormatPage : XtraBars.Ribbon.RibbonPage { }
-    public class InsertEquationsCaptionItems : XtraBars.BarSubItem { }
-    public class InsertFiguresCaptionItems : XtraBars.BarSubItem { }
-    public class InsertPageBreakItem2 : XtraBars.BarButtonItem { }
-    public class InsertTableOfEquationsItems : XtraBars.BarSubItem { }
-    public class InsertTableOfFiguresItems : XtraBars.BarSubItem { }
-    public class InsertTableOfTablesItems : XtraBars.BarSubItem { }
-    public class InsertTablesCaptionItems : XtraBars.BarSubItem { }
-    public class ShowSplitTableCellsForm : XtraBars.BarButtonItem { }
-    public class AcceptAndMoveToNextSubItem : XtraBars.BarSubItem { }
-    public class AddParagraphsToTableOfContentItem : XtraBars.BarButtonItem { }
-    public class AddSpacingAfterParagraphItem : XtraBars.BarButtonItem { }
-    public class AddSpacingBeforeParagraphItem : XtraBars.BarButtonItem { }
-    public class CapitalizeEachWordCaseItem : XtraBars.BarButtonItem { }
-    public class ChangeDisplayForReviewModeItem : XtraBars.BarButtonItem { }
-    public class ChangeFloatingObjectAlignmentItem : XtraBars.BarButtonItem { }
-    public class ChangeFloatingObjectFillColorItem : XtraBars.BarButtonItem { }
-    public class ChangeFloatingObjectOutlineColorItem : XtraBars.BarButtonItem { }
-    public class ChangeFloatingObjectOutlineWeightItem : XtraBars.BarButtonItem { }
-    public class ChangeFloatingObjectTextWrapTypeItem : XtraBars.BarButtonItem { }
-    public class ChangeFontColorItem : XtraBars.BarButtonItem { }
-    public class ChangeFontHighlightColorItem : XtraBars.BarButtonItem { }
-    public class ChangeFontNameItem : XtraBars.BarEditItem { }
-    public class ChangeFontSizeItem : XtraBars.BarEditItem { }
-    public class ChangeLanguageItem : XtraBars.BarButtonItem { }
-    public class ChangePageColorItem : XtraBars.BarButtonItem { }
-    public class ChangeParagraphBackColorItem : XtraBars.BarButtonItem { }
-    public class ChangeParagraphLineSpacingItem : XtraBars.BarButtonItem { }
-    public class ChangeRangeEditingPermissionsItem : XtraBars.BarButtonItem { }
-    public class ChangeSectionColumnsItem : XtraBars.BarButtonItem { }
-    public class ChangeSectionPaperKindItem : XtraBars.BarButtonItem { }
-    public class ChangeTableBorderColorItem : XtraBars.BarButtonItem { }
-    public class ChangeTableBorderLineStyleItem : XtraBars.BarButtonItem { }
-    public class ChangeTableBorderLineWeightItem : XtraBars.BarButtonItem { }
-    public class ChangeTableBordersItem : XtraBars.BarButtonItem { }
-    public class ChangeTableCellsShadingItem : XtraBars.BarButtonItem { }
-    public class ChangeTextCaseItem : XtraBars.BarButtonItem { }
-    public class CheckSpellingItem : XtraBars.BarButtonItem { }
-    public class ClearFormattingItem : XtraBars.BarButtonItem { }
-    public class ClipboardRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ClosePageHeaderFooterItem : XtraBars.BarButtonItem { }
-    public class CommonRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class CopyItem : XtraBars.BarButtonItem { }
-    public class CutItem : XtraBars.BarButtonItem { }
-    public class DecreaseIndentItem : XtraBars.BarButtonItem { }
-    public class DeleteAllCommentsItem : XtraBars.BarButtonItem { }
-    public class DeleteAllCommentsShownItem : XtraBars.BarButtonItem { }
-    public class DeleteCommentsItem : XtraBars.BarButtonItem { }
-    public class DeleteOneCommentItem : XtraBars.BarButtonItem { }
-    public class DeleteTableColumnsItem : XtraBars.BarButtonItem { }
-    public class DeleteTableElementsItem : XtraBars.BarButtonItem { }
-    public class DeleteTableItem : XtraBars.BarButtonItem { }
-    public class DeleteTableRowsItem : XtraBars.BarButtonItem { }
-    public class DeleteWatermarkItem : XtraBars.BarButtonItem { }
-    public class DocumentViewsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class EditPageFooterItem : XtraBars.BarButtonItem { }
-    public class EditPageHeaderItem : XtraBars.BarHeaderItem { }
-    public class EditingRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FileOpenItem : XtraBars.BarButtonItem { }
-    public class FileRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class FindItem : XtraBars.BarButtonItem { }
-    public class FloatingObjectBringForwardItem : XtraBars.BarButtonItem { }
-    public class FloatingObjectBringForwardSubItem : XtraBars.BarSubItem { }
-    public class FloatingObjectBringInFrontOfTextItem : XtraBars.BarButtonItem { }
-    public class FloatingObjectBringToFrontItem : XtraBars.BarButtonItem { }
-    public class FloatingObjectSendBackwardItem : XtraBars.BarButtonItem { }
-    public class FloatingObjectSendBackwardSubItem : XtraBars.BarSubItem { }
-    public class FloatingObjectSendBehindTextItem : XtraBars.BarButtonItem { }
-    public class FloatingObjectSendToBackItem : XtraBars.BarButtonItem { }
-    public class FloatingPictureToolsArrangePageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FloatingPictureToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class FloatingPictureToolsShapeStylesPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FontRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FontSizeDecreaseItem : XtraBars.BarButtonItem { }
-    public class FontSizeIncreaseItem : XtraBars.BarButtonItem { }
-    public class GalleryChangeStyleItem : XtraBars.BarButtonItem { }
-    public class GalleryChangeTableStyleItem : XtraBars.BarButtonItem { }
-    public class GoToNextHeaderFooterItem : XtraBars.BarButtonItem { }
-    public class GoToPageFooterItem : XtraBars.BarButtonItem { }
-    public class GoToPageHeaderItem : XtraBars.BarHeaderItem { }
-    public class GoToPreviousHeaderFooterItem : XtraBars.BarButtonItem { }
-    public class HomeRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class IllustrationsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class IncreaseIndentItem : XtraBars.BarButtonItem { }
-    public class InsertBookmarkItem : XtraBars.BarButtonItem { }
-    public class InsertCaptionPlaceholderItem : XtraBars.BarButtonItem { }
-    public class InsertColumnBreakItem : XtraBars.BarButtonItem { }
-    public class InsertFloatingPictureItem : XtraBars.BarButtonItem { }
-    public class InsertHyperlinkItem : XtraBars.BarButtonItem { }
-    public class InsertMergeFieldItem : XtraBars.BarButtonItem { }
-    public class InsertPageBreakItem : XtraBars.BarButtonItem { }
-    public class InsertPageCountItem : XtraBars.BarButtonItem { }
-    public class InsertPageNumberItem : XtraBars.BarButtonItem { }
-    public class InsertRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class InsertSectionBreakContinuousItem : XtraBars.BarButtonItem { }
-    public class InsertSectionBreakEvenPageItem : XtraBars.BarButtonItem { }
-    public class InsertSectionBreakNextPageItem : XtraBars.BarButtonItem { }
-    public class InsertSectionBreakOddPageItem : XtraBars.BarButtonItem { }
-    public class InsertSymbolItem : XtraBars.BarButtonItem { }
-    public class InsertTableColumnToLeftItem : XtraBars.BarButtonItem { }
-    public class InsertTableColumnToRightItem : XtraBars.BarButtonItem { }
-    public class InsertTableItem : XtraBars.BarButtonItem { }
-    public class InsertTableOfContentsItem : XtraBars.BarButtonItem { }
-    public class InsertTableOfFiguresPlaceholderItem : XtraBars.BarButtonItem { }
-    public class InsertTableRowAboveItem : XtraBars.BarButtonItem { }
-    public class InsertTableRowBelowItem : XtraBars.BarButtonItem { }
-    public class InsertTextBoxItem : XtraBars.BarButtonItem { }
-    public class LinksRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class MakeTextLowerCaseItem : XtraBars.BarButtonItem { }
-    public class MakeTextUpperCaseItem : XtraBars.BarButtonItem { }
-    public class MergeTableCellsItem : XtraBars.BarButtonItem { }
-    public class NewCommentItem : XtraBars.BarButtonItem { }
-    public class NextChangeItem : XtraBars.BarButtonItem { }
-    public class NextCommentItem : XtraBars.BarButtonItem { }
-    public class PageBackgroundRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PageLayoutRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class PageSetupRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PagesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ParagraphRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PasteItem : XtraBars.BarButtonItem { }
-    public class PasteSpecialItem : XtraBars.BarButtonItem { }
-    public class PreviousChangeItem : XtraBars.BarButtonItem { }
-    public class PreviousCommentItem : XtraBars.BarButtonItem { }
-    public class ProtectDocumentItem : XtraBars.BarButtonItem { }
-    public class RedoItem : XtraBars.BarButtonItem { }
-    public class RejectAndMoveToNextSubItem : XtraBars.BarSubItem { }
-    public class RemoveSpacingAfterParagraphItem : XtraBars.BarButtonItem { }
-    public class RemoveSpacingBeforeParagraphItem : XtraBars.BarButtonItem { }
-    public class ReplaceItem : XtraBars.BarButtonItem { }
-    public class ResetTableCellsAllBordersItem : XtraBars.BarButtonItem { }
-    public class ReviewingPaneItem : XtraBars.BarButtonItem { }
-    public class RichEditBarController : XtraBars.CommandBarController { }
-    public class RtlDecreaseIndentItem : XtraBars.BarButtonItem { }
-    public class RtlIncreaseIndentItem : XtraBars.BarButtonItem { }
-    public class RtlToggleBulletedListItem : XtraBars.BarButtonItem { }
-    public class RtlToggleMultiLevelListItem : XtraBars.BarButtonItem { }
-    public class RtlToggleNumberingListItem : XtraBars.BarButtonItem { }
-    public class SelectTableCellItem : XtraBars.BarButtonItem { }
-    public class SelectTableColumnItem : XtraBars.BarButtonItem { }
-    public class SelectTableElementsItem : XtraBars.BarButtonItem { }
-    public class SelectTableItem : XtraBars.BarButtonItem { }
-    public class SelectTableRowItem : XtraBars.BarButtonItem { }
-    public class SetDoubleParagraphSpacingItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectBehindTextWrapTypeItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectBottomCenterAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectBottomLeftAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectBottomRightAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectInFrontOfTextWrapTypeItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectInlineTextWrapTypeItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectMiddleCenterAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectMiddleLeftAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectMiddleRightAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectSquareTextWrapTypeItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectThroughTextWrapTypeItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectTightTextWrapTypeItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectTopAndBottomTextWrapTypeItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectTopCenterAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectTopLeftAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetFloatingObjectTopRightAlignmentItem : XtraBars.BarButtonItem { }
-    public class SetHyphenateDocumentAutomaticItem : XtraBars.BarButtonItem { }
-    public class SetHyphenateDocumentNoneItem : XtraBars.BarButtonItem { }
-    public class SetLandscapePageOrientationItem : XtraBars.BarButtonItem { }
-    public class SetModerateSectionPageMarginsItem : XtraBars.BarButtonItem { }
-    public class SetNarrowSectionPageMarginsItem : XtraBars.BarButtonItem { }
-    public class SetNormalSectionPageMarginsItem : XtraBars.BarButtonItem { }
-    public class SetParagraphHeadingLevelItem : XtraBars.BarButtonItem { }
-    public class SetPortraitPageOrientationItem : XtraBars.BarButtonItem { }
-    public class SetSectionLineNumberingContinuousItem : XtraBars.BarButtonItem { }
-    public class SetSectionLineNumberingNoneItem : XtraBars.BarButtonItem { }
-    public class SetSectionLineNumberingRestartNewPageItem : XtraBars.BarButtonItem { }
-    public class SetSectionLineNumberingRestartNewSectionItem : XtraBars.BarButtonItem { }
-    public class SetSectionOneColumnItem : XtraBars.BarButtonItem { }
-    public class SetSectionThreeColumnsItem : XtraBars.BarButtonItem { }
-    public class SetSectionTwoColumnsItem : XtraBars.BarButtonItem { }
-    public class SetSesquialteralParagraphSpacingItem : XtraBars.BarButtonItem { }
-    public class SetSingleParagraphSpacingItem : XtraBars.BarButtonItem { }
-    public class SetWideSectionPageMarginsItem : XtraBars.BarButtonItem { }
-    public class ShowAllFieldCodesItem : XtraBars.BarButtonItem { }
-    public class ShowAllFieldResultsItem : XtraBars.BarButtonItem { }
-    public class ShowColumnsSetupFormItem : XtraBars.BarButtonItem { }
-    public class ShowDeleteTableCellsFormItem : XtraBars.BarButtonItem { }
-    public class ShowHyphenationOptionsFormItem : XtraBars.BarButtonItem { }
-    public class ShowLineNumberingFormItem : XtraBars.BarButtonItem { }
-    public class ShowLineSpacingFormItem : XtraBars.BarButtonItem { }
-    public class ShowMarkupSubItem : XtraBars.BarSubItem { }
-    public class ShowPageMarginsSetupFormItem : XtraBars.BarButtonItem { }
-    public class ShowTableOptionsFormItem : XtraBars.BarButtonItem { }
-    public class ShowTablePropertiesFormItem : XtraBars.BarButtonItem { }
-    public class SplitTableItem : XtraBars.BarButtonItem { }
-    public class StylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class SwitchToDraftViewItem : XtraBars.BarButtonItem { }
-    public class SwitchToSimpleViewItem : XtraBars.BarButtonItem { }
-    public class SymbolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableAlignmentRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableCellSizeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class TableDrawBordersRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableLayoutRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class TableMergeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableRowsAndColumnsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableStyleOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableTableRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class TablesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TextRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ToggleBandedColumnsItem : XtraBars.BarButtonItem { }
-    public class ToggleBandedRowsItem : XtraBars.BarButtonItem { }
-    public class ToggleBulletedListItem : XtraBars.BarButtonItem { }
-    public class ToggleDifferentFirstPageItem : XtraBars.BarButtonItem { }
-    public class ToggleDifferentOddAndEvenPagesItem : XtraBars.BarButtonItem { }
-    public class ToggleFirstColumnItem : XtraBars.BarButtonItem { }
-    public class ToggleFirstRowItem : XtraBars.BarButtonItem { }
-    public class ToggleFontBoldItem : XtraBars.BarButtonItem { }
-    public class ToggleFontDoubleStrikeoutItem : XtraBars.BarButtonItem { }
-    public class ToggleFontDoubleUnderlineItem : XtraBars.BarButtonItem { }
-    public class ToggleFontItalicItem : XtraBars.BarButtonItem { }
-    public class ToggleFontStrikeoutItem : XtraBars.BarButtonItem { }
-    public class ToggleFontSubscriptItem : XtraBars.BarButtonItem { }
-    public class ToggleFontSuperscriptItem : XtraBars.BarButtonItem { }
-    public class ToggleFontUnderlineItem : XtraBars.BarButtonItem { }
-    public class ToggleLastColumnItem : XtraBars.BarButtonItem { }
-    public class ToggleLastRowItem : XtraBars.BarButtonItem { }
-    public class ToggleLinkToPreviousItem : XtraBars.BarButtonItem { }
-    public class ToggleMultiLevelListItem : XtraBars.BarButtonItem { }
-    public class ToggleNumberingListItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentArabicJustifyGroupItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentArabicJustifyItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentCenterItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentDistributeItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentJustifyHighItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentJustifyItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentJustifyLowItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentJustifyMediumItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentLeftItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentRightItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphAlignmentThaiDistributeItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphLeftToRightItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphRightToLeftItem : XtraBars.BarButtonItem { }
-    public class ToggleParagraphSuppressLineNumbersItem : XtraBars.BarButtonItem { }
-    public class ToggleShowTableGridLinesItem : XtraBars.BarButtonItem { }
-    public class ToggleShowWhitespaceItem : XtraBars.BarButtonItem { }
-    public class ToggleTableAutoFitContentsItem : XtraBars.BarButtonItem { }
-    public class ToggleTableAutoFitItem : XtraBars.BarButtonItem { }
-    public class ToggleTableAutoFitWindowItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsAllBordersItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsBottomBorderItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsBottomCenterAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsBottomLeftAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsBottomRightAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsInsideBorderItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsInsideHorizontalBorderItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsInsideVerticalBorderItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsLeftBorderItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsMiddleCenterAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsMiddleLeftAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsMiddleRightAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsOutsideBorderItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsRightBorderItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsTopBorderItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsTopCenterAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsTopLeftAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableCellsTopRightAlignmentItem : XtraBars.BarButtonItem { }
-    public class ToggleTableFixedColumnWidthItem : XtraBars.BarButtonItem { }
-    public class ToggleTextCaseItem : XtraBars.BarButtonItem { }
-    public class ToggleTrackChangesBarItem : XtraBars.BarButtonItem { }
-    public class ToggleViewMergedDataItem : XtraBars.BarButtonItem { }
-    public class UndoItem : XtraBars.BarButtonItem { }
-    public class UnprotectDocumentItem : XtraBars.BarButtonItem { }
-    public class UpdateTableOfContentsItem : XtraBars.BarButtonItem { }
-    public class UpdateTableOfFiguresItem : XtraBars.BarButtonItem { }
-    public class ViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class WatermarkItem : XtraBars.BarButtonItem { }
-    public class ZoomInItem : XtraBars.BarButtonItem { }
-    public class ZoomOutItem : XtraBars.BarButtonItem { }
-    public class ZoomRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DisplayForReviewModeComboBox : XtraEditors.Repository.RepositoryItemComboBox { }
+    public partial class FloatingPictureToolsFormatPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class InsertEquationsCaptionItems : XtraBars.BarSubItem { }
+    public partial class InsertFiguresCaptionItems : XtraBars.BarSubItem { }
+    public partial class InsertPageBreakItem2 : XtraBars.BarButtonItem { }
+    public partial class InsertTableOfEquationsItems : XtraBars.BarSubItem { }
+    public partial class InsertTableOfFiguresItems : XtraBars.BarSubItem { }
+    public partial class InsertTableOfTablesItems : XtraBars.BarSubItem { }
+    public partial class InsertTablesCaptionItems : XtraBars.BarSubItem { }
+    public partial class ShowSplitTableCellsForm : XtraBars.BarButtonItem { }
+    public partial class AcceptAndMoveToNextSubItem : XtraBars.BarSubItem { }
+    public partial class AddParagraphsToTableOfContentItem : XtraBars.BarButtonItem { }
+    public partial class AddSpacingAfterParagraphItem : XtraBars.BarButtonItem { }
+    public partial class AddSpacingBeforeParagraphItem : XtraBars.BarButtonItem { }
+    public partial class CapitalizeEachWordCaseItem : XtraBars.BarButtonItem { }
+    public partial class ChangeDisplayForReviewModeItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFloatingObjectAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFloatingObjectFillColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFloatingObjectOutlineColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFloatingObjectOutlineWeightItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFloatingObjectTextWrapTypeItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFontColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFontHighlightColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFontNameItem : XtraBars.BarEditItem { }
+    public partial class ChangeFontSizeItem : XtraBars.BarEditItem { }
+    public partial class ChangeLanguageItem : XtraBars.BarButtonItem { }
+    public partial class ChangePageColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeParagraphBackColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeParagraphLineSpacingItem : XtraBars.BarButtonItem { }
+    public partial class ChangeRangeEditingPermissionsItem : XtraBars.BarButtonItem { }
+    public partial class ChangeSectionColumnsItem : XtraBars.BarButtonItem { }
+    public partial class ChangeSectionPaperKindItem : XtraBars.BarButtonItem { }
+    public partial class ChangeTableBorderColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeTableBorderLineStyleItem : XtraBars.BarButtonItem { }
+    public partial class ChangeTableBorderLineWeightItem : XtraBars.BarButtonItem { }
+    public partial class ChangeTableBordersItem : XtraBars.BarButtonItem { }
+    public partial class ChangeTableCellsShadingItem : XtraBars.BarButtonItem { }
+    public partial class ChangeTextCaseItem : XtraBars.BarButtonItem { }
+    public partial class CheckSpellingItem : XtraBars.BarButtonItem { }
+    public partial class ClearFormattingItem : XtraBars.BarButtonItem { }
+    public partial class ClipboardRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ClosePageHeaderFooterItem : XtraBars.BarButtonItem { }
+    public partial class CommonRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class CopyItem : XtraBars.BarButtonItem { }
+    public partial class CutItem : XtraBars.BarButtonItem { }
+    public partial class DecreaseIndentItem : XtraBars.BarButtonItem { }
+    public partial class DeleteAllCommentsItem : XtraBars.BarButtonItem { }
+    public partial class DeleteAllCommentsShownItem : XtraBars.BarButtonItem { }
+    public partial class DeleteCommentsItem : XtraBars.BarButtonItem { }
+    public partial class DeleteOneCommentItem : XtraBars.BarButtonItem { }
+    public partial class DeleteTableColumnsItem : XtraBars.BarButtonItem { }
+    public partial class DeleteTableElementsItem : XtraBars.BarButtonItem { }
+    public partial class DeleteTableItem : XtraBars.BarButtonItem { }
+    public partial class DeleteTableRowsItem : XtraBars.BarButtonItem { }
+    public partial class DeleteWatermarkItem : XtraBars.BarButtonItem { }
+    public partial class DocumentViewsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class EditPageFooterItem : XtraBars.BarButtonItem { }
+    public partial class EditPageHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class EditingRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FileOpenItem : XtraBars.BarButtonItem { }
+    public partial class FileRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class FindItem : XtraBars.BarButtonItem { }
+    public partial class FloatingObjectBringForwardItem : XtraBars.BarButtonItem { }
+    public partial class FloatingObjectBringForwardSubItem : XtraBars.BarSubItem { }
+    public partial class FloatingObjectBringInFrontOfTextItem : XtraBars.BarButtonItem { }
+    public partial class FloatingObjectBringToFrontItem : XtraBars.BarButtonItem { }
+    public partial class FloatingObjectSendBackwardItem : XtraBars.BarButtonItem { }
+    public partial class FloatingObjectSendBackwardSubItem : XtraBars.BarSubItem { }
+    public partial class FloatingObjectSendBehindTextItem : XtraBars.BarButtonItem { }
+    public partial class FloatingObjectSendToBackItem : XtraBars.BarButtonItem { }
+    public partial class FloatingPictureToolsArrangePageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FloatingPictureToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class FloatingPictureToolsShapeStylesPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FontRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FontSizeDecreaseItem : XtraBars.BarButtonItem { }
+    public partial class FontSizeIncreaseItem : XtraBars.BarButtonItem { }
+    public partial class GalleryChangeStyleItem : XtraBars.BarButtonItem { }
+    public partial class GalleryChangeTableStyleItem : XtraBars.BarButtonItem { }
+    public partial class GoToNextHeaderFooterItem : XtraBars.BarButtonItem { }
+    public partial class GoToPageFooterItem : XtraBars.BarButtonItem { }
+    public partial class GoToPageHeaderItem : XtraBars.BarHeaderItem { }
+    public partial class GoToPreviousHeaderFooterItem : XtraBars.BarButtonItem { }
+    public partial class HomeRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class IllustrationsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class IncreaseIndentItem : XtraBars.BarButtonItem { }
+    public partial class InsertBookmarkItem : XtraBars.BarButtonItem { }
+    public partial class InsertCaptionPlaceholderItem : XtraBars.BarButtonItem { }
+    public partial class InsertColumnBreakItem : XtraBars.BarButtonItem { }
+    public partial class InsertFloatingPictureItem : XtraBars.BarButtonItem { }
+    public partial class InsertHyperlinkItem : XtraBars.BarButtonItem { }
+    public partial class InsertMergeFieldItem : XtraBars.BarButtonItem { }
+    public partial class InsertPageBreakItem : XtraBars.BarButtonItem { }
+    public partial class InsertPageCountItem : XtraBars.BarButtonItem { }
+    public partial class InsertPageNumberItem : XtraBars.BarButtonItem { }
+    public partial class InsertRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class InsertSectionBreakContinuousItem : XtraBars.BarButtonItem { }
+    public partial class InsertSectionBreakEvenPageItem : XtraBars.BarButtonItem { }
+    public partial class InsertSectionBreakNextPageItem : XtraBars.BarButtonItem { }
+    public partial class InsertSectionBreakOddPageItem : XtraBars.BarButtonItem { }
+    public partial class InsertSymbolItem : XtraBars.BarButtonItem { }
+    public partial class InsertTableColumnToLeftItem : XtraBars.BarButtonItem { }
+    public partial class InsertTableColumnToRightItem : XtraBars.BarButtonItem { }
+    public partial class InsertTableItem : XtraBars.BarButtonItem { }
+    public partial class InsertTableOfContentsItem : XtraBars.BarButtonItem { }
+    public partial class InsertTableOfFiguresPlaceholderItem : XtraBars.BarButtonItem { }
+    public partial class InsertTableRowAboveItem : XtraBars.BarButtonItem { }
+    public partial class InsertTableRowBelowItem : XtraBars.BarButtonItem { }
+    public partial class InsertTextBoxItem : XtraBars.BarButtonItem { }
+    public partial class LinksRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class MakeTextLowerCaseItem : XtraBars.BarButtonItem { }
+    public partial class MakeTextUpperCaseItem : XtraBars.BarButtonItem { }
+    public partial class MergeTableCellsItem : XtraBars.BarButtonItem { }
+    public partial class NewCommentItem : XtraBars.BarButtonItem { }
+    public partial class NextChangeItem : XtraBars.BarButtonItem { }
+    public partial class NextCommentItem : XtraBars.BarButtonItem { }
+    public partial class PageBackgroundRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PageLayoutRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class PageSetupRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PagesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ParagraphRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PasteItem : XtraBars.BarButtonItem { }
+    public partial class PasteSpecialItem : XtraBars.BarButtonItem { }
+    public partial class PreviousChangeItem : XtraBars.BarButtonItem { }
+    public partial class PreviousCommentItem : XtraBars.BarButtonItem { }
+    public partial class ProtectDocumentItem : XtraBars.BarButtonItem { }
+    public partial class RedoItem : XtraBars.BarButtonItem { }
+    public partial class RejectAndMoveToNextSubItem : XtraBars.BarSubItem { }
+    public partial class RemoveSpacingAfterParagraphItem : XtraBars.BarButtonItem { }
+    public partial class RemoveSpacingBeforeParagraphItem : XtraBars.BarButtonItem { }
+    public partial class ReplaceItem : XtraBars.BarButtonItem { }
+    public partial class ResetTableCellsAllBordersItem : XtraBars.BarButtonItem { }
+    public partial class ReviewingPaneItem : XtraBars.BarButtonItem { }
+    public partial class RichEditBarController : XtraBars.CommandBarController { }
+    public partial class RtlDecreaseIndentItem : XtraBars.BarButtonItem { }
+    public partial class RtlIncreaseIndentItem : XtraBars.BarButtonItem { }
+    public partial class RtlToggleBulletedListItem : XtraBars.BarButtonItem { }
+    public partial class RtlToggleMultiLevelListItem : XtraBars.BarButtonItem { }
+    public partial class RtlToggleNumberingListItem : XtraBars.BarButtonItem { }
+    public partial class SelectTableCellItem : XtraBars.BarButtonItem { }
+    public partial class SelectTableColumnItem : XtraBars.BarButtonItem { }
+    public partial class SelectTableElementsItem : XtraBars.BarButtonItem { }
+    public partial class SelectTableItem : XtraBars.BarButtonItem { }
+    public partial class SelectTableRowItem : XtraBars.BarButtonItem { }
+    public partial class SetDoubleParagraphSpacingItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectBehindTextWrapTypeItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectBottomCenterAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectBottomLeftAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectBottomRightAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectInFrontOfTextWrapTypeItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectInlineTextWrapTypeItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectMiddleCenterAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectMiddleLeftAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectMiddleRightAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectSquareTextWrapTypeItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectThroughTextWrapTypeItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectTightTextWrapTypeItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectTopAndBottomTextWrapTypeItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectTopCenterAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectTopLeftAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetFloatingObjectTopRightAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class SetHyphenateDocumentAutomaticItem : XtraBars.BarButtonItem { }
+    public partial class SetHyphenateDocumentNoneItem : XtraBars.BarButtonItem { }
+    public partial class SetLandscapePageOrientationItem : XtraBars.BarButtonItem { }
+    public partial class SetModerateSectionPageMarginsItem : XtraBars.BarButtonItem { }
+    public partial class SetNarrowSectionPageMarginsItem : XtraBars.BarButtonItem { }
+    public partial class SetNormalSectionPageMarginsItem : XtraBars.BarButtonItem { }
+    public partial class SetParagraphHeadingLevelItem : XtraBars.BarButtonItem { }
+    public partial class SetPortraitPageOrientationItem : XtraBars.BarButtonItem { }
+    public partial class SetSectionLineNumberingContinuousItem : XtraBars.BarButtonItem { }
+    public partial class SetSectionLineNumberingNoneItem : XtraBars.BarButtonItem { }
+    public partial class SetSectionLineNumberingRestartNewPageItem : XtraBars.BarButtonItem { }
+    public partial class SetSectionLineNumberingRestartNewSectionItem : XtraBars.BarButtonItem { }
+    public partial class SetSectionOneColumnItem : XtraBars.BarButtonItem { }
+    public partial class SetSectionThreeColumnsItem : XtraBars.BarButtonItem { }
+    public partial class SetSectionTwoColumnsItem : XtraBars.BarButtonItem { }
+    public partial class SetSesquialteralParagraphSpacingItem : XtraBars.BarButtonItem { }
+    public partial class SetSingleParagraphSpacingItem : XtraBars.BarButtonItem { }
+    public partial class SetWideSectionPageMarginsItem : XtraBars.BarButtonItem { }
+    public partial class ShowAllFieldCodesItem : XtraBars.BarButtonItem { }
+    public partial class ShowAllFieldResultsItem : XtraBars.BarButtonItem { }
+    public partial class ShowColumnsSetupFormItem : XtraBars.BarButtonItem { }
+    public partial class ShowDeleteTableCellsFormItem : XtraBars.BarButtonItem { }
+    public partial class ShowHyphenationOptionsFormItem : XtraBars.BarButtonItem { }
+    public partial class ShowLineNumberingFormItem : XtraBars.BarButtonItem { }
+    public partial class ShowLineSpacingFormItem : XtraBars.BarButtonItem { }
+    public partial class ShowMarkupSubItem : XtraBars.BarSubItem { }
+    public partial class ShowPageMarginsSetupFormItem : XtraBars.BarButtonItem { }
+    public partial class ShowTableOptionsFormItem : XtraBars.BarButtonItem { }
+    public partial class ShowTablePropertiesFormItem : XtraBars.BarButtonItem { }
+    public partial class SplitTableItem : XtraBars.BarButtonItem { }
+    public partial class StylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class SwitchToDraftViewItem : XtraBars.BarButtonItem { }
+    public partial class SwitchToSimpleViewItem : XtraBars.BarButtonItem { }
+    public partial class SymbolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableAlignmentRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableCellSizeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class TableDrawBordersRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableLayoutRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class TableMergeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableRowsAndColumnsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableStyleOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableTableRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class TablesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TextRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ToggleBandedColumnsItem : XtraBars.BarButtonItem { }
+    public partial class ToggleBandedRowsItem : XtraBars.BarButtonItem { }
+    public partial class ToggleBulletedListItem : XtraBars.BarButtonItem { }
+    public partial class ToggleDifferentFirstPageItem : XtraBars.BarButtonItem { }
+    public partial class ToggleDifferentOddAndEvenPagesItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFirstColumnItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFirstRowItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFontBoldItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFontDoubleStrikeoutItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFontDoubleUnderlineItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFontItalicItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFontStrikeoutItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFontSubscriptItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFontSuperscriptItem : XtraBars.BarButtonItem { }
+    public partial class ToggleFontUnderlineItem : XtraBars.BarButtonItem { }
+    public partial class ToggleLastColumnItem : XtraBars.BarButtonItem { }
+    public partial class ToggleLastRowItem : XtraBars.BarButtonItem { }
+    public partial class ToggleLinkToPreviousItem : XtraBars.BarButtonItem { }
+    public partial class ToggleMultiLevelListItem : XtraBars.BarButtonItem { }
+    public partial class ToggleNumberingListItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentArabicJustifyGroupItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentArabicJustifyItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentCenterItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentDistributeItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentJustifyHighItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentJustifyItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentJustifyLowItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentJustifyMediumItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentLeftItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentRightItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphAlignmentThaiDistributeItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphLeftToRightItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphRightToLeftItem : XtraBars.BarButtonItem { }
+    public partial class ToggleParagraphSuppressLineNumbersItem : XtraBars.BarButtonItem { }
+    public partial class ToggleShowTableGridLinesItem : XtraBars.BarButtonItem { }
+    public partial class ToggleShowWhitespaceItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableAutoFitContentsItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableAutoFitItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableAutoFitWindowItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsAllBordersItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsBottomBorderItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsBottomCenterAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsBottomLeftAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsBottomRightAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsInsideBorderItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsInsideHorizontalBorderItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsInsideVerticalBorderItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsLeftBorderItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsMiddleCenterAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsMiddleLeftAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsMiddleRightAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsOutsideBorderItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsRightBorderItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsTopBorderItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsTopCenterAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsTopLeftAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableCellsTopRightAlignmentItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTableFixedColumnWidthItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTextCaseItem : XtraBars.BarButtonItem { }
+    public partial class ToggleTrackChangesBarItem : XtraBars.BarButtonItem { }
+    public partial class ToggleViewMergedDataItem : XtraBars.BarButtonItem { }
+    public partial class UndoItem : XtraBars.BarButtonItem { }
+    public partial class UnprotectDocumentItem : XtraBars.BarButtonItem { }
+    public partial class UpdateTableOfContentsItem : XtraBars.BarButtonItem { }
+    public partial class UpdateTableOfFiguresItem : XtraBars.BarButtonItem { }
+    public partial class ViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class WatermarkItem : XtraBars.BarButtonItem { }
+    public partial class ZoomInItem : XtraBars.BarButtonItem { }
+    public partial class ZoomOutItem : XtraBars.BarButtonItem { }
+    public partial class ZoomRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
 }
 namespace DevExpress.XtraSpreadsheet.UI
 {
-    public class RenameTableItemCaption : XtraBars.BarStaticItem { }
-    public class AlignmentRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class CellsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChangeBorderLineColorItem : XtraBars.BarButtonItem { }
-    public class ChangeBorderLineStyleItem : XtraBars.BarButtonItem { }
-    public class ChangeCellFillColorItem : XtraBars.BarButtonItem { }
-    public class ChangeFontColorItem : XtraBars.BarButtonItem { }
-    public class ChangeFontNameItem : XtraBars.BarEditItem { }
-    public class ChangeFontSizeItem : XtraBars.BarEditItem { }
-    public class ChangeNumberFormatItem : XtraBars.BarButtonItem { }
-    public class ChangeSheetTabColorItem : XtraBars.BarButtonItem { }
-    public class ChangesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class ChartsDesignDataRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsDesignLayoutsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsDesignLocationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class ChartsDesignStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsDesignTypeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsFormatArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsFormatRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class ChartsLayoutAnalysisRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsLayoutAxesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsLayoutLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ChartsLayoutRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class ChartsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ClipboardRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class CommentsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class CommonRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DataRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DataToolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DefinedNameListItem : XtraBars.BarEditItem { }
-    public class DrawingFormatArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class DrawingFormatRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class DrawingToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class EditingRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FileRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class FontRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FormulaAuditingRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FormulaCalculationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FormulaDefinedNamesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FormulasRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class FunctionLibraryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class FunctionsCompatibilityItem : XtraBars.BarButtonItem { }
-    public class FunctionsDateAndTimeItem : XtraBars.BarButtonItem { }
-    public class FunctionsEngineeringItem : XtraBars.BarButtonItem { }
-    public class FunctionsFinancialItem : XtraBars.BarButtonItem { }
-    public class FunctionsInformationItem : XtraBars.BarButtonItem { }
-    public class FunctionsLogicalItem : XtraBars.BarButtonItem { }
-    public class FunctionsLookupAndReferenceItem : XtraBars.BarButtonItem { }
-    public class FunctionsMathAndTrigonometryItem : XtraBars.BarButtonItem { }
-    public class FunctionsStatisticalItem : XtraBars.BarButtonItem { }
-    public class FunctionsTextItem : XtraBars.BarButtonItem { }
-    public class FunctionsWebItem : XtraBars.BarButtonItem { }
-    public class GalleryChangeStyleItem : XtraBars.BarButtonItem { }
-    public class GalleryChartLayoutItem : XtraBars.BarButtonItem { }
-    public class GalleryChartStyleItem : XtraBars.BarButtonItem { }
-    public class GalleryFormatAsTableItem : XtraBars.BarButtonItem { }
-    public class GalleryPivotStylesItem : XtraBars.BarButtonItem { }
-    public class GalleryTableStylesItem : XtraBars.BarButtonItem { }
-    public class HomeRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class IllustrationsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class InfoRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class InsertRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class LinksRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class NumberRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class OutlineRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PageLayoutRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class PageSetupPaperKindItem : XtraBars.BarButtonItem { }
-    public class PageSetupPrintRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PageSetupRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PageSetupShowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PictureFormatArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PictureFormatRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class PictureToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class PivotTableAnalyzeActionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableAnalyzeActiveFieldRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableAnalyzeCalculationsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableAnalyzeDataRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableAnalyzeGroupRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableAnalyzePivotTableRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableAnalyzeRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class PivotTableAnalyzeShowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableDesignLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableDesignPivotTableStyleOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableDesignPivotTableStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class PivotTableDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class PivotTableToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class RenameTableItem : XtraBars.BarEditItem { }
-    public class ReviewRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class ShowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class SortAndFilterRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class SpreadsheetBarController : XtraBars.CommandBarController { }
-    public class SpreadsheetCommandBarButtonGalleryDropDownItem : XtraBars.BarSubItem { }
-    public class SpreadsheetCommandBarButtonItem : XtraBars.BarButtonItem { }
-    public class SpreadsheetCommandBarCheckItem : XtraBars.BarCheckItem { }
-    public class SpreadsheetCommandBarSubItem : XtraBars.BarSubItem { }
-    public class StylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class SymbolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TablePropertiesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableStyleOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TableToolsDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class TableToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class TableToolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class TablesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class WindowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
-    public class ZoomRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class RenameTableItemCaption : XtraBars.BarStaticItem { }
+    public partial class AlignmentRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class CellsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChangeBorderLineColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeBorderLineStyleItem : XtraBars.BarButtonItem { }
+    public partial class ChangeCellFillColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFontColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangeFontNameItem : XtraBars.BarEditItem { }
+    public partial class ChangeFontSizeItem : XtraBars.BarEditItem { }
+    public partial class ChangeNumberFormatItem : XtraBars.BarButtonItem { }
+    public partial class ChangeSheetTabColorItem : XtraBars.BarButtonItem { }
+    public partial class ChangesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class ChartsDesignDataRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsDesignLayoutsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsDesignLocationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class ChartsDesignStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsDesignTypeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsFormatArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsFormatRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class ChartsLayoutAnalysisRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsLayoutAxesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsLayoutLabelsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ChartsLayoutRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class ChartsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ClipboardRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class CommentsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class CommonRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DataRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DataToolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DefinedNameListItem : XtraBars.BarEditItem { }
+    public partial class DrawingFormatArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class DrawingFormatRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class DrawingToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class EditingRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FileRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class FontRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FormulaAuditingRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FormulaCalculationRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FormulaDefinedNamesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FormulasRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class FunctionLibraryRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class FunctionsCompatibilityItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsDateAndTimeItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsEngineeringItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsFinancialItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsInformationItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsLogicalItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsLookupAndReferenceItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsMathAndTrigonometryItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsStatisticalItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsTextItem : XtraBars.BarButtonItem { }
+    public partial class FunctionsWebItem : XtraBars.BarButtonItem { }
+    public partial class GalleryChangeStyleItem : XtraBars.BarButtonItem { }
+    public partial class GalleryChartLayoutItem : XtraBars.BarButtonItem { }
+    public partial class GalleryChartStyleItem : XtraBars.BarButtonItem { }
+    public partial class GalleryFormatAsTableItem : XtraBars.BarButtonItem { }
+    public partial class GalleryPivotStylesItem : XtraBars.BarButtonItem { }
+    public partial class GalleryTableStylesItem : XtraBars.BarButtonItem { }
+    public partial class HomeRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class IllustrationsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class InfoRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class InsertRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class LinksRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class NumberRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class OutlineRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PageLayoutRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class PageSetupPaperKindItem : XtraBars.BarButtonItem { }
+    public partial class PageSetupPrintRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PageSetupRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PageSetupShowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PictureFormatArrangeRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PictureFormatRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class PictureToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class PivotTableAnalyzeActionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableAnalyzeActiveFieldRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableAnalyzeCalculationsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableAnalyzeDataRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableAnalyzeGroupRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableAnalyzePivotTableRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableAnalyzeRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class PivotTableAnalyzeShowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableDesignLayoutRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableDesignPivotTableStyleOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableDesignPivotTableStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class PivotTableDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class PivotTableToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class RenameTableItem : XtraBars.BarEditItem { }
+    public partial class ReviewRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class ShowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class SortAndFilterRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class SpreadsheetBarController : XtraBars.CommandBarController { }
+    public partial class SpreadsheetCommandBarButtonGalleryDropDownItem : XtraBars.BarSubItem { }
+    public partial class SpreadsheetCommandBarButtonItem : XtraBars.BarButtonItem { }
+    public partial class SpreadsheetCommandBarCheckItem : XtraBars.BarCheckItem { }
+    public partial class SpreadsheetCommandBarSubItem : XtraBars.BarSubItem { }
+    public partial class StylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class SymbolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TablePropertiesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableStyleOptionsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableStylesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TableToolsDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class TableToolsRibbonPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class TableToolsRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class TablesRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ViewRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class WindowRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
+    public partial class ZoomRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { }
 }

@@ -15,12 +15,12 @@ using DevExpress.XtraBars.Docking2010;
 namespace DevExpress.XtraBars.Docking2010
 {
     public enum ButtonStyle { PushButton, CheckButton, Separator }
-    public interface IButton { IButtonProperties Properties { get; } }
-    public interface IButtonProperties { string Caption { get; set; } object Tag { get; set; } bool Checked { get; set; } bool Visible { get; set; } bool Enabled { get; set; } }
-    public class ButtonEventArgs : EventArgs { public ButtonEventArgs(IButton button) { Button = button; } public IButton Button { get; } }
+    public partial interface IButton { IButtonProperties Properties { get; } }
+    public partial interface IButtonProperties { string Caption { get; set; } object Tag { get; set; } bool Checked { get; set; } bool Visible { get; set; } bool Enabled { get; set; } }
+    public partial class ButtonEventArgs : EventArgs { public ButtonEventArgs(IButton button) { Button = button; } public IButton Button { get; } }
     public delegate void ButtonEventHandler(object sender, ButtonEventArgs e);
     /// <summary>A header button (of a group, dock panel, tab control or flyout).</summary>
-    public class BaseButton : XtraEditors.ButtonPanel.IBaseButton, IButtonProperties
+    public partial class BaseButton : XtraEditors.ButtonPanel.IBaseButton, IButtonProperties
     {
         public BaseButton() { }
         public BaseButton(string caption, bool useCaption, XtraEditors.ButtonsPanelControl.ButtonImageOptions imageOptions, ButtonStyle style, string toolTip, int width, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex)
@@ -39,9 +39,9 @@ namespace DevExpress.XtraBars.Docking2010
         public object Tag { get; set; }
         public int GroupIndex { get; set; } = -1;
     }
-    public class ButtonCollection : List<IButton> { public void AddRange(IButton[] b) => base.AddRange(b); public IButton this[string caption] => Find(b => b.Properties.Caption == caption); }
+    public partial class ButtonCollection : List<IButton> { public void AddRange(IButton[] b) => base.AddRange(b); public IButton this[string caption] => Find(b => b.Properties.Caption == caption); }
     /// <summary>Holds MDI child forms or controls as tabbed documents (a TabControl in the container).</summary>
-    public class DocumentManager : Component, ISupportInitialize
+    public partial class DocumentManager : Component, ISupportInitialize
     {
         public DocumentManager() { }
         public DocumentManager(IContainer c) { c?.Add(this); }
@@ -58,25 +58,25 @@ namespace DevExpress.XtraBars.Docking2010
         public event EventHandler DocumentActivate;
         internal void RaiseActivate() => DocumentActivate?.Invoke(this, EventArgs.Empty);
     }
-    public class ViewCollection : List<BaseView> { public void AddRange(BaseView[] v) => base.AddRange(v); }
-    public class BaseView : Component
+    public partial class ViewCollection : List<BaseView> { public void AddRange(BaseView[] v) => base.AddRange(v); }
+    public partial class BaseView : Component
     {
         public DocumentManager Manager { get; internal set; }
         internal virtual void Attach() { }
         public void BeginUpdate() { }
         public void EndUpdate() { }
     }
-    public class DocumentEventArgs : EventArgs { public DocumentEventArgs(Views.BaseDocument d) { Document = d; } public Views.BaseDocument Document { get; } }
+    public partial class DocumentEventArgs : EventArgs { public DocumentEventArgs(Views.BaseDocument d) { Document = d; } public Views.BaseDocument Document { get; } }
     public delegate void DocumentEventHandler(object sender, DocumentEventArgs e);
-    public class DocumentCancelEventArgs : CancelEventArgs { public DocumentCancelEventArgs(Views.BaseDocument d) { Document = d; } public Views.BaseDocument Document { get; } }
+    public partial class DocumentCancelEventArgs : CancelEventArgs { public DocumentCancelEventArgs(Views.BaseDocument d) { Document = d; } public Views.BaseDocument Document { get; } }
     public delegate void DocumentCancelEventHandler(object sender, DocumentCancelEventArgs e);
-    public class WindowsUIButton : BaseButton { }
-    public class WindowsUIButtonPanel : FlowLayoutPanel { public ButtonCollection Buttons { get; } = new ButtonCollection(); public event ButtonEventHandler ButtonClick; }
+    public partial class WindowsUIButton : BaseButton { }
+    public partial class WindowsUIButtonPanel : FlowLayoutPanel { public ButtonCollection Buttons { get; } = new ButtonCollection(); public event ButtonEventHandler ButtonClick; }
 }
 
 namespace DevExpress.XtraBars.Docking2010.Views
 {
-    public class BaseDocument : Component
+    public partial class BaseDocument : Component
     {
         public string Caption { get; set; }
         public Control Control { get; set; }
@@ -86,21 +86,21 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public XtraEditors.BaseImageOptions ImageOptions { get; } = new XtraEditors.BaseImageOptions();
         public DocumentProperties Properties { get; } = new DocumentProperties();
     }
-    public class DocumentProperties { public DefaultBoolean AllowClose { get; set; } public DefaultBoolean AllowFloat { get; set; } public DefaultBoolean AllowActivate { get; set; } }
+    public partial class DocumentProperties { public DefaultBoolean AllowClose { get; set; } public DefaultBoolean AllowFloat { get; set; } public DefaultBoolean AllowActivate { get; set; } }
 }
 
 namespace DevExpress.XtraBars.Docking2010.Views.Widget
 {
-    public class ColumnDefinition { public object Length { get; set; } }
-    public class RowDefinition { public object Length { get; set; } }
+    public partial class ColumnDefinition { public object Length { get; set; } }
+    public partial class RowDefinition { public object Length { get; set; } }
 }
 
 namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 {
-    public class Document : Views.BaseDocument { }
-    public class DocumentGroup : Component { public List<Document> Items { get; } = new List<Document>(); }
+    public partial class Document : Views.BaseDocument { }
+    public partial class DocumentGroup : Component { public List<Document> Items { get; } = new List<Document>(); }
     /// <summary>Documents as tabs.</summary>
-    public class TabbedView : Docking2010.BaseView
+    public partial class TabbedView : Docking2010.BaseView
     {
         readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
         public TabbedView() { tabs.SelectedIndexChanged += (s, e) => { DocumentActivated?.Invoke(this, new DocumentEventArgs(ActiveDocument)); Manager?.RaiseActivate(); }; }
@@ -144,16 +144,16 @@ namespace DevExpress.XtraBars.Docking
 {
     public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
     public enum DockVisibility { Visible, Hidden, AutoHide }
-    public class VisibilityChangedEventArgs : EventArgs { public VisibilityChangedEventArgs(DockPanel p, DockVisibility v, DockVisibility old) { Panel = p; Visibility = v; OldVisibility = old; } public DockPanel Panel { get; } public DockVisibility Visibility { get; } public DockVisibility OldVisibility { get; } }
+    public partial class VisibilityChangedEventArgs : EventArgs { public VisibilityChangedEventArgs(DockPanel p, DockVisibility v, DockVisibility old) { Panel = p; Visibility = v; OldVisibility = old; } public DockPanel Panel { get; } public DockVisibility Visibility { get; } public DockVisibility OldVisibility { get; } }
     public delegate void VisibilityChangedEventHandler(object sender, VisibilityChangedEventArgs e);
-    public class DockPanelEventArgs : EventArgs { public DockPanelEventArgs(DockPanel p) { Panel = p; } public DockPanel Panel { get; } }
+    public partial class DockPanelEventArgs : EventArgs { public DockPanelEventArgs(DockPanel p) { Panel = p; } public DockPanel Panel { get; } }
     public delegate void DockPanelEventHandler(object sender, DockPanelEventArgs e);
-    public class DockPanelCancelEventArgs : DockPanelEventArgs { public DockPanelCancelEventArgs(DockPanel p) : base(p) { } public bool Cancel { get; set; } }
+    public partial class DockPanelCancelEventArgs : DockPanelEventArgs { public DockPanelCancelEventArgs(DockPanel p) : base(p) { } public bool Cancel { get; set; } }
     public delegate void DockPanelCancelEventHandler(object sender, DockPanelCancelEventArgs e);
-    public class ActivePanelChangedEventArgs : DockPanelEventArgs { public ActivePanelChangedEventArgs(DockPanel p, DockPanel old) : base(p) { OldPanel = old; } public DockPanel OldPanel { get; } }
+    public partial class ActivePanelChangedEventArgs : DockPanelEventArgs { public ActivePanelChangedEventArgs(DockPanel p, DockPanel old) : base(p) { OldPanel = old; } public DockPanel OldPanel { get; } }
     public delegate void ActivePanelChangedEventHandler(object sender, ActivePanelChangedEventArgs e);
-    public class CustomHeaderButtonImageOptions : XtraEditors.ButtonsPanelControl.ButtonImageOptions { }
-    public class CustomHeaderButton : BaseButton
+    public partial class CustomHeaderButtonImageOptions : XtraEditors.ButtonsPanelControl.ButtonImageOptions { }
+    public partial class CustomHeaderButton : BaseButton
     {
         public CustomHeaderButton() { }
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions) { Caption = caption; UseCaption = useCaption; if (imageOptions != null) ImageOptions = imageOptions; }
@@ -161,13 +161,13 @@ namespace DevExpress.XtraBars.Docking
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, ButtonStyle style, string toolTip, int width, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex) : base(caption, useCaption, imageOptions, style, toolTip, width, enabled, superTip, useImage, isChecked, visible, tag, groupIndex) { }
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, ButtonStyle style, string toolTip, int width, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, SerializableAppearanceObject appearance, object tag, int groupIndex) : this(caption, useCaption, imageOptions, style, toolTip, width, enabled, superTip, useImage, isChecked, visible, tag, groupIndex) { }
     }
-    public class DockPanelOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool AllowFloating { get; set; } = true; public bool FloatOnDblClick { get; set; } = true; public bool AllowDockFill { get; set; } = true; public bool AllowDockLeft { get; set; } = true; public bool AllowDockRight { get; set; } = true; public bool AllowDockTop { get; set; } = true; public bool AllowDockBottom { get; set; } = true; public bool AllowDockAsTabbedDocument { get; set; } = true; }
-    public class DockingOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool HideImmediatelyOnAutoHide { get; set; } public bool FloatOnDblClick { get; set; } = true; public DefaultBoolean AllowDockToCenter { get; set; } public bool ShowCaptionImage { get; set; } public bool ShowCaptionOnMouseHover { get; set; } public bool CloseActiveTabOnly { get; set; } = true; }
+    public partial class DockPanelOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool AllowFloating { get; set; } = true; public bool FloatOnDblClick { get; set; } = true; public bool AllowDockFill { get; set; } = true; public bool AllowDockLeft { get; set; } = true; public bool AllowDockRight { get; set; } = true; public bool AllowDockTop { get; set; } = true; public bool AllowDockBottom { get; set; } = true; public bool AllowDockAsTabbedDocument { get; set; } = true; }
+    public partial class DockingOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool HideImmediatelyOnAutoHide { get; set; } public bool FloatOnDblClick { get; set; } = true; public DefaultBoolean AllowDockToCenter { get; set; } public bool ShowCaptionImage { get; set; } public bool ShowCaptionOnMouseHover { get; set; } public bool CloseActiveTabOnly { get; set; } = true; }
 
     /// <summary>Holds a dock panel's controls.</summary>
-    public class ControlContainer : Panel { public ControlContainer() { Dock = DockStyle.Fill; } public DockPanel Panel => Parent as DockPanel; }
+    public partial class ControlContainer : Panel { public ControlContainer() { Dock = DockStyle.Fill; } public DockPanel Panel => Parent as DockPanel; }
     /// <summary>Holds auto-hidden panels; each shown as a button that brings its panel back.</summary>
-    public class AutoHideContainer : FlowLayoutPanel
+    public partial class AutoHideContainer : FlowLayoutPanel
     {
         public AutoHideContainer() { AutoSize = true; AutoSizeMode = AutoSizeMode.GrowAndShrink; FlowDirection = FlowDirection.TopDown; }
         protected override void OnControlAdded(ControlEventArgs e)
@@ -181,10 +181,10 @@ namespace DevExpress.XtraBars.Docking
         }
         public DockingStyle Position { get; set; }
     }
-    public class AutoHideContainerCollection : List<AutoHideContainer> { public void AddRange(AutoHideContainer[] c) => base.AddRange(c); }
+    public partial class AutoHideContainerCollection : List<AutoHideContainer> { public void AddRange(AutoHideContainer[] c) => base.AddRange(c); }
 
     /// <summary>A dockable panel: a caption bar over its ControlContainer; tabbed panels show one child at a time.</summary>
-    public class DockPanel : Panel
+    public partial class DockPanel : Panel
     {
         readonly Panel header = new Panel { Dock = DockStyle.Top, Height = 20, BackColor = SystemColors.ActiveCaption };
         readonly Label caption = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, ForeColor = SystemColors.ActiveCaptionText };
@@ -309,16 +309,16 @@ namespace DevExpress.XtraBars.Docking
         public void Restore() { }
     }
     public enum TabsPosition { Bottom, Top, Left, Right }
-    public class DockPanelCollection : List<DockPanel>
+    public partial class DockPanelCollection : List<DockPanel>
     {
         public void AddRange(DockPanel[] p) { foreach (var x in p) if (!Contains(x)) Add(x); }
         public DockPanel this[string name] => this.FirstOrDefault(p => p.Name == name || p.Text == name);
         public DockPanel this[Guid id] => this.FirstOrDefault(p => p.ID == id);
     }
-    public class ReadOnlyPanelCollection : DockPanelCollection { }
+    public partial class ReadOnlyPanelCollection : DockPanelCollection { }
 
     /// <summary>Holds the dock panels of a form; lays them out, saves and restores their places.</summary>
-    public class DockManager : Component, ISupportInitialize
+    public partial class DockManager : Component, ISupportInitialize
     {
         Control form;
         public DockManager() { }
@@ -390,16 +390,16 @@ namespace DevExpress.XtraTab
     public enum TabOrientation { Default, Horizontal, Vertical }
     [Flags] public enum TabButtons { None = 0, Prev = 1, Next = 2, Close = 4, Default = 8 }
     public enum ClosePageButtonShowMode { Default, InActiveTabPageHeader, InAllTabPageHeaders, InAllTabPagesAndTabControlHeader, InActiveTabPageAndTabControlHeader, InTabControlHeader, InActiveTabPageHeaderAndOnMouseHover }
-    public class TabPageChangedEventArgs : EventArgs { public TabPageChangedEventArgs(XtraTabPage prev, XtraTabPage page) { PrevPage = prev; Page = page; } public XtraTabPage PrevPage { get; } public XtraTabPage Page { get; } }
+    public partial class TabPageChangedEventArgs : EventArgs { public TabPageChangedEventArgs(XtraTabPage prev, XtraTabPage page) { PrevPage = prev; Page = page; } public XtraTabPage PrevPage { get; } public XtraTabPage Page { get; } }
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
-    public class TabPageChangingEventArgs : TabPageChangedEventArgs { public TabPageChangingEventArgs(XtraTabPage prev, XtraTabPage page) : base(prev, page) { } public bool Cancel { get; set; } }
+    public partial class TabPageChangingEventArgs : TabPageChangedEventArgs { public TabPageChangingEventArgs(XtraTabPage prev, XtraTabPage page) : base(prev, page) { } public bool Cancel { get; set; } }
     public delegate void TabPageChangingEventHandler(object sender, TabPageChangingEventArgs e);
-    public class TabPageAppearance { public AppearanceObject Header { get; } = new AppearanceObject(); public AppearanceObject HeaderActive { get; } = new AppearanceObject(); public AppearanceObject PageClient { get; } = new AppearanceObject(); public AppearanceObject HeaderHotTracked { get; } = new AppearanceObject(); public AppearanceObject HeaderDisabled { get; } = new AppearanceObject(); }
-    public class XtraTabPageImageOptions : XtraEditors.BaseImageOptions { }
+    public partial class TabPageAppearance { public AppearanceObject Header { get; } = new AppearanceObject(); public AppearanceObject HeaderActive { get; } = new AppearanceObject(); public AppearanceObject PageClient { get; } = new AppearanceObject(); public AppearanceObject HeaderHotTracked { get; } = new AppearanceObject(); public AppearanceObject HeaderDisabled { get; } = new AppearanceObject(); }
+    public partial class XtraTabPageImageOptions : XtraEditors.BaseImageOptions { }
 
     /// <summary>A tab page; PageVisible takes it out of (or back into) its tab control.</summary>
-    public interface IXtraTabPage { string Text { get; } }
-    public class XtraTabPage : TabPage, IXtraTabPage
+    public partial interface IXtraTabPage { string Text { get; } }
+    public partial class XtraTabPage : TabPage, IXtraTabPage
     {
         internal XtraTabControl Owner;
         bool pageVisible = true;
@@ -430,7 +430,7 @@ namespace DevExpress.XtraTab
         public XtraTabControl TabControl => Owner ?? Parent as XtraTabControl;
     }
     /// <summary>The pages of an XtraTabControl, hidden pages included.</summary>
-    public class XtraTabPageCollection : IEnumerable<XtraTabPage>
+    public partial class XtraTabPageCollection : IEnumerable<XtraTabPage>
     {
         readonly XtraTabControl owner;
         readonly List<XtraTabPage> all = new List<XtraTabPage>();
@@ -452,7 +452,7 @@ namespace DevExpress.XtraTab
         IEnumerator IEnumerable.GetEnumerator() => all.GetEnumerator();
     }
     /// <summary>Tabs on a TabControl.</summary>
-    public class XtraTabControl : TabControl, ISupportInitialize
+    public partial class XtraTabControl : TabControl, ISupportInitialize
     {
         XtraTabPage prev;
         public XtraTabControl() { TabPages = new XtraTabPageCollection(this); }
@@ -506,29 +506,29 @@ namespace DevExpress.XtraTab
 
 namespace DevExpress.XtraTab.Buttons
 {
-    public class CustomHeaderButton : XtraEditors.Controls.EditorButton
+    public partial class CustomHeaderButton : XtraEditors.Controls.EditorButton
     {
         public CustomHeaderButton() { }
         public CustomHeaderButton(XtraEditors.Controls.ButtonPredefines kind) : base(kind) { }
         public CustomHeaderButton(XtraEditors.Controls.ButtonPredefines kind, string caption, int width, bool enabled, bool visible, XtraEditors.Controls.EditorButtonImageOptions imageOptions, SerializableAppearanceObject appearance, string toolTip, object tag, SuperToolTip superTip) : base(kind, caption) { Width = width; Enabled = enabled; Visible = visible; if (imageOptions != null) ImageOptions.Image = imageOptions.Image; ToolTip = toolTip; Tag = tag; SuperTip = superTip; }
     }
-    public class CustomHeaderButtonCollection : List<CustomHeaderButton> { public void AddRange(CustomHeaderButton[] b) => base.AddRange(b); }
+    public partial class CustomHeaderButtonCollection : List<CustomHeaderButton> { public void AddRange(CustomHeaderButton[] b) => base.AddRange(b); }
 }
 
 namespace DevExpress.XtraTab.ViewInfo
 {
     public enum XtraTabHitTest { None, PageHeader, PageClient, PageHeaderButtons }
-    public class XtraTabHitInfo { public XtraTabPage Page { get; set; } public XtraTabHitTest HitTest { get; set; } public bool InPageControl => HitTest != XtraTabHitTest.None; }
-    public class HeaderButtonEventArgs : EventArgs { public HeaderButtonEventArgs(TabButtons b, XtraTabPage p) { Button = b; ActivePage = p; } public TabButtons Button { get; } public XtraTabPage ActivePage { get; } public bool Handled { get; set; } }
+    public partial class XtraTabHitInfo { public XtraTabPage Page { get; set; } public XtraTabHitTest HitTest { get; set; } public bool InPageControl => HitTest != XtraTabHitTest.None; }
+    public partial class HeaderButtonEventArgs : EventArgs { public HeaderButtonEventArgs(TabButtons b, XtraTabPage p) { Button = b; ActivePage = p; } public TabButtons Button { get; } public XtraTabPage ActivePage { get; } public bool Handled { get; set; } }
     public delegate void HeaderButtonEventHandler(object sender, HeaderButtonEventArgs e);
-    public class CustomHeaderButtonEventArgs : EventArgs { public CustomHeaderButtonEventArgs(Buttons.CustomHeaderButton b, XtraTabPage p) { Button = b; ActivePage = p; } public Buttons.CustomHeaderButton Button { get; } public XtraTabPage ActivePage { get; } }
+    public partial class CustomHeaderButtonEventArgs : EventArgs { public CustomHeaderButtonEventArgs(Buttons.CustomHeaderButton b, XtraTabPage p) { Button = b; ActivePage = p; } public Buttons.CustomHeaderButton Button { get; } public XtraTabPage ActivePage { get; } }
     public delegate void CustomHeaderButtonEventHandler(object sender, CustomHeaderButtonEventArgs e);
-    public class ClosePageButtonEventArgs : EventArgs { public object Page { get; set; } public object PrevPage { get; set; } }
+    public partial class ClosePageButtonEventArgs : EventArgs { public object Page { get; set; } public object PrevPage { get; set; } }
 }
 
 namespace DevExpress.Utils.Animation
 {
-    public class Transition { public object Control { get; set; } public object TransitionType { get; set; } }
-    public class TransitionOptions { public DefaultBoolean AllowTransition { get; set; } public object TransitionType { get; set; } }
-    public class PushTransition { public object Parameters { get; } = new object(); }
+    public partial class Transition { public object Control { get; set; } public object TransitionType { get; set; } }
+    public partial class TransitionOptions { public DefaultBoolean AllowTransition { get; set; } public object TransitionType { get; set; } }
+    public partial class PushTransition { public object Parameters { get; } = new object(); }
 }

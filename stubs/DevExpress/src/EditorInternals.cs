@@ -11,7 +11,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors.ViewInfo
 {
-    public class BaseControlViewInfo : ObjectInfoArgs
+    public partial class BaseControlViewInfo : ObjectInfoArgs
     {
         public BaseControlViewInfo() { }
         public BaseControlViewInfo(object owner) { Owner = owner; }
@@ -31,8 +31,8 @@ namespace DevExpress.XtraEditors.ViewInfo
         protected virtual void OnEditValueChanged() { }
         public bool IsReady => true;
     }
-    public class BaseStyleControlViewInfo : BaseControlViewInfo { public BaseStyleControlViewInfo() { } public BaseStyleControlViewInfo(object owner) : base(owner) { } }
-    public class BaseEditViewInfo : BaseStyleControlViewInfo
+    public partial class BaseStyleControlViewInfo : BaseControlViewInfo { public BaseStyleControlViewInfo() { } public BaseStyleControlViewInfo(object owner) : base(owner) { } }
+    public partial class BaseEditViewInfo : BaseStyleControlViewInfo
     {
         public BaseEditViewInfo(RepositoryItem item) { Item = item; }
         public RepositoryItem Item { get; }
@@ -45,13 +45,13 @@ namespace DevExpress.XtraEditors.ViewInfo
         public bool Focused { get; set; }
         public virtual void Offset(int x, int y) { }
     }
-    public class TextEditViewInfo : BaseEditViewInfo { public TextEditViewInfo(RepositoryItem item) : base(item) { } }
-    public class ButtonEditViewInfo : TextEditViewInfo { public ButtonEditViewInfo(RepositoryItem item) : base(item) { } }
-    public class PopupBaseEditViewInfo : ButtonEditViewInfo { public PopupBaseEditViewInfo(RepositoryItem item) : base(item) { } }
-    public class BaseListBoxViewInfo : BaseStyleControlViewInfo
+    public partial class TextEditViewInfo : BaseEditViewInfo { public TextEditViewInfo(RepositoryItem item) : base(item) { } }
+    public partial class ButtonEditViewInfo : TextEditViewInfo { public ButtonEditViewInfo(RepositoryItem item) : base(item) { } }
+    public partial class PopupBaseEditViewInfo : ButtonEditViewInfo { public PopupBaseEditViewInfo(RepositoryItem item) : base(item) { } }
+    public partial class BaseListBoxViewInfo : BaseStyleControlViewInfo
     {
         public BaseListBoxViewInfo(object owner) : base(owner) { }
-        public class ItemInfo { public Rectangle Bounds { get; set; } public Rectangle TextRect { get; set; } public int Index { get; set; } public object Item { get; set; } public string Text { get; set; } public ObjectState State { get; set; } public AppearanceObject PaintAppearance { get; } = new AppearanceObject(); }
+        public partial class ItemInfo { public Rectangle Bounds { get; set; } public Rectangle TextRect { get; set; } public int Index { get; set; } public object Item { get; set; } public string Text { get; set; } public ObjectState State { get; set; } public AppearanceObject PaintAppearance { get; } = new AppearanceObject(); }
         public List<ItemInfo> VisibleItems { get; } = new List<ItemInfo>();
         public ItemInfo GetItemInfoByPoint(Point p) => VisibleItems.Find(i => i.Bounds.Contains(p));
     }
@@ -60,39 +60,39 @@ namespace DevExpress.XtraEditors.ViewInfo
 namespace DevExpress.XtraEditors.Drawing
 {
     using DevExpress.XtraEditors.ViewInfo;
-    public class ControlGraphicsInfoArgs : ObjectInfoArgs
+    public partial class ControlGraphicsInfoArgs : ObjectInfoArgs
     {
         public ControlGraphicsInfoArgs(BaseControlViewInfo viewInfo, GraphicsCache cache, Rectangle bounds) { ViewInfo = viewInfo; Cache = cache; Bounds = bounds; }
         public BaseControlViewInfo ViewInfo { get; }
         public XPaint Paint { get; } = new XPaint();
     }
     /// <summary>Draws through the Graphics of the paint arguments.</summary>
-    public class XPaint { public void FillRectangle(Graphics g, Brush b, Rectangle r) => g.FillRectangle(b, r); public void DrawRectangle(Graphics g, Pen p, Rectangle r) => g.DrawRectangle(p, r); }
-    public class BaseControlPainter : ObjectPainter
+    public partial class XPaint { public void FillRectangle(Graphics g, Brush b, Rectangle r) => g.FillRectangle(b, r); public void DrawRectangle(Graphics g, Pen p, Rectangle r) => g.DrawRectangle(p, r); }
+    public partial class BaseControlPainter : ObjectPainter
     {
         public virtual void Draw(ControlGraphicsInfoArgs info) { DrawContent(info); }
         protected virtual void DrawContent(ControlGraphicsInfoArgs info) { }
         protected virtual void DrawBorder(ControlGraphicsInfoArgs info) { }
     }
-    public class BaseEditPainter : BaseControlPainter { }
-    public class TextEditPainter : BaseEditPainter
+    public partial class BaseEditPainter : BaseControlPainter { }
+    public partial class TextEditPainter : BaseEditPainter
     {
         protected override void DrawContent(ControlGraphicsInfoArgs info) { DrawTextBoxArea(info); DrawText(info); }
         protected virtual void DrawTextBoxArea(ControlGraphicsInfoArgs info) { }
         protected virtual void DrawText(ControlGraphicsInfoArgs info) { }
     }
-    public class ButtonEditPainter : TextEditPainter
+    public partial class ButtonEditPainter : TextEditPainter
     {
         protected override void DrawContent(ControlGraphicsInfoArgs info) { base.DrawContent(info); DrawButtons(info); }
         protected virtual void DrawButtons(ControlGraphicsInfoArgs info) { }
     }
-    public class BaseListBoxPainter : BaseControlPainter { protected virtual void DrawItems(ControlGraphicsInfoArgs info) { } protected virtual void DrawItem(ControlGraphicsInfoArgs info, BaseListBoxViewInfo.ItemInfo item) { } protected virtual void DrawItemCore(ControlGraphicsInfoArgs info, BaseListBoxViewInfo.ItemInfo itemInfo, Repository.ListBoxDrawItemEventArgs e) { } }
+    public partial class BaseListBoxPainter : BaseControlPainter { protected virtual void DrawItems(ControlGraphicsInfoArgs info) { } protected virtual void DrawItem(ControlGraphicsInfoArgs info, BaseListBoxViewInfo.ItemInfo item) { } protected virtual void DrawItemCore(ControlGraphicsInfoArgs info, BaseListBoxViewInfo.ItemInfo itemInfo, Repository.ListBoxDrawItemEventArgs e) { } }
 }
 
 namespace DevExpress.XtraEditors.Popup
 {
     /// <summary>The drop-down form of a popup editor.</summary>
-    public class PopupBaseForm : XtraForm
+    public partial class PopupBaseForm : XtraForm
     {
         public PopupBaseForm(PopupBaseEdit owner) { OwnerEdit = owner; FormBorderStyle = FormBorderStyle.None; ShowInTaskbar = false; StartPosition = FormStartPosition.Manual; }
         public PopupBaseEdit OwnerEdit { get; }
@@ -110,14 +110,14 @@ namespace DevExpress.XtraEditors.Popup
         protected virtual Size CalcFormSizeCore() => EmbeddedControl?.Size ?? Size;
         public virtual bool FormContainsFocus => ContainsFocus;
     }
-    public class CustomBlobPopupForm : PopupBaseForm { public CustomBlobPopupForm(PopupBaseEdit owner) : base(owner) { } }
-    public class PopupContainerForm : PopupBaseForm { public PopupContainerForm(PopupBaseEdit owner) : base(owner) { } }
+    public partial class CustomBlobPopupForm : PopupBaseForm { public CustomBlobPopupForm(PopupBaseEdit owner) : base(owner) { } }
+    public partial class PopupContainerForm : PopupBaseForm { public PopupContainerForm(PopupBaseEdit owner) : base(owner) { } }
 }
 
 namespace DevExpress.XtraEditors.Registrator
 {
     /// <summary>A registered editor: its name, editor and settings types.</summary>
-    public class EditorClassInfo
+    public partial class EditorClassInfo
     {
         public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, object painter, bool designTimeVisible) { Name = name; EditorType = editorType; PropertiesType = propertiesType; ViewInfoType = viewInfoType; Painter = painter; DesignTimeVisible = designTimeVisible; }
         public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, object painter, bool designTimeVisible, Image image) : this(name, editorType, propertiesType, viewInfoType, painter, designTimeVisible) { }
@@ -128,14 +128,14 @@ namespace DevExpress.XtraEditors.Registrator
         public object Painter { get; }
         public bool DesignTimeVisible { get; }
     }
-    public class EditorClassInfoCollection : List<EditorClassInfo> { public EditorClassInfo this[string name] => Find(e => e.Name == name); public bool Contains(string name) => this[name] != null; }
+    public partial class EditorClassInfoCollection : List<EditorClassInfo> { public EditorClassInfo this[string name] => Find(e => e.Name == name); public bool Contains(string name) => this[name] != null; }
     /// <summary>The registered editors (used by RepositoryItem.CreateEditor for custom editors).</summary>
-    public class EditorRegistrationInfo
+    public partial class EditorRegistrationInfo
     {
         public static EditorRegistrationInfo Default { get; } = new EditorRegistrationInfo();
         public EditorClassInfoCollection Editors { get; } = new EditorClassInfoCollection();
     }
-    [AttributeUsage(AttributeTargets.Class)] public class UserRepositoryItemAttribute : Attribute { public UserRepositoryItemAttribute(string registerMethodName) { RegisterMethodName = registerMethodName; } public string RegisterMethodName { get; } }
+    [AttributeUsage(AttributeTargets.Class)] public partial class UserRepositoryItemAttribute : Attribute { public UserRepositoryItemAttribute(string registerMethodName) { RegisterMethodName = registerMethodName; } public string RegisterMethodName { get; } }
 }
-namespace DevExpress.XtraEditors.ButtonPanel { public interface IBaseButton : XtraBars.Docking2010.IButton { } }
-namespace DevExpress.XtraReports.Native { public interface IDataContainer { object DataSource { get; set; } string DataMember { get; set; } } }
+namespace DevExpress.XtraEditors.ButtonPanel { public partial interface IBaseButton : XtraBars.Docking2010.IButton { } }
+namespace DevExpress.XtraReports.Native { public partial interface IDataContainer { object DataSource { get; set; } string DataMember { get; set; } } }

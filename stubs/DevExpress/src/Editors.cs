@@ -24,7 +24,7 @@ namespace DevExpress.XtraEditors
     public enum HighlightStyle { Default, Standard, Skinned }
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
-    public class BaseImageOptions
+    public partial class BaseImageOptions
     {
         public Image Image { get; set; }
         public Utils.Svg.SvgImage SvgImage { get; set; }
@@ -40,10 +40,10 @@ namespace DevExpress.XtraEditors
         internal void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
     }
     public enum ImageAlignToText { None, LeftCenter, LeftTop, RightCenter, TopCenter, BottomCenter }
-    public class SimpleButtonImageOptions : BaseImageOptions { }
-    public class ButtonsPanelControl { public class ButtonImageOptions : BaseImageOptions { } }
+    public partial class SimpleButtonImageOptions : BaseImageOptions { }
+    public partial class ButtonsPanelControl { public partial class ButtonImageOptions : BaseImageOptions { } }
 
-    public static class WindowsFormsSettings
+    public static partial class WindowsFormsSettings
     {
         public static LookAndFeel.UserLookAndFeel DefaultLookAndFeel => LookAndFeel.UserLookAndFeel.Default;
         public static Font DefaultFont { get; set; } = Control.DefaultFont;
@@ -57,7 +57,7 @@ namespace DevExpress.XtraEditors
         public static bool UseDXDialogs { get; set; }
     }
 
-    public class XtraForm : Form
+    public partial class XtraForm : Form
     {
         public XtraForm() { }
         public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
@@ -67,14 +67,14 @@ namespace DevExpress.XtraEditors
         public bool AllowFormGlass { get; set; }
         public DefaultBoolean ShowMdiChildCaptionInParentTitle { get; set; }
     }
-    public class FormIconOptions { public Image Image { get; set; } public Utils.Svg.SvgImage SvgImage { get; set; } public Icon Icon { get; set; } public bool ShowIcon { get; set; } = true; }
-    public class XtraUserControl : UserControl
+    public partial class FormIconOptions { public Image Image { get; set; } public Utils.Svg.SvgImage SvgImage { get; set; } public Icon Icon { get; set; } public bool ShowIcon { get; set; } = true; }
+    public partial class XtraUserControl : UserControl
     {
         public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
 
-    public class XtraMessageBoxArgs
+    public partial class XtraMessageBoxArgs
     {
         public XtraMessageBoxArgs() { }
         public XtraMessageBoxArgs(IWin32Window owner, string text, string caption, DialogResult[] buttons, Icon icon, int defaultButtonIndex) { Owner = owner; Text = text; Caption = caption; Buttons = buttons; }
@@ -86,7 +86,7 @@ namespace DevExpress.XtraEditors
         public bool AllowHtmlText { get; set; }
     }
     /// <summary>Message boxes, shown by the WinForms MessageBox.</summary>
-    public static class XtraMessageBox
+    public static partial class XtraMessageBox
     {
         public static bool AllowHtmlText { get; set; }
         public static DialogResult Show(string text) => MessageBox.Show(text);
@@ -105,7 +105,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Common base of the controls: appearance, look and feel, border.</summary>
-    public class BaseControl : Control
+    public partial class BaseControl : Control
     {
         public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
         public BorderStyles BorderStyle { get; set; }
@@ -118,7 +118,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>An editor: keeps EditValue and shows it in an inner WinForms control.</summary>
-    public class BaseEdit : BaseControl
+    public partial class BaseEdit : BaseControl
     {
         RepositoryItem properties;
         protected readonly Control Inner;
@@ -226,7 +226,7 @@ namespace DevExpress.XtraEditors
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Inner.Focus(); }
     }
 
-    public class TextEdit : BaseEdit
+    public partial class TextEdit : BaseEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
         public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
@@ -248,12 +248,12 @@ namespace DevExpress.XtraEditors
             base.ApplyProperties();
         }
     }
-    public class FormatConditionCollectionChangedEventArgs : EventArgs { public FormatConditionCollectionChangedEventArgs(CollectionChangeAction action, object element) { Action = action; Element = element; } public CollectionChangeAction Action { get; } public object Element { get; } }
+    public partial class FormatConditionCollectionChangedEventArgs : EventArgs { public FormatConditionCollectionChangedEventArgs(CollectionChangeAction action, object element) { Action = action; Element = element; } public CollectionChangeAction Action { get; } public object Element { get; } }
     /// <summary>A panel shown in the drop-down of a popup container editor.</summary>
-    public class PopupContainerControl : PanelControl { public PopupContainerEdit OwnerEdit { get; set; } }
-    public class TextChangingEventArgs : CancelEventArgs { public string NewValue { get; set; } public string OldValue { get; set; } }
+    public partial class PopupContainerControl : PanelControl { public PopupContainerEdit OwnerEdit { get; set; } }
+    public partial class TextChangingEventArgs : CancelEventArgs { public string NewValue { get; set; } public string OldValue { get; set; } }
 
-    public class MemoEdit : TextEdit
+    public partial class MemoEdit : TextEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
         protected override Control CreateInner() => new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, AcceptsReturn = true, WordWrap = true, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
@@ -262,10 +262,10 @@ namespace DevExpress.XtraEditors
         public void AppendText(string s) => ((TextBox)Inner).AppendText(s);
         internal override void ApplyProperties() { ((TextBox)Inner).WordWrap = Properties.WordWrap; ((TextBox)Inner).ScrollBars = Properties.ScrollBars; base.ApplyProperties(); }
     }
-    public class MemoExEdit : MemoEdit { }
+    public partial class MemoExEdit : MemoEdit { }
 
     /// <summary>A text editor with buttons on its right; ButtonClick/ButtonPressed raised on click.</summary>
-    public class ButtonEdit : TextEdit
+    public partial class ButtonEdit : TextEdit
     {
         readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
         public ButtonEdit() { Controls.Add(buttons); buttons.SendToBack(); Inner.BringToFront(); BuildButtons(); }
@@ -300,9 +300,9 @@ namespace DevExpress.XtraEditors
         internal override void ApplyProperties() { BuildButtons(); base.ApplyProperties(); if (Inner is TextBox t) t.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle != TextEditStyles.Standard; }
     }
 
-    public class PopupCloseEventArgs : EventArgs { }
+    public partial class PopupCloseEventArgs : EventArgs { }
     /// <summary>A button editor with a drop-down part.</summary>
-    public class PopupBaseEdit : ButtonEdit
+    public partial class PopupBaseEdit : ButtonEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
         public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
@@ -325,7 +325,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A drop-down list editor on a ComboBox: the base of the combo box and look-up editors.</summary>
-    public class PopupBaseAutoSearchEdit : PopupBaseEdit
+    public partial class PopupBaseAutoSearchEdit : PopupBaseEdit
     {
         protected override Control CreateInner()
         {
@@ -370,13 +370,13 @@ namespace DevExpress.XtraEditors
             base.ApplyProperties();
         }
     }
-    public class ComboBoxEdit : PopupBaseAutoSearchEdit
+    public partial class ComboBoxEdit : PopupBaseAutoSearchEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemComboBox();
         public new RepositoryItemComboBox Properties => (RepositoryItemComboBox)base.Properties;
         protected override IList ItemList => Properties.Items;
     }
-    public class ImageComboBoxEdit : ComboBoxEdit
+    public partial class ImageComboBoxEdit : ComboBoxEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemImageComboBox();
         public new RepositoryItemImageComboBox Properties => (RepositoryItemImageComboBox)base.Properties;
@@ -384,15 +384,15 @@ namespace DevExpress.XtraEditors
         protected override object ItemValue(int index) => ((ImageComboBoxItem)Properties.Items[index]).Value;
         protected override string ItemText(int index) => ((ImageComboBoxItem)Properties.Items[index]).Description;
     }
-    public class FontEdit : ComboBoxEdit
+    public partial class FontEdit : ComboBoxEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemFontEdit();
         public new RepositoryItemFontEdit Properties => (RepositoryItemFontEdit)base.Properties;
     }
-    public class MRUEdit : ComboBoxEdit { }
+    public partial class MRUEdit : ComboBoxEdit { }
 
     /// <summary>A look-up editor: shows DisplayMember of the DataSource rows, EditValue is ValueMember.</summary>
-    public class LookUpEditBase : PopupBaseAutoSearchEdit
+    public partial class LookUpEditBase : PopupBaseAutoSearchEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEdit();
         public new RepositoryItemLookUpEditBase Properties => (RepositoryItemLookUpEditBase)base.Properties;
@@ -403,20 +403,20 @@ namespace DevExpress.XtraEditors
         public object GetColumnValue(string field) { var r = GetSelectedDataRow(); return r == null ? null : Properties.FieldValue(r, field); }
         public int ItemIndex { get => SelectedIndex; set => SelectedIndex = value; }
     }
-    public class LookUpEdit : LookUpEditBase
+    public partial class LookUpEdit : LookUpEditBase
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEdit();
         public new RepositoryItemLookUpEdit Properties => (RepositoryItemLookUpEdit)base.Properties;
     }
-    public class GridLookUpEdit : LookUpEditBase
+    public partial class GridLookUpEdit : LookUpEditBase
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemGridLookUpEdit();
         public new RepositoryItemGridLookUpEdit Properties => (RepositoryItemGridLookUpEdit)base.Properties;
     }
-    public class SearchLookUpEdit : GridLookUpEdit { }
+    public partial class SearchLookUpEdit : GridLookUpEdit { }
 
     /// <summary>A container popup: shows Properties.PopupControl in a drop-down.</summary>
-    public class PopupContainerEdit : PopupBaseEdit
+    public partial class PopupContainerEdit : PopupBaseEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupContainerEdit();
         public new RepositoryItemPopupContainerEdit Properties => (RepositoryItemPopupContainerEdit)base.Properties;
@@ -440,7 +440,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A drop-down of check boxes; EditValue is the checked values joined by the separator.</summary>
-    public class CheckedComboBoxEdit : PopupContainerEdit
+    public partial class CheckedComboBoxEdit : PopupContainerEdit
     {
         readonly CheckedListBox list = new CheckedListBox { CheckOnClick = true, BorderStyle = System.Windows.Forms.BorderStyle.None };
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckedComboBoxEdit();
@@ -475,7 +475,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A numeric editor on NumericUpDown; EditValue is a decimal.</summary>
-    public class SpinEdit : TextEdit
+    public partial class SpinEdit : TextEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemSpinEdit();
         protected override Control CreateInner() { var n = new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue, DecimalPlaces = 0 }; n.ValueChanged += (s, e) => { if (!showing) EditValue = n.Value; }; return n; }
@@ -503,10 +503,10 @@ namespace DevExpress.XtraEditors
         }
         static int DecimalsOf(RepositoryItemSpinEdit p) { var m = p.Mask.EditMask ?? p.DisplayFormat.FormatString ?? ""; var i = m.IndexOf('.'); if (i >= 0) return m.Length - i - 1; if (m.Length > 1 && (m[0] == 'n' || m[0] == 'N' || m[0] == 'f' || m[0] == 'F') && int.TryParse(m.Substring(1), out var d)) return d; return p.Increment < 1 ? 2 : 0; }
     }
-    public class CalcEdit : SpinEdit { }
+    public partial class CalcEdit : SpinEdit { }
 
     /// <summary>A date editor on DateTimePicker.</summary>
-    public class DateEdit : PopupBaseEdit
+    public partial class DateEdit : PopupBaseEdit
     {
         bool showing;
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemDateEdit();
@@ -522,10 +522,10 @@ namespace DevExpress.XtraEditors
         }
         protected override void SetFromInner() { }
     }
-    public class TimeEdit : DateEdit { protected override Control CreateInner() { var c = base.CreateInner(); ((DateTimePicker)c).Format = DateTimePickerFormat.Time; ((DateTimePicker)c).ShowUpDown = true; return c; } public DateTime Time { get => DateTime; set => DateTime = value; } }
+    public partial class TimeEdit : DateEdit { protected override Control CreateInner() { var c = base.CreateInner(); ((DateTimePicker)c).Format = DateTimePickerFormat.Time; ((DateTimePicker)c).ShowUpDown = true; return c; } public DateTime Time { get => DateTime; set => DateTime = value; } }
 
     /// <summary>A check box editor; EditValue is a bool (or the ValueChecked/ValueUnchecked of its properties).</summary>
-    public class CheckEdit : BaseEdit
+    public partial class CheckEdit : BaseEdit
     {
         bool showing;
         public CheckEdit() { Size = new Size(75, 19); }
@@ -542,10 +542,10 @@ namespace DevExpress.XtraEditors
         public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
         internal override void ApplyProperties() { Box.Text = Properties.Caption; Box.ThreeState = Properties.AllowGrayed; Box.AutoCheck = !Properties.ReadOnly; base.ApplyProperties(); }
     }
-    public class ToggleSwitch : CheckEdit { public bool IsOn { get => Checked; set => Checked = value; } public event EventHandler Toggled { add => CheckedChanged += value; remove => CheckedChanged -= value; } }
+    public partial class ToggleSwitch : CheckEdit { public bool IsOn { get => Checked; set => Checked = value; } public event EventHandler Toggled { add => CheckedChanged += value; remove => CheckedChanged -= value; } }
 
     /// <summary>An image editor on PictureBox.</summary>
-    public class PictureEdit : BaseEdit
+    public partial class PictureEdit : BaseEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPictureEdit();
         protected override Control CreateInner() => new PictureBox { SizeMode = PictureBoxSizeMode.Zoom };
@@ -557,10 +557,10 @@ namespace DevExpress.XtraEditors
         public void LoadImage() { using (var d = new OpenFileDialog()) if (d.ShowDialog() == DialogResult.OK) Image = Image.FromFile(d.FileName); }
         internal override void ApplyProperties() { var p = (PictureBox)Inner; p.SizeMode = Properties.SizeMode == PictureSizeMode.Zoom || Properties.SizeMode == PictureSizeMode.Squeeze ? PictureBoxSizeMode.Zoom : Properties.SizeMode == PictureSizeMode.Stretch ? PictureBoxSizeMode.StretchImage : PictureBoxSizeMode.Normal; base.ApplyProperties(); }
     }
-    public class ImageEdit : PictureEdit { }
+    public partial class ImageEdit : PictureEdit { }
 
     /// <summary>A colour editor: a button painted in the colour, choosing through ColorDialog.</summary>
-    public class ColorEdit : PopupBaseEdit
+    public partial class ColorEdit : PopupBaseEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemColorEdit();
         protected override Control CreateInner() { var b = new Button { FlatStyle = FlatStyle.Flat, TextAlign = ContentAlignment.MiddleRight }; b.Click += (s, e) => ShowPopup(); return b; }
@@ -579,13 +579,13 @@ namespace DevExpress.XtraEditors
                 if (d.ShowDialog(FindForm()) == DialogResult.OK) EditValue = RaiseCloseUp(d.Color, true);
         }
     }
-    public class ColorPickEdit : ColorEdit
+    public partial class ColorPickEdit : ColorEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemColorPickEdit();
         public new RepositoryItemColorPickEdit Properties => (RepositoryItemColorPickEdit)base.Properties;
     }
 
-    public class ProgressBarControl : BaseEdit
+    public partial class ProgressBarControl : BaseEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemProgressBar();
         protected override Control CreateInner() => new ProgressBar();
@@ -598,9 +598,9 @@ namespace DevExpress.XtraEditors
         public void PerformStep() => Position += Properties.Step;
         public void ResetProgress() => Position = Properties.Minimum;
     }
-    public class MarqueeProgressBarControl : ProgressBarControl { protected override Control CreateInner() => new ProgressBar { Style = ProgressBarStyle.Marquee }; }
+    public partial class MarqueeProgressBarControl : ProgressBarControl { protected override Control CreateInner() => new ProgressBar { Style = ProgressBarStyle.Marquee }; }
 
-    public class TrackBarControl : BaseEdit
+    public partial class TrackBarControl : BaseEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTrackBar();
         protected override Control CreateInner() { var t = new TrackBar { TickStyle = TickStyle.None }; t.ValueChanged += (s, e) => { if (!showing) { EditValue = t.Value; ValueChanged?.Invoke(this, EventArgs.Empty); } }; return t; }
@@ -612,15 +612,15 @@ namespace DevExpress.XtraEditors
         protected override void ShowValue(object value) { showing = true; try { Bar.Minimum = Properties.Minimum; Bar.Maximum = Math.Max(Properties.Minimum, Properties.Maximum); Bar.SmallChange = Math.Max(1, Properties.SmallChange); Bar.Value = Math.Max(Bar.Minimum, Math.Min(Bar.Maximum, value == null ? 0 : Convert.ToInt32(value))); } finally { showing = false; } }
         protected override void SetFromInner() { }
     }
-    public class ZoomTrackBarControl : TrackBarControl
+    public partial class ZoomTrackBarControl : TrackBarControl
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemZoomTrackBar();
         public new RepositoryItemZoomTrackBar Properties => (RepositoryItemZoomTrackBar)base.Properties;
     }
-    public class RangeTrackBarControl : TrackBarControl { }
+    public partial class RangeTrackBarControl : TrackBarControl { }
 
     /// <summary>A label.</summary>
-    public class LabelControl : Label
+    public partial class LabelControl : Label
     {
         public LabelControl() { AutoSize = true; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -647,11 +647,11 @@ namespace DevExpress.XtraEditors
     }
     public enum LabelLineOrientation { Default, Horizontal, Vertical }
     public enum LineStyle { Solid, Dash, Dot }
-    public class HyperlinkClickEventArgs : EventArgs { public string Link { get; set; } public string Text { get; set; } }
+    public partial class HyperlinkClickEventArgs : EventArgs { public string Link { get; set; } public string Text { get; set; } }
     public delegate void HyperlinkClickEventHandler(object sender, HyperlinkClickEventArgs e);
-    public class HyperlinkLabelControl : LabelControl { }
+    public partial class HyperlinkLabelControl : LabelControl { }
 
-    public class SimpleButton : Button
+    public partial class SimpleButton : Button
     {
         public SimpleButton() { UseVisualStyleBackColor = true; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -678,7 +678,7 @@ namespace DevExpress.XtraEditors
         }
     }
     public enum PaintStyles { Default, Light }
-    public class CheckButton : SimpleButton
+    public partial class CheckButton : SimpleButton
     {
         bool check;
         public bool Checked { get => check; set { if (check == value) return; check = value; FlatStyle = value ? FlatStyle.Flat : FlatStyle.Standard; CheckedChanged?.Invoke(this, EventArgs.Empty); Invalidate(); } }
@@ -687,7 +687,7 @@ namespace DevExpress.XtraEditors
         protected override void OnClick(EventArgs e) { Checked = !Checked; base.OnClick(e); }
     }
     /// <summary>A button with a drop-down menu (its DropDownControl popup) shown on click of the arrow.</summary>
-    public class DropDownButton : SimpleButton
+    public partial class DropDownButton : SimpleButton
     {
         public object DropDownControl { get; set; }
         public bool ActAsDropDown { get; set; }
@@ -708,7 +708,7 @@ namespace DevExpress.XtraEditors
     public enum DropDownArrowStyle { Default, Show, SplitButton, Hide }
 
     /// <summary>A panel with an optional border.</summary>
-    public class PanelControl : Panel
+    public partial class PanelControl : Panel
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
@@ -721,7 +721,7 @@ namespace DevExpress.XtraEditors
         public PanelControl() { base.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle; }
     }
     /// <summary>A panel with a caption.</summary>
-    public class GroupControl : PanelControl
+    public partial class GroupControl : PanelControl
     {
         readonly Label caption = new Label { Dock = DockStyle.Top, Height = 20, Font = new Font(Control.DefaultFont, FontStyle.Bold), BackColor = SystemColors.ControlLight };
         public GroupControl() { Controls.Add(caption); }
@@ -734,15 +734,15 @@ namespace DevExpress.XtraEditors
         public event XtraBars.Docking2010.ButtonEventHandler CustomButtonClick;
         public override Rectangle DisplayRectangle { get { var r = base.DisplayRectangle; if (caption != null && caption.Visible) { r.Y += caption.Height; r.Height -= caption.Height; } return r; } }
     }
-    public class SidePanel : PanelControl { }
-    public class XtraScrollableControl : ScrollableControl { public AppearanceObject Appearance { get; } = new AppearanceObject(); public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel(); }
-    public class SplitterControl : Splitter { }
-    public class SeparatorControl : Label { public int LineThickness { get; set; } public Color LineColor { get; set; } }
+    public partial class SidePanel : PanelControl { }
+    public partial class XtraScrollableControl : ScrollableControl { public AppearanceObject Appearance { get; } = new AppearanceObject(); public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel(); }
+    public partial class SplitterControl : Splitter { }
+    public partial class SeparatorControl : Label { public int LineThickness { get; set; } public Color LineColor { get; set; } }
 
     /// <summary>One side of a SplitContainerControl.</summary>
-    public class SplitGroupPanel : PanelControl { public SplitGroupPanel() { base.BorderStyle = BorderStyles.NoBorder; Dock = DockStyle.Fill; } public bool ShowCaption { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject(); }
+    public partial class SplitGroupPanel : PanelControl { public SplitGroupPanel() { base.BorderStyle = BorderStyles.NoBorder; Dock = DockStyle.Fill; } public bool ShowCaption { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject(); }
     /// <summary>Two panels and a movable splitter, on SplitContainer.</summary>
-    public class SplitContainerControl : Control, ISupportInitialize
+    public partial class SplitContainerControl : Control, ISupportInitialize
     {
         readonly SplitContainer split = new SplitContainer { Dock = DockStyle.Fill };
         public SplitContainerControl()
@@ -781,7 +781,7 @@ namespace DevExpress.XtraEditors
     public enum SplitCollapsePanel { None, Panel1, Panel2 }
 
     /// <summary>A list box control: a ListBox inside the control.</summary>
-    public class ListBoxControl : BaseControl
+    public partial class ListBoxControl : BaseControl
     {
         protected readonly ListBox Box = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false, BorderStyle = System.Windows.Forms.BorderStyle.None };
         public ListBoxControl()
@@ -829,7 +829,7 @@ namespace DevExpress.XtraEditors
         ViewInfo.BaseStyleControlViewInfo viewInfo;
         public ViewInfo.BaseStyleControlViewInfo ViewInfo => viewInfo ?? (viewInfo = CreateViewInfo());
     }
-    public class ListBoxItemCollection : IEnumerable
+    public partial class ListBoxItemCollection : IEnumerable
     {
         readonly ListBox.ObjectCollection items;
         public ListBoxItemCollection(ListBox.ObjectCollection items) { this.items = items; }
@@ -847,9 +847,9 @@ namespace DevExpress.XtraEditors
         public void EndUpdate() { }
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
-    public class ImageListBoxControl : ListBoxControl { }
+    public partial class ImageListBoxControl : ListBoxControl { }
     /// <summary>A checked list on CheckedListBox; items are CheckedListBoxItem.</summary>
-    public class CheckedListBoxControl : CheckedListBox
+    public partial class CheckedListBoxControl : CheckedListBox
     {
         public CheckedListBoxControl() { CheckOnClick = true; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -873,7 +873,7 @@ namespace DevExpress.XtraEditors
         }
         internal void RawAdd(CheckedListBoxItem i) => base.Items.Add(i, i.CheckState);
         internal ListBox.ObjectCollection RawItems => base.Items;
-        public class CheckedItemCollection : IEnumerable
+        public partial class CheckedItemCollection : IEnumerable
         {
             readonly CheckedListBoxControl owner;
             public CheckedItemCollection(CheckedListBoxControl o) { owner = o; }
@@ -885,7 +885,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Error icons beside editors, on ErrorProvider.</summary>
-    public class XtraOpenFileDialog : Component
+    public partial class XtraOpenFileDialog : Component
     {
         readonly OpenFileDialog d = new OpenFileDialog();
         public string FileName { get => d.FileName; set => d.FileName = value; }
@@ -897,7 +897,7 @@ namespace DevExpress.XtraEditors
         public DialogResult ShowDialog() => d.ShowDialog();
         public DialogResult ShowDialog(IWin32Window o) => d.ShowDialog(o);
     }
-    public class XtraSaveFileDialog : Component
+    public partial class XtraSaveFileDialog : Component
     {
         readonly SaveFileDialog d = new SaveFileDialog();
         public string FileName { get => d.FileName; set => d.FileName = value; }
@@ -908,7 +908,7 @@ namespace DevExpress.XtraEditors
         public DialogResult ShowDialog() => d.ShowDialog();
         public DialogResult ShowDialog(IWin32Window o) => d.ShowDialog(o);
     }
-    public class XtraFolderBrowserDialog : Component
+    public partial class XtraFolderBrowserDialog : Component
     {
         readonly FolderBrowserDialog d = new FolderBrowserDialog();
         public string SelectedPath { get => d.SelectedPath; set => d.SelectedPath = value; }
@@ -916,7 +916,7 @@ namespace DevExpress.XtraEditors
         public DialogResult ShowDialog() => d.ShowDialog();
         public DialogResult ShowDialog(IWin32Window o) => d.ShowDialog(o);
     }
-    public static class XtraInputBox
+    public static partial class XtraInputBox
     {
         public static string Show(string prompt, string title, string defaultResponse)
         {

@@ -20,15 +20,15 @@ using DevExpress.XtraGrid.Views.Grid;
 
 namespace DevExpress.XtraGrid
 {
-    public class GridLevelNode
+    public partial class GridLevelNode
     {
         public GridLevelNode() { }
         public Views.Base.BaseView LevelTemplate { get; set; }
         public string RelationName { get; set; }
         public List<GridLevelNode> Nodes { get; } = new List<GridLevelNode>();
     }
-    public class GridLevelTree : GridLevelNode { }
-    public class ViewRepositoryCollection : CollectionBase
+    public partial class GridLevelTree : GridLevelNode { }
+    public partial class ViewRepositoryCollection : CollectionBase
     {
         public BaseView this[int i] => (BaseView)List[i];
         public int Add(BaseView v) => List.Add(v);
@@ -36,12 +36,12 @@ namespace DevExpress.XtraGrid
         public void Remove(BaseView v) => List.Remove(v);
         public bool Contains(BaseView v) => List.Contains(v);
     }
-    public class ControlNavigator : Control { public NavigatorButtons Buttons { get; } = new NavigatorButtons(); public string TextStringFormat { get; set; } }
-    public class NavigatorButtons { public NavigatorButton Append { get; } = new NavigatorButton(); public NavigatorButton Remove { get; } = new NavigatorButton(); public NavigatorButton Edit { get; } = new NavigatorButton(); public NavigatorButton EndEdit { get; } = new NavigatorButton(); public NavigatorButton CancelEdit { get; } = new NavigatorButton(); public NavigatorButton First { get; } = new NavigatorButton(); public NavigatorButton Last { get; } = new NavigatorButton(); public NavigatorButton Next { get; } = new NavigatorButton(); public NavigatorButton Prev { get; } = new NavigatorButton(); public NavigatorButton NextPage { get; } = new NavigatorButton(); public NavigatorButton PrevPage { get; } = new NavigatorButton(); }
-    public class NavigatorButton { public bool Visible { get; set; } = true; public bool Enabled { get; set; } = true; }
+    public partial class ControlNavigator : Control { public NavigatorButtons Buttons { get; } = new NavigatorButtons(); public string TextStringFormat { get; set; } }
+    public partial class NavigatorButtons { public NavigatorButton Append { get; } = new NavigatorButton(); public NavigatorButton Remove { get; } = new NavigatorButton(); public NavigatorButton Edit { get; } = new NavigatorButton(); public NavigatorButton EndEdit { get; } = new NavigatorButton(); public NavigatorButton CancelEdit { get; } = new NavigatorButton(); public NavigatorButton First { get; } = new NavigatorButton(); public NavigatorButton Last { get; } = new NavigatorButton(); public NavigatorButton Next { get; } = new NavigatorButton(); public NavigatorButton Prev { get; } = new NavigatorButton(); public NavigatorButton NextPage { get; } = new NavigatorButton(); public NavigatorButton PrevPage { get; } = new NavigatorButton(); }
+    public partial class NavigatorButton { public bool Visible { get; set; } = true; public bool Enabled { get; set; } = true; }
 
     /// <summary>The grid control: shows its MainView through a DataGridView.</summary>
-    public class GridControl : UserControl, ISupportInitialize
+    public partial class GridControl : UserControl, ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = int.MinValue + 1;
@@ -240,7 +240,7 @@ namespace DevExpress.XtraGrid
 namespace DevExpress.XtraGrid.Columns
 {
     public enum FixedStyle { None, Left, Right }
-    public class OptionsColumn
+    public partial class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
         public bool ReadOnly { get; set; }
@@ -260,13 +260,13 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowShowHide { get; set; } = true;
         public bool ShowInExpressionEditor { get; set; } = true;
     }
-    public class OptionsColumnFilter { public bool AllowFilter { get; set; } = true; public bool AllowAutoFilter { get; set; } = true; public AutoFilterCondition AutoFilterCondition { get; set; } public FilterPopupMode FilterPopupMode { get; set; } public bool ImmediateUpdateAutoFilter { get; set; } = true; }
+    public partial class OptionsColumnFilter { public bool AllowFilter { get; set; } = true; public bool AllowAutoFilter { get; set; } = true; public AutoFilterCondition AutoFilterCondition { get; set; } public FilterPopupMode FilterPopupMode { get; set; } public bool ImmediateUpdateAutoFilter { get; set; } = true; }
     public enum AutoFilterCondition { Default, Like, Equals, Contains, BeginsWith }
     public enum FilterPopupMode { Default, List, CheckedList, Date, DateSmart, DateAlt, Excel }
     public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
 
     /// <summary>A column of a view: a field of the data source, or an unbound value.</summary>
-    public class GridColumn : Component
+    public partial class GridColumn : Component
     {
         string caption, fieldName = "";
         bool visible;
@@ -333,12 +333,12 @@ namespace DevExpress.XtraGrid.Columns
     }
     public enum UnboundDataType { }
     public enum ColumnGroupInterval { Default, Value, Date, DateMonth, DateYear, DateRange, Alphabetical, DisplayText }
-    public class OptionsColumnEditForm { public DefaultBoolean Visible { get; set; } public int RowSpan { get; set; } = 1; public int ColumnSpan { get; set; } = 1; public bool StartNewRow { get; set; } public string Caption { get; set; } public int VisibleIndex { get; set; } }
-    public class FilterInfo { public FilterInfo() { } public FilterInfo(string filter) { FilterString = filter; } public string FilterString { get; set; } = ""; }
-    public class ColumnFilterInfo : FilterInfo { public ColumnFilterInfo() { } public ColumnFilterInfo(string filter) : base(filter) { } public ColumnFilterInfo(Data.Filtering.CriteriaOperator c) : base(c?.ToString() ?? "") { } }
+    public partial class OptionsColumnEditForm { public DefaultBoolean Visible { get; set; } public int RowSpan { get; set; } = 1; public int ColumnSpan { get; set; } = 1; public bool StartNewRow { get; set; } public string Caption { get; set; } public int VisibleIndex { get; set; } }
+    public partial class FilterInfo { public FilterInfo() { } public FilterInfo(string filter) { FilterString = filter; } public string FilterString { get; set; } = ""; }
+    public partial class ColumnFilterInfo : FilterInfo { public ColumnFilterInfo() { } public ColumnFilterInfo(string filter) : base(filter) { } public ColumnFilterInfo(Data.Filtering.CriteriaOperator c) : base(c?.ToString() ?? "") { } }
 
     /// <summary>The columns of a view.</summary>
-    public class GridColumnCollection : CollectionBase, IEnumerable<GridColumn>
+    public partial class GridColumnCollection : CollectionBase, IEnumerable<GridColumn>
     {
         readonly ColumnView view;
         public GridColumnCollection(ColumnView view) { this.view = view; }

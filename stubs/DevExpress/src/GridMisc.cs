@@ -10,7 +10,7 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid
 {
-    public class GridColumnSummaryItem : GridSummaryItem
+    public partial class GridColumnSummaryItem : GridSummaryItem
     {
         public GridColumnSummaryItem() { }
         public GridColumnSummaryItem(SummaryItemType type) { SummaryType = type; }
@@ -19,7 +19,7 @@ namespace DevExpress.XtraGrid
         public object SummaryValue { get; internal set; }
         public void SetSummary(SummaryItemType type, string format) { SummaryType = type; DisplayFormat = format; }
     }
-    public class GridColumnSummaryItemCollection : List<GridColumnSummaryItem>
+    public partial class GridColumnSummaryItemCollection : List<GridColumnSummaryItem>
     {
         public GridColumnSummaryItem Add(SummaryItemType type, string field, string format) { var i = new GridColumnSummaryItem(type, field, format); Add(i); return i; }
         public GridColumnSummaryItem Add(SummaryItemType type) { var i = new GridColumnSummaryItem(type); Add(i); return i; }
@@ -28,12 +28,12 @@ namespace DevExpress.XtraGrid
     }
     public enum ColumnSortMode { Default, Value, DisplayText, Custom }
     public enum ColumnFilterMode { Value, DisplayText }
-    public class GridSummaryItem { public SummaryItemType SummaryType { get; set; } public string FieldName { get; set; } public string DisplayFormat { get; set; } public GridColumn ShowInGroupColumnFooter { get; set; } public object Tag { get; set; } }
-    public class GridGroupSummaryItem : GridSummaryItem { public GridGroupSummaryItem() { } public GridGroupSummaryItem(SummaryItemType t, string f, GridColumn show, string format) { SummaryType = t; FieldName = f; ShowInGroupColumnFooter = show; DisplayFormat = format; } }
-    public class GridGroupSummaryItemCollection : List<GridSummaryItem> { public void AddRange(GridSummaryItem[] items) => base.AddRange(items); public GridGroupSummaryItem Add(SummaryItemType t, string f, GridColumn show) { var i = new GridGroupSummaryItem(t, f, show, null); Add(i); return i; } public GridGroupSummaryItem Add(SummaryItemType t, string f, GridColumn show, string format) { var i = new GridGroupSummaryItem(t, f, show, format); Add(i); return i; } }
-    public class GridFormatRule { public GridColumn Column { get; set; } public string Name { get; set; } public object Rule { get; set; } public bool ApplyToRow { get; set; } public GridColumn ColumnApplyTo { get; set; } public bool Enabled { get; set; } = true; public bool StopIfTrue { get; set; } }
+    public partial class GridSummaryItem { public SummaryItemType SummaryType { get; set; } public string FieldName { get; set; } public string DisplayFormat { get; set; } public GridColumn ShowInGroupColumnFooter { get; set; } public object Tag { get; set; } }
+    public partial class GridGroupSummaryItem : GridSummaryItem { public GridGroupSummaryItem() { } public GridGroupSummaryItem(SummaryItemType t, string f, GridColumn show, string format) { SummaryType = t; FieldName = f; ShowInGroupColumnFooter = show; DisplayFormat = format; } }
+    public partial class GridGroupSummaryItemCollection : List<GridSummaryItem> { public void AddRange(GridSummaryItem[] items) => base.AddRange(items); public GridGroupSummaryItem Add(SummaryItemType t, string f, GridColumn show) { var i = new GridGroupSummaryItem(t, f, show, null); Add(i); return i; } public GridGroupSummaryItem Add(SummaryItemType t, string f, GridColumn show, string format) { var i = new GridGroupSummaryItem(t, f, show, format); Add(i); return i; } }
+    public partial class GridFormatRule { public GridColumn Column { get; set; } public string Name { get; set; } public object Rule { get; set; } public bool ApplyToRow { get; set; } public GridColumn ColumnApplyTo { get; set; } public bool Enabled { get; set; } = true; public bool StopIfTrue { get; set; } }
     /// <summary>The format rules of a view; CollectionChanged tells of each rule added or removed.</summary>
-    public class GridFormatRuleCollection : System.Collections.ObjectModel.Collection<GridFormatRule>
+    public partial class GridFormatRuleCollection : System.Collections.ObjectModel.Collection<GridFormatRule>
     {
         public new event EventHandler<XtraEditors.FormatConditionCollectionChangedEventArgs> CollectionChanged;
         public void AddRange(GridFormatRule[] r) { foreach (var x in r) Add(x); }
@@ -41,27 +41,27 @@ namespace DevExpress.XtraGrid
         protected override void RemoveItem(int index) { var item = this[index]; base.RemoveItem(index); CollectionChanged?.Invoke(this, new XtraEditors.FormatConditionCollectionChangedEventArgs(System.ComponentModel.CollectionChangeAction.Remove, item)); }
         protected override void ClearItems() { base.ClearItems(); CollectionChanged?.Invoke(this, new XtraEditors.FormatConditionCollectionChangedEventArgs(System.ComponentModel.CollectionChangeAction.Refresh, null)); }
     }
-    public class ViewOperationEventArgs : EventArgs { public ViewOperationEventArgs(Views.Base.BaseView v) { View = v; } public Views.Base.BaseView View { get; } }
+    public partial class ViewOperationEventArgs : EventArgs { public ViewOperationEventArgs(Views.Base.BaseView v) { View = v; } public Views.Base.BaseView View { get; } }
     public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);
     /// <summary>A grid with a splitter (the split part is not shown).</summary>
-    public class GridSplitContainer : Panel { public Panel Panel1 => this; public GridControl Grid { get; set; } public void Initialize() { if (Grid != null && Grid.Parent != this) { Controls.Add(Grid); Grid.Dock = DockStyle.Fill; } } }
+    public partial class GridSplitContainer : Panel { public Panel Panel1 => this; public GridControl Grid { get; set; } public void Initialize() { if (Grid != null && Grid.Parent != this) { Controls.Add(Grid); Grid.Dock = DockStyle.Fill; } } }
 }
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public class RowCellCustomDrawEventArgs : EventArgs { public int RowHandle { get; set; } public GridColumn Column { get; set; } public object CellValue { get; set; } public string DisplayText { get; set; } public Rectangle Bounds { get; set; } public Graphics Graphics => Cache?.Graphics; public Utils.Drawing.GraphicsCache Cache { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } public void DefaultDraw() { } }
+    public partial class RowCellCustomDrawEventArgs : EventArgs { public int RowHandle { get; set; } public GridColumn Column { get; set; } public object CellValue { get; set; } public string DisplayText { get; set; } public Rectangle Bounds { get; set; } public Graphics Graphics => Cache?.Graphics; public Utils.Drawing.GraphicsCache Cache { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } public void DefaultDraw() { } }
     public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
     public enum GridAnimationType { Default, NeverAnimate, AnimateAllContent, AnimateFocusedItem }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public class CustomRowCellEditEventArgs : EventArgs { public CustomRowCellEditEventArgs(int h, GridColumn c, RepositoryItem r) { RowHandle = h; Column = c; RepositoryItem = r; } public int RowHandle { get; } public GridColumn Column { get; } public RepositoryItem RepositoryItem { get; set; } public object CellValue { get; set; } }
+    public partial class CustomRowCellEditEventArgs : EventArgs { public CustomRowCellEditEventArgs(int h, GridColumn c, RepositoryItem r) { RowHandle = h; Column = c; RepositoryItem = r; } public int RowHandle { get; } public GridColumn Column { get; } public RepositoryItem RepositoryItem { get; set; } public object CellValue { get; set; } }
     public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
 }
 
 namespace DevExpress.XtraGrid.Columns
 {
-    public class GridColumnSortInfo { public GridColumnSortInfo(GridColumn c, ColumnSortOrder o) { Column = c; SortOrder = o; } public GridColumn Column { get; } public ColumnSortOrder SortOrder { get; } }
-    public class GridColumnSortInfoCollection : List<GridColumnSortInfo> { public void ClearAndAddRange(GridColumnSortInfo[] s) { Clear(); AddRange(s); } public void ClearAndAddRange(GridColumnSortInfo[] s, int groupCount) => ClearAndAddRange(s); }
+    public partial class GridColumnSortInfo { public GridColumnSortInfo(GridColumn c, ColumnSortOrder o) { Column = c; SortOrder = o; } public GridColumn Column { get; } public ColumnSortOrder SortOrder { get; } }
+    public partial class GridColumnSortInfoCollection : List<GridColumnSortInfo> { public void ClearAndAddRange(GridColumnSortInfo[] s) { Clear(); AddRange(s); } public void ClearAndAddRange(GridColumnSortInfo[] s, int groupCount) => ClearAndAddRange(s); }
 }

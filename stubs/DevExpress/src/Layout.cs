@@ -11,7 +11,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraLayout.Utils
 {
-    public struct Padding
+    public partial struct Padding
     {
         public Padding(int all) : this(all, all, all, all) { }
         public Padding(int left, int right, int top, int bottom) { Left = left; Right = right; Top = top; Bottom = bottom; }
@@ -35,17 +35,17 @@ namespace DevExpress.XtraLayout
     public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
     public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AlignWithChildren, AutoSize, CustomSize }
     public enum TextLocation { Default, Top, Left, Bottom, Right }
-    public class OptionsTableLayoutItem { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; }
-    public class ColumnDefinition { public ColumnDefinition() { } public ColumnDefinition(double width, System.Windows.Forms.SizeType type) { Width = width; SizeType = type; } public double Width { get; set; } public System.Windows.Forms.SizeType SizeType { get; set; } }
-    public class RowDefinition { public RowDefinition() { } public RowDefinition(double height, System.Windows.Forms.SizeType type) { Height = height; SizeType = type; } public double Height { get; set; } public System.Windows.Forms.SizeType SizeType { get; set; } }
-    public class OptionsTableLayoutGroup { public List<ColumnDefinition> ColumnDefinitions { get; } = new ListEx<ColumnDefinition>(); public List<RowDefinition> RowDefinitions { get; } = new ListEx<RowDefinition>(); }
-    public class ListEx<T> : List<T> { public void AddRange(T[] items) => base.AddRange(items); }
-    public class LayoutAppearance { public AppearanceObject ItemCaption { get; } = new AppearanceObject(); public AppearanceObject GroupCaption { get; } = new AppearanceObject(); public AppearanceObject Control { get; } = new AppearanceObject(); public AppearanceObject TabCaption { get; } = new AppearanceObject(); }
-    public class BaseLayoutItemOptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public ToolTipIconType ToolTipIconType { get; set; } }
-    public class OptionsItemText { public int TextToControlDistance { get; set; } = 5; public TextAlignModeGroup TextAlignMode { get; set; } }
+    public partial class OptionsTableLayoutItem { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; }
+    public partial class ColumnDefinition { public ColumnDefinition() { } public ColumnDefinition(double width, System.Windows.Forms.SizeType type) { Width = width; SizeType = type; } public double Width { get; set; } public System.Windows.Forms.SizeType SizeType { get; set; } }
+    public partial class RowDefinition { public RowDefinition() { } public RowDefinition(double height, System.Windows.Forms.SizeType type) { Height = height; SizeType = type; } public double Height { get; set; } public System.Windows.Forms.SizeType SizeType { get; set; } }
+    public partial class OptionsTableLayoutGroup { public List<ColumnDefinition> ColumnDefinitions { get; } = new ListEx<ColumnDefinition>(); public List<RowDefinition> RowDefinitions { get; } = new ListEx<RowDefinition>(); }
+    public partial class ListEx<T> : List<T> { public void AddRange(T[] items) => base.AddRange(items); }
+    public partial class LayoutAppearance { public AppearanceObject ItemCaption { get; } = new AppearanceObject(); public AppearanceObject GroupCaption { get; } = new AppearanceObject(); public AppearanceObject Control { get; } = new AppearanceObject(); public AppearanceObject TabCaption { get; } = new AppearanceObject(); }
+    public partial class BaseLayoutItemOptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public ToolTipIconType ToolTipIconType { get; set; } }
+    public partial class OptionsItemText { public int TextToControlDistance { get; set; } = 5; public TextAlignModeGroup TextAlignMode { get; set; } }
 
     /// <summary>An item of a layout: its bounds in the layout and its caption.</summary>
-    public class BaseLayoutItem : Component
+    public partial class BaseLayoutItem : Component
     {
         public string Name { get; set; }
         public string Text { get; set; } = "";
@@ -83,7 +83,7 @@ namespace DevExpress.XtraLayout
         /// <summary>Places the item's own controls in the given rectangle of the layout control.</summary>
         internal virtual void Place(LayoutControl host, Rectangle r) { }
     }
-    public class LayoutControlItem : BaseLayoutItem
+    public partial class LayoutControlItem : BaseLayoutItem
     {
         Label caption;
         public LayoutControlItem() { }
@@ -110,15 +110,15 @@ namespace DevExpress.XtraLayout
             Control.Visible = show && ContentVisible;
         }
     }
-    public class EmptySpaceItem : BaseLayoutItem { public EmptySpaceItem() { TextVisible = false; } }
-    public class SplitterItem : BaseLayoutItem { public bool AllowHotTrack { get; set; } }
-    public class SimpleSeparator : BaseLayoutItem { }
-    public class SimpleLabelItem : BaseLayoutItem
+    public partial class EmptySpaceItem : BaseLayoutItem { public EmptySpaceItem() { TextVisible = false; } }
+    public partial class SplitterItem : BaseLayoutItem { public bool AllowHotTrack { get; set; } }
+    public partial class SimpleSeparator : BaseLayoutItem { }
+    public partial class SimpleLabelItem : BaseLayoutItem
     {
         Label label;
         internal override void Place(LayoutControl host, Rectangle r) { if (label == null) { label = new Label { AutoSize = false }; host.Controls.Add(label); } label.Text = Text; label.Bounds = r; label.Visible = Visible; }
     }
-    public class LayoutGroupItemCollection : CollectionBase, IEnumerable<BaseLayoutItem>
+    public partial class LayoutGroupItemCollection : CollectionBase, IEnumerable<BaseLayoutItem>
     {
         readonly LayoutControlGroup group;
         internal LayoutGroupItemCollection(LayoutControlGroup g) { group = g; }
@@ -132,7 +132,7 @@ namespace DevExpress.XtraLayout
         protected override void OnInsertComplete(int index, object value) { ((BaseLayoutItem)value).Parent = group; group.Owner?.Arrange(); }
     }
     /// <summary>A group of layout items; items sit at their Location relative to the group, or in table cells.</summary>
-    public class LayoutControlGroup : BaseLayoutItem
+    public partial class LayoutControlGroup : BaseLayoutItem
     {
         public LayoutControlGroup() { Items = new LayoutGroupItemCollection(this); }
         internal LayoutControl OwnerControl;
@@ -179,7 +179,7 @@ namespace DevExpress.XtraLayout
             return (int)start;
         }
     }
-    public class TabbedControlGroup : LayoutControlGroup
+    public partial class TabbedControlGroup : LayoutControlGroup
     {
         public List<LayoutControlGroup> TabPages { get; } = new ListEx<LayoutControlGroup>();
         public LayoutControlGroup SelectedTabPage { get; set; }
@@ -187,10 +187,10 @@ namespace DevExpress.XtraLayout
         public LayoutControlGroup AddTabPage(string text) { var g = new LayoutControlGroup { Text = text }; TabPages.Add(g); g.Parent = this; return g; }
         internal override void Place(LayoutControl host, Rectangle r) { foreach (var p in TabPages) { p.Parent = this; p.Place(host, p == (SelectedTabPage ?? TabPages.FirstOrDefault()) ? new Rectangle(r.X, r.Y + 22, r.Width, r.Height - 22) : Rectangle.Empty); } }
     }
-    public class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } public bool ShowPropertyGrid { get; set; } }
-    public class LayoutControlOptionsView { public bool UseDefaultDragAndDropRendering { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool AllowItemSkinning { get; set; } public bool DrawItemBorders { get; set; } }
+    public partial class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } public bool ShowPropertyGrid { get; set; } }
+    public partial class LayoutControlOptionsView { public bool UseDefaultDragAndDropRendering { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } public bool AllowItemSkinning { get; set; } public bool DrawItemBorders { get; set; } }
     /// <summary>A layout: each item's control placed at the item's bounds, with its caption beside it.</summary>
-    public class LayoutControl : Panel, ISupportInitialize
+    public partial class LayoutControl : Panel, ISupportInitialize
     {
         LayoutControlGroup root;
         int init;
@@ -222,18 +222,18 @@ namespace DevExpress.XtraLayout
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Arrange(); }
     }
 }
-namespace DevExpress.XtraLayout.Helpers { public class FlowLayoutHelper { } }
-namespace DevExpress.XtraDataLayout { public class DataLayoutControl : XtraLayout.LayoutControl { public object DataSource { get; set; } public void RetrieveFields() { } } }
+namespace DevExpress.XtraLayout.Helpers { public partial class FlowLayoutHelper { } }
+namespace DevExpress.XtraDataLayout { public partial class DataLayoutControl : XtraLayout.LayoutControl { public object DataSource { get; set; } public void RetrieveFields() { } } }
 
 namespace DevExpress.Utils.Layout
 {
     public enum TablePanelEntityStyle { Absolute, Relative, AutoSize }
-    public class TablePanelColumn { public TablePanelColumn() { } public TablePanelColumn(TablePanelEntityStyle style, float width) { Style = style; Width = width; } public TablePanelEntityStyle Style { get; set; } public float Width { get; set; } public bool Visible { get; set; } = true; }
-    public class TablePanelRow { public TablePanelRow() { } public TablePanelRow(TablePanelEntityStyle style, float height) { Style = style; Height = height; } public TablePanelEntityStyle Style { get; set; } public float Height { get; set; } public bool Visible { get; set; } = true; }
-    public class TablePanelColumns : List<TablePanelColumn> { public void AddRange(TablePanelColumn[] c) => base.AddRange(c); }
-    public class TablePanelRows : List<TablePanelRow> { public void AddRange(TablePanelRow[] r) => base.AddRange(r); }
+    public partial class TablePanelColumn { public TablePanelColumn() { } public TablePanelColumn(TablePanelEntityStyle style, float width) { Style = style; Width = width; } public TablePanelEntityStyle Style { get; set; } public float Width { get; set; } public bool Visible { get; set; } = true; }
+    public partial class TablePanelRow { public TablePanelRow() { } public TablePanelRow(TablePanelEntityStyle style, float height) { Style = style; Height = height; } public TablePanelEntityStyle Style { get; set; } public float Height { get; set; } public bool Visible { get; set; } = true; }
+    public partial class TablePanelColumns : List<TablePanelColumn> { public void AddRange(TablePanelColumn[] c) => base.AddRange(c); }
+    public partial class TablePanelRows : List<TablePanelRow> { public void AddRange(TablePanelRow[] r) => base.AddRange(r); }
     /// <summary>A table of cells on TableLayoutPanel; columns and rows taken from the definitions when laid out.</summary>
-    public class TablePanel : TableLayoutPanel, ISupportInitialize
+    public partial class TablePanel : TableLayoutPanel, ISupportInitialize
     {
         public new TablePanelColumns Columns { get; } = new TablePanelColumns();
         public new TablePanelRows Rows { get; } = new TablePanelRows();
@@ -251,14 +251,14 @@ namespace DevExpress.Utils.Layout
         public new void SetRow(Control c, int row) => base.SetRow(c, row);
         public void SetCell(Control c, int row, int col) { base.SetRow(c, row); base.SetColumn(c, col); }
     }
-    public class StackPanel : FlowLayoutPanel { public StackPanelDirection LayoutDirection { get; set; } }
+    public partial class StackPanel : FlowLayoutPanel { public StackPanelDirection LayoutDirection { get; set; } }
     public enum StackPanelDirection { LeftToRight, RightToLeft, TopDown, BottomUp }
 }
 
 namespace DevExpress.XtraWaitForm
 {
     /// <summary>A wait indicator: a marquee bar with a caption and description.</summary>
-    public class ProgressPanel : Panel
+    public partial class ProgressPanel : Panel
     {
         readonly Label caption = new Label { Dock = DockStyle.Top, Height = 18, Font = new Font(Control.DefaultFont, FontStyle.Bold) };
         readonly Label description = new Label { Dock = DockStyle.Top, Height = 18 };
@@ -278,7 +278,7 @@ namespace DevExpress.XtraWaitForm
     }
     public enum WaitAnimationType { Default, Ring, Bar, Line }
     /// <summary>A wait form; SetCaption/SetDescription update it, ProcessCommand takes commands.</summary>
-    public class WaitForm : XtraEditors.XtraForm
+    public partial class WaitForm : XtraEditors.XtraForm
     {
         public WaitForm() { FormBorderStyle = FormBorderStyle.None; StartPosition = FormStartPosition.CenterParent; ShowInTaskbar = false; Size = new Size(260, 80); }
         public virtual void SetCaption(string caption) { foreach (var p in Controls.OfType<ProgressPanel>()) p.Caption = caption; }
@@ -292,13 +292,13 @@ namespace DevExpress.XtraSplashScreen
 {
     public enum SplashFormStartPosition { Default, Manual }
     public enum ParentFormState { Locked, Unlocked }
-    public class SplashScreen : XtraEditors.XtraForm { public SplashScreen() { FormBorderStyle = FormBorderStyle.None; StartPosition = FormStartPosition.CenterScreen; } public virtual void ProcessCommand(Enum cmd, object arg) { } }
-    public class DefaultWaitForm : XtraWaitForm.WaitForm { public DefaultWaitForm() { Controls.Add(new XtraWaitForm.ProgressPanel { Dock = DockStyle.Fill, Caption = "Please Wait", Description = "Loading ..." }); } }
-    public class OverlayWindowOptions { public Color BackColor { get; set; } public double Opacity { get; set; } public bool FadeIn { get; set; } public bool FadeOut { get; set; } }
-    public interface IOverlaySplashScreenHandle : IDisposable { void Close(); }
-    public class SplashScreenInfo { public Type Type { get; set; } public string TypeName => Type?.FullName; }
+    public partial class SplashScreen : XtraEditors.XtraForm { public SplashScreen() { FormBorderStyle = FormBorderStyle.None; StartPosition = FormStartPosition.CenterScreen; } public virtual void ProcessCommand(Enum cmd, object arg) { } }
+    public partial class DefaultWaitForm : XtraWaitForm.WaitForm { public DefaultWaitForm() { Controls.Add(new XtraWaitForm.ProgressPanel { Dock = DockStyle.Fill, Caption = "Please Wait", Description = "Loading ..." }); } }
+    public partial class OverlayWindowOptions { public Color BackColor { get; set; } public double Opacity { get; set; } public bool FadeIn { get; set; } public bool FadeOut { get; set; } }
+    public partial interface IOverlaySplashScreenHandle : IDisposable { void Close(); }
+    public partial class SplashScreenInfo { public Type Type { get; set; } public string TypeName => Type?.FullName; }
     /// <summary>Shows splash and wait forms (on the calling thread, as plain non-modal forms).</summary>
-    public class SplashScreenManager : Component
+    public partial class SplashScreenManager : Component
     {
         static SplashScreenManager defaultManager;
         readonly Control parent;

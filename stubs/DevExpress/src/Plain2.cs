@@ -21,27 +21,27 @@ namespace DevExpress.XtraCharts
     public enum SeriesSelectionMode { Series, Point, Argument }
     public enum ElementSelectionMode { None, Single, Multiple, Extended }
     public enum ViewType { Bar, Line, Pie, Point, ScatterLine, Area, StackedBar, SideBySideBar = Bar }
-    public class FillOptionsBase { }
-    public class RectangleGradientFillOptions : FillOptionsBase { public RectangleGradientMode GradientMode { get; set; } public Color Color2 { get; set; } }
-    public class FillStyle { public FillMode FillMode { get; set; } public FillOptionsBase Options { get; set; } }
-    public class ChartElement { public object Tag { get; set; } }
-    public class Title : ChartElement { public string Text { get; set; } public bool Visible { get; set; } = true; public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } }
-    public class ChartTitle : Title { }
-    public class ChartTitleCollection : List<ChartTitle> { public void AddRange(ChartTitle[] t) => base.AddRange(t); }
-    public class SeriesPoint : ChartElement { public SeriesPoint() { } public SeriesPoint(object argument, params double[] values) { Argument = argument; Values = values; } public SeriesPoint(object argument, params object[] values) { Argument = argument; Values = values.Select(Convert.ToDouble).ToArray(); } public object Argument { get; set; } public double[] Values { get; set; } = new double[0]; public Color Color { get; set; } public double NumericalArgument => Convert.ToDouble(Argument); }
-    public class SeriesPointCollection : List<SeriesPoint> { public void AddRange(SeriesPoint[] p) => base.AddRange(p); public void AddPoint(object arg, double v) => Add(new SeriesPoint(arg, v)); public void BeginUpdate() { } public void EndUpdate() { } }
-    public class SeriesViewBase { public Color Color { get; set; } public FillStyle FillStyle { get; } = new FillStyle(); }
-    public class BarSeriesView : SeriesViewBase { public double BarWidth { get; set; } }
-    public class SideBySideBarSeriesView : BarSeriesView { }
-    public class LineSeriesView : SeriesViewBase { public DefaultBoolean MarkerVisibility { get; set; } }
-    public class ScatterLineSeriesView : LineSeriesView { }
-    public class PointSeriesView : SeriesViewBase { }
-    public class SeriesLabelBase { public bool Visible { get; set; } public string TextPattern { get; set; } public DefaultBoolean LineVisibility { get; set; } }
-    public class SideBySideBarSeriesLabel : SeriesLabelBase { public BarSeriesLabelPosition Position { get; set; } }
+    public partial class FillOptionsBase { }
+    public partial class RectangleGradientFillOptions : FillOptionsBase { public RectangleGradientMode GradientMode { get; set; } public Color Color2 { get; set; } }
+    public partial class FillStyle { public FillMode FillMode { get; set; } public FillOptionsBase Options { get; set; } }
+    public partial class ChartElement { public object Tag { get; set; } }
+    public partial class Title : ChartElement { public string Text { get; set; } public bool Visible { get; set; } = true; public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } }
+    public partial class ChartTitle : Title { }
+    public partial class ChartTitleCollection : List<ChartTitle> { public void AddRange(ChartTitle[] t) => base.AddRange(t); }
+    public partial class SeriesPoint : ChartElement { public SeriesPoint() { } public SeriesPoint(object argument, params double[] values) { Argument = argument; Values = values; } public SeriesPoint(object argument, params object[] values) { Argument = argument; Values = values.Select(Convert.ToDouble).ToArray(); } public object Argument { get; set; } public double[] Values { get; set; } = new double[0]; public Color Color { get; set; } public double NumericalArgument => Convert.ToDouble(Argument); }
+    public partial class SeriesPointCollection : List<SeriesPoint> { public void AddRange(SeriesPoint[] p) => base.AddRange(p); public void AddPoint(object arg, double v) => Add(new SeriesPoint(arg, v)); public void BeginUpdate() { } public void EndUpdate() { } }
+    public partial class SeriesViewBase { public Color Color { get; set; } public FillStyle FillStyle { get; } = new FillStyle(); }
+    public partial class BarSeriesView : SeriesViewBase { public double BarWidth { get; set; } }
+    public partial class SideBySideBarSeriesView : BarSeriesView { }
+    public partial class LineSeriesView : SeriesViewBase { public DefaultBoolean MarkerVisibility { get; set; } }
+    public partial class ScatterLineSeriesView : LineSeriesView { }
+    public partial class PointSeriesView : SeriesViewBase { }
+    public partial class SeriesLabelBase { public bool Visible { get; set; } public string TextPattern { get; set; } public DefaultBoolean LineVisibility { get; set; } }
+    public partial class SideBySideBarSeriesLabel : SeriesLabelBase { public BarSeriesLabelPosition Position { get; set; } }
     public enum BarSeriesLabelPosition { Auto, Top, Center, TopInside, BottomInside }
-    public class PointSeriesLabel : SeriesLabelBase { }
+    public partial class PointSeriesLabel : SeriesLabelBase { }
     /// <summary>A series of points.</summary>
-    public class Series : ChartElement
+    public partial class Series : ChartElement
     {
         public Series() { }
         public Series(string name, ViewType type) { Name = name; }
@@ -62,21 +62,21 @@ namespace DevExpress.XtraCharts
         public string LegendTextPattern { get; set; }
         public string ToolTipPointPattern { get; set; }
     }
-    public class ValueDataMemberCollection : List<string> { public void AddRange(string[] s) => base.AddRange(s); }
-    public class SeriesCollection : List<Series> { public void AddRange(Series[] s) => base.AddRange(s); public Series this[string name] => this.FirstOrDefault(s => s.Name == name); }
-    public class AxisTitle : Title { }
-    public class AxisBase { public AxisTitle Title { get; } = new AxisTitle(); public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public string VisibleInPanesSerializable { get; set; } public AxisRange Range => WholeRange; public AxisRange WholeRange { get; } = new AxisRange(); public AxisRange VisualRange { get; } = new AxisRange(); public AxisLabel Label { get; } = new AxisLabel(); public GridLines GridLines { get; } = new GridLines(); }
-    public class AxisRange { public object MinValue { get; set; } public object MaxValue { get; set; } public bool Auto { get; set; } = true; public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; } public bool AlwaysShowZeroLevel { get; set; } }
-    public class AxisLabel { public string TextPattern { get; set; } public int Angle { get; set; } public bool Visible { get; set; } = true; }
-    public class GridLines { public bool Visible { get; set; } }
-    public class AxisX : AxisBase { }
-    public class AxisY : AxisBase { }
-    public class Diagram { }
-    public class XYDiagram : Diagram { public AxisX AxisX { get; } = new AxisX(); public AxisY AxisY { get; } = new AxisY(); public bool Rotated { get; set; } public bool EnableAxisXScrolling { get; set; } public bool EnableAxisXZooming { get; set; } public bool EnableAxisYScrolling { get; set; } public bool EnableAxisYZooming { get; set; } }
-    public class Legend { public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public string Name { get; set; } public int BorderWidth { get; set; } = 1; public Color BorderColor { get; set; } }
-    public class ChartHitInfo { public Series Series { get; set; } public SeriesPoint SeriesPoint { get; set; } public bool InSeries => Series != null; public bool InSeriesPoint => SeriesPoint != null; public bool InChartTitle { get; set; } }
+    public partial class ValueDataMemberCollection : List<string> { public void AddRange(string[] s) => base.AddRange(s); }
+    public partial class SeriesCollection : List<Series> { public void AddRange(Series[] s) => base.AddRange(s); public Series this[string name] => this.FirstOrDefault(s => s.Name == name); }
+    public partial class AxisTitle : Title { }
+    public partial class AxisBase { public AxisTitle Title { get; } = new AxisTitle(); public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public string VisibleInPanesSerializable { get; set; } public AxisRange Range => WholeRange; public AxisRange WholeRange { get; } = new AxisRange(); public AxisRange VisualRange { get; } = new AxisRange(); public AxisLabel Label { get; } = new AxisLabel(); public GridLines GridLines { get; } = new GridLines(); }
+    public partial class AxisRange { public object MinValue { get; set; } public object MaxValue { get; set; } public bool Auto { get; set; } = true; public void SetMinMaxValues(object min, object max) { MinValue = min; MaxValue = max; Auto = false; } public bool AlwaysShowZeroLevel { get; set; } }
+    public partial class AxisLabel { public string TextPattern { get; set; } public int Angle { get; set; } public bool Visible { get; set; } = true; }
+    public partial class GridLines { public bool Visible { get; set; } }
+    public partial class AxisX : AxisBase { }
+    public partial class AxisY : AxisBase { }
+    public partial class Diagram { }
+    public partial class XYDiagram : Diagram { public AxisX AxisX { get; } = new AxisX(); public AxisY AxisY { get; } = new AxisY(); public bool Rotated { get; set; } public bool EnableAxisXScrolling { get; set; } public bool EnableAxisXZooming { get; set; } public bool EnableAxisYScrolling { get; set; } public bool EnableAxisYZooming { get; set; } }
+    public partial class Legend { public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public string Name { get; set; } public int BorderWidth { get; set; } = 1; public Color BorderColor { get; set; } }
+    public partial class ChartHitInfo { public Series Series { get; set; } public SeriesPoint SeriesPoint { get; set; } public bool InSeries => Series != null; public bool InSeriesPoint => SeriesPoint != null; public bool InChartTitle { get; set; } }
     /// <summary>A chart (plain: keeps its series and titles; drawn as an empty panel).</summary>
-    public class ChartControl : Control, ISupportInitialize
+    public partial class ChartControl : Control, ISupportInitialize
     {
         public ChartControl() { BackColor = SystemColors.Window; }
         public SeriesCollection Series { get; } = new SeriesCollection();
@@ -115,11 +115,11 @@ namespace DevExpress.XtraCharts
         public List<object> SelectedItems { get; } = new List<object>();
         public Printing.ChartOptionsPrint OptionsPrint { get; } = new Printing.ChartOptionsPrint();
     }
-    public class SeriesTemplate : Series { }
-    public class ChartBreadcrumbs { public DefaultBoolean Visibility { get; set; } }
+    public partial class SeriesTemplate : Series { }
+    public partial class ChartBreadcrumbs { public DefaultBoolean Visibility { get; set; } }
 }
-namespace DevExpress.XtraCharts.Printing { public enum PrintImageFormat { Bitmap, Metafile, Png } public class ChartOptionsPrint { public PrintImageFormat ImageFormat { get; set; } public object SizeMode { get; set; } } }
-namespace DevExpress.XtraCharts.Wizard { public class ChartWizard { public ChartWizard(XtraCharts.ChartControl c) { } public void ShowDialog() { } } }
+namespace DevExpress.XtraCharts.Printing { public enum PrintImageFormat { Bitmap, Metafile, Png } public partial class ChartOptionsPrint { public PrintImageFormat ImageFormat { get; set; } public object SizeMode { get; set; } } }
+namespace DevExpress.XtraCharts.Wizard { public partial class ChartWizard { public ChartWizard(XtraCharts.ChartControl c) { } public void ShowDialog() { } } }
 
 namespace DevExpress.XtraRichEdit
 {
@@ -130,15 +130,15 @@ namespace DevExpress.XtraRichEdit
     public enum RichEditScrollbarVisibility { Auto, Visible, Hidden }
     public enum RichEditPageHorizontalAlignment { Left, Center, Right }
     public enum DocumentFormat { Undefined, PlainText, Rtf, Html, OpenXml, Mht, WordML, OpenDocument, Doc }
-    public class RichEditViews { public SimpleView SimpleView { get; } = new SimpleView(); public DraftView DraftView { get; } = new DraftView(); public PrintLayoutView PrintLayoutView { get; } = new PrintLayoutView(); }
-    public class RichEditView { public Padding Padding { get; set; } public Color BackColor { get; set; } public bool AllowDisplayLineNumbers { get; set; } public RichEditPageHorizontalAlignment PageHorizontalAlignment { get; set; } public bool WordWrap { get; set; } = true; }
-    public class SimpleView : RichEditView { }
-    public class DraftView : RichEditView { }
-    public class PrintLayoutView : RichEditView { }
-    public class VerticalRulerOptions { public RichEditRulerVisibility Visibility { get; set; } }
-    public class HorizontalRulerOptions { public RichEditRulerVisibility Visibility { get; set; } public bool ShowLeftIndent { get; set; } = true; public bool ShowRightIndent { get; set; } = true; public bool ShowTabs { get; set; } = true; }
-    public class ScrollbarOptions { public RichEditScrollbarVisibility Visibility { get; set; } }
-    public class RichEditControlOptions
+    public partial class RichEditViews { public SimpleView SimpleView { get; } = new SimpleView(); public DraftView DraftView { get; } = new DraftView(); public PrintLayoutView PrintLayoutView { get; } = new PrintLayoutView(); }
+    public partial class RichEditView { public Padding Padding { get; set; } public Color BackColor { get; set; } public bool AllowDisplayLineNumbers { get; set; } public RichEditPageHorizontalAlignment PageHorizontalAlignment { get; set; } public bool WordWrap { get; set; } = true; }
+    public partial class SimpleView : RichEditView { }
+    public partial class DraftView : RichEditView { }
+    public partial class PrintLayoutView : RichEditView { }
+    public partial class VerticalRulerOptions { public RichEditRulerVisibility Visibility { get; set; } }
+    public partial class HorizontalRulerOptions { public RichEditRulerVisibility Visibility { get; set; } public bool ShowLeftIndent { get; set; } = true; public bool ShowRightIndent { get; set; } = true; public bool ShowTabs { get; set; } = true; }
+    public partial class ScrollbarOptions { public RichEditScrollbarVisibility Visibility { get; set; } }
+    public partial class RichEditControlOptions
     {
         public VerticalRulerOptions VerticalRuler { get; } = new VerticalRulerOptions();
         public HorizontalRulerOptions HorizontalRuler { get; } = new HorizontalRulerOptions();
@@ -151,12 +151,12 @@ namespace DevExpress.XtraRichEdit
         public MailMergeOptions MailMerge { get; } = new MailMergeOptions();
         public object Hyperlinks { get; } = new object();
     }
-    public class DocumentSaveOptions { public DocumentFormat CurrentFormat { get; set; } public string CurrentFileName { get; set; } }
-    public class FieldOptions { public bool UseCurrentCultureDateTimeFormat { get; set; } = true; }
-    public class MailMergeOptions { public bool KeepLastParagraph { get; set; } }
-    public class DocumentCapabilitiesOptions { public DocumentCapability Hyperlinks { get; set; } public DocumentCapability Tables { get; set; } public DocumentCapability InlinePictures { get; set; } public DocumentCapability FloatingObjects { get; set; } public DocumentCapability Comments { get; set; } public DocumentCapability Bookmarks { get; set; } public DocumentCapability Undo { get; set; } }
+    public partial class DocumentSaveOptions { public DocumentFormat CurrentFormat { get; set; } public string CurrentFileName { get; set; } }
+    public partial class FieldOptions { public bool UseCurrentCultureDateTimeFormat { get; set; } = true; }
+    public partial class MailMergeOptions { public bool KeepLastParagraph { get; set; } }
+    public partial class DocumentCapabilitiesOptions { public DocumentCapability Hyperlinks { get; set; } public DocumentCapability Tables { get; set; } public DocumentCapability InlinePictures { get; set; } public DocumentCapability FloatingObjects { get; set; } public DocumentCapability Comments { get; set; } public DocumentCapability Bookmarks { get; set; } public DocumentCapability Undo { get; set; } }
     /// <summary>A rich text editor on RichTextBox; loads and saves .rtf and plain text.</summary>
-    public class RichEditControl : UserControl, ISupportInitialize
+    public partial class RichEditControl : UserControl, ISupportInitialize
     {
         internal readonly RichTextBox Box = new RichTextBox { Dock = DockStyle.Fill, BorderStyle = System.Windows.Forms.BorderStyle.None, DetectUrls = true };
         public RichEditControl() { Controls.Add(Box); Document = new API.Native.Document(this); Box.TextChanged += (s, e) => { ContentChanged?.Invoke(this, EventArgs.Empty); }; Box.LinkClicked += (s, e) => { var a = new HyperlinkClickEventArgs { Text = e.LinkText }; HyperlinkClick?.Invoke(this, a); if (!a.Handled) try { System.Diagnostics.Process.Start(e.LinkText); } catch (Exception) { } }; }
@@ -192,24 +192,24 @@ namespace DevExpress.XtraRichEdit
         public void Print() { }
         public void ScrollToCaret() => Box.ScrollToCaret();
     }
-    public class HyperlinkClickEventArgs : EventArgs { public string Text { get; set; } public bool Handled { get; set; } public Keys ModifierKeys { get; set; } }
+    public partial class HyperlinkClickEventArgs : EventArgs { public string Text { get; set; } public bool Handled { get; set; } public Keys ModifierKeys { get; set; } }
     public delegate void HyperlinkClickEventHandler(object sender, HyperlinkClickEventArgs e);
-    public class PopupMenuShowingEventArgs : EventArgs { public Utils.Menu.DXPopupMenu Menu { get; set; } }
+    public partial class PopupMenuShowingEventArgs : EventArgs { public Utils.Menu.DXPopupMenu Menu { get; set; } }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
-    public class RichEditDocumentServer : IDisposable { readonly RichEditControl c = new RichEditControl(); public API.Native.Document Document => c.Document; public string RtfText { get => c.RtfText; set => c.RtfText = value; } public string Text { get => c.Text; set => c.Text = value; } public void LoadDocument(string p) => c.LoadDocument(p); public void SaveDocument(string p, DocumentFormat f) => c.SaveDocument(p, f); public void Dispose() => c.Dispose(); }
+    public partial class RichEditDocumentServer : IDisposable { readonly RichEditControl c = new RichEditControl(); public API.Native.Document Document => c.Document; public string RtfText { get => c.RtfText; set => c.RtfText = value; } public string Text { get => c.Text; set => c.Text = value; } public void LoadDocument(string p) => c.LoadDocument(p); public void SaveDocument(string p, DocumentFormat f) => c.SaveDocument(p, f); public void Dispose() => c.Dispose(); }
 }
 namespace DevExpress.XtraRichEdit.API.Native
 {
-    public class DocumentPosition { public DocumentPosition(int p) { ToInt = p; } public int ToInt { get; } public override string ToString() => ToInt.ToString(); }
-    public class DocumentRange { public DocumentRange(int s, int l) { Start = new DocumentPosition(s); End = new DocumentPosition(s + l); Length = l; } public DocumentPosition Start { get; } public DocumentPosition End { get; } public int Length { get; } }
-    public class CharacterProperties { public string FontName { get; set; } public float? FontSize { get; set; } public bool? Bold { get; set; } public bool? Italic { get; set; } public Color? ForeColor { get; set; } public Color? BackColor { get; set; } }
-    public class ParagraphProperties { public ParagraphAlignment? Alignment { get; set; } }
+    public partial class DocumentPosition { public DocumentPosition(int p) { ToInt = p; } public int ToInt { get; } public override string ToString() => ToInt.ToString(); }
+    public partial class DocumentRange { public DocumentRange(int s, int l) { Start = new DocumentPosition(s); End = new DocumentPosition(s + l); Length = l; } public DocumentPosition Start { get; } public DocumentPosition End { get; } public int Length { get; } }
+    public partial class CharacterProperties { public string FontName { get; set; } public float? FontSize { get; set; } public bool? Bold { get; set; } public bool? Italic { get; set; } public Color? ForeColor { get; set; } public Color? BackColor { get; set; } }
+    public partial class ParagraphProperties { public ParagraphAlignment? Alignment { get; set; } }
     public enum ParagraphAlignment { Left, Right, Center, Justify }
-    public class Section { public SectionPage Page { get; } = new SectionPage(); public SectionMargins Margins { get; } = new SectionMargins(); }
-    public class SectionPage { public global::DevExpress.Drawing.Printing.DXPaperKind PaperKind { get; set; } public bool Landscape { get; set; } public float Width { get; set; } public float Height { get; set; } }
-    public class SectionMargins { public float Left { get; set; } public float Right { get; set; } public float Top { get; set; } public float Bottom { get; set; } }
+    public partial class Section { public SectionPage Page { get; } = new SectionPage(); public SectionMargins Margins { get; } = new SectionMargins(); }
+    public partial class SectionPage { public global::DevExpress.Drawing.Printing.DXPaperKind PaperKind { get; set; } public bool Landscape { get; set; } public float Width { get; set; } public float Height { get; set; } }
+    public partial class SectionMargins { public float Left { get; set; } public float Right { get; set; } public float Top { get; set; } public float Bottom { get; set; } }
     /// <summary>The document of a rich text control: its text and the plain edits the callers make.</summary>
-    public class Document
+    public partial class Document
     {
         readonly RichEditControl owner;
         internal Document(RichEditControl o) { owner = o; }
@@ -241,10 +241,10 @@ namespace DevExpress.XtraRichEdit.API.Native
 }
 namespace DevExpress.XtraRichEdit.Forms.Design
 {
-    public class RepositoryItemBorderLineStyle : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } }
-    public class RepositoryItemBorderLineWeight : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } }
-    public class RepositoryItemFloatingObjectOutlineWeight : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } }
+    public partial class RepositoryItemBorderLineStyle : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } }
+    public partial class RepositoryItemBorderLineWeight : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } }
+    public partial class RepositoryItemFloatingObjectOutlineWeight : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } }
 }
-namespace DevExpress.XtraRichEdit.Design { public class RepositoryItemRichEditFontSizeEdit : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } } public class RepositoryItemRichEditStyleEdit : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } } }
-namespace DevExpress.XtraSpreadsheet.Design { public class RepositoryItemSpreadsheetFontSizeEdit : XtraEditors.Repository.RepositoryItemComboBox { public SpreadsheetControl Control { get; set; } } }
-namespace DevExpress.Office { public enum DocumentUnit { Document, Inch, Millimeter, Centimeter, Point } public interface ISimpleCollection<T> : IEnumerable<T> { int Count { get; } T this[int index] { get; } } }
+namespace DevExpress.XtraRichEdit.Design { public partial class RepositoryItemRichEditFontSizeEdit : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } } public partial class RepositoryItemRichEditStyleEdit : XtraEditors.Repository.RepositoryItemComboBox { public RichEditControl Control { get; set; } } }
+namespace DevExpress.XtraSpreadsheet.Design { public partial class RepositoryItemSpreadsheetFontSizeEdit : XtraEditors.Repository.RepositoryItemComboBox { public SpreadsheetControl Control { get; set; } } }
+namespace DevExpress.Office { public enum DocumentUnit { Document, Inch, Millimeter, Centimeter, Point } public partial interface ISimpleCollection<T> : IEnumerable<T> { int Count { get; } T this[int index] { get; } } }

@@ -18,8 +18,8 @@ namespace DevExpress.XtraPivotGrid
     public enum PivotArea { RowArea, ColumnArea, FilterArea, DataArea }
     public enum PivotSummaryType { Count, Sum, Min, Max, Average, StdDev, StdDevp, Var, Varp, Custom }
     public enum PivotGroupInterval { Default, Date, DateDay, DateMonth, DateYear, Alphabetical, Numeric }
-    public class PivotGridOptionsBase { public bool ShowColumnGrandTotals { get; set; } = true; public bool ShowRowGrandTotals { get; set; } = true; public bool ShowColumnTotals { get; set; } = true; public bool ShowRowTotals { get; set; } = true; public bool ShowFilterHeaders { get; set; } = true; public bool ShowDataHeaders { get; set; } = true; public bool ShowColumnHeaders { get; set; } = true; public bool ShowRowHeaders { get; set; } = true; public bool AllowDrag { get; set; } = true; public bool AllowExpand { get; set; } = true; public bool AllowFilter { get; set; } = true; public bool AllowSort { get; set; } = true; public Customization.CustomizationFormStyle CustomizationFormStyle { get; set; } public bool MultiSelect { get; set; } public bool ProvideDataByColumns { get; set; } public bool ProvideColumnGrandTotals { get; set; } public bool ProvideRowGrandTotals { get; set; } public int MaxAllowedSeriesCount { get; set; } public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } public bool StoreDataSettings { get; set; } public bool StoreVisualOptions { get; set; } public bool StoreLayoutOptions { get; set; } public bool ApplyBestFitOnFieldDragging { get; set; } public bool CopyToClipboardWithFieldValues { get; set; } public bool CellSelection { get; set; } = true; public bool ShowFieldHints { get; set; } public bool DrawFocusedCellRect { get; set; } public bool EnableHeaderMenu { get; set; } = true; public bool EnableFieldValueMenu { get; set; } = true; public bool EnableFormatRulesMenu { get; set; } public bool ShowHiddenItemsInCustomizationForm { get; set; } public bool AddNewGroups { get; set; } public bool AllowFilterInCustomizationForm { get; set; } public bool AllowSortInCustomizationForm { get; set; } public DefaultBoolean AutoExpandGroups { get; set; } public bool AutoTransposeChart { get; set; } public bool CaseSensitive { get; set; } public XtraGrid.Views.Base.OptionsColumnLayout Columns { get; } = new XtraGrid.Views.Base.OptionsColumnLayout(); public bool EnableAppearanceFocusedCell { get; set; } public int FilterSeparatorBarPadding { get; set; } public string LayoutVersion { get; set; } public DefaultBoolean PrintFilterHeaders { get; set; } public bool ProvideColumnTotals { get; set; } public bool ProvideDataFieldsOnSeries { get; set; } public bool ProvideRowCustomTotals { get; set; } public bool ProvideRowTotals { get; set; } public bool StoreFormatRules { get; set; } public bool UseAsyncMode { get; set; } }
-    public class PivotGridField : Component
+    public partial class PivotGridOptionsBase { public bool ShowColumnGrandTotals { get; set; } = true; public bool ShowRowGrandTotals { get; set; } = true; public bool ShowColumnTotals { get; set; } = true; public bool ShowRowTotals { get; set; } = true; public bool ShowFilterHeaders { get; set; } = true; public bool ShowDataHeaders { get; set; } = true; public bool ShowColumnHeaders { get; set; } = true; public bool ShowRowHeaders { get; set; } = true; public bool AllowDrag { get; set; } = true; public bool AllowExpand { get; set; } = true; public bool AllowFilter { get; set; } = true; public bool AllowSort { get; set; } = true; public Customization.CustomizationFormStyle CustomizationFormStyle { get; set; } public bool MultiSelect { get; set; } public bool ProvideDataByColumns { get; set; } public bool ProvideColumnGrandTotals { get; set; } public bool ProvideRowGrandTotals { get; set; } public int MaxAllowedSeriesCount { get; set; } public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } public bool StoreDataSettings { get; set; } public bool StoreVisualOptions { get; set; } public bool StoreLayoutOptions { get; set; } public bool ApplyBestFitOnFieldDragging { get; set; } public bool CopyToClipboardWithFieldValues { get; set; } public bool CellSelection { get; set; } = true; public bool ShowFieldHints { get; set; } public bool DrawFocusedCellRect { get; set; } public bool EnableHeaderMenu { get; set; } = true; public bool EnableFieldValueMenu { get; set; } = true; public bool EnableFormatRulesMenu { get; set; } public bool ShowHiddenItemsInCustomizationForm { get; set; } public bool AddNewGroups { get; set; } public bool AllowFilterInCustomizationForm { get; set; } public bool AllowSortInCustomizationForm { get; set; } public DefaultBoolean AutoExpandGroups { get; set; } public bool AutoTransposeChart { get; set; } public bool CaseSensitive { get; set; } public XtraGrid.Views.Base.OptionsColumnLayout Columns { get; } = new XtraGrid.Views.Base.OptionsColumnLayout(); public bool EnableAppearanceFocusedCell { get; set; } public int FilterSeparatorBarPadding { get; set; } public string LayoutVersion { get; set; } public DefaultBoolean PrintFilterHeaders { get; set; } public bool ProvideColumnTotals { get; set; } public bool ProvideDataFieldsOnSeries { get; set; } public bool ProvideRowCustomTotals { get; set; } public bool ProvideRowTotals { get; set; } public bool StoreFormatRules { get; set; } public bool UseAsyncMode { get; set; } }
+    public partial class PivotGridField : Component
     {
         public PivotGridField() { }
         public PivotGridField(string fieldName, PivotArea area) { FieldName = fieldName; Area = area; Caption = fieldName; }
@@ -45,22 +45,22 @@ namespace DevExpress.XtraPivotGrid
         public global::DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
         public object FilterValues { get; } = new object();
     }
-    public class PivotGridFieldCollection : List<PivotGridField> { public void AddRange(PivotGridField[] f) => base.AddRange(f); public PivotGridField Add(string fieldName, PivotArea area) { var f = new PivotGridField(fieldName, area); Add(f); return f; } public PivotGridField this[string name] => this.FirstOrDefault(f => f.FieldName == name || f.Name == name); public PivotGridField GetFieldByName(string name) => this[name]; }
-    public class PivotDrillDownDataRow { public PivotDrillDownDataRow(object row) { Row = row; } readonly object Row; public object this[string field] => XtraGrid.Views.Base.ColumnView.FieldValue(Row, field, out var v) ? v : null; public object this[int i] => null; public int ListSourceRowIndex { get; set; } }
-    public class PivotDrillDownDataSource : IEnumerable<PivotDrillDownDataRow> { readonly List<PivotDrillDownDataRow> rows; public PivotDrillDownDataSource(IEnumerable<object> rows) { this.rows = rows.Select(r => new PivotDrillDownDataRow(r)).ToList(); } public int RowCount => rows.Count; public PivotDrillDownDataRow this[int i] => rows[i]; public IEnumerator<PivotDrillDownDataRow> GetEnumerator() => rows.GetEnumerator(); IEnumerator IEnumerable.GetEnumerator() => GetEnumerator(); }
-    public class PivotCellEventArgs : EventArgs { public PivotGridField DataField { get; set; } public PivotGridField ColumnField { get; set; } public PivotGridField RowField { get; set; } public object Value { get; set; } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public PivotDrillDownDataSource CreateDrillDownDataSource() => new PivotDrillDownDataSource(new object[0]); }
+    public partial class PivotGridFieldCollection : List<PivotGridField> { public void AddRange(PivotGridField[] f) => base.AddRange(f); public PivotGridField Add(string fieldName, PivotArea area) { var f = new PivotGridField(fieldName, area); Add(f); return f; } public PivotGridField this[string name] => this.FirstOrDefault(f => f.FieldName == name || f.Name == name); public PivotGridField GetFieldByName(string name) => this[name]; }
+    public partial class PivotDrillDownDataRow { public PivotDrillDownDataRow(object row) { Row = row; } readonly object Row; public object this[string field] => XtraGrid.Views.Base.ColumnView.FieldValue(Row, field, out var v) ? v : null; public object this[int i] => null; public int ListSourceRowIndex { get; set; } }
+    public partial class PivotDrillDownDataSource : IEnumerable<PivotDrillDownDataRow> { readonly List<PivotDrillDownDataRow> rows; public PivotDrillDownDataSource(IEnumerable<object> rows) { this.rows = rows.Select(r => new PivotDrillDownDataRow(r)).ToList(); } public int RowCount => rows.Count; public PivotDrillDownDataRow this[int i] => rows[i]; public IEnumerator<PivotDrillDownDataRow> GetEnumerator() => rows.GetEnumerator(); IEnumerator IEnumerable.GetEnumerator() => GetEnumerator(); }
+    public partial class PivotCellEventArgs : EventArgs { public PivotGridField DataField { get; set; } public PivotGridField ColumnField { get; set; } public PivotGridField RowField { get; set; } public object Value { get; set; } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public PivotDrillDownDataSource CreateDrillDownDataSource() => new PivotDrillDownDataSource(new object[0]); }
     public delegate void PivotCellEventHandler(object sender, PivotCellEventArgs e);
-    public class CustomFieldDataEventArgs : EventArgs { public PivotGridField Field { get; set; } public int ListSourceRowIndex { get; set; } public object Value { get; set; } public object GetListSourceColumnValue(string f) => null; }
+    public partial class CustomFieldDataEventArgs : EventArgs { public PivotGridField Field { get; set; } public int ListSourceRowIndex { get; set; } public object Value { get; set; } public object GetListSourceColumnValue(string f) => null; }
     public delegate void CustomFieldDataEventHandler(object sender, CustomFieldDataEventArgs e);
-    public class CustomizationFormShowingEventArgs : EventArgs { public Form CustomizationForm { get; set; } public bool Handled { get; set; } public Control ParentControl { get; set; } public bool Cancel { get; set; } }
+    public partial class CustomizationFormShowingEventArgs : EventArgs { public Form CustomizationForm { get; set; } public bool Handled { get; set; } public Control ParentControl { get; set; } public bool Cancel { get; set; } }
     public delegate void CustomizationFormShowingEventHandler(object sender, CustomizationFormShowingEventArgs e);
-    public class PivotGridMenuEventArgs : EventArgs { public Utils.Menu.DXPopupMenu Menu { get; set; } public PivotGridField Field { get; set; } public PivotArea Area { get; set; } public bool Allow { get; set; } = true; public Point Point { get; set; } public PivotGridMenuType MenuType { get; set; } }
+    public partial class PivotGridMenuEventArgs : EventArgs { public Utils.Menu.DXPopupMenu Menu { get; set; } public PivotGridField Field { get; set; } public PivotArea Area { get; set; } public bool Allow { get; set; } = true; public Point Point { get; set; } public PivotGridMenuType MenuType { get; set; } }
     public enum PivotGridMenuType { Header, HeaderArea, FieldValue, Cell }
     public delegate void PivotGridMenuEventHandler(object sender, PivotGridMenuEventArgs e);
-    public class PivotGridCells { public int ColumnCount => 0; public int RowCount => 0; public Point FocusedCell { get; set; } public Rectangle Selection { get; set; } public PivotCellEventArgs GetCellInfo(int c, int r) => new PivotCellEventArgs { ColumnIndex = c, RowIndex = r }; public PivotGridMultiSelection MultiSelection { get; } = new PivotGridMultiSelection(); }
-    public class PivotGridMultiSelection { public List<Point> SelectedCells { get; } = new List<Point>(); }
+    public partial class PivotGridCells { public int ColumnCount => 0; public int RowCount => 0; public Point FocusedCell { get; set; } public Rectangle Selection { get; set; } public PivotCellEventArgs GetCellInfo(int c, int r) => new PivotCellEventArgs { ColumnIndex = c, RowIndex = r }; public PivotGridMultiSelection MultiSelection { get; } = new PivotGridMultiSelection(); }
+    public partial class PivotGridMultiSelection { public List<Point> SelectedCells { get; } = new List<Point>(); }
     /// <summary>A pivot grid (plain: keeps its fields and data source; shows the source rows in a DataGridView).</summary>
-    public class PivotGridControl : UserControl, ISupportInitialize
+    public partial class PivotGridControl : UserControl, ISupportInitialize
     {
         readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, BackgroundColor = SystemColors.Window };
         object ds;
@@ -117,12 +117,12 @@ namespace DevExpress.XtraPivotGrid.Customization { public enum CustomizationForm
 namespace DevExpress.Diagram.Core
 {
     public enum Direction { Right, Left, Up, Down }
-    public sealed class ConnectorType { ConnectorType(string n) { Name = n; } public string Name { get; } public override string ToString() => Name; public static readonly ConnectorType Straight = new ConnectorType("Straight"), RightAngle = new ConnectorType("RightAngle"), Curved = new ConnectorType("Curved"); }
-    public class ShapeDescription { public string Id { get; set; } public string Name { get; set; } }
-    public static class SDLDiagramShapes { public static readonly ShapeDescription Decision1 = new ShapeDescription { Id = "Decision1" }, DividedEvent = new ShapeDescription { Id = "DividedEvent" }, DividedProcess = new ShapeDescription { Id = "DividedProcess" }; }
-    public static class BasicShapes { public static readonly ShapeDescription Rectangle = new ShapeDescription { Id = "Rectangle" }, Ellipse = new ShapeDescription { Id = "Ellipse" }; }
+    public sealed partial class ConnectorType { ConnectorType(string n) { Name = n; } public string Name { get; } public override string ToString() => Name; public static readonly ConnectorType Straight = new ConnectorType("Straight"), RightAngle = new ConnectorType("RightAngle"), Curved = new ConnectorType("Curved"); }
+    public partial class ShapeDescription { public string Id { get; set; } public string Name { get; set; } }
+    public static partial class SDLDiagramShapes { public static readonly ShapeDescription Decision1 = new ShapeDescription { Id = "Decision1" }, DividedEvent = new ShapeDescription { Id = "DividedEvent" }, DividedProcess = new ShapeDescription { Id = "DividedProcess" }; }
+    public static partial class BasicShapes { public static readonly ShapeDescription Rectangle = new ShapeDescription { Id = "Rectangle" }, Ellipse = new ShapeDescription { Id = "Ellipse" }; }
 }
-namespace DevExpress.Diagram.Core.Native { public static class ZoomActions { public static void SetZoom(object diagram, double zoom) { } } }
+namespace DevExpress.Diagram.Core.Native { public static partial class ZoomActions { public static void SetZoom(object diagram, double zoom) { } } }
 namespace DevExpress.XtraDiagram
 {
     public enum CustomDrawItemMode { None, Content, All }
@@ -130,7 +130,7 @@ namespace DevExpress.XtraDiagram
     public enum CollapseButtonVisibilityMode { Default, Never, Always, Auto }
     public enum ItemUsage { Diagram, Toolbox, Preview }
     /// <summary>An item of a diagram (kept as data; not drawn).</summary>
-    public class DiagramItem : Component
+    public partial class DiagramItem : Component
     {
         public float X { get; set; }
         public float Y { get; set; }
@@ -162,24 +162,24 @@ namespace DevExpress.XtraDiagram
         protected override void Dispose(bool disposing) { IsDisposed = true; base.Dispose(disposing); }
         public DiagramControl Diagram { get; internal set; }
     }
-    public class DiagramItemAppearance { public Color BackColor { get; set; } public Color BorderColor { get; set; } public Color ForeColor { get; set; } public Font Font { get; set; } public float BorderSize { get; set; } }
-    public class DiagramShape : DiagramItem { public DiagramShape() { } public DiagramShape(Diagram.Core.ShapeDescription shape) { Shape = shape; } public DiagramShape(Diagram.Core.ShapeDescription shape, float x, float y, float w, float h) : this(shape) { X = x; Y = y; Width = w; Height = h; } public DiagramShape(Diagram.Core.ShapeDescription shape, RectangleF r, string content) : this(shape, r.X, r.Y, r.Width, r.Height) { Content = content; } public Diagram.Core.ShapeDescription Shape { get; set; } public string Content { get; set; } }
-    public class DiagramImage : DiagramItem { public Image Image { get; set; } public object ImageSource { get; set; } }
-    public class DiagramConnector : DiagramItem { public DiagramConnector() { } public DiagramConnector(DiagramItem begin, DiagramItem end) { BeginItem = begin; EndItem = end; } public DiagramConnector(Diagram.Core.ConnectorType type, DiagramItem begin, DiagramItem end) : this(begin, end) { Type = type; } public DiagramItem BeginItem { get; set; } public DiagramItem EndItem { get; set; } public bool CanDragBeginPoint { get; set; } = true; public bool CanDragEndPoint { get; set; } = true; public Diagram.Core.ConnectorType Type { get; set; } public string Content { get; set; } public PointF BeginPoint { get; set; } public PointF EndPoint { get; set; } }
-    public class DiagramItemCollection : List<DiagramItem> { readonly DiagramControl owner; readonly DiagramContainer parent; internal DiagramItemCollection(DiagramControl o, DiagramContainer p) { owner = o; parent = p; } public new void Add(DiagramItem i) { base.Add(i); i.Diagram = owner; i.ParentItem = parent; owner?.Invalidate(); } public void AddRange(params DiagramItem[] items) { foreach (var i in items) Add(i); } }
-    public class DiagramContainer : DiagramShape { public DiagramContainer() { Items = new DiagramItemCollection(null, this); } public DiagramItemCollection Items { get; } public string Header { get; set; } public bool ShowHeader { get; set; } public bool IsCollapsed { get; set; } public AdjustBoundaryBehavior AdjustBoundsBehavior { get; set; } }
-    public class DiagramList : DiagramContainer { }
-    public class DiagramOptionsProtection { public bool AllowAddRemoveItems { get; set; } = true; public bool AllowMoveItems { get; set; } = true; public bool AllowResizeItems { get; set; } = true; public bool AllowRotateItems { get; set; } = true; public bool AllowEditItems { get; set; } = true; public bool AllowChangeConnectorsRoute { get; set; } = true; public bool AllowCopyItems { get; set; } = true; public bool AllowDeleteItems { get; set; } = true; public bool IsReadOnly { get; set; } public bool AllowApplyAutomaticLayout { get; set; } = true; public bool AllowZoom { get; set; } = true; public bool AllowUndoRedo { get; set; } = true; public bool AllowAttachDetachConnectors { get; set; } = true; public bool AllowChangeImage { get; set; } = true; public bool AllowChangeShapesParameter { get; set; } = true; }
-    public class DiagramOptionsView { public SizeF PageSize { get; set; } public bool ShowGrid { get; set; } public bool ShowRulers { get; set; } public bool ShowPageBreaks { get; set; } public float ZoomFactor { get; set; } = 1; public object Theme { get; set; } public Color CanvasBackColor { get; set; } public object AllowShapeShadows { get; set; } }
-    public class DiagramOptionsBehavior { public object SelectedStencils { get; set; } public bool ShowQuickShapes { get; set; } public object ActiveTool { get; set; } }
+    public partial class DiagramItemAppearance { public Color BackColor { get; set; } public Color BorderColor { get; set; } public Color ForeColor { get; set; } public Font Font { get; set; } public float BorderSize { get; set; } }
+    public partial class DiagramShape : DiagramItem { public DiagramShape() { } public DiagramShape(Diagram.Core.ShapeDescription shape) { Shape = shape; } public DiagramShape(Diagram.Core.ShapeDescription shape, float x, float y, float w, float h) : this(shape) { X = x; Y = y; Width = w; Height = h; } public DiagramShape(Diagram.Core.ShapeDescription shape, RectangleF r, string content) : this(shape, r.X, r.Y, r.Width, r.Height) { Content = content; } public Diagram.Core.ShapeDescription Shape { get; set; } public string Content { get; set; } }
+    public partial class DiagramImage : DiagramItem { public Image Image { get; set; } public object ImageSource { get; set; } }
+    public partial class DiagramConnector : DiagramItem { public DiagramConnector() { } public DiagramConnector(DiagramItem begin, DiagramItem end) { BeginItem = begin; EndItem = end; } public DiagramConnector(Diagram.Core.ConnectorType type, DiagramItem begin, DiagramItem end) : this(begin, end) { Type = type; } public DiagramItem BeginItem { get; set; } public DiagramItem EndItem { get; set; } public bool CanDragBeginPoint { get; set; } = true; public bool CanDragEndPoint { get; set; } = true; public Diagram.Core.ConnectorType Type { get; set; } public string Content { get; set; } public PointF BeginPoint { get; set; } public PointF EndPoint { get; set; } }
+    public partial class DiagramItemCollection : List<DiagramItem> { readonly DiagramControl owner; readonly DiagramContainer parent; internal DiagramItemCollection(DiagramControl o, DiagramContainer p) { owner = o; parent = p; } public new void Add(DiagramItem i) { base.Add(i); i.Diagram = owner; i.ParentItem = parent; owner?.Invalidate(); } public void AddRange(params DiagramItem[] items) { foreach (var i in items) Add(i); } }
+    public partial class DiagramContainer : DiagramShape { public DiagramContainer() { Items = new DiagramItemCollection(null, this); } public DiagramItemCollection Items { get; } public string Header { get; set; } public bool ShowHeader { get; set; } public bool IsCollapsed { get; set; } public AdjustBoundaryBehavior AdjustBoundsBehavior { get; set; } }
+    public partial class DiagramList : DiagramContainer { }
+    public partial class DiagramOptionsProtection { public bool AllowAddRemoveItems { get; set; } = true; public bool AllowMoveItems { get; set; } = true; public bool AllowResizeItems { get; set; } = true; public bool AllowRotateItems { get; set; } = true; public bool AllowEditItems { get; set; } = true; public bool AllowChangeConnectorsRoute { get; set; } = true; public bool AllowCopyItems { get; set; } = true; public bool AllowDeleteItems { get; set; } = true; public bool IsReadOnly { get; set; } public bool AllowApplyAutomaticLayout { get; set; } = true; public bool AllowZoom { get; set; } = true; public bool AllowUndoRedo { get; set; } = true; public bool AllowAttachDetachConnectors { get; set; } = true; public bool AllowChangeImage { get; set; } = true; public bool AllowChangeShapesParameter { get; set; } = true; }
+    public partial class DiagramOptionsView { public SizeF PageSize { get; set; } public bool ShowGrid { get; set; } public bool ShowRulers { get; set; } public bool ShowPageBreaks { get; set; } public float ZoomFactor { get; set; } = 1; public object Theme { get; set; } public Color CanvasBackColor { get; set; } public object AllowShapeShadows { get; set; } }
+    public partial class DiagramOptionsBehavior { public object SelectedStencils { get; set; } public bool ShowQuickShapes { get; set; } public object ActiveTool { get; set; } }
     public enum DiagramDrawingContext { Canvas, Toolbox, Preview, ExportToImage, DragPreview }
-    public class CustomDrawItemEventArgs : EventArgs { public DiagramItem Item { get; set; } public DiagramDrawingContext Context { get; set; } public Graphics Graphics { get; set; } public Size Size { get; set; } public DiagramItemAppearance Appearance { get; } = new DiagramItemAppearance(); public bool Handled { get; set; } public void DefaultDraw(CustomDrawItemMode m) { } public void DefaultDraw() { } }
-    public class CustomDrawBackgroundEventArgs : EventArgs { public Graphics Graphics { get; set; } public DiagramDrawingContext Context { get; set; } public bool Handled { get; set; } public RectangleF TotalBounds { get; set; } public RectangleF ViewportBounds { get; set; } public void DefaultDraw() { } }
-    public class DiagramSelectionChangedEventArgs : EventArgs { }
-    public class DiagramItemInitializingEventArgs : EventArgs { public DiagramItem Item { get; set; } public ItemUsage ItemUsage { get; set; } }
-    public class DiagramItemCreatingEventArgs : EventArgs { public DiagramItem Item { get; set; } public Type ItemType { get; set; } }
+    public partial class CustomDrawItemEventArgs : EventArgs { public DiagramItem Item { get; set; } public DiagramDrawingContext Context { get; set; } public Graphics Graphics { get; set; } public Size Size { get; set; } public DiagramItemAppearance Appearance { get; } = new DiagramItemAppearance(); public bool Handled { get; set; } public void DefaultDraw(CustomDrawItemMode m) { } public void DefaultDraw() { } }
+    public partial class CustomDrawBackgroundEventArgs : EventArgs { public Graphics Graphics { get; set; } public DiagramDrawingContext Context { get; set; } public bool Handled { get; set; } public RectangleF TotalBounds { get; set; } public RectangleF ViewportBounds { get; set; } public void DefaultDraw() { } }
+    public partial class DiagramSelectionChangedEventArgs : EventArgs { }
+    public partial class DiagramItemInitializingEventArgs : EventArgs { public DiagramItem Item { get; set; } public ItemUsage ItemUsage { get; set; } }
+    public partial class DiagramItemCreatingEventArgs : EventArgs { public DiagramItem Item { get; set; } public Type ItemType { get; set; } }
     /// <summary>A diagram (plain: keeps its items; draws them as boxes and lines).</summary>
-    public class DiagramControl : Control, ISupportInitialize
+    public partial class DiagramControl : Control, ISupportInitialize
     {
         public DiagramControl() { Items = new DiagramItemCollection(this, null); BackColor = SystemColors.Window; DoubleBuffered = true; }
         public DiagramItemCollection Items { get; }
@@ -237,14 +237,14 @@ namespace DevExpress.XtraDiagram
             }
         }
     }
-    public class DiagramOrgChartController : Component { public DiagramControl Diagram { get; set; } public object DataSource { get; set; } public string KeyMember { get; set; } public string ParentMember { get; set; } }
-    public class DiagramDataBindingController : DiagramOrgChartController { }
+    public partial class DiagramOrgChartController : Component { public DiagramControl Diagram { get; set; } public object DataSource { get; set; } public string KeyMember { get; set; } public string ParentMember { get; set; } }
+    public partial class DiagramDataBindingController : DiagramOrgChartController { }
 }
-namespace DevExpress.XtraDiagram.Base { public class DiagramItemBase { } }
+namespace DevExpress.XtraDiagram.Base { public partial class DiagramItemBase { } }
 namespace DevExpress.XtraDiagram.Native
 {
     /// <summary>The diagram's mouse handling: zooms by the wheel.</summary>
-    public class DiagramControlHandler
+    public partial class DiagramControlHandler
     {
         public DiagramControlHandler(DiagramControl diagram) { Diagram = diagram; }
         protected DiagramControl Diagram { get; }
@@ -253,24 +253,24 @@ namespace DevExpress.XtraDiagram.Native
 }
 namespace DevExpress.XtraDiagram.Docking
 {
-    public class DiagramControlDockPanel : XtraBars.Docking.DockPanel { public DiagramControl DiagramControl { get; set; } }
-    public class DiagramToolboxDockPanel : DiagramControlDockPanel { }
-    public class DiagramPropertyGridDockPanel : DiagramControlDockPanel { }
-    public class PanAndZoomDockPanel : DiagramControlDockPanel { }
+    public partial class DiagramControlDockPanel : XtraBars.Docking.DockPanel { public DiagramControl DiagramControl { get; set; } }
+    public partial class DiagramToolboxDockPanel : DiagramControlDockPanel { }
+    public partial class DiagramPropertyGridDockPanel : DiagramControlDockPanel { }
+    public partial class PanAndZoomDockPanel : DiagramControlDockPanel { }
 }
 
 namespace DevExpress.XtraGantt
 {
     public enum GanttTimescaleUnit { Hour, Day, Week, Month, Quarter, Year }
-    public class GanttControlNode : XtraTreeList.Nodes.TreeListNode { public GanttControlNode(int id, XtraTreeList.Nodes.TreeListNodes owner) : base(id, owner) { } }
-    public class GanttMappings { public string StartDateFieldName { get; set; } public string FinishDateFieldName { get; set; } public string DurationFieldName { get; set; } public string ProgressFieldName { get; set; } public string TextFieldName { get; set; } public string BaselineStartDateFieldName { get; set; } public string BaselineFinishDateFieldName { get; set; } public string PredecessorsFieldName { get; set; } public string ColorFieldName { get; set; } public string InteractionTooltipTextFieldName { get; set; } public string TimelineCaption { get; set; } }
-    public class GanttDependencyMappings { public string PredecessorFieldName { get; set; } public string SuccessorFieldName { get; set; } public string TypeFieldName { get; set; } }
-    public class GanttOptions { public Options.ScheduleMode ScheduleMode { get; set; } public bool AllowModifyTasks { get; set; } = true; public bool AllowModifyProgress { get; set; } = true; public bool AllowModifyDependencies { get; set; } = true; public bool Editable { get; set; } = true; public GanttTimescaleUnit MinUnit { get; set; } public GanttTimescaleUnit MaxUnit { get; set; } public bool ShowCheckBoxes { get; set; } public bool MultiSelect { get; set; } public bool EnableFormatRulesMenu { get; set; } public bool StoreAllOptions { get; set; } public int TimelineHeight { get; set; } public TimelinePosition TimelinePosition { get; set; } public GanttTimescaleUnit Unit { get; set; } }
+    public partial class GanttControlNode : XtraTreeList.Nodes.TreeListNode { public GanttControlNode(int id, XtraTreeList.Nodes.TreeListNodes owner) : base(id, owner) { } }
+    public partial class GanttMappings { public string StartDateFieldName { get; set; } public string FinishDateFieldName { get; set; } public string DurationFieldName { get; set; } public string ProgressFieldName { get; set; } public string TextFieldName { get; set; } public string BaselineStartDateFieldName { get; set; } public string BaselineFinishDateFieldName { get; set; } public string PredecessorsFieldName { get; set; } public string ColorFieldName { get; set; } public string InteractionTooltipTextFieldName { get; set; } public string TimelineCaption { get; set; } }
+    public partial class GanttDependencyMappings { public string PredecessorFieldName { get; set; } public string SuccessorFieldName { get; set; } public string TypeFieldName { get; set; } }
+    public partial class GanttOptions { public Options.ScheduleMode ScheduleMode { get; set; } public bool AllowModifyTasks { get; set; } = true; public bool AllowModifyProgress { get; set; } = true; public bool AllowModifyDependencies { get; set; } = true; public bool Editable { get; set; } = true; public GanttTimescaleUnit MinUnit { get; set; } public GanttTimescaleUnit MaxUnit { get; set; } public bool ShowCheckBoxes { get; set; } public bool MultiSelect { get; set; } public bool EnableFormatRulesMenu { get; set; } public bool StoreAllOptions { get; set; } public int TimelineHeight { get; set; } public TimelinePosition TimelinePosition { get; set; } public GanttTimescaleUnit Unit { get; set; } }
     public enum TimelinePosition { None, Top, Bottom }
-    public class CustomDrawTaskEventArgs : EventArgs { public XtraTreeList.Nodes.TreeListNode Node { get; set; } public Graphics Graphics { get; set; } public Utils.Drawing.GraphicsCache Cache { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } public Color TaskColor { get; set; } public Color ProgressColor { get; set; } public void DefaultDraw() { } }
-    public class GanttControlHitInfo { public XtraTreeList.Nodes.TreeListNode Node { get; set; } public bool InTask { get; set; } }
+    public partial class CustomDrawTaskEventArgs : EventArgs { public XtraTreeList.Nodes.TreeListNode Node { get; set; } public Graphics Graphics { get; set; } public Utils.Drawing.GraphicsCache Cache { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } public Color TaskColor { get; set; } public Color ProgressColor { get; set; } public void DefaultDraw() { } }
+    public partial class GanttControlHitInfo { public XtraTreeList.Nodes.TreeListNode Node { get; set; } public bool InTask { get; set; } }
     /// <summary>A Gantt view: the task tree (a TreeList); the chart part is plain.</summary>
-    public class GanttControl : XtraTreeList.TreeList
+    public partial class GanttControl : XtraTreeList.TreeList
     {
         public GanttMappings ChartMappings { get; } = new GanttMappings();
         public GanttDependencyMappings DependencyMappings { get; } = new GanttDependencyMappings();
@@ -298,20 +298,20 @@ namespace DevExpress.XtraGantt
     }
 }
 namespace DevExpress.XtraGantt.Options { public enum ScheduleMode { Auto, Manual } }
-namespace DevExpress.XtraGantt.TimeLine { public class TimelineBar { public DateTime Start { get; set; } public DateTime Finish { get; set; } } }
+namespace DevExpress.XtraGantt.TimeLine { public partial class TimelineBar { public DateTime Start { get; set; } public DateTime Finish { get; set; } } }
 
 namespace DevExpress.DataAccess { public enum DocumentLoadingBehavior { Default, LoadAsIs, LoadAsIsAndPreserveSelectedItems } }
-namespace DevExpress.DataAccess.Sql { public class SqlDataSource : Component { public string ConnectionName { get; set; } public List<object> Queries { get; } = new List<object>(); public void Fill() { } } }
+namespace DevExpress.DataAccess.Sql { public partial class SqlDataSource : Component { public string ConnectionName { get; set; } public List<object> Queries { get; } = new List<object>(); public void Fill() { } } }
 namespace DevExpress.DashboardCommon
 {
-    public interface IDashboardDataSource { string Name { get; set; } string ComponentName { get; set; } }
-    public class DashboardObjectDataSource : IDashboardDataSource { public DashboardObjectDataSource() { } public DashboardObjectDataSource(string name) { Name = name; } public DashboardObjectDataSource(string name, object ds) : this(name) { DataSource = ds; } public string Name { get; set; } public string ComponentName { get; set; } public object DataSource { get; set; } public string DataMember { get; set; } public void Fill() { } }
-    public class DashboardItem { public string ComponentName { get; set; } public string Name { get; set; } }
-    public class DataDashboardItem : DashboardItem { public IDashboardDataSource DataSource { get; set; } public string DataMember { get; set; } }
-    public class DataSourceCollection : List<IDashboardDataSource> { }
-    public class DashboardItemCollection : List<DashboardItem> { }
+    public partial interface IDashboardDataSource { string Name { get; set; } string ComponentName { get; set; } }
+    public partial class DashboardObjectDataSource : IDashboardDataSource { public DashboardObjectDataSource() { } public DashboardObjectDataSource(string name) { Name = name; } public DashboardObjectDataSource(string name, object ds) : this(name) { DataSource = ds; } public string Name { get; set; } public string ComponentName { get; set; } public object DataSource { get; set; } public string DataMember { get; set; } public void Fill() { } }
+    public partial class DashboardItem { public string ComponentName { get; set; } public string Name { get; set; } }
+    public partial class DataDashboardItem : DashboardItem { public IDashboardDataSource DataSource { get; set; } public string DataMember { get; set; } }
+    public partial class DataSourceCollection : List<IDashboardDataSource> { }
+    public partial class DashboardItemCollection : List<DashboardItem> { }
     /// <summary>A dashboard: its data sources and items, saved and loaded as XML.</summary>
-    public class Dashboard : IDisposable
+    public partial class Dashboard : IDisposable
     {
         public DataSourceCollection DataSources { get; } = new DataSourceCollection();
         public DashboardItemCollection Items { get; } = new DashboardItemCollection();
@@ -327,21 +327,21 @@ namespace DevExpress.DashboardCommon
         public void LoadFromXml(Stream s) { var x = System.Xml.Linq.XDocument.Load(s); Title.Text = x.Root?.Element("Title")?.Attribute("Text")?.Value; DataSources.Clear(); foreach (var d in x.Root?.Element("DataSources")?.Elements() ?? Enumerable.Empty<System.Xml.Linq.XElement>()) DataSources.Add(new DashboardObjectDataSource(d.Attribute("Name")?.Value) { ComponentName = d.Attribute("ComponentName")?.Value }); }
         public void Dispose() { }
     }
-    public class DashboardTitle { public string Text { get; set; } public bool Visible { get; set; } = true; }
-    public class DataLoadingEventArgs : EventArgs { public string DataSourceName { get; set; } public string DataSourceComponentName { get; set; } public object Data { get; set; } }
+    public partial class DashboardTitle { public string Text { get; set; } public bool Visible { get; set; } = true; }
+    public partial class DataLoadingEventArgs : EventArgs { public string DataSourceName { get; set; } public string DataSourceComponentName { get; set; } public object Data { get; set; } }
     public delegate void DataLoadingEventHandler(object sender, DataLoadingEventArgs e);
 }
 namespace DevExpress.DashboardWin
 {
     using DevExpress.DashboardCommon;
-    public class DashboardLoadedEventArgs : EventArgs { public Dashboard Dashboard { get; set; } }
-    public class DashboardOpeningEventArgs : EventArgs { public Dashboard Dashboard { get; set; } public bool Handled { get; set; } }
-    public class DashboardSavingEventArgs : EventArgs { public Dashboard Dashboard { get; set; } public bool Handled { get; set; } public bool Saved { get; set; } public DashboardSaveCommand Command { get; set; } }
+    public partial class DashboardLoadedEventArgs : EventArgs { public Dashboard Dashboard { get; set; } }
+    public partial class DashboardOpeningEventArgs : EventArgs { public Dashboard Dashboard { get; set; } public bool Handled { get; set; } }
+    public partial class DashboardSavingEventArgs : EventArgs { public Dashboard Dashboard { get; set; } public bool Handled { get; set; } public bool Saved { get; set; } public DashboardSaveCommand Command { get; set; } }
     public enum DashboardSaveCommand { Save, SaveAs }
-    public class DashboardPopupMenu : PopupMenu { }
-    public class DashboardDataSourceOptions { public DevExpress.DataAccess.DocumentLoadingBehavior ObjectDataSourceLoadingBehavior { get; set; } }
+    public partial class DashboardPopupMenu : PopupMenu { }
+    public partial class DashboardDataSourceOptions { public DevExpress.DataAccess.DocumentLoadingBehavior ObjectDataSourceLoadingBehavior { get; set; } }
     /// <summary>Shows a dashboard (plain: its title over an empty area).</summary>
-    public class DashboardViewer : Control, ISupportInitialize
+    public partial class DashboardViewer : Control, ISupportInitialize
     {
         public DashboardViewer() { }
         public DashboardViewer(IContainer c) { c?.Add(this); }
@@ -361,7 +361,7 @@ namespace DevExpress.DashboardWin
         public void BeginInit() { }
         public void EndInit() { }
     }
-    public class DashboardDesigner : DashboardViewer
+    public partial class DashboardDesigner : DashboardViewer
     {
         public IDashboardDataSource SelectedDataSource { get; set; }
         public DashboardItem SelectedDashboardItem { get; set; }
@@ -372,19 +372,19 @@ namespace DevExpress.DashboardWin
         public bool SaveDashboard(string path) { Dashboard?.SaveToXml(path); return true; }
     }
 }
-namespace DevExpress.DashboardWin.Native { public class DashboardBarAndDockingController : BarAndDockingController { } }
+namespace DevExpress.DashboardWin.Native { public partial class DashboardBarAndDockingController : BarAndDockingController { } }
 
 namespace DevExpress.XtraReports
 {
-    [AttributeUsage(AttributeTargets.Class)] public class XRDesignerAttribute : Attribute { public XRDesignerAttribute(string t) { } public XRDesignerAttribute(Type t) { } public XRDesignerAttribute(string t, Type b) { } }
-    public class XRDesigner { }
+    [AttributeUsage(AttributeTargets.Class)] public partial class XRDesignerAttribute : Attribute { public XRDesignerAttribute(string t) { } public XRDesignerAttribute(Type t) { } public XRDesignerAttribute(string t, Type b) { } }
+    public partial class XRDesigner { }
 }
-namespace DevExpress.XtraReports.Configuration { public static class Settings { public static object Default { get; } = new object(); } }
+namespace DevExpress.XtraReports.Configuration { public static partial class Settings { public static object Default { get; } = new object(); } }
 namespace DevExpress.XtraReports.UI
 {
     public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter, Pixels }
     /// <summary>A report control (plain: kept as data).</summary>
-    public class XRControl : Component
+    public partial class XRControl : Component
     {
         public string Name { get; set; }
         public string Text { get; set; }
@@ -417,28 +417,28 @@ namespace DevExpress.XtraReports.UI
         public void BringToFront() { var p = Parent; if (p != null) { p.Controls.Remove(this); p.Controls.Add(this); } }
         public void SendToBack() { var p = Parent; if (p != null) { p.Controls.Remove(this); p.Controls.Insert(0, this); } }
     }
-    public class XRControlCollection : List<XRControl> { public void AddRange(XRControl[] c) => base.AddRange(c); }
-    public class XRLabel : XRControl { }
-    public class XRPictureBox : XRControl { public Image Image { get; set; } public XtraPrinting.ImageSizeMode Sizing { get; set; } public XtraPrinting.Drawing.ImageSource ImageSource { get; set; } }
-    public class XRRichText : XRControl { public string Rtf { get; set; } }
+    public partial class XRControlCollection : List<XRControl> { public void AddRange(XRControl[] c) => base.AddRange(c); }
+    public partial class XRLabel : XRControl { }
+    public partial class XRPictureBox : XRControl { public Image Image { get; set; } public XtraPrinting.ImageSizeMode Sizing { get; set; } public XtraPrinting.Drawing.ImageSource ImageSource { get; set; } }
+    public partial class XRRichText : XRControl { public string Rtf { get; set; } }
     public enum WinControlDrawMethod { UseWMPaint, UseWMPrint, UseWMPaintRecursive, UseWMPrintRecursive, WindowsFormControl }
     public enum WinControlPrintMode { Default, AsImage, AsBricks }
-    public class WinControlOptions { public WinControlDrawMethod DrawMethod { get; set; } public WinControlPrintMode PrintMode { get; set; } }
-    public class WinControlContainer : XRControl { public Control WinControl { get; set; } public WinControlOptions WindowControlOptions { get; } = new WinControlOptions(); public WinControlDrawMethod DrawMethod { get; set; } public WinControlPrintMode PrintMode { get; set; } }
-    public class PrintableComponentContainer : WinControlContainer { public object PrintableComponent { get; set; } }
-    public class Band : XRControl { }
-    public class DetailBand : Band { }
-    public class TopMarginBand : Band { }
-    public class BottomMarginBand : Band { }
-    public class PageHeaderBand : Band { }
-    public class PageFooterBand : Band { }
-    public class ReportHeaderBand : Band { }
-    public class ReportFooterBand : Band { }
-    public class BandCollection : List<Band> { public void AddRange(Band[] b) => base.AddRange(b); public T GetBandByType<T>() where T : Band => this.OfType<T>().FirstOrDefault(); public Band GetBandByType(Type t) => this.FirstOrDefault(b => t.IsInstanceOfType(b)); }
-    public class XtraReportBase : Band { public BandCollection Bands { get; } = new BandCollection(); public object DataSource { get; set; } public string DataMember { get; set; } public object GetCurrentRow() => (DataSource as System.Data.DataTable)?.DefaultView.Cast<object>().FirstOrDefault() ?? (DataSource as IList)?.Cast<object>().FirstOrDefault(); public override IEnumerable<T> AllControls<T>() => Bands.SelectMany(b => b.AllControls<T>()); }
-    public class XtraReportDesignerOptions { public bool ShowExportWarnings { get; set; } = true; public bool ShowPrintingWarnings { get; set; } = true; public bool ShowDesignerHints { get; set; } = true; }
+    public partial class WinControlOptions { public WinControlDrawMethod DrawMethod { get; set; } public WinControlPrintMode PrintMode { get; set; } }
+    public partial class WinControlContainer : XRControl { public Control WinControl { get; set; } public WinControlOptions WindowControlOptions { get; } = new WinControlOptions(); public WinControlDrawMethod DrawMethod { get; set; } public WinControlPrintMode PrintMode { get; set; } }
+    public partial class PrintableComponentContainer : WinControlContainer { public object PrintableComponent { get; set; } }
+    public partial class Band : XRControl { }
+    public partial class DetailBand : Band { }
+    public partial class TopMarginBand : Band { }
+    public partial class BottomMarginBand : Band { }
+    public partial class PageHeaderBand : Band { }
+    public partial class PageFooterBand : Band { }
+    public partial class ReportHeaderBand : Band { }
+    public partial class ReportFooterBand : Band { }
+    public partial class BandCollection : List<Band> { public void AddRange(Band[] b) => base.AddRange(b); public T GetBandByType<T>() where T : Band => this.OfType<T>().FirstOrDefault(); public Band GetBandByType(Type t) => this.FirstOrDefault(b => t.IsInstanceOfType(b)); }
+    public partial class XtraReportBase : Band { public BandCollection Bands { get; } = new BandCollection(); public object DataSource { get; set; } public string DataMember { get; set; } public object GetCurrentRow() => (DataSource as System.Data.DataTable)?.DefaultView.Cast<object>().FirstOrDefault() ?? (DataSource as IList)?.Cast<object>().FirstOrDefault(); public override IEnumerable<T> AllControls<T>() => Bands.SelectMany(b => b.AllControls<T>()); }
+    public partial class XtraReportDesignerOptions { public bool ShowExportWarnings { get; set; } = true; public bool ShowPrintingWarnings { get; set; } = true; public bool ShowDesignerHints { get; set; } = true; }
     /// <summary>A report: bands of controls with page settings; layouts saved/loaded as XML of the settings.</summary>
-    public class XtraReport : XtraReportBase, IDisposable
+    public partial class XtraReport : XtraReportBase, IDisposable
     {
         public XtraReport() { Bands.AddRange(new Band[] { new TopMarginBand(), new DetailBand(), new BottomMarginBand() }); }
         public string DisplayName { get; set; }
@@ -472,26 +472,26 @@ namespace DevExpress.XtraReports.UI
 }
 namespace DevExpress.XtraReports.Design
 {
-    public interface IDragDropService { IDragHandler GetDragHandler(IDataObject data); }
-    public interface IDragHandler { void HandleDragOver(DragEventArgs e); void HandleDragDrop(DragEventArgs e); void HandleDragEnter(DragEventArgs e); void HandleDragLeave(EventArgs e); void HandleGiveFeedback(GiveFeedbackEventArgs e); }
-    public class DragHandlerBase { public DragHandlerBase(IServiceProvider sp) { ServiceProvider = sp; } protected IServiceProvider ServiceProvider { get; } public virtual void HandleDragOver(DragEventArgs e) { } public virtual void HandleDragDrop(DragEventArgs e) { } public virtual void HandleDragEnter(DragEventArgs e) { } public virtual void HandleDragLeave(EventArgs e) { } public virtual void HandleGiveFeedback(GiveFeedbackEventArgs e) { } protected DesignScreen GetScreen() => new DesignScreen(); }
+    public partial interface IDragDropService { IDragHandler GetDragHandler(IDataObject data); }
+    public partial interface IDragHandler { void HandleDragOver(DragEventArgs e); void HandleDragDrop(DragEventArgs e); void HandleDragEnter(DragEventArgs e); void HandleDragLeave(EventArgs e); void HandleGiveFeedback(GiveFeedbackEventArgs e); }
+    public partial class DragHandlerBase { public DragHandlerBase(IServiceProvider sp) { ServiceProvider = sp; } protected IServiceProvider ServiceProvider { get; } public virtual void HandleDragOver(DragEventArgs e) { } public virtual void HandleDragDrop(DragEventArgs e) { } public virtual void HandleDragEnter(DragEventArgs e) { } public virtual void HandleDragLeave(EventArgs e) { } public virtual void HandleGiveFeedback(GiveFeedbackEventArgs e) { } protected DesignScreen GetScreen() => new DesignScreen(); }
     /// <summary>The design surface's coordinates (the same as the screen's here).</summary>
-    public class DesignScreen { public PointF ScreenToClient(PointF p) => p; public PointF ClientToScreen(PointF p) => p; }
-    public class MenuCommandDescription { public MenuCommandDescription(System.ComponentModel.Design.CommandID id) { CommandID = id; } public MenuCommandDescription(System.ComponentModel.Design.CommandID id, EventHandler<Commands.CommandExecuteEventArgs> execute, EventHandler status) : this(id) { Execute = execute; Status = status; } public System.ComponentModel.Design.CommandID CommandID { get; } public EventHandler<Commands.CommandExecuteEventArgs> Execute { get; } public EventHandler Status { get; } }
-    public class MenuItemDescription { public static readonly MenuItemDescription Separator = new MenuItemDescription("-", (Image)null, null); public MenuItemDescription(string text, Image image, System.ComponentModel.Design.CommandID id) { Text = text; Image = image; CommandID = id; } public MenuItemDescription(string text, System.ComponentModel.Design.CommandID id) : this(text, (Image)null, id) { } public MenuItemDescription(string text, XtraPrinting.Drawing.ImageSource image, System.ComponentModel.Design.CommandID id) : this(text, image?.Image, id) { } public string Text { get; } public Image Image { get; } public System.ComponentModel.Design.CommandID CommandID { get; } }
-    public class MenuItemDescriptionCollection : List<MenuItemDescription> { }
-    public static class MenuItemDescriptionCollectionExtensions { }
-    public class WinControlContainerDesigner { }
+    public partial class DesignScreen { public PointF ScreenToClient(PointF p) => p; public PointF ClientToScreen(PointF p) => p; }
+    public partial class MenuCommandDescription { public MenuCommandDescription(System.ComponentModel.Design.CommandID id) { CommandID = id; } public MenuCommandDescription(System.ComponentModel.Design.CommandID id, EventHandler<Commands.CommandExecuteEventArgs> execute, EventHandler status) : this(id) { Execute = execute; Status = status; } public System.ComponentModel.Design.CommandID CommandID { get; } public EventHandler<Commands.CommandExecuteEventArgs> Execute { get; } public EventHandler Status { get; } }
+    public partial class MenuItemDescription { public static readonly MenuItemDescription Separator = new MenuItemDescription("-", (Image)null, null); public MenuItemDescription(string text, Image image, System.ComponentModel.Design.CommandID id) { Text = text; Image = image; CommandID = id; } public MenuItemDescription(string text, System.ComponentModel.Design.CommandID id) : this(text, (Image)null, id) { } public MenuItemDescription(string text, XtraPrinting.Drawing.ImageSource image, System.ComponentModel.Design.CommandID id) : this(text, image?.Image, id) { } public string Text { get; } public Image Image { get; } public System.ComponentModel.Design.CommandID CommandID { get; } }
+    public partial class MenuItemDescriptionCollection : List<MenuItemDescription> { }
+    public static partial class MenuItemDescriptionCollectionExtensions { }
+    public partial class WinControlContainerDesigner { }
 }
-namespace DevExpress.XtraReports.Design.Commands { public class CommandExecuteEventArgs : EventArgs { public CommandExecuteEventArgs(object command) { Command = command; } public object Command { get; } public object[] Args { get; set; } public bool Handled { get; set; } } }
+namespace DevExpress.XtraReports.Design.Commands { public partial class CommandExecuteEventArgs : EventArgs { public CommandExecuteEventArgs(object command) { Command = command; } public object Command { get; } public object[] Args { get; set; } public bool Handled { get; set; } } }
 namespace DevExpress.XtraReports.UserDesigner
 {
     using DevExpress.XtraReports.UI;
     public enum MenuKind { Selection, Edit, Format }
     public enum ReportCommand { None, NewReport, OpenFile, SaveFile, SaveFileAs, PrintPreview, ChangeStyle, RightToLeftLayout, Undo, Redo, Cut, Copy, Paste, Delete, Exit, ShowDesignerTab, ShowPreviewTab, Zoom, ZoomIn, ZoomOut, Close }
-    public interface IMenuCreationService { }
+    public partial interface IMenuCreationService { }
     /// <summary>The report design surface (plain: holds the opened report).</summary>
-    public class XRDesignPanel : Panel
+    public partial class XRDesignPanel : Panel
     {
         public XtraReport Report { get; private set; }
         public bool ReportModified { get; set; }
@@ -512,31 +512,31 @@ namespace DevExpress.XtraReports.UserDesigner
         public event System.ComponentModel.Design.ComponentEventHandler ComponentAdded, ComponentRemoved, ComponentAdding;
     }
     public enum CommandVisibility { None, Verb, Toolbar, ContextMenu, All }
-    public class XRDesignMdiController : Component { public XRDesignPanel ActiveDesignPanel { get; set; } = new XRDesignPanel(); public XtraBars.Docking.DockManager XRDesignDockManager { get; set; } public void OpenReport(XtraReport r) => ActiveDesignPanel.OpenReport(r); public void OpenReport(string path) => ActiveDesignPanel.OpenReport(path); public event EventHandler DesignPanelLoaded; }
-    public class DesignerLoadedEventArgs : EventArgs { public System.ComponentModel.Design.IDesignerHost DesignerHost { get; set; } }
-    public class XRDesignRibbonController : Component { public XtraBars.Ribbon.RibbonControl RibbonControl { get; set; } public XtraBars.Ribbon.RibbonStatusBar RibbonStatusBar { get; set; } public XRDesignPanel XRDesignPanel { get; set; } public object Controller { get; set; } public void BeginInit() { } public void EndInit() { } }
-    public class XRDesignDockManager : XtraBars.Docking.DockManager { public XRDesignDockManager() { } public XRDesignDockManager(IContainer c) : base(c) { } public XRDesignPanel XRDesignPanel { get; set; } }
-    public class DesignControlContainer : XtraBars.Docking.ControlContainer { }
-    public class DesignDockPanel : XtraBars.Docking.DockPanel { public XRDesignPanel XRDesignPanel { get; set; } }
-    public class ToolBoxDockPanel : DesignDockPanel { }
-    public class FieldListDockPanel : DesignDockPanel { public bool ShowNodeToolTips { get; set; } public bool ShowParametersNode { get; set; } public void UpdateDataSource(object designerHost) { } }
-    public class PropertyGridDockPanel : DesignDockPanel { public bool ShowCategories { get; set; } public bool ShowDescription { get; set; } }
-    public class ReportExplorerDockPanel : DesignDockPanel { }
-    public class GroupAndSortDockPanel : DesignDockPanel { }
-    public class ErrorListDockPanel : DesignDockPanel { }
-    public class CommandBarItem : BarButtonItem { public ReportCommand Command { get; set; } public object CommandParameter { get; set; } }
-    public class CommandColorBarItem : CommandBarItem { }
-    public class ScriptsCommandBarItem : CommandBarItem { }
-    public class BarDockPanelsListItem : BarSubItem { public bool ShowCustomizationItem { get; set; } public bool ShowDockPanels { get; set; } public bool ShowToolbars { get; set; } }
-    public class XRDesignBarButtonGroup : BarButtonGroup { }
-    public class XRDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class XRDesignRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { public XRDesignRibbonPageGroupKind Kind { get; set; } }
+    public partial class XRDesignMdiController : Component { public XRDesignPanel ActiveDesignPanel { get; set; } = new XRDesignPanel(); public XtraBars.Docking.DockManager XRDesignDockManager { get; set; } public void OpenReport(XtraReport r) => ActiveDesignPanel.OpenReport(r); public void OpenReport(string path) => ActiveDesignPanel.OpenReport(path); public event EventHandler DesignPanelLoaded; }
+    public partial class DesignerLoadedEventArgs : EventArgs { public System.ComponentModel.Design.IDesignerHost DesignerHost { get; set; } }
+    public partial class XRDesignRibbonController : Component { public XtraBars.Ribbon.RibbonControl RibbonControl { get; set; } public XtraBars.Ribbon.RibbonStatusBar RibbonStatusBar { get; set; } public XRDesignPanel XRDesignPanel { get; set; } public object Controller { get; set; } public void BeginInit() { } public void EndInit() { } }
+    public partial class XRDesignDockManager : XtraBars.Docking.DockManager { public XRDesignDockManager() { } public XRDesignDockManager(IContainer c) : base(c) { } public XRDesignPanel XRDesignPanel { get; set; } }
+    public partial class DesignControlContainer : XtraBars.Docking.ControlContainer { }
+    public partial class DesignDockPanel : XtraBars.Docking.DockPanel { public XRDesignPanel XRDesignPanel { get; set; } }
+    public partial class ToolBoxDockPanel : DesignDockPanel { }
+    public partial class FieldListDockPanel : DesignDockPanel { public bool ShowNodeToolTips { get; set; } public bool ShowParametersNode { get; set; } public void UpdateDataSource(object designerHost) { } }
+    public partial class PropertyGridDockPanel : DesignDockPanel { public bool ShowCategories { get; set; } public bool ShowDescription { get; set; } }
+    public partial class ReportExplorerDockPanel : DesignDockPanel { }
+    public partial class GroupAndSortDockPanel : DesignDockPanel { }
+    public partial class ErrorListDockPanel : DesignDockPanel { }
+    public partial class CommandBarItem : BarButtonItem { public ReportCommand Command { get; set; } public object CommandParameter { get; set; } }
+    public partial class CommandColorBarItem : CommandBarItem { }
+    public partial class ScriptsCommandBarItem : CommandBarItem { }
+    public partial class BarDockPanelsListItem : BarSubItem { public bool ShowCustomizationItem { get; set; } public bool ShowDockPanels { get; set; } public bool ShowToolbars { get; set; } }
+    public partial class XRDesignBarButtonGroup : BarButtonGroup { }
+    public partial class XRDesignRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class XRDesignRibbonPageGroup : XtraBars.Ribbon.RibbonPageGroup { public XRDesignRibbonPageGroupKind Kind { get; set; } }
     public enum XRDesignRibbonPageGroupKind { Report, Edit, Font, Alignment, SizeAndLayout, Zoom, View, Scripts, HtmlNavigation, Layout, Home }
-    public class XRToolboxRibbonPage : XtraBars.Ribbon.RibbonPage { }
-    public class XRToolboxPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
-    public class RecentlyUsedItemsComboBox : XtraEditors.Repository.RepositoryItemComboBox { }
-    public class DesignRepositoryItemComboBox : XtraEditors.Repository.RepositoryItemComboBox { }
+    public partial class XRToolboxRibbonPage : XtraBars.Ribbon.RibbonPage { }
+    public partial class XRToolboxPageCategory : XtraBars.Ribbon.RibbonPageCategory { }
+    public partial class RecentlyUsedItemsComboBox : XtraEditors.Repository.RepositoryItemComboBox { }
+    public partial class DesignRepositoryItemComboBox : XtraEditors.Repository.RepositoryItemComboBox { }
 }
-namespace DevExpress.XtraBars.Commands { public class CommandBarGalleryDropDown : PopupMenu { public CommandBarGalleryDropDown() { } public CommandBarGalleryDropDown(IContainer c) : base(c) { } public Ribbon.GalleryControlGallery Gallery { get; } = new Ribbon.GalleryControlGallery(); } }
+namespace DevExpress.XtraBars.Commands { public partial class CommandBarGalleryDropDown : PopupMenu { public CommandBarGalleryDropDown() { } public CommandBarGalleryDropDown(IContainer c) : base(c) { } public Ribbon.GalleryControlGallery Gallery { get; } = new Ribbon.GalleryControlGallery(); } }
 
-namespace DevExpress.XtraReports.Native.Data { public class DataContextServiceBase : IDisposable { public void Dispose() { } } }
+namespace DevExpress.XtraReports.Native.Data { public partial class DataContextServiceBase : IDisposable { public void Dispose() { } } }

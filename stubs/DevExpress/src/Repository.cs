@@ -15,7 +15,7 @@ namespace DevExpress.XtraEditors.Mask
 {
     public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
     public enum AutoCompleteType { Default, None, Strong, Optimistic }
-    public class MaskProperties
+    public partial class MaskProperties
     {
         public MaskType MaskType { get; set; }
         public string EditMask { get; set; } = "";
@@ -48,32 +48,32 @@ namespace DevExpress.XtraEditors.Controls
     public enum ExceptionMode { Default, DisplayError, Ignore, NoAction, ThrowException }
     public enum PopupBorderStyles { Default, NoBorder, Simple, Flat, Style3D }
 
-    public class ChangingEventArgs : CancelEventArgs
+    public partial class ChangingEventArgs : CancelEventArgs
     {
         public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
         public object OldValue { get; }
         public object NewValue { get; set; }
     }
     public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
-    public class ConvertEditValueEventArgs : EventArgs { public ConvertEditValueEventArgs(object v) { Value = v; } public object Value { get; set; } public bool Handled { get; set; } }
+    public partial class ConvertEditValueEventArgs : EventArgs { public ConvertEditValueEventArgs(object v) { Value = v; } public object Value { get; set; } public bool Handled { get; set; } }
     public delegate void ConvertEditValueEventHandler(object sender, ConvertEditValueEventArgs e);
-    public class CustomDisplayTextEventArgs : EventArgs { public CustomDisplayTextEventArgs(object v, string t) { Value = v; DisplayText = t; } public object Value { get; } public string DisplayText { get; set; } }
+    public partial class CustomDisplayTextEventArgs : EventArgs { public CustomDisplayTextEventArgs(object v, string t) { Value = v; DisplayText = t; } public object Value { get; } public string DisplayText { get; set; } }
     public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
-    public class ButtonPressedEventArgs : EventArgs { public ButtonPressedEventArgs(EditorButton b) { Button = b; } public EditorButton Button { get; } }
+    public partial class ButtonPressedEventArgs : EventArgs { public ButtonPressedEventArgs(EditorButton b) { Button = b; } public EditorButton Button { get; } }
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
-    public class CloseUpEventArgs : EventArgs { public CloseUpEventArgs(object v, bool accept) { Value = v; AcceptValue = accept; } public object Value { get; set; } public bool AcceptValue { get; set; } public PopupCloseMode CloseMode { get; set; } }
+    public partial class CloseUpEventArgs : EventArgs { public CloseUpEventArgs(object v, bool accept) { Value = v; AcceptValue = accept; } public object Value { get; set; } public bool AcceptValue { get; set; } public PopupCloseMode CloseMode { get; set; } }
     public enum PopupCloseMode { Normal, Cancel, Immediate, CloseUpKey, ButtonClick }
     public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);
-    public class ItemCheckEventArgs : EventArgs { public ItemCheckEventArgs(int index, CheckState state) { Index = index; State = state; } public int Index { get; } public CheckState State { get; set; } }
+    public partial class ItemCheckEventArgs : EventArgs { public ItemCheckEventArgs(int index, CheckState state) { Index = index; State = state; } public int Index { get; } public CheckState State { get; set; } }
     public delegate void ItemCheckEventHandler(object sender, ItemCheckEventArgs e);
-    public class InvalidValueExceptionEventArgs : EventArgs { public InvalidValueExceptionEventArgs(string text, Exception ex, object value) { ErrorText = text; Exception = ex; Value = value; } public string ErrorText { get; set; } public Exception Exception { get; } public object Value { get; } public ExceptionMode ExceptionMode { get; set; } public string WindowCaption { get; set; } public string WindowText { get; set; } }
+    public partial class InvalidValueExceptionEventArgs : EventArgs { public InvalidValueExceptionEventArgs(string text, Exception ex, object value) { ErrorText = text; Exception = ex; Value = value; } public string ErrorText { get; set; } public Exception Exception { get; } public object Value { get; } public ExceptionMode ExceptionMode { get; set; } public string WindowCaption { get; set; } public string WindowText { get; set; } }
     public delegate void InvalidValueExceptionEventHandler(object sender, InvalidValueExceptionEventArgs e);
-    public class ProcessNewValueEventArgs : EventArgs { public ProcessNewValueEventArgs(object v) { DisplayValue = v; } public object DisplayValue { get; set; } public bool Handled { get; set; } }
+    public partial class ProcessNewValueEventArgs : EventArgs { public ProcessNewValueEventArgs(object v) { DisplayValue = v; } public object DisplayValue { get; set; } public bool Handled { get; set; } }
     public delegate void ProcessNewValueEventHandler(object sender, ProcessNewValueEventArgs e);
 
-    public class EditorButtonImageOptions : BaseImageOptions { }
+    public partial class EditorButtonImageOptions : BaseImageOptions { }
     /// <summary>A button of a ButtonEdit.</summary>
-    public class EditorButton
+    public partial class EditorButton
     {
         public EditorButton() : this(ButtonPredefines.Ellipsis) { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
@@ -99,8 +99,8 @@ namespace DevExpress.XtraEditors.Controls
         public int Index { get; internal set; }
     }
     public enum ToolTipAnchor { Default, Object, Cursor }
-    public class KeyShortcut { public KeyShortcut() { } public KeyShortcut(Keys k) { Key = k; } public Keys Key { get; } public static KeyShortcut Empty { get; } = new KeyShortcut(); }
-    public class EditorButtonCollection : CollectionBase
+    public partial class KeyShortcut { public KeyShortcut() { } public KeyShortcut(Keys k) { Key = k; } public Keys Key { get; } public static KeyShortcut Empty { get; } = new KeyShortcut(); }
+    public partial class EditorButtonCollection : CollectionBase
     {
         public event EventHandler Changed;
         public EditorButton this[int i] => (EditorButton)List[i];
@@ -116,7 +116,7 @@ namespace DevExpress.XtraEditors.Controls
     }
 
     /// <summary>The items of a combo box.</summary>
-    public class ComboBoxItemCollection : CollectionBase
+    public partial class ComboBoxItemCollection : CollectionBase
     {
         public event EventHandler Changed;
         public object this[int i] { get => List[i]; set => List[i] = value; }
@@ -134,7 +134,7 @@ namespace DevExpress.XtraEditors.Controls
         protected override void OnRemoveComplete(int index, object value) => Changed?.Invoke(this, EventArgs.Empty);
         protected override void OnClearComplete() => Changed?.Invoke(this, EventArgs.Empty);
     }
-    public class ImageComboBoxItem
+    public partial class ImageComboBoxItem
     {
         public ImageComboBoxItem() { }
         public ImageComboBoxItem(object value) { Value = value; Description = Convert.ToString(value); }
@@ -146,7 +146,7 @@ namespace DevExpress.XtraEditors.Controls
         public int ImageIndex { get; set; } = -1;
         public override string ToString() => Description;
     }
-    public class ImageComboBoxItemCollection : ComboBoxItemCollection
+    public partial class ImageComboBoxItemCollection : ComboBoxItemCollection
     {
         public new ImageComboBoxItem this[int i] => (ImageComboBoxItem)List[i];
         public void Add(ImageComboBoxItem i) => List.Add(i);
@@ -154,8 +154,8 @@ namespace DevExpress.XtraEditors.Controls
         public void AddEnum(Type t) { foreach (var v in Enum.GetValues(t)) List.Add(new ImageComboBoxItem(v.ToString(), v)); }
         public ImageComboBoxItem GetItem(object value) => InnerList.Cast<ImageComboBoxItem>().FirstOrDefault(i => Equals(i.Value, value));
     }
-    public class ListBoxItem { public ListBoxItem() { } public ListBoxItem(object v) { Value = v; } public object Value { get; set; } public string Description { get; set; } public override string ToString() => Description ?? Convert.ToString(Value); }
-    public class CheckedListBoxItem : ListBoxItem
+    public partial class ListBoxItem { public ListBoxItem() { } public ListBoxItem(object v) { Value = v; } public object Value { get; set; } public string Description { get; set; } public override string ToString() => Description ?? Convert.ToString(Value); }
+    public partial class CheckedListBoxItem : ListBoxItem
     {
         public CheckedListBoxItem() { }
         public CheckedListBoxItem(object value) : base(value) { }
@@ -169,7 +169,7 @@ namespace DevExpress.XtraEditors.Controls
         public object Tag { get; set; }
     }
     /// <summary>The items of a checked list (stand-alone, or in the drop-down of a CheckedComboBoxEdit).</summary>
-    public class CheckedListBoxItemCollection : CollectionBase
+    public partial class CheckedListBoxItemCollection : CollectionBase
     {
         readonly CheckedListBoxControl owner;
         public CheckedListBoxItemCollection() { }
@@ -196,7 +196,7 @@ namespace DevExpress.XtraEditors.Controls
         protected override void OnRemoveComplete(int index, object value) { if (owner != null) owner.RawItems.RemoveAt(index); }
         protected override void OnClearComplete() { owner?.RawItems.Clear(); }
     }
-    public class LookUpColumnInfo
+    public partial class LookUpColumnInfo
     {
         public LookUpColumnInfo() { }
         public LookUpColumnInfo(string fieldName) { FieldName = fieldName; Caption = fieldName; }
@@ -213,7 +213,7 @@ namespace DevExpress.XtraEditors.Controls
         public FormatType FormatType { get; set; }
         public string FormatString { get; set; }
     }
-    public class LookUpColumnInfoCollection : CollectionBase
+    public partial class LookUpColumnInfoCollection : CollectionBase
     {
         public LookUpColumnInfo this[int i] => (LookUpColumnInfo)List[i];
         public LookUpColumnInfo this[string field] => InnerList.Cast<LookUpColumnInfo>().FirstOrDefault(c => c.FieldName == field);
@@ -227,10 +227,10 @@ namespace DevExpress.XtraEditors.Repository
 {
     using DevExpress.XtraEditors.Mask;
     public enum GridLookUpViewType { Default, GridView, BandedView, AdvBandedView, CardView, LayoutView }
-    public class TrackBarLabel { public TrackBarLabel() { } public TrackBarLabel(string label, int value) { Label = label; Value = value; } public string Label { get; set; } public int Value { get; set; } public bool Visible { get; set; } = true; }
+    public partial class TrackBarLabel { public TrackBarLabel() { } public TrackBarLabel(string label, int value) { Label = label; Value = value; } public string Label { get; set; } public int Value { get; set; } public bool Visible { get; set; } = true; }
 
     /// <summary>Editor settings: the values and events shared by a stand-alone editor and a grid column editor.</summary>
-    public class RepositoryItem : Component
+    public partial class RepositoryItem : Component
     {
         BaseEdit owner;
         bool readOnly;
@@ -313,9 +313,9 @@ namespace DevExpress.XtraEditors.Repository
         public virtual void CreateDefaultButton() { }
     }
     public enum ExportMode { Default, Value, DisplayText }
-    public class PrintCellHelperInfo { public PrintCellHelperInfo(Color lineColor, XtraPrinting.PrintingSystemBase ps, object editValue, AppearanceObject appearance, string displayText, Rectangle rect, Graphics g) { LineColor = lineColor; PS = ps; EditValue = editValue; Appearance = appearance; DisplayText = displayText; Rectangle = rect; Graphics = g; } public Color LineColor { get; } public XtraPrinting.PrintingSystemBase PS { get; } public object EditValue { get; } public AppearanceObject Appearance { get; } public string DisplayText { get; } public Rectangle Rectangle { get; } public Graphics Graphics { get; } }
+    public partial class PrintCellHelperInfo { public PrintCellHelperInfo(Color lineColor, XtraPrinting.PrintingSystemBase ps, object editValue, AppearanceObject appearance, string displayText, Rectangle rect, Graphics g) { LineColor = lineColor; PS = ps; EditValue = editValue; Appearance = appearance; DisplayText = displayText; Rectangle = rect; Graphics = g; } public Color LineColor { get; } public XtraPrinting.PrintingSystemBase PS { get; } public object EditValue { get; } public AppearanceObject Appearance { get; } public string DisplayText { get; } public Rectangle Rectangle { get; } public Graphics Graphics { get; } }
 
-    public class RepositoryItemTextEdit : RepositoryItem
+    public partial class RepositoryItemTextEdit : RepositoryItem
     {
         public MaskProperties Mask { get; } = new MaskProperties();
         public MaskProperties MaskSettings => Mask;
@@ -339,8 +339,8 @@ namespace DevExpress.XtraEditors.Repository
             return base.ParseValue(text, current);
         }
     }
-    public class RepositoryItemMemoEdit : RepositoryItemTextEdit { public bool WordWrap { get; set; } = true; public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical; public bool AcceptsTab { get; set; } public bool AcceptsReturn { get; set; } = true; public int LinesCount { get; set; } }
-    public class RepositoryItemButtonEdit : RepositoryItemTextEdit
+    public partial class RepositoryItemMemoEdit : RepositoryItemTextEdit { public bool WordWrap { get; set; } = true; public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical; public bool AcceptsTab { get; set; } public bool AcceptsReturn { get; set; } = true; public int LinesCount { get; set; } }
+    public partial class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         public RepositoryItemButtonEdit() { Buttons.Add(new EditorButton()); Buttons.Changed += (s, e) => Changed(); }
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
@@ -349,7 +349,7 @@ namespace DevExpress.XtraEditors.Repository
         public BorderStyles ButtonsStyle { get; set; }
         public override void CreateDefaultButton() { if (Buttons.Count == 0) Buttons.Add(new EditorButton()); }
     }
-    public class RepositoryItemPopupBase : RepositoryItemButtonEdit
+    public partial class RepositoryItemPopupBase : RepositoryItemButtonEdit
     {
         public RepositoryItemPopupBase() { Buttons.Clear(); Buttons.Add(new EditorButton(ButtonPredefines.Combo)); }
         public virtual Size PopupFormSize { get; set; }
@@ -374,7 +374,7 @@ namespace DevExpress.XtraEditors.Repository
         internal void RaiseCloseUp(object s, CloseUpEventArgs a) => CloseUp?.Invoke(s, a);
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
     }
-    public class RepositoryItemComboBox : RepositoryItemPopupBase
+    public partial class RepositoryItemComboBox : RepositoryItemPopupBase
     {
         public RepositoryItemComboBox() { Items.Changed += (s, e) => Changed(); }
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
@@ -390,9 +390,9 @@ namespace DevExpress.XtraEditors.Repository
         public event ListBoxDrawItemEventHandler DrawItem;
         public event ProcessNewValueEventHandler ProcessNewValue;
     }
-    public class ListBoxDrawItemEventArgs : EventArgs { public int Index { get; set; } public object Item { get; set; } public Rectangle Bounds { get; set; } public GraphicsCache Cache { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } public DrawItemState State { get; set; } public Graphics Graphics => Cache?.Graphics; }
+    public partial class ListBoxDrawItemEventArgs : EventArgs { public int Index { get; set; } public object Item { get; set; } public Rectangle Bounds { get; set; } public GraphicsCache Cache { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } public DrawItemState State { get; set; } public Graphics Graphics => Cache?.Graphics; }
     public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
-    public class RepositoryItemImageComboBox : RepositoryItemComboBox
+    public partial class RepositoryItemImageComboBox : RepositoryItemComboBox
     {
         public new ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
         public object SmallImages { get; set; }
@@ -400,14 +400,14 @@ namespace DevExpress.XtraEditors.Repository
         public HorzAlignment GlyphAlignment { get; set; }
         public override string GetDisplayText(object value) => Items.GetItem(value)?.Description ?? base.GetDisplayText(value);
     }
-    public class RepositoryItemMRUEdit : RepositoryItemComboBox { }
-    public class RepositoryItemFontEdit : RepositoryItemComboBox
+    public partial class RepositoryItemMRUEdit : RepositoryItemComboBox { }
+    public partial class RepositoryItemFontEdit : RepositoryItemComboBox
     {
         public RepositoryItemFontEdit() { foreach (var f in FontFamily.Families) Items.Add(f.Name); }
         public bool ShowOnlyRegularStyleFonts { get; set; }
         public DefaultBoolean UseAdvancedMode { get; set; }
     }
-    public class RepositoryItemDateEdit : RepositoryItemPopupBase
+    public partial class RepositoryItemDateEdit : RepositoryItemPopupBase
     {
         public DateTime MinValue { get; set; } = DateTime.MinValue;
         public DateTime MaxValue { get; set; } = DateTime.MaxValue;
@@ -421,9 +421,9 @@ namespace DevExpress.XtraEditors.Repository
     }
     public enum DateEditCalendarView { Default, Classic, Vista, TouchUI }
     [Flags] public enum VistaCalendarViewStyle { Default = 0, MonthView = 1, YearView = 2, QuarterView = 4, YearsGroupView = 8, CenturyView = 16, All = 31 }
-    public class RepositoryItemTimeEdit : RepositoryItemDateEdit { public TimeEditStyle TimeEditStyle { get; set; } }
+    public partial class RepositoryItemTimeEdit : RepositoryItemDateEdit { public TimeEditStyle TimeEditStyle { get; set; } }
     public enum TimeEditStyle { SpinButtons, TouchUI }
-    public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
+    public partial class RepositoryItemSpinEdit : RepositoryItemButtonEdit
     {
         public RepositoryItemSpinEdit() { Buttons.Clear(); }
         public decimal MinValue { get; set; }
@@ -435,8 +435,8 @@ namespace DevExpress.XtraEditors.Repository
         public override object ParseValue(string text, object current) => decimal.TryParse(text, out var d) ? d : current;
     }
     public enum SpinStyles { Vertical, Horizontal }
-    public class RepositoryItemCalcEdit : RepositoryItemSpinEdit { public int Precision { get; set; } }
-    public class RepositoryItemCheckEdit : RepositoryItem
+    public partial class RepositoryItemCalcEdit : RepositoryItemSpinEdit { public int Precision { get; set; } }
+    public partial class RepositoryItemCheckEdit : RepositoryItem
     {
         string caption = "";
         public string Caption { get => caption; set { caption = value; Changed(); } }
@@ -457,10 +457,10 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler CheckedChanged;
         public override string GetDisplayText(object value) => Equals(value, ValueChecked) ? "Checked" : "Unchecked";
     }
-    public class CheckBoxOptions { public CheckBoxStyle Style { get; set; } public Color SvgColorChecked { get; set; } public Color SvgColorUnchecked { get; set; } }
+    public partial class CheckBoxOptions { public CheckBoxStyle Style { get; set; } public Color SvgColorChecked { get; set; } public Color SvgColorUnchecked { get; set; } }
     public enum CheckBoxStyle { Default, CheckBox, Radio, Custom, SvgCheckBox1, SvgToggle1, SvgStar1, SvgFlag1, SvgHeart1, SvgThumb1, SvgLock1, SvgCheckBox2 }
-    public class RepositoryItemToggleSwitch : RepositoryItemCheckEdit { public string OnText { get; set; } public string OffText { get; set; } }
-    public class RepositoryItemPictureEdit : RepositoryItem
+    public partial class RepositoryItemToggleSwitch : RepositoryItemCheckEdit { public string OnText { get; set; } public string OffText { get; set; } }
+    public partial class RepositoryItemPictureEdit : RepositoryItem
     {
         public PictureSizeMode SizeMode { get; set; }
         public bool ShowMenu { get; set; } = true;
@@ -474,8 +474,8 @@ namespace DevExpress.XtraEditors.Repository
         public DefaultBoolean ShowEditMenuItem { get; set; }
     }
     public enum PictureStoreMode { Default, Image, ByteArray }
-    public class RepositoryItemImageEdit : RepositoryItemPopupBase { public PictureSizeMode SizeMode { get; set; } public bool ShowMenu { get; set; } }
-    public class RepositoryItemColorEdit : RepositoryItemPopupBase
+    public partial class RepositoryItemImageEdit : RepositoryItemPopupBase { public PictureSizeMode SizeMode { get; set; } public bool ShowMenu { get; set; } }
+    public partial class RepositoryItemColorEdit : RepositoryItemPopupBase
     {
         public bool StoreColorAsInteger { get; set; }
         public bool ShowCustomColors { get; set; } = true;
@@ -488,7 +488,7 @@ namespace DevExpress.XtraEditors.Repository
     }
     public enum ColorText { Native, Integer }
     public enum ColorAlignment { Default, Left, Center, Right }
-    public class RepositoryItemColorPickEdit : RepositoryItemColorEdit
+    public partial class RepositoryItemColorPickEdit : RepositoryItemColorEdit
     {
         public bool ShowMoreColorsButton { get; set; } = true;
         public bool ShowWebSafeColors { get; set; }
@@ -503,11 +503,11 @@ namespace DevExpress.XtraEditors.Repository
         public ColorDialogType ColorDialogType { get; set; }
         public ColorPickEditRecentColors RecentColors { get; } = new ColorPickEditRecentColors();
     }
-    public class ColorPickEditAutoColor : List<Color> { }
-    public class ColorPickEditRecentColors : List<Color> { }
-    public class ColorDialogOptions { public bool ShowArrows { get; set; } public bool ShowMakeWebSafeButton { get; set; } public bool ShowPreview { get; set; } public bool AllowTransparency { get; set; } = true; public bool ShowTabs { get; set; } }
+    public partial class ColorPickEditAutoColor : List<Color> { }
+    public partial class ColorPickEditRecentColors : List<Color> { }
+    public partial class ColorDialogOptions { public bool ShowArrows { get; set; } public bool ShowMakeWebSafeButton { get; set; } public bool ShowPreview { get; set; } public bool AllowTransparency { get; set; } = true; public bool ShowTabs { get; set; } }
     public enum ColorDialogType { Standard, Advanced }
-    public class RepositoryItemLookUpEditBase : RepositoryItemPopupBase
+    public partial class RepositoryItemLookUpEditBase : RepositoryItemPopupBase
     {
         public object DataSource { get; set; }
         public string DisplayMember { get; set; } = "";
@@ -556,7 +556,7 @@ namespace DevExpress.XtraEditors.Repository
         public void ForceInitialize() { }
     }
     class DataTable2Marker { }
-    public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase
+    public partial class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase
     {
         public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
         public int DropDownItemHeight { get; set; }
@@ -566,7 +566,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool HideSelection { get; set; } = true;
         public bool UseCtrlScroll { get; set; }
     }
-    public class RepositoryItemGridLookUpEdit : RepositoryItemLookUpEditBase
+    public partial class RepositoryItemGridLookUpEdit : RepositoryItemLookUpEditBase
     {
         public XtraGrid.Views.Grid.GridView View { get; set; } = new XtraGrid.Views.Grid.GridView();
         public GridLookUpViewType ViewType { get; set; }
@@ -574,13 +574,13 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowClearButton { get; set; }
         public bool AutoComplete { get; set; }
     }
-    public class RepositoryItemSearchLookUpEdit : RepositoryItemGridLookUpEdit { }
-    public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBase
+    public partial class RepositoryItemSearchLookUpEdit : RepositoryItemGridLookUpEdit { }
+    public partial class RepositoryItemPopupContainerEdit : RepositoryItemPopupBase
     {
         public Control PopupControl { get; set; }
     }
     /// <summary>Check-box drop-down: EditValue is the checked values joined by SeparatorChar.</summary>
-    public class RepositoryItemCheckedComboBoxEdit : RepositoryItemPopupContainerEdit
+    public partial class RepositoryItemCheckedComboBoxEdit : RepositoryItemPopupContainerEdit
     {
         public CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection();
         public char SeparatorChar { get; set; } = ',';
@@ -600,8 +600,8 @@ namespace DevExpress.XtraEditors.Repository
         public void SetFlags(Type enumType) { Items.Clear(); foreach (var v in Enum.GetValues(enumType)) Items.Add(v, v.ToString()); }
         public event Controls.ItemCheckEventHandler ItemCheck;
     }
-    public class RepositoryItemMemoExEdit : RepositoryItemPopupBase { public bool WordWrap { get; set; } = true; public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical; public bool ShowIcon { get; set; } }
-    public class RepositoryItemProgressBar : RepositoryItem
+    public partial class RepositoryItemMemoExEdit : RepositoryItemPopupBase { public bool WordWrap { get; set; } = true; public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical; public bool ShowIcon { get; set; } }
+    public partial class RepositoryItemProgressBar : RepositoryItem
     {
         public int Minimum { get; set; }
         public int Maximum { get; set; } = 100;
@@ -618,8 +618,8 @@ namespace DevExpress.XtraEditors.Repository
     }
     public enum ProgressViewStyle { Broken, Solid }
     public enum ProgressKind { Horizontal, Vertical }
-    public class RepositoryItemMarqueeProgressBar : RepositoryItemProgressBar { public int MarqueeAnimationSpeed { get; set; } }
-    public class RepositoryItemTrackBar : RepositoryItem
+    public partial class RepositoryItemMarqueeProgressBar : RepositoryItemProgressBar { public int MarqueeAnimationSpeed { get; set; } }
+    public partial class RepositoryItemTrackBar : RepositoryItem
     {
         public int Minimum { get; set; }
         public int Maximum { get; set; } = 10;
@@ -637,19 +637,19 @@ namespace DevExpress.XtraEditors.Repository
         public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
         public event EventHandler ValueChanged;
     }
-    public class RepositoryItemZoomTrackBar : RepositoryItemTrackBar { public int Middle { get; set; } public ScrollThumbStyle ScrollThumbStyle { get; set; } public bool AllowUseMiddleValue { get; set; } public int SnapToMiddle { get; set; } }
+    public partial class RepositoryItemZoomTrackBar : RepositoryItemTrackBar { public int Middle { get; set; } public ScrollThumbStyle ScrollThumbStyle { get; set; } public bool AllowUseMiddleValue { get; set; } public int SnapToMiddle { get; set; } }
     public enum ScrollThumbStyle { Bar, ArrowDownRight }
-    public class RepositoryItemRichTextEdit : RepositoryItemMemoEdit { }
-    public class RepositoryItemHyperLinkEdit : RepositoryItemButtonEdit { public string Caption { get; set; } public event OpenLinkEventHandler OpenLink; }
-    public class OpenLinkEventArgs : EventArgs { public object EditValue { get; set; } public bool Handled { get; set; } }
+    public partial class RepositoryItemRichTextEdit : RepositoryItemMemoEdit { }
+    public partial class RepositoryItemHyperLinkEdit : RepositoryItemButtonEdit { public string Caption { get; set; } public event OpenLinkEventHandler OpenLink; }
+    public partial class OpenLinkEventArgs : EventArgs { public object EditValue { get; set; } public bool Handled { get; set; } }
     public delegate void OpenLinkEventHandler(object sender, OpenLinkEventArgs e);
-    public class RepositoryItemPopupGalleryEdit : RepositoryItemPopupContainerEdit { }
-    public class RepositoryItemRadioGroup : RepositoryItem { public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection(); public int Columns { get; set; } }
-    public class RadioGroupItem { public RadioGroupItem() { } public RadioGroupItem(object value, string description) { Value = value; Description = description; } public object Value { get; set; } public string Description { get; set; } public bool Enabled { get; set; } = true; }
-    public class RadioGroupItemCollection : List<RadioGroupItem> { public void AddRange(RadioGroupItem[] items) => base.AddRange(items); }
+    public partial class RepositoryItemPopupGalleryEdit : RepositoryItemPopupContainerEdit { }
+    public partial class RepositoryItemRadioGroup : RepositoryItem { public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection(); public int Columns { get; set; } }
+    public partial class RadioGroupItem { public RadioGroupItem() { } public RadioGroupItem(object value, string description) { Value = value; Description = description; } public object Value { get; set; } public string Description { get; set; } public bool Enabled { get; set; } = true; }
+    public partial class RadioGroupItemCollection : List<RadioGroupItem> { public void AddRange(RadioGroupItem[] items) => base.AddRange(items); }
 
     /// <summary>A set of editor settings held by a control (a grid's or a tree list's).</summary>
-    public class RepositoryItemCollection : CollectionBase
+    public partial class RepositoryItemCollection : CollectionBase
     {
         public RepositoryItem this[int i] => (RepositoryItem)List[i];
         public RepositoryItem this[string name] => InnerList.Cast<RepositoryItem>().FirstOrDefault(r => r.Name == name);
@@ -659,11 +659,11 @@ namespace DevExpress.XtraEditors.Repository
         public void Remove(RepositoryItem r) => List.Remove(r);
         public bool Contains(RepositoryItem r) => List.Contains(r);
     }
-    public class PersistentRepository : Component
+    public partial class PersistentRepository : Component
     {
         public PersistentRepository() { }
         public PersistentRepository(IContainer c) { c?.Add(this); }
         public RepositoryItemCollection Items { get; } = new RepositoryItemCollection();
     }
-    public class EditorsRepository : PersistentRepository { }
+    public partial class EditorsRepository : PersistentRepository { }
 }

@@ -21,14 +21,14 @@ namespace DevExpress.XtraBars.Ribbon
     public enum CommandLayout { Default, Classic, Simplified }
     public enum RibbonPageGroupItemsLayout { Default, OneRow, TwoRows, ThreeRows }
     public enum RibbonPageGroupState { Auto, Expanded, Collapsed }
-    public class RibbonCustomizationMenuEventArgs : EventArgs { public BarItemLink Link { get; set; } public PopupMenu CustomizationMenu { get; set; } public bool ShowCustomizationMenu { get; set; } = true; public RibbonHitInfo HitInfo { get; set; } }
+    public partial class RibbonCustomizationMenuEventArgs : EventArgs { public BarItemLink Link { get; set; } public PopupMenu CustomizationMenu { get; set; } public bool ShowCustomizationMenu { get; set; } = true; public RibbonHitInfo HitInfo { get; set; } }
     public delegate void RibbonCustomizationMenuEventHandler(object sender, RibbonCustomizationMenuEventArgs e);
-    public class RibbonPageChangingEventArgs : CancelEventArgs { public RibbonPage Page { get; set; } }
-    public class RibbonHitInfo { public RibbonPage Page { get; set; } public RibbonPageGroup PageGroup { get; set; } public BarItemLink Item { get; set; } public bool InItem => Item != null; }
-    public class RibbonEmptyAreaImageOptions { public Image Image { get; set; } public Padding ImagePadding { get; set; } }
-    public class RibbonOptionsTouch { public DefaultBoolean ShowTouchUISelectorInQAT { get; set; } public DefaultBoolean TouchUI { get; set; } }
+    public partial class RibbonPageChangingEventArgs : CancelEventArgs { public RibbonPage Page { get; set; } }
+    public partial class RibbonHitInfo { public RibbonPage Page { get; set; } public RibbonPageGroup PageGroup { get; set; } public BarItemLink Item { get; set; } public bool InItem => Item != null; }
+    public partial class RibbonEmptyAreaImageOptions { public Image Image { get; set; } public Padding ImagePadding { get; set; } }
+    public partial class RibbonOptionsTouch { public DefaultBoolean ShowTouchUISelectorInQAT { get; set; } public DefaultBoolean TouchUI { get; set; } }
 
-    public class RibbonPageGroup : Component, IBarLinksHolder
+    public partial class RibbonPageGroup : Component, IBarLinksHolder
     {
         string text = "";
         bool visible = true;
@@ -56,9 +56,9 @@ namespace DevExpress.XtraBars.Ribbon
         public void RaiseCaptionButtonClick() => CaptionButtonClick?.Invoke(this, new RibbonPageGroupEventArgs(this));
         void IBarLinksHolder.LinksChanged() => Page?.Changed();
     }
-    public class RibbonPageGroupEventArgs : EventArgs { public RibbonPageGroupEventArgs(RibbonPageGroup g) { PageGroup = g; } public RibbonPageGroup PageGroup { get; } }
+    public partial class RibbonPageGroupEventArgs : EventArgs { public RibbonPageGroupEventArgs(RibbonPageGroup g) { PageGroup = g; } public RibbonPageGroup PageGroup { get; } }
     public delegate void RibbonPageGroupEventHandler(object sender, RibbonPageGroupEventArgs e);
-    public class RibbonPageGroupCollection : CollectionBase, IEnumerable<RibbonPageGroup>
+    public partial class RibbonPageGroupCollection : CollectionBase, IEnumerable<RibbonPageGroup>
     {
         readonly RibbonPage page;
         internal RibbonPageGroupCollection(RibbonPage p) { page = p; }
@@ -77,7 +77,7 @@ namespace DevExpress.XtraBars.Ribbon
         protected override void OnRemoveComplete(int index, object value) => page.Changed();
         protected override void OnClearComplete() => page.Changed();
     }
-    public class RibbonPage : Component
+    public partial class RibbonPage : Component
     {
         string text = "";
         bool visible = true;
@@ -98,7 +98,7 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonPageGroup GetGroupByName(string name) => Groups.GetGroupByName(name);
         internal void Changed() => (Ribbon ?? Category?.Ribbon)?.Changed();
     }
-    public class RibbonPageCollection : CollectionBase, IEnumerable<RibbonPage>
+    public partial class RibbonPageCollection : CollectionBase, IEnumerable<RibbonPage>
     {
         readonly Action<RibbonPage> added; readonly Action changed;
         internal RibbonPageCollection(Action<RibbonPage> added, Action changed) { this.added = added; this.changed = changed; }
@@ -117,7 +117,7 @@ namespace DevExpress.XtraBars.Ribbon
         protected override void OnRemoveComplete(int index, object value) => changed();
         protected override void OnClearComplete() => changed();
     }
-    public class RibbonPageCategory : Component
+    public partial class RibbonPageCategory : Component
     {
         public RibbonPageCategory() { Pages = new RibbonPageCollection(p => p.Category = this, () => Ribbon?.Changed()); }
         public RibbonPageCategory(string text, Color color) : this() { Text = text; Color = color; }
@@ -133,7 +133,7 @@ namespace DevExpress.XtraBars.Ribbon
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public object Tag { get; set; }
     }
-    public class RibbonPageCategoryCollection : List<RibbonPageCategory>
+    public partial class RibbonPageCategoryCollection : List<RibbonPageCategory>
     {
         readonly RibbonControl ribbon;
         internal RibbonPageCategoryCollection(RibbonControl r) { ribbon = r; }
@@ -143,7 +143,7 @@ namespace DevExpress.XtraBars.Ribbon
     }
 
     /// <summary>The ribbon: page tabs over a strip of the selected page's group items.</summary>
-    public class RibbonControl : Control, ISupportInitialize, IBarLinksHolder
+    public partial class RibbonControl : Control, ISupportInitialize, IBarLinksHolder
     {
         readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
         readonly ToolStrip quick = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Visible = false };
@@ -277,7 +277,7 @@ namespace DevExpress.XtraBars.Ribbon
     }
     public delegate void RibbonPageChangingEventHandler(object sender, RibbonPageChangingEventArgs e);
     /// <summary>The quick access toolbar: its links; its layout saved as the names of the linked items.</summary>
-    public class RibbonQuickToolbar
+    public partial class RibbonQuickToolbar
     {
         internal RibbonQuickToolbar(BarItemLinkCollection links) { ItemLinks = links; }
         public bool ShowCustomizeItem { get; set; } = true;
@@ -289,7 +289,7 @@ namespace DevExpress.XtraBars.Ribbon
     internal class RibbonBarManager : BarManager { }
 
     /// <summary>The status bar under a ribbon form: a StatusStrip of its item links.</summary>
-    public class RibbonStatusBar : Control, IBarLinksHolder
+    public partial class RibbonStatusBar : Control, IBarLinksHolder
     {
         readonly StatusStrip strip = new StatusStrip { Dock = DockStyle.Fill, SizingGrip = false };
         public RibbonStatusBar() { Dock = DockStyle.Bottom; Height = 24; Controls.Add(strip); ItemLinks = new BarItemLinkCollection(this); }
@@ -299,7 +299,7 @@ namespace DevExpress.XtraBars.Ribbon
         void IBarLinksHolder.LinksChanged() { foreach (var i in strip.Items.Cast<ToolStripItem>().ToList()) i.Dispose(); strip.Items.Clear(); BarLinksHolder.Fill(strip.Items, ItemLinks, false); }
     }
     /// <summary>A form with a ribbon.</summary>
-    public class RibbonForm : XtraForm
+    public partial class RibbonForm : XtraForm
     {
         public RibbonControl Ribbon { get; set; }
         public RibbonStatusBar StatusBar { get; set; }
@@ -309,7 +309,7 @@ namespace DevExpress.XtraBars.Ribbon
     }
     public enum RibbonVisibility { Auto, Visible, Hidden }
     /// <summary>The application menu: a popup menu of links.</summary>
-    public class ApplicationMenu : PopupMenu
+    public partial class ApplicationMenu : PopupMenu
     {
         public ApplicationMenu() { }
         public ApplicationMenu(IContainer c) : base(c) { }
@@ -318,17 +318,17 @@ namespace DevExpress.XtraBars.Ribbon
         public PopupControlContainer RightPaneControlContainer { get; set; }
         public PopupControlContainer BottomPaneControlContainer { get; set; }
     }
-    public class PopupControlContainer : Panel { public RibbonControl Ribbon { get; set; } public BarManager Manager { get; set; } public bool ShowCloseButton { get; set; } public bool ShowSizeGrip { get; set; } public void ShowPopup(Point p) { } public void HidePopup() { } }
-    public class BackstageViewControl : Control { public RibbonControl Ribbon { get; set; } public List<BackstageViewItemBase> Items { get; } = new List<BackstageViewItemBase>(); public BackstageViewItemBase SelectedTab { get; set; } public Control OwnerControl { get; set; } }
-    public class BackstageViewItemBase : Component { public string Caption { get; set; } public string Name { get; set; } public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions(); public event EventHandler ItemClick; }
-    public class BackstageViewTabItem : BackstageViewItemBase { public BackstageViewClientControl ContentControl { get; set; } public bool Selected { get; set; } }
-    public class BackstageViewButtonItem : BackstageViewItemBase { }
-    public class BackstageViewClientControl : Panel { }
-    public class GalleryItem { public GalleryItem() { } public GalleryItem(Image image, string caption, string description) { Image = image; Caption = caption; Description = description; } public string Caption { get; set; } public string Description { get; set; } public Image Image { get; set; } public object Value { get; set; } public object Tag { get; set; } public bool Checked { get; set; } public GalleryItemImageOptions ImageOptions { get; } = new GalleryItemImageOptions(); }
-    public class GalleryItemImageOptions { public Image Image { get; set; } public Utils.Svg.SvgImage SvgImage { get; set; } }
-    public class GalleryItemGroup { public string Caption { get; set; } public List<GalleryItem> Items { get; } = new List<GalleryItem>(); }
-    public class RibbonGalleryBarItem : BarItem { public GalleryControlGallery Gallery { get; } = new GalleryControlGallery(); }
-    public class GalleryControlGallery { public List<GalleryItemGroup> Groups { get; } = new List<GalleryItemGroup>(); public int ColumnCount { get; set; } public int RowCount { get; set; } public Size ImageSize { get; set; } public bool ShowItemText { get; set; } public event EventHandler<GalleryItemClickEventArgs> ItemClick; }
-    public class GalleryItemClickEventArgs : EventArgs { public GalleryItem Item { get; set; } }
-    public class SkinRibbonGalleryBarItem : RibbonGalleryBarItem { }
+    public partial class PopupControlContainer : Panel { public RibbonControl Ribbon { get; set; } public BarManager Manager { get; set; } public bool ShowCloseButton { get; set; } public bool ShowSizeGrip { get; set; } public void ShowPopup(Point p) { } public void HidePopup() { } }
+    public partial class BackstageViewControl : Control { public RibbonControl Ribbon { get; set; } public List<BackstageViewItemBase> Items { get; } = new List<BackstageViewItemBase>(); public BackstageViewItemBase SelectedTab { get; set; } public Control OwnerControl { get; set; } }
+    public partial class BackstageViewItemBase : Component { public string Caption { get; set; } public string Name { get; set; } public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions(); public event EventHandler ItemClick; }
+    public partial class BackstageViewTabItem : BackstageViewItemBase { public BackstageViewClientControl ContentControl { get; set; } public bool Selected { get; set; } }
+    public partial class BackstageViewButtonItem : BackstageViewItemBase { }
+    public partial class BackstageViewClientControl : Panel { }
+    public partial class GalleryItem { public GalleryItem() { } public GalleryItem(Image image, string caption, string description) { Image = image; Caption = caption; Description = description; } public string Caption { get; set; } public string Description { get; set; } public Image Image { get; set; } public object Value { get; set; } public object Tag { get; set; } public bool Checked { get; set; } public GalleryItemImageOptions ImageOptions { get; } = new GalleryItemImageOptions(); }
+    public partial class GalleryItemImageOptions { public Image Image { get; set; } public Utils.Svg.SvgImage SvgImage { get; set; } }
+    public partial class GalleryItemGroup { public string Caption { get; set; } public List<GalleryItem> Items { get; } = new List<GalleryItem>(); }
+    public partial class RibbonGalleryBarItem : BarItem { public GalleryControlGallery Gallery { get; } = new GalleryControlGallery(); }
+    public partial class GalleryControlGallery { public List<GalleryItemGroup> Groups { get; } = new List<GalleryItemGroup>(); public int ColumnCount { get; set; } public int RowCount { get; set; } public Size ImageSize { get; set; } public bool ShowItemText { get; set; } public event EventHandler<GalleryItemClickEventArgs> ItemClick; }
+    public partial class GalleryItemClickEventArgs : EventArgs { public GalleryItem Item { get; set; } }
+    public partial class SkinRibbonGalleryBarItem : RibbonGalleryBarItem { }
 }

@@ -46,7 +46,7 @@ namespace DevExpress.Spreadsheet
     internal class ErrorMarker { public ErrorMarker(string s) { Text = s; } public string Text { get; } public override string ToString() => Text; }
 
     /// <summary>The value of a cell.</summary>
-    public class CellValue
+    public partial class CellValue
     {
         readonly object v;
         CellValue(object v) { this.v = v is DBNull ? null : v; }
@@ -75,10 +75,10 @@ namespace DevExpress.Spreadsheet
         public override bool Equals(object obj) => obj is CellValue c && Equals(c.v, v);
         public override int GetHashCode() => v?.GetHashCode() ?? 0;
     }
-    public class ErrorValueInfo { public ErrorValueInfo(string name) { Name = name; } public string Name { get; } }
+    public partial class ErrorValueInfo { public ErrorValueInfo(string name) { Name = name; } public string Name { get; } }
 
     /// <summary>A rectangle of cells of a worksheet (0-based indexes).</summary>
-    public class CellRange : IEnumerable<Cell>
+    public partial class CellRange : IEnumerable<Cell>
     {
         internal CellRange(Worksheet ws, int top, int left, int bottom, int right) { Worksheet = ws; TopRowIndex = top; LeftColumnIndex = left; BottomRowIndex = bottom; RightColumnIndex = right; }
         public Worksheet Worksheet { get; }
@@ -107,8 +107,8 @@ namespace DevExpress.Spreadsheet
         public IEnumerator<Cell> GetEnumerator() { for (int r = TopRowIndex; r <= BottomRowIndex; r++) for (int c = LeftColumnIndex; c <= RightColumnIndex; c++) yield return Worksheet.Cells[r, c]; }
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
-    public static class RangeExtensions { public static void Clear(this CellRange r) => r.Clear(); public static void ClearContents(this CellRange r) => r.Clear(); }
-    public class Cell : CellRange
+    public static partial class RangeExtensions { public static void Clear(this CellRange r) => r.Clear(); public static void ClearContents(this CellRange r) => r.Clear(); }
+    public partial class Cell : CellRange
     {
         internal Cell(Worksheet ws, int r, int c) : base(ws, r, c, r, c) { }
         public int RowIndex => TopRowIndex;
@@ -118,18 +118,18 @@ namespace DevExpress.Spreadsheet
         public string DisplayText => Value.ToString();
         public void SetValue(object o) => Value = CellValue.FromObject(o);
     }
-    public class CellCollection
+    public partial class CellCollection
     {
         readonly Worksheet ws;
         internal CellCollection(Worksheet ws) { this.ws = ws; }
         public Cell this[int row, int column] => new Cell(ws, row, column);
         public Cell this[string reference] => (Cell)ws.Range[reference][0, 0];
     }
-    public class Row { internal Row(Worksheet ws, int i) { Worksheet = ws; Index = i; } public Worksheet Worksheet { get; } public int Index { get; } public int RowIndex => Index; public bool Visible { get => !Worksheet.HiddenRows.Contains(Index); set { if (value) Worksheet.HiddenRows.Remove(Index); else Worksheet.HiddenRows.Add(Index); } } public Cell this[int col] => Worksheet.Cells[Index, col]; public double Height { get; set; } }
-    public class RowCollection { readonly Worksheet ws; internal RowCollection(Worksheet ws) { this.ws = ws; } public Row this[int i] => new Row(ws, i); public void Insert(int index) => ws.InsertRows(index, 1); public void Insert(int index, int count) => ws.InsertRows(index, count); public void Remove(int index) => ws.DeleteRows(index, 1); public void Remove(int index, int count) => ws.DeleteRows(index, count); public int LastUsedIndex => ws.GetUsedRange().BottomRowIndex; }
-    public class Column { internal Column(Worksheet ws, int i) { Worksheet = ws; Index = i; } public Worksheet Worksheet { get; } public int Index { get; } public bool Visible { get; set; } = true; public double Width { get; set; } public Cell this[int row] => Worksheet.Cells[row, Index]; public void AutoFit() { } }
-    public class ColumnCollection { readonly Worksheet ws; internal ColumnCollection(Worksheet ws) { this.ws = ws; } public Column this[int i] => new Column(ws, i); public Column this[string name] { get { int c = 0; foreach (var ch in name.ToUpperInvariant()) c = c * 26 + (ch - 'A' + 1); return new Column(ws, c - 1); } } public void AutoFit(int first, int last) { } }
-    public class RangeProvider
+    public partial class Row { internal Row(Worksheet ws, int i) { Worksheet = ws; Index = i; } public Worksheet Worksheet { get; } public int Index { get; } public int RowIndex => Index; public bool Visible { get => !Worksheet.HiddenRows.Contains(Index); set { if (value) Worksheet.HiddenRows.Remove(Index); else Worksheet.HiddenRows.Add(Index); } } public Cell this[int col] => Worksheet.Cells[Index, col]; public double Height { get; set; } }
+    public partial class RowCollection { readonly Worksheet ws; internal RowCollection(Worksheet ws) { this.ws = ws; } public Row this[int i] => new Row(ws, i); public void Insert(int index) => ws.InsertRows(index, 1); public void Insert(int index, int count) => ws.InsertRows(index, count); public void Remove(int index) => ws.DeleteRows(index, 1); public void Remove(int index, int count) => ws.DeleteRows(index, count); public int LastUsedIndex => ws.GetUsedRange().BottomRowIndex; }
+    public partial class Column { internal Column(Worksheet ws, int i) { Worksheet = ws; Index = i; } public Worksheet Worksheet { get; } public int Index { get; } public bool Visible { get; set; } = true; public double Width { get; set; } public Cell this[int row] => Worksheet.Cells[row, Index]; public void AutoFit() { } }
+    public partial class ColumnCollection { readonly Worksheet ws; internal ColumnCollection(Worksheet ws) { this.ws = ws; } public Column this[int i] => new Column(ws, i); public Column this[string name] { get { int c = 0; foreach (var ch in name.ToUpperInvariant()) c = c * 26 + (ch - 'A' + 1); return new Column(ws, c - 1); } } public void AutoFit(int first, int last) { } }
+    public partial class RangeProvider
     {
         readonly Worksheet ws;
         internal RangeProvider(Worksheet ws) { this.ws = ws; }
@@ -152,9 +152,9 @@ namespace DevExpress.Spreadsheet
             col--; row = i < a1.Length ? int.Parse(a1.Substring(i)) - 1 : 0;
         }
     }
-    public class TableColumn { internal TableColumn(Table t, int i) { Table = t; Index = i; } public Table Table { get; } public int Index { get; } public string Name { get => Table.Range[0, Index].Value.ToString(); set => Table.Range[0, Index].Value = value; } public CellRange DataRange => new CellRange(Table.Range.Worksheet, Table.DataRange.TopRowIndex, Table.Range.LeftColumnIndex + Index, Table.DataRange.BottomRowIndex, Table.Range.LeftColumnIndex + Index); }
+    public partial class TableColumn { internal TableColumn(Table t, int i) { Table = t; Index = i; } public Table Table { get; } public int Index { get; } public string Name { get => Table.Range[0, Index].Value.ToString(); set => Table.Range[0, Index].Value = value; } public CellRange DataRange => new CellRange(Table.Range.Worksheet, Table.DataRange.TopRowIndex, Table.Range.LeftColumnIndex + Index, Table.DataRange.BottomRowIndex, Table.Range.LeftColumnIndex + Index); }
     /// <summary>A table: a range with a header row.</summary>
-    public class Table
+    public partial class Table
     {
         internal Table(CellRange range, string name) { Range = range; Name = name; }
         public string Name { get; set; }
@@ -170,7 +170,7 @@ namespace DevExpress.Spreadsheet
         /// <summary>Drops the table, keeping its cells.</summary>
         public CellRange ConvertToRange() { Range.Worksheet.Tables.Remove(this); return Range; }
     }
-    public class TableCollection : List<Table>
+    public partial class TableCollection : List<Table>
     {
         readonly Worksheet ws;
         internal TableCollection(Worksheet ws) { this.ws = ws; }
@@ -181,7 +181,7 @@ namespace DevExpress.Spreadsheet
         public List<Table> GetTables(CellRange r) => this.Where(t => t.Range.IsIntersecting(r)).ToList();
     }
     /// <summary>A sheet of cell values.</summary>
-    public class Worksheet
+    public partial class Worksheet
     {
         readonly Dictionary<(int, int), object> values = new Dictionary<(int, int), object>();
         readonly Dictionary<(int, int), string> formulas = new Dictionary<(int, int), string>();
@@ -238,7 +238,7 @@ namespace DevExpress.Spreadsheet
         }
         public Export.DataTableExporter CreateDataTableExporter(CellRange range, DataTable table, bool rangeHasHeaders) => new Export.DataTableExporter(range, table, rangeHasHeaders);
     }
-    public class WorksheetCollection : List<Worksheet>
+    public partial class WorksheetCollection : List<Worksheet>
     {
         readonly Workbook wb;
         internal WorksheetCollection(Workbook wb) { this.wb = wb; }
@@ -250,13 +250,13 @@ namespace DevExpress.Spreadsheet
         public void Remove(string name) => base.Remove(this[name]);
         public Worksheet ActiveWorksheet { get => wb.ActiveWorksheet; set => wb.ActiveWorksheet = value; }
     }
-    public class WorkbookRanges { readonly Workbook wb; internal WorkbookRanges(Workbook wb) { this.wb = wb; } public CellRange this[string reference] { get { var i = reference.LastIndexOf('!'); var ws = i < 0 ? wb.ActiveWorksheet : wb.Worksheets[reference.Substring(0, i).Trim('\'')]; return ws?.Range[i < 0 ? reference : reference.Substring(i + 1)]; } } }
-    public class DefinedName { public string Name { get; set; } public string RefersTo { get; set; } public CellRange Range { get; set; } }
-    public class DefinedNameCollection : List<DefinedName> { public DefinedName Add(string name, string refersTo) { var d = new DefinedName { Name = name, RefersTo = refersTo }; Add(d); return d; } public DefinedName GetDefinedName(string name) => this.FirstOrDefault(d => d.Name == name); public bool Contains(string name) => GetDefinedName(name) != null; }
-    public class CustomFunctionCollection : List<object> { }
-    public interface IWorkbook { WorksheetCollection Worksheets { get; } }
+    public partial class WorkbookRanges { readonly Workbook wb; internal WorkbookRanges(Workbook wb) { this.wb = wb; } public CellRange this[string reference] { get { var i = reference.LastIndexOf('!'); var ws = i < 0 ? wb.ActiveWorksheet : wb.Worksheets[reference.Substring(0, i).Trim('\'')]; return ws?.Range[i < 0 ? reference : reference.Substring(i + 1)]; } } }
+    public partial class DefinedName { public string Name { get; set; } public string RefersTo { get; set; } public CellRange Range { get; set; } }
+    public partial class DefinedNameCollection : List<DefinedName> { public DefinedName Add(string name, string refersTo) { var d = new DefinedName { Name = name, RefersTo = refersTo }; Add(d); return d; } public DefinedName GetDefinedName(string name) => this.FirstOrDefault(d => d.Name == name); public bool Contains(string name) => GetDefinedName(name) != null; }
+    public partial class CustomFunctionCollection : List<object> { }
+    public partial interface IWorkbook { WorksheetCollection Worksheets { get; } }
     /// <summary>A workbook; LoadDocument/SaveDocument read and write .xlsx through ClosedXML, .csv as text.</summary>
-    public class Workbook : IWorkbook, IDisposable
+    public partial class Workbook : IWorkbook, IDisposable
     {
         Worksheet active;
         public Workbook() { Worksheets = new WorksheetCollection(this); Worksheets.Add("Sheet1"); }
@@ -341,19 +341,19 @@ namespace DevExpress.Spreadsheet
         public void Calculate() { }
         public void Dispose() { }
     }
-    public class DocumentOptions { public CultureOptions Culture { get; set; } public object Import { get; } = new object(); public object Export { get; } = new object(); }
-    public class CultureOptions { }
+    public partial class DocumentOptions { public CultureOptions Culture { get; set; } public object Import { get; } = new object(); public object Export { get; } = new object(); }
+    public partial class CultureOptions { }
 }
 
 namespace DevExpress.Spreadsheet.Export
 {
     public enum DataTableExporterAction { Continue, SkipRow, Stop }
-    public class CellValueConversionErrorEventArgs : EventArgs { public Cell Cell { get; set; } public DataColumn DataColumn { get; set; } public CellValue CellValue { get; set; } public object DataTableValue { get; set; } public DataTableExporterAction Action { get; set; } public ConversionResult ConversionResult { get; set; } }
+    public partial class CellValueConversionErrorEventArgs : EventArgs { public Cell Cell { get; set; } public DataColumn DataColumn { get; set; } public CellValue CellValue { get; set; } public object DataTableValue { get; set; } public DataTableExporterAction Action { get; set; } public ConversionResult ConversionResult { get; set; } }
     public enum ConversionResult { Success, InvalidCast, Overflow, Error }
     public delegate void CellValueConversionErrorEventHandler(object sender, CellValueConversionErrorEventArgs e);
-    public class DataTableExportOptions { public bool SkipEmptyRows { get; set; } = true; public bool ConvertEmptyCells { get; set; } public object DefaultCellValueToColumnTypeConverter { get; set; } public System.Globalization.CultureInfo Culture { get; set; } }
+    public partial class DataTableExportOptions { public bool SkipEmptyRows { get; set; } = true; public bool ConvertEmptyCells { get; set; } public object DefaultCellValueToColumnTypeConverter { get; set; } public System.Globalization.CultureInfo Culture { get; set; } }
     /// <summary>Copies the rows of a range into a DataTable, converting each value to its column's type.</summary>
-    public class DataTableExporter
+    public partial class DataTableExporter
     {
         readonly CellRange range; readonly DataTable table; readonly bool headers;
         public DataTableExporter(CellRange range, DataTable table, bool rangeHasHeaders) { this.range = range; this.table = table; headers = rangeHasHeaders; }
@@ -384,18 +384,18 @@ namespace DevExpress.Spreadsheet.Export
         }
     }
 }
-namespace DevExpress.Spreadsheet.Functions { public interface ICustomFunction { string Name { get; } } }
+namespace DevExpress.Spreadsheet.Functions { public partial interface ICustomFunction { string Name { get; } } }
 
 namespace DevExpress.XtraSpreadsheet
 {
     using DevExpress.Spreadsheet;
-    public class PopupMenuShowingEventArgs : EventArgs { public Utils.Menu.DXPopupMenu Menu { get; set; } public SpreadsheetMenuType MenuType { get; set; } public bool Cancel { get; set; } }
+    public partial class PopupMenuShowingEventArgs : EventArgs { public Utils.Menu.DXPopupMenu Menu { get; set; } public SpreadsheetMenuType MenuType { get; set; } public bool Cancel { get; set; } }
     public enum SpreadsheetMenuType { Cell, Row, Column, SheetTab, Picture, Chart, AutoFilter }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
-    public class SpreadsheetCustomCellEditEventArgs : EventArgs { public Cell Cell { get; set; } public XtraEditors.Repository.RepositoryItem RepositoryItem { get; set; } public object ValueObject { get; set; } }
-    public class SpreadsheetSelection { internal CellRange Range; public List<CellRange> Areas => Range == null ? new List<CellRange>() : new List<CellRange> { Range }; }
+    public partial class SpreadsheetCustomCellEditEventArgs : EventArgs { public Cell Cell { get; set; } public XtraEditors.Repository.RepositoryItem RepositoryItem { get; set; } public object ValueObject { get; set; } }
+    public partial class SpreadsheetSelection { internal CellRange Range; public List<CellRange> Areas => Range == null ? new List<CellRange>() : new List<CellRange> { Range }; }
     /// <summary>Shows the active sheet of its workbook in a DataGridView (values editable) with sheet tabs.</summary>
-    public class SpreadsheetControl : UserControl, ISupportInitialize
+    public partial class SpreadsheetControl : UserControl, ISupportInitialize
     {
         readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersWidth = 50, BackgroundColor = SystemColors.Window };
         readonly TabControl sheets = new TabControl { Dock = DockStyle.Bottom, Height = 24 };
@@ -459,6 +459,6 @@ namespace DevExpress.XtraSpreadsheet
             finally { showing = false; }
         }
     }
-    public class SpreadsheetFormulaBar : Control { public SpreadsheetControl SpreadsheetControl { get; set; } }
-    public class SpreadsheetNameBoxControl : Control { public SpreadsheetControl SpreadsheetControl { get; set; } }
+    public partial class SpreadsheetFormulaBar : Control { public SpreadsheetControl SpreadsheetControl { get; set; } }
+    public partial class SpreadsheetNameBoxControl : Control { public SpreadsheetControl SpreadsheetControl { get; set; } }
 }

@@ -17,20 +17,20 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
 
 namespace DevExpress.XtraTreeList.Data { /// <summary>The unbound types of tree list columns (the same values as DevExpress.Data.UnboundColumnType).</summary>
-    public static class UnboundColumnType { public const DevExpress.Data.UnboundColumnType Bound = DevExpress.Data.UnboundColumnType.Bound, Integer = DevExpress.Data.UnboundColumnType.Integer, Decimal = DevExpress.Data.UnboundColumnType.Decimal, DateTime = DevExpress.Data.UnboundColumnType.DateTime, String = DevExpress.Data.UnboundColumnType.String, Boolean = DevExpress.Data.UnboundColumnType.Boolean, Object = DevExpress.Data.UnboundColumnType.Object; } }
+    public static partial class UnboundColumnType { public const DevExpress.Data.UnboundColumnType Bound = DevExpress.Data.UnboundColumnType.Bound, Integer = DevExpress.Data.UnboundColumnType.Integer, Decimal = DevExpress.Data.UnboundColumnType.Decimal, DateTime = DevExpress.Data.UnboundColumnType.DateTime, String = DevExpress.Data.UnboundColumnType.String, Boolean = DevExpress.Data.UnboundColumnType.Boolean, Object = DevExpress.Data.UnboundColumnType.Object; } }
 namespace DevExpress.XtraTreeList.Menu
 {
     public enum TreeListMenuType { User, Column, Footer, RowFooter, Node, Summary }
-    public class TreeListMenu : Utils.Menu.DXPopupMenu { public TreeListMenu(TreeList t) { TreeList = t; } public TreeList TreeList { get; } public TreeListMenuType MenuType { get; set; } }
+    public partial class TreeListMenu : Utils.Menu.DXPopupMenu { public TreeListMenu(TreeList t) { TreeList = t; } public TreeList TreeList { get; } public TreeListMenuType MenuType { get; set; } }
 }
-namespace DevExpress.XtraTreeList.ViewInfo { public class TreeListViewInfo { } }
+namespace DevExpress.XtraTreeList.ViewInfo { public partial class TreeListViewInfo { } }
 
 namespace DevExpress.XtraTreeList.Columns
 {
-    public class TreeListOptionsColumn { public bool AllowEdit { get; set; } = true; public bool ReadOnly { get; set; } public bool AllowFocus { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowInCustomizationForm { get; set; } = true; public bool AllowMoveToCustomizationForm { get; set; } = true; public bool ShowCaption { get; set; } = true; public bool AllowIncrementalSearch { get; set; } = true; public bool TabStop { get; set; } = true; public DefaultBoolean AllowFilter { get; set; } }
-    public class TreeListOptionsColumnFilter { public bool AllowAutoFilter { get; set; } = true; public bool AllowFilter { get; set; } = true; public XtraGrid.Columns.FilterPopupMode FilterPopupMode { get; set; } }
+    public partial class TreeListOptionsColumn { public bool AllowEdit { get; set; } = true; public bool ReadOnly { get; set; } public bool AllowFocus { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowInCustomizationForm { get; set; } = true; public bool AllowMoveToCustomizationForm { get; set; } = true; public bool ShowCaption { get; set; } = true; public bool AllowIncrementalSearch { get; set; } = true; public bool TabStop { get; set; } = true; public DefaultBoolean AllowFilter { get; set; } }
+    public partial class TreeListOptionsColumnFilter { public bool AllowAutoFilter { get; set; } = true; public bool AllowFilter { get; set; } = true; public XtraGrid.Columns.FilterPopupMode FilterPopupMode { get; set; } }
     /// <summary>A column of a tree list.</summary>
-    public class TreeListColumn : Component
+    public partial class TreeListColumn : Component
     {
         string caption, fieldName = "";
         bool visible;
@@ -72,7 +72,7 @@ namespace DevExpress.XtraTreeList.Columns
         public void BestFit() { }
         public override string ToString() => Caption;
     }
-    public class TreeListColumnCollection : CollectionBase, IEnumerable<TreeListColumn>
+    public partial class TreeListColumnCollection : CollectionBase, IEnumerable<TreeListColumn>
     {
         readonly TreeList owner;
         internal TreeListColumnCollection(TreeList t) { owner = t; }
@@ -98,7 +98,7 @@ namespace DevExpress.XtraTreeList.Columns
 namespace DevExpress.XtraTreeList.Nodes
 {
     /// <summary>A node: its column values and children, shown by a TreeNode.</summary>
-    public class TreeListNode
+    public partial class TreeListNode
     {
         internal readonly TreeNode View = new TreeNode();
         internal readonly Dictionary<object, object> Values = new Dictionary<object, object>();
@@ -146,7 +146,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public override string ToString() => View.Text;
     }
     /// <summary>The children of a node (or the roots of a tree list).</summary>
-    public class TreeListNodes : IEnumerable<TreeListNode>
+    public partial class TreeListNodes : IEnumerable<TreeListNode>
     {
         readonly List<TreeListNode> list = new List<TreeListNode>();
         internal TreeListNodes(TreeList t, TreeListNode parent) { TreeList = t; ParentNode = parent; }
@@ -175,7 +175,7 @@ namespace DevExpress.XtraTreeList.Nodes
         IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
     }
     /// <summary>Walks the nodes of a tree list.</summary>
-    public class TreeListNodesIterator
+    public partial class TreeListNodesIterator
     {
         readonly TreeList tree;
         internal TreeListNodesIterator(TreeList t) { tree = t; }
@@ -201,7 +201,7 @@ namespace DevExpress.XtraTreeList.Nodes
 
 namespace DevExpress.XtraTreeList.Nodes.Operations
 {
-    public abstract class TreeListOperation
+    public abstract partial class TreeListOperation
     {
         public abstract void Execute(TreeListNode node);
         public virtual bool NeedsVisitChildren(TreeListNode node) => true;
@@ -209,7 +209,7 @@ namespace DevExpress.XtraTreeList.Nodes.Operations
         public virtual void FinalizeOperation() { }
         public virtual bool NeedsFullIteration => true;
     }
-    public class TreeListOperationAccumulateNodes : TreeListOperation { public List<TreeListNode> Nodes { get; } = new List<TreeListNode>(); public override void Execute(TreeListNode node) => Nodes.Add(node); }
+    public partial class TreeListOperationAccumulateNodes : TreeListOperation { public List<TreeListNode> Nodes { get; } = new List<TreeListNode>(); public override void Execute(TreeListNode node) => Nodes.Add(node); }
 }
 
 namespace DevExpress.XtraTreeList
@@ -229,60 +229,60 @@ namespace DevExpress.XtraTreeList
     public enum TreeListViewStyle { Default, TreeList, TreeView }
     public enum HitInfoType { None, Cell, Column, Button, Row, RowIndicator, StateImage, SelectImage, Empty, ColumnEdge, NodeCheckBox, RowIndent }
 
-    public class TreeListOptionsBehavior : XtraGrid.Views.Base.ColumnViewOptionsBehavior { public XtraGantt.Options.ScheduleMode ScheduleMode { get; set; } public bool AutoChangeParent { get; set; } public bool AllowRecursiveNodeChecking { get; set; } public bool CloseEditorOnLostFocus { get; set; } = true; public bool ImmediateEditor { get; set; } = true; public bool ExpandNodesOnIncrementalSearch { get; set; } public bool ExpandNodeOnDrag { get; set; } = true; public bool ShowToolTips { get; set; } = true; public bool DragNodes { get; set; } public bool AllowCopyToClipboard { get; set; } = true; }
-    public class TreeListOptionsView : XtraGrid.Views.Base.ColumnViewOptionsView { public new TreeListAnimationType AnimationType { get; set; } public new DrawFocusRectStyle FocusRectStyle { get; set; } }
-    public class TreeListOptionsSelection : XtraGrid.Views.Base.ColumnViewOptionsSelection { }
-    public class TreeListOptionsDragAndDrop { public DragNodesMode DragNodesMode { get; set; } public DropNodesMode DropNodesMode { get; set; } public bool AcceptOuterNodes { get; set; } public bool CanCloneNodesOnDrop { get; set; } public bool ExpandNodeOnDrag { get; set; } = true; }
-    public class TreeListOptionsFilter : XtraGrid.Views.Base.ColumnViewOptionsFilter { public FilterMode FilterMode { get; set; } public new ColumnFilterPopupMode ColumnFilterPopupMode { get; set; } public bool ExpandNodesOnFiltering { get; set; } }
-    public class TreeListOptionsLayout : OptionsLayoutBase { public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreFormatRules { get; set; } }
+    public partial class TreeListOptionsBehavior : XtraGrid.Views.Base.ColumnViewOptionsBehavior { public XtraGantt.Options.ScheduleMode ScheduleMode { get; set; } public bool AutoChangeParent { get; set; } public bool AllowRecursiveNodeChecking { get; set; } public bool CloseEditorOnLostFocus { get; set; } = true; public bool ImmediateEditor { get; set; } = true; public bool ExpandNodesOnIncrementalSearch { get; set; } public bool ExpandNodeOnDrag { get; set; } = true; public bool ShowToolTips { get; set; } = true; public bool DragNodes { get; set; } public bool AllowCopyToClipboard { get; set; } = true; }
+    public partial class TreeListOptionsView : XtraGrid.Views.Base.ColumnViewOptionsView { public new TreeListAnimationType AnimationType { get; set; } public new DrawFocusRectStyle FocusRectStyle { get; set; } }
+    public partial class TreeListOptionsSelection : XtraGrid.Views.Base.ColumnViewOptionsSelection { }
+    public partial class TreeListOptionsDragAndDrop { public DragNodesMode DragNodesMode { get; set; } public DropNodesMode DropNodesMode { get; set; } public bool AcceptOuterNodes { get; set; } public bool CanCloneNodesOnDrop { get; set; } public bool ExpandNodeOnDrag { get; set; } = true; }
+    public partial class TreeListOptionsFilter : XtraGrid.Views.Base.ColumnViewOptionsFilter { public FilterMode FilterMode { get; set; } public new ColumnFilterPopupMode ColumnFilterPopupMode { get; set; } public bool ExpandNodesOnFiltering { get; set; } }
+    public partial class TreeListOptionsLayout : OptionsLayoutBase { public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreFormatRules { get; set; } }
 
-    public class NodeEventArgs : EventArgs { public NodeEventArgs(TreeListNode n) { Node = n; } public TreeListNode Node { get; } }
+    public partial class NodeEventArgs : EventArgs { public NodeEventArgs(TreeListNode n) { Node = n; } public TreeListNode Node { get; } }
     public delegate void NodeEventHandler(object sender, NodeEventArgs e);
-    public class FocusedNodeChangedEventArgs : NodeEventArgs { public FocusedNodeChangedEventArgs(TreeListNode old, TreeListNode n) : base(n) { OldNode = old; } public TreeListNode OldNode { get; } }
+    public partial class FocusedNodeChangedEventArgs : NodeEventArgs { public FocusedNodeChangedEventArgs(TreeListNode old, TreeListNode n) : base(n) { OldNode = old; } public TreeListNode OldNode { get; } }
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
-    public class BeforeExpandEventArgs : NodeEventArgs { public BeforeExpandEventArgs(TreeListNode n) : base(n) { } public bool CanExpand { get; set; } = true; }
+    public partial class BeforeExpandEventArgs : NodeEventArgs { public BeforeExpandEventArgs(TreeListNode n) : base(n) { } public bool CanExpand { get; set; } = true; }
     public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);
-    public class BeforeCollapseEventArgs : NodeEventArgs { public BeforeCollapseEventArgs(TreeListNode n) : base(n) { } public bool CanCollapse { get; set; } = true; }
+    public partial class BeforeCollapseEventArgs : NodeEventArgs { public BeforeCollapseEventArgs(TreeListNode n) : base(n) { } public bool CanCollapse { get; set; } = true; }
     public delegate void BeforeCollapseEventHandler(object sender, BeforeCollapseEventArgs e);
-    public class CheckNodeEventArgs : NodeEventArgs { public CheckNodeEventArgs(TreeListNode n, CheckState prev, CheckState state) : base(n) { PrevState = prev; State = state; } public CheckState PrevState { get; } public CheckState State { get; set; } public bool CanCheck { get; set; } = true; }
+    public partial class CheckNodeEventArgs : NodeEventArgs { public CheckNodeEventArgs(TreeListNode n, CheckState prev, CheckState state) : base(n) { PrevState = prev; State = state; } public CheckState PrevState { get; } public CheckState State { get; set; } public bool CanCheck { get; set; } = true; }
     public delegate void CheckNodeEventHandler(object sender, CheckNodeEventArgs e);
-    public class CellValueChangedEventArgs : NodeEventArgs { public CellValueChangedEventArgs(TreeListNode n, TreeListColumn c, object v) : base(n) { Column = c; Value = v; } public TreeListColumn Column { get; } public object Value { get; } }
+    public partial class CellValueChangedEventArgs : NodeEventArgs { public CellValueChangedEventArgs(TreeListNode n, TreeListColumn c, object v) : base(n) { Column = c; Value = v; } public TreeListColumn Column { get; } public object Value { get; } }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
-    public class GetCustomNodeCellStyleEventArgs : NodeEventArgs { public GetCustomNodeCellStyleEventArgs(TreeListNode n, TreeListColumn c, AppearanceObject a) : base(n) { Column = c; Appearance = a; } public TreeListColumn Column { get; } public AppearanceObject Appearance { get; } }
+    public partial class GetCustomNodeCellStyleEventArgs : NodeEventArgs { public GetCustomNodeCellStyleEventArgs(TreeListNode n, TreeListColumn c, AppearanceObject a) : base(n) { Column = c; Appearance = a; } public TreeListColumn Column { get; } public AppearanceObject Appearance { get; } }
     public delegate void GetCustomNodeCellStyleEventHandler(object sender, GetCustomNodeCellStyleEventArgs e);
-    public class GetStateImageEventArgs : NodeEventArgs { public GetStateImageEventArgs(TreeListNode n) : base(n) { } public int NodeImageIndex { get; set; } = -1; }
+    public partial class GetStateImageEventArgs : NodeEventArgs { public GetStateImageEventArgs(TreeListNode n) : base(n) { } public int NodeImageIndex { get; set; } = -1; }
     public delegate void GetStateImageEventHandler(object sender, GetStateImageEventArgs e);
     public delegate void GetSelectImageEventHandler(object sender, GetSelectImageEventArgs e);
-    public class GetSelectImageEventArgs : GetStateImageEventArgs { public GetSelectImageEventArgs(TreeListNode n) : base(n) { } public bool FocusedNode { get; set; } }
-    public class GetPreviewTextEventArgs : NodeEventArgs { public GetPreviewTextEventArgs(TreeListNode n) : base(n) { } public string PreviewText { get; set; } }
+    public partial class GetSelectImageEventArgs : GetStateImageEventArgs { public GetSelectImageEventArgs(TreeListNode n) : base(n) { } public bool FocusedNode { get; set; } }
+    public partial class GetPreviewTextEventArgs : NodeEventArgs { public GetPreviewTextEventArgs(TreeListNode n) : base(n) { } public string PreviewText { get; set; } }
     public delegate void GetPreviewTextEventHandler(object sender, GetPreviewTextEventArgs e);
-    public class CustomDrawNodeImagesEventArgs : NodeEventArgs { public CustomDrawNodeImagesEventArgs(TreeListNode n) : base(n) { } public int StateImageIndex { get; set; } public int SelectImageIndex { get; set; } public Rectangle StateRect { get; set; } public Rectangle SelectRect { get; set; } public bool Handled { get; set; } public Graphics Graphics { get; set; } public Utils.Drawing.GraphicsCache Cache { get; set; } public Rectangle Bounds { get; set; } }
+    public partial class CustomDrawNodeImagesEventArgs : NodeEventArgs { public CustomDrawNodeImagesEventArgs(TreeListNode n) : base(n) { } public int StateImageIndex { get; set; } public int SelectImageIndex { get; set; } public Rectangle StateRect { get; set; } public Rectangle SelectRect { get; set; } public bool Handled { get; set; } public Graphics Graphics { get; set; } public Utils.Drawing.GraphicsCache Cache { get; set; } public Rectangle Bounds { get; set; } }
     public delegate void CustomDrawNodeImagesEventHandler(object sender, CustomDrawNodeImagesEventArgs e);
-    public class CustomDrawNodeCellEventArgs : NodeEventArgs { public CustomDrawNodeCellEventArgs(TreeListNode n) : base(n) { } public TreeListColumn Column { get; set; } public string CellText { get; set; } public object CellValue { get; set; } public Rectangle Bounds { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } public Graphics Graphics { get; set; } public Utils.Drawing.GraphicsCache Cache { get; set; } }
+    public partial class CustomDrawNodeCellEventArgs : NodeEventArgs { public CustomDrawNodeCellEventArgs(TreeListNode n) : base(n) { } public TreeListColumn Column { get; set; } public string CellText { get; set; } public object CellValue { get; set; } public Rectangle Bounds { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public bool Handled { get; set; } public Graphics Graphics { get; set; } public Utils.Drawing.GraphicsCache Cache { get; set; } }
     public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
-    public class BeforeDragNodeEventArgs : NodeEventArgs { public BeforeDragNodeEventArgs(TreeListNode n) : base(n) { } public bool CanDrag { get; set; } = true; }
+    public partial class BeforeDragNodeEventArgs : NodeEventArgs { public BeforeDragNodeEventArgs(TreeListNode n) : base(n) { } public bool CanDrag { get; set; } = true; }
     public delegate void BeforeDragNodeEventHandler(object sender, BeforeDragNodeEventArgs e);
-    public class AfterDragNodeEventArgs : NodeEventArgs { public AfterDragNodeEventArgs(TreeListNode n, TreeListNode oldParent, int oldIndex) : base(n) { OldParent = oldParent; OldIndex = oldIndex; } public TreeListNode OldParent { get; } public int OldIndex { get; } }
+    public partial class AfterDragNodeEventArgs : NodeEventArgs { public AfterDragNodeEventArgs(TreeListNode n, TreeListNode oldParent, int oldIndex) : base(n) { OldParent = oldParent; OldIndex = oldIndex; } public TreeListNode OldParent { get; } public int OldIndex { get; } }
     public delegate void AfterDragNodeEventHandler(object sender, AfterDragNodeEventArgs e);
-    public class BeforeDropNodeEventArgs : NodeEventArgs { public BeforeDropNodeEventArgs(TreeListNode source, TreeListNode dest, bool copy) : base(source) { SourceNode = source; DestinationNode = dest; IsCopy = copy; } public TreeListNode SourceNode { get; } public TreeListNode DestinationNode { get; } public bool IsCopy { get; } public bool Cancel { get; set; } }
+    public partial class BeforeDropNodeEventArgs : NodeEventArgs { public BeforeDropNodeEventArgs(TreeListNode source, TreeListNode dest, bool copy) : base(source) { SourceNode = source; DestinationNode = dest; IsCopy = copy; } public TreeListNode SourceNode { get; } public TreeListNode DestinationNode { get; } public bool IsCopy { get; } public bool Cancel { get; set; } }
     public delegate void BeforeDropNodeEventHandler(object sender, BeforeDropNodeEventArgs e);
-    public class AfterDropNodeEventArgs : NodeEventArgs { public AfterDropNodeEventArgs(TreeListNode n, TreeListNode dest, bool copy) : base(n) { DestinationNode = dest; IsCopy = copy; } public TreeListNode DestinationNode { get; } public bool IsCopy { get; } public bool IsSuccess { get; set; } = true; }
+    public partial class AfterDropNodeEventArgs : NodeEventArgs { public AfterDropNodeEventArgs(TreeListNode n, TreeListNode dest, bool copy) : base(n) { DestinationNode = dest; IsCopy = copy; } public TreeListNode DestinationNode { get; } public bool IsCopy { get; } public bool IsSuccess { get; set; } = true; }
     public delegate void AfterDropNodeEventHandler(object sender, AfterDropNodeEventArgs e);
-    public class TreeListHitInfo { public TreeListNode Node { get; set; } public TreeListColumn Column { get; set; } public HitInfoType HitInfoType { get; set; } public Point MousePoint { get; set; } public Rectangle Bounds { get; set; } public bool InRow => Node != null; public bool InRowCell => Node != null; public bool InColumn => HitInfoType == HitInfoType.Column; public bool InColumnPanel => InColumn; public bool InChart => false; public bool InTreeList => true; public TreeListHitInfo TreeListHitTest => this; public GanttChartHitTest ChartHitTest { get; } = new GanttChartHitTest(); }
-    public class GanttChartHitTest { public bool InsideTaskShape { get; set; } public bool InTask { get; set; } }
-    public class PopupMenuShowingEventArgs : EventArgs { public PopupMenuShowingEventArgs(TreeListMenu m, TreeListHitInfo hit, Point p) { Menu = m; HitInfo = hit; Point = p; } public TreeListMenu Menu { get; set; } public TreeListHitInfo HitInfo { get; } public Point Point { get; } public bool Allow { get; set; } = true; public TreeListMenuType MenuType => Menu.MenuType; }
+    public partial class TreeListHitInfo { public TreeListNode Node { get; set; } public TreeListColumn Column { get; set; } public HitInfoType HitInfoType { get; set; } public Point MousePoint { get; set; } public Rectangle Bounds { get; set; } public bool InRow => Node != null; public bool InRowCell => Node != null; public bool InColumn => HitInfoType == HitInfoType.Column; public bool InColumnPanel => InColumn; public bool InChart => false; public bool InTreeList => true; public TreeListHitInfo TreeListHitTest => this; public GanttChartHitTest ChartHitTest { get; } = new GanttChartHitTest(); }
+    public partial class GanttChartHitTest { public bool InsideTaskShape { get; set; } public bool InTask { get; set; } }
+    public partial class PopupMenuShowingEventArgs : EventArgs { public PopupMenuShowingEventArgs(TreeListMenu m, TreeListHitInfo hit, Point p) { Menu = m; HitInfo = hit; Point = p; } public TreeListMenu Menu { get; set; } public TreeListHitInfo HitInfo { get; } public Point Point { get; } public bool Allow { get; set; } = true; public TreeListMenuType MenuType => Menu.MenuType; }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
     public delegate void TreeListMenuEventHandler(object sender, PopupMenuShowingEventArgs e);
-    public class VirtualTreeGetChildNodesInfo { public VirtualTreeGetChildNodesInfo(object node) { Node = node; } public object Node { get; } public IList Children { get; set; } }
+    public partial class VirtualTreeGetChildNodesInfo { public VirtualTreeGetChildNodesInfo(object node) { Node = node; } public object Node { get; } public IList Children { get; set; } }
     public delegate void VirtualTreeGetChildNodesEventHandler(object sender, VirtualTreeGetChildNodesInfo e);
-    public class VirtualTreeGetCellValueInfo { public VirtualTreeGetCellValueInfo(object node, TreeListColumn c) { Node = node; Column = c; } public object Node { get; } public TreeListColumn Column { get; } public object CellData { get; set; } public bool IsCheckState { get; set; } }
+    public partial class VirtualTreeGetCellValueInfo { public VirtualTreeGetCellValueInfo(object node, TreeListColumn c) { Node = node; Column = c; } public object Node { get; } public TreeListColumn Column { get; } public object CellData { get; set; } public bool IsCheckState { get; set; } }
     public delegate void VirtualTreeGetCellValueEventHandler(object sender, VirtualTreeGetCellValueInfo e);
-    public class VirtualTreeSetCellValueInfo { public VirtualTreeSetCellValueInfo(object node, TreeListColumn c, object old, object v) { Node = node; Column = c; OldCellData = old; NewCellData = v; } public object Node { get; } public TreeListColumn Column { get; } public object OldCellData { get; } public object NewCellData { get; } public bool Cancel { get; set; } }
+    public partial class VirtualTreeSetCellValueInfo { public VirtualTreeSetCellValueInfo(object node, TreeListColumn c, object old, object v) { Node = node; Column = c; OldCellData = old; NewCellData = v; } public object Node { get; } public TreeListColumn Column { get; } public object OldCellData { get; } public object NewCellData { get; } public bool Cancel { get; set; } }
     public delegate void VirtualTreeSetCellValueEventHandler(object sender, VirtualTreeSetCellValueInfo e);
-    public class TreeListCustomColumnDataEventArgs : EventArgs { public TreeListCustomColumnDataEventArgs(TreeListColumn c, TreeListNode n, object row, object v, bool get) { Column = c; Node = n; Row = row; Value = v; IsGetData = get; } public TreeListColumn Column { get; } public TreeListNode Node { get; } public object Row { get; } public object Value { get; set; } public bool IsGetData { get; } public bool IsSetData => !IsGetData; public int NodeID => Node?.Id ?? -1; }
+    public partial class TreeListCustomColumnDataEventArgs : EventArgs { public TreeListCustomColumnDataEventArgs(TreeListColumn c, TreeListNode n, object row, object v, bool get) { Column = c; Node = n; Row = row; Value = v; IsGetData = get; } public TreeListColumn Column { get; } public TreeListNode Node { get; } public object Row { get; } public object Value { get; set; } public bool IsGetData { get; } public bool IsSetData => !IsGetData; public int NodeID => Node?.Id ?? -1; }
     public delegate void CustomColumnDataEventHandler(object sender, TreeListCustomColumnDataEventArgs e);
-    public class TreeListCellToolTipInfo { public TreeListCellToolTipInfo(TreeListNode node, TreeListColumn column, object data) { Node = node; Column = column; Data = data; } public TreeListNode Node { get; } public TreeListColumn Column { get; } public object Data { get; } public override bool Equals(object o) => o is TreeListCellToolTipInfo i && i.Node == Node && i.Column == Column; public override int GetHashCode() => (Node?.GetHashCode() ?? 0) ^ (Column?.GetHashCode() ?? 0); }
-    public class TreeListMultiSelection : IEnumerable<TreeListNode>
+    public partial class TreeListCellToolTipInfo { public TreeListCellToolTipInfo(TreeListNode node, TreeListColumn column, object data) { Node = node; Column = column; Data = data; } public TreeListNode Node { get; } public TreeListColumn Column { get; } public object Data { get; } public override bool Equals(object o) => o is TreeListCellToolTipInfo i && i.Node == Node && i.Column == Column; public override int GetHashCode() => (Node?.GetHashCode() ?? 0) ^ (Column?.GetHashCode() ?? 0); }
+    public partial class TreeListMultiSelection : IEnumerable<TreeListNode>
     {
         readonly TreeList tree;
         internal TreeListMultiSelection(TreeList t) { tree = t; }
@@ -301,7 +301,7 @@ namespace DevExpress.XtraTreeList
 
     /// <summary>The tree list: nodes in a TreeView; unbound (AppendNode), virtual (VirtualTree* events) or bound to a
     /// list with KeyFieldName/ParentFieldName.</summary>
-    public class TreeList : UserControl, ISupportInitialize
+    public partial class TreeList : UserControl, ISupportInitialize
     {
         internal readonly TreeView View = new TreeView { Dock = DockStyle.Fill, HideSelection = false, BorderStyle = BorderStyle.None };
         object dataSource;

@@ -22,7 +22,7 @@ namespace DevExpress.Utils
     public enum ImageContentAnimationType { None, NoAnimation, Fade, Slide }
 
     /// <summary>Text layout options of an appearance.</summary>
-    public class TextOptions
+    public partial class TextOptions
     {
         public HorzAlignment HAlignment { get; set; }
         public VertAlignment VAlignment { get; set; }
@@ -30,7 +30,7 @@ namespace DevExpress.Utils
         public Trimming Trimming { get; set; }
     }
 
-    public class AppearanceOptions
+    public partial class AppearanceOptions
     {
         public bool UseFont { get; set; }
         public bool UseForeColor { get; set; }
@@ -41,7 +41,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Colours, font and text options of a painted element.</summary>
-    public class AppearanceObject
+    public partial class AppearanceObject
     {
         Font font; Color fore, back;
         public AppearanceObject() { }
@@ -79,14 +79,14 @@ namespace DevExpress.Utils
         protected void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
     }
 
-    public class SerializableAppearanceObject : AppearanceObject
+    public partial class SerializableAppearanceObject : AppearanceObject
     {
         public SerializableAppearanceObject() { }
         public SerializableAppearanceObject(AppearanceObject source) : base(source) { }
     }
 
     /// <summary>Display format of a value: a .NET format string applied by FormatType.</summary>
-    public class FormatInfo
+    public partial class FormatInfo
     {
         public FormatType FormatType { get; set; }
         public string FormatString { get; set; } = "";
@@ -101,11 +101,11 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Tool tip texts; shown through a plain ToolTip.</summary>
-    public class ToolTipItem { public string Text { get; set; } public Image Image { get; set; } public ToolTipItemImageOptions ImageOptions { get; } = new ToolTipItemImageOptions(); public int LeftIndent { get; set; } public bool AllowHtmlText { get; set; } public void ResetLeftIndent() { } public ToolTipIconType Icon { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
-    public class ToolTipItemImageOptions { public Image Image { get; set; } public Svg.SvgImage SvgImage { get; set; } public Size SvgImageSize { get; set; } }
-    public class ToolTipTitleItem : ToolTipItem { }
-    public class ToolTipSeparatorItem : ToolTipItem { }
-    public class SuperToolTip
+    public partial class ToolTipItem { public string Text { get; set; } public Image Image { get; set; } public ToolTipItemImageOptions ImageOptions { get; } = new ToolTipItemImageOptions(); public int LeftIndent { get; set; } public bool AllowHtmlText { get; set; } public void ResetLeftIndent() { } public ToolTipIconType Icon { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
+    public partial class ToolTipItemImageOptions { public Image Image { get; set; } public Svg.SvgImage SvgImage { get; set; } public Size SvgImageSize { get; set; } }
+    public partial class ToolTipTitleItem : ToolTipItem { }
+    public partial class ToolTipSeparatorItem : ToolTipItem { }
+    public partial class SuperToolTip
     {
         public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();
         public bool AllowHtmlText { get; set; }
@@ -113,10 +113,10 @@ namespace DevExpress.Utils
         public override string ToString() => string.Join(Environment.NewLine, Items.ConvertAll(i => i.Text).Where(t => t != null));
         public void Setup(SuperToolTipSetupArgs args) { Items.Clear(); if (args.Title.Text != null) Items.Add(new ToolTipTitleItem { Text = args.Title.Text }); if (args.Contents.Text != null) Items.Add(new ToolTipItem { Text = args.Contents.Text }); }
     }
-    public class ToolTipItemCollection : List<ToolTipItem> { public ToolTipItem Add(string text) { var i = new ToolTipItem { Text = text }; Add(i); return i; } public ToolTipTitleItem AddTitle(string text) { var i = new ToolTipTitleItem { Text = text }; Add(i); return i; } public ToolTipSeparatorItem AddSeparator() { var i = new ToolTipSeparatorItem(); Add(i); return i; } }
-    public class SuperToolTipSetupArgs { public ToolTipItem Title { get; } = new ToolTipItem(); public ToolTipItem Contents { get; } = new ToolTipItem(); public ToolTipItem Footer { get; } = new ToolTipItem(); public bool ShowFooterSeparator { get; set; } }
+    public partial class ToolTipItemCollection : List<ToolTipItem> { public ToolTipItem Add(string text) { var i = new ToolTipItem { Text = text }; Add(i); return i; } public ToolTipTitleItem AddTitle(string text) { var i = new ToolTipTitleItem { Text = text }; Add(i); return i; } public ToolTipSeparatorItem AddSeparator() { var i = new ToolTipSeparatorItem(); Add(i); return i; } }
+    public partial class SuperToolTipSetupArgs { public ToolTipItem Title { get; } = new ToolTipItem(); public ToolTipItem Contents { get; } = new ToolTipItem(); public ToolTipItem Footer { get; } = new ToolTipItem(); public bool ShowFooterSeparator { get; set; } }
 
-    public class ToolTipControlInfo
+    public partial class ToolTipControlInfo
     {
         public ToolTipControlInfo() { }
         public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
@@ -129,7 +129,7 @@ namespace DevExpress.Utils
         public ToolTipIconType IconType { get; set; }
         public bool ImmediateToolTip { get; set; }
     }
-    public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
+    public partial class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
     {
         public ToolTipControllerGetActiveObjectInfoEventArgs(Control c, Point p) { SelectedControl = c; ControlMousePosition = p; }
         public Control SelectedControl { get; }
@@ -140,7 +140,7 @@ namespace DevExpress.Utils
     public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
 
     /// <summary>Shows tool tips for the controls given to it, asking GetActiveObjectInfo for the text.</summary>
-    public class ToolTipController : Component
+    public partial class ToolTipController : Component
     {
         readonly ToolTip tip = new ToolTip();
         public ToolTipController() { }
@@ -175,10 +175,10 @@ namespace DevExpress.Utils
         }
     }
 
-    public class ImageCollectionStreamer { }
+    public partial class ImageCollectionStreamer { }
 
     /// <summary>A list of images, kept in an ImageList for the WinForms controls.</summary>
-    public class ImageCollection : Component, ISupportInitialize, IList
+    public partial class ImageCollection : Component, ISupportInitialize, IList
     {
         public ImageCollection() { }
         public ImageCollection(IContainer container) { container?.Add(this); }
@@ -212,7 +212,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Named vector images; each kept with a rendered bitmap.</summary>
-    public class SvgImageCollection : Component, IEnumerable
+    public partial class SvgImageCollection : Component, IEnumerable
     {
         readonly List<KeyValuePair<string, Svg.SvgImage>> items = new List<KeyValuePair<string, Svg.SvgImage>>();
         public SvgImageCollection() { }
@@ -230,7 +230,7 @@ namespace DevExpress.Utils
         public int IndexOf(string name) => items.FindIndex(p => p.Key == name);
     }
 
-    public struct PointFloat
+    public partial struct PointFloat
     {
         public PointFloat(float x, float y) { X = x; Y = y; }
         public float X { get; set; }
@@ -238,7 +238,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>A key made of several values, equal when all values are equal.</summary>
-    public class MultiKey
+    public partial class MultiKey
     {
         readonly object[] keys;
         public MultiKey(params object[] keys) { this.keys = keys; }
@@ -246,7 +246,7 @@ namespace DevExpress.Utils
         public override int GetHashCode() => StructuralComparisons.StructuralEqualityComparer.GetHashCode(keys);
     }
 
-    public class OptionsLayoutBase
+    public partial class OptionsLayoutBase
     {
         public static OptionsLayoutBase FullLayout => new OptionsLayoutBase { StoreAllOptions = true, StoreAppearance = true };
         public bool StoreAllOptions { get; set; }
@@ -256,10 +256,10 @@ namespace DevExpress.Utils
         public string LayoutVersion { get; set; }
     }
 
-    public class DeserializationSettings { public static void RegisterTrustedAssembly(System.Reflection.Assembly a) { } public static void RegisterTrustedAssembly(string name) { } }
+    public partial class DeserializationSettings { public static void RegisterTrustedAssembly(System.Reflection.Assembly a) { } public static void RegisterTrustedAssembly(string name) { } }
 
     /// <summary>Saves and restores the layouts of the controls of a form (plain stand-in: remembers named workspaces in memory).</summary>
-    public class WorkspaceManager : Component
+    public partial class WorkspaceManager : Component
     {
         public WorkspaceManager() { }
         public WorkspaceManager(IContainer container) { container?.Add(this); }
@@ -272,21 +272,21 @@ namespace DevExpress.Utils
     }
 
     /// <summary>A button of a peek form / flyout header.</summary>
-    public class PeekFormButton : XtraBars.Docking2010.BaseButton
+    public partial class PeekFormButton : XtraBars.Docking2010.BaseButton
     {
         public PeekFormButton() { }
         public PeekFormButton(string caption, bool useCaption, XtraEditors.ButtonsPanelControl.ButtonImageOptions imageOptions, XtraBars.Docking2010.ButtonStyle style, string toolTip, int width, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex) : base(caption, useCaption, imageOptions, style, toolTip, width, enabled, superTip, useImage, isChecked, visible, tag, groupIndex) { }
         public PeekFormButton(string caption, bool useCaption, XtraEditors.ButtonsPanelControl.ButtonImageOptions imageOptions, XtraBars.Docking2010.ButtonStyle style, string toolTip, int width, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex, bool useTag) : this(caption, useCaption, imageOptions, style, toolTip, width, enabled, superTip, useImage, isChecked, visible, tag, groupIndex) { }
     }
-    public class FlyoutPanelOptions { public Control AnchorControl { get; set; } public Win.PopupToolWindowAnchor AnchorType { get; set; } public bool CloseOnOuterClick { get; set; } public Point Location { get; set; } public bool HorzIndent { get; set; } }
-    public class FlyoutPanelButtonOptions { public ContentAlignment ButtonPanelContentAlignment { get; set; } public bool ShowButtonPanel { get; set; } public List<object> Buttons { get; } = new List<object>(); public Win.PopupToolWindowAnchor ButtonPanelLocation { get; set; } public int ButtonPanelHeight { get; set; } public AppearanceObject AppearanceButton { get; } = new AppearanceObject(); }
-    public class FlyoutPanelEventArgs : EventArgs { public bool Cancel { get; set; } }
+    public partial class FlyoutPanelOptions { public Control AnchorControl { get; set; } public Win.PopupToolWindowAnchor AnchorType { get; set; } public bool CloseOnOuterClick { get; set; } public Point Location { get; set; } public bool HorzIndent { get; set; } }
+    public partial class FlyoutPanelButtonOptions { public ContentAlignment ButtonPanelContentAlignment { get; set; } public bool ShowButtonPanel { get; set; } public List<object> Buttons { get; } = new List<object>(); public Win.PopupToolWindowAnchor ButtonPanelLocation { get; set; } public int ButtonPanelHeight { get; set; } public AppearanceObject AppearanceButton { get; } = new AppearanceObject(); }
+    public partial class FlyoutPanelEventArgs : EventArgs { public bool Cancel { get; set; } }
     public delegate void FlyoutPanelEventHandler(object sender, FlyoutPanelEventArgs e);
-    public class FlyoutPanelButtonClickEventArgs : EventArgs { public FlyoutPanelButtonClickEventArgs(object button) { Button = button; } public object Button { get; } }
+    public partial class FlyoutPanelButtonClickEventArgs : EventArgs { public FlyoutPanelButtonClickEventArgs(object button) { Button = button; } public object Button { get; } }
     public delegate void FlyoutPanelButtonClickEventHandler(object sender, FlyoutPanelButtonClickEventArgs e);
 
     /// <summary>A panel that pops up beside its owner: shown and hidden in place.</summary>
-    public class FlyoutPanel : XtraEditors.PanelControl
+    public partial class FlyoutPanel : XtraEditors.PanelControl
     {
         public FlyoutPanel() { Visible = false; FlyoutPanelState = new FlyoutPanelState(this); }
         public Control OwnerControl { get; set; }
@@ -304,10 +304,10 @@ namespace DevExpress.Utils
         public void HidePopup() { var a = new FlyoutPanelEventArgs(); Hiding?.Invoke(this, a); if (a.Cancel) return; Visible = false; Hidden?.Invoke(this, new FlyoutPanelEventArgs()); }
         public void HideBeakForm() => HidePopup();
     }
-    public class FlyoutPanelBeakOptions { public Color BorderColor { get; set; } public Color BackColor { get; set; } public bool CloseOnOuterClick { get; set; } }
+    public partial class FlyoutPanelBeakOptions { public Color BorderColor { get; set; } public Color BackColor { get; set; } public bool CloseOnOuterClick { get; set; } }
     /// <summary>The open state of a flyout panel: the panel itself is its form here.</summary>
-    public class FlyoutPanelState { public FlyoutPanelState(Control form) { Form = form; } public Control Form { get; } }
-    public class FlyoutPanelControl : XtraEditors.PanelControl { public FlyoutPanel FlyoutPanel { get; set; } }
+    public partial class FlyoutPanelState { public FlyoutPanelState(Control form) { Form = form; } public Control Form { get; } }
+    public partial class FlyoutPanelControl : XtraEditors.PanelControl { public FlyoutPanel FlyoutPanel { get; set; } }
 }
 
 namespace DevExpress.Utils.Win
@@ -317,9 +317,9 @@ namespace DevExpress.Utils.Win
 
 namespace DevExpress.Utils.Design
 {
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class ToolboxBitmap24Attribute : Attribute { public ToolboxBitmap24Attribute(string name) { } public ToolboxBitmap24Attribute(Type t, string name) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class ToolboxBitmap32Attribute : Attribute { public ToolboxBitmap32Attribute(string name) { } public ToolboxBitmap32Attribute(Type t, string name) { } }
-    public interface ISvgPaletteProvider { }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public partial class ToolboxBitmap24Attribute : Attribute { public ToolboxBitmap24Attribute(string name) { } public ToolboxBitmap24Attribute(Type t, string name) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public partial class ToolboxBitmap32Attribute : Attribute { public ToolboxBitmap32Attribute(string name) { } public ToolboxBitmap32Attribute(Type t, string name) { } }
+    public partial interface ISvgPaletteProvider { }
 }
 
 namespace DevExpress.Utils.Serializing
@@ -327,7 +327,7 @@ namespace DevExpress.Utils.Serializing
     public enum XtraSerializationVisibility { Hidden, Visible, Content, Collection, Reference, SimpleCollection, NameCollection }
     public enum XtraSerializationFlags { None = 0, DefaultValue = 1, AutoScaleX = 2, AutoScaleY = 4, Cached = 8, DeserializeCollectionItemBeforeCallSetIndex = 16, SuppressDefaultValue = 32, UseAssign = 64, LoadOnly = 128 }
     [AttributeUsage(AttributeTargets.Property)]
-    public class XtraSerializablePropertyAttribute : Attribute
+    public partial class XtraSerializablePropertyAttribute : Attribute
     {
         public XtraSerializablePropertyAttribute() { }
         public XtraSerializablePropertyAttribute(int order) { }
@@ -342,8 +342,8 @@ namespace DevExpress.Utils.Serializing
 
 namespace DevExpress.Utils.Serializing.Helpers
 {
-    public interface IOneTypeObjectConverter { Type Type { get; } string ToString(object obj); object FromString(string str); }
-    public class ObjectConverter
+    public partial interface IOneTypeObjectConverter { Type Type { get; } string ToString(object obj); object FromString(string str); }
+    public partial class ObjectConverter
     {
         public static ObjectConverter Instance { get; } = new ObjectConverter();
         readonly Dictionary<Type, IOneTypeObjectConverter> converters = new Dictionary<Type, IOneTypeObjectConverter>();
@@ -357,7 +357,7 @@ namespace DevExpress.Utils.Svg
 {
     /// <summary>A vector image; holds its source text and renders to a blank bitmap of its size (no SVG renderer here).</summary>
     [Serializable]
-    public class SvgImage
+    public partial class SvgImage
     {
         public SvgImage() { }
         public SvgImage(System.IO.Stream stream) { using (var r = new System.IO.StreamReader(stream)) Source = r.ReadToEnd(); }
@@ -371,7 +371,7 @@ namespace DevExpress.Utils.Svg
         public Image Render(Size size, object palette) => new Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height));
         public static implicit operator SvgImage(byte[] data) => data == null ? null : new SvgImage(new System.IO.MemoryStream(data));
     }
-    public class SvgBitmap
+    public partial class SvgBitmap
     {
         readonly SvgImage image;
         public SvgBitmap(SvgImage image) { this.image = image; }
@@ -387,7 +387,7 @@ namespace DevExpress.Utils.Svg
 namespace DevExpress.Utils.Drawing
 {
     /// <summary>Wraps the Graphics an element is painted on.</summary>
-    public class GraphicsCache : IDisposable
+    public partial class GraphicsCache : IDisposable
     {
         public GraphicsCache(Graphics g) { Graphics = g; }
         public GraphicsCache(PaintEventArgs e) { Graphics = e.Graphics; }
@@ -408,7 +408,7 @@ namespace DevExpress.Utils.Drawing
         public void Dispose() { }
     }
     public enum ObjectState { Normal = 0, Hot = 1, Pressed = 2, Disabled = 4, Selected = 8 }
-    public class ObjectInfoArgs
+    public partial class ObjectInfoArgs
     {
         public ObjectInfoArgs() { }
         public ObjectInfoArgs(GraphicsCache cache) { Cache = cache; }
@@ -417,16 +417,16 @@ namespace DevExpress.Utils.Drawing
         public Rectangle Bounds { get; set; }
         public ObjectState State { get; set; }
     }
-    public class StyleObjectInfoArgs : ObjectInfoArgs { public AppearanceObject Appearance { get; set; } = new AppearanceObject(); }
-    public class BorderObjectInfoArgs : StyleObjectInfoArgs { public BorderObjectInfoArgs() { } public BorderObjectInfoArgs(GraphicsCache c, AppearanceObject a, Rectangle r) { Cache = c; Appearance = a ?? new AppearanceObject(); Bounds = r; } public BorderObjectInfoArgs(GraphicsCache c, Rectangle r, AppearanceObject a, ObjectState s) : this(c, a, r) { State = s; } }
-    public class ObjectPainter { public virtual void DrawObject(ObjectInfoArgs e) { } }
+    public partial class StyleObjectInfoArgs : ObjectInfoArgs { public AppearanceObject Appearance { get; set; } = new AppearanceObject(); }
+    public partial class BorderObjectInfoArgs : StyleObjectInfoArgs { public BorderObjectInfoArgs() { } public BorderObjectInfoArgs(GraphicsCache c, AppearanceObject a, Rectangle r) { Cache = c; Appearance = a ?? new AppearanceObject(); Bounds = r; } public BorderObjectInfoArgs(GraphicsCache c, Rectangle r, AppearanceObject a, ObjectState s) : this(c, a, r) { State = s; } }
+    public partial class ObjectPainter { public virtual void DrawObject(ObjectInfoArgs e) { } }
 }
 
 namespace DevExpress.Utils.Menu
 {
     public enum DXMenuItemPriority { Low, Normal, High }
     /// <summary>A menu entry; becomes a ToolStripMenuItem when its menu is shown.</summary>
-    public class DXMenuItem
+    public partial class DXMenuItem
     {
         public DXMenuItem() { }
         public DXMenuItem(string caption) { Caption = caption; }
@@ -456,13 +456,13 @@ namespace DevExpress.Utils.Menu
             return t;
         }
     }
-    public class MenuItemImageOptions { public Image Image { get; set; } public Svg.SvgImage SvgImage { get; set; } public Size SvgImageSize { get; set; } }
-    public class DXMenuHeaderItem : DXMenuItem
+    public partial class MenuItemImageOptions { public Image Image { get; set; } public Svg.SvgImage SvgImage { get; set; } public Size SvgImageSize { get; set; } }
+    public partial class DXMenuHeaderItem : DXMenuItem
     {
         public DXMenuHeaderItem() { }
         internal override ToolStripItem Build() => new ToolStripLabel(Caption) { Font = new Font(Control.DefaultFont, FontStyle.Bold), Visible = Visible };
     }
-    public class DXMenuCheckItem : DXMenuItem
+    public partial class DXMenuCheckItem : DXMenuItem
     {
         public DXMenuCheckItem() { }
         public DXMenuCheckItem(string caption) : base(caption) { }
@@ -478,7 +478,7 @@ namespace DevExpress.Utils.Menu
             return t;
         }
     }
-    public class DXMenuItemCollection : CollectionBase
+    public partial class DXMenuItemCollection : CollectionBase
     {
         public DXMenuItem this[int i] => (DXMenuItem)List[i];
         public int Add(DXMenuItem item) => List.Add(item);
@@ -487,7 +487,7 @@ namespace DevExpress.Utils.Menu
         public bool Contains(DXMenuItem item) => List.Contains(item);
         public int IndexOf(DXMenuItem item) => List.IndexOf(item);
     }
-    public class DXSubMenuItem : DXMenuItem
+    public partial class DXSubMenuItem : DXMenuItem
     {
         public DXSubMenuItem() { }
         public DXSubMenuItem(string caption) : base(caption) { }
@@ -504,7 +504,7 @@ namespace DevExpress.Utils.Menu
     }
     public enum MenuViewType { Menu, RadialMenu }
     /// <summary>A popup menu shown as a ContextMenuStrip.</summary>
-    public class DXPopupMenu : DXSubMenuItem
+    public partial class DXPopupMenu : DXSubMenuItem
     {
         public DXPopupMenu() { }
         public DXPopupMenu(EventHandler beforePopup) { if (beforePopup != null) BeforePopup += beforePopup; }
@@ -523,9 +523,9 @@ namespace DevExpress.Utils.Menu
             return m;
         }
     }
-    public static class MenuManagerHelper { public static IDXMenuManager GetMenuManager(object lookAndFeel, Control c) => null; }
-    public interface IDXMenuManager { void ShowPopupMenu(DXPopupMenu menu, Control control, Point pos); }
-    public static class DXMenuShowHelper { }
+    public static partial class MenuManagerHelper { public static IDXMenuManager GetMenuManager(object lookAndFeel, Control c) => null; }
+    public partial interface IDXMenuManager { void ShowPopupMenu(DXPopupMenu menu, Control control, Point pos); }
+    public static partial class DXMenuShowHelper { }
 }
 
 namespace DevExpress.Data
@@ -536,7 +536,7 @@ namespace DevExpress.Data
     public enum CustomSummaryProcess { Start, Calculate, Finalize }
     public enum SelectionChangedAction { Add, Remove, Refresh }
     public delegate void OperationCompleted(object result);
-    public class CustomSummaryEventArgs : EventArgs
+    public partial class CustomSummaryEventArgs : EventArgs
     {
         public object TotalValue { get; set; }
         public object FieldValue { get; set; }
@@ -551,7 +551,7 @@ namespace DevExpress.Data
         public object GetValue(string fieldName) => null;
     }
     public delegate void CustomSummaryEventHandler(object sender, CustomSummaryEventArgs e);
-    public class SelectionChangedEventArgs : EventArgs
+    public partial class SelectionChangedEventArgs : EventArgs
     {
         public SelectionChangedEventArgs() { }
         public SelectionChangedEventArgs(SelectionChangedAction action, int controllerRow) { Action = action; ControllerRow = controllerRow; }
@@ -559,18 +559,18 @@ namespace DevExpress.Data
         public int ControllerRow { get; }
     }
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
-    public class CurrencyDataController { public static bool DisableThreadingProblemsDetection { get; set; } }
-    public class UnboundSource : Component { }
+    public partial class CurrencyDataController { public static bool DisableThreadingProblemsDetection { get; set; } }
+    public partial class UnboundSource : Component { }
 }
 
-namespace DevExpress.Data.Mask { public class RegExMaskManager { } }
-namespace DevExpress.Data.Browsing.Design { public interface IDataContextService { } }
+namespace DevExpress.Data.Mask { public partial class RegExMaskManager { } }
+namespace DevExpress.Data.Browsing.Design { public partial interface IDataContextService { } }
 
 namespace DevExpress.LookAndFeel
 {
     public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
     /// <summary>The look of a control: only the skin name and style are kept.</summary>
-    public class UserLookAndFeel
+    public partial class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
         public string SkinName { get; set; } = "Default";
@@ -586,21 +586,21 @@ namespace DevExpress.LookAndFeel
         public void Assign(UserLookAndFeel source) { SkinName = source.SkinName; Style = source.Style; UseDefaultLookAndFeel = source.UseDefaultLookAndFeel; }
         public Color TranslateColor(Color c) => c;
     }
-    public class DefaultLookAndFeel : Component { public UserLookAndFeel LookAndFeel => UserLookAndFeel.Default; }
-    public static class LookAndFeelHelper { }
+    public partial class DefaultLookAndFeel : Component { public UserLookAndFeel LookAndFeel => UserLookAndFeel.Default; }
+    public static partial class LookAndFeelHelper { }
 }
 
 namespace DevExpress.Skins
 {
-    public class SkinElement { public Color Color => SystemColors.Control; public SkinColors Properties { get; } = new SkinColors(); }
-    public class SkinColors { public Color GetColor(string name) => SystemColors.Control; }
-    public class Skin
+    public partial class SkinElement { public Color Color => SystemColors.Control; public SkinColors Properties { get; } = new SkinColors(); }
+    public partial class SkinColors { public Color GetColor(string name) => SystemColors.Control; }
+    public partial class Skin
     {
         public Color GetSystemColor(Color c) => c;
         public Color TranslateColor(Color c) => c;
         public SkinColors Colors { get; } = new SkinColors();
         public SkinElement this[string name] => new SkinElement();
     }
-    public static class CommonSkins { public static Skin GetSkin(object lookAndFeel) => new Skin(); public const string SkinTextBorder = "TextBorder"; }
-    public static class SkinManager { public static void EnableFormSkins() { } public static void EnableMdiFormSkins() { } public static DevExpress.LookAndFeel.UserLookAndFeel Default => DevExpress.LookAndFeel.UserLookAndFeel.Default; }
+    public static partial class CommonSkins { public static Skin GetSkin(object lookAndFeel) => new Skin(); public const string SkinTextBorder = "TextBorder"; }
+    public static partial class SkinManager { public static void EnableFormSkins() { } public static void EnableMdiFormSkins() { } public static DevExpress.LookAndFeel.UserLookAndFeel Default => DevExpress.LookAndFeel.UserLookAndFeel.Default; }
 }

@@ -16,7 +16,7 @@ namespace DevExpress.Export { public enum PasteMode { Default, None, Append, Upd
 namespace DevExpress.Data.Filtering
 {
     /// <summary>A filter criterion, kept as its text.</summary>
-    public class CriteriaOperator
+    public partial class CriteriaOperator
     {
         readonly string text;
         protected CriteriaOperator(string text) { this.text = text; }
@@ -27,26 +27,26 @@ namespace DevExpress.Data.Filtering
         public static CriteriaOperator Or(params CriteriaOperator[] ops) => Join("Or", ops);
         static CriteriaOperator Join(string op, IEnumerable<CriteriaOperator> ops) { var parts = ops.Where(o => o != null).Select(o => "(" + o.text + ")").ToList(); return parts.Count == 0 ? null : new CriteriaOperator(string.Join(" " + op + " ", parts)); }
     }
-    public class OperandProperty : CriteriaOperator { public OperandProperty(string name) : base("[" + name + "]") { PropertyName = name; } public string PropertyName { get; } }
-    public class OperandValue : CriteriaOperator { public OperandValue(object v) : base(v is string s ? "'" + s.Replace("'", "''") + "'" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)) { Value = v; } public object Value { get; } }
+    public partial class OperandProperty : CriteriaOperator { public OperandProperty(string name) : base("[" + name + "]") { PropertyName = name; } public string PropertyName { get; } }
+    public partial class OperandValue : CriteriaOperator { public OperandValue(object v) : base(v is string s ? "'" + s.Replace("'", "''") + "'" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)) { Value = v; } public object Value { get; } }
     public enum BinaryOperatorType { Equal, NotEqual, Greater, Less, LessOrEqual, GreaterOrEqual, Like }
-    public class BinaryOperator : CriteriaOperator
+    public partial class BinaryOperator : CriteriaOperator
     {
         public BinaryOperator(string property, object value) : this(property, value, BinaryOperatorType.Equal) { }
         public BinaryOperator(string property, object value, BinaryOperatorType type) : base(new OperandProperty(property) + " " + Sym(type) + " " + new OperandValue(value)) { }
         static string Sym(BinaryOperatorType t) => t == BinaryOperatorType.NotEqual ? "<>" : t == BinaryOperatorType.Greater ? ">" : t == BinaryOperatorType.Less ? "<" : t == BinaryOperatorType.LessOrEqual ? "<=" : t == BinaryOperatorType.GreaterOrEqual ? ">=" : t == BinaryOperatorType.Like ? "LIKE" : "=";
     }
-    public class InOperator : CriteriaOperator { public InOperator(string property, IEnumerable values) : base(new OperandProperty(property) + " IN (" + string.Join(", ", values.Cast<object>().Select(v => new OperandValue(v).ToString())) + ")") { } }
-    public class GroupOperator : CriteriaOperator { public GroupOperator(GroupOperatorType t, params CriteriaOperator[] ops) : base(string.Join(t == GroupOperatorType.Or ? " Or " : " And ", ops.Where(o => o != null).Select(o => "(" + o + ")"))) { } }
+    public partial class InOperator : CriteriaOperator { public InOperator(string property, IEnumerable values) : base(new OperandProperty(property) + " IN (" + string.Join(", ", values.Cast<object>().Select(v => new OperandValue(v).ToString())) + ")") { } }
+    public partial class GroupOperator : CriteriaOperator { public GroupOperator(GroupOperatorType t, params CriteriaOperator[] ops) : base(string.Join(t == GroupOperatorType.Or ? " Or " : " And ", ops.Where(o => o != null).Select(o => "(" + o + ")"))) { } }
     public enum GroupOperatorType { And, Or }
 }
 
 namespace DevExpress.XtraGrid.Views.BandedGrid
 {
     using DevExpress.XtraGrid.Columns;
-    public class BandedGridColumn : GridColumn { public int ColIndex { get; set; } public bool AutoFillDown { get; set; } public new int RowIndex { get; set; } public int RowCount { get; set; } = 1; }
-    public class GridBandColumnCollection : List<BandedGridColumn> { public void AddRange(BandedGridColumn[] c) => base.AddRange(c); }
-    public class GridBand : Component
+    public partial class BandedGridColumn : GridColumn { public int ColIndex { get; set; } public bool AutoFillDown { get; set; } public new int RowIndex { get; set; } public int RowCount { get; set; } = 1; }
+    public partial class GridBandColumnCollection : List<BandedGridColumn> { public void AddRange(BandedGridColumn[] c) => base.AddRange(c); }
+    public partial class GridBand : Component
     {
         public GridBand() { }
         public string Caption { get; set; }
@@ -64,10 +64,10 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public int RowCount { get; set; } = 1;
         public GridBand ParentBand { get; internal set; }
     }
-    public class OptionsBand { public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowHotTrack { get; set; } = true; public bool ShowCaption { get; set; } = true; public bool FixedWidth { get; set; } public bool AllowPress { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; }
-    public class GridBandCollection : List<GridBand> { public void AddRange(GridBand[] b) => base.AddRange(b); public GridBand Add() { var b = new GridBand(); Add(b); return b; } public GridBand AddBand(string caption) { var b = new GridBand { Caption = caption }; Add(b); return b; } public GridBand this[string name] => this.FirstOrDefault(b => b.Name == name || b.Caption == name); }
+    public partial class OptionsBand { public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowHotTrack { get; set; } = true; public bool ShowCaption { get; set; } = true; public bool FixedWidth { get; set; } public bool AllowPress { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; }
+    public partial class GridBandCollection : List<GridBand> { public void AddRange(GridBand[] b) => base.AddRange(b); public GridBand Add() { var b = new GridBand(); Add(b); return b; } public GridBand AddBand(string caption) { var b = new GridBand { Caption = caption }; Add(b); return b; } public GridBand this[string name] => this.FirstOrDefault(b => b.Name == name || b.Caption == name); }
     /// <summary>A table view with bands over the columns (the bands are kept; the columns show as in a grid view).</summary>
-    public class BandedGridView : Grid.GridView
+    public partial class BandedGridView : Grid.GridView
     {
         public BandedGridView() { }
         public BandedGridView(GridControl g) : base(g) { }
@@ -77,12 +77,12 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         protected override GridColumnCollection CreateColumnCollection() => new BandedGridColumnCollection(this);
         public new BandedGridColumnCollection Columns => (BandedGridColumnCollection)base.Columns;
     }
-    public class BandedGridColumnCollection : GridColumnCollection { public BandedGridColumnCollection(Base.ColumnView v) : base(v) { } public new BandedGridColumn Add() => (BandedGridColumn)base.Add(); public new BandedGridColumn this[int i] => (BandedGridColumn)base[i]; public new BandedGridColumn this[string f] => (BandedGridColumn)base[f]; public new BandedGridColumn ColumnByFieldName(string f) => (BandedGridColumn)base.ColumnByFieldName(f); public new BandedGridColumn AddField(string f) => (BandedGridColumn)base.AddField(f); public new BandedGridColumn AddVisible(string f) => (BandedGridColumn)base.AddVisible(f); }
-    public class AdvBandedGridView : BandedGridView { public AdvBandedGridView() { } public AdvBandedGridView(GridControl g) : base(g) { } }
+    public partial class BandedGridColumnCollection : GridColumnCollection { public BandedGridColumnCollection(Base.ColumnView v) : base(v) { } public new BandedGridColumn Add() => (BandedGridColumn)base.Add(); public new BandedGridColumn this[int i] => (BandedGridColumn)base[i]; public new BandedGridColumn this[string f] => (BandedGridColumn)base[f]; public new BandedGridColumn ColumnByFieldName(string f) => (BandedGridColumn)base.ColumnByFieldName(f); public new BandedGridColumn AddField(string f) => (BandedGridColumn)base.AddField(f); public new BandedGridColumn AddVisible(string f) => (BandedGridColumn)base.AddVisible(f); }
+    public partial class AdvBandedGridView : BandedGridView { public AdvBandedGridView() { } public AdvBandedGridView(GridControl g) : base(g) { } }
 }
-namespace DevExpress.XtraGrid.Views.BandedGrid.ViewInfo { public class BandedGridHitInfo : Grid.ViewInfo.GridHitInfo { public GridBand Band { get; set; } public bool InBandPanel => false; } public class BandedGridViewInfo { } }
-namespace DevExpress.XtraGrid.Views.Card { public class CardView : Base.ColumnView { public CardView() { } public CardView(GridControl g) { GridControl = g; } public string CardCaptionFormat { get; set; } public int CardWidth { get; set; } public int MaximumCardColumns { get; set; } public int MaximumCardRows { get; set; } } }
-namespace DevExpress.XtraGrid.Views.Layout { public class LayoutView : Base.ColumnView { public LayoutView() { } public LayoutView(GridControl g) { GridControl = g; } public Size CardMinSize { get; set; } public XtraLayout.LayoutControlGroup TemplateCard { get; set; } } public class LayoutViewColumn : Columns.GridColumn { public XtraLayout.LayoutControlItem LayoutViewField { get; set; } } public class LayoutViewField : XtraLayout.LayoutControlItem { } }
+namespace DevExpress.XtraGrid.Views.BandedGrid.ViewInfo { public partial class BandedGridHitInfo : Grid.ViewInfo.GridHitInfo { public GridBand Band { get; set; } public bool InBandPanel => false; } public partial class BandedGridViewInfo { } }
+namespace DevExpress.XtraGrid.Views.Card { public partial class CardView : Base.ColumnView { public CardView() { } public CardView(GridControl g) { GridControl = g; } public string CardCaptionFormat { get; set; } public int CardWidth { get; set; } public int MaximumCardColumns { get; set; } public int MaximumCardRows { get; set; } } }
+namespace DevExpress.XtraGrid.Views.Layout { public partial class LayoutView : Base.ColumnView { public LayoutView() { } public LayoutView(GridControl g) { GridControl = g; } public Size CardMinSize { get; set; } public XtraLayout.LayoutControlGroup TemplateCard { get; set; } } public partial class LayoutViewColumn : Columns.GridColumn { public XtraLayout.LayoutControlItem LayoutViewField { get; set; } } public partial class LayoutViewField : XtraLayout.LayoutControlItem { } }
 
 namespace DevExpress.XtraVerticalGrid
 {
@@ -90,11 +90,11 @@ namespace DevExpress.XtraVerticalGrid
     public enum LayoutViewStyle { SingleRecordView, MultiRecordView, BandsView }
     public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
     public enum PropertyGridView { Classic, Office }
-    public class VGridOptionsBehavior : XtraGrid.Views.Base.ColumnViewOptionsBehavior { public bool UseDefaultEditorsCollection { get; set; } = true; }
-    public class VGridOptionsView : XtraGrid.Views.Base.ColumnViewOptionsView { public bool ShowRootCategories { get; set; } = true; public int MaxRecordCount { get; set; } = -1; public bool FixRowHeaderPanelWidth { get; set; } public bool ShowFocusedFrame3 { get; set; } }
+    public partial class VGridOptionsBehavior : XtraGrid.Views.Base.ColumnViewOptionsBehavior { public bool UseDefaultEditorsCollection { get; set; } = true; }
+    public partial class VGridOptionsView : XtraGrid.Views.Base.ColumnViewOptionsView { public bool ShowRootCategories { get; set; } = true; public int MaxRecordCount { get; set; } = -1; public bool FixRowHeaderPanelWidth { get; set; } public bool ShowFocusedFrame3 { get; set; } }
 
     /// <summary>A vertical grid: a row per EditorRow (caption, value) in a DataGridView; values from the bound record or the row.</summary>
-    public class VGridControl : UserControl, ISupportInitialize
+    public partial class VGridControl : UserControl, ISupportInitialize
     {
         internal readonly DataGridView Grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, ColumnHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, BackgroundColor = SystemColors.Window, BorderStyle = BorderStyle.None };
         object dataSource;
@@ -204,7 +204,7 @@ namespace DevExpress.XtraVerticalGrid
         }
     }
     /// <summary>A property grid on System.Windows.Forms.PropertyGrid.</summary>
-    public class PropertyGridControl : UserControl, ISupportInitialize
+    public partial class PropertyGridControl : UserControl, ISupportInitialize
     {
         readonly PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false, HelpVisible = false };
         public PropertyGridControl()
@@ -251,7 +251,7 @@ namespace DevExpress.XtraVerticalGrid
         public void SetCellValue(Rows.BaseRow row, int record, object value) { var o = grid.SelectedObject; var p = o == null ? null : TypeDescriptor.GetProperties(o).Find(row.Properties.FieldName, false); p?.SetValue(o, value); grid.Refresh(); }
     }
     /// <summary>Shows the description of the focused property of a property grid.</summary>
-    public class PropertyDescriptionControl : Label
+    public partial class PropertyDescriptionControl : Label
     {
         PropertyGridControl grid;
         public PropertyDescriptionControl() { AutoSize = false; }
@@ -260,13 +260,13 @@ namespace DevExpress.XtraVerticalGrid
         public bool AutoHeight { get; set; }
         public new XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
     }
-    public class OptionsCollectionEditor { public bool AllowMultiSelect { get; set; } = true; public bool AllowSearch { get; set; } = true; }
-    public class PGPanel : Utils.Layout.TablePanel { }
+    public partial class OptionsCollectionEditor { public bool AllowMultiSelect { get; set; } = true; public bool AllowSearch { get; set; } = true; }
+    public partial class PGPanel : Utils.Layout.TablePanel { }
 }
-namespace DevExpress.XtraVerticalGrid.Designer { public class FieldInfo { } }
+namespace DevExpress.XtraVerticalGrid.Designer { public partial class FieldInfo { } }
 namespace DevExpress.XtraVerticalGrid.Rows
 {
-    public class RowProperties
+    public partial class RowProperties
     {
         object value;
         public string Caption { get; set; } = "";
@@ -284,7 +284,7 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public int ImageIndex { get; set; } = -1;
         internal BaseRow Row;
     }
-    public class VGridRows : CollectionBase, IEnumerable<BaseRow>
+    public partial class VGridRows : CollectionBase, IEnumerable<BaseRow>
     {
         readonly VGridControl grid;
         internal VGridRows(VGridControl g) { grid = g; }
@@ -301,7 +301,7 @@ namespace DevExpress.XtraVerticalGrid.Rows
         protected override void OnInsertComplete(int index, object value) { ((BaseRow)value).Grid = grid; grid?.Build(); }
         protected override void OnClearComplete() => grid?.Build();
     }
-    public class BaseRow : Component
+    public partial class BaseRow : Component
     {
         public BaseRow() { Properties.Row = this; ChildRows = new VGridRows(null); }
         internal VGridControl Grid;
@@ -316,19 +316,19 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public BaseRow ParentRow => null;
         public OptionsRow OptionsRow { get; } = new OptionsRow();
     }
-    public class OptionsRow { public bool AllowFocus { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; public bool DblClickExpanding { get; set; } = true; }
-    public class EditorRow : BaseRow { public EditorRow() { } public EditorRow(string fieldName) { Properties.FieldName = fieldName; Properties.Caption = fieldName; Name = fieldName; } }
-    public class CategoryRow : BaseRow { public CategoryRow() { } public CategoryRow(string caption) { Properties.Caption = caption; } }
-    public class MultiEditorRow : BaseRow { }
+    public partial class OptionsRow { public bool AllowFocus { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; public bool DblClickExpanding { get; set; } = true; }
+    public partial class EditorRow : BaseRow { public EditorRow() { } public EditorRow(string fieldName) { Properties.FieldName = fieldName; Properties.Caption = fieldName; Name = fieldName; } }
+    public partial class CategoryRow : BaseRow { public CategoryRow() { } public CategoryRow(string caption) { Properties.Caption = caption; } }
+    public partial class MultiEditorRow : BaseRow { }
 }
 namespace DevExpress.XtraVerticalGrid.Events
 {
     using DevExpress.XtraVerticalGrid.Rows;
-    public class CellValueChangedEventArgs : EventArgs { public CellValueChangedEventArgs(BaseRow row, int record, object value) { Row = row; RecordIndex = record; Value = value; } public BaseRow Row { get; } public int RecordIndex { get; } public object Value { get; } public int CellIndex => 0; }
+    public partial class CellValueChangedEventArgs : EventArgs { public CellValueChangedEventArgs(BaseRow row, int record, object value) { Row = row; RecordIndex = record; Value = value; } public BaseRow Row { get; } public int RecordIndex { get; } public object Value { get; } public int CellIndex => 0; }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
-    public class FocusedRowChangedEventArgs : EventArgs { public FocusedRowChangedEventArgs(BaseRow row, BaseRow old) { Row = row; OldRow = old; } public BaseRow Row { get; } public BaseRow OldRow { get; } }
+    public partial class FocusedRowChangedEventArgs : EventArgs { public FocusedRowChangedEventArgs(BaseRow row, BaseRow old) { Row = row; OldRow = old; } public BaseRow Row { get; } public BaseRow OldRow { get; } }
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
-    public class CustomPropertyDescriptorsEventArgs : EventArgs { public object Source { get; set; } public PropertyDescriptorCollection Properties { get; set; } public ITypeDescriptorContext Context { get; set; } }
+    public partial class CustomPropertyDescriptorsEventArgs : EventArgs { public object Source { get; set; } public PropertyDescriptorCollection Properties { get; set; } public ITypeDescriptorContext Context { get; set; } }
     public delegate void CustomPropertyDescriptorsEventHandler(object sender, CustomPropertyDescriptorsEventArgs e);
-    public class GetCustomRowCellEditEventArgs : EventArgs { public BaseRow Row { get; set; } public int RecordIndex { get; set; } public XtraEditors.Repository.RepositoryItem RepositoryItem { get; set; } }
+    public partial class GetCustomRowCellEditEventArgs : EventArgs { public BaseRow Row { get; set; } public int RecordIndex { get; set; } public XtraEditors.Repository.RepositoryItem RepositoryItem { get; set; } }
 }
