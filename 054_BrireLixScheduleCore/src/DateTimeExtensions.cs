@@ -95,7 +95,7 @@ namespace BrireLix.Schedule.Core
 		/// <param name="endDate">End date.</param>
 		/// <param name="unit">Unit.</param>
 		/// <returns>The duration in the given units.</returns>
-		public static double GetDuration(DateTime startDate, DateTime endDate, Calendar.UnitType unit)
+		public static double GetDuration(this DateTime startDate, DateTime endDate, Calendar.UnitType unit)
 		{
 			var ts = endDate - startDate;
 

@@ -14,7 +14,7 @@ namespace BrireLix.Schedule.Core
     /// <summary>
     /// This class is designed to be bound to a DataGrid and provide a list of tasks
     /// </summary>
-    public class Project : INotifyPropertyChanged
+    public partial class Project : INotifyPropertyChanged
     {
         private string projectId = "id";
         private string projectDescription = string.Empty;
@@ -1331,7 +1331,7 @@ namespace BrireLix.Schedule.Core
             {
                 Task t = q.Dequeue();
 
-                foreach (Task tt in t.Predecessors)
+                foreach (Task tt in this.Predecessors(t))
                 {
                     yield return tt;
                     q.Enqueue(tt);
@@ -1350,7 +1350,7 @@ namespace BrireLix.Schedule.Core
             while (q.Count > 0)
             {
                 Task t = q.Dequeue();
-                foreach (Task tt in t.Successors)
+                foreach (Task tt in this.Successors(new[] { t }))
                 {
                     yield return tt;
                     q.Enqueue(tt);
@@ -1520,10 +1520,10 @@ namespace BrireLix.Schedule.Core
         /// </summary>
         public IEnumerable<Task> TasksFor(Geometry geo)
         {
-            if (geo.DataRow == null) yield break;
+            if (geo.GetData() == null) yield break;
 
             BuildTaskIndex();
-            string id = GetStringValue(geo.DataRow, KeyColumn);
+            string id = GetStringValue(geo.GetData(), KeyColumn);
             if (tasksByDataRowId.TryGetValue(id, out List<Task> list))
             {
                 foreach (Task t in list)

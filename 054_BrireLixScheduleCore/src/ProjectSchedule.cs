@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 
 using BrireLix.Spatial;
 using BrireLix.Spatial.Series;
-using BrireLix.Spatial.Linq;
 
 namespace BrireLix.Schedule.Core
 {

@@ -63,7 +63,7 @@ namespace BrireLix.Schedule.Core
 				{
 					this.ComputeForwardLinks();
 				}
-				foreach (TaskLink i in y.ForwardLinks)
+				foreach (Link i in y.ForwardLinks)
 				{
 					Task u = i.LinkedTask;
 					// Each task is yielded once at most; PushCheck returning false stops revisits,

@@ -1,4 +1,4 @@
-using Esprima.Ast;
+using Acornima.Ast;
 using Jint;
 using Jint.Native;
 using Jint.Runtime;
@@ -41,7 +41,7 @@ namespace BrireLix.Schedule.Core
         /// <summary>
         /// The program
         /// </summary>
-        private Jint.Prepared<Esprima.Ast.Script>? program;
+        private Jint.Prepared<Acornima.Ast.Script>? program;
         /// <summary>
         /// The tag
         /// </summary>
@@ -211,7 +211,7 @@ namespace BrireLix.Schedule.Core
         /// <value>
         /// The program.
         /// </value>
-        public Jint.Prepared<Esprima.Ast.Script>? Program
+        public Jint.Prepared<Acornima.Ast.Script>? Program
         {
             get
             {
@@ -395,7 +395,11 @@ namespace BrireLix.Schedule.Core
             /// <summary>
             /// The resource is the sole driver of work effort
             /// </summary>
-            DrivesTime
+            DrivesTime,
+            /// <summary>
+            /// The resource is booked in full in every period, outside the rate limit (physical support)
+            /// </summary>
+            DrivesPhysicalSupport
         }
 
         /// <summary>

@@ -17,11 +17,9 @@ namespace BrireLix.Schedule.Core
         /// <param name="owner">The owner.</param>
         public ResourceUsageSet(Task owner) : base(owner)
         {
-            MakeNew = (task, value) => {
-                // The new usage is bound to the set's owner. The ID assignment has no effect,
-                // since ResourceUsage ignores it.
+            MakeNew = (task) => {
+                // The new usage is bound to the set's owner.
                 ResourceUsage ret = new ResourceUsage(owner);
-                ret.ID = value;
                 return ret;
             };
         }

@@ -895,12 +895,12 @@ namespace BrireLix.Schedule.Core
 				}
 			},
 			{
-				typeof(Spatial.Geometry).AssemblyQualifiedName,
+				typeof(Geometry).AssemblyQualifiedName,
 				new SerializerEntry()
 				{
 					read = (reader) => Geometry.FromBinary(reader),
-					write = (writer, val) => ((Geometry)val).ToBinary(writer),
-					write2 = (val) => ((Geometry)val).ToXmlString(),
+					write = (writer, val) => ((Geometry)val).Write(writer),
+					write2 = (val) => { var sb = new StringBuilder(); ((Geometry)val).ToStringBuilder(sb); return sb.ToString(); },
 					read2 = (s) => Geometry.Parse(s)
 				}
 			}
