@@ -35,6 +35,19 @@ internal sealed class DeviceNotifier
         public int Reserved;
         public int Flags;
         public short Padding;
+
+        /// <summary>
+        /// For a volume (device type 2) the field after Reserved is the mask of its drive letters,
+        /// bit 0 for A; the lowest set bit gives the letter, e.g. 0x10 gives "E". Other device
+        /// types give an empty string.
+        /// </summary>
+        public string GetVolume()
+        {
+            for (int i = 0; DeviceType == 2 && i < 26; i++)
+                if ((Flags & (1 << i)) != 0)
+                    return ((char)('A' + i)).ToString();
+            return string.Empty;
+        }
     }
 
     [StructLayout(LayoutKind.Sequential)]

@@ -766,7 +766,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 				{
 					return;
 				}
-				this.FolderTree.ItemsSource = new FolderEntry(string.Empty, text, isRoot: true).Folders;
+				this.FolderTree.ItemsSource = new FolderEntry(string.Empty, text, isFolder: true).Folders;
 				this.FolderPanel.Caption = "Import Points From '" + text;
 				this.usbVolume = volume;
 			}
@@ -803,7 +803,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 				{
 					if (Directory.Exists(this.GetDefaultImportFolder()))
 					{
-						this.FolderTree.ItemsSource = new FolderEntry(string.Empty, this.GetDefaultImportFolder(), isRoot: true).Folders;
+						this.FolderTree.ItemsSource = new FolderEntry(string.Empty, this.GetDefaultImportFolder(), isFolder: true).Folders;
 						this.FolderPanel.Caption = "Import Points From '" + this.GetDefaultImportFolder();
 					}
 					else
