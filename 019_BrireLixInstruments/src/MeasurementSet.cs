@@ -274,8 +274,8 @@ namespace BrireLix.Instruments
 		}
 
 		/// <summary>
-		/// One builder is shared by all CSV helpers and handed to each station, so the export
-		/// methods must not run at the same time on one set.
+		/// One builder is shared by all CSV helpers, so the export methods must not run at the
+		/// same time on one set.
 		/// </summary>
 		StringBuilder _csv = new StringBuilder();
 		private void AppendQuoted(String s)
@@ -347,17 +347,15 @@ namespace BrireLix.Instruments
 			_csv = new StringBuilder();
 			AddCsvHeader();
 			AddStationRow(sm);
-			// The station writes its target rows into this same builder, after its own row.
-			sm.CSVStringBuilder = _csv;
-			sm.AddCsvRows();
+			// The station's target rows follow its own row.
+			foreach (Measurement m in sm.MeasureMents) AddTargetRow(m);
 			return _csv.ToString();
 		}
 
 		public void StationMeasurementsToStringBuilder(StationMeasurements sm)
 		{
 			AddStationRow(sm);
-			sm.CSVStringBuilder = _csv;
-			sm.AddCsvRows();
+			foreach (Measurement m in sm.MeasureMents) AddTargetRow(m);
 		}
 
 		private void AddStationRow(StationMeasurements sm)
@@ -380,6 +378,22 @@ namespace BrireLix.Instruments
 			AppendQuoted(sm.FieldBook); AppendSeparator();
 			AppendQuoted(sm.FieldBookPage);
 
+			AppendNewLine();
+		}
+
+		// Target rows leave the station columns blank and fill the target and coordinate columns.
+		private void AddTargetRow(Measurement m)
+		{
+			AppendSeparator(); AppendSeparator(); AppendSeparator();
+			AppendQuoted(m.PointName); AppendSeparator();
+			AppendQuoted(m.PointCode); AppendSeparator();
+			AppendValue(m.ReflectorHeight); AppendSeparator();
+			AppendValue(m.VA); AppendSeparator();
+			AppendValue(m.HA); AppendSeparator();
+			AppendValue(m.X); AppendSeparator();
+			AppendValue(m.Y); AppendSeparator();
+			AppendValue(m.Z); AppendSeparator();
+			AppendSeparator(); AppendSeparator(); AppendSeparator();
 			AppendNewLine();
 		}
 

@@ -135,7 +135,7 @@ namespace BrireLix.Instruments
 
 		public void PassSpace()
 		{
-			string invalidChar = "\t ";
+			string invalidChar = "\t \r\n";
 			while (invalidChar.IndexOf((char)CurrChar()) >= 0)
 				NextChar();
 		}

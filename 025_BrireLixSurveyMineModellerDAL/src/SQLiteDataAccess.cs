@@ -536,8 +536,9 @@ namespace BrireLix.Survey.MineModellerDAL
                 {
                     conn.Open();
 
-                    // The file is accepted only when exactly 13 table rows match this condition.
-                    if (Convert.ToInt32(new SqliteCommand("SELECT Count(*) FROM sqlite_master WHERE type = 'table' AND (name like 'tSurface' or name = 'Workplace' or name like 'tPointJob' or name = 'tCularis' or name like 'tMPegType' or name like 'tPointGroup' or name like 'tPoint' or name = 'tSurfacerange' or name like 'tTemplate' or name like 'tPegGroup' or name like 'tPegimport' or name like 'tPointimport' or name like 'tSurfaceclass' or name like 'tCularisSystemSettings' or name like 'tPegJobResult' or name like 'tPegJob' or name like 'tPeg' or name not like 'sqlite_autoindex%')", conn).ExecuteScalar()) != 13)
+                    // The file is accepted only when exactly 15 table rows match this condition, the
+                    // tables that CREATE.SQL makes.
+                    if (Convert.ToInt32(new SqliteCommand("SELECT Count(*) FROM sqlite_master WHERE type = 'table' AND (name like 'tSurface' or name = 'Workplace' or name like 'tPointJob' or name = 'tCularis' or name like 'tMPegType' or name like 'tPointGroup' or name like 'tPoint' or name = 'tSurfacerange' or name like 'tTemplate' or name like 'tPegGroup' or name like 'tPegimport' or name like 'tPointimport' or name like 'tSurfaceclass' or name like 'tCularisSystemSettings' or name like 'tPegJobResult' or name like 'tPegJob' or name like 'tPeg' or name not like 'sqlite_autoindex%')", conn).ExecuteScalar()) != 15)
                         return "Database format incorrect or incompatible";
                     else
                         return null;

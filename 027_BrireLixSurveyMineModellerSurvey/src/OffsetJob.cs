@@ -296,9 +296,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         /// </summary>
         public double TapeError { get { return Math.Abs((TapeDistance / PointDistance) - 1.0); } }
 
-        public static DoubleSetupButtonJob FromXml(XmlDocument doc)
+        public static OffsetJob FromXml(XmlDocument doc)
         {
-            var res = new DoubleSetupButtonJob();
+            var res = new OffsetJob();
             res.ReadXML(doc.DocumentElement);
             return res;
         }

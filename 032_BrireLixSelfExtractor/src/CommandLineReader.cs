@@ -22,11 +22,12 @@ namespace BrireLix.SelfExtractor
 				return start >= s.Length;
 			}
 
-			/// <summary>Steps over the word when the line goes on with it (case ignored).</summary>
+			/// <summary>Steps over the word when the line goes on with it as a whole word (case ignored).</summary>
 			public bool Match(string word)
 			{
 				SkipWhitespace();
-				if (string.Compare(s, start, word, 0, word.Length, true) != 0 || s.Length - start < word.Length)
+				if (string.Compare(s, start, word, 0, word.Length, true) != 0 || s.Length - start < word.Length
+					|| (s.Length - start > word.Length && char.IsLetterOrDigit(word[word.Length - 1]) && char.IsLetterOrDigit(s[start + word.Length])))
 				{
 					return false;
 				}

@@ -78,7 +78,7 @@ namespace BrireLix.Tests.Instruments
 
         [Theory]
         [InlineData("Sokkia GSI", "obs.gsi", "*F20000+0000STN1 580000+00001550 \r*D20000+00000P01 410000+000000PT 210003+00455000 220003+00900000 310000+00012345 870000+00001300 \r")]
-        [InlineData("Sokkia Idex", "obs.idex", "<IDEX_File_Version_1_2_1> <RE><IDEX_File_Version_1_2_1> <SE> <RE><SE> <DL> <RE><DL> <TA> <JP> <SN> STN1 <HI> 1.55 <RE><JP> <OV> (x) PT, P01, 0, 45.3000, 90.0000, 12.345, 1.3, a, 10, b, c; <RE><OV> <RE><TA>")]
+        [InlineData("Sokkia Idex", "obs.idex", "<IDEX_File_Version_1_2_1>\r\n<RE><IDEX_File_Version_1_2_1>\r\n<SE>\r\n<RE><SE>\r\n<DL> <RE><DL> <TA> <JP> <SN> STN1 <HI> 1.55 <RE><JP> <OV> (x) PT, P01, 0, 45.3000, 90.0000, 12.345, 1.3, a, 10, b, c; <RE><OV> <RE><TA>")]
         [InlineData("LAND XML Parser", "obs.xml", "<?xml version=\"1.0\"?><LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\"><Survey><Instrument>"
             + "<InstSetup id=\"S1\" stn=\"STN1\" instHt=\"1.55\"><Survey rodHt=\"1.3\" slopeDist=\"12.345\" horizAngle=\"45.3000\" zenithAngle=\"90.0000\" desc=\"PT\">"
             + "<PointName name=\"P01@BS\">100.5 200.25 10</PointName></Survey></InstSetup></Instrument></Survey></LandXML>")]
@@ -112,7 +112,8 @@ namespace BrireLix.Tests.Instruments
             Assert.Equal(3, csv.Length);
             Assert.StartsWith("\"Station Name\",\"Station Code\"", csv[0]);
             Assert.StartsWith("\"STN1\",\"\",1.55,", csv[1]);
-            Assert.StartsWith("\"P01\",\"PT\",1.3,12.345,90,45.5,", csv[2]);
+            Assert.Equal(",,,\"P01\",\"PT\",1.3,90,45.5,100.5,200.25,10,,,,", csv[2]);
+            Assert.All(csv, line => Assert.Equal(15, line.Split(',').Length));
         }
 
         [Fact]

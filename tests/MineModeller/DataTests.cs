@@ -35,6 +35,7 @@ namespace BrireLix.Tests.MineModeller
                 var dal = (SQLiteDataAccess)DALLoader.DALS["Dcs file SQLite access"];
                 dal.ConnectionString = "Data Source=file=" + file;
                 Assert.True(dal.CreateTables());
+                Assert.Null(dal.IsValidMineModellerDatabase());
 
                 var data = Load(dal);
                 var group = data.PegGroup.NewPegGroupRow();

@@ -87,6 +87,11 @@ namespace BrireLix.Tests.MineModeller
             var back = RoundTrip(job);
             Assert.Equal(5, back.Offsets.Single().XL.Value, 6);
             Assert.Equal(11, back.Offsets.Single().ZL.Value, 6);
+
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml(job.ToString());
+            var loaded = Assert.IsType<OffsetJob>(BrireLix.Survey.MineModellerSurveyCalcs.OffsetJob.FromXml(doc));
+            Assert.Equal(11, loaded.Offsets.Single().ZL.Value, 6);
         }
 
         [Fact]

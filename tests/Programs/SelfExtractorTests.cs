@@ -48,6 +48,15 @@ namespace BrireLix.Tests.Programs
 		}
 
 		[Fact]
+		public void CommandWordIsMatchedWhole()
+		{
+			MakeFolder();
+			File.WriteAllText(Path.Combine(dir, "cmd.txt"), "files in/a.txt\n");
+			var ex = Assert.ThrowsAny<Exception>(() => SelfExtractorUtils.CreateSFXFromCommandFile(Path.Combine(dir, "cmd.txt"), Path.Combine(dir, "bundle.exe")));
+			Assert.Equal("Unknown command", ex.Message);
+		}
+
+		[Fact]
 		public void AppendedFileIsExtractedWithTheOthers()
 		{
 			SelfExtractorUtils.CreateSFX(MakeFolder(), Path.Combine(dir, "bundle.exe"));

@@ -107,6 +107,25 @@ namespace BrireLix.Tests.Routing
         }
 
         [Fact]
+        public void SavingOverALargerFileLeavesNoOldTail()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                SmallNetwork(withIsland: true).SaveToFile(file);
+                var r = SmallNetwork();
+                r.SaveToFile(file);
+                var ms = new MemoryStream();
+                r.Save(new BinaryWriter(ms));
+                Assert.Equal(ms.ToArray(), File.ReadAllBytes(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void NetworkFileProtectionRefusesExpiredOrForeignData()
         {
             var r = SmallNetwork();

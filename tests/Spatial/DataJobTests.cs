@@ -124,13 +124,17 @@ namespace BrireLix.Tests.Spatial
             var c = new DataTableConsolidator(table) { KeyColumnName = "Hole" };
             c.Items.Add(new DataTableConsolidatorItem { ColumnName = "Grade", NewColumnName = "Grade-?", Type = DataTableConsolidationTypeEnum.Sum });
             c.Items.Add(new DataTableConsolidatorItem { ColumnName = "Rock", NewColumnName = "Rock-?", Type = DataTableConsolidationTypeEnum.ItemCount });
+            c.Items.Add(new DataTableConsolidatorItem { ColumnName = "Rock", NewColumnName = "Rows-?", Type = DataTableConsolidationTypeEnum.Count });
+            c.Items.Add(new DataTableConsolidatorItem { ColumnName = "Rock", NewColumnName = "Pct-?", Type = DataTableConsolidationTypeEnum.ItemPercentage });
             var result = c.Consolidate();
 
-            Assert.Equal(new[] { "Hole", "Grade-Sum", "Rock-ore", "Rock-waste" }, result.Columns.Cast<DataColumn>().Select(col => col.ColumnName));
+            Assert.Equal(new[] { "Hole", "Grade-Sum", "Rock-ore", "Rock-waste", "Rows-Count", "Pct-ore", "Pct-waste" }, result.Columns.Cast<DataColumn>().Select(col => col.ColumnName));
             var h1 = result.Rows.Cast<DataRow>().Single(r => (string)r["Hole"] == "H1");
             Assert.Equal(5.5, (double)h1["Grade-Sum"], 6);
             Assert.Equal(2.0, (double)h1["Rock-ore"]);
             Assert.Equal(1.0, (double)h1["Rock-waste"]);
+            Assert.Equal(3.0, (double)h1["Rows-Count"]);
+            Assert.Equal(200.0 / 3, (double)h1["Pct-ore"], 6);
             Assert.Equal(100, c.PercentProgress());
         }
 

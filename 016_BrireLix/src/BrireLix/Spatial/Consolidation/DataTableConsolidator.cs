@@ -175,7 +175,7 @@ namespace BrireLix.Spatial.Consolidation
           switch (Item.Type)
           {
             case DataTableConsolidationTypeEnum.Count:
-              Item.AddItemCount(ConsolidationKey, SubStr);
+              Item.AddItemSum(ConsolidationKey, 0);
               break;
             case DataTableConsolidationTypeEnum.Sum:
             case DataTableConsolidationTypeEnum.Average:

@@ -123,8 +123,8 @@ namespace BrireLix.Spatial.Consolidation
 
     /// <summary>
     /// The first value for a key is stored as (1, value) whatever the type. Later values add to the
-    /// total for Sum, Average and None, while Max and Min keep the extreme. Other types only keep
-    /// that first figure. For Average with 2, 4, 9 the entry goes (1,2), (2,6), (3,15).
+    /// total for Sum, Average, None and Count, while Max and Min keep the extreme. Other types only
+    /// keep that first figure. For Average with 2, 4, 9 the entry goes (1,2), (2,6), (3,15).
     /// </summary>
     public void AddItemSum(string consolidationKey, double value)
     {
@@ -135,7 +135,7 @@ namespace BrireLix.Spatial.Consolidation
       else
       {
 
-        if ((Type == DataTableConsolidationTypeEnum.Average) || (Type == DataTableConsolidationTypeEnum.Sum) || (Type == DataTableConsolidationTypeEnum.None))
+        if ((Type == DataTableConsolidationTypeEnum.Average) || (Type == DataTableConsolidationTypeEnum.Sum) || (Type == DataTableConsolidationTypeEnum.None) || (Type == DataTableConsolidationTypeEnum.Count))
         {
           var Pair = _ItemNumberDictionaries[consolidationKey];
           _ItemNumberDictionaries[consolidationKey] = new Tuple<int, double>(Pair.Item1+1, Pair.Item2 + value);
@@ -234,7 +234,7 @@ namespace BrireLix.Spatial.Consolidation
                   // 0.25.
                   return (double)CountForIndex / ValueDict.Values.AsEnumerable().Sum();
                 case DataTableConsolidationTypeEnum.ItemPercentage:
-                  return (double)CountForIndex / ValueDict.Values.AsEnumerable().Sum();
+                  return 100.0 * CountForIndex / ValueDict.Values.AsEnumerable().Sum();
                 default:
                   throw new InvalidOperationException(String.Format("Unsupported consolidation type: {0}", Type));
               }

@@ -23,7 +23,7 @@ namespace BrireLix.Spatial.RoutingDB
             var starts = start.Select(IndexOfSourceNode);
             var finishes = finish.Select(IndexOfTargetNode);
 
-            foreach (var route in DistanceTimeBetweenSetsCore(starts, finishes, returnWays, limit, threads, batchSize, useSecondary))
+            foreach (var route in DistanceTimeBetweenSetsCore(starts, finishes, useSecondary, limit, threads, batchSize, returnWays))
                 yield return route;
         }
 
@@ -32,7 +32,8 @@ namespace BrireLix.Spatial.RoutingDB
             EnsureLicensed();
             var ids = stops.Select(IndexOfNodeKey);
             // The start node is looked up only once enumeration begins, since this is an iterator.
-            foreach (var route in DistanceTimeFromNode(FindNodeIndex(start), ids, returnWays))
+            // This path builds no ways (returnWays has no effect) and optimises the primary weight.
+            foreach (var route in DistanceTimeFromNode(FindNodeIndex(start), ids, false))
                 yield return route;
         }
 

@@ -2244,7 +2244,7 @@ namespace BrireLix.Spatial.RoutingDB
         /// <param name="fileName">File name to save to.</param>
         public void SaveToFile(string fileName)
         {
-            using (var str = new System.IO.FileStream(fileName, FileMode.OpenOrCreate))
+            using (var str = new System.IO.FileStream(fileName, FileMode.Create))
             {
                 System.IO.BinaryWriter strw = new System.IO.BinaryWriter(str);
                 Save(strw);
