@@ -9,5 +9,6 @@ namespace BrireLix.Spatial.Tabular
     {
         public string Name { get; set; } = "";
         public IEnumerable<int> Indices { get; set; }
+        public System.Func<IRowSet, IEnumerable<int>> Function { get; set; }
     }
 }

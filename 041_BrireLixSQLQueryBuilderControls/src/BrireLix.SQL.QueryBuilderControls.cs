@@ -446,6 +446,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 			// imageList
 			// 
 			this.imageList.ImageStream = ( (System.Windows.Forms.ImageListStreamer)( resources.GetObject( "imageList1.ImageStream" ) ) );
+			if ( this.imageList.Images.Count == 0 ) this.imageList.Images.AddStrip( new Bitmap( 128, 16 ) ); // the images are not in the first commit: 8 blank placeholders
 			this.imageList.TransparentColor = System.Drawing.Color.Transparent;
 			this.imageList.Images.SetKeyName( 0, "db" );
 			this.imageList.Images.SetKeyName( 1, "views" );

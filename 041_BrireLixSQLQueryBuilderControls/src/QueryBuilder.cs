@@ -72,7 +72,7 @@ namespace BrireLix.SQL.QueryBuilderControls {
             _designSurface.TableAdded += _designSurface_TableAdded;
             _designSurface.TableRemoved += _designSurface_TableRemoved;
             _designSurface.RelationAdded += _designSurface_RelationAdded;
-            _designGrid.GridChanged += _designGrid_GridChanged;
+            _designGrid.GridChanged += delegate { _designGrid_GridChanged(this, EventArgs.Empty); ReGenerateSQL(); Dirty = true; };
             SourceTree.SourceAdded += _designGrid_GridChanged;
 
             MsSqlParser = new MSSQLParser();
@@ -488,7 +488,7 @@ namespace BrireLix.SQL.QueryBuilderControls {
                             // Aggregate, and only the text of the node inside it becomes the
                             // expression. A column with a null Value still gets a row, with no
                             // expression set.
-                            if (column.Value.ID == ParseNode.ParseNodeID.Apply) {
+                            if (column.Value.ID == ParseNode.ParseNodeID.Aggregate) {
                                 AggregateNode apply = column.Value as AggregateNode;
                                 r.Aggregate = apply.AggregateType;
                                 r.Expression = apply.Node.ToString();
@@ -508,7 +508,7 @@ namespace BrireLix.SQL.QueryBuilderControls {
                     foreach (OrderItem item in sqlStatement.OrderBy) {
                         if (item.Expression != null) {
                             QueryDesignGrid.QueryRow r = null;
-                            if (item.Expression.ID == ParseNode.ParseNodeID.Apply) {
+                            if (item.Expression.ID == ParseNode.ParseNodeID.Aggregate) {
                                 AggregateNode apply = item.Expression as AggregateNode;
                                 // An existing row is reused only when both the inner expression
                                 // and the aggregate type match. Otherwise a new row is appended
@@ -591,7 +591,7 @@ namespace BrireLix.SQL.QueryBuilderControls {
                                 BinaryOpNode op = node as BinaryOpNode;
                                 if (op != null) {
                                     QueryDesignGrid.QueryRow r = null;
-                                    if (op.Left.ID == ParseNode.ParseNodeID.Apply) {
+                                    if (op.Left.ID == ParseNode.ParseNodeID.Aggregate) {
                                         AggregateNode apply = op.Left as AggregateNode;
                                         int existing = _designGrid.FindColumn(op.Left.ToString(), apply.AggregateType);
                                         if (existing >= 0) {
@@ -615,7 +615,7 @@ namespace BrireLix.SQL.QueryBuilderControls {
                                     r.SetCriteria(orItem, op.OperatorString() + "" + op.Right.ToString());
                                 } else {
                                     QueryDesignGrid.QueryRow r = null;
-                                    if (node.ID == ParseNode.ParseNodeID.Apply) {
+                                    if (node.ID == ParseNode.ParseNodeID.Aggregate) {
                                         AggregateNode apply = node as AggregateNode;
                                         int existing = _designGrid.FindColumn(node.ToString(), apply.AggregateType);
                                         if (existing >= 0) {
@@ -681,9 +681,9 @@ namespace BrireLix.SQL.QueryBuilderControls {
                 throw new SQLEngineException("Requires selection of an outer most QueryInformation node");
 
             // Get the datasources
-            XmlNodeList sourcesNodes = xn.SelectNodes("Source");
-            // Sources are replaced only when at least one Source child sits directly under this
-            // element; otherwise the current tree is kept. Each source is loaded by the DBLoader
+            XmlNodeList sourcesNodes = xn.SelectNodes("Sources/Source");
+            // Sources are replaced only when at least one Source sits in this element's Sources (as
+            // WriteXML writes them); otherwise the current tree is kept. Each source is loaded by the DBLoader
             // entry named in its Database attribute, "SQLServer" when the attribute is missing. An
             // unknown name throws after the tree has already been cleared, leaving only the
             // sources added before it.

@@ -822,11 +822,11 @@ namespace BrireLix.SQL.QueryBuilderControls
 				{
 					if (row.Criteria[index] != String.Empty)
 					{
-						// When any aggregate is present, only GroupBy rows filter here and the
-						// aggregated rows go to HAVING. Without aggregates, None and GroupBy rows
+						// When any aggregate is present, only Where rows filter here and the
+						// aggregated rows go to HAVING. Without aggregates, None and Where rows
 						// both filter here.
-						if ((hasAggregate && row.Aggregate == AggregateTypeCode.GroupBy) ||
-							(!hasAggregate && (row.Aggregate == AggregateTypeCode.None || row.Aggregate == AggregateTypeCode.GroupBy)))
+						if ((hasAggregate && row.Aggregate == AggregateTypeCode.Where) ||
+							(!hasAggregate && (row.Aggregate == AggregateTypeCode.None || row.Aggregate == AggregateTypeCode.Where)))
 						{
 							if (maxand > 0)
 								sb.Append(" AND ");
@@ -876,7 +876,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 
 				foreach (QueryRow row in items)
 				{
-					if (row.Criteria[index] != String.Empty && row.Aggregate != AggregateTypeCode.GroupBy && row.Aggregate != AggregateTypeCode.None)
+					if (row.Criteria[index] != String.Empty && row.Aggregate != AggregateTypeCode.Where && row.Aggregate != AggregateTypeCode.None)
 					{
 						if (maxand > 0)
 							sb.Append(" AND ");

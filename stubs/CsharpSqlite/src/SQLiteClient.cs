@@ -201,6 +201,7 @@ namespace Community.CsharpSqlite.SQLiteClient
         public SqliteDataAdapter() { }
         public SqliteDataAdapter(SqliteCommand select) { SelectCommand = select; }
         public SqliteDataAdapter(string sql, SqliteConnection connection) { SelectCommand = new SqliteCommand(sql, connection); }
+        public SqliteDataAdapter(string sql, string connectionString) : this(sql, new SqliteConnection(connectionString)) { }
         public new SqliteCommand SelectCommand { get { return (SqliteCommand)base.SelectCommand; } set { base.SelectCommand = value; } }
         public new SqliteCommand InsertCommand { get { return (SqliteCommand)base.InsertCommand; } set { base.InsertCommand = value; } }
         public new SqliteCommand UpdateCommand { get { return (SqliteCommand)base.UpdateCommand; } set { base.UpdateCommand = value; } }

@@ -718,7 +718,7 @@ namespace DevExpress.XtraBars
         public ShowTabsInTitleBar ShowTabsInTitleBar { get; set; }
         public DefaultBoolean ShowToolTips { get; set; }
         public Utils.Animation.TransitionOptions Transition { get; } = new Utils.Animation.TransitionOptions();
-        public BarItems Items => Manager?.Items;
+        public BarItems Items => (Manager ??= new BarManager()).Items;
         public event EventHandler<TabFormSelectedPageChangedEventArgs> SelectedPageChanged;
         public event EventHandler<PageCreatedEventArgs> PageCreated;
         public event EventHandler<PageClosingEventArgs> PageClosing;

@@ -93,7 +93,7 @@ namespace DevExpress.XtraGrid
         public void BeginUpdate() => BeginInit();
         public void EndUpdate() => EndInit();
         public void ForceInitialize() => Bind();
-        public void RefreshDataSource() { if (Grid.DataSource is BindingSource b) b.ResetBindings(false); else { Grid.Refresh(); } Grid.Invalidate(); }
+        public void RefreshDataSource() { if (Grid.DataSource is BindingSource b) b.ResetBindings(false); else if (Grid.DataSource != null && Grid.BindingContext?[Grid.DataSource] is CurrencyManager cm) cm.Refresh(); else { Grid.Refresh(); } Grid.Invalidate(); }
         public new void Refresh() { RefreshDataSource(); base.Refresh(); }
         public void ShowPrintPreview() { }
         public void ShowRibbonPrintPreview() { }

@@ -218,8 +218,8 @@ namespace DevExpress.XtraDiagram
         public void ApplyOrgChartLayout() { }
         public void SaveDocument(string path) { }
         public void LoadDocument(string path) { }
-        public void SaveDocument(Stream s) { }
-        public void LoadDocument(Stream s) { }
+        public void SaveDocument(Stream s) => WriteDocument(s);
+        public void LoadDocument(Stream s) => ReadDocument(s);
         public void ExportDiagram(string path) { using (var b = new Bitmap(Math.Max(1, Width), Math.Max(1, Height))) { DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height)); b.Save(path); } }
         public void BeginInit() { }
         public void EndInit() { }
@@ -412,7 +412,7 @@ namespace DevExpress.XtraReports.UI
         protected virtual XtraPrinting.VisualBrick CreateBrick(XtraPrinting.VisualBrick[] childrenBricks) => new XtraPrinting.VisualBrick();
         protected virtual void PutStateToBrick(XtraPrinting.VisualBrick brick, XtraPrinting.PrintingSystemBase ps) { }
         public event CancelEventHandler BeforePrint;
-        public event EventHandler AfterPrint, SizeChanged, LocationChanged;
+        public event EventHandler AfterPrint, LocationChanged; public event ChangeEventHandler SizeChanged;
         public virtual IEnumerable<T> AllControls<T>() where T : XRControl { foreach (var c in Controls) { if (c is T t) yield return t; foreach (var x in c.AllControls<T>()) yield return x; } }
         public void BringToFront() { var p = Parent; if (p != null) { p.Controls.Remove(this); p.Controls.Add(this); } }
         public void SendToBack() { var p = Parent; if (p != null) { p.Controls.Remove(this); p.Controls.Insert(0, this); } }
@@ -453,10 +453,10 @@ namespace DevExpress.XtraReports.UI
         public XtraReportDesignerOptions DesignerOptions { get; } = new XtraReportDesignerOptions();
         public bool DrawGrid { get; set; } = true;
         public void SaveLayout(string path) { using (var s = File.Create(path)) SaveLayout(s); }
-        public void SaveLayout(Stream s) => new System.Xml.Linq.XElement("XtraReport", new System.Xml.Linq.XAttribute("DisplayName", DisplayName ?? ""), new System.Xml.Linq.XAttribute("Landscape", Landscape), new System.Xml.Linq.XAttribute("PageWidth", PageWidth), new System.Xml.Linq.XAttribute("PageHeight", PageHeight)).Save(s);
+        public void SaveLayout(Stream s) => WriteLayout(s);
         public void SaveLayoutToXml(string path) => SaveLayout(path);
         public void LoadLayout(string path) { using (var s = File.OpenRead(path)) LoadLayout(s); }
-        public void LoadLayout(Stream s) { var e = System.Xml.Linq.XElement.Load(s); DisplayName = (string)e.Attribute("DisplayName"); Landscape = (bool?)e.Attribute("Landscape") ?? false; PageWidth = (int?)e.Attribute("PageWidth") ?? PageWidth; PageHeight = (int?)e.Attribute("PageHeight") ?? PageHeight; }
+        public void LoadLayout(Stream s) => ReadLayout(s);
         public void LoadLayoutFromXml(string path) => LoadLayout(path);
         public void CreateDocument() { }
         public void ShowPreview() { }
@@ -473,8 +473,8 @@ namespace DevExpress.XtraReports.UI
 namespace DevExpress.XtraReports.Design
 {
     public partial interface IDragDropService { IDragHandler GetDragHandler(IDataObject data); }
-    public partial interface IDragHandler { void HandleDragOver(DragEventArgs e); void HandleDragDrop(DragEventArgs e); void HandleDragEnter(DragEventArgs e); void HandleDragLeave(EventArgs e); void HandleGiveFeedback(GiveFeedbackEventArgs e); }
-    public partial class DragHandlerBase { public DragHandlerBase(IServiceProvider sp) { ServiceProvider = sp; } protected IServiceProvider ServiceProvider { get; } public virtual void HandleDragOver(DragEventArgs e) { } public virtual void HandleDragDrop(DragEventArgs e) { } public virtual void HandleDragEnter(DragEventArgs e) { } public virtual void HandleDragLeave(EventArgs e) { } public virtual void HandleGiveFeedback(GiveFeedbackEventArgs e) { } protected DesignScreen GetScreen() => new DesignScreen(); }
+    public partial interface IDragHandler { void HandleDragOver(object sender, DragEventArgs e); void HandleDragDrop(object sender, DragEventArgs e); void HandleDragEnter(object sender, DragEventArgs e); void HandleDragLeave(object sender, EventArgs e); void HandleGiveFeedback(object sender, GiveFeedbackEventArgs e); }
+    public partial class DragHandlerBase : IDragHandler { public DragHandlerBase(IServiceProvider sp) { ServiceProvider = sp; } protected IServiceProvider ServiceProvider { get; } public virtual void HandleDragOver(object sender, DragEventArgs e) { } public virtual void HandleDragDrop(object sender, DragEventArgs e) { } public virtual void HandleDragEnter(object sender, DragEventArgs e) { } public virtual void HandleDragLeave(object sender, EventArgs e) { } public virtual void HandleGiveFeedback(object sender, GiveFeedbackEventArgs e) { } public DesignScreen GetScreen() => new DesignScreen(); }
     /// <summary>The design surface's coordinates (the same as the screen's here).</summary>
     public partial class DesignScreen { public PointF ScreenToClient(PointF p) => p; public PointF ClientToScreen(PointF p) => p; }
     public partial class MenuCommandDescription { public MenuCommandDescription(System.ComponentModel.Design.CommandID id) { CommandID = id; } public MenuCommandDescription(System.ComponentModel.Design.CommandID id, EventHandler<Commands.CommandExecuteEventArgs> execute, EventHandler status) : this(id) { Execute = execute; Status = status; } public System.ComponentModel.Design.CommandID CommandID { get; } public EventHandler<Commands.CommandExecuteEventArgs> Execute { get; } public EventHandler Status { get; } }

@@ -95,3 +95,13 @@ namespace Oracle.ManagedDataAccess.Client
         public override void Rollback() { throw OracleConnection.NoServer(); }
     }
 }
+namespace Oracle.ManagedDataAccess.Client
+{
+    /// <summary>The provider factory: makes the client's connections, commands and parameters.</summary>
+    public sealed class OracleClientFactory : System.Data.Common.DbProviderFactory
+    {
+        public static readonly OracleClientFactory Instance = new OracleClientFactory();
+        public override System.Data.Common.DbConnection CreateConnection() => new OracleConnection();
+        public override System.Data.Common.DbCommand CreateCommand() => new OracleCommand();
+    }
+}
