@@ -95,9 +95,9 @@ namespace Veldevik.Common.TypeScript.Compiler
                 : null;
         }
 
-        public IEnumerable<Document> GetAllDocuments()
+        public IEnumerable<Types.Document> GetAllDocuments()
         {
-            return ParserProxyHelpers.JsArrayToEnumerable(parser!.getAllDocuments(), new Func<dynamic, Document>(x => Document.FromJs(x)));
+            return ParserProxyHelpers.JsArrayToEnumerable(parser!.getAllDocuments(), new Func<dynamic, Types.Document>(x => Types.Document.FromJs(x)));
         }
 
         public Node GetSyntaxTree(string fileName)
