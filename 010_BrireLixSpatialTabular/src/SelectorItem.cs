@@ -7,7 +7,7 @@ namespace BrireLix.Spatial.Tabular
     /// </summary>
     public class SelectorItem
     {
-        public string Name { get; set; } = "";
+        public string Name { get; set; }
         public IEnumerable<int> Indices { get; set; }
         public System.Func<IRowSet, IEnumerable<int>> Function { get; set; }
     }

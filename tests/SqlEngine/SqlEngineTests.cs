@@ -10,6 +10,9 @@ using Xunit;
 
 namespace BrireLix.Tests.SqlEngine
 {
+    // 041 holds an internal TableReference in the global namespace, which the test assembly sees.
+    using TableReference = BrireLix.SQL.Engine.TableReference;
+
     public class SqlEngineTests
     {
         static SelectNode Parse(string sql)
