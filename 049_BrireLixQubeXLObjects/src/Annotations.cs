@@ -27,7 +27,7 @@ namespace BrireLix.QubeXL.Objects
   }
   private void AssertCanModify()
   {
-   if (_Owner.Security.AccessLevel < AccessLevels.Editor)
+   if (_Owner.Security.AccessLevel < SecurableAccess.WRITE)
    {
     throw new System.Exception("Access Denied");
    }

@@ -95,8 +95,8 @@ namespace BrireLix.QubeXL.Objects
 
             // A matching group membership grants the entry's level before the user check, so a
             // group SID works even though it never equals the user SID.
-            if (obj.Groups.Contains(_aclSID)) return Access;
-            if (obj.User.CompareTo(_aclSID) != 0) return SecurableAccess.UNSPECIFIED;
+            if (CurrentUser.InGroup(_aclSID)) return Access;
+            if (CurrentUser.Sid.CompareTo(_aclSID) != 0) return SecurableAccess.UNSPECIFIED;
 
             return Access;
         }

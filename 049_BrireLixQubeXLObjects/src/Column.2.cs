@@ -70,41 +70,4 @@ namespace BrireLix.QubeXL.Objects
 
         void Write(BinaryWriter w);
     }
-
-
-    public partial class Column : INamed, ISecurable, IDependencyItem, IDocumentable, IBinarySerialize, IColumn
-    {
-        /// <summary>
-        /// Distinct values are computed once with ValueCounts and then cached in _members.
-        /// </summary>
-        public IEnumerable<object> Members
-        {
-            get
-            {
-                if (_members == null)
-                {
-                    _members = Data.ValueCounts();
-                }
-                foreach (var item in _members.Columns[0])
-                {
-                    yield return item;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Both bounds are inclusive, and every member must implement IComparable, otherwise the
-        /// cast throws.
-        /// </summary>
-        public IEnumerable<object> MembersInRange(object minimum, object maximum)
-        {
-            foreach (var item in Members)
-            {
-                var comparable = (IComparable)item;
-                if (comparable.CompareTo(minimum) < 0 || comparable.CompareTo(maximum) > 0)
-                    continue;
-                yield return item;
-            }
-        }
-    }
 }

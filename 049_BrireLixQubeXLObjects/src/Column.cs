@@ -15,7 +15,7 @@ using System.Xml;
 
 namespace BrireLix.QubeXL.Objects
 {
-    public class Column : INamed, ISecurable, IDependencyItem, IDocumentable, IBinarySerialize, IColumn
+    public partial class Column : INamed, ISecurable, IDependencyItem, IDocumentable, IBinarySerialize, IColumn
     {
         private UniqueId _id = new UniqueId();
         private ColumnIndex _columnIndex;
@@ -519,7 +519,7 @@ namespace BrireLix.QubeXL.Objects
             if (_parentTable == null)
                 _dataFrameColumn = newColumn;
             else
-                _parentTable.ReplaceColumn(this, newColumn);
+                _parentTable.ReplaceFrameColumn(this, newColumn);
         }
 
         /// <summary>

@@ -318,7 +318,7 @@ namespace BrireLix.QubeXL.Objects
                     }
                 }
             }
-            else if (type != typeof(BrireLix.Spatial.Geometry))
+            else if (type != typeof(BrireLix.Spatial.SqlServer.Geometry))
             {
                 throw new Exception("Can not create a column index for a " + type.Name + " column.");
             }

@@ -1,4 +1,3 @@
-using BrireLix.QubeXL.Tools;
 using System;
 using System.IO;
 

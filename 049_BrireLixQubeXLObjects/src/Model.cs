@@ -17,7 +17,7 @@ using System.Threading.Tasks;
 
 namespace BrireLix.QubeXL.Objects
 {
-    public class Model : QubeXLBase, ISecurable, INamed, IDocumentable, IDependencyItem
+    public partial class Model : QubeXLBase, ISecurable, INamed, IDocumentable, IDependencyItem
     {
         private string mNameField = string.Empty;
         private UniqueId mUniqueIdField = new UniqueId();
@@ -522,7 +522,7 @@ namespace BrireLix.QubeXL.Objects
                         RegexOptions.Compiled | RegexOptions.Multiline);
         public void RenameObject(QubeXLObject obj, string newName)
         {
-            if ((byte)this.Security.AccessLevel < (byte)AccessLevelEnum.Edit)
+            if ((byte)this.Security.AccessLevel < (byte)SecurableAccess.WRITE)
                 throw new Exception(Exceptions.ModelSecurityPreventsNamingObject);
             if (!IsValidName(newName))
                 throw new Exception("not a valid identifier: " + newName + " - use only alphabetic characters and '_', '.' (dot) or numbers after the first character");
@@ -545,7 +545,7 @@ namespace BrireLix.QubeXL.Objects
         /// <param name="obj"></param>
         public void RemoveObject(QubeXLObject obj)
         {
-            if ((byte)this.Security.AccessLevel < (byte)AccessLevelEnum.Edit)
+            if ((byte)this.Security.AccessLevel < (byte)SecurableAccess.WRITE)
                 throw new Exception(Exceptions.ModelSecurityPreventsNamingObject);
             RemoveWithChildren(obj);
             if (obj.Parent != null) obj.Parent.Children.Remove(obj);
@@ -601,9 +601,9 @@ namespace BrireLix.QubeXL.Objects
             get
             {
                 foreach (QubeXLObject obj in this.Objects)
-                    foreach (QubeXLObject child in obj.AllChildren)
-                        if (child is Table)
-                            yield return child as Table;
+                    foreach (QubeXLObject child in obj.AllChildren.Prepend(obj))
+                        foreach (Table table in child.Tables)
+                            yield return table;
             }
         }
         public IEnumerable<Column> Columns
@@ -1417,7 +1417,7 @@ namespace BrireLix.QubeXL.Objects
                 {
                     if (this.Objects.Contains(active.DirectMatchString))
                     {
-                        QubeXLObject obj = this.Objects[active.DirectMatchString];
+                        QubeXLObject obj = this.Objects.Item(active.DirectMatchString);
                         foreach (Table tbl in obj.Tables)
                             if (active.IsMatch(tbl))
                                 items.Add(tbl);
@@ -1773,7 +1773,7 @@ namespace BrireLix.QubeXL.Objects
                                 List<IDependencyItem> additional = new List<IDependencyItem>(additionalarguments);
                                 int iObject = additional.Count;
                                 Table tbl1;
-                                if ((tbl1 = o1 as Table) != null)
+                                if ((tbl1 = (object)o1 as Table) != null)
                                     additional.Add(tbl1.Filter); // pre result object
                                 else if (o1 is ParameterSet)
                                     foreach (Table t1 in (o1 as ParameterSet).AllColumnTables)
@@ -1859,7 +1859,7 @@ namespace BrireLix.QubeXL.Objects
 
             mCalculationList = new List<IDependencyItem>(GetAllDependentItems());
             mCalculationList.Sort((x, y) => x.Index.CompareTo(y.Index));
-            mCalculationList.ForEach(i => i.Script=null);
+            mCalculationList.OfType<DependencyNode>().ToList().ForEach(i => i.Script=null);
         }
         private void WriteStoryboard(BinaryWriter w)
         {

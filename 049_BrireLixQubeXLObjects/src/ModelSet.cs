@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Xml;
-using BrireLix.QubeXL.Framework;
 
 namespace BrireLix.QubeXL.Objects
 {

@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using BrireLix.QubeXL.Framework;
 
 namespace BrireLix.QubeXL.Objects
 {
 	/// <summary>
 	/// A collection of QubeXL objects
 	/// </summary>
-	public class ObjectCollection : IEnumerable<QubeXLObject>
+	public partial class ObjectCollection : IEnumerable<QubeXLObject>
 	{
 		#region Data
 
@@ -127,7 +126,7 @@ namespace BrireLix.QubeXL.Objects
 		{
 			// Clear, Rename and Remove read m_model directly, so they need a model set by the
 			// constructor or SetModel, not only through the owner.
-			if (m_model.Security.AccessLevel < SecurityLevel.Architect)
+			if (m_model.Security.AccessLevel < SecurableAccess.CONTROL)
 				throw new Exception("Insufficient security to clear objects");
 			m_list.Clear();
 			m_model.Dirty = true;
@@ -161,7 +160,7 @@ namespace BrireLix.QubeXL.Objects
 		/// <param name="newName"></param>
 		public void Rename(QubeXLObject obj, string newName)
 		{
-			if (m_model.Security.AccessLevel < SecurityLevel.Architect)
+			if (m_model.Security.AccessLevel < SecurableAccess.CONTROL)
 				throw new Exception("Insufficient security to rename objects");
 			// Validated before any change so a rejected name leaves the object and its key
 			// untouched.
@@ -423,7 +422,7 @@ namespace BrireLix.QubeXL.Objects
 		{
 			// The security check is skipped when no model is set yet, but Dirty below still
 			// dereferences m_model.
-			if (m_model != null && m_model.Security.AccessLevel < SecurityLevel.Architect)
+			if (m_model != null && m_model.Security.AccessLevel < SecurableAccess.CONTROL)
 				throw new Exception("Insufficient security to add objects");
 			string key = child.Name;
 			// A duplicate name is ignored: the first object stays and the new one is not
@@ -525,7 +524,7 @@ namespace BrireLix.QubeXL.Objects
 		/// <param name="obj"></param>
 		public void Remove(QubeXLObject obj)
 		{
-			if (m_model.Security.AccessLevel < SecurityLevel.Architect)
+			if (m_model.Security.AccessLevel < SecurableAccess.CONTROL)
 				throw new Exception("Insufficient security to remove objects");
 			// Removed by object, not by name, and nothing here clears the object's Parent.
 			m_list.Remove(obj);

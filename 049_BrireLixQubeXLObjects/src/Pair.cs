@@ -1,4 +1,3 @@
-using BrireLix.QubeXL.Framework;
 
 namespace BrireLix.QubeXL.Objects
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BrireLix.QubeXL.Framework;
 
 namespace BrireLix.QubeXL.Objects
 {

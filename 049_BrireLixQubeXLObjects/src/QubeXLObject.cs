@@ -4,11 +4,7 @@ using System.Xml;
 using System.IO;
 using System.Text;
 using System.Drawing;
-using BrireLix.QubeXL.Objects.ArrayStorage;
-using BrireLix.QubeXL.Objects.Scripting;
-using BrireLix.QubeXL.Objects.DataAccess;
 using System.Collections.Generic;
-using BrireLix.DependencyManager;
 
 namespace BrireLix.QubeXL.Objects
 {
@@ -18,7 +14,7 @@ namespace BrireLix.QubeXL.Objects
     /// is an 'arraydbtable'
     /// </summary>
     [Serializable]
-    public class QubeXLObject : QubeXLBase, INamed, IBinarySerialize, ISecurable, IDependencyItem, IDocumentable
+    public partial class QubeXLObject : QubeXLBase, INamed, IBinarySerialize, ISecurable, IDependencyItem, IDocumentable
     {
         #region "Constructors"
 
@@ -84,7 +80,7 @@ namespace BrireLix.QubeXL.Objects
             set
             {
 
-                if (Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
                 // The comparison is case-sensitive, so a change of case alone still counts as a
                 // rename.
                 if (string.Compare(name, value) == 0) return;
@@ -869,7 +865,7 @@ namespace BrireLix.QubeXL.Objects
             {
                 // The flags are set before the removal, so they are set even when no table had
                 // this name.
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
                 owningObject.Model.Dirty = true;
                 owningObject.Model.StructureChanged = true;
                 return children.Remove(name);
@@ -896,7 +892,7 @@ namespace BrireLix.QubeXL.Objects
             /// <returns>TRue if the Table object was removed from the collection, false otherwise.</returns>
             public bool Remove(Table table)
             {
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
                 owningObject.Model.Dirty = true;
                 owningObject.Model.StructureChanged = true;
                 return children.Remove(table);
@@ -959,7 +955,7 @@ namespace BrireLix.QubeXL.Objects
             /// proposed new name.</remarks>
             public void Rename(string name, string value)
             {
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
 
                 // Renaming to the same name does nothing. A missing source name or a taken target
                 // name throws before anything is changed.
@@ -983,7 +979,7 @@ namespace BrireLix.QubeXL.Objects
             /// </summary>
             public void Clear()
             {
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
 
                 children.Clear();
                 owningObject.Model.Dirty = true;
@@ -998,7 +994,7 @@ namespace BrireLix.QubeXL.Objects
             {
                 // A table whose name is already present is ignored without error, and the flags
                 // stay untouched.
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW)
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE)
                     throw new Exception("Security Exception");
 
                 if (!children.ContainsKey(child.Name))
@@ -1106,7 +1102,7 @@ namespace BrireLix.QubeXL.Objects
             /// <returns>True if the table was sucessfully removed, otherwise false.</returns>
             public bool Remove(string name)
             {
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
                 owningObject.Model.Dirty = true;
                 owningObject.Model.StructureChanged = true;
                 return children.Remove(name);
@@ -1132,7 +1128,7 @@ namespace BrireLix.QubeXL.Objects
             /// <returns>TRue if the Dashboard object was removed from the collection, false otherwise.</returns>
             public bool Remove(Dashboard db)
             {
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
                 owningObject.Model.Dirty = true;
                 owningObject.Model.StructureChanged = true;
                 return children.Remove(db);
@@ -1193,7 +1189,7 @@ namespace BrireLix.QubeXL.Objects
             /// proposed new name.</remarks>
             public void Rename(string name, string value)
             {
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
 
                 // Renaming to the same name does nothing. A missing source name or a taken target
                 // name throws before anything changes.
@@ -1216,7 +1212,7 @@ namespace BrireLix.QubeXL.Objects
             /// </summary>
             public void Clear()
             {
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW) throw new Exception("Security Exception");
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE) throw new Exception("Security Exception");
 
                 children.Clear();
                 owningObject.Model.Dirty = true;
@@ -1229,7 +1225,7 @@ namespace BrireLix.QubeXL.Objects
             /// <param name="child"></param>
             public void Add(Dashboard child)
             {
-                if (owningObject.Model.Security.AccessLevel < ObjectAccessLevelEnum.ObjIDsRW)
+                if (owningObject.Model.Security.AccessLevel < SecurableAccess.WRITE)
                     throw new Exception("Security Exception");
 
                 // A duplicate name is ignored without error, and the model flags stay untouched.

@@ -8,7 +8,7 @@ using BrireLix.Spatial.Tabular;
 
 namespace BrireLix.QubeXL.Objects
 {
-    public class Row : IRow
+    public partial class Row : IRow
     {
         private int _index;
         private Table _table;

@@ -86,7 +86,7 @@ namespace BrireLix.QubeXL.Objects {
             }
         }
         public IEnumerator<Row> GetEnumerator() {
-            if (Selector != null) {
+            if (xg.Count > 0) {
                 // Indices come only from unnamed index selectors. Filtered also rejects indices
                 // outside the table, so a stale index is skipped rather than throwing.
                 foreach (var index in FastSelector()) {
@@ -398,7 +398,7 @@ namespace BrireLix.QubeXL.Objects {
             if (column.GeoIndex == null) {
                 throw new InvalidOperationException("Column " + columnName + " of Table " + xd.Name + " is not spatially indexed");
             }
-            xg.Add(new SelectorItem{Indices = column.GeoIndex.TouchingBounds(bounds).Select(a => a.RowIndex)});
+            xg.Add(new SelectorItem{Indices = column.GeoIndex.TouchingBounds(bounds).Select(a => a.Value)});
             return this;
         }
         /// <summary>
@@ -433,7 +433,7 @@ namespace BrireLix.QubeXL.Objects {
         public RowSet WhereScript(string rowFilterScript) {
             if (!string.IsNullOrWhiteSpace(rowFilterScript)) {
                 var s = new Script {Code = rowFilterScript};
-                xf.Add(new FilterItem{Function = (IRow a) => Convert.ToBoolean(s.Evaluate(xd.Database.Contexts(this, a))), IsWithColumnSelector = (xe == null || xe.Count == 0)});
+                xf.Add(new FilterItem{Function = (IRow a) => Convert.ToBoolean(s.Evaluate(xd.Contexts(this, a))), IsWithColumnSelector = (xe == null || xe.Count == 0)});
             }
             return this;
         }

@@ -19,14 +19,14 @@ namespace BrireLix.QubeXL.Objects
     /// <summary>
     /// A named piece of script code that can be compiled and evaluated.
     /// </summary>
-    public class Script : INamed
+    public partial class Script : INamed
     {
         /// <summary>
         /// Holds one Jint engine for a script plus the named values exposed to it. The engine is
         /// created lazily, so parameters set before first use are stored and replayed into it when
         /// it is built.
         /// </summary>
-        public class Context
+        public partial class Context
         {
             Script script;
             Engine engine;
@@ -515,8 +515,8 @@ namespace BrireLix.QubeXL.Objects
             try
             {
                 m_compileError = false;
-                // The source is wrapped with a function prefix before preparing.
-                program = Engine.PrepareScript("function __eval_expr() {; " + code, null);
+                // The source is prepared after an empty function declaration.
+                program = Engine.PrepareScript("function __eval_expr() {}; " + code, null);
             }
             catch
             {

@@ -15,7 +15,7 @@ namespace BrireLix.QubeXL.Objects
         /// <summary>
         /// A new descriptor is owned by the current Windows user at construction time.
         /// </summary>
-        SecurityIdentifier ownerSid = System.Security.Principal.WindowsIdentity.GetCurrent().User;
+        SecurityIdentifier ownerSid = CurrentUser.Sid;
         SecurableAccess securableAccess;
         bool accessDirty = false;
 
@@ -146,10 +146,10 @@ namespace BrireLix.QubeXL.Objects
             WindowsIdentity user = System.Security.Principal.WindowsIdentity.GetCurrent();
 
             // An owner or creator can literally do anything they want with an object
-            if (user.Groups.Contains(ownerSid))
+            if (CurrentUser.InGroup(ownerSid))
                 return SecurableAccess.CONTROL;
 
-            if (user.User.CompareTo(ownerSid) == 0)
+            if (CurrentUser.Sid.CompareTo(ownerSid) == 0)
                 return SecurableAccess.CONTROL;
      
             if (acls.Count == 0)

@@ -23,7 +23,7 @@ namespace BrireLix.QubeXL.Objects
     /// <summary>
     /// Represents a table
     /// </summary>
-    public class Table : INamed, ISecurable, IDependencyItem, IDocumentable, IBinarySerialize, ITable
+    public partial class Table : INamed, ISecurable, IDependencyItem, IDocumentable, IBinarySerialize, ITable
     {
         private bool _suspendColumnEvents;
         private string _name = string.Empty;
@@ -1404,7 +1404,7 @@ namespace BrireLix.QubeXL.Objects
             for (int idx = 0; idx < colCount; idx += 1)
             {
                 var column = new Column();
-                column.SetTable(this);
+                column.SetParent(this);
                 column.Read(r);
                 _columns.Add(column);
             }
@@ -1439,7 +1439,7 @@ namespace BrireLix.QubeXL.Objects
                             foreach (var fCol in _frame.Columns)
                             {
                                 if (_columns.TryGetValue(fCol.Name, out var col0) &&
-                                    col0.Type == typeof(Spatial.Geometry))
+                                    col0.Type == typeof(Spatial.SqlServer.Geometry))
                                 {
                                     col.Add(fCol);
                                     newCol.Add((GeometryDataFrameColumn) (fCol as StringDataFrameColumn));
@@ -1860,7 +1860,7 @@ namespace BrireLix.QubeXL.Objects
         public void LoadCsv(string fileName, IDictionary<string, object> map, Spatial.Tabular.ExcelRowFilterDelegate filter,
             bool accumulate)
         {
-            Spatial.CsvFile csv = new Spatial.CsvFile();
+            Spatial.SqlServer.CsvFile csv = new Spatial.SqlServer.CsvFile();
             csv.Open(fileName);
             try
             {
@@ -2444,7 +2444,7 @@ namespace BrireLix.QubeXL.Objects
         {
             for (int i = 0; i < _columns.Count; i++)
             {
-                if (_columns[i].Type == typeof(Spatial.Geometry))
+                if (_columns[i].Type == typeof(Spatial.SqlServer.Geometry))
                     return i;
             }
 
@@ -2595,7 +2595,7 @@ namespace BrireLix.QubeXL.Objects
 
         private void ColumnsOnItemAdded(Column column)
         {
-            column.SetTable(this);
+            column.SetParent(this);
         }
 
         private void Script_CodeChanged(object sender, EventArgs e)

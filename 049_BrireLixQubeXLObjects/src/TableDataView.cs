@@ -14,7 +14,7 @@ namespace BrireLix.QubeXL.Objects
     /// Exposes a RowSet to ML.NET as an IDataView, limited to the chosen columns and optionally to
     /// a window of row indices.
     /// </summary>
-    public class TableDataView : IDataView
+    public partial class TableDataView : IDataView
     {
         public TableDataView(RowSet rowSet, string[] columns, int startRow = 0, int rcount = 0)
         {
@@ -120,7 +120,7 @@ namespace BrireLix.QubeXL.Objects
         /// Walks the RowSet enumerator once, forward only; Position starts at -1 and rises by one
         /// for each successful MoveNext.
         /// </summary>
-        public class TableDataViewCursor : DataViewRowCursor
+        public partial class TableDataViewCursor : DataViewRowCursor
         {
             public TableDataViewCursor(TableDataView parent, IEnumerable<DataViewSchema.Column> columnsNeeded)
             {
@@ -141,7 +141,7 @@ namespace BrireLix.QubeXL.Objects
             /// The getter casts the row's stored value straight to TValue, so the stored object
             /// must already be of the type the schema column implies.
             /// </summary>
-            public override ValueGetter<TValue> GetGetter<TValue>(DataViewSchema.Column column) => (ref TValue value) => value = (TValue)_ct.Current.Item[column.Name];
+            public override ValueGetter<TValue> GetGetter<TValue>(DataViewSchema.Column column) => (ref TValue value) => value = ToSchemaType<TValue>(_ct.Current.Item[column.Name]);
 
             /// <summary>
             /// The row id is the cursor position, not the row's Index, so rows skipped by startRow

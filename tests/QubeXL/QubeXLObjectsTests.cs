@@ -1,0 +1,126 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using BrireLix.QubeXL.Objects;
+using Xunit;
+
+namespace BrireLix.Tests.QubeXL
+{
+    /// <summary>
+    /// The QubeXL model engine (049): tables loaded from CSV, Parquet and SQL sources, calculated by
+    /// column scripts and exported. Model.Calculate begins with the licence check,
+    /// so these tests calculate the tables and columns behind it, as the model's calculation list does.
+    /// </summary>
+    public class QubeXLObjectsTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "qubexl-" + Guid.NewGuid().ToString("N"));
+
+        public QubeXLObjectsTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(_dir, true); } catch (IOException) { }
+        }
+
+        /// <summary>A model with one object holding a new table.</summary>
+        private static Table QubeXLTable(string name, out Model model)
+        {
+            model = new Model { Name = "Test" };
+            var obj = new QubeXLObject("Sales");
+            model.Objects.Add(obj);
+            var table = new Table(name);
+            obj.Tables.Add(table);
+            return table;
+        }
+
+        private static double QubeXLSum(Table table, string column) =>
+            Enumerable.Range(0, (int)table.RowCount).Sum(i => Convert.ToDouble(table.Columns[column].GetValue(i), CultureInfo.InvariantCulture));
+
+        [Fact]
+        public void CsvModelComputesAndItsParquetExportReloadsWithTheSameTotals()
+        {
+            var csv = Path.Combine(_dir, "orders.csv");
+            File.WriteAllText(csv, "region;qty;price\nNorth;2;10.5\nSouth;3;4\nNorth;5;2\n");
+            var orders = QubeXLTable("Orders", out var model);
+            orders.LoadCsv(csv, ';');
+            var amount = orders.AddColumn("amount", typeof(double));
+            amount.Script.Code = "Row.Item.CurrentValue('qty') * Row.Item.CurrentValue('price')";
+            amount.Calculate();
+
+            Assert.Null(amount.CalculationException);
+            Assert.Equal(3, orders.RowCount);
+            Assert.Equal(2 * 10.5 + 3 * 4 + 5 * 2, QubeXLSum(orders, "amount"), 6);
+
+            var parquet = Path.Combine(_dir, "orders.parquet");
+            orders.SaveParquet(parquet);
+            Assert.Equal("PAR1", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(parquet), 0, 4));
+
+            var reloaded = QubeXLTable("Reloaded", out _);
+            reloaded.LoadParquet(parquet, null, true);
+            Assert.Equal(3, reloaded.RowCount);
+            Assert.Equal(10, QubeXLSum(reloaded, "qty"), 6);
+            Assert.Equal(43, QubeXLSum(reloaded, "amount"), 6);
+            Assert.Equal("South", reloaded.Columns["region"].GetValue(1));
+        }
+
+        [Fact]
+        public void ScriptNodeSeesTheRowsOfItsTable()
+        {
+            var table = QubeXLTable("Items", out _);
+            var value = table.AddColumn("value", typeof(double));
+            table.Add(new object[] { 1.0 });
+            table.Add(new object[] { 4.0 });
+            table.Add(new object[] { 9.0 });
+            var root = table.AddColumn("root", typeof(double));
+            root.Script.Code = "Math.sqrt(Row.Item.CurrentValue('value')) + Row.Index";
+            root.Calculate();
+
+            Assert.True(root.CalculationException == null, root.CalculationException?.ToString());
+            Assert.Equal(new[] { 1.0, 3.0, 5.0 }, Enumerable.Range(0, 3).Select(i => (double)root.GetValue(i)));
+            Assert.Equal(new[] { 4.0, 9.0 }, table.WhereScript("Row.Item.CurrentValue('value') > 2").Select(r => (double)r.Item["value"]));
+        }
+
+        [Fact]
+        public void FaultyScriptIsReportedWithItsRowAndTheModelKeepsTheError()
+        {
+            var table = QubeXLTable("Faulty", out var model);
+            table.AddColumn("value", typeof(double));
+            table.Add(new object[] { 1.0 });
+            var broken = table.AddColumn("broken", typeof(double));
+            broken.Script.Code = "Row.Item.CurrentValue('missing') * 2";
+            broken.Calculate();
+
+            var error = Assert.IsType<ColumnCalculationException>(broken.CalculationException);
+            Assert.Contains("row 1", error.Message);
+            Assert.Contains("missing", error.Message);
+            Assert.Contains(model.Errors, e => e.DependencyItem == broken);
+        }
+
+        [Fact]
+        public void MariaDbSourceReadsATableMadeHere()
+        {
+            var cs = Environment.GetEnvironmentVariable("BRIRELIX_MYSQL");
+            if (string.IsNullOrEmpty(cs)) return; // no MariaDB here (README: .ci/run starts it and sets BRIRELIX_MYSQL)
+            const string provider = "MySql.Data.MySqlClient";
+            using (var connection = Table.CreateDbConnection(provider, cs))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "DROP TABLE IF EXISTS qubexl_sales; CREATE TABLE qubexl_sales (region VARCHAR(20), qty INT, price DOUBLE);" +
+                                      "INSERT INTO qubexl_sales VALUES ('North', 2, 10.5), ('South', 3, 4), ('North', 5, 2);";
+                command.ExecuteNonQuery();
+            }
+
+            var sales = QubeXLTable("Sales", out _);
+            sales.LoadSql(provider, cs, "SELECT region, qty, price FROM qubexl_sales ORDER BY qty", null, false);
+
+            Assert.Equal(3, sales.RowCount);
+            Assert.Equal(10, QubeXLSum(sales, "qty"), 6);
+            Assert.Equal("South", sales.Columns["region"].GetValue(1));
+        }
+    }
+}
