@@ -21,7 +21,7 @@ namespace BrireLix.OfficeTools
         private HostForm _floatingForm = new HostForm();
         private ViewType _currentType;
 
-        public enum ViewType { Pane, Window };
+        public enum ViewType { Pane, Window, Docked = Pane, Floating = Window };
         public delegate void ViewChangedDelegate(ViewType newViewType);
         public delegate void BeforeViewChangedDelegate(ViewType newViewType, ref bool cancel);
 
