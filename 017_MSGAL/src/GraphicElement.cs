@@ -200,7 +200,7 @@ internal sealed partial class GraphicElement : IGraphicElement, IDisposable {
             if (_Element != null) {
                 // The value must be a GraphicLayer from this assembly; any other IGraphicLayer
                 // fails on the cast.
-                _Element.Level = (value as BrireLix.MineModeller.Connect.MSGAL.GraphicLayer).GetLayer();
+                _Element.Level = (value as BrireLix.MineModeller.Connect.MSGAL.GraphicLayer).GetLevel();
                 // Only elements that already have an ID are rewritten. A new element keeps the
                 // level in memory until it is added to the file.
                 if (_Element.ID != 0) {
@@ -340,7 +340,7 @@ internal sealed partial class GraphicElement : IGraphicElement, IDisposable {
 
 		LineElement ret = Bentley.MstnPlatformNET.InteropServices.Utilities.ComApp.CreateLineElement1(null, ref pointarray);
         if (layer != null) {
-            ret.Level = (layer as BrireLix.MineModeller.Connect.MSGAL.GraphicLayer).GetLayer();
+            ret.Level = (layer as BrireLix.MineModeller.Connect.MSGAL.GraphicLayer).GetLevel();
         }
         return ret;
     }
@@ -382,7 +382,7 @@ internal sealed partial class GraphicElement : IGraphicElement, IDisposable {
 			Point3d pt3 = dpointToPonLongint(((List<SPoint3D>)ls.VertexList)[ix2]);
             ret = Bentley.MstnPlatformNET.InteropServices.Utilities.ComApp.CreateEllipseElement1(null, ref pt1, ref pt2, ref pt3, MsdFillMode.msdFillModeNotFilled);
             if (layer != null) {
-                ret.Level = (layer as BrireLix.MineModeller.Connect.MSGAL.GraphicLayer).GetLayer();
+                ret.Level = (layer as BrireLix.MineModeller.Connect.MSGAL.GraphicLayer).GetLevel();
             }
         }
         return ret;

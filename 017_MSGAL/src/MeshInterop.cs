@@ -242,8 +242,8 @@ internal static class MeshInterop {
     /// array is released right after it is copied, so no native memory remains in use after the
     /// method returns.
     /// </summary>
-    public static BrireLix.Spatial.TinZ BuildTin(Element el) {
-		BrireLix.Spatial.TinZ ret = new BrireLix.Spatial.TinZ();
+    public static TinZ BuildTin(Element el) {
+		TinZ ret = new TinZ();
         int count;
         int j;
         int k;
@@ -259,7 +259,7 @@ internal static class MeshInterop {
         for (l = 0; (l <= (x - 1)); l++) {
             Point3d ret2 = default(Point3d);
             jmdlEmbeddedDPoint3dArray_getDPoint3d(vertexArray, ref ret2, l);
-            ret.Vertices.AddNoCheck(new BrireLix.Spatial.SPoint3D(ret2.X, ret2.Y, ret2.Z));
+            ret.Vertices.AddNoCheck(new SPoint3D(ret2.X, ret2.Y, ret2.Z));
         }
         // The vertex array is dropped before the index array is grabbed, so at most one native
         // array is alive at a time.
@@ -293,7 +293,7 @@ internal static class MeshInterop {
             } else {
                 // With no index list, every three consecutive vertices form one triangle. For
                 // example, 6 vertices give facets (0,1,2) and (3,4,5).
-                for (l = 0; (l <= (((BrireLix.Spatial.Geometry)(ret)).VertexCount - 1)); l = (l + 3)) {
+                for (l = 0; (l <= (((Geometry)(ret)).VertexCount - 1)); l = (l + 3)) {
                     ret.AddFacet(l, (l + 1), (l + 2));
                 }
             }

@@ -242,7 +242,7 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
         {
             if (this.element != null)
             {
-                this.element.Level = (value as GraphicLayer).ClayerNumber();
+                this.element.Level = (value as GraphicLayer).GetLevel();
                 // The level change is written back with Rewrite only when the element has a
                 // non-zero ID. Otherwise only the in-memory element changes.
                 if (this.element.ID != 0)
@@ -383,7 +383,7 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
         // The layer must be a GraphicLayer for its level number to be read. A null layer leaves
         // the element's default level.
         if (layer != null)
-            line.Level = (layer as GraphicLayer).ClayerNumber();
+            line.Level = (layer as GraphicLayer).GetLevel();
 
         return line;
     }
@@ -426,7 +426,7 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
             e = MP.InteropServices.Utilities.ComApp.CreateEllipseElement1(null, ref p1, ref p2, ref p3, MsdFillMode.msdFillModeNotFilled);
 
             if (layer != null)
-                e.Level = (layer as GraphicLayer).ClayerNumber();
+                e.Level = (layer as GraphicLayer).GetLevel();
 
         }
 

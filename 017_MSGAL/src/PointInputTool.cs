@@ -6,7 +6,7 @@ using Bentley.MstnPlatformNET.InteropServices;
 /// Bridges host locate and primitive command callbacks to .NET events. The last accepted or dynamic
 /// point is kept in x, y and z, which handlers read through the GetLast accessors.
 /// </summary>
-internal sealed class PointInputTool : ILocateCommandEvents, IPrimitiveCommandEvents
+internal sealed partial class PointInputTool : ILocateCommandEvents, IPrimitiveCommandEvents
 {
     private string commandKeyword = PropertyKeys.ResolveString(1807302271);
     private double x = 0;

@@ -142,16 +142,16 @@ namespace RoutingDBControls
         /// <summary>
         /// Roll nodes into a list of points tagged with their associated data row
         /// </summary>
-        public static List<BrireLix.Spatial.Geometry> GetPoints(DataTable dt)
+        public static List<Geometry> GetPoints(DataTable dt)
         {
-            var geoms = new List<BrireLix.Spatial.Geometry>();
+            var geoms = new List<Geometry>();
             for (var rowx = 0; rowx < dt.Rows.Count; rowx++)
             {
                 var row = dt.Rows[rowx];
                 // get coordinates from any 'X' and 'Y' columns
                 double x = Convert.ToDouble(row["X"]);
                 double y = Convert.ToDouble(row["Y"]);
-                BrireLix.Spatial.Geometry g = new BrireLix.Spatial.PointZ(new BrireLix.Spatial.SPoint3D(x, y, 0));
+                Geometry g = new PointZ(new SPoint3D(x, y, 0));
                 // Tagging the point with its row lets callers get back to the row's attributes
                 // from the geometry.
                 g.Tag = row;

@@ -11,20 +11,8 @@ using System.Windows.Forms;
 using System.Globalization;
 using BrireLix.Spatial;
 using BrireLix.Spatial.RoutingDB;
-using BrireLix.Spatial.Databases;
-using BrireLix.Spatial.Drawing;
-using BrireLix.Spatial.RoutingDB.NetTopo;
-using BrireLix.Spatial.RoutingDB.Routing;
-using BrireLix.Spatial.RoutingDB.Routing.Metric;
-using BrireLix.Spatial.RoutingDB.Routing.Path;
-using BrireLix.Spatial.RoutingDB.Routing.Combinatoric;
-using BrireLix.Spatial.RoutingDB.Routing.Vehicle;
-using BrireLix.Spatial.RoutingDB.Forms;
-using BrireLix.Spatial.RoutingDB.NetTopo.Forms;
 using BrireLix.Spatial.VU;
-using BrireLix.Spatial.VU.ControlsOld;
 using BrireLix.Spatial.VU.Filtering;
-using BrireLix.Spatial.VU.DXObjects;
 using BrireLix.Spatial.Controls;
 using BrireLix.Spatial.Controls.Addins;
 using static BrireLix.Spatial.RoutingDB.QVRW.QvrwProblem;
@@ -34,12 +22,6 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using RoutingDBControls;
-using RoutingDBControls.Routing.QVRW;
-using AggregateFunction = BrireLix.Spatial.RoutingDB.Routing.Metric.AggregateFunction;
-using AutoDispatchDb = BrireLix.Spatial.RoutingDB.Routing.Combinatoric.AutoDispatchDb;
-using NetworkDB = BrireLix.Spatial.RoutingDB.NetTopo.NetworkDB;
-using NetTopoObjects = BrireLix.Spatial.RoutingDB.NetTopo.NetTopoObjects;
-using SimpleAlgo = BrireLix.Spatial.RoutingDB.Routing.Metric.SimpleAlgo;
 
 namespace RoutingDBControls
 {

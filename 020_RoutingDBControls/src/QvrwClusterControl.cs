@@ -316,7 +316,7 @@ namespace RoutingDBControls
 		/// </summary>
 		/// <param name="record">the record to select</param>
 		/// <returns>the corresponding point</returns>
-		private BrireLix.Spatial.SPoint3D GetPointAt(int record)
+		private SPoint3D GetPointAt(int record)
 		{
 			// Load the input data
             Table sheet = GetPointsTable();
@@ -327,10 +327,10 @@ namespace RoutingDBControls
             int y = FindColumnIndex(sheet, problem.YCoordColumn);
 			CellRange range = sheet.DataRange;
             if (x == -1 || y == -1)
-                return BrireLix.Spatial.SPoint3D.Null;
+                return SPoint3D.Null;
 			// The point is built in the router's projection. Callers transform it to the scene
 			// projection before zooming or centring.
-			return new BrireLix.Spatial.SPoint3D(range[record, x].Value.NumericValue, range[record, y].Value.NumericValue, 0.0);
+			return new SPoint3D(range[record, x].Value.NumericValue, range[record, y].Value.NumericValue, 0.0);
 		}
         #endregion
         #endregion
@@ -1108,7 +1108,7 @@ namespace RoutingDBControls
             int point = GetActiveRowIndex();
             if (point == -1)
                 return;
-			BrireLix.Spatial.SPoint3D location = GetPointAt(point);
+			SPoint3D location = GetPointAt(point);
 			if(location.IsNull)
 				return;
 			if(sceneManager != null)
@@ -1131,7 +1131,7 @@ namespace RoutingDBControls
             int point = GetActiveRowIndex();
             if (point == -1)
                 return;
-            BrireLix.Spatial.SPoint3D location = GetPointAt(point);
+            SPoint3D location = GetPointAt(point);
             if (location.IsNull)
                 return;
             if (sceneManager != null)

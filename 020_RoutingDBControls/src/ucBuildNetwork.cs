@@ -9,10 +9,8 @@ using System.Windows.Forms;
 using BrireLix.Spatial;
 using BrireLix.Spatial.RoutingDB;
 using BrireLix.Spatial.VU;
-using BrireLix.Spatial.VU.Datasets;
 using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Wizard;
-using BrireLix.Spatial.Features;
 using BrireLix.Spatial.Controls;
 using RoutingDBControls.Build_Network;
 

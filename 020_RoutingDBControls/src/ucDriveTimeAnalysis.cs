@@ -105,7 +105,7 @@ namespace RoutingDBControls
         /// Setting both boxes raises their change handlers, so a node lookup can follow once both
         /// values have changed.
         /// </summary>
-        public void SetAboutNode(BrireLix.Spatial.SPoint3D p)
+        public void SetAboutNode(SPoint3D p)
         {
             this.udX.Value = (decimal)p.X;
             this.udY.Value = (decimal)p.Y;

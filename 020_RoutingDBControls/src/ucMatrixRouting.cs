@@ -360,7 +360,7 @@ namespace RoutingDBControls {
 						// Passes four selectors. The first two return each result's end and start
 						// node IDs. The last two return the captured cost captions built by
 						// GetCostVariables.
-						outputData.SaveCsv(saveFileDialog.FileName,
+						Functions.SaveCsv(outputData, saveFileDialog.FileName,
 															 result => result.EndNodeID,
 															 result => result.StartNodeID,
 															 result => firstVariable,

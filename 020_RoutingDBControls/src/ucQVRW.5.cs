@@ -93,7 +93,7 @@ namespace RoutingDBControls
             bmo();
         }
 
-        public delegate void ShowArcDelegate(BrireLix.Spatial.Geometry geo);
+        public delegate void ShowArcDelegate(Geometry geo);
 
         /// <summary>
         /// Holds four independent strings, each null until set; each getter and setter share a name

@@ -113,7 +113,7 @@ namespace RoutingDBControls
             // the control is still created.
             try
             {
-                string serializedSettings = global::RoutingDBControls.Properties.Settings.Default.GpxExportSettings;
+                string serializedSettings = global::RoutingDBControls.Properties.Settings.GetInstance().GpxExportSettings;
                 if (!String.IsNullOrWhiteSpace(serializedSettings))
                 {
                     mGpxSettings.DeserializeSettings(serializedSettings);

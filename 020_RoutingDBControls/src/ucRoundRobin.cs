@@ -10,7 +10,7 @@ namespace RoutingDBControls
     using DevExpress.XtraTab;
     using BrireLix.Routing.Network.Optimize;
     using BrireLix.Spatial;
-    using BrireLix.Spatial.CoordinateTransformation;
+    using static BrireLix.Spatial.CoordinateTransformation;
     using BrireLix.Spatial.RoutingDB;
     using BrireLix.Spatial.VU;
     using System;
@@ -984,7 +984,7 @@ namespace RoutingDBControls
             for (int num3 = 0; num3 < data.Rows.Count; num3++)
             {
                 DataRow row = data.Rows[num3];
-                BrireLix.Spatial.Point point = row[geometryColumn] as BrireLix.Spatial.Point;
+                Point point = row[geometryColumn] as Point;
                 if (point != null)
                 {
                     if (!selectedGeometries || point.Highlighted)

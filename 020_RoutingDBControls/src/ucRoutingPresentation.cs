@@ -77,7 +77,7 @@ namespace RoutingDBControls {
             { Mode.DriveTimeAnalysis, new ucDriveTimeAnalysis(){Dock=DockStyle.Fill}},
             { Mode.MatrixRouting, new ucMatrixRouting(){Dock=DockStyle.Fill}},
             { Mode.Optimize, new ucRoundRobin(){Dock=DockStyle.Fill}},
-            { Mode.QVRW, new QvrwClusterControl(){Dock=DockStyle.Fill}},
+            // left out with the vehicle-routing screen (see the project file): { Mode.QVRW, new QvrwClusterControl(){Dock=DockStyle.Fill}},
             { Mode.BulkRouting, new ucBulkRouting(){Dock=DockStyle.Fill}},
             { Mode.SetToSet, new ucSetToSetRouting(){Dock=DockStyle.Fill}},
             { Mode.CalcRoutesPerArea, new ucCalcRoutesPerArea(){Dock=DockStyle.Fill}},
@@ -93,7 +93,7 @@ namespace RoutingDBControls {
 
             Router = new Router();
             Router.MapIds = true;
-            Router.OnProgress += onProgress;
+            Router.OnProgress += OnSetStatusText;
 
             UpdateImageScaling(this);
 
@@ -106,7 +106,7 @@ namespace RoutingDBControls {
         }
 
         public ucTransportationScheduling TransportSchedulingControl { get { return Table[Mode.TransPortationScheduling] as ucTransportationScheduling; } }
-        public QvrwClusterControl QVRWControl { get { return Table[Mode.QVRW] as QvrwClusterControl; } }
+        // left out with the vehicle-routing screen (see the project file): public QvrwClusterControl QVRWControl { get { return Table[Mode.QVRW] as QvrwClusterControl; } }
         public ucCalcRoutesPerArea RoutesPerAreaControl { get { return Table[Mode.CalcRoutesPerArea] as ucCalcRoutesPerArea; } }
         public ucRouting RoutingControl { get { return Table[Mode.Route] as ucRouting; } }
         public ucDriveTimeAnalysis DTAControl { get { return Table[Mode.DriveTimeAnalysis] as ucDriveTimeAnalysis; } }
@@ -131,7 +131,7 @@ namespace RoutingDBControls {
             // The About dialog lets the user enter or refresh license details when the check
             // reports no license.
             if (!Router.TheParameters.IsLicensed()) { this.Invoke((Action)ShowAbout); }
-            QVRWControl.Enabled = IsQvrwEnabled();
+            // left out with the vehicle-routing screen (see the project file): QVRWControl.Enabled = IsQvrwEnabled();
             try {
                 StartWaitForm();
                 // Setting this flag makes the timer disable the ribbon and panel and show Cancel
@@ -293,13 +293,17 @@ namespace RoutingDBControls {
 
         public void ShowAbout() {
             string dllFile = new Uri(GetType().Assembly.Location).LocalPath.ToLower();
-            var about = new frmAbout(Router.TheParameters, dllFile);
+            // frmAbout takes 016's Parameters, the router holds 022's: the dialog edits a copy of the router's licence settings,
+            // which go back to the router before it checks again; the status shown is the router's.
+            var parameters = new BrireLix.Spatial.Parameters { Application = Router.TheParameters.Application, LicenseType = (BrireLix.Spatial.Parameters.LicenseTypeEnum)Router.TheParameters.LicenseType, LicenseKey = Router.TheParameters.LicenseKey, Username = Router.TheParameters.Username, SavePassword = Router.TheParameters.SavePassword, ServerUrl = Router.TheParameters.ServerUrl };
+            var about = new frmAbout(parameters, dllFile) { StatusText = string.IsNullOrWhiteSpace(Router.TheParameters.Reason) ? Router.TheParameters.AboutString : Router.TheParameters.Reason };
             about.Acknowledgements = "© 2009-" + DateTime.Now.Year + Environment.NewLine
             + "Licensed Databases use openstreetmap.org data under the Open DB license" + Environment.NewLine
             + "Geocoding © OpenCage licensed under the Apache License Version 0.2." + Environment.NewLine
             + "Address sample data courtesy of openaddresses.io and licensed under Open DB Licence";
 
             about.RefreshLicense += async () => {
+                Router.TheParameters.LicenseType = (Parameters.LicenseTypeEnum)parameters.LicenseType; Router.TheParameters.LicenseKey = parameters.LicenseKey; Router.TheParameters.Username = parameters.Username; Router.TheParameters.SavePassword = parameters.SavePassword; Router.TheParameters.ServerUrl = parameters.ServerUrl;
                 Settings.GetInstance().LicenseSettings = Router.TheParameters.ToString();
                 Settings.GetInstance().Save();
                 await Router.TheParameters.CheckLicense();
@@ -319,7 +323,7 @@ namespace RoutingDBControls {
             BulkRoutingControl.Cancel();
             OptimizeControl.Cancel();
             RoutesPerAreaControl.Cancel();
-            QVRWControl.Cancel();
+            // left out with the vehicle-routing screen (see the project file): QVRWControl.Cancel();
             Router.CancelRouting();
         }
 
@@ -365,7 +369,7 @@ namespace RoutingDBControls {
             MatrixRoutingControl.DisplayRouterSettings();
             BulkRoutingControl.DisplayRouterSettings();
             OptimizeControl.DisplayRouterSettings();
-            QVRWControl.DisplayRouterSettings();
+            // left out with the vehicle-routing screen (see the project file): QVRWControl.DisplayRouterSettings();
             RoutesPerAreaControl.DisplayRouterSettings();
         }
 
@@ -509,10 +513,10 @@ namespace RoutingDBControls {
 
         private void bQVRW_ItemClick(object sender, ItemClickEventArgs e) {
             if (IsQvrwEnabled()) {
-                QVRWControl.Enabled = true;
+                // left out with the vehicle-routing screen (see the project file): QVRWControl.Enabled = true;
                 CurrentMode = Mode.QVRW;
             } else {
-                QVRWControl.Enabled = false;
+                // left out with the vehicle-routing screen (see the project file): QVRWControl.Enabled = false;
                 System.Windows.Forms.MessageBox.Show("QVRW Requires the Enterprise version of BrireLix Routing DB Studio");
             }
         }

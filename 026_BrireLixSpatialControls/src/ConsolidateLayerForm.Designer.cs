@@ -95,7 +95,7 @@ namespace BrireLix.Spatial.Controls
                     var layerName = XmlHelper.Attribute(doc.DocumentElement, "Layer", "");
                     if (layerName != "")
                     {
-                        LayerFromComboBox.SelectedLayer = Manager.LayerSet.LookupDescription(layerName).FirstOrDefault();
+                        LayerFromComboBox.SelectedLayer = Manager.LayerSet.LookupDescription(layerName);
                     }
 
                     _LayerConsolidator.KeyColumnName = XmlHelper.Attribute(doc.DocumentElement, "KeyColumn", "");

@@ -48,7 +48,7 @@ namespace BrireLix.Spatial.Controls
             if (layer != null)
             {
                 layer.IsBackgroundLayer = true;
-                BrireLix.Spatial.Controls.Properties.Settings.Default.BackgroundLayer = layer.ToString();
+                BrireLix.Spatial.Controls.Properties.Settings.Default.BackgroundLayer = layer.ToString(false);
                 BrireLix.Spatial.Controls.Properties.Settings.Default.BackgroundLayerPath = layer.Path;
             }
             else

@@ -372,7 +372,7 @@ namespace BrireLix.Spatial.Controls
                     var point = geom.Centroid().UnderlyingPoint.Project();
 
                     
-                    var radius = inverseAgg.RadiusAtAggregationValue2D(point,  pars.AggValue, sum, pars.AggColumn);
+                    var radius = inverseAgg.RadiusAtAggregationValue2D(point,  pars.AggValue, sum, pars.AggColumn, 1.0);
                     // A NaN radius drops that row, so the output can have fewer rows than the
                     // input.
                     if (!double.IsNaN(radius))
@@ -533,7 +533,7 @@ namespace BrireLix.Spatial.Controls
                     _Engine = new Jint.Engine((Jint.Engine eng, Jint.Options cfg) => {
 
                         cfg.Interop.Enabled = true;
-                        cfg.Interop.AllowedAssemblies.Add(typeof(BrireLix.Spatial.Geometry).Assembly);
+                        cfg.Interop.AllowedAssemblies.Add(typeof(Geometry).Assembly);
                         cfg.Interop.AllowGetType = true;
                         cfg.Interop.AllowOperatorOverloading = true;
                         cfg.Interop.Enabled = true;
@@ -1284,9 +1284,9 @@ namespace BrireLix.Spatial.Controls
             // receives the selection choice rather than a filtered list.
             TinZ surface = ContourFunctions.GetContourTinz(new List<Geometry>(_Layer.AllGeometries), eval, selected, worker);
 
-            // A new empty table, filled by PopulateContourTable.
+            // A new empty table, filled by PopulateContourLayer through a layer over it.
             _DataTable = new DataTable();
-            ContourFunctions.PopulateContourTable(_DataTable, contourFrom, contourInterval, length, surface, filled, worker);
+            ContourFunctions.PopulateContourLayer(new VU.Layer(_Manager) { Data = _DataTable }, contourFrom, contourInterval, length, surface, filled, false, worker);
 
             this._NewLayerDescription = layer.Description + " - Contours of " + columnToContour + " at " + contourInterval.ToString();
 

@@ -92,7 +92,7 @@ internal sealed class LicenseDialog : Form
         // Any non-blank address switches the selected tab to online access, so calling this after
         // SetLicenseType replaces the type already chosen.
         if (!string.IsNullOrWhiteSpace(url))
-            SetLicenseType(Parameters.LicenseTypeEnum.OnlineApiAccess);
+            SetLicenseType(Parameters.LicenseTypeEnum.Server);
     }
 
     public Parameters.LicenseTypeEnum GetLicenseType()
@@ -181,7 +181,7 @@ internal sealed class LicenseDialog : Form
         {
             // Each case checks only the fields on the chosen tab; the fields of the other tabs may
             // stay blank.
-            case Parameters.LicenseTypeEnum.SDTAccountAccessToken:
+            case Parameters.LicenseTypeEnum.Cloud:
 
                 if (string.IsNullOrWhiteSpace(_UsernameTextEdit.Text))
                 {
@@ -199,7 +199,7 @@ internal sealed class LicenseDialog : Form
 
                 break;
 
-            case Parameters.LicenseTypeEnum.OnlineApiAccess:
+            case Parameters.LicenseTypeEnum.Server:
 
                 if (string.IsNullOrWhiteSpace(_UrlTextBox.Text))
                 {
@@ -210,7 +210,7 @@ internal sealed class LicenseDialog : Form
 
                 break;
 
-            case Parameters.LicenseTypeEnum.LocalSource:
+            case Parameters.LicenseTypeEnum.File:
 
                 if (string.IsNullOrWhiteSpace(_ConnStrTextBox.Text))
                 {

@@ -11,7 +11,7 @@ using Veldevik.Syntax.Lexer;
 using Veldevik.Syntax.Parsers.TypeScript;
 using BrireLix.Spatial.VU;
 using BrireLix.Spatial.Controls.Scripting;
-using BrireLix.Spatial.VU.Layer;
+using static BrireLix.Spatial.VU.Layer;
 
 namespace BrireLix.Spatial.Controls
 {
@@ -36,14 +36,14 @@ namespace BrireLix.Spatial.Controls
     /// </summary>
     static void AddObject(JavaScriptParser parser, string name, object obj)
     {
-      foreach (HostItem ho in ((TypeScriptParser)parser).Repository.Project.HostItemsConfiguration.Items)
+      foreach (HostItem ho in parser.Repository.Project.HostItemsConfiguration.Items)
       {
         if (ho.Name == name)
         {
           return;
         }
       }
-      ((TypeScriptParser)parser).Repository.Project.HostItemsConfiguration.AddObject(name, obj);
+      parser.Repository.Project.HostItemsConfiguration.AddObject(name, obj);
     }
     /// <summary>
     /// Gets a JavaScript parser for use in highlighers etc. with some standard objects defined to prevent code not resolved warnings
@@ -54,7 +54,7 @@ namespace BrireLix.Spatial.Controls
       // This scene manager exists only so the editor can resolve names; it is never attached to a
       // view, and its events never fire.
       var dummyMgr = new SceneManager();
-      var parser = new ScriptParserSyncContext(new TypeScriptProject());
+      var parser = new MyJSParser(new TypeScriptProject());
       // When async notify is turned off, the parser's syntax options are cleared of that flag
       // before any host objects are registered.
       if (!AsyncNotifyEnabled)

@@ -145,7 +145,7 @@ internal class TableLayerLoaderPanel : UserControl, ILayerLoaderUI
     if (tableService == null)
       return;
 
-    cbTablename.Items.AddRange(tableService.Tables().Select(x => x.TableName).ToArray());
+    cbTablename.Items.AddRange(tableService.Tables().Select(x => x.Name).ToArray());
   }
 
   private void btnColumnSpecs_Click(object sender, EventArgs e)

@@ -48,7 +48,7 @@ namespace BrireLix.Spatial.Controls
             Properties.Settings.Default.AutoHideOnFilter = ckbAutoHide.Checked;
             Properties.Settings.Default.Save();
 
-            this.ucGrid1.HidePopupPanel();
+            this.ucGrid1.HideColumnsPane();
             // Data and Manager are cleared before filters are applied once more, so the map stops
             // hiding rows on behalf of a window that is closing.
             this.Data = null;
@@ -187,12 +187,12 @@ namespace BrireLix.Spatial.Controls
 
         private void barButtonPopup_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            if (this.ucGrid1.IsPopupVisible())
+            if (this.ucGrid1.ColumnsPaneVisible())
             {
-                this.ucGrid1.HidePopupPanel();
+                this.ucGrid1.HideColumnsPane();
                 return;
             }
-            this.ucGrid1.ShowPopupPanel();
+            this.ucGrid1.ShowColumnsPane();
         }
 
         private void barButtonItem23_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

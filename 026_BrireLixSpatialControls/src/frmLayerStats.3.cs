@@ -187,14 +187,6 @@ namespace BrireLix.Spatial.Controls
     }
 
     /// <summary>
-    /// Gets the values that go into the histogram
-    /// </summary>
-    private IEnumerable<double> GetValues ()
-    {
-      return new LayerStatsValueEnumerator (this);
-    }
-
-    /// <summary>
     /// Gets the name of the selected column
     /// </summary>
     private string GetSelectedColumnName ()

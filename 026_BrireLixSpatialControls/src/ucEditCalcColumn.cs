@@ -27,7 +27,7 @@ namespace BrireLix.Spatial.Controls
         /// <summary>
         /// Display order of the type list; each entry's Type is the value written into the lookup.
         /// </summary>
-        private ColType[] columnTypes = new ColType[] { new ColType("Integer", "Integer", CalculatedColumn.ColumnTypeEnum.Integer), new ColType("String", "Text", CalculatedColumn.ColumnTypeEnum.String), new ColType("Date", "Date Time", CalculatedColumn.ColumnTypeEnum.Datetime), new ColType("Decimal", "Decimal", CalculatedColumn.ColumnTypeEnum.Decimal), new ColType("Float", "Float", CalculatedColumn.ColumnTypeEnum.Float), new ColType("GUID", "GUID", CalculatedColumn.ColumnTypeEnum.GUID) };
+        private ColType[] columnTypes = new ColType[] { new ColType("Integer", "Integer", CalculatedColumn.ColumnTypeEnum.Integer), new ColType("String", "Text", CalculatedColumn.ColumnTypeEnum.String), new ColType("Date", "Date Time", CalculatedColumn.ColumnTypeEnum.DateTime), new ColType("Decimal", "Decimal", CalculatedColumn.ColumnTypeEnum.Number), new ColType("Float", "Float", CalculatedColumn.ColumnTypeEnum.Number), new ColType("GUID", "GUID", CalculatedColumn.ColumnTypeEnum.String) };
 
         public ucEditCalcColumn()
         {
@@ -224,7 +224,7 @@ namespace BrireLix.Spatial.Controls
                 {
                     // An empty lookup reads as Decimal, matching the default used when the fields
                     // are cleared.
-                    return CalculatedColumn.ColumnTypeEnum.Decimal;
+                    return CalculatedColumn.ColumnTypeEnum.Number;
                 }
                 // The lookup's ValueMember is the enum Type, so EditValue is normally an enum
                 // boxed value or the designer's "0" string; Convert.ToInt32 handles both before
@@ -268,7 +268,7 @@ namespace BrireLix.Spatial.Controls
                     else
                     {
                         this.ColumnName = string.Empty;
-                        this.DataType = CalculatedColumn.ColumnTypeEnum.Decimal;
+                        this.DataType = CalculatedColumn.ColumnTypeEnum.Number;
                         this.Expression = string.Empty;
                         this.Format = string.Empty;
                     }

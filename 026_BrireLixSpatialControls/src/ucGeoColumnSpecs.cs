@@ -336,7 +336,7 @@ namespace BrireLix.Spatial.Controls
 
             switch (gt)
             {
-                case GeoColumnSpecs.GeoTypeEnum.line:
+                case GeoColumnSpecs.GeoTypeEnum.Line:
                     _ColumnSpecs.LinePoint1XColumn = cbLineX1.Text;
                     _ColumnSpecs.LinePoint1YColumn = cbLineY1.Text;
                     _ColumnSpecs.LinePoint1ZColumn = cbLineZ1.Text;
@@ -344,7 +344,7 @@ namespace BrireLix.Spatial.Controls
                     _ColumnSpecs.LinePoint2YColumn = cbLineY2.Text;
                     _ColumnSpecs.LinePoint2ZColumn = cbLineZ2.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.point:
+                case GeoColumnSpecs.GeoTypeEnum.Point:
                     _ColumnSpecs.PointXColumn = cbPointX.Text;
                     _ColumnSpecs.PointYColumn = cbPointY.Text;
                     _ColumnSpecs.PointZColumn = cbPointZ.Text;
@@ -352,7 +352,7 @@ namespace BrireLix.Spatial.Controls
                 // trianglelist, trianglepolygon and trianglelinestring all read the same nine
                 // triangle controls, because EnableControls shows one shared page for indexes 3 to
                 // 5.
-                case GeoColumnSpecs.GeoTypeEnum.trianglelist:
+                case GeoColumnSpecs.GeoTypeEnum.Triangle:
                     _ColumnSpecs.TrianglePoint1XColumn = cbTriangleX1.Text;
                     _ColumnSpecs.TrianglePoint1YColumn = cbTriangleY1.Text;
                     _ColumnSpecs.TrianglePoint1ZColumn = cbTriangleZ1.Text;
@@ -363,7 +363,7 @@ namespace BrireLix.Spatial.Controls
                     _ColumnSpecs.TrianglePoint3YColumn = cbTriangleY3.Text;
                     _ColumnSpecs.TrianglePoint3ZColumn = cbTriangleZ3.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.trianglepolygon:
+                case GeoColumnSpecs.GeoTypeEnum.TrianglePolygon:
                     _ColumnSpecs.TrianglePoint1XColumn = cbTriangleX1.Text;
                     _ColumnSpecs.TrianglePoint1YColumn = cbTriangleY1.Text;
                     _ColumnSpecs.TrianglePoint1ZColumn = cbTriangleZ1.Text;
@@ -374,7 +374,7 @@ namespace BrireLix.Spatial.Controls
                     _ColumnSpecs.TrianglePoint3YColumn = cbTriangleY3.Text;
                     _ColumnSpecs.TrianglePoint3ZColumn = cbTriangleZ3.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.trianglelinestring:
+                case GeoColumnSpecs.GeoTypeEnum.TriangleLineString:
                     _ColumnSpecs.TrianglePoint1XColumn = cbTriangleX1.Text;
                     _ColumnSpecs.TrianglePoint1YColumn = cbTriangleY1.Text;
                     _ColumnSpecs.TrianglePoint1ZColumn = cbTriangleZ1.Text;
@@ -385,21 +385,21 @@ namespace BrireLix.Spatial.Controls
                     _ColumnSpecs.TrianglePoint3YColumn = cbTriangleY3.Text;
                     _ColumnSpecs.TrianglePoint3ZColumn = cbTriangleZ3.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.wkt:
+                case GeoColumnSpecs.GeoTypeEnum.WKT:
                     _ColumnSpecs.CustomColumn = cbWkt.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.geodatabase:
+                case GeoColumnSpecs.GeoTypeEnum.GeoDatabase:
                     _ColumnSpecs.CustomColumn = cbGeodatabaseColumn.Text;
                     break;
                 // The surface points, Linestring and Polygon cases read the same four controls,
                 // matching the page that EnableControls reuses for indexes 8 to 10.
-                case GeoColumnSpecs.GeoTypeEnum.trianglesurfacepoints:
+                case GeoColumnSpecs.GeoTypeEnum.TriangulatedSurfacePoints:
                     _ColumnSpecs.ObjectIDColumn = cbTSIDcolumn.Text;
                     _ColumnSpecs.PointXColumn = cbTSxCol.Text;
                     _ColumnSpecs.PointYColumn = cbTSyCol.Text;
                     _ColumnSpecs.PointZColumn = cbTSzCol.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.Linestring:
+                case GeoColumnSpecs.GeoTypeEnum.LineString:
                     _ColumnSpecs.ObjectIDColumn = cbTSIDcolumn.Text;
                     _ColumnSpecs.PointXColumn = cbTSxCol.Text;
                     _ColumnSpecs.PointYColumn = cbTSyCol.Text;
@@ -411,7 +411,7 @@ namespace BrireLix.Spatial.Controls
                     _ColumnSpecs.PointYColumn = cbTSyCol.Text;
                     _ColumnSpecs.PointZColumn = cbTSzCol.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.borehole_desurvey:
+                case GeoColumnSpecs.GeoTypeEnum.BoreholeDesurvey:
                     _ColumnSpecs.LinkedObjectIDColumn = cbBHCollarID.Text;
                     _ColumnSpecs.ObjectIDColumn = cbBHID.Text;
                     // Index 0 ("Degrees") stores true, and 1 ("Radians") stores false.
@@ -430,7 +430,7 @@ namespace BrireLix.Spatial.Controls
                     if (sbh != null) _ColumnSpecs.LinkedLayer = sbh.Key;
                     else _ColumnSpecs.LinkedLayer = "";
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.segment_extract:
+                case GeoColumnSpecs.GeoTypeEnum.SegmentExtraction:
                     _ColumnSpecs.LinkedObjectIDColumn = cbSegLinkedID.Text;
                     _ColumnSpecs.ObjectIDColumn = cbSegID.Text;
                     // Index 1 ("Length:") stores true, matching the mapping used when the specs
@@ -442,7 +442,7 @@ namespace BrireLix.Spatial.Controls
                     if (sbh3 != null) _ColumnSpecs.LinkedLayer = sbh3.Key;
                     else _ColumnSpecs.LinkedLayer = "";
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.radial_lines:
+                case GeoColumnSpecs.GeoTypeEnum.RadialLines:
                     _ColumnSpecs.LinkedObjectIDColumn = cbRadialLinkedID.Text;
                     _ColumnSpecs.ObjectIDColumn = cbRadialID.Text;
                     _ColumnSpecs.PointXColumn = cbRadialX.Text;
@@ -452,7 +452,7 @@ namespace BrireLix.Spatial.Controls
                     if (sbh2 != null) _ColumnSpecs.LinkedLayer = sbh2.Key;
                     else _ColumnSpecs.LinkedLayer = "";
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.block_extract:
+                case GeoColumnSpecs.GeoTypeEnum.Block:
                     _ColumnSpecs.PointXColumn = cbCentreX.Text;
                     _ColumnSpecs.PointYColumn = cbCentreY.Text;
                     _ColumnSpecs.PointZColumn = cbCentreZ.Text;
@@ -460,12 +460,12 @@ namespace BrireLix.Spatial.Controls
                     _ColumnSpecs.SizeYColumn = cbYSize.Text;
                     _ColumnSpecs.SizeZColumn = cbZSize.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.circle:
+                case GeoColumnSpecs.GeoTypeEnum.Circle:
                     _ColumnSpecs.PointXColumn = cbCirclePointX.Text;
                     _ColumnSpecs.PointYColumn = cbCirclePointY.Text;
                     _ColumnSpecs.RadiusColumn = cbCircleRadius.Text;
                     break;
-                case GeoColumnSpecs.GeoTypeEnum.javascript:
+                case GeoColumnSpecs.GeoTypeEnum.Script:
                     _ColumnSpecs.Script = txtScript.Text;
                     break;
             }

@@ -424,7 +424,7 @@ namespace BrireLix.Spatial.Controls
                 // The unbound type tells the grid what kind of value to expect, which drives its
                 // sorting, filtering and summaries.
                 col.UnboundType = CalcColTypeToDX(type);
-                if (type == ColumnTypeEnum.Integer || type == ColumnTypeEnum.Double)
+                if (type == ColumnTypeEnum.Integer || type == ColumnTypeEnum.Number)
                 {
                     col.DisplayFormat.FormatType = FormatType.Numeric;
                     col.DisplayFormat.FormatString = format;
@@ -1258,7 +1258,7 @@ namespace BrireLix.Spatial.Controls
         {
             if (_Layer == null) return;
             var grid = (sender as DXMenuItem).Tag as GridColumn;
-            frmLayerStats.Show(_Layer, grid.FieldName, frmLayerStats.StatisticFields.All);
+            frmLayerStats.Show(_Layer, grid.FieldName, 16);
         }
 
         /// <summary>
@@ -1486,7 +1486,7 @@ namespace BrireLix.Spatial.Controls
                             // group formats are updated only for numeric types.
                             grid.UnboundType = CalcColTypeToDX(cc.ColumnType);
                             cc.Format = ecc.Format;
-                            if (ecc.DataType == ColumnTypeEnum.Double || ecc.DataType == ColumnTypeEnum.Integer)
+                            if (ecc.DataType == ColumnTypeEnum.Number || ecc.DataType == ColumnTypeEnum.Integer)
                             {
                                 grid.DisplayFormat.FormatType = FormatType.Numeric;
                                 grid.DisplayFormat.FormatString = ecc.Format;
@@ -1683,7 +1683,7 @@ namespace BrireLix.Spatial.Controls
                 VisibleIndex = nextIndex,
                 UnboundType = CalcColTypeToDX(dataType),
             };
-            if (dataType == ColumnTypeEnum.Double || dataType == ColumnTypeEnum.Integer)
+            if (dataType == ColumnTypeEnum.Number || dataType == ColumnTypeEnum.Integer)
             {
                 gc.DisplayFormat.FormatType = FormatType.Numeric;
                 gc.DisplayFormat.FormatString = format;
@@ -1694,7 +1694,7 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// Maps the layer's column types to DevExpress unbound types; Double becomes Decimal, and
+        /// Maps the layer's column types to DevExpress unbound types; Number becomes Decimal, and
         /// any value not listed, such as TimeSpan, falls back to Decimal.
         /// </summary>
         private static UnboundColumnType CalcColTypeToDX(ColumnTypeEnum dataT)
@@ -1711,7 +1711,7 @@ namespace BrireLix.Spatial.Controls
                 case ColumnTypeEnum.Integer:
                     ret = UnboundColumnType.Integer;
                     break;
-                case ColumnTypeEnum.Double:
+                case ColumnTypeEnum.Number:
                     ret = UnboundColumnType.Decimal;
                     break;
                 case ColumnTypeEnum.String:
@@ -2326,7 +2326,7 @@ namespace BrireLix.Spatial.Controls
 
         private void flyColumns_ButtonClick(object sender, FlyoutPanelButtonClickEventArgs e)
         {
-            if (e.Button.Caption == "Close")
+            if ((e.Button as DevExpress.XtraBars.Docking2010.IButton)?.Properties.Caption == "Close")
             {
                 // CloseEditor saves any pending cell edit in the columns grid before the pane
                 // hides.

@@ -31,7 +31,7 @@ using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.Utils.Drawing;
 using BrireLix.Spatial.Controls.Pallette;
-using static BrireLix.Spatial.VU.Engine;
+using static BrireLix.Spatial.VU.SceneManager;
 using DevExpress.Utils;
 
 

@@ -47,7 +47,6 @@ using BrireLix.Spatial.Extensions;
 
 namespace BrireLix.Spatial.Controls
 {
-    [ToolboxBitmap(typeof(SpatialVUScene), "LayerProperties.bmp")]
     public partial class ucLayerProperties : System.Windows.Forms.UserControl
     {
         /// <summary>

@@ -97,14 +97,14 @@ namespace BrireLix.Spatial.Controls
                 {
                     // The picker gives a System.Drawing.Color; ToArgb packs alpha, red, green and
                     // blue into one int, which SVUColor.FromArgb takes.
-                    l.DefaultColour = pt.SVUColor.FromArgb(((Color)e.NewCellData).ToArgb());
+                    l.DefaultColour = SVUColor.FromArgb(((Color)e.NewCellData).ToArgb());
                     l.RefreshSource();
                     this.UpdateLayer(l);      // Need this
                     this.Manager.RefreshScenes();
                 }
                 else if (e.Column == tlcSelectedColour)
                 {
-                    l.SelectedColour = pt.SVUColor.FromArgb(((Color)e.NewCellData).ToArgb());
+                    l.SelectedColour = SVUColor.FromArgb(((Color)e.NewCellData).ToArgb());
                     this.UpdateLayer(l);      // Need this
                     this.Manager.RefreshScenes();
                 }
@@ -167,7 +167,7 @@ namespace BrireLix.Spatial.Controls
                 {
                     if (e.Column == tlcDefaultColour)
                     {
-                        lt.Colour = pt.SVUColor.FromArgb(((Color)e.NewCellData).ToArgb());
+                        lt.Colour = SVUColor.FromArgb(((Color)e.NewCellData).ToArgb());
 
                         // The item's colour is part of its parent layer's theme, so the parent
                         // layer is refreshed and its tree row updated.

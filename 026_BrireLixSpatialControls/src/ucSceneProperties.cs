@@ -206,8 +206,8 @@ namespace BrireLix.Spatial.Controls
                 {
                     // Height and width are the lengths of the Y and X axis vectors. An X vector of
                     // (3,4,0) shows width 5.
-                    spinGridHeight.Value = (decimal)value.YAxis.V.Length();
-                    spinGridWidth.Value = (decimal)value.XAxis.V.Length();
+                    spinGridHeight.Value = (decimal)value.YAxis.Vector.Length();
+                    spinGridWidth.Value = (decimal)value.XAxis.Vector.Length();
                 }
             }
         }
@@ -231,8 +231,8 @@ namespace BrireLix.Spatial.Controls
                 // triggers the refresh.
                 if (e.Row.Name.Contains("rowXAxis_V") || e.Row.Name.Contains("rowYAxis_V"))
                 {
-                    spinGridHeight.Value = (decimal)grid.YAxis.V.Length();
-                    spinGridWidth.Value = (decimal)grid.XAxis.V.Length();
+                    spinGridHeight.Value = (decimal)grid.YAxis.Vector.Length();
+                    spinGridWidth.Value = (decimal)grid.XAxis.Vector.Length();
                 }
             }
         }
@@ -332,7 +332,7 @@ namespace BrireLix.Spatial.Controls
             Legend = scene.Legend;
             // This limit lives on the loader type, not on the scene, so it is shared by every
             // scene.
-            MaxStaticLoadShapeFileSize = LayerLoaders.ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes;
+            MaxStaticLoadShapeFileSize = Spatial.LayerLoaders.ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes;
         }
 
         /// <summary>
@@ -375,7 +375,7 @@ namespace BrireLix.Spatial.Controls
             scene.DrawTimeLimit = DrawTimeLimit * 1000d;
             scene.Legend.Alignment = LegendAlignment;
             // Changes the shared loader limit for all scenes, not only this one.
-            LayerLoaders.ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes = MaxStaticLoadShapeFileSize;
+            Spatial.LayerLoaders.ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes = MaxStaticLoadShapeFileSize;
         }
 
         /// <summary>
@@ -401,8 +401,8 @@ namespace BrireLix.Spatial.Controls
             {
                 // Each axis becomes the view's direction vector scaled by the cell size. A width
                 // of 10 makes XAxis.V ten times ViewXVector.
-                dg.XAxis.V = scene.ViewXVector * (double)spinGridWidth.Value;
-                dg.YAxis.V = scene.ViewYVector * (double)spinGridHeight.Value;
+                dg.XAxis.Vector = scene.ViewXVector * (double)spinGridWidth.Value;
+                dg.YAxis.Vector = scene.ViewYVector * (double)spinGridHeight.Value;
                 // Reassigning runs the DisplayGrid setter, which reselects the object in the
                 // property grid and recomputes the width and height boxes from the new vector
                 // lengths.

@@ -298,18 +298,18 @@ namespace BrireLix.Spatial.VU
 		/// <summary> Gets the parent-relative forms of a path, from the file name upwards. </summary>
 		private static IEnumerable<string> GetPathSuffixes(string path)
 		{
-			string fileName = Path.GetFileName(path);
-			string directory = Path.GetDirectoryName(path);
+			string fileName = System.IO.Path.GetFileName(path);
+			string directory = System.IO.Path.GetDirectoryName(path);
 			string relative = string.Empty;
 
 			// Example: "a\b\c.txt" yields "c.txt", then "b\c.txt"; the form with the root
 			// directory is never yielded.
 			while (!string.IsNullOrEmpty(directory))
 			{
-				yield return Path.Combine(relative, fileName);
+				yield return System.IO.Path.Combine(relative, fileName);
 
-				relative = Path.Combine(Path.GetFileName(directory), relative);
-				directory = Path.GetDirectoryName(directory);
+				relative = System.IO.Path.Combine(System.IO.Path.GetFileName(directory), relative);
+				directory = System.IO.Path.GetDirectoryName(directory);
 			}
 		}
 

@@ -624,7 +624,7 @@ namespace BrireLix.Spatial.VU
                             var image = DefaultImage;
                             System.Drawing.PointF[] sd = new System.Drawing.PointF[3];
                             var rect = new System.Drawing.Rectangle(left, top, width, height);
-                            foreach (var ii in GetImageItems(Array.ConvertAll(points, p => new System.Windows.Point(p.X, p.Y)), image, rect, g.DpiX, 1f))
+                            foreach (var ii in GetImageItems(points, image, rect, g.DpiX, 1f))
                             {
                                 // Image size is turned from its own resolution to the graphics
                                 // resolution; for example a 32 pixel wide image at 96 dpi drawn at
@@ -768,6 +768,66 @@ namespace BrireLix.Spatial.VU
             // Converts millimetres to pixels from dots per inch: for example 25.4 mm at 96 dpi
             // gives 96 pixels.
             return (dist / 10.0 / 2.54) * dpcm;
+        }
+
+        internal IEnumerable<ImageItem> GetImageItems(System.Drawing.Point[] coords, ImageWrapper image, 
+            System.Drawing.Rectangle graphicsClip, double dpi, float imageMargin)
+        {
+            var poly = new ImagePolyline(this, coords, image, graphicsClip,
+                                dpi, imageMargin);
+            foreach (ImageItem ii in poly.items_)
+            {
+                yield return ii;
+            }
+        }
+
+        /// <summary>Projection (WKT) of the layer's source data; empty means the scene's.</summary>
+        public string ProjectionWKT { get => sourceProjectionWkt; set => sourceProjectionWkt = value ?? string.Empty; }
+        public int SRID { get; set; }
+        /// <summary>Display and edit settings of the layer's columns (grid editors, lookups, formats).</summary>
+        public BrireLix.Spatial.VU.Columns.ColumnPropertiesList ColumnProperties => columnPropertiesList;
+        /// <summary>Scripts the data grid and record editor run when a row changed and before a row is edited.</summary>
+        public string RowChangedScript { get; set; } = string.Empty;
+        public string RowBeforeEditScript { get; set; } = string.Empty;
+        /// <summary>Saved layouts of the layer's data grid and pivot.</summary>
+        public string GridLayout { get; set; } = string.Empty;
+        public string PivotGridLayout { get; set; } = string.Empty;
+        public BrireLix.Spatial.VU.Saving.FileProtection Protection { get; set; } = new BrireLix.Spatial.VU.Saving.FileProtection();
+        /// <summary>Size in pixels of the charts drawn for the layer's features (the current theme's).</summary>
+        public int ChartWidth { get => CurrentTheme.ChartWidth; set => CurrentTheme.ChartWidth = value; }
+        public int ChartHeight { get => CurrentTheme.ChartHeight; set => CurrentTheme.ChartHeight = value; }
+        /// <summary>Raised after RefreshSource reloaded the layer from its source.</summary>
+        public event EventHandler SourceRefreshed;
+
+        /// <summary>The description indented by two spaces for each parent layer (for layer lists).</summary>
+        public string IndentedDescription
+        {
+            get
+            {
+                int depth = 0;
+                for (var set = ParentSet; set?.AssociatedLayer != null; set = set.AssociatedLayer.ParentSet)
+                    depth++;
+                return new string(' ', 2 * depth) + Description;
+            }
+        }
+
+        /// <summary>
+        /// Extents of the layer's geometries (all, or only the highlighted ones) measured from origin
+        /// along the axes vx, vy, vz: each vertex becomes (d·vx, d·vy, d·vz) with d its offset from origin.
+        /// </summary>
+        public BoundingBox OrientedBounds(SPoint3D origin, SPoint3D vx, SPoint3D vy, SPoint3D vz, bool selectedOnly)
+        {
+            var box = BoundingBox.Null;
+            foreach (Geometry g in selectedOnly ? HighlightedGeometries() : new List<Geometry>(AllGeometries))
+            {
+                if (!(g is IVertexEnumerable ve)) continue;
+                foreach (SPoint3D p in ve.Vertices)
+                {
+                    SPoint3D d = p - origin;
+                    box = box.UnionPoint(new SPoint3D(d.Dot(vx), d.Dot(vy), d.Dot(vz)));
+                }
+            }
+            return box;
         }
 
         /// <summary>

@@ -128,7 +128,7 @@ namespace BrireLix.Spatial.VU
 
 		public void SetModified() => isDirty = true;
 
-		private void SetDefaultParameters()
+		public void SetDefaultParameters()
 		{
 			parameters = new ParameterSet();
 			foreach (var p in defaultParameters) parameters.Add(p);
@@ -137,7 +137,7 @@ namespace BrireLix.Spatial.VU
 		/// <summary>Reports a change of the layer's data (columns added or removed).</summary>
 		private void cni(object changed = null) => engine?.FireLayerDataChanged(this, EventArgs.Empty);
 
-		public void RefreshSource() => Loader?.RefreshSource();
+		public void RefreshSource() { Loader?.RefreshSource(); SourceRefreshed?.Invoke(this, EventArgs.Empty); }
 
 		/// <summary>The layer that owns a table, row, row set or geometry, or null.</summary>
 		public static Layer FromObject(object o)

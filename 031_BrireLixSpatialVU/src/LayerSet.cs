@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.VU
 	/// The layer tree: an ordered set of layers under one scene manager, keyed by Layer.Key; each
 	/// layer's Children is another LayerSet whose AssociatedLayer is that layer.
 	/// </summary>
-	public class LayerSet : IEnumerable<Layer>, IModifyDetectable
+	public partial class LayerSet : IEnumerable<Layer>, IModifyDetectable
 	{
 		private readonly List<Layer> items = new List<Layer>();
 		private SceneManager engine;
@@ -27,6 +27,9 @@ namespace BrireLix.Spatial.VU
 		public event EventHandler<LayerEventArgs> LayerDeleted;
 
 		public SceneManager Engine => engine;
+
+		/// <summary>A new layer under the key, joined to this set (the loaders' child layers per drawing table).</summary>
+		public Layer Add(string key, bool fireEvents) => new Layer(engine, key, this, fireEvents);
 
 		/// <summary>The layer whose children these are; null for the top-level set.</summary>
 		public Layer AssociatedLayer => associatedLayer;
@@ -101,6 +104,22 @@ namespace BrireLix.Spatial.VU
 		public IEnumerable<Layer> FilterItemsPlusDescendentsReverse(Func<Layer, bool> filter)
 		{
 			return ItemsPlusDescendentsReverse.Where(filter);
+		}
+
+		/// <summary>As above, but only the children of layers that pass descend are walked.</summary>
+		public IEnumerable<Layer> FilterItemsPlusDescendentsReverse(Func<Layer, bool> filter, Func<Layer, bool> descend)
+		{
+			for (int i = items.Count - 1; i >= 0; i--)
+			{
+				Layer l = items[i];
+				if (l.Children != null && descend(l))
+				{
+					foreach (Layer c in l.Children.FilterItemsPlusDescendentsReverse(filter, descend))
+						yield return c;
+				}
+				if (filter(l))
+					yield return l;
+			}
 		}
 
 		public IEnumerator<Layer> GetEnumerator() => items.GetEnumerator();

@@ -186,7 +186,7 @@ public class LayerThemeSet : System.ComponentModel.BindingList<LayerTheme>, IXml
       }
       // Clears the name index as well, so duplicate names in the XML make Add throw.
       Clear();
-      foreach (XmlNode xn2 in xn.SelectNodes("LayerTheme")) {
+      foreach (XmlNode xn2 in xn.SelectNodes("Theme|LayerTheme")) {
          LayerTheme t = new LayerTheme(_associatedLayer);
          t.ReadXML(xn2);
          Add(t);

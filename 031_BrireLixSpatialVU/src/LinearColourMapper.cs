@@ -61,7 +61,7 @@ public class LinearColourMapper : INumberColourMapper, IEnumerable<LayerThemeIte
 	public void WriteXML(XmlWriter xw)
 	{
 		xw.WriteStartElement("NumberColourMapper");
-		xw.WriteAttributeString("Assembly", GetType().Assembly.FullName.Split(',')[0]);
+		xw.WriteAttributeString("Type", GetType().Assembly.FullName.Split(',')[0]);
 		xw.WriteAttributeString("Class", GetType().FullName);
 		foreach (LayerThemeItem item in items)
 		{

@@ -11,7 +11,9 @@ namespace BrireLix.Spatial.VU
 	{
 		public string Name { get; set; } = string.Empty;
 		public string Language { get; set; } = "JavaScript";
-		public string Environment { get; set; } = string.Empty;
+		/// <summary>The state a script language keeps for this item between runs (026's JavaScriptExecutor sets it); not saved.</summary>
+		[XmlIgnore]
+		public object Environment { get; set; }
 		public string Script { get; set; } = string.Empty;
 
 		[XmlIgnore]

@@ -16,7 +16,7 @@ namespace BrireLix.Spatial.VU
 	/// view, legend and scale bar) through a view renderer, and hands mouse and keyboard input to
 	/// the scene manager, whose current command acts on it.
 	/// </summary>
-	public class SpatialVUScene : UserControl
+	public partial class SpatialVUScene : UserControl
 	{
 		public delegate void ViewEventDelegate(SpatialVUScene sender);
 
@@ -171,6 +171,9 @@ namespace BrireLix.Spatial.VU
 		public SPoint3D ScreenCoordsToWorld(int x, int y) { UpdateTransform(); return RenderProps.ScreenCoordsToWorld(x, y); }
 		public Point WorldCoordsToScreen(SPoint3D pt) { UpdateTransform(); return RenderProps.WorldCoordsToScreen(pt); }
 		public Point WorldCoordsToScreen(SPoint2D pt) { UpdateTransform(); return RenderProps.WorldCoordsToScreen(pt); }
+		public Point[] WorldCoordsToScreen(IEnumerable<SPoint3D> pts) { UpdateTransform(); return pts.Select(p => RenderProps.WorldCoordsToScreen(p)).ToArray(); }
+		public PointF[] WorldCoordsToScreenF(IEnumerable<SPoint3D> pts) { UpdateTransform(); return pts.Select(p => RenderProps.WorldCoordsToScreenF(p)).ToArray(); }
+		public PointF[] WorldCoordsToScreenF(IEnumerable<SPoint2D> pts) { UpdateTransform(); return pts.Select(p => RenderProps.WorldCoordsToScreenF(p)).ToArray(); }
 		public PointF WorldCoordsToScreenF(SPoint3D pt) { UpdateTransform(); return RenderProps.WorldCoordsToScreenF(pt); }
 		public PointF WorldCoordsToScreenF(SPoint2D pt) { UpdateTransform(); return RenderProps.WorldCoordsToScreenF(pt); }
 		/// <summary>World width and height the control shows.</summary>
@@ -209,6 +212,7 @@ namespace BrireLix.Spatial.VU
 		public void ZoomFit() => ZoomFit(SceneBounds);
 
 		public void ZoomFit(Layer layer) => ZoomFit(layer.Bounds());
+		public void ZoomFit(IEnumerable<Layer> layers) => ZoomFit(layers.Aggregate(BoundingBox.Null, (b, l) => Union(b, l.Bounds())));
 
 		public void ZoomFitIncludingDescendents(Layer layer) => ZoomFit(layer.Children.ItemsPlusDescendents.Aggregate(layer.Bounds(), (b, l) => Union(b, l.Bounds())));
 
@@ -240,6 +244,8 @@ namespace BrireLix.Spatial.VU
 		public void SaveState() => sceneSettings.SaveState();
 		public void NextViewState() { sceneSettings.NextViewState(); ViewChanged(); }
 		public void PreviousViewState() { sceneSettings.PreviousViewState(); ViewChanged(); }
+		public bool IsANextViewState() => sceneSettings.IsANextViewState();
+		public bool IsAPreviousViewState() => sceneSettings.IsAPreviousViewState();
 		public void SaveToStream(Stream stream, bool compress = true) => sceneSettings.SaveToStream(stream, compress);
 
 		/// <summary>Hooks (hit-tests) the geometries of the visible, selectable layers at the mouse position within the hook resolution; true when any was hooked.</summary>

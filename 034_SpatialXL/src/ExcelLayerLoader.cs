@@ -14,7 +14,7 @@ using Action = System.Action;
 using Application = System.Windows.Forms.Application;
 using Control = System.Windows.Forms.Control;
 using DataTable = System.Data.DataTable;
-using Point = BrireLix.Spatial.Point;
+using Point = BrireLix.Spatial.SqlServer.Point;
 
 namespace SpatialXL
 {
@@ -346,13 +346,13 @@ namespace SpatialXL
                         // The same extraction choice as LoadIntoDataTable is used here: configured
                         // column specs if any, otherwise the automatically detected Geometry or
                         // X/Y/Z columns.
-                        if (layer.ColumnSpecs.GeoType != GeoColumnSpecs.GeoTypeEnum.None)
+                        if (layer.ColumnSpecs.GeoType != GeoColumnSpecs.GeoTypeEnum.Default)
                             dr[0] = layer.ColumnSpecs.ExtractGeometry(dr);
                         else
                             ExtractGeometry(dr);
                         Geometry geom = dr[0] as Geometry;
                         if (layer.CoordinateTransformation != null)
-                            geom = geom.TransformCoordinateSystem(layer.CoordinateTransformation);
+                            geom = geom.TransformCoordinateSystem(new BrireLix.Spatial.SqlServer.CoordinateTransformation(layer.ProjectionWKT, layer.Engine.ProjectionWKT));
                         if (layer.InputTransform != null)
                             geom = geom.Transform(layer.InputTransform.Result);
                         // The geometry carries its DataRow so that map features can be traced back
@@ -384,7 +384,7 @@ namespace SpatialXL
             {
                 if (geoCol == -1)
                 {
-                    if (layer.ColumnSpecs.GeoType != GeoColumnSpecs.GeoTypeEnum.WKTColumn)
+                    if (layer.ColumnSpecs.GeoType != GeoColumnSpecs.GeoTypeEnum.WKT)
                         return -1;
                     if (layer.ColumnSpecs.WktColumnIndex == -1)
                         return -1;
@@ -632,7 +632,7 @@ namespace SpatialXL
                 if (rrow2 - rrow + 1 < maxRows)
                     maxRows = rrow2 - rrow + 1; // load the actual number of rows we have rather than an error value
                 rrow2 = rrow + maxRows - 1;
-                _SecondCellName = CellReference.ColRef(ccol2 + 1) + rrow2.ToString();
+                _SecondCellName = ThisAddIn.ColRef(ccol2 + 1) + rrow2.ToString();
             }
             //// Then find the correct range
             Range range = null;
@@ -663,7 +663,7 @@ namespace SpatialXL
             {
                 object o = vvals[lb0, x + lb1];
                 if (o == null)
-                    o = CellReference.ColRef(x+ lb1);
+                    o = ThisAddIn.ColRef(x+ lb1);
                 string colName = o.ToString().Trim();
                 if (range.Rows.Count > 1)
                     columns.Add(new Pair<string, Type>(colName, GetDataType(x, 1, vvals)));
@@ -699,7 +699,7 @@ namespace SpatialXL
             }
             // Configured column specs take priority. Without them, columns are detected by the
             // names Geometry, X, Y and Z.
-            if (layer.ColumnSpecs.GeoType == GeoColumnSpecs.GeoTypeEnum.None)
+            if (layer.ColumnSpecs.GeoType == GeoColumnSpecs.GeoTypeEnum.Default)
                 SetGeoColumns(dt);
             else if (!layer.ColumnSpecs.Setup(dt))
                 throw new Exception("Unable to extract geometry: " + layer.ColumnSpecs.ErrorMessage);
@@ -770,7 +770,7 @@ namespace SpatialXL
             try
             {
                 int rows = dt.Rows.Count;
-                if (layer.ColumnSpecs.GeoType == GeoColumnSpecs.GeoTypeEnum.None)
+                if (layer.ColumnSpecs.GeoType == GeoColumnSpecs.GeoTypeEnum.Default)
                 {
                     row = 0;
                     for (; row < rows; row++)
@@ -1017,7 +1017,7 @@ namespace SpatialXL
                 }
                 else
                 {
-                    if (layer.ColumnSpecs.GeoType == GeoColumnSpecs.GeoTypeEnum.PointXY)
+                    if (layer.ColumnSpecs.GeoType == GeoColumnSpecs.GeoTypeEnum.Point)
                         col = layer.ColumnSpecs.PointXColumn;
                 }
 
@@ -1548,7 +1548,7 @@ namespace SpatialXL
                 if (rrow2 - rrow + 1 < maxRows)
                     maxRows = rrow2-rrow+1; // load the actual number of rows we have rather than an error value
                 rrow2 = rrow + maxRows - 1;
-                _SecondCellName = CellReference.ColRef(ccol2+1)+rrow2.ToString();
+                _SecondCellName = ThisAddIn.ColRef(ccol2+1)+rrow2.ToString();
             }
             //// Then find the correct range
             Range range = ws.Range[_FirstCellName, _SecondCellName];
@@ -1565,7 +1565,7 @@ namespace SpatialXL
             {
                 object o = vvals[vvals.GetLowerBound(0), x + vvals.GetLowerBound(1)];
                 if (o == null)
-                    o = CellReference.ColRef(x + vvals.GetLowerBound(1));
+                    o = ThisAddIn.ColRef(x + vvals.GetLowerBound(1));
                 string colName = o.ToString().Trim();
                 if (range.Rows.Count > 1)
                     columns.Add(new Pair<string, Type>(colName, GetDataType(x, 1, vvals)));
@@ -1648,7 +1648,7 @@ namespace SpatialXL
                 {
                     List<int> alist = new List<int>();
                     for (int x = 0; x < fields.Count; x++)
-                        alist.Add(dt.Columns.IndexOf(fields.GetField(x).SourceField));
+                        alist.Add(dt.Columns.IndexOf(fields[x].SourceField));
                     // The output start column is shifted by the first selected field's table
                     // position. Table columns 0 and 1 are not sheet columns, hence the - 2.
                     cst += alist[0] - 2; // replace columns

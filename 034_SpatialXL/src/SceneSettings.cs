@@ -19,7 +19,7 @@ namespace SpatialXL
         {
             if (!String.IsNullOrWhiteSpace(Properties.Settings.Default.SettingsXML))
             {
-                scene.SceneListSettingsString = Properties.Settings.Default.SettingsXML;
+                scene.SceneSettings.SceneListSettingsString = Properties.Settings.Default.SettingsXML;
             }
             else
             {
@@ -36,7 +36,7 @@ namespace SpatialXL
         /// </summary>
         public static void LoadFromScene(SpatialVUScene scene)
         {
-            Properties.Settings.Default.SettingsXML = scene.SceneListSettingsString;
+            Properties.Settings.Default.SettingsXML = scene.SceneSettings.SceneListSettingsString;
             Properties.Settings.Default.MaxStaticLoadShapeFileSizeBytes = ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes;
             Properties.Settings.Default.Save();
         }

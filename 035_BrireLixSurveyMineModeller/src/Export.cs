@@ -15,7 +15,7 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraGrid.Columns;
 using BrireLix.Survey.MineModeller.Forms;
 using BrireLix.Spatial;
-using BrireLix.Survey.MineModellerDAL.MineModellerData;
+using static BrireLix.Survey.MineModellerDAL.MineModellerData;
 using BrireLix.Spatial.VU;
 using BrireLix.Survey.MineModellerDAL;
 using BrireLix.Survey.MineModeller.Forms;

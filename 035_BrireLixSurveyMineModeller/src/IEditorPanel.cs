@@ -1,7 +1,7 @@
 /// <summary>
 /// Contract between an editor panel and its hosting container.
 /// </summary>
-internal interface IEditorPanel
+internal interface IEditorDocument
 {
     bool Close();
 

@@ -14,7 +14,7 @@ namespace BrireLix.Survey.MineModeller
         /// <summary>
         /// Column types are inferred from at most this many rows.
         /// </summary>
-        BrireLix.Spatial.CsvFile csvFile = new CsvFile() { MaxRowsForTypeInference = 100000 };
+        CsvFile csvFile = new CsvFile() { MaxRowsForTypeInference = 100000 };
         int nameColumn = -1;
         int backsightColumn = -1;
         int pegTypeColumn = -1;
@@ -219,7 +219,7 @@ namespace BrireLix.Survey.MineModeller
                 return null;
 
             double number;
-            if ( BrireLix.Spatial.NumberFormatter.TryParse( cell.ToString(), out number ) )
+            if ( BrireLix.Spatial.SqlServer.NumberFormatter.TryParse( cell.ToString(), out number ) )
                 return number;
             return null;
         }
@@ -243,7 +243,7 @@ namespace BrireLix.Survey.MineModeller
                 return defaultValue;
 
             double number;
-            if ( BrireLix.Spatial.NumberFormatter.TryParse( cell.ToString(), out number ) )
+            if ( BrireLix.Spatial.SqlServer.NumberFormatter.TryParse( cell.ToString(), out number ) )
                 return number;
             return defaultValue;
         }

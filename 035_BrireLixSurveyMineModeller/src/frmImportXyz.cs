@@ -13,7 +13,7 @@ namespace BrireLix.Survey.MineModeller
     /// <summary>
     /// Summary description for frmImportXyz.
     /// </summary>
-    public class frmImportXyz : System.Windows.Forms.Form
+    public partial class frmImportXyz : System.Windows.Forms.Form
     {
         private XyzFile xyzFile;
         private bool cartesianEnabled;

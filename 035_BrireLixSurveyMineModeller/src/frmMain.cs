@@ -11,7 +11,7 @@
  */
 using System;
 using System.Windows.Forms;
-using BrireLix.Survey.MineModellerDAL.MineModellerData;
+using static BrireLix.Survey.MineModellerDAL.MineModellerData;
 using BrireLix.Spatial.VU;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;

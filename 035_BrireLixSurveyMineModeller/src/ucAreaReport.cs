@@ -18,7 +18,6 @@ namespace BrireLix.Survey.MineModeller
   using DevExpress.Utils;
 
   using BrireLix.Spatial;
-  using BrireLix.Spatial.Extensions;
   using BrireLix.Survey.MineModellerSurveyCalcs;
   using BrireLix.Survey.MineModellerGAL;
   using BrireLix.Survey.TemplateManager;
@@ -359,7 +358,7 @@ namespace BrireLix.Survey.MineModeller
         dt.Rows.Add(dr);
       }
       // The header is written from the table's columns, before any data rows are written.
-      BrireLix.Spatial.DataSetExtensions.WriteCSVHeader(dt, cols, sw);
+      BrireLix.Spatial.SqlServer.DataSetExtensions.WriteCSVHeader(dt, cols, sw);
 
       DataRow dr2 = dt.NewRow();
       dr2["ID"] = "Total";
@@ -369,7 +368,7 @@ namespace BrireLix.Survey.MineModeller
 
       for (int j = 0; j < dt.Rows.Count; j++)
       {
-        BrireLix.Spatial.DataSetExtensions.WriteCSV(dt.Rows[j], cols, sw);
+        BrireLix.Spatial.SqlServer.DataSetExtensions.WriteCSV(dt.Rows[j], cols, sw);
       }
 
       Clipboard.SetText(sb.ToString());

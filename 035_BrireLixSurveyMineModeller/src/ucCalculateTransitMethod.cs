@@ -18,8 +18,6 @@ using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraGrid.Views.Grid;
 
-using BrireLix.MineModeller.BLL;
-using BrireLix.MineModeller.Gyro;
 using BrireLix.Spatial;
 using BrireLix.Survey.MineModellerSurveyCalcs;
 

@@ -1,5 +1,5 @@
 using DevExpress.Mvvm.Native;
-using BrireLix.Survey.MineModellerDAL.PegPlotTypeParameters;
+using static BrireLix.Survey.MineModellerDAL.PegPlotTypeParameters;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -753,7 +753,7 @@ namespace BrireLix.Survey.MineModeller
         {
             int[] rowHandles = _gridView.GetSelectedRows();
             ContourJob.ContourItem item;
-            BrireLix.Spatial.BoundingBox bounds = BrireLix.Spatial.BoundingBox.Null;
+            BrireLix.Spatial.SqlServer.BoundingBox bounds = BrireLix.Spatial.SqlServer.BoundingBox.Null;
             foreach (int rowHandle in rowHandles)
             {
                 item = _gridView.GetRow(rowHandle) as ContourJob.ContourItem;

@@ -1090,7 +1090,7 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 		{
 			AppSettings.BaseType allowedBase = container.GetSettings().AllowedBase;
 			cboBacksightPeg.Enabled = allowedBase == AppSettings.BaseType.Join;
-			chkReverseBase.Enabled = allowedBase != AppSettings.BaseType.None;
+			chkReverseBase.Enabled = allowedBase != AppSettings.BaseType.Base;
 			// The flag keeps chkReverseBase_CheckStateChanged from reacting while the box mirrors
 			// job.ReverseBase.
 			updatingReverseBase = true;

@@ -204,7 +204,7 @@ namespace BrireLix.Survey.MineModeller
             }
             if (CheckBoxSetupPlanet.Checked)
             {
-                m_EditContainer.Graphics.EnablePointEvents(MineModeller.Resources.Strings.AssignGyroSetupToPoint, AssignFromSelectedPoint, null);
+                m_EditContainer.Graphics.EnablePointEvents(MineModeller.Properties.Resources.AssignGyroSetupToPoint, AssignFromSelectedPoint, null);
             }
             else
             {
@@ -224,7 +224,7 @@ namespace BrireLix.Survey.MineModeller
             }
             if (checkBoxPickReferenceFromPlan.Checked)
             {
-                m_EditContainer.Graphics.EnablePointEvents(MineModeller.Resources.Strings.AssignGyroReferenceToPoint, AssignFromSelectedPoint, null);
+                m_EditContainer.Graphics.EnablePointEvents(MineModeller.Properties.Resources.AssignGyroReferenceToPoint, AssignFromSelectedPoint, null);
             }
             else
             {
@@ -247,7 +247,7 @@ namespace BrireLix.Survey.MineModeller
                 numericUpDownSetupPlanX.Value = (decimal)Peg.CartesianToSurvey.AppliedX(Args.X, Args.Y);
                 numericUpDownSetupPlanY.Value = (decimal)Peg.CartesianToSurvey.AppliedY(Args.X, Args.Y);
                 numericUpDownSetupPlanZ.Value = Convert.ToDecimal(Args.Z);
-                comboBoxSetupPeg.Text = MineModeller.Resources.Strings.FromSelectedPoint;
+                comboBoxSetupPeg.Text = MineModeller.Properties.Resources.FromSelectedPoint;
                 CheckBoxSetupPlanet.Checked = false;
                  m_Updating = false;
                 UpdateJobAndUI();
@@ -259,7 +259,7 @@ namespace BrireLix.Survey.MineModeller
                 numericUpDownReferencePlanX.Value = (decimal)Peg.CartesianToSurvey.AppliedX(Args.X, Args.Y);
                 numericUpDownReferencePlanY.Value = (decimal)Peg.CartesianToSurvey.AppliedY(Args.X, Args.Y);
                 numericUpDownReferencePlanZ.Value = Convert.ToDecimal(Args.Z);
-                comboBoxReferencePeg.Text = MineModeller.Resources.Strings.FromSelectedPoint;
+                comboBoxReferencePeg.Text = MineModeller.Properties.Resources.FromSelectedPoint;
                 checkBoxPickReferenceFromPlan.Checked = false;
                  m_Updating = false;
                 UpdateJobAndUI();

@@ -972,7 +972,7 @@ namespace BrireLix.Survey.MineModeller
 
                     // Progress is a static event. It is removed in finally so that later
                     // triangulations do not report to this control.
-                    BrireLix.Spatial.Triangulation<TinZ.Vertex>.Progress += new BrireLix.Spatial.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
+                    BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.Progress += new BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
 
                     // The vector (0, 0, 1) is the direction passed to BuildSurface.
                     TinZ result = gc.BuildSurface(new SPoint3D(0, 0, 1)) as TinZ;
@@ -1001,7 +1001,7 @@ namespace BrireLix.Survey.MineModeller
                 finally
                 {
                     StatusMsg("Surface calculated.");
-                    BrireLix.Spatial.Triangulation<TinZ.Vertex>.Progress -= new BrireLix.Spatial.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
+                    BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.Progress -= new BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
                 }
             }
         }
@@ -1161,7 +1161,7 @@ namespace BrireLix.Survey.MineModeller
                 {
                     StatusMsg("Calculating...");
 
-                    BrireLix.Spatial.Triangulation<TinZ.Vertex>.Progress += new BrireLix.Spatial.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
+                    BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.Progress += new BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
 
                     TinZ result = Geometry.BuildTinFromStrings(allStrings) as TinZ;
 
@@ -1188,7 +1188,7 @@ namespace BrireLix.Survey.MineModeller
                 }
                 finally
                 {
-                    BrireLix.Spatial.Triangulation<TinZ.Vertex>.Progress -= new BrireLix.Spatial.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
+                    BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.Progress -= new BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
 
                     StatusMsg("Surface calculated.");
                 }
@@ -1803,11 +1803,11 @@ namespace BrireLix.Survey.MineModeller
         }
 
 
-        BrireLix.Spatial.Geometry CreateCircle(double X, double Y, double Z, double diameter)
+        Geometry CreateCircle(double X, double Y, double Z, double diameter)
         {
             // Traces a full circle from 0 to 2π around the point and converts it to a line string,
             // so it draws as an ordinary string.
-            BrireLix.Spatial.Geometry result = new ArcZ(new SPoint3D(X, Y, Z), new SPoint3D(diameter, 0, 0), new SPoint3D(0, diameter, 0), 0, Math.PI * 2, false).ToLineString();
+            Geometry result = new ArcZ(new SPoint3D(X, Y, Z), new SPoint3D(diameter, 0, 0), new SPoint3D(0, diameter, 0), 0, Math.PI * 2, false).ToLineString();
             return result;
         }
         public void HandleImportPointsCSV()
@@ -2408,7 +2408,7 @@ namespace BrireLix.Survey.MineModeller
                     // exception is shown by ImportDatamine.
                     if ((fromColumn == -1) || (midColumn == -1) || (toColumn == -1))
                     {
-                        throw new BrireLix.Spatial.SpatialVUException("Could not find From/Mid/To columns!");
+                        throw new BrireLix.Spatial.SqlServer.SpatialVUException("Could not find From/Mid/To columns!");
                     }
 
                     for (int n = 0; n < daTris.RecordCount; n++)
@@ -2595,7 +2595,7 @@ namespace BrireLix.Survey.MineModeller
 
                 if ((xi == -1) || (yi == -1) || (zi == -1) || (ci == -1))
                 {
-                    throw new BrireLix.Spatial.SpatialVUException("You don't have a datamine file with X,Y and Z for an import. Please fix it!");
+                    throw new BrireLix.Spatial.SqlServer.SpatialVUException("You don't have a datamine file with X,Y and Z for an import. Please fix it!");
                 }
 
 
@@ -3150,7 +3150,7 @@ namespace BrireLix.Survey.MineModeller
                 // The .str extension is forced whatever file the user picked.
                 set.Open(System.IO.Path.ChangeExtension(file, ".str"), SurpacFile.DataTypeEnum.Wireframe);
 
-                TriInfo.Columns.Add("Geometry", typeof(BrireLix.Spatial.Geometry));
+                TriInfo.Columns.Add("Geometry", typeof(BrireLix.Spatial.SqlServer.Geometry));
                 TriInfo.Columns.Add("ObjectNumber", typeof(int));
                 TriInfo.Columns.Add("Trisolation", typeof(int));
                 object[] dr = new object[3];
@@ -3243,7 +3243,7 @@ namespace BrireLix.Survey.MineModeller
             {
                 set.Open(file, type);
 
-                result.Columns.Add("Geometry", typeof(BrireLix.Spatial.Geometry));
+                result.Columns.Add("Geometry", typeof(BrireLix.Spatial.SqlServer.Geometry));
                 result.Columns.Add("ObjectNumber", typeof(int));
                 object[] dr = new object[2];
 

@@ -420,7 +420,7 @@ namespace BrireLix.Survey.MineModeller
                             PointZ pt = g as PointZ;
                             // Only a Contains result of exactly 1 counts as inside. The test is
                             // done in plan on X and Y only.
-                            if (1 == ring.Contains(new BrireLix.Spatial.Point(new SPoint2D(((Geometry)pt).X, ((Geometry)pt).Y) )))
+                            if (1 == ring.Contains(new BrireLix.Spatial.SqlServer.Point(new SPoint2D(((Geometry)pt).X, ((Geometry)pt).Y) )))
                             {
 
                                 mp.AddPoint(g as PointZ);

@@ -211,7 +211,7 @@ namespace BrireLix.Survey.MineModeller
 
         private void btnZoom_Click(object sender, System.EventArgs e)
         {
-            BrireLix.Spatial.BoundingBox bounds = _Job.Bounds;
+            BrireLix.Spatial.SqlServer.BoundingBox bounds = _Job.Bounds;
             // A zero-size box, as from a single point, is first grown by 10 so the zoom has an
             // area. Every box then gets a further 30% margin.
             if (bounds.Width() == 0 && bounds.Height() == 0 && bounds.Depth() == 0)
@@ -361,7 +361,7 @@ namespace BrireLix.Survey.MineModeller
             {
                 // NewPegLocation is nullable. The peg location is only updated once a location has
                 // been calculated.
-                _Job.NewPeg.Location = (BrireLix.Spatial.SPoint3D)_Job.NewPegLocation;
+                _Job.NewPeg.Location = (BrireLix.Spatial.SqlServer.SPoint3D)_Job.NewPegLocation;
             }
             
             _Job.NewPeg.FloorElevation = _Job.NewFloor;
@@ -516,7 +516,7 @@ namespace BrireLix.Survey.MineModeller
             if (!forIndustrialSidebar) ucSlopeDist.WriteValue(_Job.SetupToNewSD);
             ucVD.WriteValue(_Job.SetupToNewVD);
             if (!forIndustrialSidebar) ucNewBtnFloor.WriteValue(_Job.NewFloor);
-            BrireLix.Spatial.SPoint3D? pt = _Job.NewPegLocationSurveyCoordinates;
+            BrireLix.Spatial.SqlServer.SPoint3D? pt = _Job.NewPegLocationSurveyCoordinates;
             if (!pt.HasValue)
             {
                 txtButtonNorthings.WriteValue(null);
@@ -672,7 +672,7 @@ namespace BrireLix.Survey.MineModeller
                     MineModellerData.PegRow pr = EditContainer.LookupApprovedPeg(strSP);
                     Peg p = new Peg();
                     p.Name = pr.PegID;
-                    p.Location = new BrireLix.Spatial.SPoint3D(pr.X, pr.Y, pr.Z);
+                    p.Location = new BrireLix.Spatial.SqlServer.SPoint3D(pr.X, pr.Y, pr.Z);
                     if (!pr.IsFloorElevationNull())
                     {
                         p.FloorElevation = pr.FloorElevation;
@@ -698,7 +698,7 @@ namespace BrireLix.Survey.MineModeller
                         {
                             Peg bp = new Peg();
                             bp.Name = omr.PegID;
-                            bp.Location = new BrireLix.Spatial.SPoint3D(omr.X, omr.Y, omr.Z);
+                            bp.Location = new BrireLix.Spatial.SqlServer.SPoint3D(omr.X, omr.Y, omr.Z);
                             _Job.BackSightPeg = bp;
                             cmbBackSite.Text = bp.Name;
                         }
@@ -721,7 +721,7 @@ namespace BrireLix.Survey.MineModeller
                 MineModellerData.PegRow rp = EditContainer.LookupApprovedPeg(bs);
                 Peg p = new Peg();
                 p.Name = rp.PegID;
-                p.Location = new BrireLix.Spatial.SPoint3D(rp.X, rp.Y, rp.Z);
+                p.Location = new BrireLix.Spatial.SqlServer.SPoint3D(rp.X, rp.Y, rp.Z);
                 _Job.BackSightPeg = p;
                 InitializeForm(true);
             }
@@ -892,7 +892,7 @@ namespace BrireLix.Survey.MineModeller
             {
                 Peg p = new Peg();
                 p.Name = rp.PegID;
-                p.Location = new BrireLix.Spatial.SPoint3D(rp.X, rp.Y, rp.Z);
+                p.Location = new BrireLix.Spatial.SqlServer.SPoint3D(rp.X, rp.Y, rp.Z);
                 if (!rp.IsFloorElevationNull())
                 {
                     p.FloorElevation = rp.FloorElevation;
@@ -922,7 +922,7 @@ namespace BrireLix.Survey.MineModeller
             {
                 Peg p = new Peg();
                 p.Name = rp.PegID;
-                p.Location = new BrireLix.Spatial.SPoint3D(rp.X, rp.Y, rp.Z);
+                p.Location = new BrireLix.Spatial.SqlServer.SPoint3D(rp.X, rp.Y, rp.Z);
 
                 _Job.BackSightPeg = p;
             }

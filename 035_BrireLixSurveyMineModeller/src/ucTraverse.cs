@@ -671,7 +671,7 @@ namespace BrireLix.Survey.MineModeller
 					// Legs marked Create give one peg per name, and the first leg with that name
 					// wins. Each peg is a clone placed at the leg's corrected location, so the
 					// leg's own peg keeps its measured position.
-					if (pegs.Find(peg => peg.Name == leg.Name) == null)
+					if (pegs.Find(peg => peg.Name == leg.StationName) == null)
 					{
 						Peg peg = leg.Peg.Clone();
 						peg.Location = leg.CorrectedLocation;

@@ -406,7 +406,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 BingTileSystem.QuadKeyToTopLeftLatLong(request.QuadKey, out double latlong1, out double latlong2, out double latlong3, out soundings);
                 // The tile is placed at its top-left corner minus its height. Its width and height
                 // are stretched by 1% so that neighbouring tiles overlap and leave no seams.
-                iv = ImageExtensions.LoadImage("",
+                iv = ImageExtensions.LoadImage(ImageHelper.GetImageFormat(im),
                                              new SPoint2D(latlong2, latlong1 - soundings),
                                              new SPoint2D(latlong3 * 1.01, 0.0),
                                              new SPoint2D(0.0, soundings * 1.01), im, 0);

@@ -402,7 +402,7 @@ namespace BrireLix.Spatial.LayerLoaders
 					using (SqlConnection connection = new SqlConnection (connectionString))
 					{
 						// Scan the DataTable
-						SaveSynchronousAsTable (m_source);
+						SaveWithSchema (connection, (DataTable)m_source.Data);
 				}
 			}
 			catch (Exception ex)

@@ -515,8 +515,8 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         private static void RenderProperties(Dictionary<int, DGNLevel> levels, DGNElement element)
         {
-            if (element.Geometry.GeometryCode == GeometryTypeCode.Polygon || (int)element.Geometry.GeometryCode == 1003 ||
-                    element.Geometry.GeometryCode == GeometryTypeCode.MultiPolygon || (int)element.Geometry.GeometryCode == 1006)
+            if (element.Geometry.GeometryCode == GeometryTypeCode.POLYGON || (int)element.Geometry.GeometryCode == 1003 ||
+                    element.Geometry.GeometryCode == GeometryTypeCode.MULTIPOLYGON || (int)element.Geometry.GeometryCode == 1006)
             {
                 var rf = new RenderAttributes();
                 rf.Colour = (element.FillColor.SVUColor());
@@ -526,7 +526,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
                 // With the colour taken from a level that is not in the table, the default colour
                 // of RenderAttributes is kept.
-                if (element.ColorMethod == DGNColorMethod.FromLevel)
+                if (element.ColorMethod == DGNColorMethod.ByLayer)
                 {
                     if (levels.ContainsKey(element.LevelNumber))
                     {
@@ -562,7 +562,7 @@ namespace BrireLix.Spatial.LayerLoaders
             {
                 RenderAttributes r = new RenderAttributes();
 
-                if (element.ColorMethod == DGNColorMethod.FromLevel)
+                if (element.ColorMethod == DGNColorMethod.ByLayer)
                 {
                     if (levels.ContainsKey(element.LevelNumber))
                     {

@@ -481,10 +481,10 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         private void PopulateSVURenderAttributes(List<DWGLevel> SymbologyLayers, DWGElement Element)
         {
-            if ((Element.Geometry.GeometryCode == GeometryTypeCode.Polygon)
-                || (Element.Geometry.GeometryCode == GeometryTypeCode.Polygon25D)
-                || (Element.Geometry.GeometryCode == GeometryTypeCode.Polygon3D)
-                || (Element.Geometry.GeometryCode == GeometryTypeCode.Polygon4D)
+            if ((Element.Geometry.GeometryCode == GeometryTypeCode.POLYGON)
+                || (Element.Geometry.GeometryCode == GeometryTypeCode.POLYGON_Z)
+                || (Element.Geometry.GeometryCode == GeometryTypeCode.POLYGON_Z)
+                || (Element.Geometry.GeometryCode == GeometryTypeCode.POLYGON_Z)
                 )
             {
                 RenderAttributes lSVURenderAttributes = new RenderAttributes();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using BrireLix.Spatial;
 using BrireLix.Spatial.VU;
 using System.ComponentModel;
+using Saving = BrireLix.Spatial.VU.Saving;
 
 namespace BrireLix.Spatial.LayerLoaders
 {

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Data;
 using System.Drawing;
 using System.ComponentModel;
+using Saving = BrireLix.Spatial.VU.Saving;
 
 namespace BrireLix.Spatial.LayerLoaders
 {
@@ -480,7 +481,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 double imgMin, imgMax, imgBtm;
                 VU.BingTileSystem.QuadKeyToTopLeftLatLong(state.QuadKey, out imgBtm, out imgMin, out imgMax, out scl);
                 // Ensure x co-ords can be read L->R
-                Image2D thisImage = ImageExtensions.LoadImage("Google", new SPoint2D(imgMin, imgBtm - scl), new SPoint2D(imgMax * 1.01, 0), new SPoint2D(0, scl * 1.01), image, 0);
+                Image2D thisImage = ImageExtensions.LoadImage(ImageHelper.GetImageFormat(image), new SPoint2D(imgMin, imgBtm - scl), new SPoint2D(imgMax * 1.01, 0), new SPoint2D(0, scl * 1.01), image, 0);
 
                 int TileX, TileY, TileZ;
                 BingTileSystem.QuadKeyToTileXY(state.QuadKey, out TileX, out TileY, out TileZ);

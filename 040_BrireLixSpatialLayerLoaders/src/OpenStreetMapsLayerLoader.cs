@@ -381,7 +381,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 BingTileSystem.QuadKeyToTopLeftLatLong(state.QuadKey,out double topleftLat, out double topleftLong, out double minlong,out double max);
                 // The tile is placed from its top-left corner down by its height, and its size is
                 // enlarged by 1% so each tile overlaps its neighbours slightly.
-                Image2D image2d = ImageExtensions.LoadImage("TILE", new SPoint2D(topleftLong, topleftLat-max), new SPoint2D(minlong * 1.01, 0), new SPoint2D(0,max*1.01), image,0);
+                Image2D image2d = ImageExtensions.LoadImage(ImageHelper.GetImageFormat(image), new SPoint2D(topleftLong, topleftLat-max), new SPoint2D(minlong * 1.01, 0), new SPoint2D(0,max*1.01), image,0);
                 
                  BingTileSystem.QuadKeyToTileXY(state.QuadKey, out int tileX, out int tileY, out int levelofdetail);
 

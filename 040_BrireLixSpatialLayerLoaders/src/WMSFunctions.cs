@@ -436,7 +436,7 @@ namespace BrireLix.Spatial.LayerLoaders
                         if (!e.ContentType.Equals(pmr.Format))
                         {
                             if (ValidateFormat(pmr.Format))
-                                pmr.Format = e.contentType;
+                                pmr.Format = e.ContentType;
                             else
                             {
                                 _mapRetriever = null;

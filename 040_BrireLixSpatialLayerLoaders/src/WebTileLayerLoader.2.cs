@@ -173,7 +173,7 @@ namespace BrireLix.Spatial.LayerLoaders
         /// Each placeholder is replaced with the value its argument name suggests. Only
         /// placeholders actually present in the template change the URL.
         /// </summary>
-        private string TileUrl(string quadKey, int zoom, int x, int y, int server) => _TileUrl.Replace("{server}", x.ToString()).Replace("{zoom}", y.ToString()).Replace("{x}", zoom.ToString()).Replace("{r2}", GetServerNum(x, y, 4).ToString()).Replace("{abc}", quadKey);
+        private string TileUrl(string quadKey, int zoom, int x, int y, int server) => _TileUrl.Replace("{server}", server.ToString()).Replace("{zoom}", zoom.ToString()).Replace("{x}", x.ToString()).Replace("{y}", y.ToString()).Replace("{r2}", GetServerNum(x, y, 4).ToString()).Replace("{abc}", quadKey);
         /// <summary>
         /// Holds one zoom level: the scale range it serves and its tile cache, keyed by quad key.
         /// </summary>
@@ -244,7 +244,7 @@ namespace BrireLix.Spatial.LayerLoaders
             string urlTemplate = sp.PassString(',');
             if ((urlTemplate != null) && (urlTemplate != string.Empty)) { _TileUrl = urlTemplate; }
 
-            string useProxString = sp.PassString(','); if ((useProxString == null) || string.Compare(useProxString, "No Proxy", true) == 0) { _UseProxy = true;} else { _UseProxy = false; }
+            string useProxString = sp.PassString(','); if ((useProxString == null) || string.Compare(useProxString, "No Proxy", true) == 0) { _UseProxy = false;} else { _UseProxy = true; }
 
             // Proxy settings are reset on each parse, so values from an earlier command text do
             // not carry over.
@@ -275,7 +275,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 BingTileSystem.QuadKeyToTopLeftLatLong(rqst.QuadKey, out var lat, out var lon, out var latSpan, out var lonSpan);
                 // The image is scaled to 101% of the tile span, which hides seams between
                 // neighbouring tiles.
-                var imgShp = ImageExtensions.LoadImage("Image2D", new SPoint2D(lon, lat - lonSpan), new SPoint2D(latSpan * 1.01, 0), new SPoint2D(0, lonSpan * 1.01), nImg, 0);
+                var imgShp = ImageExtensions.LoadImage(ImageHelper.GetImageFormat(nImg), new SPoint2D(lon, lat - lonSpan), new SPoint2D(latSpan * 1.01, 0), new SPoint2D(0, lonSpan * 1.01), nImg, 0);
                 BingTileSystem.QuadKeyToTileXY(rqst.QuadKey, out var x, out var y, out var zoom);
                 object[] row = new object[] { imgShp, rqst.QuadKey, x, y, zoom };
                 // LoadDataRow upserts on the quad key. The lock guards against concurrent
@@ -306,7 +306,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void DoLoadBackgroundWorker(BackgroundWorker bw, DoWorkEventArgs e)
         {
-            if (!String.IsNullOrWhiteSpace(_Content.LoadFilterScript)) throw new BrireLix.Spatial.VU.SpatialVUException("Layer Loader " + Name + ", does not support Load Filter");
+            if (!String.IsNullOrWhiteSpace(_Content.LoadFilterScript)) throw new SpatialVUException("Layer Loader " + Name + ", does not support Load Filter");
             _LoadException = null; ParseEmbeddedCommand(); ZoomLevel activeLOD = SelectActiveLOD();
             BoundingBox2D View = new BoundingBox2D();
             View.Empty = true;

@@ -191,7 +191,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
 			// FourD geometry with point and size columns, so each row is drawn as a block centred
 			// on PointX/Y/Z with extents SizeX/Y/Z.
-			this.layer.ColumnSpecs.GeoType = GeoColumnSpecs.GeoTypeEnum.FourD;
+			this.layer.ColumnSpecs.GeoType = GeoColumnSpecs.GeoTypeEnum.Block;
 			this.layer.ColumnSpecs.PointXColumn = "PointX";
 			this.layer.ColumnSpecs.PointYColumn = "PointY";
 			this.layer.ColumnSpecs.PointZColumn = "PointZ";

@@ -196,22 +196,22 @@ internal sealed partial class WmsTileLoader : IDisposable
 						e.ContentType.Equals(StringTable.GetString(-973790346)) ||
 						e.ContentType.Equals(StringTable.GetString(-973791007)))
 				{
-					string str = File.ReadAllText(e.aac);
+					string str = File.ReadAllText(e.DestinationFile);
 					if (str.Contains(StringTable.GetString(-973783969)))
 						this.busy = false;
 					else
 						this.SetMessage(StringTable.GetString(-973783741) + System.Environment.NewLine + tileRetriever.RequestUri.ToString() + System.Environment.NewLine + StringTable.GetString(-973783710) + System.Environment.NewLine + str);
 					File.Delete(e.DestinationFile);
 				}
-				else if (e.aab == RetrieverDoneArgs.CompletionReason.IgnoredError)
+				else if (e.Reason == RetrieverDoneArgs.CompletionReason.IgnoredError)
 					this.busy = false;
 				else if (e.Reason == RetrieverDoneArgs.CompletionReason.Done)
 				{
 					bool flag = true;
 					if (!e.ContentType.Equals(tileRetriever.Format))
 					{
-						if (WMSFunctions.ValidateFormat(e.contentType))
-							tileRetriever.Format = e.contentType;
+						if (WMSFunctions.ValidateFormat(e.ContentType))
+							tileRetriever.Format = e.ContentType;
 						else
 							flag = false;
 					}
@@ -223,8 +223,8 @@ internal sealed partial class WmsTileLoader : IDisposable
 						string query = imageParameters.DownloadUri.Query.Replace(StringTable.GetString(-973783937), string.Empty);
 						// true also writes the companion key file, which Reload reads back in a
 						// later session.
-						this.cache.Store(query, e.aac, true);
-						Image image = Image.FromFile(e.aac);
+						this.cache.Store(query, e.DestinationFile, true);
+						Image image = Image.FromFile(e.DestinationFile);
 						imageParameters.TileSet[query].Image = image;
 						if (this.images.ContainsKey(query))
 							this.images[query] = new CachedImage(image, DateTime.Now);

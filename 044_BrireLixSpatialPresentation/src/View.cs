@@ -19,7 +19,7 @@ namespace BrireLix.Spatial.Presentation
     /// wrap the main engine. A view can have multiple scenes within it, and the layers will mirror across them. The auxilliary windows will
     /// show the current scene's views 
     /// </summary>
-    public class View
+    public partial class View
     {
         /// <summary>
         /// Set only through CreateInstance, so Instance is null until that runs, and a second call

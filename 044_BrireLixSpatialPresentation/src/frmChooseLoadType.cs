@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using BrireLix.Spatial.Loading;
+using static BrireLix.Spatial.Presentation.Loading;
 
 namespace BrireLix.Spatial.Presentation {
     /// <summary>

@@ -104,7 +104,7 @@ namespace BrireLix.Spatial.SurfaceIQ
         /// </summary>
         public int Add(object value)
         {
-            var result = base.Add(value as CutAndFillLevel);
+            base.Add(value as CutAndFillLevel); var result = Count - 1;
             if (_listChangedEvent != null)
                 _listChangedEvent(this, new ListChangedEventArgs(ListChangedType.ItemAdded,
                     Count - 1));

@@ -25,6 +25,7 @@ namespace BrireLix.Spatial.Reporting
             {
                 this.layer = layer;
             }
+            public Layer GetScene() => layer;
             public override string ToString()
             {
                 if (layer != null)

@@ -637,7 +637,7 @@ namespace BrireLix.Spatial.Reporting {
             dataSourceComboBox.Items.Clear();
             if (sceneManager != null)
             {
-                dataSourceComboBox.Items.AddRange(sceneManager.LayerSet.FilterItemsPlusDescendentsReverse(l => l is SpatialVUScene, l => l is SpatialVUScene).Select(l => new LayerDataItem(l as SpatialVUScene)).ToArray());
+                dataSourceComboBox.Items.AddRange(sceneManager.LayerSet.FilterItemsPlusDescendentsReverse(l => l is SpatialVUScene, l => l is SpatialVUScene).Select(l => new LayerDataItem(l)).ToArray());
             }
             dataSourceEditItem.EditValue = editValue;
         }

@@ -18,6 +18,12 @@ namespace BrireLix.Spatial.StoryBoard
             {
             }
 
+            public ItemDescriptor(string text, StencilType type)
+            {
+                Text = text;
+                Index = (int)type;
+            }
+
             public int Index;
 
             private string textValue;

@@ -382,18 +382,19 @@ namespace BrireLix.Schedule.Core
 		}
 
 		/// <summary>
-		/// Sets the end so that it is the start of the last unit; a count of 1 makes the end equal
-		/// the start. The field is written directly, so no end date change is raised.
+		/// Sets the end so that the count getter gives i: for Day and Hour the end is the start of
+		/// the unit after the last, for Month and Year the start of the last unit. The field is
+		/// written directly, so no end date change is raised.
 		/// </summary>
 		private void cb(int i)
 		{
 			switch (bw)
 			{
 				case UnitType.Day:
-					bz = StartDate.AddDays(i - 1);
+					bz = StartDate.AddDays(i);
 					break;
 				case UnitType.Hour:
-					bz = StartDate.AddHours(i - 1);
+					bz = StartDate.AddHours(i);
 					break;
 				case UnitType.Month:
 					bz = StartDate.AddMonths(i - 1);

@@ -294,10 +294,8 @@ namespace BrireLix.Schedule.Core
                     resPeriodTotals.Add(ru.Resource, resTotals);
                 }
 
-                // For limited usages, the amount booked over the whole schedule is capped by
-                // ru.Rate, because availableRate shrinks with every period. For example, with rate
-                // 3 and 2 wanted each period, the bookings are 2, 1, 0. Physical-support usages
-                // are booked in full.
+                // For limited usages, the amount booked in each period is capped by ru.Rate.
+                // Physical-support usages are booked in full.
                 if (ru.Application  != Resource.ResourceApplication.DrivesPhysicalSupport)
                 {
                     // Limited
@@ -315,7 +313,6 @@ namespace BrireLix.Schedule.Core
                         if (!resTotals.ContainsKey(period))
                             resTotals.Add(period, 0.0);
                         resTotals[period] += use;
-                        availableRate -= use;
                     }
                 }
                 else
@@ -445,15 +442,11 @@ namespace BrireLix.Schedule.Core
 
                     if (ru.Application != Resource.ResourceApplication.DrivesPhysicalSupport)
                     {
-                        // Usage is booked into the totals while the task is being fitted, so the
-                        // next period's availability already includes this task.
+                        // Usage is booked into the totals when the caller adds the returned schedule.
                         double resUsed = ru.GetFractionPerPeriodAmount(thisFraction);
                         required[iUsage] -= resUsed;
                         if (required[iUsage] < 0)
                             required[iUsage] = 0;
-
-                        if (resPeriodTotals.TryGetValue(ru.Resource, out Dictionary<int, double>? resTotals))
-                            resTotals[iPeriod] += resUsed;
                     }
                     else
                     {
@@ -481,16 +474,11 @@ namespace BrireLix.Schedule.Core
                 totalUsed += frac;
 
             // When the summed fractions go over the effort by less than one unit, the extra is cut
-            // from the last period and its booked usage is returned. For example, fractions 1, 1,
-            // 0.8 (total 2.8) with effort 2.5 leave a last fraction of 0.5.
+            // from the last period. For example, fractions 1, 1, 0.8 (total 2.8) with effort 2.5
+            // leave a last fraction of 0.5.
             double excess = totalUsed - task.Effort;
             if (excess > 0 && excess < 1.0)
-            {
                 fraction[fraction.Count - 1] -= excess;
-                foreach (ResourceUsage ru2 in task.ResourceUsages)
-                    if (resPeriodTotals.TryGetValue(ru2.Resource, out Dictionary<int, double>? resTotals))
-                        resTotals[iPeriod] -= ru2.GetFractionPerPeriodAmount(excess);
-            }
 
             // The task's start and duration are updated here as well as in the returned schedule.
             task.StartingUnitNo = startPeriod;
@@ -553,7 +541,6 @@ namespace BrireLix.Schedule.Core
                                 use = availableRate;
 
                             resTotals[ps.StartPeriod + i] -= use;
-                            availableRate -= use;
                         }
                     }
                     else

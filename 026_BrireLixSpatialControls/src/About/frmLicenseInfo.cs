@@ -76,17 +76,17 @@ namespace BrireLix.Spatial.Controls.About
                 // A blank or whitespace URL leaves the current tab unchanged.
                 if (!String.IsNullOrWhiteSpace(value))
                 {
-                    this.LicenseType = BrireLix.Spatial.Controls.Parameters.LicenseTypeEnum.Server;
+                    this.LicenseType = Parameters.LicenseTypeEnum.Server;
                 }
             }
         }
 
-        public BrireLix.Spatial.Controls.Parameters.LicenseTypeEnum LicenseType
+        public Parameters.LicenseTypeEnum LicenseType
         {
             // The enum is cast straight to and from the tab index, so its values must follow the
             // page order added in InitializeComponent: 0 is the Cloud page, 1 the local file page
             // and 2 the server page. Reordering the tabs changes which licence type is reported.
-            get => (BrireLix.Spatial.Controls.Parameters.LicenseTypeEnum)this.tabLicType.SelectedTabPageIndex;
+            get => (Parameters.LicenseTypeEnum)this.tabLicType.SelectedTabPageIndex;
             set { this.tabLicType.SelectedTabPageIndex = (int)value; }
         }
 
@@ -169,7 +169,7 @@ namespace BrireLix.Spatial.Controls.About
                     }
                     break;
 
-                case Parameters.LicenseTypeEnum.LocalFile:
+                case Parameters.LicenseTypeEnum.File:
                     if (string.IsNullOrWhiteSpace(txtLicense.Text))
                     {
                         MessageBox.Show("Please enter the license info in the textbox.", "No license entered", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -57,7 +57,7 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
         {
             get
             {
-                return AffineTransform.TransformType.Custom;
+                return AffineTransform.TransformType.General;
             }
         }
 

@@ -60,7 +60,7 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
 			ControlExtensions.SelectAllOnFocus(nudR30);
 			ControlExtensions.SelectAllOnFocus(nudR03);
 		}
-		public AffineTransform.TransformType HandledType { get { return AffineTransform.TransformType.All; } }
+		public AffineTransform.TransformType HandledType { get { return AffineTransform.TransformType.GeneralShift; } }
 		public string Description { get { return "General Shift"; } }
 		/// <summary>
 		/// Setting this copies the transform into the spin boxes and keeps the reference, so later

@@ -26,7 +26,7 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
 
 			ControlExtensions.SelectAllOnFocus(nudAngle);
 		}
-		public AffineTransform.TransformType HandledType { get { return AffineTransform.TransformType.Rotation; } }
+		public AffineTransform.TransformType HandledType { get { return AffineTransform.TransformType.AxisRotation; } }
 		public string Description { get { return "Axial Rotation (degrees)"; } }
 		/// <summary>
 		/// This infers the axis from whichever row is within 0.0001 of a unit vector; X is tested

@@ -135,12 +135,12 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
 		private void cmdChooseColumns_Click(object sender, EventArgs e)
 		{
-			BrireLix.IO.DatamineBinary.DMBinaryFile dmFile = null;
+			BrireLix.Spatial.SqlServer.DMBinaryFile dmFile = null;
 			List<string> allColumns = new List<string>();
 
 			try
 			{
-				dmFile = new BrireLix.IO.DatamineBinary.DMBinaryFile();
+				dmFile = new BrireLix.Spatial.SqlServer.DMBinaryFile();
 				dmFile.Open(GetFullFilePath(), true);
 
 				for (int col = 0; col < dmFile.GetFieldCount(); col++)

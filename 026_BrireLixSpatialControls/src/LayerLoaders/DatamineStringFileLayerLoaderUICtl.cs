@@ -53,14 +53,14 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
 		private void cmdChooseColumns_Click(object sender, EventArgs e)
 		{
-			BrireLix.IO.DatamineBinary.DMBinaryFile dmFile = null;
+			BrireLix.Spatial.SqlServer.DMBinaryFile dmFile = null;
 			List<string> allColumns = new List<string>();
 
 			try
 			{
 				// If opening or reading fields throws, the message is shown and finally closes the
 				// file; the dialog is not shown.
-				dmFile = new BrireLix.IO.DatamineBinary.DMBinaryFile();
+				dmFile = new BrireLix.Spatial.SqlServer.DMBinaryFile();
 				dmFile.Open(GetFullFilePath(), true);
 
 				for (int col = 0; col < dmFile.GetFieldCount(); col++)

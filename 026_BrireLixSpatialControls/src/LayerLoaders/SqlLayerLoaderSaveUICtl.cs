@@ -72,6 +72,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 			InitializeComponent();
 			Loader = loader;
 		}
+		string ILayerLoaderSaveUI.ConnectionString { get => UISaveConnectionString; set => UISaveConnectionString = value; }
+		string ILayerLoaderSaveUI.CommandText { get => UISaveCommandText; set => UISaveCommandText = value; }
 
 		public string UISaveConnectionString
 		{

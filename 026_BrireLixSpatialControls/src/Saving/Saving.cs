@@ -56,19 +56,19 @@ namespace BrireLix.Spatial.Controls.Saving
             saveFileDialog.FileName = originalDescription;
             saveFileDialog.AutoUpgradeEnabled = true;
             // Get the filter index for spatial data (remember it's 1 based)
-            int spatialFilterIndex = BrireLix.Spatial.VU.Saving.FilterIndex("*.svu");
+            int spatialFilterIndex = BrireLix.Spatial.VU.Saving.SaveTargets.FilterIndex("*.svu");
 
             if (ds.Protection.IsProtected)
             {
                 // If the data is protected, we can't save it as anything else other than svu
-                saveFileDialog.Filter = BrireLix.Spatial.VU.Saving.Targets[spatialFilterIndex - 1].FilterString();
+                saveFileDialog.Filter = BrireLix.Spatial.VU.Saving.SaveTargets.Targets[spatialFilterIndex - 1].FilterString();
                 saveFileDialog.FilterIndex = 0;
             }
             else
             {
                 // If you can save as a different save type, make sure that the next save dialog uses
                 // the save type previously selected by the user passed in as a parameter
-                saveFileDialog.Filter = BrireLix.Spatial.VU.Saving.FilterString();
+                saveFileDialog.Filter = BrireLix.Spatial.VU.Saving.SaveTargets.FilterString();
                 saveFileDialog.FilterIndex = targetIndex;
             }
             saveFileDialog.AddExtension = true;
@@ -85,22 +85,22 @@ namespace BrireLix.Spatial.Controls.Saving
                     filterIndex = spatialFilterIndex;
                 }
                 // Create a frmSaveFileDataAs to confirm any additional parameters that may be required for the save
-                if ((filterIndex >= 1) && (filterIndex <= BrireLix.Spatial.VU.Saving.Targets.Count))
+                if ((filterIndex >= 1) && (filterIndex <= BrireLix.Spatial.VU.Saving.SaveTargets.Targets.Count))
                 {
                     // Show a form that lets you edit the table field definitions
                     frmSaveFileDataAs frmSave = new frmSaveFileDataAs();
                     frmSave.ShowPrimaryKey = false;
                     // The target's MandatoryFields object is reused across saves; it is reset and
                     // then given this layer as its data source before the form edits it.
-                    BrireLix.Spatial.VU.Saving.Targets[filterIndex - 1].MandatoryFields.Reset();
-                    BrireLix.Spatial.VU.Saving.Targets[filterIndex - 1].MandatoryFields.DataSource = ds;
-                    frmSave.TargetFields = BrireLix.Spatial.VU.Saving.Targets[filterIndex - 1].MandatoryFields;
-                    frmSave.Text = "Save as " + BrireLix.Spatial.VU.Saving.Targets[filterIndex - 1].Description;
+                    BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1].MandatoryFields.Reset();
+                    BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1].MandatoryFields.DataSource = ds;
+                    frmSave.TargetFields = BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1].MandatoryFields;
+                    frmSave.Text = "Save as " + BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1].Description;
                     if (frmSave.ShowDialog() == DialogResult.OK)
                     {
                         // A target may be registered without a handler; that case is reported and
                         // returns before the last format is remembered.
-                        if (BrireLix.Spatial.VU.Saving.Targets[filterIndex - 1].Handler == null)
+                        if (BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1].Handler == null)
                         {
                             MessageBox.Show("This option is not supported", "Unable to save",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -114,9 +114,9 @@ namespace BrireLix.Spatial.Controls.Saving
                                 // the handler throws; any exception is shown as a message rather
                                 // than propagated, and FileSaved then does not fire.
                                 Cursor.Current = Cursors.WaitCursor;
-                                BrireLix.Spatial.VU.Saving.Targets[filterIndex - 1]
+                                BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1]
                                     .Handler.Invoke(fileName,
-                                                    BrireLix.Spatial.VU.Saving.Targets[filterIndex - 1],
+                                                    BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1],
                                                     ds, bounds, projectionWKT);
                                 FileSaved?.Invoke(fileName);
                             }

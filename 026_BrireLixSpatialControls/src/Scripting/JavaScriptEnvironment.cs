@@ -60,7 +60,7 @@ namespace BrireLix.Spatial.Controls.Scripting
                 // next line, reach type information and use overloaded operators such as + on
                 // those types.
                 cfg.Interop.Enabled = true;      // ENABLES reflection + new
-                cfg.Interop.AllowedAssemblies.Add(typeof(BrireLix.Spatial.Geometry).Assembly);
+                cfg.Interop.AllowedAssemblies.Add(typeof(Geometry).Assembly);
                 cfg.Interop.AllowGetType = true;
                 cfg.Interop.AllowOperatorOverloading = true; // get the +-×÷ operators
             });

@@ -2,7 +2,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 {
     partial class ucScanXML
     {
-        private System.Collections.Generic.IEnumerator<BrireLix.Spatial.FastXml.Document.MatchResult> results;
+        private System.Collections.Generic.IEnumerator<Document.MatchResult> results;
 
         /// <summary>
         /// Required designer variable.
@@ -186,7 +186,7 @@ namespace BrireLix.Spatial.Controls.UserControls
         private DevExpress.XtraGrid.GridControl grdMatches;
         private DevExpress.XtraGrid.Views.Grid.GridView gvMatches;
         private DevExpress.XtraGrid.Columns.GridColumn gcolPath;
-        private BrireLix.Spatial.FastXml.Document doc = new BrireLix.Spatial.FastXml.Document();
+        private Document doc = new Document();
         private BrireLix.Spatial.Controls.UserControls.ucXmlBrowser ctlBrowser;
         private System.Windows.Forms.SplitContainer splitMain;
         private System.Windows.Forms.Label label1;

@@ -223,7 +223,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 			{
 				// The undo state is saved once before the loop, so one undo restores every deleted
 				// point.
-				SceneManager.SetUndoRow(UndoItem.State.Edit, geometry, "Delete Points");
+				SceneManager.SetUndoRow(UndoItem.State.Modified, geometry, "Delete Points");
 				// Deletes from the highest handle down so each removal leaves the lower, still
 				// pending indices in place. Ascending order would shift later rows and delete the
 				// wrong points.
@@ -305,7 +305,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 				newPoint = (VertexEditable.GetEditableVertex(row - 1) + VertexEditable.GetEditableVertex(row)) / 2;
 			}
 
-			SceneManager.SetUndoRow(UndoItem.State.Edit, geometry, "Insert Point Before");
+			SceneManager.SetUndoRow(UndoItem.State.Modified, geometry, "Insert Point Before");
 			VertexEditable.InsertEditableVertexBefore(newPoint, row);
 
 			gcView.DataSource = GetDataSource();
@@ -361,7 +361,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 				newPoint = (VertexEditable.GetEditableVertex(row) + VertexEditable.GetEditableVertex(row + 1)) / 2;
 			}
 
-			SceneManager.SetUndoRow(UndoItem.State.Edit, geometry, "Insert Point After");
+			SceneManager.SetUndoRow(UndoItem.State.Modified, geometry, "Insert Point After");
 			VertexEditable.InsertEditableVertexAfter(newPoint, row);
 
 			gcView.DataSource = GetDataSource();
@@ -376,7 +376,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 				return;
 			}
 
-			SceneManager.SetUndoRow(UndoItem.State.Edit, geometry, "Move Point Up");
+			SceneManager.SetUndoRow(UndoItem.State.Modified, geometry, "Move Point Up");
 			var temp = VertexEditable.GetEditableVertex(row);
 			var temp2 = VertexEditable.GetEditableVertex(row - 1);
 			VertexEditable.SetEditableVertex(temp2, row);
@@ -398,7 +398,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 				return;
 			}
 
-			SceneManager.SetUndoRow(UndoItem.State.Edit, geometry, "Move Point Down");
+			SceneManager.SetUndoRow(UndoItem.State.Modified, geometry, "Move Point Down");
 			var temp = VertexEditable.GetEditableVertex(row + 1);
 			var temp2 = VertexEditable.GetEditableVertex(row);
 			VertexEditable.SetEditableVertex(temp2, row + 1);
@@ -419,7 +419,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 		{
 			// The snapshot is taken while the row is being validated, before the edit is
 			// committed, so undo restores the earlier coordinate.
-			SceneManager.SetUndoRow(UndoItem.State.Edit, geometry, "Change Coord");
+			SceneManager.SetUndoRow(UndoItem.State.Modified, geometry, "Change Coord");
 		}
 
 		#endregion

@@ -16,6 +16,9 @@ namespace BrireLix.Spatial.VU.Saving
 		public string TargetField { get; set; } = string.Empty;
 		public Type Type { get; set; } = typeof(string);
 		public bool TargetEditable { get; set; } = true;
+		/// <summary>The source column a new field starts from, and whether the user may change it (set by the save handlers).</summary>
+		public string SourceDefault { get; set; } = string.Empty;
+		public bool SourceEditable { get; set; } = true;
 		public bool PrimaryKey { get; set; }
 
 		/// <summary>The owning list, whose DataSource the value is read from.</summary>
@@ -80,6 +83,9 @@ namespace BrireLix.Spatial.VU.Saving
 		/// <summary>After saving, the layer is pointed at the saved copy.</summary>
 		public bool UpdateLayer { get; set; }
 		public FileProtection Protection { get; set; } = new FileProtection();
+
+		/// <summary>Starts a new protection for the save (the protection editor then sets its other fields).</summary>
+		public void InitProtection(bool isProtected) => Protection = new FileProtection { IsProtected = isProtected };
 		public string ValidationError { get; private set; } = string.Empty;
 		public int ValidationErrorIndex { get; private set; } = -1;
 

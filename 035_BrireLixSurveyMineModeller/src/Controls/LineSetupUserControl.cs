@@ -317,7 +317,7 @@ namespace BrireLix.Survey.MineModeller.Controls
                 MineModellerData.PegRow pegRow = editContainer.LookupApprovedPeg(setupPegID);
                 Peg peg = new Peg();
                 peg.Name = pegRow.PegID;
-                peg.Location = new BrireLix.Spatial.SPoint3D(pegRow.X, pegRow.Y, pegRow.Z);
+                peg.Location = new BrireLix.Spatial.SqlServer.SPoint3D(pegRow.X, pegRow.Y, pegRow.Z);
                 if (!pegRow.IsFloorElevationNull())
                 {
                     peg.FloorElevation = pegRow.FloorElevation;
@@ -344,7 +344,7 @@ namespace BrireLix.Survey.MineModeller.Controls
                     {
                         Peg backsightPeg = new Peg();
                         backsightPeg.Name = bspeg.PegID;
-                        backsightPeg.Location = new BrireLix.Spatial.SPoint3D(bspeg.X, bspeg.Y, bspeg.Z);
+                        backsightPeg.Location = new BrireLix.Spatial.SqlServer.SPoint3D(bspeg.X, bspeg.Y, bspeg.Z);
 
                         _job.BackSightPeg = backsightPeg;
                         // Setting the text can select an item and raise the backsight handler.
@@ -368,7 +368,7 @@ namespace BrireLix.Survey.MineModeller.Controls
                 MineModellerData.PegRow pegRow = editContainer.LookupApprovedPeg(backsightPegID);
                 Peg backsightPeg = new Peg();
                 backsightPeg.Name = pegRow.PegID;
-                backsightPeg.Location = new BrireLix.Spatial.SPoint3D(pegRow.X, pegRow.Y, pegRow.Z);
+                backsightPeg.Location = new BrireLix.Spatial.SqlServer.SPoint3D(pegRow.X, pegRow.Y, pegRow.Z);
 
                 _job.BackSightPeg = backsightPeg;
                 InitView(true);
@@ -507,7 +507,7 @@ namespace BrireLix.Survey.MineModeller.Controls
         private void _calculateToolStripButton_Click(object sender, EventArgs e)
         {
             // get the widest extents of the survey
-            BrireLix.Spatial.BoundingBox s = _job.Bounds;
+            BrireLix.Spatial.SqlServer.BoundingBox s = _job.Bounds;
             // A job whose points all coincide has a zero-size box. Growing it by 10 first gives
             // the zoom an area to show. After that, ExpandByFactor(0.3) adds a margin around the
             // job.

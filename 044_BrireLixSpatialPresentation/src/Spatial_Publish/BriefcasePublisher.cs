@@ -65,7 +65,7 @@ namespace BrireLix.Spatial.Presentation.Spatial_Publish {
                 // The fallback changes only the parameter, so the field stays empty and the
                 // extractor beside this assembly is looked up on every publish. A null path does
                 // not take this branch.
-                string eName = "SelfExtractor.exe";
+                string eName = "brirelix.selfextractor.exe";
                 string uri = new UriBuilder(Assembly.GetExecutingAssembly().CodeBase).Path ; 
                 string seFile = Path.Combine(Path.GetDirectoryName(uri), eName);
 

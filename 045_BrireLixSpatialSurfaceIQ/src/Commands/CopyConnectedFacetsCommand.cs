@@ -67,7 +67,7 @@ namespace BrireLix.Spatial.SurfaceIQ.Commands
 
             if (tin != null)
             {
-                Manager.SetUndoRow(UndoItem.State.BEFORE_AND_AFTER, tin, "delete connected facets");
+                Manager.SetUndoRow(UndoItem.State.Modified, tin, "delete connected facets");
                 // The hook index names the facet under the click; the connected surface is built
                 // from that facet.
                 var connectedSurface = tin.GetConnectedSurface(tin.Facets[list[i].Index]);

@@ -61,7 +61,7 @@ namespace BrireLix.Spatial.SurfaceIQ.Commands
             if (tin != null)
             {
                 // The undo row is recorded before the removal so the change can be reverted.
-                Manager.SetUndoRow(UndoItem.State.BEFORE_AND_AFTER, tin, "delete connected facets");
+                Manager.SetUndoRow(UndoItem.State.Modified, tin, "delete connected facets");
                 tin.RemoveConnectedFacets(tin.Facets[list[i].Index]);
                 Manager.RefreshScenes();
             }

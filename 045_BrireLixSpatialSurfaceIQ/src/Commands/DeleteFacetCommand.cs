@@ -59,7 +59,7 @@ namespace BrireLix.Spatial.SurfaceIQ.Commands
             if (tin != null)
             {
                 // Recording the undo row before editing lets the deletion be reverted.
-                Manager.SetUndoRow(UndoItem.State.BEFORE_AND_AFTER, tin, "delete facet");
+                Manager.SetUndoRow(UndoItem.State.Modified, tin, "delete facet");
                 tin.RemoveFacet(tin.Facets[list[i].Index], false);
                 Manager.RefreshScenes();
             }

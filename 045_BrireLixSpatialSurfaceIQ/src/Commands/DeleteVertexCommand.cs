@@ -76,7 +76,7 @@ namespace BrireLix.Spatial.SurfaceIQ.Commands
                 // Clicks away from every corner do nothing and add no undo row.
                 if (doomed != null)
                 {
-                    Manager.SetUndoRow(UndoItem.State.BEFORE_AND_AFTER, tin, "delete vertex");
+                    Manager.SetUndoRow(UndoItem.State.Modified, tin, "delete vertex");
                     tin.RemoveVertex(doomed);
                     Manager.RefreshScenes();
                 }

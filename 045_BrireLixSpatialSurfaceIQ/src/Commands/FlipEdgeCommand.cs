@@ -75,7 +75,7 @@ namespace BrireLix.Spatial.SurfaceIQ.Commands
                     {
                         // The undo row is recorded before the flip; if the flip throws, that row
                         // is still present.
-                        Manager.SetUndoRow(UndoItem.State.BEFORE_AND_AFTER, tin, "flip edge");
+                        Manager.SetUndoRow(UndoItem.State.Modified, tin, "flip edge");
                         tin.FlipEdge(doomed);
                         Manager.RefreshScenes();
                     }

@@ -126,7 +126,7 @@ namespace BrireLix.Spatial.SurveyXL
             // Looks at the base object's type code, the same object the font and placement members
             // test.
             var typ = _sourceGeometry.BaseObject().GeometryCode;
-            return (typ == GeometryTypeCode.TextZ || typ == GeometryTypeCode.Text);
+            return (typ == GeometryTypeCode.GRAPHICTEXT_Z || typ == GeometryTypeCode.GRAPHICTEXT);
         }
 
         public BrireLix.Survey.MineModellerGAL.IGraphicLayer Layer
@@ -186,7 +186,7 @@ namespace BrireLix.Spatial.SurveyXL
             {
                 case BrireLix.Survey.MineModellerGAL.TextAlignment.BottomCenter:
                     {
-                        hp = HorizontalPlacement.Centre;
+                        hp = HorizontalPlacement.Center;
                         vp = VerticalPlacement.Bottom;
                         break;
                     }
@@ -204,25 +204,25 @@ namespace BrireLix.Spatial.SurveyXL
                     }
                 case BrireLix.Survey.MineModellerGAL.TextAlignment.MiddleCenter:
                     {
-                        hp = HorizontalPlacement.Centre;
-                        vp = VerticalPlacement.Middle;
+                        hp = HorizontalPlacement.Center;
+                        vp = VerticalPlacement.VCenter;
                         break;
                     }
                 case BrireLix.Survey.MineModellerGAL.TextAlignment.MiddleLeft:
                     {
                         hp = HorizontalPlacement.Left;
-                        vp = VerticalPlacement.Middle;
+                        vp = VerticalPlacement.VCenter;
                         break;
                     }
                 case BrireLix.Survey.MineModellerGAL.TextAlignment.MiddleRight:
                     {
                         hp = HorizontalPlacement.Right;
-                        vp = VerticalPlacement.Middle;
+                        vp = VerticalPlacement.VCenter;
                         break;
                     }
                 case BrireLix.Survey.MineModellerGAL.TextAlignment.TopCenter:
                     {
-                        hp = HorizontalPlacement.Centre;
+                        hp = HorizontalPlacement.Center;
                         vp = VerticalPlacement.Top;
                         break;
                     }
@@ -258,7 +258,7 @@ namespace BrireLix.Spatial.SurveyXL
                                 {
                                     return BrireLix.Survey.MineModellerGAL.TextAlignment.TopLeft;
                                 }
-                            case VerticalPlacement.Middle:
+                            case VerticalPlacement.VCenter:
                                 {
                                     return BrireLix.Survey.MineModellerGAL.TextAlignment.MiddleLeft;
                                 }
@@ -277,7 +277,7 @@ namespace BrireLix.Spatial.SurveyXL
                                 {
                                     return BrireLix.Survey.MineModellerGAL.TextAlignment.TopRight;
                                 }
-                            case VerticalPlacement.Middle:
+                            case VerticalPlacement.VCenter:
                                 {
                                     return BrireLix.Survey.MineModellerGAL.TextAlignment.MiddleRight;
                                 }
@@ -288,7 +288,7 @@ namespace BrireLix.Spatial.SurveyXL
                         }
                         break;
                     }
-                case HorizontalPlacement.Centre:
+                case HorizontalPlacement.Center:
                     {
                         switch (v)
                         {
@@ -296,7 +296,7 @@ namespace BrireLix.Spatial.SurveyXL
                                 {
                                     return BrireLix.Survey.MineModellerGAL.TextAlignment.TopCenter;
                                 }
-                            case VerticalPlacement.Middle:
+                            case VerticalPlacement.VCenter:
                                 {
                                     return BrireLix.Survey.MineModellerGAL.TextAlignment.MiddleCenter;
                                 }

@@ -89,8 +89,8 @@ namespace BrireLix.Spatial.SurveyXL
             // The index is flat. It is turned into a position within the found layer's own parent
             // set before inserting.
             Layer l1 = _layerSet.ItemsPlusDescendents.ToList()[index];
-            index = l.ParentSet.IndexOf(l1);
-            l.ParentSet.Insert(index, l, true);
+            index = l1.ParentSet.IndexOf(l1);
+            l1.ParentSet.Insert(index, l, true);
             return new SVUGraphicLayer(l);
         }
 
@@ -105,7 +105,7 @@ namespace BrireLix.Spatial.SurveyXL
         public bool Remove(BrireLix.Survey.MineModellerGAL.IGraphicLayer layer)
         {
             Layer l = (layer as SVUGraphicLayer).Layer;
-            return l.ParentSet.Remove(l, true);
+            return l.ParentSet.Remove(l);
         }
 
         public void RemoveAt(int index)
@@ -114,7 +114,7 @@ namespace BrireLix.Spatial.SurveyXL
             // own parent set.
             Layer l = _layerSet.ItemsPlusDescendents.ToList()[index];
             index = l.ParentSet.IndexOf(l);
-            l.ParentSet.Remove(index);
+            l.ParentSet.RemoveAt(index);
         }
 
         public bool SupportsAddRemmove

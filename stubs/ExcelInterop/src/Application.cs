@@ -17,7 +17,13 @@ namespace Microsoft.Office.Interop.Excel
         public string Version => "16.0";
         /// <summary>The cell range of the worksheet function being calculated (set by the host).</summary>
         public object Caller { get; set; }
+        /// <summary>Only remembered: nothing is calculated here.</summary>
+        public XlCalculation Calculation { get; set; } = XlCalculation.xlCalculationAutomatic;
     }
+
+    public enum XlCalculation { xlCalculationAutomatic = -4105, xlCalculationManual = -4135, xlCalculationSemiautomatic = 2 }
+
+    public delegate void WorkbookEvents_SheetChangeEventHandler(object Sh, Range Target);
 
     public class Workbooks : IEnumerable
     {
@@ -50,12 +56,18 @@ namespace Microsoft.Office.Interop.Excel
 
         public Application Application { get; }
         public string Name { get; set; }
+        /// <summary>The folder the workbook was saved in ("" until saved; nothing is saved here).</summary>
+        public string Path { get; set; } = "";
         public Sheets Worksheets { get; }
         public Sheets Sheets => Worksheets;
         public object ActiveSheet { get; internal set; }
         public Microsoft.Office.Core.CustomXMLParts CustomXMLParts { get; } = new Microsoft.Office.Core.CustomXMLParts();
 
         public void Activate() => Application.ActiveWorkbook = this;
+
+        /// <summary>Raised after cells of one of the workbook's sheets are given values (Range.Value2/Value).</summary>
+        public event WorkbookEvents_SheetChangeEventHandler SheetChange;
+        internal void OnSheetChange(Worksheet sheet, Range target) => SheetChange?.Invoke(sheet, target);
     }
 
     public class Sheets : IEnumerable

@@ -81,6 +81,7 @@ namespace Microsoft.Office.Interop.Excel
                         for (int c = Column; c <= Column2; c++)
                             Worksheet.Set(r, c, value);
                 }
+                ((Workbook)Worksheet.Parent).OnSheetChange(Worksheet, this);
             }
         }
 

@@ -24,5 +24,21 @@ namespace BrireLix.Spatial.Controls.Forms.Data
 
             }
         }
+
+        /// <summary>
+        /// Detaches the data from every window showing it, so a worker may change it; AttachData hands it back.
+        /// </summary>
+        public static IEnumerable<IDataUI> DetachData(object data)
+        {
+            var uis = new List<IDataUI>(GetUI(data));
+            foreach (var ui in uis) ui.Data = null;
+            return uis;
+        }
+
+        public static void AttachData(object data, IEnumerable<IDataUI> uis)
+        {
+            if (uis == null) return;
+            foreach (var ui in uis) ui.Data = data;
+        }
     }
 }

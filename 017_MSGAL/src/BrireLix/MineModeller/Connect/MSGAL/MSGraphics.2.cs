@@ -6,10 +6,9 @@ namespace BrireLix.MineModeller.Connect.MSGAL
     using System.Collections.Generic;
     using Bentley.MstnPlatformNET.InteropServices;
     using Bentley.MstnPlatformNET;
-    using Collections;
     using Bentley.Interop.MicroStationDGN;
 
-    public class MSGraphics : IGraphics
+    public partial class MSGraphics : IGraphics
     {
         /// <summary>
         /// The projection text is split over four custom properties of this size, so at most 1024

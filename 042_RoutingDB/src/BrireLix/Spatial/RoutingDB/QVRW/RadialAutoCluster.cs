@@ -103,7 +103,7 @@ namespace BrireLix.Spatial.RoutingDB.QVRW
             _AutoCluster.Process(TotalCapacity, (Clusters) =>
             {
                 // A temporary subset of the candidate points is solved against the pool set.
-                QvrwProblem.Subset CandidateSet = Problem.GetSubset(_Problem.PointTable, Clusters.Select(x => x.Data));
+                QvrwProblem.Subset CandidateSet = Problem.GetSubset(_Problem.PointTable, Clusters.Select(x => x.Tag));
                 // Any exception from the solver counts as a failed candidate rather than stopping
                 // the whole clustering run.
                 try
@@ -128,8 +128,8 @@ namespace BrireLix.Spatial.RoutingDB.QVRW
             }
             // This assumes every item has a Parent cluster by now; an item without one would fail
             // here.
-            _AutoCluster.Items.ForEach((item) => { item.Data[ClusterColumn] = item.Parent.Number; });
-            _AutoCluster.Items.ForEach((item) => { Ret.Add(item.Data.Index()); });
+            _AutoCluster.Items.ForEach((item) => { item.Tag[ClusterColumn] = item.Cluster.Number; });
+            _AutoCluster.Items.ForEach((item) => { Ret.Add(item.Tag.Table.Rows.IndexOf(item.Tag)); });
 
             return Ret;
         }

@@ -1,0 +1,23 @@
+namespace BrireLix.Spatial.Controls
+{
+    /// <summary>
+    /// The part's resource strings read by the statistics and match forms. The resource file is not in
+    /// the sources, so each text is its resource name (as 031's Properties.Resources does).
+    /// </summary>
+    internal static class Gstr
+    {
+        internal static string frmLayerStats_ErrorWhileRebuildingStatsText => nameof(frmLayerStats_ErrorWhileRebuildingStatsText);
+        internal static string frmLayerStats_LayerStatisticsTitleText => nameof(frmLayerStats_LayerStatisticsTitleText);
+        internal static string frmLayerStats_NoVariableHistogramTitleText => nameof(frmLayerStats_NoVariableHistogramTitleText);
+        internal static string frmLayerhistogram_LayerStatisticsTitleText => nameof(frmLayerhistogram_LayerStatisticsTitleText);
+        internal static string frmLayerstats_StatsKeyRoundtrip => nameof(frmLayerstats_StatsKeyRoundtrip);
+        internal static string frmLayerstats_StatsTitlebarPrefix => nameof(frmLayerstats_StatsTitlebarPrefix);
+        internal static string frmLayerstats_StatsTitlebarSuffix => nameof(frmLayerstats_StatsTitlebarSuffix);
+        internal static string frmMatchChoices_NoFocusMessageBoxText => nameof(frmMatchChoices_NoFocusMessageBoxText);
+        internal static string frmMatchChoices_TotalRowsPrefix => nameof(frmMatchChoices_TotalRowsPrefix);
+        internal static string gridView1_GuessColumn => nameof(gridView1_GuessColumn);
+        internal static string gridView1_FormatNumberDecimals => nameof(gridView1_FormatNumberDecimals);
+        internal static string gridView1_DoubleColumnName => nameof(gridView1_DoubleColumnName);
+        internal static string gridView1_DoubleColumnTooltip => nameof(gridView1_DoubleColumnTooltip);
+    }
+}

@@ -1,0 +1,404 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using BrireLix.Spatial.LayerLoaders;
+using BrireLix.Spatial.SqlServer;
+using BrireLix.Spatial.VU;
+using Npgsql;
+using Xunit;
+
+namespace BrireLix.Tests.LayerLoaders
+{
+	/// <summary>
+	/// The layer loaders as the viewer runs them: the loader is set on a layer of a SceneManager, the
+	/// layer's connection string (a folder or a database) and command text (a file or a query) say what
+	/// to read, and Load fills the layer's Data or keeps the failure in Error.
+	/// </summary>
+	public class LayerLoaderTests : IDisposable
+	{
+		private readonly string dir = Path.Combine(Path.GetTempPath(), "l040-" + Guid.NewGuid().ToString("N"));
+
+		public LayerLoaderTests() { Directory.CreateDirectory(dir); }
+
+		public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
+
+		/// <summary>A layer with the loader joined both ways, as the loader editor does.</summary>
+		private static Layer LoaderLayer(ILayerLoader loader, string connection, string command)
+		{
+			var manager = new SceneManager();
+			var layer = new Layer(manager, "l040", manager.LayerSet, true);
+			layer.Loader = loader;
+			loader.Layer = layer;
+			layer.ConnectionString = connection;
+			layer.CommandText = command;
+			return layer;
+		}
+
+		[Fact]
+		public void CsvFileLoadsIntoLayerTable()
+		{
+			File.WriteAllLines(Path.Combine(dir, "holes.csv"), new[] { "name,x,y,depth", "A1,10.5,20,100", "A2,11.5,21,150", "B7,12.5,22,75" });
+			var loader = new CsvLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "holes.csv");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(new[] { "name", "x", "y", "depth" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+			Assert.Equal(new[] { "A1", "A2", "B7" }, table.Rows.Cast<DataRow>().Select(r => r["name"].ToString()));
+			Assert.Equal(150.0, Convert.ToDouble(table.Rows[1]["depth"]));
+		}
+
+		[Fact]
+		public void CsvLoaderRefusesDynamicLayerAndKeepsTheError()
+		{
+			File.WriteAllLines(Path.Combine(dir, "holes.csv"), new[] { "name,x", "A1,1" });
+			var loader = new CsvLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "holes.csv");
+			layer.DynamicLoad = true;
+
+			loader.Load();
+
+			Assert.IsType<SpatialVUException>(loader.Error);
+			Assert.Null(layer.Data as DataTable);
+		}
+
+		[Fact]
+		public void KmlPlacemarksLoadWithTheirGeometry()
+		{
+			File.WriteAllText(Path.Combine(dir, "sites.kml"),
+				"<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document>" +
+				"<Placemark><name>Camp</name><Point><coordinates>115.5,-31.9,0</coordinates></Point></Placemark>" +
+				"<Placemark><name>Haul road</name><LineString><coordinates>115.5,-31.9,0 115.6,-31.8,0 115.7,-31.85,0</coordinates></LineString></Placemark>" +
+				"</Document></kml>");
+			var loader = new KmlFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "sites.kml");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(2, table.Rows.Count);
+			DataColumn geometryColumn = table.Columns.Cast<DataColumn>().Single(c => typeof(Geometry).IsAssignableFrom(c.DataType));
+			var bounds = BoundingBox.Null;
+			foreach (DataRow r in table.Rows) bounds = bounds.Union(((Geometry)r[geometryColumn]).Bounds());
+			Assert.Equal(115.5, bounds.Lower.X, 6);
+			Assert.Equal(115.7, bounds.Upper.X, 6);
+			Assert.Equal(-31.8, bounds.Upper.Y, 6);
+		}
+
+		[Fact]
+		public void ObjMeshLoadsAsOneSurface()
+		{
+			File.WriteAllLines(Path.Combine(dir, "pad.obj"), new[] { "# pad", "v 0 0 5", "v 10 0 5", "v 10 10 6", "v 0 10 6", "f 1/1 2/2 3/3", "f 1 3 4" });
+			var loader = new ObjFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "pad.obj");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			var tin = Assert.IsType<TinZ>(Assert.Single(table.Rows.Cast<DataRow>())[0]);
+			Assert.Equal(4, tin.Vertices.Count);
+			Assert.Equal(new[] { "\"Tin Z(((0 0 5,10 0 5,10 10 6,0 0 5)))\"", "\"Tin Z(((0 0 5,10 10 6,0 10 6,0 0 5)))\"" }, tin.FacetsCsv().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Skip(1));
+			Assert.Equal(6, tin.Bounds().Upper.Z, 6);
+		}
+
+		[Fact]
+		public void ShapefileLoadsShapesWithTheChosenColumns()
+		{
+			using (var acc = new ShapeFileAccessor())
+			{
+				acc.Create(Path.Combine(dir, "blocks.shp"), "NAME,C20;GRADE,N8.2");
+				foreach (var (x, name, grade) in new[] { (0.0, "north", 1.5), (20.0, "south", 2.25) })
+				{
+					acc.CurrentRow[0] = new PolygonZ(new LineStringZ(new[] { new SPoint3D(x, 0, 0), new SPoint3D(x + 10, 0, 0), new SPoint3D(x + 10, 10, 0), new SPoint3D(x, 0, 0) }));
+					acc.CurrentRow[1] = name;
+					acc.CurrentRow[2] = grade;
+					acc.Write();
+				}
+				acc.Close();
+			}
+			var loader = new ShapeFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "blocks.shp, grade");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(new[] { "GEOMETRY", "GRADE" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName.ToUpperInvariant()));
+			Assert.Equal(new[] { 1.5, 2.25 }, table.Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r[1])));
+			Assert.Equal(30, layer.StaticBounds.Upper.X, 6);
+		}
+
+		[Fact]
+		public void DataminePointFileLoadsPointsFromItsXyzFields()
+		{
+			using (var dm = new DatamineAccessor())
+			{
+				dm.Create(Path.Combine(dir, "pts.dm"), "X;Y;Z;AU");
+				foreach (var (x, au) in new[] { (100.0, 1.25), (110.0, 3.5) })
+				{
+					dm.CurrentRow["X"] = x; dm.CurrentRow["Y"] = 200.0; dm.CurrentRow["Z"] = 50.0; dm.CurrentRow["AU"] = au;
+					dm.Write();
+				}
+				dm.Close();
+			}
+			var loader = new DataminePointFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "pts.dm");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(new[] { 1.25, 3.5 }, table.Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r["AU"])));
+			var second = Assert.IsAssignableFrom<Geometry>(table.Rows[1]["Geometry"]).Bounds();
+			Assert.Equal(110, second.Lower.X, 6);
+			Assert.Equal(50, second.Lower.Z, 6);
+		}
+
+		private string WriteSurpacStrings()
+		{
+			string path = Path.Combine(dir, "pit.str");
+			using (var sf = new SurpacFile())
+			{
+				sf.Create(path, SurpacFile.DataTypeEnum.Strings);
+				sf.Geometry = new LineStringZ(new[] { new SPoint3D(100, 200, 10), new SPoint3D(110, 200, 12), new SPoint3D(110, 215, 14) });
+				sf.Descriptions.Add("crest"); sf.Descriptions.Add("bench 1");
+				sf.Write();
+				sf.Close();
+			}
+			return path;
+		}
+
+		[Fact]
+		public void SurpacStringFileLoadsStringsAndDescriptions()
+		{
+			WriteSurpacStrings();
+			var loader = new SurpacFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "pit.str, strings, kind, bench");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(new[] { "Geometry", "ObjectNumber", "TrisolationNumber", "kind", "bench" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+			DataRow row = Assert.Single(table.Rows.Cast<DataRow>());
+			Assert.Equal("crest", row["kind"]);
+			Assert.Equal("bench 1", row["bench"]);
+			BoundingBox b = ((Geometry)row["Geometry"]).Bounds();
+			Assert.Equal(100, b.Lower.X, 6);
+			Assert.Equal(215, b.Upper.Y, 6);
+			Assert.Equal(14, b.Upper.Z, 6);
+		}
+
+		[Fact]
+		public void SurpacUnknownDataTypeFailsAndLeavesPreviousData()
+		{
+			WriteSurpacStrings();
+			var loader = new SurpacFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "pit.str, strings");
+			loader.Load();
+			var previous = Assert.IsType<DataTable>(layer.Data);
+
+			layer.CommandText = "pit.str, contours";
+			loader.Load();
+
+			Assert.IsType<ArgumentException>(loader.Error);
+			Assert.Same(previous, layer.Data);
+		}
+
+		[Fact]
+		public void SqliteQueryLoadsTableRows()
+		{
+			string cs = "Data Source=file=" + Path.Combine(dir, "holes.db");
+			using (var con = new Community.CsharpSqlite.SQLiteClient.SqliteConnection(cs))
+			{
+				con.Open();
+				using (var cmd = con.CreateCommand())
+				{
+					cmd.CommandText = "CREATE TABLE holes (id integer primary key, name text, depth real); INSERT INTO holes VALUES (1, 'A1', 100), (2, 'A2', 150)";
+					cmd.ExecuteNonQuery();
+				}
+			}
+			var loader = new SqliteLayerLoader();
+			Layer layer = LoaderLayer(loader, cs, "SELECT id, name, depth FROM holes ORDER BY id");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal("holes", table.TableName);
+			Assert.Equal(new[] { "A1", "A2" }, table.Rows.Cast<DataRow>().Select(r => (string)r["name"]));
+			Assert.Equal(150.0, Convert.ToDouble(table.Rows[1]["depth"]));
+		}
+
+		[Fact]
+		public void PostgreSqlQueryLoadsTableRows()
+		{
+			string cs = Environment.GetEnvironmentVariable("BRIRELIX_PG");
+			if (string.IsNullOrEmpty(cs)) return; // no PostgreSQL here (README: .ci/run starts it and sets BRIRELIX_PG)
+			using (var con = new NpgsqlConnection(cs))
+			{
+				con.Open();
+				new NpgsqlCommand("DROP TABLE IF EXISTS l040_holes; CREATE TABLE l040_holes (id integer primary key, name text, depth double precision); " +
+					"INSERT INTO l040_holes VALUES (1, 'A1', 100), (2, 'A2', 150)", con).ExecuteNonQuery();
+			}
+			try
+			{
+				var loader = new PostgreSQLLayerLoader();
+				Layer layer = LoaderLayer(loader, cs, "SELECT id, name, depth FROM l040_holes ORDER BY id");
+
+				loader.Load();
+
+				Assert.Null(loader.Error);
+				var table = Assert.IsType<DataTable>(layer.Data);
+				Assert.Equal(new[] { "A1", "A2" }, table.Rows.Cast<DataRow>().Select(r => (string)r["name"]));
+				Assert.Equal(150.0, (double)table.Rows[1]["depth"]);
+			}
+			finally
+			{
+				using (var con = new NpgsqlConnection(cs)) { con.Open(); new NpgsqlCommand("DROP TABLE IF EXISTS l040_holes", con).ExecuteNonQuery(); }
+			}
+		}
+
+		/// <summary>
+		/// A map server on 127.0.0.1: a WMS GetCapabilities request gets Capabilities (text/xml), every other request a
+		/// small PNG; it records the paths and queries asked for.
+		/// </summary>
+		private sealed class LayerLoadersTileServer : IDisposable
+		{
+			private readonly HttpListener listener = new HttpListener();
+			public readonly List<string> Paths = new List<string>();
+			public readonly List<string> Queries = new List<string>();
+			public string Capabilities = string.Empty;
+			public readonly string Prefix;
+
+			public LayerLoadersTileServer()
+			{
+				int port = 0;
+				var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+				probe.Start(); port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
+				Prefix = "http://127.0.0.1:" + port + "/";
+				listener.Prefixes.Add(Prefix);
+				listener.Start();
+				new Thread(Serve) { IsBackground = true }.Start();
+			}
+
+			private void Serve()
+			{
+				byte[] png;
+				using (var bm = new Bitmap(8, 8))
+				using (var ms = new MemoryStream())
+				{
+					using (Graphics g = Graphics.FromImage(bm)) g.Clear(Color.SteelBlue);
+					bm.Save(ms, ImageFormat.Png);
+					png = ms.ToArray();
+				}
+				while (listener.IsListening)
+				{
+					HttpListenerContext ctx;
+					try { ctx = listener.GetContext(); } catch (Exception) { return; }
+					lock (Paths) { Paths.Add(ctx.Request.Url.AbsolutePath); Queries.Add(ctx.Request.Url.Query); }
+					bool capabilities = ctx.Request.Url.Query.Contains("REQUEST=GetCapabilities");
+					byte[] body = capabilities ? System.Text.Encoding.UTF8.GetBytes(Capabilities) : png;
+					ctx.Response.ContentType = capabilities ? "text/xml" : "image/png";
+					ctx.Response.OutputStream.Write(body, 0, body.Length);
+					ctx.Response.Close();
+				}
+			}
+
+			public void Dispose() { listener.Stop(); listener.Close(); }
+		}
+
+		[Fact]
+		public void WebTileLoaderFetchesTheViewsTilesFromTheUrlTemplate()
+		{
+			using (var server = new LayerLoadersTileServer())
+			{
+				var loader = new WebTileLayerLoader();
+				Layer layer = LoaderLayer(loader, string.Empty, server.Prefix + "tiles/{zoom}/{x}/{y}.png, No Proxy");
+				// The view the scene asks for: longitude 10..20, latitude 40..50 (north-east quarter at zoom 1).
+				layer.FrustrumToLoad = new BrireLix.Spatial.Frustrum
+				{
+					FLT = new SPoint3D(10, 50, 1), FRT = new SPoint3D(20, 50, 1), FLB = new SPoint3D(10, 40, 1), FRB = new SPoint3D(20, 40, 1),
+					BLT = new SPoint3D(10, 50, -1), BRT = new SPoint3D(20, 50, -1), BLB = new SPoint3D(10, 40, -1), BRB = new SPoint3D(20, 40, -1),
+				};
+				var loaded = new ManualResetEventSlim();
+				loader.Loaded += (s, e) => { if ((layer.Data as DataTable)?.Rows.Count > 0) loaded.Set(); };
+
+				loader.Load();
+
+				Assert.Null(loader.Error);
+				Assert.True(loaded.Wait(20000), "no tile arrived: " + string.Join(" ", server.Paths) + " " + loader.Error);
+				var table = Assert.IsType<DataTable>(layer.Data);
+				DataRow tile = Assert.Single(table.Rows.Cast<DataRow>());
+				Assert.Equal(1, Convert.ToInt32(tile["Zoom"]));
+				Assert.Equal(1, Convert.ToInt32(tile["x"]));
+				Assert.Equal(0, Convert.ToInt32(tile["y"]));
+				Assert.Contains("/tiles/1/1/0.png", server.Paths);
+			}
+		}
+		[Fact]
+		public void WmsCapabilitiesAndPreviewMapComeFromTheServerUrl()
+		{
+			using (var server = new LayerLoadersTileServer())
+			{
+				server.Capabilities = "<?xml version=\"1.0\"?><WMS_Capabilities version=\"1.3.0\" xmlns=\"http://www.opengis.net/wms\" xmlns:xlink=\"http://www.w3.org/1999/xlink\">" +
+					"<Service><Name>WMS</Name><Title>Test</Title></Service><Capability><Request><GetMap><Format>image/tiff</Format><Format>image/png</Format>" +
+					"<DCPType><HTTP><Get><OnlineResource xlink:href=\"" + server.Prefix + "map?\"/></Get></HTTP></DCPType></GetMap></Request>" +
+					"<Layer><Title>Root</Title><CRS>EPSG:4326</CRS><EX_GeographicBoundingBox><westBoundLongitude>110</westBoundLongitude><eastBoundLongitude>120</eastBoundLongitude>" +
+					"<southBoundLatitude>-35</southBoundLatitude><northBoundLatitude>-30</northBoundLatitude></EX_GeographicBoundingBox>" +
+					"<Layer opaque=\"1\"><Name>pits</Name><Title>Open pits</Title><CRS>EPSG:28350</CRS><BoundingBox CRS=\"EPSG:28350\" minx=\"380000\" miny=\"6400000\" maxx=\"390000\" maxy=\"6410000\"/></Layer>" +
+					"<Layer><Name>roads</Name><Title>Roads</Title></Layer></Layer></Capability></WMS_Capabilities>";
+				var wms = new WMSFunctions();
+				WMSCapabilities caps = null;
+				string error = null;
+				var ready = new ManualResetEventSlim();
+				wms.CapabilitiesReady += c => { caps = c; ready.Set(); };
+				wms.CapabilitiesErrorOccurred += m => { error = m; ready.Set(); };
+
+				wms.GetCapabilities(server.Prefix + "wms", null);
+
+				Assert.True(ready.Wait(20000), "no capabilities");
+				Assert.Null(error);
+				WMSLayerInfo root = Assert.Single(caps.Layers);
+				Assert.Equal("Root", root.Title);
+				Assert.Equal(new[] { "pits", "roads" }, root.Layers.Select(l => l.Name));
+				Assert.Contains("REQUEST=GetCapabilities", server.Queries[0]);
+				Assert.Equal(server.Prefix + "map?", caps.GetMapRequestUri);
+
+				// The query a WMS layer is saved with: the first layer's own box and CRS, a format this viewer can draw.
+				string query = WMSFunctions.DefaultMapQueryUri(caps, root.Layers, out int srid, out string bounds);
+				Assert.Equal(28350, srid);
+				Assert.Equal("380000,6400000,390000,6410000", bounds);
+				Assert.Contains("LAYERS=pits,roads", query);
+				Assert.Contains("FORMAT=image/png", query);
+				Assert.Contains("TRANSPARENT=FALSE", query);
+
+				// A layer without a box of its own takes its parent's geographic box.
+				Assert.Equal("110,-35,120,-30", root.Layers[1].LatLonBoundingBox.BBoxQueryString());
+
+				Image preview = null;
+				var previewed = new ManualResetEventSlim();
+				wms.PreviewMapReady += img => { preview = img; previewed.Set(); };
+				wms.PreviewMapErrorOccurred += m => { error = m; previewed.Set(); };
+				using (var owner = new System.Windows.Forms.Control())
+				{
+					wms.GetPreviewMap(caps, root.Layers.Skip(1).ToList(), owner, 64, 32);
+					Assert.True(previewed.Wait(20000), "no preview");
+				}
+				Assert.Null(error);
+				Assert.Equal(8, preview.Width);
+				Assert.Contains(server.Queries, q => q.Contains("REQUEST=GetMap") && q.Contains("LAYERS=roads") && q.Contains("BBOX=110,-35,120,-30"));
+			}
+		}
+	}
+}
