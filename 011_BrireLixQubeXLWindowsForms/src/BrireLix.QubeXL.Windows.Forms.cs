@@ -95,7 +95,7 @@ internal sealed class LicenseDialog : Form
 		// A blank or null URL leaves the selected tab unchanged.
 		if (!string.IsNullOrWhiteSpace(value))
 		{
-			this.SetLicenseType(BrireLix.Spatial.Parameters.LicenseTypeEnum.SelfHostedServerProductLicense);
+			this.SetLicenseType(BrireLix.Spatial.Parameters.LicenseTypeEnum.Server);
 		}
 	}
 
@@ -179,7 +179,7 @@ internal sealed class LicenseDialog : Form
 		// they are.
 		switch (this.GetLicenseType())
 		{
-		case BrireLix.Spatial.Parameters.LicenseTypeEnum.FloatingServerProductLicense:
+		case BrireLix.Spatial.Parameters.LicenseTypeEnum.Cloud:
 			if (string.IsNullOrWhiteSpace(this.usernameTextEdit.Text))
 			{
 				MessageBox.Show("Please specify Username.", "Input error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -191,14 +191,14 @@ internal sealed class LicenseDialog : Form
 				return;
 			}
 			break;
-		case BrireLix.Spatial.Parameters.LicenseTypeEnum.SelfHostedServerProductLicense:
+		case BrireLix.Spatial.Parameters.LicenseTypeEnum.Server:
 			if (string.IsNullOrWhiteSpace(this.serverUrlTextBox.Text))
 			{
 				MessageBox.Show("Please specify server Url.", "Input error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 			break;
-		case BrireLix.Spatial.Parameters.LicenseTypeEnum.OfflineLicense:
+		case BrireLix.Spatial.Parameters.LicenseTypeEnum.File:
 			if (string.IsNullOrWhiteSpace(this.licenseTextBox.Text))
 			{
 				MessageBox.Show("License file is empty. Please Load License File.", "Input error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

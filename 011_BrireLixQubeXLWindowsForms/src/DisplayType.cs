@@ -9,5 +9,7 @@ namespace BrireLix.QubeXL.Windows.Forms
         Details = 1,
         Code = 2,
         Documentation = 3,
+        Value = 4,
+        Tree = 5,
     }
 }

@@ -296,7 +296,7 @@ namespace RoutingDBControls
     /// <summary>
     /// Log paths are rooted in the user's roaming application data folder.
     /// </summary>
-    public static class Logging
+    public static partial class Logging
     {
         public static string LogRootFolder;
 

@@ -33,7 +33,7 @@ namespace RoutingDBControls
             {
                 splashManager.ShowWaitForm();
                 splashManager.SetWaitFormDescription( Common.RM.GetString( "SavingFileNamecolon" ) + S );
-                StoreSpreadsheetData();
+                SaveInputsToQVRW();
 
                 problem.Save( p );
 
@@ -164,8 +164,8 @@ namespace RoutingDBControls
                 if( isInitialized )
                     return;
 
-                ShowSolveMessage( string.Empty, false );
-                ClearResultsView();
+                SetInputStatus( string.Empty, false );
+                SetResults( null, null );
 
                 Problem.Results.Clear();
 
@@ -186,7 +186,7 @@ namespace RoutingDBControls
                         splashManager.ShowWaitForm();
                         splashManager.SetWaitFormDescription( Common.RM.GetString( "TU13" ) );
 
-                        Subset = GetSelectedSubset();
+                        Subset = GetSelectedAsSubset();
                         poolSet = problem.GetPoolSet( CurrentPool );
 
                         // Points are selected but the current pool has no vehicles, so there is
@@ -194,7 +194,7 @@ namespace RoutingDBControls
                         // closes the wait form.
                         if( Subset.Count > 0 && poolSet.Count == 0 )
                         {
-                            ShowSolveMessage( Common.RM.GetString( "TU23" ), true );
+                            SetInputStatus( Common.RM.GetString( "TU23" ), true );
                             return;
                         }
 
@@ -220,7 +220,7 @@ namespace RoutingDBControls
                             // the empty grid and the message agree.
                             if( M.Count() == 0 )
                             {
-                                ShowSolveMessage( Common.RM.GetString( "TU22" ), true );
+                                SetInputStatus( Common.RM.GetString( "TU22" ), true );
                                 return;
                             }
                         }
@@ -236,7 +236,7 @@ namespace RoutingDBControls
                 catch( Exception ex )
                 {
                     Logging.Log( string.Empty, Common.RM.GetString( "TU42" ) + FormatExceptionChain( ex ) );
-                    ShowSolveMessage( Common.RM.GetString( "TU27" ) + FormatExceptionChain( ex ), true );
+                    SetInputStatus( Common.RM.GetString( "TU27" ) + FormatExceptionChain( ex ), true );
                     return;
                 }
                 finally
@@ -378,7 +378,7 @@ namespace RoutingDBControls
         private void OnVehicleKeyChanged( object p, EventArgs x )
         {
             problem.VehicleKeyColumn = checkedComboBox2.EditValue?.ToString() ?? string.Empty;
-            RefreshVehicleKeys();
+            AddVehicleIDColumnsUI();
             RefreshResultColumns();
         }
 
@@ -532,9 +532,9 @@ namespace RoutingDBControls
                 problem.Load( p );
 
                 ReloadSheets();
-                ReloadGridColumns();
+                LoadLayouts();
                 UpdateEditors( true );
-                RefreshClusterEditors();
+                RefreshClusterColumns();
                 RefreshPointLayer();
 
                 try
@@ -583,14 +583,14 @@ namespace RoutingDBControls
         {
             // With no known file path, Save falls back to Save As.
             if( string.IsNullOrWhiteSpace( routeStatusText ) )
-                PromptSaveProblemAs();
+                DemandsExport();
             else
                 SaveProblemAs( routeStatusText );
         }
 
         private void SaveProblemAsItem( object p, ItemClickEventArgs x )
         {
-            PromptSaveProblemAs();
+            DemandsExport();
         }
 
         private void ValidateAndReport( object p, ItemClickEventArgs x )
@@ -968,7 +968,7 @@ namespace RoutingDBControls
                     Data = dt
                 };
 
-                spatialHost.LayerControl.RefreshData();
+                // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
                 sceneManager.RefreshScenes();
 
                 SetStatus( Common.RM.GetString( "TU75" ), 0 );
@@ -1141,7 +1141,7 @@ namespace RoutingDBControls
                 return;
 
             problem.ClusterColumn = checkedComboBox.EditValue?.ToString();
-            RebuildClusterEditors();
+            AddClusterColumnUI();
             RefreshClusterColumns();
         }
 

@@ -192,7 +192,7 @@ namespace RoutingDBControls
             // background task body, so it must tolerate being called from both the UI thread and a
             // worker thread.
             state.ClusterControl.AutoCluster.Progress = state.boh;
-            state.SecondSubset = clp();
+            state.SecondSubset = GetSelectedAsSubset();
             // An empty subset stops the run before the timer or task is started, so the busy state
             // is never entered.
             if (state.SecondSubset.Count == 0)
@@ -296,7 +296,7 @@ namespace RoutingDBControls
                 splashManager.SetWaitFormDescription(StringTable.gf(-1931733566));
 
                 CreateTableFromSelection(StringTable.gf(-1931729299));
-                bmf(false);
+                LoadData(false);
             }
             catch (Exception ex)
             {
@@ -315,7 +315,7 @@ namespace RoutingDBControls
             using (new WaitCursor(null))
             {
                 CreateTableFromSelection(StringTable.gf(-1931730542));
-                bmf(false);
+                LoadData(false);
             }
         }
 
@@ -404,17 +404,17 @@ namespace RoutingDBControls
             {
                 PointColumns = problem.PointTable.Columns.Cast<DataColumn>().Select(c => c.ColumnName),
                 VehicleColumns = problem.VehicleTable.Columns.Cast<DataColumn>().Select(c => c.ColumnName),
-                PointNameColumn = gpxExportSettings.Name(),
-                PointDescriptionColumn = gpxExportSettings.Server(),
-                VehicleNameColumn = gpxExportSettings.Database(),
-                ExportFolder = gpxExportSettings.Username()
+                PointNameColumn = gpxExportSettings.Name,
+                PointDescriptionColumn = gpxExportSettings.Server,
+                VehicleNameColumn = gpxExportSettings.Database,
+                ExportFolder = gpxExportSettings.Username
             };
 
             if (gpx.ShowDialog() != DialogResult.OK) return false;
-            gpxExportSettings.Name(gpx.PointNameColumn);
-            gpxExportSettings.Server(gpx.PointDescriptionColumn);
-            gpxExportSettings.Database(gpx.VehicleNameColumn);
-            gpxExportSettings.Username(gpx.ExportFolder);
+            gpxExportSettings.Name = gpx.PointNameColumn;
+            gpxExportSettings.Server = gpx.PointDescriptionColumn;
+            gpxExportSettings.Database = gpx.VehicleNameColumn;
+            gpxExportSettings.Username = gpx.ExportFolder;
             // The settings are stored back as one string and saved at once, so the choices persist
             // even if the export later fails.
             Properties.Settings.GetInstance().GpxExportSettings = gpxExportSettings.ToString();
@@ -467,8 +467,8 @@ namespace RoutingDBControls
                         // The first result of all sees vehicleIndex -1 with an empty route list,
                         // so nothing is saved and row -1 is never read.
                         if (gpx.RteList.Count>0)
-                            gpx.SaveToFile(Path.Combine(gpxExportSettings.Username(),
-                            GetCellText(problem.VehicleTable.Rows[vehicleIndex],gpxExportSettings.Database())
+                            gpx.SaveToFile(Path.Combine(gpxExportSettings.Username,
+                            GetCellText(problem.VehicleTable.Rows[vehicleIndex],gpxExportSettings.Database)
                             + string.Format(StringTable.gf(-1931733416), vehicleInstance)));
                         // Clearing the routes after saving keeps each file limited to one vehicle
                         // instance.
@@ -478,10 +478,10 @@ namespace RoutingDBControls
                     // results must refer to the table's current row order.
                     DataRow drSource = problem.PointTable.Rows[res.PointIndex];
                     // The waypoint takes Y first and X second, as latitude then longitude.
-                    gpx.AddRoutePoint(StringTable.gf(-1931733429), new Wpt((decimal) problem.GetY(drSource), (decimal) problem.GetX(drSource))
+                    gpx.AddRoutePoint(StringTable.gf(-1931733429), new Wpt((decimal) problem.GetY(res.PointIndex), (decimal) problem.GetX(res.PointIndex))
                     {
-                        Name = GetCellText(drSource,gpxExportSettings.Name()),
-                        Desc =GetCellText(drSource,gpxExportSettings.Server()),
+                        Name = GetCellText(drSource,gpxExportSettings.Name),
+                        Desc =GetCellText(drSource,gpxExportSettings.Server),
                     });
                     vehicleInstance = res.VehicalInstance;
                     vehicleIndex = res.VehicleIndex;
@@ -490,8 +490,8 @@ namespace RoutingDBControls
                 // after the loop. With no results at all the route list is empty and nothing is
                 // written.
                 if (gpx.RteList.Count>0)
-                    gpx.SaveToFile(Path.Combine(gpxExportSettings.Username(),
-                    GetCellText(problem.VehicleTable.Rows[vehicleIndex],gpxExportSettings.Database())
+                    gpx.SaveToFile(Path.Combine(gpxExportSettings.Username,
+                    GetCellText(problem.VehicleTable.Rows[vehicleIndex],gpxExportSettings.Database)
                     + string.Format(StringTable.gf(-1931733416), vehicleInstance)));
             }
             catch (Exception ex)

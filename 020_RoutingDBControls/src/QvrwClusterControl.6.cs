@@ -80,7 +80,7 @@ namespace RoutingDBControls
             foreach (DataRow row in problem.PointTable.Rows)
             {
                 // Grab the geometry from the row
-                Geometry geometry = BrireLix.Spatial.DataSetExtensions.GetGeometry(row);
+                Geometry geometry = BrireLix.Spatial.SqlServer.DataSetExtensions.GetGeometry(row);
                 
                 // check if the geometry has been assigned
                 if (geometry != null)

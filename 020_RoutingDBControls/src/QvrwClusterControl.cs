@@ -101,7 +101,7 @@ namespace RoutingDBControls
 
                 // Replacing the problem always reloads the bound data, even when the new value is
                 // null or the same instance as before.
-                DataReload(true);
+                LoadData(true);
 			}
 		}
 
@@ -173,7 +173,7 @@ namespace RoutingDBControls
         {
             // The sheet is always stored as Xlsx, and LoadDocument has to read that format back on
             // the next load.
-            byte[] bytes = spreadsheet.Document.SaveDocument(DocumentFormat.Xlsx);
+            byte[] bytes = spreadsheet.Document.SaveDocument(DevExpress.Spreadsheet.DocumentFormat.Xlsx);
             problem.PropertyBag[StringTable.gf(-1931730843)] = Convert.ToBase64String(bytes);
         }
 
@@ -342,7 +342,7 @@ namespace RoutingDBControls
             Table sheet = GetPointsTable();
             if (sheet == null)
             {
-                ShowMessage("No Input Points Data found!", true);
+                SetInputStatus("No Input Points Data found!", true);
             }
             else
             {
@@ -756,7 +756,7 @@ namespace RoutingDBControls
                         }
                         catch { }
                     }
-                    spatialHost.LayerControl.RefreshData();
+                    // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
                 }
             }
             catch (Exception ex)
@@ -791,7 +791,7 @@ namespace RoutingDBControls
                         }
                         catch { }
                     }
-                    spatialHost.LayerControl.RefreshData();
+                    // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
                 }
             }
             catch (Exception ex)
@@ -854,7 +854,7 @@ namespace RoutingDBControls
                         }
                         catch { }
                     }
-                    spatialHost.LayerControl.RefreshData();
+                    // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
                 }
                 layer.Data = Problem.PointTable;
                 BrireLix.Spatial.VU.Filtering.Manager.UpdateLayerVisibility(layer);
@@ -883,7 +883,7 @@ namespace RoutingDBControls
                 // layer restores the user's styling.
                 Problem.ClusterThemeSettings = layer.Themes.ToString();
                 layer.ParentSet.Remove(layer, true);
-                spatialHost.LayerControl.RefreshData();
+                // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
             }
         }
 
@@ -897,7 +897,7 @@ namespace RoutingDBControls
             {
                 Problem.PointThemeSettings = layer.Themes.ToString();
                 layer.ParentSet.Remove(layer, true);
-                spatialHost.LayerControl.RefreshData();
+                // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
             }
         }
 
@@ -911,7 +911,7 @@ namespace RoutingDBControls
             {
                 Problem.RouteThemeSettings = layer.Themes.ToString();
                 layer.ParentSet.Remove(layer, true);
-                spatialHost.LayerControl.RefreshData();
+                // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
             }
         }
         #region Export data
@@ -1045,7 +1045,7 @@ namespace RoutingDBControls
                     {
                         if (column[j] != -1)
                         {
-                            dataRange[i, column[j]].Value = Problem.GetColumnValue(Problem.PointTable.Rows[i], columns[j]);
+                            dataRange[i, column[j]].SetValue(Problem.GetColumnValue(Problem.PointTable.Rows[i], columns[j]));
                         }
                     }
                 }

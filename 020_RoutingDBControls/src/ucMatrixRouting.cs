@@ -26,6 +26,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using RoutingDBControls.ExcelOutput;
+using frmPivotData = RoutingDBControls.ExcelOutput.frmPivotData;
 namespace RoutingDBControls {
 
 	public class ucMatrixRouting : UserControl, IRoutingControl {

@@ -77,7 +77,7 @@ namespace RoutingDBControls {
             { Mode.DriveTimeAnalysis, new ucDriveTimeAnalysis(){Dock=DockStyle.Fill}},
             { Mode.MatrixRouting, new ucMatrixRouting(){Dock=DockStyle.Fill}},
             { Mode.Optimize, new ucRoundRobin(){Dock=DockStyle.Fill}},
-            // left out with the vehicle-routing screen (see the project file): { Mode.QVRW, new QvrwClusterControl(){Dock=DockStyle.Fill}},
+            { Mode.QVRW, new QvrwClusterControl(){Dock=DockStyle.Fill}},
             { Mode.BulkRouting, new ucBulkRouting(){Dock=DockStyle.Fill}},
             { Mode.SetToSet, new ucSetToSetRouting(){Dock=DockStyle.Fill}},
             { Mode.CalcRoutesPerArea, new ucCalcRoutesPerArea(){Dock=DockStyle.Fill}},
@@ -106,7 +106,7 @@ namespace RoutingDBControls {
         }
 
         public ucTransportationScheduling TransportSchedulingControl { get { return Table[Mode.TransPortationScheduling] as ucTransportationScheduling; } }
-        // left out with the vehicle-routing screen (see the project file): public QvrwClusterControl QVRWControl { get { return Table[Mode.QVRW] as QvrwClusterControl; } }
+        public QvrwClusterControl QVRWControl { get { return Table[Mode.QVRW] as QvrwClusterControl; } }
         public ucCalcRoutesPerArea RoutesPerAreaControl { get { return Table[Mode.CalcRoutesPerArea] as ucCalcRoutesPerArea; } }
         public ucRouting RoutingControl { get { return Table[Mode.Route] as ucRouting; } }
         public ucDriveTimeAnalysis DTAControl { get { return Table[Mode.DriveTimeAnalysis] as ucDriveTimeAnalysis; } }
@@ -131,7 +131,7 @@ namespace RoutingDBControls {
             // The About dialog lets the user enter or refresh license details when the check
             // reports no license.
             if (!Router.TheParameters.IsLicensed()) { this.Invoke((Action)ShowAbout); }
-            // left out with the vehicle-routing screen (see the project file): QVRWControl.Enabled = IsQvrwEnabled();
+            QVRWControl.Enabled = IsQvrwEnabled();
             try {
                 StartWaitForm();
                 // Setting this flag makes the timer disable the ribbon and panel and show Cancel
@@ -323,7 +323,7 @@ namespace RoutingDBControls {
             BulkRoutingControl.Cancel();
             OptimizeControl.Cancel();
             RoutesPerAreaControl.Cancel();
-            // left out with the vehicle-routing screen (see the project file): QVRWControl.Cancel();
+            QVRWControl.Cancel();
             Router.CancelRouting();
         }
 
@@ -369,7 +369,7 @@ namespace RoutingDBControls {
             MatrixRoutingControl.DisplayRouterSettings();
             BulkRoutingControl.DisplayRouterSettings();
             OptimizeControl.DisplayRouterSettings();
-            // left out with the vehicle-routing screen (see the project file): QVRWControl.DisplayRouterSettings();
+            QVRWControl.DisplayRouterSettings();
             RoutesPerAreaControl.DisplayRouterSettings();
         }
 
@@ -513,10 +513,10 @@ namespace RoutingDBControls {
 
         private void bQVRW_ItemClick(object sender, ItemClickEventArgs e) {
             if (IsQvrwEnabled()) {
-                // left out with the vehicle-routing screen (see the project file): QVRWControl.Enabled = true;
+                QVRWControl.Enabled = true;
                 CurrentMode = Mode.QVRW;
             } else {
-                // left out with the vehicle-routing screen (see the project file): QVRWControl.Enabled = false;
+                QVRWControl.Enabled = false;
                 System.Windows.Forms.MessageBox.Show("QVRW Requires the Enterprise version of BrireLix Routing DB Studio");
             }
         }

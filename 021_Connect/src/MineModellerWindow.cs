@@ -104,7 +104,7 @@ internal sealed class MineModellerWindow : DockableWindow
     private static async Task EnsureLicenseAsync()
     {
         await Parameters.TheParameters.CheckLicense();
-        if (Parameters.TheParameters.LicenseType == Parameters.LicenseTypeEnum.Limited)
+        if (Parameters.TheParameters.LicenseType == Parameters.LicenseTypeEnum.File)
         {
             var licensed = false;
             while (!licensed)

@@ -24,7 +24,7 @@ namespace BrireLix.Spatial.SqlServer
 	[XmlSchemaProvider("MySchema")]
 	[TypeConverter( typeof( GeometryConverter ) )]
 	[Description( "Geometry object" )]
-	public class Geometry: IBinarySerialize, IXmlSerializable, INullable
+	public partial class Geometry: IBinarySerialize, IXmlSerializable, INullable
 	{
 		protected int _SRID = 0;
 		private object _Tag = null;

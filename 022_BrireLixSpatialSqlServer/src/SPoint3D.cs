@@ -8,7 +8,7 @@ namespace BrireLix.Spatial.SqlServer
 {
     [SerializableAttribute]
     [System.ComponentModel.TypeConverter(typeof(Point3DConverter))]
-    public struct SPoint3D : IBinarySerialize, INullable, System.Collections.Generic.IEnumerable<double>
+    public partial struct SPoint3D : IBinarySerialize, INullable, System.Collections.Generic.IEnumerable<double>
     {
         #region Fields
 

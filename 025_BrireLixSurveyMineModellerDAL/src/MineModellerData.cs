@@ -172,7 +172,7 @@ namespace BrireLix.Survey.MineModellerDAL
             }
             public TRow FindByJobID(int jobID) { return Find(jobID); }
         }
-        public abstract class JobRow : TypedRow
+        public abstract partial class JobRow : TypedRow
         {
             protected JobRow(DataRowBuilder rb) : base(rb) { }
             public int JobID { get { return Get<int>("JobID"); } set { Set("JobID", value); } }

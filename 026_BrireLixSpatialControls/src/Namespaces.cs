@@ -115,3 +115,4 @@ namespace BrireLix.OfficeTools { internal static class NamespaceMarker { } }
 namespace BrireLix.Spatial.FastXml { internal static class NamespaceMarker { } }
 namespace BrireLix.Spatial.StoryBoard { internal static class NamespaceMarker { } }
 namespace BrireLix.Spatial.VU.LayerLoaders { internal static class NamespaceMarker { } }
+namespace BrireLix.Spatial.Controls.Forms.Draw { internal static class NamespaceMarker { } }

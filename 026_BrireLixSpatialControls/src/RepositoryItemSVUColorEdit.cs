@@ -43,7 +43,7 @@ namespace BrireLix.Spatial.Controls {
 		bool storeColorAsInteger, showColorDialog, showCustomColors, showWebColors, showSystemColors;
 		HighlightStyle highlightedItemStyle;
 		
-		const string SVUColorEditName = "SVUColorEdit";
+		internal const string SVUColorEditName = "SVUColorEdit";
 		/// <summary>
 		/// A single key shared by all instances, used to store ColorChanged handlers in the
 		/// inherited Events list.

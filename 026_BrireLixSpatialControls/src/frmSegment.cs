@@ -37,7 +37,7 @@ namespace BrireLix.Spatial.Controls
 		{
             // Works only on shapes that are both highlighted and editable; an empty result shows a
             // message and leaves the count label unchanged.
-            IList<Geometry> geometries = Scene.Functions.GetHighlightedEditableGeometries(this.Manager);
+            IList<Geometry> geometries = VU.Scene.Functions.GetHighlightedEditableGeometries(this.Manager);
 			if ( geometries.Count == 0)
 			{
 				MessageBox.Show(StringTable.alp(-136132433));
@@ -51,7 +51,7 @@ namespace BrireLix.Spatial.Controls
 			{
 				// Undo rows are recorded before any shape is segmented, so one undo step restores
 				// every shape in the list.
-				Manager.SetUndoRows(UndoItem.State.Changing, geometries, StringTable.alp(-136118965));
+				Manager.SetUndoRows(UndoItem.State.Modified, geometries, StringTable.alp(-136118965));
 
 				foreach ( var geometry in geometries )
 				{

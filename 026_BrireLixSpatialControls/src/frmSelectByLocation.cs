@@ -96,15 +96,15 @@ namespace BrireLix.Spatial.Controls
         public frmSelectByLocation()
         {
             InitializeComponent();
-            comparisonOptions.Add(new ComparisonOption("A Contains B", (x, y) => x.Contains(y)));
-            comparisonOptions.Add(new ComparisonOption("A Crosses B", (x, y) => x.Crosses(y)));
-            comparisonOptions.Add(new ComparisonOption("A Intersects B", (x, y) => x.Intersects(y)));
-            comparisonOptions.Add(new ComparisonOption("A Overlaps B", (x, y) => x.Overlaps(y)));
+            comparisonOptions.Add(new ComparisonOption("A Contains B", (x, y) => x.Contains(y) == 1));
+            comparisonOptions.Add(new ComparisonOption("A Crosses B", (x, y) => x.Crosses(y) == 1));
+            comparisonOptions.Add(new ComparisonOption("A Intersects B", (x, y) => x.Intersects(y) == 1));
+            comparisonOptions.Add(new ComparisonOption("A Overlaps B", (x, y) => x.Overlaps(y) == 1));
             comparisonOptions.Add(new ComparisonOption("A Covers B", (x, y) => x.Covers(y)));
-            comparisonOptions.Add(new ComparisonOption("A Touches B", (x, y) => x.Touches(y)));
+            comparisonOptions.Add(new ComparisonOption("A Touches B", (x, y) => x.Touches(y) == 1));
             comparisonOptions.Add(new ComparisonOption("A Equals B", (x, y) => x.EqualsGeom(y)));
-            comparisonOptions.Add(new ComparisonOption("A is Within B", (x, y) => x.Within(y)));
-            comparisonOptions.Add(new ComparisonOption("", (x, y) => x.Disjoint(y)));
+            comparisonOptions.Add(new ComparisonOption("A is Within B", (x, y) => x.Within(y) == 1));
+            comparisonOptions.Add(new ComparisonOption("", (x, y) => x.Disjoint(y) == 1));
             comparisonOptions.Add(new ComparisonOption("Is Within Distance", null));
             comparisonBox.DataSource = comparisonOptions;
         }
@@ -387,7 +387,7 @@ namespace BrireLix.Spatial.Controls
                 Parallel.For(0, comparisons.Count, (i, state) =>
                 {
                     Geometry comparison = comparisons[i];
-                    List<Geometry> results = tree.GetIntersecting(comparison.Bounds());
+                    List<Geometry> results = new List<Geometry>(tree.TouchingBounds(comparison.Bounds()));
 
                     foreach (Geometry result in results)
                     {
@@ -395,7 +395,7 @@ namespace BrireLix.Spatial.Controls
                         {
                             // Several iterations may set these flags on the same geometry at once.
                             // They only ever set the flags to true, so order does not matter.
-                            result.Highlight = true;
+                            result.Highlighted = true;
                             result.Visible = true;
                         }
                     }

@@ -66,7 +66,7 @@ namespace BrireLix.Spatial.Controls
 			{
 				// The undo step is recorded before any geometry is smoothed in place, so it holds
 				// the shapes as they were before this click.
-				Manager.SetUndoRows(UndoItem.State.Modify, list, StringTable.alp(-136119252));
+				Manager.SetUndoRows(UndoItem.State.Modified, list, StringTable.alp(-136119252));
 
 				foreach(Geometry g2 in list)
 				{                    

@@ -318,25 +318,25 @@ namespace BrireLix.Spatial.Controls
         private void btnPanZoom_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             this.scene.Engine.FocusedScene = this.scene;
-            this.ToggleCommand(this.btnPanZoom, () => (ICommandHandler)new ZoomPanCommandHandler(this.scene));
+            this.ToggleCommand(this.btnPanZoom, () => (ICommandHandler)new VU.Commands.PanCommand());
         }
 
         private void btnMarqueeZoomIn_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             this.scene.Engine.FocusedScene = this.scene;
-            this.ToggleCommand(this.btnMarqueeZoomIn, () => (ICommandHandler)new MarqueeZoomInCommandHandler(this.scene));
+            this.ToggleCommand(this.btnMarqueeZoomIn, () => (ICommandHandler)new VU.Commands.ZoomBoxCommand());
         }
 
         private void btnZoomOut_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             this.scene.Engine.FocusedScene = this.scene;
-            this.ToggleCommand(this.btnZoomOut, () => (ICommandHandler)new MarqueeZoomOutCommandHandler(this.scene));
+            this.ToggleCommand(this.btnZoomOut, () => (ICommandHandler)new VU.Commands.ZoomOutCommand());
         }
 
         private void btnLength_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             this.scene.Engine.FocusedScene = this.scene;
-            this.ToggleCommand(this.btnLength, () => (ICommandHandler)new LengthCommandHandler(this.scene));
+            this.ToggleCommand(this.btnLength, () => (ICommandHandler)new Commands.MeasureCommand());
         }
 
         private void btnZoomExtents_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

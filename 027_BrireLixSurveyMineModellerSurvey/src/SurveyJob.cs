@@ -16,7 +16,7 @@ using System.Xml;
 
 namespace BrireLix.Survey.MineModellerSurveyCalcs
 {
-    public class SurveyJob
+    public partial class SurveyJob
     {
         string surveyor = string.Empty;
         string approved = string.Empty;

@@ -7,8 +7,10 @@ namespace BrireLix.Spatial.VU
 	public partial class Layer
 	{
 		/// <summary>Scene coordinates back to the layer source's (the inverse of the layer's transformation); null when the layer is not reprojected.</summary>
-		public CoordinateTransformation ReverseCoordinateTransformation =>
+		public BrireLix.Spatial.SqlServer.CoordinateTransformation ReverseCoordinateTransformation =>
 			coordinateTransform == null || string.IsNullOrEmpty(sourceProjectionWkt) || string.IsNullOrEmpty(engine?.ProjectionWKT) ? null
-			: inverseTransform ?? (inverseTransform = new CoordinateTransformation(engine.ProjectionWKT, sourceProjectionWkt));
+			: reverseTransform ?? (reverseTransform = new BrireLix.Spatial.SqlServer.CoordinateTransformation(engine.ProjectionWKT, sourceProjectionWkt));
+		// The geometry and bounds transforms (022) take 022's CoordinateTransformation, as Layer.Loading.cs makes it.
+		private BrireLix.Spatial.SqlServer.CoordinateTransformation reverseTransform;
 	}
 }

@@ -337,6 +337,8 @@ namespace BrireLix.Spatial.VU
 			xw.WriteAttributeString("machineLock", MachineLock ?? string.Empty);
 			xw.WriteAttributeString("clientLogo", ClientLogo ?? string.Empty);
 			xw.WriteAttributeString("publisherLogo", PublisherLogo ?? string.Empty);
+			if (HasPassword) xw.WriteAttributeString("passwordHash", passwordHash);
+			if (HasExpiry) xw.WriteAttributeString("expiryDate", ExpiryDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
 			foreach (Layer l in items)
 			{
 				if (layerFilter == null || layerFilter(l))
@@ -354,6 +356,9 @@ namespace BrireLix.Spatial.VU
 			MachineLock = XmlHelper.Attribute(xn, "machineLock", string.Empty);
 			ClientLogo = XmlHelper.Attribute(xn, "clientLogo", string.Empty);
 			PublisherLogo = XmlHelper.Attribute(xn, "publisherLogo", string.Empty);
+			passwordHash = XmlHelper.Attribute(xn, "passwordHash", string.Empty);
+			HasExpiry = DateTime.TryParseExact(XmlHelper.Attribute(xn, "expiryDate", string.Empty), "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime expiry);
+			ExpiryDate = HasExpiry ? expiry : DateTime.MaxValue;
 			foreach (XmlNode n in xn.ChildNodes)
 			{
 				if (n.Name == "layer")

@@ -27,7 +27,7 @@ using System.Xml.Serialization;
 
 namespace BrireLix.Spatial.VU
 {
-  public class SceneManager
+  public partial class SceneManager
   {
     private static List<Assembly> knownLayerLoaders = new List<Assembly>();
     private LayerSet layerSet;
@@ -36,7 +36,7 @@ namespace BrireLix.Spatial.VU
     private bool enableConstraints = true;
     private DashBoardList dashBoards = new DashBoardList();
     private PrintTemplateList printTemplates = new PrintTemplateList();
-    private IXmlSerializable storyBoardData;
+    private System.Xml.Serialization.IXmlSerializable storyBoardData;
     private bool storyBoardDirty;
     protected internal SceneList _SceneList = new SceneList();
     private CoordinateTransformation.CoordinateSystemData projectionData;
@@ -259,7 +259,7 @@ namespace BrireLix.Spatial.VU
       set => this.currentPrintTemplate = value;
     }
 
-    public IXmlSerializable StoryBoardData
+    public System.Xml.Serialization.IXmlSerializable StoryBoardData
     {
       get => this.storyBoardData;
       set

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 namespace BrireLix.Spatial.VU
 {
 	/// <summary>One user script kept with the project.</summary>
-	public class ScriptItem
+	public partial class ScriptItem
 	{
 		public string Name { get; set; } = string.Empty;
 		public string Language { get; set; } = "JavaScript";

@@ -17,6 +17,7 @@ using BrireLix.Spatial;
 using BrireLix.Spatial.VU;
 
 using System.Xml.Serialization;
+using IXmlSerializable = System.Xml.Serialization.IXmlSerializable;
 
 using System.Reflection;
 using BrireLix.OfficeTools;

@@ -9,7 +9,7 @@ namespace BrireLix.Survey.MineModeller
         {
             using (_csvFile)
             {
-                _csvFile = new BrireLix.Spatial.CsvFile();
+                _csvFile = new CsvFile();
                 _csvFile.HasHeader = chkHasHeader.Checked;
                 _csvFile.RowsToSkip = (int)RowsToSkip.Value;
                 _csvFile.Open(fileName);

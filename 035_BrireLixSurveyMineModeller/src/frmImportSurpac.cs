@@ -45,7 +45,7 @@ namespace BrireLix.Survey.MineModeller
 			of.Title = "Select Surpac file";
 			of.FileName = txtFilename.Text;
 			// The wireframe filter also offers "All files", and the design filter does not.
-			if (ImportType == SurpacFile.DataTypeEnum.Wireframe)
+			if (ImportType == SurpacFile.DataTypeEnum.DTM)
 				of.Filter = "Surpac wireframe files|*.bwf;*.msd;*.dtm;*.str|All files|*.*";
 			else
 				of.Filter = "Surpac design files|*.str;*.dtm;*.str;*.msd;*.bwf;*.lay;*.dtb;*.0tm";

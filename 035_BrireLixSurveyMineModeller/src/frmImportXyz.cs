@@ -68,28 +68,8 @@ namespace BrireLix.Survey.MineModeller
         /// </summary>
         public IEnumerable<SPoint3D> AllPoints
         {
-            get
-            {
-                foreach (SPoint3D point in xyzFile)
-                {
-                    if (transformation == null)
-                        yield return point;
-                    else
-                    {
-                        // Transforms a clone so the points held by xyzFile keep their source
-                        // coordinates, and the set can be enumerated again.
-                        SPoint3D p = (SPoint3D)point.Clone();
-                        double[] xyz = { p.X, p.Y, p.Z };
-                        // Transform writes the result back into the same array, so the components
-                        // are copied back into the point afterwards.
-                        transformation.Transform(xyz);
-                        p.X = xyz[0];
-                        p.Y = xyz[1];
-                        p.Z = xyz[2];
-                        yield return p;
-                    }
-                }
-            }
+            // The reading, axis mapping and transformation are ReadPoints' (frmImportXyz.Points.cs).
+            get { return ReadPoints(); }
         }
 
         /// <summary>

@@ -1369,9 +1369,9 @@ namespace BrireLix.Survey.MineModeller
         {
             // Layouts and ribbon state are saved before the active editor is closed.
             SaveLayouts();
-            // The pattern match closes the current editor only when it is a DocumentForm; an
+            // The pattern match closes the current editor only when it is an IEditorDocument; an
             // editor of any other type, or none, is left alone.
-            if (ucMain.CurrentEditor is DocumentForm form)
+            if (ucMain.CurrentEditor is IEditorDocument form)
             {
                 form.Close();
             }

@@ -515,7 +515,7 @@ namespace BrireLix.Survey.MineModeller
                     Settings.GetInstance().Save();
                     foreach (var item in cboDataAccess.Items)
                     {
-                        if (item.ToString() == AppConstants.SQLSERVERDAL)
+                        if (item.ToString() == SSDataAccess.SqlServerDescription)
                         {
                             cboDataAccess.SelectedItem = item;
                             break;
@@ -575,7 +575,7 @@ namespace BrireLix.Survey.MineModeller
                         //Insert New
                         var s = _editSource.Data.Settings.NewSettingsRow();
 
-                        s.ID = 1;
+                        s.SettingsName = "1";
                         // Both groups are stored as their ToString text form.
                         s.ErrorSettings = _errors.ToString();
                         s.AppSettings = _appSettings.ToString();

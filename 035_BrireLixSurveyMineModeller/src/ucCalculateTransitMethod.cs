@@ -134,7 +134,7 @@ namespace BrireLix.Survey.MineModeller
 
       // The job is prepared by the container before Job is reassigned so the screen shows the
       // initialised values.
-      Survey.MineModellerGAL.IEditContainerFunctions.InitJob(transitGyroJob, editContainer);
+      IEditContainerFunctions.InitJob(transitGyroJob, editContainer);
       //
       // Update screen
       //
@@ -157,7 +157,7 @@ namespace BrireLix.Survey.MineModeller
       OpenFileDialog ofd = new OpenFileDialog();
 
       ofd.Title = "Gyro List Import";
-      ofd.Filter = Gyro.GyroBase.FILE_EXTENSION_FILTER_STRING;
+      ofd.Filter = Resources.ucCalibrateTransitMethod_btnSave_Click_XML_Files__xml_All_Files;
       ofd.DefaultExt = GYRO_XML_FILE_EXTENSION;
 
       if(ofd.ShowDialog(this) == DialogResult.OK)
@@ -195,7 +195,7 @@ namespace BrireLix.Survey.MineModeller
       SaveFileDialog sjd = new SaveFileDialog();
 
       sjd.Title = "Gyro List Export";
-      sjd.Filter = Gyro.GyroBase.FILE_EXTENSION_FILTER_STRING;
+      sjd.Filter = Resources.ucCalibrateTransitMethod_btnSave_Click_XML_Files__xml_All_Files;
       sjd.DefaultExt = GYRO_XML_FILE_EXTENSION;
 
       if(sjd.ShowDialog(this) == DialogResult.OK)
@@ -262,7 +262,7 @@ namespace BrireLix.Survey.MineModeller
 
     void buttonPrint_Click()
     {
-      Survey.MineModellerGAL.IEditContainerFunctions.PrintJobAsRtf(
+      IEditContainerFunctions.PrintJobAsRtf(
         "Gyro Transit Method",
         transitGyroJob,
         transitGyroJob.Description,

@@ -74,9 +74,10 @@ namespace BrireLix.Survey.MineModeller
         // A list of all the sources we support
         public static SourceEntry[] Sources = new SourceEntry[] {
             new SourceEntry(){Name="<Other>",Source=null,UIControl=null},
-            new SourceEntry(){Name="Oracle",Source=typeof(OracleGraphicSource),UIControl=typeof(ucOracleUI)},
+            // The two Oracle sources are out of 025's build (their SDO_GEOMETRY decoder is not there): not offered.
+            // new SourceEntry(){Name="Oracle",Source=typeof(OracleGraphicSource),UIControl=typeof(ucOracleUI)},
             new SourceEntry(){Name="SQLServer",Source=typeof(SqlServerGraphicSource),UIControl=typeof(ucSSUI)},
-            new SourceEntry(){Name="Oracle WKB",Source=typeof(OracleWKBGraphicSource),UIControl=typeof(ucOracleUI)},
+            // new SourceEntry(){Name="Oracle WKB",Source=typeof(OracleWKBGraphicSource),UIControl=typeof(ucOracleUI)},
             new SourceEntry(){Name="SQLServer",Source=typeof(SqlServerWKBGraphicSource),UIControl=typeof(ucSSUI)},
             new SourceEntry(){Name="Spatial SQLServer",Source=typeof(SpatialBaseGraphicsSource),UIControl=typeof(ucSSUI)}
         };
@@ -418,7 +419,7 @@ namespace BrireLix.Survey.MineModeller
                 var layerNumber = childForm.Layer.Number;
                 // Only the Ids of selected elements on the window's own layer are passed. A window
                 // whose layer has no selected elements gets an empty array.
-                var f = selection.Where(el => el.LayerNumber == layerNumber).Select(el => el.Id).ToArray();
+                var f = selection.Where(el => el.Layer.Number == layerNumber).Select(el => (int)el.Link).ToArray();
                 childForm.Filter(f);
             }
         }

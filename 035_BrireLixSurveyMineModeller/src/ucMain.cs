@@ -1235,7 +1235,7 @@ namespace BrireLix.Survey.MineModeller
                 Geometry g = el.AsGeometry();
 
                 // Only PointZ geometries count toward the two-point minimum.
-                if ((g != null) && (g.GeometryCode == GeometryType.PointZ))
+                if ((g != null) && (g.GeometryCode == GeometryTypeCode.POINT_Z))
                 {
                     pegs.AddPoint ( g as PointZ);
                     graphicsPegs.Add(el);
@@ -2917,7 +2917,7 @@ namespace BrireLix.Survey.MineModeller
 
             switch (type)
             {
-                case SurpacFile.DataTypeEnum.Wireframe:
+                case SurpacFile.DataTypeEnum.DTM:
                     DoImportSurpacWireframe(fileName, designLayer, out allPoints, p.ProjectionWKT);
                     break;
                 case SurpacFile.DataTypeEnum.Points:
@@ -2926,8 +2926,8 @@ namespace BrireLix.Survey.MineModeller
                 case SurpacFile.DataTypeEnum.Strings:
                     DoImportSurpacStringsFromSSD(LoadSurpacFile(SurpacFile.DataTypeEnum.Points, fileName), designLayer, out allPoints, p.ProjectionWKT);
                     break;
-                case SurpacFile.DataTypeEnum.TRIFile:
-                    DoImportSurpacStringsFromSSD(LoadSurpacFile(SurpacFile.DataTypeEnum.TRIFile, fileName), designLayer, out allPoints, p.ProjectionWKT);
+                case SurpacFile.DataTypeEnum.MultiStrings:
+                    DoImportSurpacStringsFromSSD(LoadSurpacFile(SurpacFile.DataTypeEnum.MultiStrings, fileName), designLayer, out allPoints, p.ProjectionWKT);
                     break;
             }
 
@@ -2955,10 +2955,10 @@ namespace BrireLix.Survey.MineModeller
             List<LineStringZ> strings = null;
             Dictionary<int, List<LineStringZ>> stringsByEntity = new Dictionary<int, List<LineStringZ>>();
 
-            CoordinateTransformation transform = null;
+            BrireLix.Spatial.SqlServer.CoordinateTransformation transform = null;
             if (!string.IsNullOrEmpty(graphics.ProjectionWKT) && !string.IsNullOrEmpty(fromWkt))
             {
-                transform = new CoordinateTransformation(fromWkt, graphics.ProjectionWKT);
+                transform = new BrireLix.Spatial.SqlServer.CoordinateTransformation(fromWkt, graphics.ProjectionWKT);
             }
 
             allPoints = BoundingBox.Null;
@@ -3059,10 +3059,10 @@ namespace BrireLix.Survey.MineModeller
         /// </summary>
         private void DoImportSurpacPointsFromSSD(DataTable TriInfo, IGraphicLayer designLayer, out BoundingBox allPoints, string fromWkt)
         {
-            CoordinateTransformation transform = null;
+            BrireLix.Spatial.SqlServer.CoordinateTransformation transform = null;
             if (!string.IsNullOrEmpty(graphics.ProjectionWKT) && !string.IsNullOrEmpty(fromWkt))
             {
-                transform = new CoordinateTransformation(fromWkt, graphics.ProjectionWKT);
+                transform = new BrireLix.Spatial.SqlServer.CoordinateTransformation(fromWkt, graphics.ProjectionWKT);
             }
 
 
@@ -3132,10 +3132,10 @@ namespace BrireLix.Survey.MineModeller
         {
             // Reads a Surpac wireframe into a geometry, object and trisolation table, then draws
             // every TIN in it. Rows whose geometry is not a TIN are skipped.
-            CoordinateTransformation transform = null;
+            BrireLix.Spatial.SqlServer.CoordinateTransformation transform = null;
             if (!string.IsNullOrEmpty(graphics.ProjectionWKT) && !string.IsNullOrEmpty(fromWkt))
             {
-                transform = new CoordinateTransformation(fromWkt, graphics.ProjectionWKT);
+                transform = new BrireLix.Spatial.SqlServer.CoordinateTransformation(fromWkt, graphics.ProjectionWKT);
             }
 
 
@@ -3148,7 +3148,7 @@ namespace BrireLix.Survey.MineModeller
             try
             {
                 // The .str extension is forced whatever file the user picked.
-                set.Open(System.IO.Path.ChangeExtension(file, ".str"), SurpacFile.DataTypeEnum.Wireframe);
+                set.Open(System.IO.Path.ChangeExtension(file, ".str"), SurpacFile.DataTypeEnum.DTM);
 
                 TriInfo.Columns.Add("Geometry", typeof(BrireLix.Spatial.SqlServer.Geometry));
                 TriInfo.Columns.Add("ObjectNumber", typeof(int));
@@ -3306,10 +3306,10 @@ namespace BrireLix.Survey.MineModeller
             {
                 TinZ dtm = new ModelMakerTotFile().LoadDTM(fileName);
 
-                CoordinateTransformation transform = null;
+                BrireLix.Spatial.SqlServer.CoordinateTransformation transform = null;
                 if (!string.IsNullOrEmpty(graphics.ProjectionWKT) && !string.IsNullOrEmpty(p.ProjectionWKT))
                 {
-                    transform = new CoordinateTransformation(p.ProjectionWKT, graphics.ProjectionWKT);
+                    transform = new BrireLix.Spatial.SqlServer.CoordinateTransformation(p.ProjectionWKT, graphics.ProjectionWKT);
                 }
 
                 if (transform != null)

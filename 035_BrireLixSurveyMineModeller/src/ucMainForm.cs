@@ -640,9 +640,9 @@ namespace BrireLix.Survey.MineModeller
 
 		public void HandleClose()
 		{
-			// Only editors that implement IDirtyableWindow are closed; any other editor, or none,
+			// Only editors that implement IEditorDocument are closed; any other editor, or none,
 			// is left untouched.
-			if ( cMainControl.CurrentEditor is IDirtyableWindow ucd ) ucd.Close();
+			if ( cMainControl.CurrentEditor is IEditorDocument ucd ) ucd.Close();
 		}
 
 	#endregion

@@ -231,7 +231,7 @@ namespace BrireLix.Survey.MineModeller
                 previewElement = ge;
             }
 
-            editContainer.Graphics.Refresh(BrireLix.Survey.MineModeller.Legend.ViewType.VT_NONE);
+            editContainer.Graphics.Refresh(Settings.GetInstance().ActiveView);
         }
 
 
@@ -414,7 +414,7 @@ namespace BrireLix.Survey.MineModeller
                     {
                         Geometry g = graphicsElement.AsGeometry();
 
-                        if ((g != null) && (g.GeometryCode == GeometryType.Point3D))
+                        if ((g != null) && (g.GeometryCode == GeometryTypeCode.POINT_Z))
                         {
 
                             PointZ pt = g as PointZ;

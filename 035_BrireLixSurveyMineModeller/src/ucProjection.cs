@@ -119,7 +119,7 @@ namespace BrireLix.Survey.MineModeller
       {
          if (ValidateProjection())
          {
-            var frm = new frmObjectProperties(co: CoordinateTransformation.GetInfo(wkt: GetWkt()))
+            var frm = new BrireLix.Spatial.Controls.frmObjectProperties(co: CoordinateTransformation.GetInfo(wkt: GetWkt()))
             {
                Text = @"Lookup Projection String"
             };
@@ -133,7 +133,7 @@ namespace BrireLix.Survey.MineModeller
             Settings.GetInstance().StandardProjectionWKTs)
          {
             combSpatialReference.Properties
-               .Items.Add(item: CoordinateTransformation.Name(wkt: erf));
+               .Items.Add(CoordinateTransformation.Name(wkt: erf));
          }
          _SetSensitivity();
       }
@@ -174,7 +174,7 @@ namespace BrireLix.Survey.MineModeller
                foreach (string str in _spatialReferencesAsString)
                {
                   combSpatialReference.Properties
-                     .Items.Add(item: str);
+                     .Items.Add(str);
                }
             }
          }
@@ -237,8 +237,8 @@ namespace BrireLix.Survey.MineModeller
          // index. It lands after any default systems already shown in the combo, so until the
          // control is reloaded that combo position maps to the defaults list rather than to this
          // favourite.
-         Settings.GetInstance().StandardProjectionWKTs.Add(item: ProjectionWKT);
-         combSpatialReference.Properties.Items.Add(item: CoordinateTransformation.Name(wkt: ProjectionWKT));
+         Settings.GetInstance().StandardProjectionWKTs.Add(ProjectionWKT);
+         combSpatialReference.Properties.Items.Add(CoordinateTransformation.Name(wkt: ProjectionWKT));
          Settings.GetInstance().Save();
       }
 

@@ -991,7 +991,7 @@ namespace BrireLix.Survey.MineModeller
 
         private void btnReadings_Click(object sender, EventArgs e)
         {
-            BrireLix.Instruments.SurveyReadings r = _Job.Readings;
+            BrireLix.Instruments.StationMeasurements r = _Job.Readings;
             frmReadings frm = new Survey.MineModeller.frmReadings();
             frm.Readings = r;
             frm.ShowDialog(this);

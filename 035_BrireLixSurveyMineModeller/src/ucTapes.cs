@@ -592,7 +592,7 @@ namespace BrireLix.Survey.MineModeller
 					
 					Geometry g = (result.Count > 0) ? result[0].AsGeometry() : null;
 					
-					if (g != null && (g.GeometryCode == GeometryTypeCode.PointZ || g.GeometryCode == GeometryTypeCode.Point))
+					if (g != null && (g.GeometryCode == GeometryTypeCode.POINT_Z || g.GeometryCode == GeometryTypeCode.POINT))
 					{
 						DataRow row = g.Tag as DataRow;
 						
@@ -665,7 +665,7 @@ namespace BrireLix.Survey.MineModeller
 					
 					Geometry g = (result.Count > 0) ? result[0].AsGeometry() : null;
 					
-					if (g != null && (g.GeometryCode == GeometryTypeCode.PointZ || g.GeometryCode == GeometryTypeCode.Point))
+					if (g != null && (g.GeometryCode == GeometryTypeCode.POINT_Z || g.GeometryCode == GeometryTypeCode.POINT))
 					{
 						DataRow row = g.Tag as DataRow;
 						
@@ -741,7 +741,7 @@ namespace BrireLix.Survey.MineModeller
 						
 						Geometry g = (result.Count > 0) ? result[0].AsGeometry() : null;
 						
-						if (g != null && (g.GeometryCode == GeometryTypeCode.PointZ || g.GeometryCode == GeometryTypeCode.Point))
+						if (g != null && (g.GeometryCode == GeometryTypeCode.POINT_Z || g.GeometryCode == GeometryTypeCode.POINT))
 						{
 							baseRef = new GeoReferencePoint();
 							

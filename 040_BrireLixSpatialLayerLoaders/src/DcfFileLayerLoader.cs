@@ -14,6 +14,7 @@ using System.Diagnostics;
 using System.Linq;
 using BrireLix.Spatial;
 using BrireLix.Spatial.VU;
+using Saving = BrireLix.Spatial.VU.Saving;
 using SpatialVUDGN;
 using Exception = System.Exception;
 

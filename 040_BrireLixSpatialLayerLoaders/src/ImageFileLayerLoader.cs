@@ -126,13 +126,13 @@ namespace BrireLix.Spatial.LayerLoaders
 		{
 			try
 			{
-				Log.Write("CheckGDAL: Configuring Base GDAL configuration, setting pool sizes, etc", Log.LevelType.Information);
+				Log.Write("CheckGDAL: Configuring Base GDAL configuration, setting pool sizes, etc", Log.LevelType.Info);
 				BrireLixGdalConfiguration.DoBaseBrireLixGdalConfiguration();
-				Log.Write("CheckGDAL: Configuring GDAL configuration for finding drivers etc", Log.LevelType.Information);
+				Log.Write("CheckGDAL: Configuring GDAL configuration for finding drivers etc", Log.LevelType.Info);
 				BrireLixGdalConfiguration.ConfigureGdal();
-				Log.Write("CheckGDAL: Configuring OGR configuration for finding drivers etc", Log.LevelType.Information);
+				Log.Write("CheckGDAL: Configuring OGR configuration for finding drivers etc", Log.LevelType.Info);
 				BrireLixGdalConfiguration.ConfigureOgr();
-				Log.Write("CheckGDAL: Completed GDAL/OGR Initialisation", Log.LevelType.Information);
+				Log.Write("CheckGDAL: Completed GDAL/OGR Initialisation", Log.LevelType.Info);
 			}
 			catch (Exception ex)
 			{
@@ -763,7 +763,7 @@ namespace BrireLix.Spatial.LayerLoaders
 				LoadImagesStatic();
 				return;
 			}
-			foreach (DataRow row in dt.AsEnumerable())
+			foreach (DataRow row in System.Data.DataTableExtensions.AsEnumerable(dt))
 			{
 				string path = row[1].ToString();
 				Image3D img3d = row[0] as Image3D;

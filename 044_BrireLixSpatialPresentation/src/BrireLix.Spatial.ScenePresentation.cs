@@ -5,6 +5,7 @@ using BrireLix.Spatial.VU;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Xml.Serialization;
+using IXmlSerializable = System.Xml.Serialization.IXmlSerializable;
 using BrireLix.Spatial.StoryBoard;
 using BrireLix.Spatial.Controls;
 using BrireLix.Spatial.VU.DashBoard;

@@ -277,7 +277,7 @@ namespace BrireLix.Spatial.Presentation
         {
             get
             {
-                foreach (Geometry geometry in MainScene.Engine.CurrentLayer.GetHighlightedGeometries())
+                foreach (Geometry geometry in MainScene.Engine.CurrentLayer.HighlightedGeometries())
                     yield return geometry;
             }
         }
@@ -295,7 +295,7 @@ namespace BrireLix.Spatial.Presentation
         {
             get
             {
-                foreach (Geometry geometry in MainScene.Engine.CurrentLayer.Geometries)
+                foreach (Geometry geometry in MainScene.Engine.CurrentLayer.AllGeometries)
                     yield return geometry;
             }
         }
@@ -309,7 +309,7 @@ namespace BrireLix.Spatial.Presentation
             {
                 foreach (Layer layer in MainScene.Engine.LayerSet.ItemsPlusDescendents)
                 {
-                    foreach (Geometry geometry in layer.GetHighlightedGeometries())
+                    foreach (Geometry geometry in layer.HighlightedGeometries())
                         yield return geometry;
                 }
             }
@@ -371,11 +371,11 @@ namespace BrireLix.Spatial.Presentation
             barCheck56.Checked = false;
             switch (snapType)
             {
-                case SceneManager.SnapTypeEnum.All:
+                case SceneManager.SnapTypeEnum.Object:
                     barSub7.ImageOptions.SvgImage = barCheck56.ImageOptions.SvgImage;
                     barCheck56.Checked = true;
                     break;
-                case SceneManager.SnapTypeEnum.Vertices:
+                case SceneManager.SnapTypeEnum.Vertex:
                     barSub7.ImageOptions.SvgImage = barCheck57.ImageOptions.SvgImage;
                     barCheck57.Checked = true;
                     break;
@@ -395,7 +395,7 @@ namespace BrireLix.Spatial.Presentation
         {
             if (barCheck56.Checked)
             {
-                SceneView.Engine.SnapType = SceneManager.SnapTypeEnum.All;
+                SceneView.Engine.SnapType = SceneManager.SnapTypeEnum.Object;
                 barSub7.ImageOptions.SvgImage = barCheck56.ImageOptions.SvgImage;
                 barCheck58.Checked = false;
                 barCheck57.Checked = false;
@@ -407,7 +407,7 @@ namespace BrireLix.Spatial.Presentation
         {
             if (barCheck57.Checked)
             {
-                SceneView.Engine.SnapType = SceneManager.SnapTypeEnum.Vertices;
+                SceneView.Engine.SnapType = SceneManager.SnapTypeEnum.Vertex;
                 barSub7.ImageOptions.SvgImage = barCheck57.ImageOptions.SvgImage;
                 barCheck58.Checked = false;
                 barCheck56.Checked = false;

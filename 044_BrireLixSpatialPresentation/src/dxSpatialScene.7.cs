@@ -336,7 +336,7 @@ namespace BrireLix.Spatial.Presentation {
         private void RunScriptItemClick(object sender, ItemClickEventArgs e) {
             // The tag is cast with as, so an item whose tag is not a ScriptItem passes null to
             // ExecuteScript.
-            BrireLix.Spatial.Scripting.ScriptItem script = e.Item.Tag as BrireLix.Spatial.Scripting.ScriptItem;
+            BrireLix.Spatial.VU.ScriptItem script = e.Item.Tag as BrireLix.Spatial.VU.ScriptItem;
             ExecuteScript(script);
         }
 
@@ -389,16 +389,6 @@ namespace BrireLix.Spatial.Presentation {
         #endregion
 
         #region Extension event handlers -----------------------------------------------
-
-        public class IdentifyExtensionArgs : EventArgs {
-            private IGeometryPropertiesHandler GeometryHandler;
-
-            public IdentifyExtensionArgs(IGeometryPropertiesHandler handler) {
-                GeometryHandler = handler;
-            }
-
-            public IGeometryPropertiesHandler Handler { get { return GeometryHandler; } }
-        }
 
         /// <summary>
         /// Sequential layout means field order and sizes define the marshalled structure, so

@@ -209,7 +209,7 @@ namespace BrireLix.Spatial.Presentation
       holder.Scene = sender as SpatialVUScene;
       if (holder.Scene.SceneSettings.DrawingVerticalTolerance >= 0)
       {
-        if (ComputeDepthExtent(holder.Scene.Engine.TrackedLineString.Vertices, ref holder) > holder.Scene.SceneSettings.DrawingVerticalTolerance)
+        if (ComputeDepthExtent(holder.Scene.Engine.TrackedLineString.Vertices, ref holder.Scene) > holder.Scene.SceneSettings.DrawingVerticalTolerance)
         {
           StatusErrorMessage(StringLookup.oh(1294272289) + holder.Scene.SceneSettings.DrawingVerticalTolerance.ToString(StringLookup.oh(1294271593)));
         }

@@ -480,7 +480,7 @@ namespace BrireLix.Spatial.Presentation
             // before Initialize and before anything below touches MainScene or Manager.
             InitializeComponent();
             Initialize(vars);
-            View.bkx(this);
+            View.CreateInstance(this);
             // Focused and active scene are both set to MainScene, so commands and notifications
             // start out aimed at the same view.
             Manager.FocusedScene = MainScene;
@@ -489,7 +489,7 @@ namespace BrireLix.Spatial.Presentation
 
         /// <summary>
         /// This is the constructor the Windows Forms designer and a plain new dxSpatialScene() use.
-        /// It runs the same two setup steps as the constructor above, but skips View.bkx and leaves
+        /// It runs the same two setup steps as the constructor above, but skips View.CreateInstance and leaves
         /// Manager's focused and active scene as they are.
         /// </summary>
         public dxSpatialScene()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BrireLix.Spatial.SurfaceIQ.Properties;
 using System.Windows.Forms;
 using System.Data;
 using System.Linq;
@@ -1418,18 +1419,18 @@ namespace BrireLix.Spatial.SurfaceIQ
         }
         void m_Host_EditSurfaceDeleteConnectedFacets(object sender, ItemClickEventArgs e)
         {
-            m_Host_EditSurfaceCheckChecked(e.Item as BarCheckItem, () => { return new BrireLix.Spatial.SurfaceIQ.Commands.EditSurfaceDeleteConnectedFacets(); }
+            m_Host_EditSurfaceCheckChecked(e.Item as BarCheckItem, () => { return new BrireLix.Spatial.SurfaceIQ.Commands.DeleteConnectedFacetsCommand(); }
                 );
         }
 
         void m_Host_EditSurfaceDeleteFacets(object sender, ItemClickEventArgs e)
         {
-            m_Host_EditSurfaceCheckChecked(e.Item as BarCheckItem, () => { return new BrireLix.Spatial.SurfaceIQ.Commands.EditSurfaceDeleteFacets(); }
+            m_Host_EditSurfaceCheckChecked(e.Item as BarCheckItem, () => { return new BrireLix.Spatial.SurfaceIQ.Commands.DeleteFacetCommand(); }
                 );
         }
         void m_Host_EditSurfaceDeleteVertex(object sender, ItemClickEventArgs e)
         {
-            m_Host_EditSurfaceCheckChecked(e.Item as BarCheckItem, () => { return new BrireLix.Spatial.SurfaceIQ.Commands.EditSurfaceDeleteVertices(); }
+            m_Host_EditSurfaceCheckChecked(e.Item as BarCheckItem, () => { return new BrireLix.Spatial.SurfaceIQ.Commands.DeleteVertexCommand(); }
                 );
         }
         void m_Host_EditSurfaceFlipEdge(object sender, ItemClickEventArgs e)

@@ -449,7 +449,7 @@ namespace BrireLix.Spatial.SurfaceIQ
                 var clipper = new TinZ();
                 clipper.MergWithList(checkSurfaces);
 
-                var splitGeo = geo.SplitClosed(clipper);
+                var splitGeo = ((TinZ)geo).SplitClosed(clipper);
                 if (splitGeo != null)
                 {
                     TinZ t1 = splitGeo[0] as TinZ;
@@ -486,7 +486,7 @@ namespace BrireLix.Spatial.SurfaceIQ
                 __Host.SceneManager.NewObjectlayer = theLayer;
             }
             theLayer.AddGeometry(geo, null /*new_row_action*/);
-            __Host.SceneManager.SetUndoRow(UndoItem.State.Add, geo, "Build Dump");
+            __Host.SceneManager.SetUndoRow(UndoItem.State.Added, geo, "Build Dump");
 
             __Host.SceneManager.RefreshScenes();
             return geo;

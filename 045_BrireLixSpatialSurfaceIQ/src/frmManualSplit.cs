@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;

@@ -143,7 +143,7 @@ namespace BrireLix.Spatial.SurfaceIQ
         private void RecalculateBoundary()
         {
             //Mark all simplexes
-            _complex.Simplexes.ForEach(s =>
+            _complex.Simplexes.ToList().ForEach(s =>
             {
                 s.Marked = true;
                 s.Visited = false;

@@ -252,7 +252,7 @@ namespace BrireLix.Spatial.Reporting {
         /// kept, and preview decides whether it opens on the preview page or is just brought to
         /// front.
         /// </summary>
-        public static PrintTemplateItem ShowForm(SceneManager mgr, PrintTemplateItem item, bool preview)
+        public static PrintTemplateItem ShowForm(SceneManager mgr, PrintTemplateItem item = null, bool preview = false)
         {
             if (item == null)
             {

@@ -633,7 +633,7 @@ namespace BrireLix.Spatial.Reporting
          BrireLix.Spatial.VU.Scene.Functions.PrintScene(
             gr,
             System.Drawing.Rectangle.Round(rectMod),
-            ViewRenderer.RendererType.Default,
+            ViewRenderer.RendererType.GDIPlus,
             Scene.SceneManager.GetByIndexOrActive(GetBrick().Scene.ViewIndex).SceneSettings
             );
          

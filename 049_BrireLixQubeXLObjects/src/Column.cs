@@ -1051,7 +1051,10 @@ namespace BrireLix.QubeXL.Objects
                 var row = new Row(Parent, i, null);
                 var t = Script.ExeContext.GetThreadContext();
                 t.Row = row;
-                SetValue(i, t.Calculate());
+                var value = t.Calculate();
+                // The column's storage (values, null bits, row index) takes one writer at a time.
+                lock (this)
+                    SetValue(i, value);
             }
             catch (Exception ex)
             {

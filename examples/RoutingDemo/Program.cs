@@ -31,17 +31,22 @@ namespace RoutingDemo
 				.Where(m => m != ucRoutingPresentation.Mode.None));
 			int step = 0, refused = 0;
 			ucRoutingPresentation shell = null;
-			var timer = new Timer { Interval = 300 };
-			timer.Tick += (o, e) =>
+			// the About box (at start, the licence refusal) is closed by its own timer: a timer's tick is not
+			// raised again while its handler is inside the dialog
+			var closer = new Timer { Interval = 300 };
+			closer.Tick += (o, e) =>
 			{
-				// the licence refusal at start: the shell's About box
 				var about = Application.OpenForms.OfType<frmAbout>().FirstOrDefault();
 				if (about != null)
 				{
 					Console.WriteLine("About box: " + about.StatusText.Replace("\r\n", " / "));
 					about.Close();
-					return;
 				}
+			};
+			closer.Start();
+			var timer = new Timer { Interval = 300 };
+			timer.Tick += (o, e) =>
+			{
 				if (shell == null || !shell.Enabled || Application.OpenForms.Count > 1) return;
 				if (step++ == 0)
 				{
@@ -86,6 +91,7 @@ namespace RoutingDemo
 				{
 					// the shell's status bar has shown the screen's status by now
 					timer.Stop();
+					closer.Stop();
 					if (screenshot != null) Screenshot(form, screenshot);
 					form.Close();
 				}

@@ -96,7 +96,7 @@ namespace BrireLix.Tests.Controls
 							dialog.InitialExpression = dialogs == 1 ? "_this['Depth'] *" : "_this['Depth'] * 2";
 							typeof(frmEditColumn).GetMethod("cmdOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
 						}
-						else if (open != form && !(open is BrireLix.Spatial.Controls.Forms.WaitForm) && open.Visible)
+						else if (open.GetType().Name.Contains("MessageBox") && open.Visible)
 						{
 							// The failure message box, closed.
 							messages++;

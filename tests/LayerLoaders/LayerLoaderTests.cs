@@ -164,6 +164,42 @@ namespace BrireLix.Tests.LayerLoaders
 			Assert.Equal(50, second.Lower.Z, 6);
 		}
 
+		[Fact]
+		public void LasPointCloudLoadsPointsWithClassAndHeaderBounds()
+		{
+			// A LAS 1.2 file of point format 0: a 227-byte header, then 20-byte records of scaled integer x, y, z and the class.
+			var header = new byte[227];
+			Array.Copy(new[] { (byte)'L', (byte)'A', (byte)'S', (byte)'F' }, header, 4);
+			header[24] = 1; header[25] = 2;
+			BitConverter.GetBytes((ushort)227).CopyTo(header, 94);
+			BitConverter.GetBytes(227u).CopyTo(header, 96);
+			BitConverter.GetBytes((ushort)20).CopyTo(header, 105);
+			BitConverter.GetBytes(3u).CopyTo(header, 107);
+			double[] scaleOffsetBounds = { 0.01, 0.01, 0.01, 1000, 2000, 0, 1002, 1000, 2003, 2000, 12, 10 };
+			for (int i = 0; i < scaleOffsetBounds.Length; i++) BitConverter.GetBytes(scaleOffsetBounds[i]).CopyTo(header, 131 + 8 * i);
+			using (var file = new BinaryWriter(File.Create(Path.Combine(dir, "scan.las"))))
+			{
+				file.Write(header);
+				foreach (var (x, y, z, cls) in new[] { (0, 0, 1000, 2), (150, 300, 1200, 2), (200, 25, 1100, 6) })
+				{
+					file.Write(x); file.Write(y); file.Write(z); file.Write((ushort)0); file.Write((byte)0); file.Write((byte)cls); file.Write(new byte[4]);
+				}
+			}
+			var loader = new LasFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "scan.las");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(new[] { 2, 2, 6 }, table.Rows.Cast<DataRow>().Select(r => (int)r["Classification"]));
+			BoundingBox second = ((Geometry)table.Rows[1]["Geometry"]).Bounds();
+			Assert.Equal(1001.5, second.Lower.X, 6);
+			Assert.Equal(2003, second.Lower.Y, 6);
+			Assert.Equal(12, second.Lower.Z, 6);
+			Assert.Equal(1002, layer.StaticBounds.Upper.X, 6);
+		}
+
 		private string WriteSurpacStrings()
 		{
 			string path = Path.Combine(dir, "pit.str");

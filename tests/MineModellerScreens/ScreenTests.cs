@@ -44,8 +44,8 @@ namespace BrireLix.Tests.MineModellerScreens
             container.AddPegs(ScreensContainer.NewPeg("S", 1000, 2000, 100));
             var screen = new ucPolarPegCreate();
             form.Controls.Add(screen);
-            form.Show();
             screen.SetContainer(container);
+            form.Show();
             var job = new PolarPegJob();
             job.List.Add(new PolarPegItem { SetupPeg = ScreensContainer.NewPeg("S", 1000, 2000, 100), NewPegName = newPegName, HA = 90, VA = 90, SD = 10, InstrumentHeight = 1.5, ReflectorHeight = 1.2 });
             screen.Job = job;
@@ -103,8 +103,8 @@ namespace BrireLix.Tests.MineModellerScreens
                 container.AddPegs(ScreensContainer.NewPeg("P1", 10, 0, 2), ScreensContainer.NewPeg("P2", -10, 0, 2));
                 var screen = new BrireLix.Survey.MineModeller.Controls.ucResection();
                 form.Controls.Add(screen);
-                form.Show();
                 screen.SetContainer(container);
+                form.Show();
                 // Two pegs either side of a station at the origin, sighted level at 10 m.
                 screen.Job = new ResectionJob { Peg1 = ScreensContainer.NewPeg("P1", 10, 0, 2), Peg2 = ScreensContainer.NewPeg("P2", -10, 0, 2),
                     HAPeg1 = 30, VAPeg1 = 0, DistanceToPeg1 = 10, HAPeg2 = 210, VAPeg2 = 0, DistanceToPeg2 = 10 };

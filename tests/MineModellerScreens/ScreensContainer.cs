@@ -51,6 +51,9 @@ namespace BrireLix.Tests.MineModellerScreens
             LoadPegData();
         }
 
+        /// <summary>The database's connection string, for a host that opens it through its settings.</summary>
+        public string ConnectionString => "Data Source=file=" + file;
+
         public static Peg NewPeg(string name, double x, double y, double z)
         {
             return new Peg { Name = name, PegGroup = "G1", PegType = "T", Workplace = "W1", Location = new SPoint3D(x, y, z) };

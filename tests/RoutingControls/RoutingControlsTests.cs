@@ -24,7 +24,7 @@ namespace BrireLix.Tests.RoutingControls
     /// </summary>
     public class RoutingControlsTests
     {
-        static T RoutingControlsField<T>(object owner, string name)
+        internal static T RoutingControlsField<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
@@ -132,7 +132,7 @@ namespace BrireLix.Tests.RoutingControls
         /// Depot at the origin, customers north-east (10, 5), (20, 5) and south-west (-10, -5), (-20, -5)
         /// with demand 1.5; two trucks of capacity 2; straight-line matrices.
         /// </summary>
-        static QvrwProblem RoutingControlsProblem()
+        internal static QvrwProblem RoutingControlsProblem()
         {
             var points = new DataTable("Points");
             points.Columns.Add("Key", typeof(string));

@@ -2,7 +2,7 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using BrireLix.QubeXL.Objects;
-using BrireLix.QubeXL.Objects.Model;
+using static BrireLix.QubeXL.Objects.Model;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -85,7 +85,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms {
         // The null-conditional chain copies null when no row is focused; SetDataObject is then
         // handed null.
         var oauthCachedTokenTemplateCopy = new DXMenuItem("Copy Model Element",
-          (i, j) => Clipboard.SetDataObject((grdView.FocusedRowObject as ErrorInstance)?.Path.Item1?.ToString()), ImageResources.GetBitmap11());
+          (i, j) => Clipboard.SetDataObject((grdView.FocusedRowObject as ErrorInstance)?.DependencyItem?.ToString()), ImageResources.GetBitmap11());
         ((DXSubMenuItem)e.Menu).Items.Add(oauthCachedTokenTemplateCopy);
 
         var odata_kill_reloadTokenTemplateExecute = new DXMenuItem("Go to Object",
@@ -93,14 +93,14 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms {
             // Unlike the copy item, these navigation items dereference the focused row without a
             // null check.
             var selectedError = grdView.GetFocusedRow() as ErrorInstance;
-            m_itemNavigate?.Invoke(this, new Pair<IDependencyItem, DisplayType>(selectedError.Path.Item1, DisplayType.Value));
+            m_itemNavigate?.Invoke(this, new Pair<IDependencyItem, DisplayType>(selectedError.DependencyItem, DisplayType.Value));
           }, ImageResources.GetBitmap09());
         ((DXSubMenuItem)e.Menu).Items.Add(odata_kill_reloadTokenTemplateExecute);
 
         var oauthCachedTokenNewProvider = new DXMenuItem("Go to Object in Tree",
           (i, j) => {
             var selectedError = grdView.GetFocusedRow() as ErrorInstance;
-            m_itemNavigate?.Invoke(this, new Pair<IDependencyItem, DisplayType>(selectedError.Path.Item1, DisplayType.Tree));
+            m_itemNavigate?.Invoke(this, new Pair<IDependencyItem, DisplayType>(selectedError.DependencyItem, DisplayType.Tree));
           }, ImageResources.GetBitmap10());
         ((DXSubMenuItem)e.Menu).Items.Add(oauthCachedTokenNewProvider);
       }

@@ -8,19 +8,6 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 {
     public partial class frmQubeXLWorkSpace : DevExpress.XtraBars.Ribbon.RibbonForm, IUIUpdate, IStoryBoard, IViewState
     {
-        private IEnumerable<IViewState> OpenViews()
-        {
-            // The workspace itself is yielded first, so it always leads the list. It is also an
-            // open form, so the loop can yield it again if it is visible.
-            yield return this;
-
-            foreach (Form form in Application.OpenForms)
-            {
-                if (form.Visible && form is IViewState view)
-                    yield return view;
-            }
-        }
-
         private IEnumerable<IUIUpdate> UpdateTargets()
         {
             foreach (Form form in Application.OpenForms)

@@ -16,7 +16,7 @@ using System.Windows.Forms;
 
 namespace BrireLix.QubeXL.Windows.Forms.Forms
 {
-    public partial class frmQubeXLWorkSpace : RibbonForm, Model.IUIUpdate, BrireLix.Spatial.StoryBoard.IStoryBoard, BrireLix.Spatial.VU.IViewState
+    public partial class frmQubeXLWorkSpace : RibbonForm, IUIUpdate, BrireLix.Spatial.StoryBoard.IStoryBoard, BrireLix.Spatial.VU.IViewState
     {
         #region Form events
 

@@ -2,7 +2,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using BrireLix.QubeXL.Objects;
 using BrireLix.QubeXL.Windows.Forms.Controls;
-using BrireLix.QubeXL.Windows.Forms.Extensions;
 using BrireLix.Spatial.StoryBoard;
 using BrireLix.Spatial.VU;
 using System;

@@ -11,8 +11,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
 using BrireLix.QubeXL.Objects;
 using BrireLix.QubeXL.Windows.Forms.Controls;
-using BrireLix.QubeXL.Windows.Forms.Dashboard;
-using BrireLix.QubeXL.Windows.Forms.Objects;
 using BrireLix.QubeXL.Windows.Forms.Properties;
 using BrireLix.QubeXL.Windows.Forms.Scripting;
 using BrireLix.Spatial.StoryBoard;
@@ -27,6 +25,7 @@ using System.Linq;
 using System.Web;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using IXmlSerializable = System.Xml.Serialization.IXmlSerializable;
 
 namespace BrireLix.QubeXL.Windows.Forms.Forms
 {

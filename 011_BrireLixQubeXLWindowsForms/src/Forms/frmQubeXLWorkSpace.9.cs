@@ -15,26 +15,6 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 {
 	public partial class frmQubeXLWorkSpace : RibbonForm, IUIUpdate, IStoryBoard, IViewState
 	{
-		private object SelectedObject;
-
-		private Rectangle anchorBounds;
-
-		private System.ComponentModel.IContainer Components;
-
-		private TreeList treeList;
-
-		private TreeListColumn NameColumn;
-
-		private TreeListColumn dataColumn;
-
-		private FlyoutPanel ColorFlyout;
-
-		private TextEdit ColorNameEdit;
-
-		private ColorEdit ForeColorEdit;
-
-		private ColorEdit BackColorEdit;
-
 		private void ShowPropertiesFlyout(object sender, EventArgs e)
 		{
 			// Column and Table are tested before QubeXLObject; if they derive from it, moving the

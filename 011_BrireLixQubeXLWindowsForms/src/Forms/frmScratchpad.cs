@@ -1,3 +1,5 @@
+using BrireLix.Spatial.VU;
+
 namespace BrireLix.QubeXL.Windows.Forms.Forms
 {
 	public partial class frmScratchpad : DevExpress.XtraEditors.XtraForm

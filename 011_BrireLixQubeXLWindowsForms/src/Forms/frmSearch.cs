@@ -18,7 +18,7 @@ using Table = BrireLix.QubeXL.Objects.Table;
 
 namespace BrireLix.QubeXL.Windows.Forms.Forms;
 
-public class frmSearch : RibbonForm
+public partial class frmSearch : RibbonForm
 {
     private Model? dataModel;
     private Regex? searchRegex;

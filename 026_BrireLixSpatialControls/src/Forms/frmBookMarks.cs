@@ -24,6 +24,13 @@ namespace BrireLix.Spatial.Controls.Forms
             set { bookmarks.Manager = value; }
         }
 
+        /// <summary>The bookmarks shown when they belong to no layer (the scene title bar's global bookmarks).</summary>
+        public ViewStateList BookMarks
+        {
+            get { return bookmarks.BookMarks; }
+            set { bookmarks.BookMarks = value; }
+        }
+
         /// <summary>The layer whose bookmarks are shown.</summary>
         public Layer Layer
         {

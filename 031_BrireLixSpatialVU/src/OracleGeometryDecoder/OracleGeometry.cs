@@ -979,8 +979,8 @@ namespace BrireLix.Spatial.VU.OracleGeometryDecoder
             {
                 // A point is written only through SDO_POINT with empty element and ordinate
                 // arrays, which is the form the POINT branch of GetGeometry reads back.
-                case GeometryTypeCode.Point:
-                case GeometryTypeCode.PointZ:
+                case GeometryTypeCode.POINT:
+                case GeometryTypeCode.POINT_Z:
                     // Create a point type
                     gtype = SDOGType.POINT;
                     // No elements
@@ -994,41 +994,35 @@ namespace BrireLix.Spatial.VU.OracleGeometryDecoder
                     pt.ZD = geo.Z;
                     break;
 
-                case GeometryTypeCode.Polygon:
-                case GeometryTypeCode.PolygonZ:
-                case GeometryTypeCode.TriangleZ:
-                case GeometryTypeCode.PolygonM:
-                case GeometryTypeCode.TriangleM:
+                case GeometryTypeCode.POLYGON:
+                case GeometryTypeCode.POLYGON_Z:
                     // Create a polygon type
                     gtype = SDOGType.POLYGON;
                     break;
 
-                case GeometryTypeCode.LineString:
-                case GeometryTypeCode.LineStringZ:
-                case GeometryTypeCode.LineStringM:
-                case GeometryTypeCode.CircularStringZM:
+                case GeometryTypeCode.LINESTRING:
+                case GeometryTypeCode.LINESTRING_Z:
                     // Create a line string type
                     gtype = SDOGType.LINE;
                     break;
 
-                case GeometryTypeCode.MultiLine:
-                case GeometryTypeCode.MultiLineM:
+                case GeometryTypeCode.MULTILINESTRING:
+                case GeometryTypeCode.MULTILINESTRING_Z:
                     // Create a multi string type
                     gtype = SDOGType.MULTILINE;
                     break;
 
-                case GeometryTypeCode.CompoundPolygon:
-                case GeometryTypeCode.CircularStringCompoundPolygon:
+                case GeometryTypeCode.SURFACE:
                     // Create a compound polygon type
                     gtype = SDOGType.POLYGON;
                     break;
 
-                case GeometryTypeCode.GeometryCollection:
+                case GeometryTypeCode.GEOMETRYCOLLECTION:
                     // Create a collection type
                     gtype = SDOGType.COLLECTION;
                     break;
 
-                case GeometryTypeCode.Empty:
+                case GeometryTypeCode.GEOMETRY:
                     // Create a unknown type
                     gtype = SDOGType.UNKNOWN_GEOMETRY;
                     break;

@@ -464,7 +464,7 @@ namespace BrireLix.Spatial.VU.Scene
             IViewRenderer ren;
             if (rendType == RendererType.OpenGL)
                 ren = new OGLRenderer(sceneSettings.RenderProps, g, sceneSettings.RenderProps.Control.BackColor);
-            else if (rendType == RendererType.GDI)
+            else if (rendType == RendererType.GDIPlus)
                 ren = new GDIRenderer(sceneSettings.RenderProps, g, sceneSettings.RenderProps.Control.BackColor);
             else
                 throw new SpatialVUException("Unsupported renderer for printing");

@@ -36,5 +36,16 @@ namespace SpatialXL.Properties
 
 		[UserScopedSetting]
 		public StringCollection LastClassifyShapefile { get => (StringCollection)this[nameof(LastClassifyShapefile)] ?? (StringCollection)(this[nameof(LastClassifyShapefile)] = new StringCollection()); set => this[nameof(LastClassifyShapefile)] = value; }
+
+		/// <summary>The map pane: floating window (true) or docked pane, and its saved layout (TaskPaneHost.GetXML).</summary>
+		[UserScopedSetting, DefaultSettingValue("False")]
+		public bool TaskPanePoppedOut { get => (bool)this[nameof(TaskPanePoppedOut)]; set => this[nameof(TaskPanePoppedOut)] = value; }
+
+		[UserScopedSetting, DefaultSettingValue("")]
+		public string TaskPaneSettings { get => (string)this[nameof(TaskPaneSettings)]; set => this[nameof(TaskPaneSettings)] = value; }
+
+		/// <summary>The licence parameters as last saved by the About box (Parameters.ToString()).</summary>
+		[UserScopedSetting, DefaultSettingValue("")]
+		public string LicenseSettings { get => (string)this[nameof(LicenseSettings)]; set => this[nameof(LicenseSettings)] = value; }
 	}
 }

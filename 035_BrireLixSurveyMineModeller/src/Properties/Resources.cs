@@ -8,6 +8,38 @@ namespace BrireLix.Survey.MineModeller.Properties
     {
         private static Bitmap Blank() => new Bitmap(16, 16);
 
+        internal static Bitmap Breakdown => Blank();
+        internal static Bitmap ContoursLarge => Blank();
+        internal static Bitmap CreateSurfaceLarge => Blank();
+        internal static Bitmap CutAndFillLarge => Blank();
+        internal static Bitmap DoubleSetup => Blank();
+        internal static DevExpress.Utils.Svg.SvgImage DoubleSetupSvg => new DevExpress.Utils.Svg.SvgImage();
+        internal static Bitmap EditPegs => Blank();
+        internal static DevExpress.Utils.Svg.SvgImage EditPegsSvg => new DevExpress.Utils.Svg.SvgImage();
+        internal static DevExpress.Utils.Svg.SvgImage FileExportSvg => new DevExpress.Utils.Svg.SvgImage();
+        internal static DevExpress.Utils.Svg.SvgImage FileImportSvg => new DevExpress.Utils.Svg.SvgImage();
+        internal static Bitmap HelpContents => Blank();
+        internal static Bitmap ImportDxf => Blank();
+        internal static Bitmap ImportGis => Blank();
+        internal static Bitmap ImportGps => Blank();
+        internal static Bitmap ImportLandXml => Blank();
+        internal static Bitmap ImportOther => Blank();
+        internal static DevExpress.Utils.Svg.SvgImage InstrumentExportSvg => new DevExpress.Utils.Svg.SvgImage();
+        internal static DevExpress.Utils.Svg.SvgImage InstrumentImportSvg => new DevExpress.Utils.Svg.SvgImage();
+        internal static DevExpress.Utils.Svg.SvgImage LineSetupSvg => new DevExpress.Utils.Svg.SvgImage();
+        internal static Bitmap MakeLine => Blank();
+        internal static Bitmap MakePillars => Blank();
+        internal static Bitmap MakePolygon => Blank();
+        internal static Bitmap OfflineMiningLarge => Blank();
+        internal static Bitmap PlotGrid => Blank();
+        internal static Bitmap SetOut => Blank();
+        internal static Bitmap SettingsLarge => Blank();
+        internal static Bitmap SettingsSmall => Blank();
+        internal static Bitmap SingleButton => Blank();
+        internal static DevExpress.Utils.Svg.SvgImage SingleButtonSvg => new DevExpress.Utils.Svg.SvgImage();
+        internal static Bitmap SurfaceFromStringsLarge => Blank();
+        internal static Bitmap Tools => Blank();
+        internal static Bitmap TransferFile => Blank();
         internal static Bitmap About => Blank();
         internal static string AccuracyDontChange => "AccuracyDontChange";
         internal static string Are_You_Sure => "Are you sure?";
@@ -81,7 +113,8 @@ namespace BrireLix.Survey.MineModeller.Properties
         internal static Bitmap SingleMode => Blank();
         internal static Bitmap SurfaceFromStrings => Blank();
         internal static DevExpress.Utils.Svg.SvgImage SurfaceFromStringsSvg => new DevExpress.Utils.Svg.SvgImage();
-        internal static string Traverse => "Traverse";
+        // frmMain and ucMainForm show it as an image, the traverse screen as a text.
+        internal static TextImage Traverse => new TextImage("Traverse");
         internal static string TraverseFileFilter => "Traverse files (*.xml)|*.xml|All files (*.*)|*.*";
         internal static string TraverseLoad => "Traverse load";
         internal static string UrvMarkedAsNotApproved => "Urv marked as not approved";
@@ -136,5 +169,15 @@ namespace BrireLix.Survey.MineModeller.Properties
         internal static string ucCalibrateTransitMethod_mnuDelete_Text => "Delete";
         internal static string ucCalibrateTransitMethod_tabPage1_Text => "Tab page1";
         internal static string ucCalibrateTransitMethod_tabPage2_Text => "Tab page2";
+
+        /// <summary>A resource read both as a text and as an image: the text, or a blank image.</summary>
+        internal sealed class TextImage
+        {
+            private readonly string text;
+            internal TextImage(string text) { this.text = text; }
+            public static implicit operator string(TextImage t) => t.text;
+            public static implicit operator Image(TextImage t) => Blank();
+            public override string ToString() => text;
+        }
     }
 }

@@ -492,7 +492,7 @@ namespace DevExpress.XtraTab
         public void MakePageVisible(XtraTabPage p) => SelectedTabPage = p;
         public ViewInfo.XtraTabHitInfo CalcHitInfo(Point p)
         {
-            for (int i = 0; i < base.TabPages.Count; i++) if (GetTabRect(i).Contains(p)) return new ViewInfo.XtraTabHitInfo { Page = base.TabPages[i] as XtraTabPage, HitTest = ViewInfo.XtraTabHitTest.PageHeader };
+            for (int i = 0; i < base.TabPages.Count; i++) if (GetTabRect(i).Contains(p)) return new ViewInfo.XtraTabHitInfo { Page = base.TabPages[i] as XtraTabPage, HitTest = global::DevExpress.XtraTab.ViewInfo.XtraTabHitTest.PageHeader };
             return new ViewInfo.XtraTabHitInfo();
         }
         internal void RaiseCustomHeaderButtonClick(Buttons.CustomHeaderButton b) => CustomHeaderButtonClick?.Invoke(this, new ViewInfo.CustomHeaderButtonEventArgs(b, SelectedTabPage));

@@ -304,7 +304,7 @@ namespace DevExpress.XtraEditors
     /// <summary>A button editor with a drop-down part.</summary>
     public partial class PopupBaseEdit : ButtonEdit
     {
-        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
+        protected override RepositoryItem CreateRepositoryItem() => CreateRepositoryItemByName() ?? new RepositoryItemPopupBase();
         public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
         public event CloseUpEventHandler CloseUp;
         public event EventHandler Popup;

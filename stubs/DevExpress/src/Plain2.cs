@@ -145,7 +145,7 @@ namespace DevExpress.XtraRichEdit
         public ScrollbarOptions VerticalScrollbar { get; } = new ScrollbarOptions();
         public ScrollbarOptions HorizontalScrollbar { get; } = new ScrollbarOptions();
         public DocumentCapabilitiesOptions DocumentCapabilities { get; } = new DocumentCapabilitiesOptions();
-        public object Behavior { get; } = new object();
+        public RichEditBehaviorOptions Behavior { get; } = new RichEditBehaviorOptions();
         public DocumentSaveOptions DocumentSaveOptions { get; } = new DocumentSaveOptions();
         public FieldOptions Fields { get; } = new FieldOptions();
         public MailMergeOptions MailMerge { get; } = new MailMergeOptions();

@@ -31,7 +31,7 @@ namespace DevExpress.XtraReports.UI
 
         internal void ReadLayout(Stream s)
         {
-            XElement root = XElement.Load(s);
+            XElement root = XElement.Load(s, LoadOptions.PreserveWhitespace);
             DisplayName = (string)root.Attribute("DisplayName");
             Landscape = (bool?)root.Attribute("Landscape") ?? false;
             PageWidth = (int?)root.Attribute("PageWidth") ?? PageWidth;
@@ -90,6 +90,7 @@ namespace DevExpress.XtraReports.UI
         {
             if (value == null) return null;
             if (value is Color col) return col.ToArgb().ToString(CultureInfo.InvariantCulture);
+            if (value is RectangleF rf) return string.Join(" ", new[] { rf.X, rf.Y, rf.Width, rf.Height }.Select(v => v.ToString(CultureInfo.InvariantCulture)));
             if (value is Image img) using (var ms = new MemoryStream()) { img.Save(ms, System.Drawing.Imaging.ImageFormat.Png); return Convert.ToBase64String(ms.ToArray()); }
             TypeConverter tc = TypeDescriptor.GetConverter(value.GetType());
             if (tc.CanConvertTo(typeof(string)) && tc.CanConvertFrom(typeof(string))) return tc.ConvertToInvariantString(value);
@@ -99,6 +100,7 @@ namespace DevExpress.XtraReports.UI
         static object FromText(Type t, string text)
         {
             if (t == typeof(Color)) return Color.FromArgb(int.Parse(text, CultureInfo.InvariantCulture));
+            if (t == typeof(RectangleF)) { float[] v = text.Split(' ').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); return new RectangleF(v[0], v[1], v[2], v[3]); }
             if (t == typeof(Image)) return Image.FromStream(new MemoryStream(Convert.FromBase64String(text)));
             TypeConverter tc = TypeDescriptor.GetConverter(t);
             if (tc.CanConvertFrom(typeof(string))) return tc.ConvertFromInvariantString(text);

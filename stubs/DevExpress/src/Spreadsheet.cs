@@ -351,7 +351,7 @@ namespace DevExpress.Spreadsheet.Export
     public partial class CellValueConversionErrorEventArgs : EventArgs { public Cell Cell { get; set; } public DataColumn DataColumn { get; set; } public CellValue CellValue { get; set; } public object DataTableValue { get; set; } public DataTableExporterAction Action { get; set; } public ConversionResult ConversionResult { get; set; } }
     public enum ConversionResult { Success, InvalidCast, Overflow, Error }
     public delegate void CellValueConversionErrorEventHandler(object sender, CellValueConversionErrorEventArgs e);
-    public partial class DataTableExportOptions { public bool SkipEmptyRows { get; set; } = true; public bool ConvertEmptyCells { get; set; } public object DefaultCellValueToColumnTypeConverter { get; set; } public System.Globalization.CultureInfo Culture { get; set; } }
+    public partial class DataTableExportOptions { public bool SkipEmptyRows { get; set; } = true; public bool ConvertEmptyCells { get; set; } public CellValueToColumnTypeConverter DefaultCellValueToColumnTypeConverter { get; set; } = new CellValueToColumnTypeConverter(); public System.Globalization.CultureInfo Culture { get; set; } }
     /// <summary>Copies the rows of a range into a DataTable, converting each value to its column's type.</summary>
     public partial class DataTableExporter
     {

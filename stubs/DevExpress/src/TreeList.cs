@@ -470,7 +470,7 @@ namespace DevExpress.XtraTreeList
         public void HideEditor() { }
         public void CancelCurrentEdit() { }
         public void EndCurrentEdit() { }
-        public void ShowCustomizationForm() { }
+        public event EventHandler ShowCustomizationForm;
         public void BestFitColumns() { }
         public void ForceInitialize() => RefreshDataSource();
         public void InvalidateNodes() => View.Invalidate();

@@ -5,18 +5,18 @@ using System.Collections.Generic;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Application
+    public partial class Application
     {
         public Application() { Workbooks = new Workbooks(this); }
         public Workbooks Workbooks { get; }
         public Workbook ActiveWorkbook { get; internal set; }
-        public object ActiveSheet => ActiveWorkbook?.ActiveSheet;
+        public dynamic ActiveSheet => ActiveWorkbook?.ActiveSheet;
         /// <summary>The selected range (set by Range.Select).</summary>
         public object Selection { get; set; }
         public object StatusBar { get; set; }
         public string Version => "16.0";
         /// <summary>The cell range of the worksheet function being calculated (set by the host).</summary>
-        public object Caller { get; set; }
+        public dynamic Caller { get; set; }
         /// <summary>Only remembered: nothing is calculated here.</summary>
         public XlCalculation Calculation { get; set; } = XlCalculation.xlCalculationAutomatic;
     }
@@ -35,10 +35,16 @@ namespace Microsoft.Office.Interop.Excel
         {
             var wb = new Workbook(_app, "Book" + (_books.Count + 1));
             _books.Add(wb);
-            _app.ActiveWorkbook = wb;
+            wb.Activate();
+            _app.OnNewWorkbook(wb);
             return wb;
         }
 
+        internal void Remove(Workbook wb)
+        {
+            _books.Remove(wb);
+            if (_app.ActiveWorkbook == wb) _app.ActiveWorkbook = _books.Count > 0 ? _books[_books.Count - 1] : null;
+        }
         public int Count => _books.Count;
         public Workbook this[object index] => index is string s ? _books.Find(b => b.Name == s) : _books[System.Convert.ToInt32(index) - 1];
         public IEnumerator GetEnumerator() => _books.GetEnumerator();
@@ -63,7 +69,16 @@ namespace Microsoft.Office.Interop.Excel
         public object ActiveSheet { get; internal set; }
         public Microsoft.Office.Core.CustomXMLParts CustomXMLParts { get; } = new Microsoft.Office.Core.CustomXMLParts();
 
-        public void Activate() => Application.ActiveWorkbook = this;
+        public string FullName => Path.Length == 0 ? Name : System.IO.Path.Combine(Path, Name);
+        public bool IsAddin { get; set; }
+        public Microsoft.Vbe.Interop.VBProject VBProject { get; } = new Microsoft.Vbe.Interop.VBProject();
+
+        public void Activate()
+        {
+            var old = Application.ActiveWorkbook;
+            Application.ActiveWorkbook = this;
+            Application.OnActivate(old, this);
+        }
 
         /// <summary>Raised after cells of one of the workbook's sheets are given values (Range.Value2/Value).</summary>
         public event WorkbookEvents_SheetChangeEventHandler SheetChange;

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Range : IEnumerable
+    public partial class Range : IEnumerable
     {
         private enum Mode { Cells, Rows, Columns }
         private readonly Mode _mode;
@@ -89,7 +89,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Address => "$" + ColumnName(Column) + "$" + Row + (Row == Row2 && Column == Column2 ? "" : ":$" + ColumnName(Column2) + "$" + Row2);
 
-        public Areas Areas => new Areas(this);
+        public Areas Areas => new Areas(this, UnionAreas);
 
         public Range SpecialCells(XlCellType Type, object Value = null) => Cells;
 
@@ -97,6 +97,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             Worksheet.Activate();
             Application.Selection = this;
+            Application.OnSelectionChange(Worksheet, this);
             return true;
         }
 
@@ -151,7 +152,7 @@ namespace Microsoft.Office.Interop.Excel
     public class Areas : IEnumerable
     {
         private readonly List<Range> _areas;
-        internal Areas(Range range) { _areas = new List<Range> { range }; }
+        internal Areas(Range range, IList<Range> union = null) { _areas = union != null ? new List<Range>(union) : new List<Range> { range }; }
         public int Count => _areas.Count;
         public Range this[int Index] => _areas[Index - 1];
         public IEnumerator GetEnumerator() => _areas.GetEnumerator();

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Worksheet
+    public partial class Worksheet
     {
         internal readonly Dictionary<(int Row, int Col), object> Values = new Dictionary<(int, int), object>();
         internal const int MaxRows = 1048576, MaxColumns = 16384;

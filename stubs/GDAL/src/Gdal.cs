@@ -17,6 +17,8 @@ namespace OSGeo.GDAL
         {
             throw new ApplicationException("GDAL raster formats are unavailable here: cannot open '" + utf8_path + "'.");
         }
+        public static void SetConfigOption(string key, string value) { }
+        public static void AllRegister() { }
     }
 
     public class Dataset : IDisposable
@@ -27,6 +29,8 @@ namespace OSGeo.GDAL
         public int RasterCount => 0;
         public string GetProjection() => string.Empty;
         public void GetGeoTransform(double[] argout) { }
+        public void SetGeoTransform(double[] argin) => throw Unavailable();
+        public void FlushCache() { }
         public string GetDescription() => string.Empty;
         public Band GetRasterBand(int nBand) => throw Unavailable();
         public void Dispose() { }

@@ -40,7 +40,7 @@ namespace Microsoft.Office.Tools
         public void Dispose() => _form.Dispose();
     }
 
-    public class CustomTaskPaneCollection : IDisposable
+    public class CustomTaskPaneCollection : IDisposable, System.ComponentModel.ISupportInitialize
     {
         private readonly List<CustomTaskPane> _panes = new List<CustomTaskPane>();
 
@@ -57,6 +57,8 @@ namespace Microsoft.Office.Tools
             return _panes.Remove(customTaskPane);
         }
 
+        public void BeginInit() { }
+        public void EndInit() { }
         public int Count => _panes.Count;
         public CustomTaskPane this[int index] => _panes[index];
 

@@ -55,7 +55,7 @@ namespace Oracle.ManagedDataAccess.Client
     {
     }
 
-    public class OracleDataAdapter : DbDataAdapter
+    public partial class OracleDataAdapter : DbDataAdapter
     {
         public OracleDataAdapter() { }
         public OracleDataAdapter(OracleCommand selectCommand) { SelectCommand = selectCommand; }
@@ -68,6 +68,7 @@ namespace Oracle.ManagedDataAccess.Client
     public class OracleParameter : DbParameter
     {
         public OracleParameter(string name, OracleDbType type) { ParameterName = name; OracleDbType = type; }
+        public OracleParameter(string name, object value) { ParameterName = name; Value = value; }
         public OracleDbType OracleDbType { get; set; }
         public string UdtTypeName { get; set; }
         public override DbType DbType { get; set; }

@@ -57,6 +57,13 @@ namespace Syncfusion.DocIO.DLS
             return new WordDocument(new MemoryStream(Data.ToArray()));
         }
 
+        /// <summary>Saves to a file by name, as the settings screen's template export does.</summary>
+        public void Save(string fileName)
+        {
+            using (var f = File.Create(fileName))
+                Save(f, FormatType.Docx);
+        }
+
         public void Save(Stream stream, FormatType type)
         {
             Doc.Save();

@@ -12,6 +12,7 @@ using System.Reflection;
 
 using AngleSharp;
 using AngleSharp.Dom;
+using BrireLix.Spatial.Controls.About;
 
 namespace BrireLix.QubeXL.Windows.Forms.Forms.About
 {

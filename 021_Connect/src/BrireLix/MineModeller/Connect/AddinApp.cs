@@ -249,7 +249,7 @@ namespace BrireLix.MineModeller.Connect
             await Spatial.Parameters.TheParameters.CheckLicense();
 
             // A registration-type licence needs a key from the user before it can be used.
-            if (Spatial.Parameters.TheParameters.LicenseType == Spatial.Parameters.LicenseTypeEnum.Registration)
+            if (Spatial.Parameters.TheParameters.LicenseType == Spatial.Parameters.LicenseTypeEnum.File)
             {
                
                 while (true)

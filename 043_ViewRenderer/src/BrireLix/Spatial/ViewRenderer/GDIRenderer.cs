@@ -12,7 +12,7 @@ namespace BrireLix.Spatial.ViewRenderer
 	/// RenderProperties transform; handlers are keyed by the geometry's exact type, as in the other
 	/// renderers.
 	/// </summary>
-	public class GDIRenderer : IViewRenderer, IDisposable
+	public partial class GDIRenderer : IViewRenderer, IDisposable
 	{
 		private readonly RenderProperties _properties;
 		private Graphics _graphics;
@@ -73,7 +73,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			set { _ra = value ?? new RenderAttributes(); }
 		}
 
-		public Graphics Graphics => _graphics;
+		public Graphics Graphics { get => _graphics; set => _graphics = value; }
 
 		public bool ValidateRenderer() => _graphics != null;
 

@@ -101,6 +101,7 @@ namespace BrireLix.Spatial.ViewRenderer {
 		DirectX,
 		XAML,
 		XTRAPRINTING,
-		UserDefined
+		UserDefined,
+		Both
 	}
 }

@@ -8,6 +8,7 @@ using System.IO;
 using DevExpress.Drawing;
 using DevExpress.Drawing.Internal;
 using DevExpress.XtraPrinting;
+using Point = BrireLix.Spatial.SqlServer.Point;
 
 namespace BrireLix.Spatial.ViewRenderer
 {
@@ -595,7 +596,7 @@ namespace BrireLix.Spatial.ViewRenderer
 
                 context.Grid.ProcessPoints(cv, points.ProcessPoint);
             }
-            else if (_ra.GridDisplay == GridZ.PresentationStyles.Faces)
+            else if (_ra.GridDisplay == GridZ.PresentationStyles.Blocks)
             {
                 GridColumnContext columns = new GridColumnContext();
                 columns.Context = context;
@@ -622,7 +623,7 @@ namespace BrireLix.Spatial.ViewRenderer
 
                 context.Grid.ProcessPoints(cv, columns.ProcessPoint);
             }
-            else if (_ra.GridDisplay == GridZ.PresentationStyles.Network)
+            else if (_ra.GridDisplay == GridZ.PresentationStyles.Lines)
             {
                 GridRowContext rows = new GridRowContext();
                 rows.Context = context;
@@ -645,7 +646,7 @@ namespace BrireLix.Spatial.ViewRenderer
 
                 context.Grid.ProcessPoints(cv, rows.ProcessPoint);
             }
-            else if (_ra.GridDisplay == GridZ.PresentationStyles.Surface)
+            else if (_ra.GridDisplay == GridZ.PresentationStyles.Image)
             {
                 GridZ g = context.Grid;
                 Image image = g.Image as Image;

@@ -201,7 +201,7 @@ namespace BrireLix.Spatial.RoutingDB.QVRW
         public string[] GetVehicleIDColumns() => SplitColumns(VehicleKeyColumn);
         public string[] GetVehicleKeys(int vehicle) => GetVehicleIDColumns().Select(c => GetText(VehicleTable.Rows[vehicle], c)).ToArray();
 
-        public string SafegetProperty(string name) => PropertyBag.TryGetValue(name, out var value) ? value : string.Empty;
+        public string SafegetProperty(string name) => PropertyBag.TryGetValue(name, out var value) ? value : null;
 
         public Point GetPointGeometry(DataRow row, string projWkt)
         {

@@ -1,0 +1,41 @@
+using System.Reflection;
+using BrireLix.QubeXL.Objects;
+using BrireLix.QubeXL.Windows.Forms.Forms;
+using Xunit;
+
+namespace BrireLix.Tests.QubeXL
+{
+    /// <summary>
+    /// QubeXL screens (011) over a model made here. The workspace itself is out of the build (README), so the
+    /// errors window is shown over the model's own error list, as the workspace hands it on.
+    /// </summary>
+    [Collection("WinForms")]
+    public class QubeXLFormsTests
+    {
+        [Fact]
+        public void ErrorsWindowListsTheErrorOfAFaultyScript()
+        {
+            var model = new Model { Name = "Test" };
+            var obj = new QubeXLObject("Sales");
+            model.Objects.Add(obj);
+            var table = new Table("Faulty");
+            obj.Tables.Add(table);
+            table.AddColumn("value", typeof(double));
+            table.Add(new object[] { 1.0 });
+            var broken = table.AddColumn("broken", typeof(double));
+            broken.Script.Code = "Row.Item.CurrentValue('missing') * 2";
+            broken.Calculate();
+
+            using (var form = new frmErrors())
+            {
+                form.Errors = model.Errors;
+                form.CreateControl();
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)typeof(frmErrors)
+                    .GetField("grdView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal(1, view.RowCount);
+                Assert.Equal("broken", view.GetRowCellValue(0, "ObjectName"));
+                Assert.Contains("missing", (string)view.GetRowCellValue(0, "Message"));
+            }
+        }
+    }
+}

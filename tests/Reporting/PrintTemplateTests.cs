@@ -1,0 +1,64 @@
+using System.IO;
+using System.Linq;
+using BrireLix.Spatial.Reporting;
+using DevExpress.XtraReports.UI;
+using DevExpress.XtraReports.UserDesigner;
+using Xunit;
+
+namespace BrireLix.Tests.Reporting
+{
+	/// <summary>
+	/// A print template as the designer keeps it: a scene picture with a legend, north arrow and scale bar that find their scene
+	/// by name. Drawing them needs a licensed scene (the scene settings refuse here); what they draw from is the linked scene's
+	/// view, checked here. (The designer window itself can't be made under Mono: its constructor reads .NET Framework's private
+	/// Form fields.)
+	/// </summary>
+	[Collection("WinForms")]
+	public class PrintTemplateTests
+	{
+		/// <summary>The template saved and opened as the designer does it (DXPrintDesigner.DesignerXml: SaveLayout, then its panel's OpenReport).</summary>
+		private static XtraReport ReportingReload(XtraReport report)
+		{
+			var ms = new MemoryStream();
+			report.SaveLayout(ms);
+			ms.Position = 0;
+			using (var panel = new XRDesignPanel())
+			{
+				panel.OpenReport(ms);
+				return panel.Report;
+			}
+		}
+
+		[Fact]
+		public void TemplateWithScenePictureLegendArrowAndScaleBarIsSavedAndReloaded()
+		{
+			var report = new XtraReport { DisplayName = "Pit plan" };
+			var detail = report.Bands.OfType<DetailBand>().First();
+			var scene = new Scene { Name = "planView", ViewScale = 2500, ViewRotation = 30, ViewCenterX = 1200, ViewCenterY = 800, ViewIndex = 0 };
+			var scaleBar = new ScaleBar { Name = "bar", SceneName = "planView", ScaleBarWidthMM = 40 };
+			var arrow = new NorthArrow { Name = "arrow", SceneName = "planView", Symbol = ' ' };
+			var legend = new Legend { Name = "legend", SceneName = "planView", LegendTitle = "Pits" };
+			detail.Controls.AddRange(new XRControl[] { scene, scaleBar, arrow, legend });
+
+			XtraReport reloaded = ReportingReload(report);
+
+			Assert.Equal("Pit plan", reloaded.DisplayName);
+			var scene2 = reloaded.AllControls<Scene>().Single();
+			Assert.Equal(new[] { 2500d, 1200d, 800d }, new[] { scene2.ViewScale, scene2.ViewCenterX, scene2.ViewCenterY });
+			Assert.Equal(30, scene2.ViewRotation, 6);
+			var bar2 = reloaded.AllControls<ScaleBar>().Single();
+			var arrow2 = reloaded.AllControls<NorthArrow>().Single();
+			Assert.Equal(40, bar2.ScaleBarWidthMM);
+			Assert.Equal(' ', arrow2.Symbol);
+			// The legend comes back as a legend; none of its settings is marked for the layout, so it reloads with its defaults.
+			Assert.Single(reloaded.AllControls<Legend>());
+			// The scale bar and north arrow draw from the scene they name: its scale and rotation, as the reloaded template holds them.
+			Assert.Same(scene2, bar2.Scene);
+			Assert.Same(scene2, arrow2.Scene);
+			scene2.ViewScale = 10000;
+			scene2.ViewRotation = 90;
+			Assert.Equal(10000, bar2.Scene.ViewScale);
+			Assert.Equal(90, arrow2.Scene.ViewRotation, 6);
+		}
+	}
+}

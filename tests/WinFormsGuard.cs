@@ -1,0 +1,36 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
+namespace BrireLix.Tests
+{
+    /// <summary>
+    /// Keeps one screen's fault from stopping the whole run under Mono: an exception thrown in a window procedure is written out
+    /// (without a handler Mono calls Application.Exit, which closes every form of the run), and a message box that no test
+    /// closes is closed after a few seconds instead of waiting for a click forever.
+    /// </summary>
+    internal static class WinFormsGuard
+    {
+        private static System.Threading.Timer timer;
+
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Start()
+        {
+            Application.ThreadException += (s, e) => Console.Error.WriteLine("WinForms exception: " + e.Exception);
+            timer = new System.Threading.Timer(_ =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox") && f.IsHandleCreated).ToList())
+                {
+                    Console.Error.WriteLine("Message box left open, closed: " + box.Text);
+                    box.BeginInvoke((Action)box.Close);
+                }
+            }, null, 5000, 5000);
+        }
+    }
+}
