@@ -14,7 +14,7 @@ using BrireLix.Spatial.RoutingDB;
 using BrireLix.Spatial.VU;
 using BrireLix.Spatial.VU.Filtering;
 using BrireLix.Spatial.Controls;
-// left out with 026's ISpatialUIHost (see the project file): using BrireLix.Spatial.Controls.Addins;
+using BrireLix.Spatial.Controls.Addins;
 using static BrireLix.Spatial.RoutingDB.QVRW.QvrwProblem;
 using DevExpress.Charts.Native;
 using DevExpress.XtraEditors;
@@ -53,17 +53,17 @@ namespace RoutingDBControls
             }
         }
 
-        // left out with 026's ISpatialUIHost (see the project file): public ISpatialUIHost Host
-        // left out with 026's ISpatialUIHost (see the project file): {
-            // left out with 026's ISpatialUIHost (see the project file): get { return spatialHost; }
-            // left out with 026's ISpatialUIHost (see the project file): set
-            // left out with 026's ISpatialUIHost (see the project file): {
-                // left out with 026's ISpatialUIHost (see the project file): spatialHost = value;
-                // left out with 026's ISpatialUIHost (see the project file): sceneManager = spatialHost.SceneManager;
-                // left out with 026's ISpatialUIHost (see the project file): if (autoClusterControl is RoutingDBControls.Routing.Cluster.IAutoClusterCtl icls)
-                    // left out with 026's ISpatialUIHost (see the project file): icls.Manager = sceneManager;
-            // left out with 026's ISpatialUIHost (see the project file): }
-        // left out with 026's ISpatialUIHost (see the project file): }
+        public ISpatialUIHost Host
+        {
+            get { return spatialHost; }
+            set
+            {
+                spatialHost = value;
+                sceneManager = spatialHost.SceneManager;
+                if (autoClusterControl is RoutingDBControls.Routing.Cluster.IAutoClusterCtl icls)
+                    icls.Manager = sceneManager;
+            }
+        }
 
         #region Input Sheet
 

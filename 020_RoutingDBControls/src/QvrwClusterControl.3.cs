@@ -968,7 +968,7 @@ namespace RoutingDBControls
                     Data = dt
                 };
 
-                // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
+                spatialHost.LayerControl.RefreshData();
                 sceneManager.RefreshScenes();
 
                 SetStatus( Common.RM.GetString( "TU75" ), 0 );

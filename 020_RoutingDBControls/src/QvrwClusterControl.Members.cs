@@ -30,6 +30,7 @@ namespace RoutingDBControls
     public partial class QvrwClusterControl
     {
         private SceneManager sceneManager;
+        private BrireLix.Spatial.Controls.Addins.ISpatialUIHost spatialHost;
         private SpatialVUScene scene;
         private DevExpress.XtraSplashScreen.SplashScreenManager splashManager;
         private UserControl autoClusterControl;

@@ -756,7 +756,7 @@ namespace RoutingDBControls
                         }
                         catch { }
                     }
-                    // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
+                    spatialHost.LayerControl.RefreshData();
                 }
             }
             catch (Exception ex)
@@ -791,7 +791,7 @@ namespace RoutingDBControls
                         }
                         catch { }
                     }
-                    // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
+                    spatialHost.LayerControl.RefreshData();
                 }
             }
             catch (Exception ex)
@@ -854,7 +854,7 @@ namespace RoutingDBControls
                         }
                         catch { }
                     }
-                    // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
+                    spatialHost.LayerControl.RefreshData();
                 }
                 layer.Data = Problem.PointTable;
                 BrireLix.Spatial.VU.Filtering.Manager.UpdateLayerVisibility(layer);
@@ -883,7 +883,7 @@ namespace RoutingDBControls
                 // layer restores the user's styling.
                 Problem.ClusterThemeSettings = layer.Themes.ToString();
                 layer.ParentSet.Remove(layer, true);
-                // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
+                spatialHost.LayerControl.RefreshData();
             }
         }
 
@@ -897,7 +897,7 @@ namespace RoutingDBControls
             {
                 Problem.PointThemeSettings = layer.Themes.ToString();
                 layer.ParentSet.Remove(layer, true);
-                // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
+                spatialHost.LayerControl.RefreshData();
             }
         }
 
@@ -911,7 +911,7 @@ namespace RoutingDBControls
             {
                 Problem.RouteThemeSettings = layer.Themes.ToString();
                 layer.ParentSet.Remove(layer, true);
-                // left out with 026's ISpatialUIHost (see the project file): spatialHost.LayerControl.RefreshData();
+                spatialHost.LayerControl.RefreshData();
             }
         }
         #region Export data
