@@ -287,8 +287,9 @@ namespace BrireLix.Survey.MineModellerDAL
             DataTable orig = new DataView(table, null, null, DataViewRowState.ModifiedOriginal).ToTable();
 
             List<string> colNames = new List<string>();
+            // rowid is loaded beside the columns but never set: a row inserted in this session has none (NULL is refused).
             for (int i = 0; i < table.Columns.Count; i++)
-                if (string.IsNullOrEmpty(table.Columns[i].Expression))
+                if (string.IsNullOrEmpty(table.Columns[i].Expression) && table.Columns[i].ColumnName != "rowid")
                     colNames.Add(table.Columns[i].ColumnName);
 
             int count = mod.Rows.Count;

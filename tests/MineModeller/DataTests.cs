@@ -83,6 +83,34 @@ namespace BrireLix.Tests.MineModeller
         }
 
         [Fact]
+        public void JobCreatedInThisSessionIsApprovedWithoutReloading()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "mm-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            try
+            {
+                var dal = (SQLiteDataAccess)DALLoader.DALS["Dcs file SQLite access"];
+                dal.ConnectionString = "Data Source=file=" + file;
+                Assert.True(dal.CreateTables());
+                var data = Load(dal);
+                var group = data.PegGroup.NewPegGroupRow();
+                group.PegGroupCode = "G1";
+                data.PegGroup.AddPegGroupRow(group);
+                var services = new PegServices(data, dal);
+                var job = new PolarPegJob();
+                services.CreateOrUpdatePeg(new List<Peg> { NewPeg("A", 100, 200, 50) }, job, "G1", true);
+
+                // the new job row has no rowid yet: the update must not write one
+                services.ApprovePeg(job, "boss");
+
+                Assert.Equal("boss", Load(dal).PegJob.FindByJobID(job.JobID.Value).ApprovedBy);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void PegPlotTypeParametersRoundTripAsXml()
         {
             var pars = new PegPlotTypeParameters { SymbolSize = 2.5, NumCircles = 3, LeftBorder = true, Layer = "Pegs" };
