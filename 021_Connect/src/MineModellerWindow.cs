@@ -55,7 +55,7 @@ internal sealed class MineModellerWindow : DockableWindow
         var executablePath = typeof(MineModellerWindow).Assembly.Location.ToLower();
         mainForm.AboutHandler = () =>
         {
-            var about = new BrireLix.MineModeller.Connect.Forms.About.frmAbout();
+            var about = new BrireLix.MineModeller.Connect.Forms.About.frmAbout(Parameters.TheParameters, executablePath);
             about.ShowDialog();
             about.StatusText = GetLicenseReason();
         };

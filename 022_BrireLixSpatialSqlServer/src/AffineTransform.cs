@@ -8,7 +8,7 @@ namespace BrireLix.Spatial.SqlServer
 	/// + Offset[i]) for each axis i.
 	/// </summary>
 	[Serializable]
-	public sealed class AffineTransform : IBinarySerialize, System.Data.SqlTypes.INullable
+	public sealed partial class AffineTransform : IBinarySerialize, System.Data.SqlTypes.INullable
 	{
 		public static readonly AffineTransform Identity = new AffineTransform(new SPoint3D(1.0, 0.0, 0.0), new SPoint3D(0.0, 1.0, 0.0), new SPoint3D(0.0, 0.0, 1.0));
 

@@ -7,7 +7,7 @@ using System.IO;
 
 namespace BrireLix.Spatial.SqlServer
 {
-    public static class FileFunctions
+    public static partial class FileFunctions
     {
         [SqlFunction(FillRowMethodName = "GetFilesMatchingValues", IsDeterministic = true,
             TableDefinition = "FullPath nvarchar(2000), Directory nvarchar(2000), Filename Nvarchar(2000), Extension Nvarchar(32)")]

@@ -143,11 +143,11 @@ namespace BrireLix.Spatial.Controls
           // An empty description skips the lookup and leaves the picker as it is. When several
           // layers share the description, the first match wins. When none match, the picker is set
           // to null.
-          if (layerFromDescOld!="") LayerFromComboBox.SelectedLayer = Manager.LayerSet.LookupDescription(layerFromDescOld).FirstOrDefault();
+          if (layerFromDescOld!="") LayerFromComboBox.SelectedLayer = Manager.LayerSet.LookupDescription(layerFromDescOld);
         }
       {
         var layerTodescOld=XmlHelper.Attribute(x.DocumentElement,"toLayer","");
-          if (layerTodescOld!="") LayerToComboBox.SelectedLayer = Manager.LayerSet.LookupDescription(layerTodescOld).FirstOrDefault();
+          if (layerTodescOld!="") LayerToComboBox.SelectedLayer = Manager.LayerSet.LookupDescription(layerTodescOld);
       }
         // Rows are rebuilt in saved order, and each is added to the bound list so it shows in the
         // grid at once.

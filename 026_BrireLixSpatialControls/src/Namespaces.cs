@@ -17,7 +17,6 @@ namespace BrireLix.Spatial.Controls.Forms.Cam { internal static class NamespaceM
 namespace BrireLix.Spatial.Controls.Forms.Editors { internal static class NamespaceMarker { } }
 namespace BrireLix.Spatial.Controls.Forms.Manufacturing { internal static class NamespaceMarker { } }
 namespace BrireLix.Spatial.Controls.Forms.Search { internal static class NamespaceMarker { } }
-namespace BrireLix.Spatial.Controls.Forms.Settings { internal static class NamespaceMarker { } }
 namespace BrireLix.Spatial.Controls.Forms.StandardForms { internal static class NamespaceMarker { } }
 namespace BrireLix.Spatial.Controls.Forms.Syntax { internal static class NamespaceMarker { } }
 namespace BrireLix.Spatial.Controls.Forms.Topology { internal static class NamespaceMarker { } }

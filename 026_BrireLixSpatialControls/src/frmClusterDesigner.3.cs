@@ -599,7 +599,7 @@ namespace BrireLix.Spatial.Controls
                     LayerThemeItem _MatchingTheme;
                     // The indicator is filled only when the row's text has a colour mapping.
                     // Otherwise e.Handled stays false and the default indicator is drawn.
-                    if (_ColumnThemeMapper.TryGetValue(_GridObject.ToString(), out _MatchingTheme))
+                    if ((_MatchingTheme = _ColumnThemeMapper.MapItem(_GridObject.ToString())) != null)
                     {
                         // Setup the color as a brush.
                         e.Graphics.FillRectangle(new SolidBrush(_MatchingTheme.Color), e.Bounds);

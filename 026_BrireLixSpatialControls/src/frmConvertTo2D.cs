@@ -20,7 +20,7 @@ namespace BrireLix.Spatial.Controls
 
         private void cmdConvert_Click(object sender, EventArgs e)
         {
-            var lst = Scene.Functions.GetHighlightedEditableGeometries(Manager);
+            var lst = VU.Scene.Functions.GetHighlightedEditableGeometries(Manager);
             if (lst.Count <= 0)
             {
                 MessageBox.Show("No editable geometries selected");

@@ -296,7 +296,7 @@ namespace BrireLix.Spatial.Controls {
                 // the distance is measured between centroids, not between edges.
                 clusterer.Add( row.GetGeometry().Centroid().UnderlyingPoint.Project(), row ) ;
             }
-            var groups = clusterer.Process( (double)distance, sceneManager.ProjectionData );
+            var groups = clusterer.Process( (double)distance, SqlServer.CoordinateTransformation.GetInfo(sceneManager.ProjectionWKT) );
 
             // Suspends notifications, index upkeep and constraints while every row in the groups
             // is written; EndLoadData re-applies them once.

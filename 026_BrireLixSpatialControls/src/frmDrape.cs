@@ -404,7 +404,7 @@ namespace BrireLix.Spatial.Controls
                 {
                     // Undo is recorded as New after the loop, from whatever was added, so a
                     // cancelled run's partial results also get an undo entry.
-                    Manager.SetUndoRows(UndoItem.State.New, added, "Drape");
+                    Manager.SetUndoRows(UndoItem.State.Added, added, "Drape");
                     StatusText("Draped " + processCount.ToString() + " items");
                 }));
             }

@@ -38,7 +38,7 @@ namespace BrireLix.Spatial.Controls
         private void cmdDone_Click(object sender, EventArgs e)
         {
 
-            var highlightedGeoms = Scene.Functions.GetHighlightedEditableGeometries(Manager);
+            var highlightedGeoms = VU.Scene.Functions.GetHighlightedEditableGeometries(Manager);
             if (highlightedGeoms.Count == 0)
             {
                 MessageBox.Show("No Editable Geometries highlighted");
@@ -49,7 +49,7 @@ namespace BrireLix.Spatial.Controls
             double precision = (double)nudPrecision.Value;
             try
             {
-              Manager.SetUndoRows(UndoItem.State.Edited, highlightedGeoms, "Filter Distance");
+              Manager.SetUndoRows(UndoItem.State.Modified, highlightedGeoms, "Filter Distance");
 
               foreach (Geometry geom in highlightedGeoms)
               {

@@ -243,7 +243,7 @@ namespace BrireLix.Spatial.Controls {
                 ToolStripMenuItem mi = new ToolStripMenuItem(bm.Name, bm.Image);
                 // Each menu item keeps its own bookmark because a foreach variable is fresh on
                 // every pass, so the three view values come from that item's bookmark.
-                mi.Click += (s, x) => { this.mgr.FocusedScene.ViewDip = bm.Dip; this.mgr.FocusedScene.ViewDirection = bm.Direction; this.mgr.FocusedScene.ViewRotation = bm.Rotation; };
+                mi.Click += (s, x) => { this.mgr.FocusedScene.ViewDip = bm.ViewDip; this.mgr.FocusedScene.ViewDirection = bm.ViewDirection; this.mgr.FocusedScene.ViewRotation = bm.ViewRotation; };
 
                 // add the item to the menu list
                 this.menuStrip1.Items.Add(mi);

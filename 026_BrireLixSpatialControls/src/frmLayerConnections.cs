@@ -67,7 +67,7 @@ namespace BrireLix.Spatial.Controls
 				}
 			}
 
-			m_layerset.ConnectionStrings.Add(new Parameter(name.ConnectionName, "Server=.\\sqlexpress;Database=Tanzania;Integrated Security=SSPI;"));
+			m_layerset.ConnectionStrings.Add(name.ConnectionName, "Server=.\\sqlexpress;Database=Tanzania;Integrated Security=SSPI;");
 			lstConnections.Items.Add(name.ConnectionName);
 
 			lstConnections.SelectedIndex = lstConnections.Items.Count - 1;
@@ -84,9 +84,8 @@ namespace BrireLix.Spatial.Controls
 				// removal does not save the panel into a shifted or missing slot.
 				m_lastConnectionIndex = -1;
 
-				// ConnectionStrings is addressed by list position here, so it and the list box
-				// must stay in the same order.
-				m_layerset.ConnectionStrings.RemoveAt(lstConnections.SelectedIndex);
+				// The connection is removed by its name, the list box entry by its position.
+				m_layerset.ConnectionStrings.Remove(lstConnections.SelectedItem.ToString());
 				lstConnections.Items.RemoveAt(lstConnections.SelectedIndex);
 
 				if (lstConnections.Items.Count > 0)
@@ -132,13 +131,13 @@ namespace BrireLix.Spatial.Controls
 			m_lastConnectionIndex = -1;
 
 			int index = lstConnections.SelectedIndex;
-			string conString = m_layerset.ConnectionStrings[index].StringValue;
+			string conString = m_layerset.ConnectionStrings[lstConnections.Items[index].ToString()];
 			// A rename removes the entry and appends it again, so the renamed connection moves to
 			// the end of both lists.
-			m_layerset.ConnectionStrings.RemoveAt(index);
+			m_layerset.ConnectionStrings.Remove(lstConnections.Items[index].ToString());
 			lstConnections.Items.RemoveAt(index);
 
-			m_layerset.ConnectionStrings.Add(new Parameter(name.ConnectionName, conString));
+			m_layerset.ConnectionStrings.Add(name.ConnectionName, conString);
 			lstConnections.Items.Add(name.ConnectionName);
 
 			lstConnections.SelectedIndex = lstConnections.Items.Count - 1;
@@ -226,7 +225,7 @@ namespace BrireLix.Spatial.Controls
 
 			// The loader name is stored inside the connection string and read back by
 			// GetConnectionStringLoaderName when the entry is selected again.
-			m_layerset.ConnectionStrings[m_lastConnectionIndex].StringValue =
+			m_layerset.ConnectionStrings[lstConnections.Items[m_lastConnectionIndex].ToString()] =
 					m_layer.MergLoaderIntoConnectionString(m_layer.Loader.Name, m_layer.ConnectionString);
 		}
 
@@ -245,9 +244,9 @@ namespace BrireLix.Spatial.Controls
 
 			pnlNamesAndConnectionString.Enabled = true;
 
-			m_layer.ConnectionString = m_layer.GetConnectionString(m_layerset.ConnectionStrings[m_lastConnectionIndex].StringValue);
+			m_layer.ConnectionString = m_layer.GetConnectionString(m_layerset.ConnectionStrings[lstConnections.Items[m_lastConnectionIndex].ToString()]);
 
-			string loaderName = m_layer.GetConnectionStringLoaderName(m_layerset.ConnectionStrings[m_lastConnectionIndex].StringValue);
+			string loaderName = m_layer.GetConnectionStringLoaderName(m_layerset.ConnectionStrings[lstConnections.Items[m_lastConnectionIndex].ToString()]);
 			
 			// A connection string with no loader name falls back to the default loader.
 			if (loaderName == string.Empty)

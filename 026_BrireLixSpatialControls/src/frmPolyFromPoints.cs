@@ -16,9 +16,9 @@ namespace BrireLix.Spatial.Controls
     {
         private SceneManager manager;
 
-        private global::BrireLix.Spatial.TinZ tin;
+        private global::BrireLix.Spatial.SqlServer.TinZ tin;
 
-        private global::BrireLix.Spatial.Histogram histogram;
+        private global::BrireLix.Spatial.SqlServer.Histogram histogram;
 
         private MultiPolygon polygons;
 
@@ -87,7 +87,7 @@ namespace BrireLix.Spatial.Controls
             global::System.Windows.Forms.Cursor.Current = global::System.Windows.Forms.Cursors.WaitCursor;
             try
             {
-                global::System.Collections.Generic.List<global::BrireLix.Spatial.SPoint2D> list = new global::System.Collections.Generic.List<global::BrireLix.Spatial.SPoint2D>();
+                global::System.Collections.Generic.List<global::BrireLix.Spatial.SqlServer.SPoint2D> list = new global::System.Collections.Generic.List<global::BrireLix.Spatial.SqlServer.SPoint2D>();
                 foreach (Geometry geometry in selected)
                 {
                     list.Add(geometry.BaseObject().Centroid().BasePoint3D.Project());
@@ -102,8 +102,8 @@ namespace BrireLix.Spatial.Controls
                     bufferDistance = (double)this.nudThresholdTop.Value / global::BrireLix.Spatial.CoordinateTransformation.MetersPerDegree;
                 // nudBufferWidth is limited to 2–16 by the control and defaults to 6. It is passed
                 // as an integer, so it can never be fractional.
-                global::System.Collections.Generic.IEnumerable<global::BrireLix.Spatial.SPoint2D> bufferedPoints = global::BrireLix.Spatial.GeometryOps.BufferredPoints(list, bufferDistance, (int)this.nudBufferWidth.Value);
-                this.tin = global::BrireLix.Spatial.TinZ.BuildFrom2DPoints(bufferedPoints);
+                global::System.Collections.Generic.IEnumerable<global::BrireLix.Spatial.SqlServer.SPoint2D> bufferedPoints = global::BrireLix.Spatial.SqlServer.GeometryOps.BufferredPoints(list, bufferDistance, (int)this.nudBufferWidth.Value);
+                this.tin = global::BrireLix.Spatial.SqlServer.TinZ.BuildFrom2DPoints(bufferedPoints);
                 this.histogram = this.tin.GetEdgeLengthHistogram(10);
                 // Maps the slider's 0–100 value linearly onto the observed edge-length range. With
                 // min 2.0, max 12.0 and the default 80, the limit is 2 + 10 × 0.8 = 10.0. At 0

@@ -85,7 +85,7 @@ namespace BrireLix.Spatial.Controls
                     }
                     // One undo entry covers every line added in the loop above, so a single undo
                     // removes all of them together.
-                    Manager.SetUndoRows(UndoItem.State.Add, theRingSurface.Objects, "Projected lines");
+                    Manager.SetUndoRows(UndoItem.State.Added, theRingSurface.Objects, "Projected lines");
                 }
                 else
                 {
@@ -94,7 +94,7 @@ namespace BrireLix.Spatial.Controls
                     Geometry surface = theRingSurface.ToSurface();
                     Manager.NewObjectlayer.AddGeometry(surface);
                     Manager.NewObjectlayer.RefreshGeometry(surface);
-                    Manager.SetUndoRow(UndoItem.State.Add, surface, "Projected lines as surface");
+                    Manager.SetUndoRow(UndoItem.State.Added, surface, "Projected lines as surface");
                 }
                 Manager.RefreshScenes();
             }
@@ -134,7 +134,7 @@ namespace BrireLix.Spatial.Controls
                 MultiPoint eye = new MultiPoint();
                 foreach (ProjectEntry item in entries)
                 {
-                    eye.AddPoint(new Point(new SPoint2D(item.Hor, item.Vert)));
+                    eye.AddPoint(new SqlServer.Point(new SPoint2D(item.Hor, item.Vert)));
                 }
                 theRingSurface.AddProjections(baseGeometry, eye, true);
                 if (_Manager != null)
@@ -280,9 +280,9 @@ namespace BrireLix.Spatial.Controls
                     // throwing.
                     Geometry base_geo = Geometry.FromWKT(text);
                     base_geo = base_geo.BaseObject();
-                    if (base_geo.GeometryCode == GeometryTypeCode.LineString)
+                    if (base_geo.GeometryCode == GeometryTypeCode.LINESTRING)
                         base_geo = base_geo.Project3D();
-                    else if (base_geo.GeometryCode != GeometryTypeCode.LineString3D)
+                    else if (base_geo.GeometryCode != GeometryTypeCode.LINESTRING_Z)
                         throw new SpatialVUException("Only linestrings are supported");
                     // Assignment comes last, so any parse or type failure leaves the previous base
                     // geometry and preview untouched.

@@ -82,8 +82,8 @@ namespace BrireLix.Spatial.Controls
             int countHighlighted = 0;
             foreach ( Geometry g in layerToSelectFrom.AllGeometries )
 			{
-				// Partial containment counts; only shapes reported as DoesNotContain are skipped.
-				if ( g.Visible  && geometryClickedIn.Contains(g) != Geometry.ContainResult.DoesNotContain )
+				// Partial containment counts: every shape the clicked one intersects is taken.
+				if ( g.Visible  && geometryClickedIn.Intersects(g) == 1 )
 				{
 					geometries.Add(g);
 					if ( g.Highlighted )

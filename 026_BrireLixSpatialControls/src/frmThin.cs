@@ -42,7 +42,7 @@ namespace BrireLix.Spatial.Controls
             try
             {
                 // Called once for the whole list and before any geometry is replaced.
-                Manager.SetUndoRows(UndoItem.State.After, list, "Thin");
+                Manager.SetUndoRows(UndoItem.State.Modified, list, "Thin");
                 foreach (var geometry in list)
                 {
                     var thinned = geometry.Thin(limit);

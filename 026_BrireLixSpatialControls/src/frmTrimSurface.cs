@@ -23,7 +23,7 @@ namespace BrireLix.Spatial.Controls
         private void cmdFilter_Click(object sender, EventArgs e)
         {
             // Only TinZ surfaces are trimmed; other selected geometries are ignored.
-            var lst = Scene.Functions.GetHighlightedEditableGeometries(Manager).Where(g => g is TinZ).ToList();
+            var lst = VU.Scene.Functions.GetHighlightedEditableGeometries(Manager).Where(g => g is TinZ).ToList();
             if (lst.Count <= 0)
             {
                 MessageBox.Show("No editable surfaces selected");

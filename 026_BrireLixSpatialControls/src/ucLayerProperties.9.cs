@@ -47,7 +47,6 @@ namespace BrireLix.Spatial.Controls
             new DXFLayerLoader(),
             new DWGFileLayerLoader(),
             new DGNFileLayerLoader(),
-            new GRDFileLayerLoader(),
             new MsAccessLayerLoader(),
             new ImageFileLayerLoader(),
             new DBaseFileDataLoader(),
@@ -69,13 +68,12 @@ namespace BrireLix.Spatial.Controls
             new ExternalExcelLayerLoader(),
             new WhittleBlockModelLayerLoader(),
             new PostgreSQLLayerLoader(),
-            new VDrawLayerLoader(),
             new OffFileLayerLoader(),
             new ObjFileLayerLoader(),
             new HsfFileLayerLoader(),
             new LasFileLayerLoader(),
             new LogASCIILayerLoader(),
-            new RowSetLayerLoader(),
+            // GRD, VDraw and row-set loaders: none is built in the suite
             new GeoJsonFileLayerLoader(),
             new GpxLayerLoader()
         };
@@ -489,11 +487,11 @@ namespace BrireLix.Spatial.Controls
                 using (var xo = XmlWriter.Create(sb))
                 {
                     xo.WriteStartElement("textsettings");
-                    xo.WriteAttributeString("bordercolour", Helpers.ColorToString(lp.cpTextBorderColour.Color));
+                    xo.WriteAttributeString("bordercolour", VU.Helpers.ColorToString(lp.cpTextBorderColour.Color));
                     xo.WriteAttributeString("padding", NumberFormatter.ToString(lp.numPadding.Value));
                     xo.WriteAttributeString("halowidth", NumberFormatter.ToString(lp.numHaloWidth.Value));
                     xo.WriteAttributeString("borderwidth", NumberFormatter.ToString(lp.numBW.Value));
-                    xo.WriteAttributeString("halocolour", Helpers.ColorToString(lp.cpTextHaloColour.Color));
+                    xo.WriteAttributeString("halocolour", VU.Helpers.ColorToString(lp.cpTextHaloColour.Color));
                     // Font details sit in a nested font element, which restoring treats as
                     // optional.
                     xo.WriteStartElement("font");
@@ -504,7 +502,7 @@ namespace BrireLix.Spatial.Controls
                     xo.WriteAttributeString("italic", lp.lblFontExample.Font.Italic.ToString());
                     xo.WriteAttributeString("bold", lp.lblFontExample.Font.Bold.ToString());
                     xo.WriteAttributeString("underline", lp.lblFontExample.Font.Underline.ToString());
-                    xo.WriteAttributeString("color", Helpers.ColorToString(lp.lblFontExample.ForeColor));
+                    xo.WriteAttributeString("color", VU.Helpers.ColorToString(lp.lblFontExample.ForeColor));
                     xo.WriteEndElement();
                     xo.WriteEndElement();
                 }
@@ -539,11 +537,11 @@ namespace BrireLix.Spatial.Controls
                                 (XmlHelper.AttributeBool(fn, "italic", false) ? FontStyle.Italic : FontStyle.Regular) |
                                 (XmlHelper.AttributeBool(fn, "underline", false) ? FontStyle.Underline : FontStyle.Regular));
                         // A missing color attribute falls back to SandyBrown.
-                        lp.lblFontExample.ForeColor = Helpers.AttributeColor(fn, "color", Color.SandyBrown);
+                        lp.lblFontExample.ForeColor = VU.Helpers.AttributeColor(fn, "color", Color.SandyBrown);
                     }
 
                     lp.cpTextBorderColour.Color =
-                        Helpers.ColorFromString(XmlHelper.Attribute(xn, "bordercolour", ""));
+                        VU.Helpers.ColorFromString(XmlHelper.Attribute(xn, "bordercolour", ""));
                     // Padding and the widths are read as integers into NumericUpDown controls,
                     // whose Value setter throws when the number is outside Minimum to Maximum;
                     // that also becomes a false return, with the font and border colour already
@@ -552,7 +550,7 @@ namespace BrireLix.Spatial.Controls
                     lp.numHaloWidth.Value = XmlHelper.AttributeInt(xn, "halowidth", 0);
                     lp.numBW.Value = XmlHelper.AttributeInt(xn, "borderwidth", 0);
                     lp.cpTextHaloColour.Color =
-                        Helpers.ColorFromString(XmlHelper.Attribute(xn, "halocolour", ""));
+                        VU.Helpers.ColorFromString(XmlHelper.Attribute(xn, "halocolour", ""));
                     // Repaints the sample label so it shows the restored style.
                     lp.lblFontExample.Invalidate();
                     return true;
@@ -592,7 +590,7 @@ namespace BrireLix.Spatial.Controls
                 using (var xo = XmlWriter.Create(sb))
                 {
                     xo.WriteStartElement("stylesettings");
-                    xo.WriteAttributeString("colour", Helpers.ColorToString(lp.cpDefault.Color));
+                    xo.WriteAttributeString("colour", VU.Helpers.ColorToString(lp.cpDefault.Color));
                     // Patterns are stored as the combo box text rather than its index, so a preset
                     // is unaffected if the list entries are reordered.
                     xo.WriteAttributeString("linepattern", lp.cbLinePattern.Text);
@@ -604,10 +602,10 @@ namespace BrireLix.Spatial.Controls
                     xo.WriteAttributeString("spacelength", NumberFormatter.ToString((float) lp.numSpaceLength.Value));
                     xo.WriteAttributeString("borderdash", NumberFormatter.ToString((float) lp.numBorderDash.Value));
                     xo.WriteAttributeString("borderspace", NumberFormatter.ToString((float) lp.numBorderSpace.Value));
-                    xo.WriteAttributeString("bordercolour", Helpers.ColorToString(lp.cpBorderColour.Color));
+                    xo.WriteAttributeString("bordercolour", VU.Helpers.ColorToString(lp.cpBorderColour.Color));
                     xo.WriteAttributeString("borderpattern", lp.cbBorderPattern.Text);
                     xo.WriteAttributeString("borderwidth", NumberFormatter.ToString((int) lp.numLineBorderWidth.Value));
-                    xo.WriteAttributeString("selectedcolour", Helpers.ColorToString(lp.cpSelected.Color));
+                    xo.WriteAttributeString("selectedcolour", VU.Helpers.ColorToString(lp.cpSelected.Color));
                     xo.WriteAttributeString("selectedwidth", NumberFormatter.ToString((int) lp.numSelectedThickness.Value));
                     xo.WriteAttributeString("fillselected", lp.chkFillSelected.Checked.ToString());
                     xo.WriteEndElement();
@@ -628,7 +626,7 @@ namespace BrireLix.Spatial.Controls
                     // Each control is set from its attribute in turn; missing numbers default to 0
                     // and missing text to the empty string, and a value outside a NumericUpDown's
                     // range throws, leaving the controls before it already changed.
-                    lp.cpDefault.Color = Helpers.ColorFromString(XmlHelper.Attribute(xn, "colour", ""));
+                    lp.cpDefault.Color = VU.Helpers.ColorFromString(XmlHelper.Attribute(xn, "colour", ""));
                     lp.cbLinePattern.Text = XmlHelper.Attribute(xn, "linepattern", "");
                     lp.numLineWidth.Value = XmlHelper.AttributeInt(xn, "linewidth", 0);
                     // The float read back is converted to decimal, the type NumericUpDown.Value
@@ -637,10 +635,10 @@ namespace BrireLix.Spatial.Controls
                     lp.numSpaceLength.Value = (decimal) XmlHelper.AttributeSingle(xn, "spacelength", 0f);
                     lp.numBorderDash.Value = (decimal) XmlHelper.AttributeSingle(xn, "borderdash", 0f);
                     lp.numBorderSpace.Value = (decimal) XmlHelper.AttributeSingle(xn, "borderspace", 0f);
-                    lp.cpBorderColour.Color = Helpers.ColorFromString(XmlHelper.Attribute(xn, "bordercolour", ""));
+                    lp.cpBorderColour.Color = VU.Helpers.ColorFromString(XmlHelper.Attribute(xn, "bordercolour", ""));
                     lp.cbBorderPattern.Text = XmlHelper.Attribute(xn, "borderpattern", "");
                     lp.numLineBorderWidth.Value = XmlHelper.AttributeInt(xn, "borderwidth", 0);
-                    lp.cpSelected.Color = Helpers.ColorFromString(XmlHelper.Attribute(xn, "selectedcolour", ""));
+                    lp.cpSelected.Color = VU.Helpers.ColorFromString(XmlHelper.Attribute(xn, "selectedcolour", ""));
                     lp.numSelectedThickness.Value = XmlHelper.AttributeInt(xn, "selectedwidth", 0);
                     lp.chkFillSelected.Checked = XmlHelper.AttributeBool(xn, "fillselected", false);
                     // Repaints the geometry sample once all style controls are set.

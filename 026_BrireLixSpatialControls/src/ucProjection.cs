@@ -191,7 +191,7 @@ namespace BrireLix.Spatial.Controls
                     var info = CoordinateTransformation.GetInfo(LookupProjection());
 
                     foreach (var itm in projItems)
-                        if (String.Compare(itm.Name.Replace(" ", ""), info.Name, true) == 0)
+                        if (String.Compare(itm.Name.Replace(" ", ""), info.Name.Replace(" ", ""), true) == 0)
                         {
                             // Selecting an item raises gdLookup_EditValueChanged, which overwrites
                             // the editor and SRID with that item's stored values.

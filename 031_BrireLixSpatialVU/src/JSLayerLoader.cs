@@ -183,10 +183,10 @@ namespace BrireLix.Spatial.VU
             return new Engine(cfg =>
             {
                 cfg.AllowClr(typeof(Type).Assembly, typeof(System.Text.RegularExpressions.Regex).Assembly,
-                             typeof(System.Linq.Expressions.Expression).Assembly, typeof(System.Data.DataTable).Assembly, typeof(DependantFileProcessor).Assembly);
+                             typeof(System.Linq.Expressions.Expression).Assembly, typeof(System.Data.DataTable).Assembly, typeof(ExecutionCache).Assembly);
                 cfg.SetTypeResolver(new TypeResolver
                     {
-                        MemberFilter = member => member.MemberInfo is not System.Reflection.ConstructorInfo { IsStatic: true }
+                        MemberFilter = member => member is not System.Reflection.ConstructorInfo { IsStatic: true }
                     }).AddObjectConverter(new JSConversion());
             });
         }
@@ -243,8 +243,7 @@ namespace BrireLix.Spatial.VU
 
             if (result.ToObject() is DataTable)
             {
-                // The JsValue wrapper is stored as the layer data, not the unwrapped DataTable.
-                layer.Data = result;
+                layer.Data = result.ToObject();
             }
             else
             {

@@ -792,7 +792,7 @@ namespace BrireLix.Spatial.VU
         /// <summary>Saved layouts of the layer's data grid and pivot.</summary>
         public string GridLayout { get; set; } = string.Empty;
         public string PivotGridLayout { get; set; } = string.Empty;
-        public BrireLix.Spatial.VU.Saving.FileProtection Protection { get; set; } = new BrireLix.Spatial.VU.Saving.FileProtection();
+        public SVUFile.ProtectionData Protection => protectionData;
         /// <summary>Size in pixels of the charts drawn for the layer's features (the current theme's).</summary>
         public int ChartWidth { get => CurrentTheme.ChartWidth; set => CurrentTheme.ChartWidth = value; }
         public int ChartHeight { get => CurrentTheme.ChartHeight; set => CurrentTheme.ChartHeight = value; }

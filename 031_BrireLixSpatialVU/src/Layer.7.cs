@@ -117,7 +117,7 @@ namespace BrireLix.Spatial.VU
 		public ParameterSet GlobalParameters => engine?.Parameters ?? parameters;
 		public BrireLix.Spatial.VU.Layers.CalculatedColumnList CalculatedColumns => calculatedColumns;
 		public RelationList Relations => relationList ?? (relationList = new RelationList(this));
-		public AffineTransformGroup InputTransform => inputTransform;
+		public AffineTransformGroup InputTransform { get => inputTransform; set => inputTransform = value; }
 		public CoordinateTransformation CoordinateTransformation => coordinateTransform;
 		public string ActualProjectionWKT() => string.IsNullOrEmpty(sourceProjectionWkt) ? engine?.ProjectionWKT ?? string.Empty : sourceProjectionWkt;
 		public int Count => RecordCount();

@@ -55,11 +55,11 @@ namespace BrireLix.Spatial.VU
 		public void UpdateTheme() => Manager.UpdateLayerVisibility(this);
 
 		/// <summary>Gives the string theme one item per text value of the colour column, dropping values no record holds.</summary>
-		public void RefreshStringTheme()
+		public string RefreshStringTheme()
 		{
 			StringThemeMapper mapper = StringColourMapper;
 			string column = (ColourColumn ?? string.Empty).Trim('[', ']');
-			if (mapper == null || column.Length == 0 || !(Data is DataTable dt)) return;
+			if (mapper == null || column.Length == 0 || !(Data is DataTable dt)) return null;
 			var values = new List<string>();
 			foreach (DataRow row in dt.Rows)
 			{
@@ -72,6 +72,7 @@ namespace BrireLix.Spatial.VU
 				mapper.Remove(item);
 			foreach (string s in values.Where(s => mapper.MapItem(s) == null))
 				mapper.Add(new LayerThemeItem(this) { StringMapped = s, Description = s, Colour = DefaultColour });
+			return null;
 		}
 
 		/// <summary>Spreads the number theme's first count stops evenly from the colour column's least to its greatest value.</summary>

@@ -448,7 +448,7 @@ namespace SpatialXL
                 // Number of contour steps rounded up; for example start 0, end 10, interval 3
                 // gives 10 / 3 = 3.33, so 4 contours.
                 int nContours = (int)Math.Ceiling((end - start) / interval);
-                ContourFunctions.PopulateContourTable(ndt, start, interval, nContours, tinz, true, null);
+                ContourFunctions.PopulateContourLayer(new Layer(scene.Engine) { Data = ndt }, start, interval, nContours, tinz, true, false, null);
             }
             catch(Exception ex)
             {

@@ -965,7 +965,7 @@ namespace SpatialXL
                 bool ret = await ShowSpatial();
                 if (ret)
                 {
-                    ucSpatial.AddLayerFiles(null, extraArgs);
+                    ucSpatial.AddLayerFiles(null, extraArgs, false);
                     ucSpatial.LayerControl.RefreshData();
                 }
             }
@@ -2412,19 +2412,19 @@ namespace SpatialXL
         /// </summary>
         private void ucSpatial_OnIdentifying(object sender, BrireLix.Spatial.Presentation.dxSpatialScene.IdentifyExtensionArgs e)
         {
-            geoPropsHandler = e.Handler;
-            BarButtonItem selectItem = new BarButtonItem(e.Handler.BarManager, "Select in Excel");
+            geoPropsHandler = e.PropertiesView;
+            BarButtonItem selectItem = new BarButtonItem(e.PropertiesView.BarManager, "Select in Excel");
             selectItem.Glyph = Properties.Resources.selectselectedinexcel;
             selectItem.Category = category;
             selectItem.Description = "Select in Excel";
-            selectItem.Id = e.Handler.BarManager.GetNewItemId();
+            selectItem.Id = e.PropertiesView.BarManager.GetNewItemId();
             selectItem.ItemClick += new ItemClickEventHandler(SelectInExcelClick);
-            e.Handler.BarManager.Items.Add(selectItem);
-            Bar excelBar = new Bar(e.Handler.BarManager, "Excel");
+            e.PropertiesView.BarManager.Items.Add(selectItem);
+            Bar excelBar = new Bar(e.PropertiesView.BarManager, "Excel");
             excelBar.DockStyle = BarDockStyle.Top;
             excelBar.AddItem(selectItem);
-            e.Handler.BarManager.Bars.Add(excelBar);
-            e.Handler.BarManager.Items.Add(selectItem);
+            e.PropertiesView.BarManager.Bars.Add(excelBar);
+            e.PropertiesView.BarManager.Items.Add(selectItem);
         }
 
         /// <summary>

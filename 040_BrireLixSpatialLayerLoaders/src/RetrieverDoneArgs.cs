@@ -3,7 +3,7 @@ using System;
 namespace BrireLix.Spatial.LayerLoaders
 {
     /// <summary>How a WMSRetriever download ended, with what it wrote.</summary>
-    public class RetrieverDoneArgs : EventArgs
+    public partial class RetrieverDoneArgs : EventArgs
     {
         public enum CompletionReason
         {
@@ -15,6 +15,9 @@ namespace BrireLix.Spatial.LayerLoaders
             Error,
             /// <summary>The download was cancelled; the handlers ignore it.</summary>
             IgnoredError,
+            /// <summary>The names the viewer control (044) gives Error and IgnoredError.</summary>
+            Exception = Error,
+            Canceled = IgnoredError,
         }
 
         public RetrieverDoneArgs(CompletionReason reason, string destinationFile, string contentType, string message)

@@ -11,7 +11,7 @@ namespace BrireLix.Spatial.LayerLoaders
     /// new file is made), reporting Progress every ProgressInterval and Done once, on the owner control's thread when it
     /// has one. A download running past TimeoutInterval ends TimedOut; Dispose cancels a running download.
     /// </summary>
-    public class WMSRetriever : IDisposable
+    public partial class WMSRetriever : IDisposable
     {
         private HttpWebRequest request;
         private volatile bool cancelled;
@@ -41,7 +41,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void Download()
         {
-            string file = Directory.Exists(Destination) ? Path.Combine(Destination, Guid.NewGuid().ToString("N") + ".download") : Destination;
+            string file = ResultType == ResultTypes.Binary ? Path.GetTempFileName() : Directory.Exists(Destination) ? Path.Combine(Destination, Guid.NewGuid().ToString("N") + ".download") : Destination;
             RetrieverDoneArgs result;
             try
             {

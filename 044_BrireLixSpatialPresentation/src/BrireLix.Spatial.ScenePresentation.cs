@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Xml.Serialization;
 using IXmlSerializable = System.Xml.Serialization.IXmlSerializable;
+using PropertyList = BrireLix.Spatial.StoryBoard.PropertyList;
 using BrireLix.Spatial.StoryBoard;
 using BrireLix.Spatial.Controls;
 using BrireLix.Spatial.VU.DashBoard;
@@ -346,7 +347,7 @@ namespace BrireLix.Spatial.Presentation
         {
             get
             {
-                foreach (var form in OpenForms)
+                foreach (var form in Application.OpenForms)
                 {
                     var state = form as IViewState;
                     if (state != null)

@@ -7,7 +7,7 @@
 // with the /str option, or rebuild your VS project.
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-internal sealed class IconSource {
+internal sealed partial class IconSource {
     
     /// <summary>
     /// This stays null until the first GetResourceManager call. Nothing here resets it afterwards.

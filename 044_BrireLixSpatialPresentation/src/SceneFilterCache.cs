@@ -1,6 +1,6 @@
 // The viewer control's cache of command factories (dxSpatialScene.Events: each ribbon toggle creates its factory on the first
 // click, keeps it here and reuses the same delegate later). Not in the sources: written from those callers. The factories build
-// the plain commands; CreateCommandU..X are not written, because nothing tells which commands they create.
+// the plain commands; CreateCommandU..X throw NotSupportedException, because nothing tells which commands they create.
 using System;
 using BrireLix.Spatial.VU.Commands;
 
@@ -33,5 +33,14 @@ namespace BrireLix.Spatial.Presentation
         public ICommandHandler CreateSplitLineStringsCommand() => new SplitLineStringsCommand();
         public ICommandHandler CreateCopyCoordinatesCommand() => new CopyCoordinatesCommand();
         public ICommandHandler CreateCopyCoordinates2DCommand() => new CopyCoordinatesCommand() { TwoD = true };
+
+        // Which commands these four toggles start is not in the sources: they say so instead of starting a made-up one.
+        public ICommandHandler CreateCommandU() => throw NotInSources(nameof(CreateCommandU));
+        public ICommandHandler CreateCommandV() => throw NotInSources(nameof(CreateCommandV));
+        public ICommandHandler CreateCommandW() => throw NotInSources(nameof(CreateCommandW));
+        public ICommandHandler CreateCommandX() => throw NotInSources(nameof(CreateCommandX));
+
+        internal static NotSupportedException NotInSources(string factory) =>
+            new NotSupportedException(factory + ": the command this tool starts is not in the sources.");
     }
 }

@@ -12,7 +12,7 @@ namespace BrireLix.Spatial.Presentation
     public IEnumerable<Geometry> CurrentGeometries
     {
       // Deferred iterator: the current layer is read when enumeration starts, not when the
-      // property is read. Only geometries with SymbolVisibility above zero are yielded.
+      // property is read. Only visible geometries are yielded.
       get
       {
         //***
@@ -20,7 +20,7 @@ namespace BrireLix.Spatial.Presentation
         //***
         Layer ims = MainScene.Engine.CurrentLayer;
         if (ims != null)
-          foreach (Geometry imsi in ims.AllGeometries.Where(t => t.SymbolVisibility > 0))
+          foreach (Geometry imsi in ims.AllGeometries.Where(t => t.Visible))
             yield return imsi;
       }
     }

@@ -600,10 +600,9 @@ namespace BrireLix.Spatial.Presentation
             get
             {
                 // The highlight test runs when the result is enumerated, not when the property is
-                // read, and items that are not Geometry are skipped. CurrentLayer is read
-                // immediately, though, and a null layer makes OfType throw.
+                // read. CurrentLayer is read immediately, though, and a null layer throws.
                 return
-                    from g in CurrentLayer.OfType<Geometry>()
+                    from g in CurrentLayer.AllGeometries
                     where g.Highlighted == true
                     select g;
             }
@@ -618,7 +617,7 @@ namespace BrireLix.Spatial.Presentation
             {
                 // Visibility is likewise read during enumeration, not when the property is read.
                 return
-                    from g in CurrentLayer.OfType<Geometry>()
+                    from g in CurrentLayer.AllGeometries
                     where g.Visible == true
                     select g;
             }
@@ -632,7 +631,7 @@ namespace BrireLix.Spatial.Presentation
             get
             {
                 // Not filtered by highlight or visibility, and it still needs a current layer.
-                return CurrentLayer.OfType<Geometry>() as IEnumerable<Geometry>; 
+                return CurrentLayer.AllGeometries as IEnumerable<Geometry>; 
             }
         }
         /// <summary>
@@ -717,7 +716,7 @@ namespace BrireLix.Spatial.Presentation
         /// <returns>An array of layers, which may be empty. </returns>
         public Layer [] FindLayerByDescription(String desc)
         {
-            return Manager.LayerSet.LookupDescription(desc); 
+            return Manager.LayerSet.ItemsPlusDescendents.Where(l => string.Equals(l.Description, desc, StringComparison.OrdinalIgnoreCase)).ToArray(); 
         }
 
         /// <summary>

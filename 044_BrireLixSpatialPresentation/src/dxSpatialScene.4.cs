@@ -632,14 +632,14 @@ namespace BrireLix.Spatial.Presentation
 
         private void OnAddLayerClicked(object sender, ItemClickEventArgs e)
         {
-            // The two Add Layer buttons differ only in fDefaultBackup: false here, true in
+            // The two Add Layer buttons differ only in AddLayerCommand's under flag: false here, true in
             // OnAddLayerOptionClicked.
-            SceneView.CurrentCommand = new AddLayerCommand(fDefaultBackup: false);
+            SceneView.CurrentCommand = new AddLayerCommand(false);
         }
 
         private void OnAddLayerOptionClicked(object sender, ItemClickEventArgs e)
         {
-            SceneView.CurrentCommand = new AddLayerCommand(fDefaultBackup: true);
+            SceneView.CurrentCommand = new AddLayerCommand(true);
         }
 
         private void OnZoomFitLayerClicked(object sender, ItemClickEventArgs e)
@@ -753,10 +753,10 @@ namespace BrireLix.Spatial.Presentation
 
         #endregion
 
-        /// <summary> Toggles the Identify command  </summary>
+        /// <summary> Toggles the Identify command (the inspect command, whose NotifyInspection raises OnIdentifying)  </summary>
         private void OnGeometryToolClicked(object sender, ItemClickEventArgs e)
         {
-            ToggleCommandCheck(barCheck29, () => new IdentifyCommand());
+            ToggleCommandCheck(barCheck29, CreateInspectCommand);
         }
 
         public bool AllowDashboardEdits

@@ -72,9 +72,9 @@ namespace BrireLix.Spatial.Presentation
 			if (SceneView?.Engine?.FocusedScene == null) return;
 			Scene.WireframeDrawModeEnum wmd = SceneView.Engine.FocusedScene.WireframeDrawMode;
 			// Each check mirrors one draw mode, so at most one of the three ends up checked.
-			barCheck32.Checked = (wmd == Scene.WireframeDrawModeEnum.Shade) ? true : false;
-			barCheck33.Checked = (wmd == Scene.WireframeDrawModeEnum.Both) ? true : false;
-			barCheck34.Checked = (wmd == Scene.WireframeDrawModeEnum.Wireframe) ? true : false;
+			barCheck32.Checked = (wmd == Scene.WireframeDrawModeEnum.Normal) ? true : false;
+			barCheck33.Checked = (wmd == Scene.WireframeDrawModeEnum.ViewPlaneSection) ? true : false;
+			barCheck34.Checked = (wmd == Scene.WireframeDrawModeEnum.ViewPlaneSectionOnly) ? true : false;
 		}
 
 		private void SetWireframeSolid(object sender, ItemClickEventArgs e)
@@ -84,7 +84,7 @@ namespace BrireLix.Spatial.Presentation
 			// already-checked item off leaves the mode as it is.
 			if (barCheck32.Checked)
 			{
-				SceneView.Engine.FocusedScene.WireframeDrawMode = Scene.WireframeDrawModeEnum.Shade;
+				SceneView.Engine.FocusedScene.WireframeDrawMode = Scene.WireframeDrawModeEnum.Normal;
 			}
 		}
 
@@ -93,7 +93,7 @@ namespace BrireLix.Spatial.Presentation
 			if (SceneView?.Engine?.FocusedScene == null) return;
 			if (barCheck33.Checked)
 			{
-				SceneView.Engine.FocusedScene.WireframeDrawMode = Scene.WireframeDrawModeEnum.Both;
+				SceneView.Engine.FocusedScene.WireframeDrawMode = Scene.WireframeDrawModeEnum.ViewPlaneSection;
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace BrireLix.Spatial.Presentation
 			if (SceneView?.Engine?.FocusedScene == null) return;
 			if (barCheck34.Checked)
 			{
-				SceneView.Engine.FocusedScene.WireframeDrawMode = Scene.WireframeDrawModeEnum.Wireframe;
+				SceneView.Engine.FocusedScene.WireframeDrawMode = Scene.WireframeDrawModeEnum.ViewPlaneSectionOnly;
 			}
 		}
 
@@ -129,9 +129,9 @@ namespace BrireLix.Spatial.Presentation
 
 		public void ExecuteScript(ScriptItem item)
 		{
-			// The first executor whose Id equals the item's Language runs the script. With no
+			// The first executor whose Language equals the item's Language runs the script. With no
 			// match the user is told and nothing runs.
-			IScriptExecute se = scriptExecutors.Find(delegate(IScriptExecute x) { return x.Id == item.Language; });
+			IScriptExecute se = scriptExecutors.Find(delegate(IScriptExecute x) { return x.Language == item.Language; });
 			if(se == null)
 			{
 				ShowMessage("No language handler installed for " + item.Language, MessageBoxIcon.Asterisk);
@@ -577,7 +577,7 @@ namespace BrireLix.Spatial.Presentation
 			// No column chosen is passed as an empty string, not null.
 			MainScene.CurrentCommand = new LineOrPolyFromPointsCommand {
 				Column = (barEdit6.EditValue == null) ? "" : barEdit6.EditValue.ToString(),
-				Type = LineOrPolyFromPointsCommand.GeoType.PointToPoly
+				Type = LineOrPolyFromPointsCommand.GeoType.Polygon
 			};
 		}
 
@@ -585,7 +585,7 @@ namespace BrireLix.Spatial.Presentation
 		{
 			MainScene.CurrentCommand = new LineOrPolyFromPointsCommand {
 				Column = (barEdit6.EditValue == null) ? "" : barEdit6.EditValue.ToString(),
-				Type = LineOrPolyFromPointsCommand.GeoType.LineToPoly
+				Type = LineOrPolyFromPointsCommand.GeoType.ClosedLineString
 			};
 		}
 
@@ -593,7 +593,7 @@ namespace BrireLix.Spatial.Presentation
 		{
 			MainScene.CurrentCommand = new LineOrPolyFromPointsCommand {
 				Column = (barEdit6.EditValue == null) ? "" : barEdit6.EditValue.ToString(),
-				Type = LineOrPolyFromPointsCommand.GeoType.PointToLine,
+				Type = LineOrPolyFromPointsCommand.GeoType.LineString,
 				MakeDisjoint = barCheck49.Checked
 			};
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
@@ -340,7 +341,7 @@ namespace BrireLix.Spatial.Presentation
 
         public Layer[] FindLayerByDescription(string desc)
         {
-            return Manager.LayerSet.LookupDescription(desc);
+            return Manager.LayerSet.ItemsPlusDescendents.Where(l => string.Equals(l.Description, desc, StringComparison.OrdinalIgnoreCase)).ToArray();
         }
 
         public Layer FindLayerByKey(string key)

@@ -6,7 +6,7 @@ using System.ComponentModel;
 
 namespace BrireLix.Schedule.Core
 {
-    public class OwnedIDList<T, O> : IList<T>, IBindingList where T : class, IIdentified
+    public partial class OwnedIDList<T, O> : IList<T>, IBindingList where T : class, IIdentified
     {
         private List<T> _list = new List<T>();
         private Dictionary<string, T> _index = new Dictionary<string, T>();

@@ -1657,12 +1657,12 @@ namespace BrireLix.Schedule.Core
 
             public IEnumerator GetEnumerator()
             {
-                return null;
+                for (int i = 0; i < Count; i++) yield return i;
             }
 
             IEnumerator IEnumerable.GetEnumerator()
             {
-                return null;
+                return GetEnumerator();
             }
 
             int IList.Add(object i)

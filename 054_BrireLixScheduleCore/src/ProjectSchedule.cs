@@ -1067,9 +1067,9 @@ namespace BrireLix.Schedule.Core
 
             public bool Remove(object item) { throw new NotSupportedException(); }
 
-            public IEnumerator GetEnumerator() { return null; }
+            public IEnumerator GetEnumerator() { for (int i = 0; i < Count; i++) yield return i; }
 
-            IEnumerator IEnumerable.GetEnumerator() { return null; }
+            IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
             int IList.Add(object item) { throw new NotSupportedException(); }
 
@@ -1383,9 +1383,9 @@ namespace BrireLix.Schedule.Core
 
             public bool Remove(object item) { throw new NotSupportedException(); }
 
-            public IEnumerator GetEnumerator() { return null; }
+            public IEnumerator GetEnumerator() { for (int i = 0; i < Count; i++) yield return i; }
 
-            IEnumerator IEnumerable.GetEnumerator() { return null; }
+            IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
             int IList.Add(object item) { throw new NotSupportedException(); }
 

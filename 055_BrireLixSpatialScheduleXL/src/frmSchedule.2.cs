@@ -611,7 +611,7 @@ namespace BrireLix.Spatial.ScheduleXL
                             var task = project.Tasks[(int)row];
                             // Keeps only the first task for each Key, using a linear scan, so the
                             // cost grows with the square of the selection size.
-                            if (rtn.Any(x => x.Key == task.Key) is var result && !result)
+                            if (rtn.Any(x => x.DataRowID == task.DataRowID) is var result && !result)
                                 rtn.Add(task);
                         }
                     }

@@ -524,7 +524,7 @@ namespace BrireLix.Spatial.ScheduleXL
         private void LoadTaskTypes()
         {
             arrowStyleRepository.Items.Clear();
-            var tt = project.TaskTypes.Select(x => x.UserCode).ToArray();
+            var tt = project.TaskTypes.Select(x => x.ID).ToArray();
             arrowStyleRepository.Items.AddRange(tt);
         }
 

@@ -1,7 +1,7 @@
 // Excel's part for the SpatialXL add-in: the stand-in Excel application, then what VSTO does on loading the add-in
 // (construct the [StartupObject] class with a factory and a service provider holding the application, then Initialize,
 // InitializeDataBindings, FinishInitialization, which raises Startup), then the user's part: a workbook with X/Y/value
-// rows selected and a click on the ribbon's "Show Map". Dialogs the add-in shows are printed and closed, as a user
+// rows and a click on the ribbon's "Show Map". Dialogs the add-in shows are printed and closed, as a user
 // reading them and pressing OK.
 using System;
 using System.ComponentModel.Design;
@@ -42,8 +42,8 @@ namespace SpatialXLHost
             var book = excel.Workbooks.Add();
             var sheet = (Excel.Worksheet)book.ActiveSheet;
             sheet.Range["A1:C5"].Value2 = new object[,] { { "X", "Y", "Value" }, { 100.0, 200.0, 1.5 }, { 150.0, 260.0, 2.5 }, { 210.0, 240.0, 4.0 }, { 260.0, 300.0, 3.0 } };
-            sheet.Range["A1:C5"].Select();
-            Console.WriteLine("Workbook " + book.Name + ": " + sheet.UsedRange.Address + " selected");
+            // Not selected: the ribbon's "Auto Select" is on, so a selection would already ask for the map (and the licence).
+            Console.WriteLine("Workbook " + book.Name + ": " + sheet.UsedRange.Address);
 
             var showMap = addIn.RibbonObjects.OfType<RibbonBase>().SelectMany(r => r.Tabs).SelectMany(t => t.Groups).SelectMany(g => g.Items)
                 .OfType<RibbonButton>().FirstOrDefault(b => b.Label == "Show Map");

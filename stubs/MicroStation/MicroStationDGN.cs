@@ -37,7 +37,7 @@ namespace Bentley.Interop.MicroStationDGN
     }
 
     /// <summary>The running session. The first one made is the one the platform hands to add-ins.</summary>
-    public class Application
+    public partial class Application
     {
         public static Application Running { get; private set; }
         readonly List<IModelChangeEvents> modelChangeHandlers = new List<IModelChangeEvents>();

@@ -10,9 +10,12 @@ namespace Bentley.MstnPlatformNET
         public string MdlTaskID { get; set; }
     }
 
-    public abstract class AddIn
+    public abstract class AddIn : Bentley.ResourceManagement.IMatchLifetime
     {
         protected AddIn(IntPtr mdlDesc) { MdlDesc = mdlDesc; }
+
+        /// <summary>What the host disposes together with the add-in when it unloads.</summary>
+        public Bentley.ResourceManagement.DisposableList Disposables { get; } = new Bentley.ResourceManagement.DisposableList();
 
         public IntPtr MdlDesc { get; }
 

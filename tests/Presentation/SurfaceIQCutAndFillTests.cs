@@ -1,13 +1,20 @@
+using System;
 using System.ComponentModel;
+using System.Data;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BrireLix.Spatial.Controls;
+using DevExpress.XtraGrid;
 using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.SurfaceIQ;
 using Xunit;
 
 namespace BrireLix.Tests.Presentation
 {
-    // 045's cut-and-fill form (frmCutAndFill) is out of the build with its host contract (026's ISpatialUIHost);
-    // these run its job as the form does, with the form's own level list (CutAndFillLevelBindingList).
+    // 045's cut-and-fill form (frmCutAndFill) on TINs made here: its Cut and Fill button is pressed through its handler (a failure
+    // only shows in its status strip), and its level list (CutAndFillLevelBindingList) reports to the levels grid.
+    [Collection("WinForms")]
     public class SurfaceIQCutAndFillTests
     {
         static TinZ PresentationTin(double insideZ)
@@ -16,33 +23,28 @@ namespace BrireLix.Tests.Presentation
             return TinZ.BuildFromRingAndPoints(ring, Geometry.Parse("MULTIPOINT Z((2 2 " + insideZ + "))"));
         }
 
+        static T PresentationField<T>(frmCutAndFill form, string name) =>
+            (T)typeof(frmCutAndFill).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
         [Fact]
         public void CutAndFillOfAFlatSurfaceOverAPitGivesThePitVolume()
         {
-            TinZ newSurface = PresentationTin(0), baseSurface = PresentationTin(-9);
-            BoundingBox extent = new BoundingBox();
-            extent.Empty = true;
-            extent.UnionWithBox(baseSurface.Bounds());
-            extent.UnionWithBox(newSurface.Bounds());
-            var levels = new CutAndFillLevelBindingList();
+            using (var form = new frmCutAndFill())
+            {
+                PresentationField<ucGeometryCollection>(form, "ctlNewSurfaces").Items.Add(PresentationTin(0));
+                PresentationField<ucGeometryCollection>(form, "ctlBaseSurfaces").Items.Add(PresentationTin(-9));
+                PresentationField<NumericUpDown>(form, "numCellSize").Value = 0.1m;
 
-            // The steps of frmCutAndFill.cmdCutAndFill_Click.
-            GridZ grid = new GridZ();
-            grid.Create2DFromBoundsWithCellSize(extent, 0.1);
-            grid.AddVariable("double", "new");
-            ((GridVariable<double>)grid.Variables["new"]).SetValue(double.NaN);
-            grid.AddVariable("double", "base");
-            ((GridVariable<double>)grid.Variables["base"]).SetValue(double.NaN);
-            grid.AddSurfaceSide("new", newSurface, true);
-            grid.AddSurfaceSide("base", baseSurface, true);
-            levels.CreateFixedWidth(extent.Lower.Z, extent.Depth(), 1);
-            grid.CutAndFill("new", "base", levels);
+                typeof(frmCutAndFill).GetMethod("cmdCutAndFill_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
 
-            // A pyramid of base 50 and depth 9 holds 150: all of it lies between the flat new surface and the pit.
-            CutAndFillLevel level = levels.Single();
-            Assert.Equal(150.0, System.Math.Abs(level.Cut) + System.Math.Abs(level.Fill), 0);
-            Assert.True(level.Cut == 0 || level.Fill == 0);
-            Assert.NotEmpty(grid.GetEnclosedSurface("new", "base").Cast<Geometry>());
+                Assert.Equal("Cut and fill complete", PresentationField<ToolStripStatusLabel>(form, "stsLabelMain").Text);
+                // A pyramid of base 50 and depth 9 holds 150: all of it lies between the flat new surface and the pit.
+                CutAndFillLevel level = form.Levels.Single();
+                Assert.Equal(150.0, Math.Abs(level.Cut) + Math.Abs(level.Fill), 0);
+                Assert.True(level.Cut == 0 || level.Fill == 0);
+                var results = (DataTable)PresentationField<GridControl>(form, "gdResults").DataSource;
+                Assert.Equal("Cut", results.Rows[0]["Type"]);
+            }
         }
 
         [Fact]

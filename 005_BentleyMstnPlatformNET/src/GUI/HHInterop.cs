@@ -12,7 +12,7 @@ namespace Bentley.MstnPlatformNET.GUI
 	/// <summary>
 	/// Bentley .NET wrapper for HTMLHelp interface.
 	/// </summary>
-	public class HHInterop
+	public partial class HHInterop
 	{
     }
 }

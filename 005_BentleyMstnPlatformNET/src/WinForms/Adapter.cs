@@ -1261,7 +1261,7 @@ namespace Bentley.MstnPlatformNET.WinForms
                 // keeping it alive. When addIn is null, only feature tracking runs.
                 addIn.Disposables.AddWeak(this);
             }
-            DialogInformation.FeatureTrackOpen(this);
+            GUI.DialogInformation.FeatureTrackOpen(this);
         }
 
         void DetachLifetimeFromAddIn()

@@ -273,7 +273,7 @@ namespace Bentley.MstnPlatformNET.WinForms
     /// <summary>
     /// Icon encapsulates an icon that was loaded from a resource file, the system icons, or from a DLLs resources.
     /// </summary>
-    public class Icon : Bentley.MstnPlatformNET.GUI.IconBase, IDisposable
+    public partial class Icon : Bentley.MstnPlatformNET.GUI.IconBase, IDisposable
     {
         private System.Drawing.Bitmap m_pBitmap;
         private System.Drawing.Icon m_pIcon;

@@ -1,14 +1,11 @@
 namespace BrireLix.QubeXL.Windows.Forms.Controls
 {
     /// <summary>
-    /// An editor panel the workspace shows for the object selected in its tree (ucObject, ucALModelEdit).
+    /// An editor panel the workspace shows for the object selected in its tree (ucObject, ucALModelEdit): a BusyCheckControl
+    /// (the workspace's name for its editor panels) whose display can be chosen.
     /// </summary>
-    public interface IColumnEditor
+    internal interface IColumnEditor : BusyCheckControl
     {
         DisplayType DisplayType { set; }
-        DevExpress.XtraTreeList.Nodes.TreeListNode TreeNode { get; }
-        bool Isbusy { get; }
-        void RefreshData();
-        void Highlight(string text, System.Text.RegularExpressions.Regex regex);
     }
 }

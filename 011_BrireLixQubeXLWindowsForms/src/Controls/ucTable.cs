@@ -193,8 +193,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
 			{
 				// Busy depends on the table script's calculation state and on whether any row set
 				// holds values.
-				if (_Table.Script.CalculationState != Script.CalculationStateEnum.NotCalculating)
-					return _Table.TableRows.Values.Any(row => row.NumberOfValues > 0);
+				if (_Table.Script.CalculationState != Script.CalculationStateEnum.Calculating)
+					return _Table.TableRows.Values.Any(row => row.Script.CalculationState == Script.CalculationStateEnum.Calculating);
 
 				return true;
 			}
@@ -250,7 +250,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
 				// resolves to it.
 				_Table.Script.ExeContext.ThisTable = _Table;
 			    object results = null;
-				_Table.Parent.Model.StartTiming();
+				_Table.Parent.Model.StartTiming(_Table.Name);
 				// The script runs off the UI thread so the form stays responsive. The result is
 				// captured in the closure and read only after the await.
 				await Task.Factory.StartNew(() =>
@@ -258,7 +258,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
 					results = _Table.Script.EvaluateExpression(webResults.Text);
 				});
 
-				_Table.Parent.Model.EndTiming();
+				_Table.Parent.Model.EndTiming(_Table.Name);
 
 				labelCacheData.ForeColor = SystemColors.ControlText;
 				labelCacheData.Text = "Result: " + (results == null ? "null" : results.ToString()) + " in " +
@@ -317,7 +317,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
                 labelRowCacheData.ForeColor = SystemColors.ControlText;
 				labelRowCacheData.Text = "Compiling...";
                 tableRow.Script.Compile();
-                _Table.Script.CalculationState = Script.CalculationStateEnum.CalculatingNeedCompile;
+                _Table.Script.CalculationState = Script.CalculationStateEnum.NotCalculated;
 
                 // The spin value picks the row by zero-based position in _Table.Rows, so a value
                 // of 2 runs the script against the third row. The decimal EditValue is converted
@@ -326,11 +326,11 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
 				
 				tableRow.Script.CalculationState = Script.CalculationStateEnum.Calculating;
 
-				_Table.Parent.Model.StartTiming();
+				_Table.Parent.Model.StartTiming(_Table.Name);
 				// The program result itself is not shown. Only the timing is reported.
 				await Task.Factory.StartNew(() => { tableRow.Script.EvaluateProgram(); });
 
-				_Table.Parent.Model.EndTiming();
+				_Table.Parent.Model.EndTiming(_Table.Name);
                 // An error raised inside the row script is stored on the row rather than thrown.
                 // It is rethrown here so the catch below shows it in red.
                 if (tableRow.CalculationException != null)

@@ -101,7 +101,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                     if(focus)
                     {
                         treeList.FocusedNode = tn;
-                        treeList.Selection.SelectNode(tn);
+                        treeList.SelectNode(tn);
                     } 
 
                     return tn;
@@ -115,14 +115,14 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 // Selecting the parent first expands its chain. Without it, the ObjectCollection
                 // node and the table node may not exist yet.
                 if (t.Parent != null) SelectObjectNode(t.Parent, false);
-                treeList.FindNode((n) => ((TreeListNode)n).GetValue(dataColumn) == (t.Parent as ObjectCollection)).Expand();
+                treeList.FindNode((n) => ((TreeListNode)n).GetValue(dataColumn) == (object)t.Parent?.Tables).Expand();
 
                 var tn = treeList.FindNode(n => e == n.GetValue(dataColumn));
 
                 if (focus)
                 {
                     treeList.FocusedNode = tn;
-                    treeList.Selection.SelectNode(tn);
+                    treeList.SelectNode(tn);
                 }
 
                 return tn;
@@ -161,7 +161,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 if (focus)
                 {
                     treeList.FocusedNode = tn;
-                    treeList.Selection.SelectNode(tn);
+                    treeList.SelectNode(tn);
                 }
 
                 return tn;
@@ -448,7 +448,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
             // When no log form is open, lines still accumulate in LogBuffer for when one is shown.
             if (ODataLogForm != null)
-                ODataLogForm.Invoke(new Action(() => HtmlText = LogBuffer.ToString()));
+                ODataLogForm.Invoke(new Action(() => ODataLogForm.HtmlText = LogBuffer.ToString()));
         }
 
         private void AppendErrorLine(object sender, DataReceivedEventArgs e)
@@ -458,7 +458,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             LogBuffer.Append(ResourceStrings.fu(-550137478));
 
             if (ODataLogForm != null)
-                ODataLogForm.Invoke(new Action(() => HtmlText = LogBuffer.ToString()));
+                ODataLogForm.Invoke(new Action(() => ODataLogForm.HtmlText = LogBuffer.ToString()));
         }
 
         private async Task ProcessWorkspaceAsync()
@@ -479,7 +479,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             // only on success.
             model.FileName = dialog.FileName;
 
-            if (!await ConfirmDiscardAsync())
+            if (!await SaveDataFile())
                 model.FileName = previousFileName;
             else
                 AddRecentFile(dialog.FileName);

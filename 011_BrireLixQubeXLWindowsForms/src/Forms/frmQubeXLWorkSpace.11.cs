@@ -113,7 +113,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 {
                     // The calculation runs on a thread-pool thread so the UI thread stays free for
                     // the timer to pull new log lines every 1000 ms while it works.
-                    await System.Threading.Tasks.Task.Factory.StartNew(() => this.Model.LogAndCalculate(dependencyItem, ".xlsx"));
+                    await System.Threading.Tasks.Task.Factory.StartNew(() => this.Model.Calculate(dependencyItem));
 
                     // After the await, execution is back on the UI thread, so the log and controls
                     // can be updated directly.

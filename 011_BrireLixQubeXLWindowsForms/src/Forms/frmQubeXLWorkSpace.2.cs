@@ -5,6 +5,7 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using BrireLix.QubeXL.Objects;
+using StringComparer = System.StringComparer;
 using BrireLix.QubeXL.Windows.Forms.Properties;
 using BrireLix.QubeXL.Windows.Forms.Scripting;
 using System;
@@ -305,7 +306,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             AppendLogLine(model.LastLogLine(), -1);
             int count = model.LogCount;
             for (int i = LastSelectedIndex + 1; i < count; i++)
-                NotesMemo.AppendLine(model.GetLogEntry(i));
+                NotesMemo.Text += model.GetLogEntry(i) + Environment.NewLine;
             LastSelectedIndex = count - 1;
         }
 

@@ -168,7 +168,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                         // model.Objects rather than in a Children collection.
                         if (q.Parent != null)
                         {
-                            o.Name = MakeUniqueName(o.Name, (X) => !q.Parent.Children.ContainsKey(X));
+                            o.Name = MakeUniqueName(o.Name, (X) => !q.Parent.Children.Contains(X));
                             // IndexOf(q) is the target's current slot; inserting there pushes the
                             // target one place down, placing the paste before it.
                             q.Parent.Children.Insert(q.Parent.Children.IndexOf(q), o);
@@ -181,14 +181,14 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                     }
                     else if (caption == "Insert Child")
                     {
-                        o.Name = MakeUniqueName(o.Name, (X) => !q.Children.ContainsKey(X));
+                        o.Name = MakeUniqueName(o.Name, (X) => !q.Children.Contains(X));
                         q.Children.Add(o);
                     }
                     else if (caption == "Insert After")
                     {
                         if (q.Parent != null)
                         {
-                            o.Name = MakeUniqueName(o.Name, (X) => !q.Parent.Children.ContainsKey(X));
+                            o.Name = MakeUniqueName(o.Name, (X) => !q.Parent.Children.Contains(X));
                             // Adding one to the index places the paste straight after the target;
                             // when the target is last this equals the count, which appends.
                             q.Parent.Children.Insert(q.Parent.Children.IndexOf(q) + 1, o);
@@ -202,12 +202,12 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 }
                 else if (tx != null)
                 {
-                    tx.Name = MakeUniqueName(tx.Name, (X) => !q.Tables.ContainsKey(X));
+                    tx.Name = MakeUniqueName(tx.Name, (X) => !q.Tables.Contains(X));
                     q.Tables.Add(tx);
                 }
                 else if (dx != null)
                 {
-                    dx.Name = MakeUniqueName(dx.Name, (X) => !q.Dashboards.ContainsKey(X));
+                    dx.Name = MakeUniqueName(dx.Name, (X) => !q.Dashboards.Contains(X));
                     q.Dashboards.Add(dx);
                 }
                 else
@@ -237,7 +237,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 Table tx = pasted as Table;
                 if (tx != null)
                 {
-                    tx.Name = MakeUniqueName(tx.Name, (X) => !ts.ContainsKey(X));
+                    tx.Name = MakeUniqueName(tx.Name, (X) => !ts.Contains(X));
                     ts.Add(tx);
                 }
                 else
@@ -256,7 +256,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 // against the parent's tables, not the target's columns.
                 if (tx != null)
                 {
-                    tx.Name = MakeUniqueName(tx.Name, (X) => !t.Parent.Tables.ContainsKey(X));
+                    tx.Name = MakeUniqueName(tx.Name, (X) => !t.Parent.Tables.Contains(X));
                     String caption = item.Caption;
                     if (caption == "Insert Before")
                         t.Parent.Tables.Insert(t.Parent.Tables.IndexOf(t), tx);
@@ -291,7 +291,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 Dashboard dx = pasted as Dashboard;
                 if (dx != null)
                 {
-                    dx.Name = MakeUniqueName(dx.Name, (X) => !ds.ContainsKey(X));
+                    dx.Name = MakeUniqueName(dx.Name, (X) => !ds.Contains(X));
                     ds.Add(dx);
                 }
                 else
@@ -306,7 +306,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 Dashboard dx = pasted as Dashboard;
                 if (dx != null)
                 {
-                    dx.Name = MakeUniqueName(dx.Name, (X) => !d.Parent.Dashboards.ContainsKey(X));
+                    dx.Name = MakeUniqueName(dx.Name, (X) => !d.Parent.Dashboards.Contains(X));
                     String caption = item.Caption;
                     if (caption == "Insert Before")
                         d.Parent.Dashboards.Insert(d.Parent.Dashboards.IndexOf(d), dx);

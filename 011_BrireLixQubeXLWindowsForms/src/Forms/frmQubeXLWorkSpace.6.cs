@@ -426,7 +426,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                                 case frmPasteTable.PasteTypeEnum.Parquet:
                                     Table t3 = new Table(tableName);
 
-                                    t3.LoadParquet(path, null);
+                                    t3.LoadParquet(path, null, true);
 
                                     tc.Insert(index, t3);
                                     break;
@@ -969,7 +969,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             // ITreeNodeView.
             if (pp.ControlContainer.Controls.Count > 0)
             {
-                (pp.ControlContainer.Controls[0] as ITreeNodeView)?.RefreshData();
+                (pp.ControlContainer.Controls[0] as BusyCheckControl)?.RefreshData();
             }
         }
 

@@ -205,12 +205,12 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
         /// </summary>
         private void AddRecentFile(string fileName)
         {
-            if (Settings.Default.mru.Contains(fileName))
+            if (Settings.Default.MostRecentlyUsed.Contains(fileName))
             {
-                Settings.Default.mru.Remove(fileName);
+                Settings.Default.MostRecentlyUsed.Remove(fileName);
             }
 
-            Settings.Default.mru.Insert(0, fileName);
+            Settings.Default.MostRecentlyUsed.Insert(0, fileName);
             Settings.Default.Save();
         }
 
@@ -219,9 +219,9 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
         /// </summary>
         private void RemoveRecentFile(string fileName)
         {
-            if (Settings.Default.mru.Contains(fileName))
+            if (Settings.Default.MostRecentlyUsed.Contains(fileName))
             {
-                Settings.Default.mru.Remove(fileName);
+                Settings.Default.MostRecentlyUsed.Remove(fileName);
             }
 
             Settings.Default.Save();
@@ -234,7 +234,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
         private void RebuildRecentMenu(object sender, System.EventArgs e)
         {
             ScriptMenu.ClearLinks();
-            foreach (string fileName in Settings.Default.mru)
+            foreach (string fileName in Settings.Default.MostRecentlyUsed)
             {
                 // The caption shows only the file name. The full path is kept in Tag for opening
                 // the file and in the tooltip so the user can tell apart files with the same name.
@@ -489,7 +489,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             using frmAbout frm = new frmAbout(Model.TheParameters, current);
             frm.Acknowledgements = "BrireLix QubeXL Copyright " + DateTime.Today.Year.ToString() + System.Environment.NewLine + "The DevEx XtraCharts and XtraGauges components are subject to DevEx proprietary license included in the license folder in this installation.\r\nPlease note that these can be distributed with any RUNTIME application, but not in source code form or the motion graphics library." + System.Environment.NewLine + "	DevEx licensing can be found at https://www.devexpress.com/Buy/Licensing-and-Pricing/software-license-agreement.xml" + System.Environment.NewLine + System.Environment.NewLine;
             frm.QubleXLStatusText = Model.TheParameters.AboutString;
-            frm.RefreshLicense += (s, e) =>
+            frm.RefreshLicense += async () =>
                 {
                     string text = Model.TheParameters.AboutString;
                     frm.QubleXLStatusText = text + System.Environment.NewLine + GetLicenseMessage();
@@ -567,7 +567,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
         {
             try
             {
-                cap.ItemLinks.Clear();
+                fontSize.ItemLinks.Clear();
                 model.ActionScriptCode = SideScriptEditor.Text;
                 foreach (string functionName in model.MenuScriptFunctions())
                 {
@@ -581,65 +581,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                     };
                     // The handler captures functionName. It runs on click, not when the menu is
                     // built.
-                    btn.ItemClick += (s, e) =>
-                {
-                    TreeNode? whereItIs = model.FindTheFirstReference(functionName.Substring(0, functionName.Length - 5));
-                    if (whereItIs != null)
-                    {
-                        TreeNodeCollection siblings = whereItIs.ParentNode.Nodes;
-                        string modifiedCode = "import";
-                        HashSet<string> setOfImpliedFunctions = new HashSet<string>();
-                        foreach (TreeNode sib in siblings)
-                        {
-                            setOfImpliedFunctions.Add(sib.Text.Replace(" ", "") + "Value");
-                            setOfImpliedFunctions.Add("Form_At<$" + sib.Text + "$>");
-                            setOfImpliedFunctions.Add("Form_At<'" + sib.Text + "'>");
-                            setOfImpliedFunctions.Add(sib.Text.Replace(" ", "") + " = ");
-                            if (sib == whereItIs)
-                            {
-                                modifiedCode = modifiedCode.Substring(0, modifiedCode.Length - 1) + " /* ";
-                            }
-                        }
-
-                        // Go to the next line
-                        setOfImpliedFunctions.Add("\n");
-                        string theRest = SideScriptEditor.Text.Substring(modifiedCode.Length);
-                        int indexOfEndOfFunction = theRest.IndexOf("*/") + 2;
-                        // By default the excerpt runs to the end of the text. Otherwise it ends at
-                        // the earliest marker found among the implied forms of the sibling names
-                        // and the newline.
-                        int nextPlace = theRest.Length;
-                        if (indexOfEndOfFunction < theRest.Length)
-                        {
-                            theRest = theRest.Substring(indexOfEndOfFunction);
-                            foreach (string? imp in setOfImpliedFunctions)
-                            {
-                                int v = theRest.IndexOf(imp!);
-                                if (v > -1 && v < nextPlace)
-                                {
-                                    nextPlace = v;
-                                }
-                            }
-                        }
-
-                        theRest = modifiedCode + theRest.Substring(0, nextPlace) + " */\n\n" + theRest.Substring(nextPlace);
-                        btnPrevious.PerformClick();
-                        way = DisplayType.Code;
-                        ProcessItemForInformation(whereItIs);
-                        lastTable = whereItIs;
-                        modPreview = true;
-                        if ((!string.IsNullOrEmpty(SideScriptEditor.Text)) && (!string.IsNullOrEmpty(((ucColumnEdit)document1.Controls[0]).DormantCalculatorScript)))
-                        {
-                            ucColumnEdit ecl = (ucColumnEdit)document1.Controls[0];
-                            ecl.DormantCalculatorScript = theRest;
-                            if (!"".Equals(ecl.DormantCalculatorScript.Trim()))
-                            {
-                                ecl.TransientEditMode = true;
-                            }
-                        }
-                    }
-                };
-                    this.cap.AddItem(btn);
+                    btn.ItemClick += (s, e) => { try { LogResults(model.CallScriptFunction(functionName)); } catch (Exception ex) { AppendLogLine(FormatExceptionMessages(ex), 1); } };
+                    this.fontSize.AddItem(btn);
                 }
             }
             catch (Acornima.ParseErrorException e)

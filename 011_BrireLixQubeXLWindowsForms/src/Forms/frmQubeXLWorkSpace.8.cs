@@ -26,6 +26,7 @@ using System.Web;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using IXmlSerializable = System.Xml.Serialization.IXmlSerializable;
+using PropertyBag = BrireLix.Spatial.VU.PropertyBag;
 
 namespace BrireLix.QubeXL.Windows.Forms.Forms
 {
@@ -664,9 +665,9 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             var pg = new PropertyBag();
 
             // These three keys must match the ones read back in RestoreLayoutFromStream.
-            pg["BarManager"] = this.CaptureToString(this.SaveGridLayout);
-            pg["TreeList"] = this.CaptureToString(this.SaveTreeLayout);
-            pg["DockManager"] = this.CaptureToString(this.SaveDockLayout);
+            pg["BarManager"] = CaptureToString(this.SaveGridLayout);
+            pg["TreeList"] = CaptureToString(this.SaveTreeLayout);
+            pg["DockManager"] = CaptureToString(this.SaveDockLayout);
 
             // The writer is flushed but not disposed, so the caller's stream stays open.
             StreamWriter sw = new StreamWriter(stream);
@@ -688,9 +689,9 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
             // Each part is restored from its own key. Dock menu checks are updated last, after the
             // dock layout has changed which panels are visible.
-            this.ribbonControl.Manager.RestoreLayoutFromStream(this.CreateStreamFromString(pg["BarManager"]));
-            this.treeList.RestoreLayoutFromStream(this.CreateStreamFromString(pg["TreeList"]));
-            this.dockManager.RestoreLayoutFromStream(this.CreateStreamFromString(pg["DockManager"]));
+            this.ribbonControl.Manager.RestoreLayoutFromStream(CreateStreamFromString(pg["BarManager"]));
+            this.treeList.RestoreLayoutFromStream(CreateStreamFromString(pg["TreeList"]));
+            this.dockManager.RestoreLayoutFromStream(CreateStreamFromString(pg["DockManager"]));
 
             this.UpdateDockMenuChecks();
         }

@@ -1969,7 +1969,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             this.Text = "BrireLix QubeXL";
             this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.OpenHelpOnClose);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.HandleFormClosing);
-            this.Load += new System.EventHandler(this.ShowErrorListAsync);
+            this.Load += new System.EventHandler(this.frmQubeXLWorkSpace_Load);
             ((System.ComponentModel.ISupportInitialize)(this.ribbonControl)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ApplicationMenu)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.BarController)).EndInit();

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using BrireLix.QubeXL.Objects;
+using BrireLix.Spatial.VU;
 
 namespace BrireLix.QubeXL.Windows.Forms.Forms
 {
@@ -20,7 +21,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             persistWindowState.Parent = this;
             persistWindowState.RegistryPath = ResourceStrings.fu(-550137524);
             InitializeComponent();
-            formulaBar.Expanded = false;
+            spreadsheetFormulaBar1.Expanded = false;
         }
 
         /// <summary>
@@ -44,20 +45,20 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
         {
             get
             {
-                return currentModel;
+                return model;
             }
             set
             {
-                currentModel = value;
+                model = value;
                 // Registers the model's functions so formulas in the loaded workbook can call
                 // them; runs on every assignment.
-                spreadsheet.Document.CustomFunctions.Add(new CustomFunctionAdapter(Model));
+                spreadsheetControl1.Document.CustomFunctions.Add(new CustomFunctionAdapter(Model));
                 byte[] bytes;
                 // The workbook is restored only if one was saved with this model; otherwise the
                 // current document stays loaded.
-                if (currentModel.Properties.Bytes.TryGetValue(ResourceStrings.fu(-550137569), out bytes))
+                if (model.Properties.Bytes.TryGetValue(ResourceStrings.fu(-550137569), out bytes))
                 {
-                    spreadsheet.LoadDocument(bytes);
+                    spreadsheetControl1.LoadDocument(bytes);
                 }
             }
         }
@@ -76,8 +77,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
         public void Save()
         {
             // Overwrites the stored workbook each time; with no model assigned nothing is saved.
-            if (currentModel != null)
-                currentModel.Properties.Bytes[ResourceStrings.fu(-550137569)] = spreadsheet.SaveDocument(DocumentFormat.Xlsx);
+            if (model != null)
+                model.Properties.Bytes[ResourceStrings.fu(-550137569)] = spreadsheetControl1.SaveDocument(DevExpress.Spreadsheet.DocumentFormat.Xlsx);
         }
 
         static Dictionary<int, CellValue> CreateErrorValueMap()
@@ -216,7 +217,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 return CellValue.Empty;
 
             // Geometry values have no cell type and are shown as their text form.
-            var geometry = value as BrireLix.Spatial.Geometry;
+            var geometry = value as BrireLix.Spatial.SqlServer.Geometry;
             if ( geometry != null )
                 return geometry.ToString();
 
@@ -242,22 +243,22 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             e.Effect = DragDropEffects.Copy;
             // Drag coordinates are in screen space and must be converted to control space before
             // hit-testing.
-            var p = spreadsheet.PointToClient(new Point(e.X, e.Y));
-            var cell = spreadsheet.GetCellFromPoint(p);
+            var p = spreadsheetControl1.PointToClient(new Point(e.X, e.Y));
+            var cell = spreadsheetControl1.GetCellFromPoint(p);
 
             if ( cell != null  )
-                spreadsheet.SelectedCell = cell;
+                spreadsheetControl1.SelectedCell = cell;
         }
 
         private void OnDragDrop(object sender, DragEventArgs e)
         {
 
-            var p = spreadsheet.PointToClient(new Point(e.X, e.Y));
-            var cell = spreadsheet.GetCellFromPoint(p);
+            var p = spreadsheetControl1.PointToClient(new Point(e.X, e.Y));
+            var cell = spreadsheetControl1.GetCellFromPoint(p);
 
             if (cell != null)
             {
-                spreadsheet.SelectedCell = cell;
+                spreadsheetControl1.SelectedCell = cell;
                 var node = e.Data.GetData("TreeListNode",true) as DevExpress.XtraTreeList.Nodes.TreeListNode;
                 if ( node != null )
                 {
@@ -267,7 +268,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                         // The range spans one column per table column and RowCount + 1 rows, e.g.
                         // 3 columns and 10 rows from B2 fills B2:D12, leaving a row beyond the
                         // data rows for a header.
-                        spreadsheet.ActiveWorksheet.Range.FromLTRB(cell.ColumnIndex,
+                        spreadsheetControl1.ActiveWorksheet.Range.FromLTRB(cell.ColumnIndex,
                                                            cell.RowIndex,
                                                            cell.ColumnIndex + table.Columns.Count - 1, 
                                                            cell.RowIndex + (int)table.RowCount).ArrayFormula =  $"_tbl(\"" + table.FullName() + "\")";

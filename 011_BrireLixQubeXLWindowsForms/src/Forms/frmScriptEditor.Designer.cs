@@ -7,6 +7,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using Veldevik.Editor;
 using BrireLix.QubeXL.Windows.Forms;
+using BrireLix.Spatial.VU;
 
 namespace BrireLix.QubeXL.Windows.Forms.Forms
 {

@@ -48,7 +48,7 @@ public partial class frmSearch : RibbonForm
             // Union removes duplicates, so an item listed in more than one collection appears
             // once.
             var all = 
-                dataModel!.Formulas.AsEnumerable<IDependencyItem?>()
+                dataModel!.Formulae.AsEnumerable<IDependencyItem?>()
                     .Union(dataModel.Columns)
                     .Union(dataModel.Tables.Cast<IDependencyItem>());
 
@@ -69,7 +69,7 @@ public partial class frmSearch : RibbonForm
         // search for "ABC" replaces only "abc" in code.
         plainSearchText = search;
 
-        return dataModel!.Formulas.Where(x =>
+        return dataModel!.Formulae.Where(x =>
                 (caseSensitive ? x!.Name : x!.Name.ToLower()).Contains(search!) ||
                 x.Script.Code.Contains(search!))
             .AsEnumerable<IDependencyItem?>()
@@ -205,15 +205,15 @@ public partial class frmSearch : RibbonForm
     private IEnumerable<IDependencyItem> GetAllItems()
     {
         var ret = new Model[]
-                { dataModel!.Root!.Value }.AsEnumerable<IDependencyItem>()
-                .Union(dataModel.Root.Value.Columns).Union(dataModel.Root.Value.Tables.Cast<IDependencyItem>());
+                { dataModel! }.AsEnumerable<IDependencyItem>()
+                .Union(dataModel.Columns).Union(dataModel.Tables.Cast<IDependencyItem>());
 
         // Each table contributes both its columns and its calculations.
-        var unionOf = dataModel.Tables.Cast<IDependencyItem>().SelectMany(x => ((Table)x).Columns.Cast<IDependencyItem>().Union(((Table)x).Calculations.Cast<ICalc>())
+        var unionOf = dataModel.Tables.Cast<IDependencyItem>().SelectMany(x => ((Table)x).Columns.Cast<IDependencyItem>().Union(((Table)x).Formulae.Values.Cast<IDependencyItem>())
         );
 
         ret = ret.Union(unionOf);
-        ret = ret.Union(dataModel.Formulas);
+        ret = ret.Union(dataModel.Formulae);
         ret = ret.Union(dataModel.Columns);
 
         return ret;

@@ -10,6 +10,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
     /// </summary>
     public class frmTableRowSet : DevExpress.XtraEditors.XtraForm
     {
+        public bool IsFormMinimized() => WindowState == System.Windows.Forms.FormWindowState.Minimized;
+
         private readonly DevExpress.XtraGrid.GridControl grid = new DevExpress.XtraGrid.GridControl { Dock = DockStyle.Fill };
         private readonly DevExpress.XtraGrid.Views.Grid.GridView view;
         private Table table;

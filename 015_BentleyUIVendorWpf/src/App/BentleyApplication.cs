@@ -10,7 +10,7 @@ namespace Bentley.UI.Vendor.Wpf.App
     /// The BentleyApplication provides a means to apply a global application theme
     /// that instantiates and wraps/hosts all of the applications UI
     /// </summary>
-    public class BentleyApplication : Application
+    public partial class BentleyApplication : Application
     {
         /// <summary>
         /// Instance of the theme we are using

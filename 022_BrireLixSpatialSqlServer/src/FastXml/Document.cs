@@ -149,7 +149,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
         /// <summary>
         /// A result of matching a node path specification of success, that the path exists in the target file.
         /// </summary>
-        public class MatchResult
+        public partial class MatchResult
         {
             DocumentMatch resultMatch;
             Node resultBottomNode;

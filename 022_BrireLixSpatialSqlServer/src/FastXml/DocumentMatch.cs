@@ -30,7 +30,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
     /// 
     /// Attribute values are wrapped in double quotes.   "*" denotes a wild card element.
     /// </summary>
-    public class DocumentMatch
+    public partial class DocumentMatch
     {
         bool matchRoot = false;
         NodeMatch rootMatch = new NodeMatch(null);
@@ -100,7 +100,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
 
             for (NodeMatch node = rootMatch; node != null && !sp.EOS; node = ReadMatch(sp, node))
             {
-                if (!sp.Pass("/")) break;
+                if (!sp.Pass("/") && !sp.Pass("?/")) break;
             }
         }
 

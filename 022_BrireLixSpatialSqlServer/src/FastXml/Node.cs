@@ -8,7 +8,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
     /// A node in the tree structured XML document.
     /// <br>For more information see <a href="http://www.w3schools.com/dom/dom_nodes.asp" target="_top">W3Schools</a>.</br>
     /// </summary>
-    public class Node
+    public partial class Node
     {
         AttributeList attributes;
         NodeList children;

@@ -15,7 +15,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Web;
-using BrireLix.Spatial.Controls.Forms.Settings;
 using Microsoft.Win32;
 using System.Linq;
 using System.Threading.Tasks;

@@ -98,13 +98,13 @@ namespace BrireLix.Spatial.Controls.Commands
                     {
                         // Undo state is captured before the originals are deleted below, so an
                         // undo can restore them.
-                        Manager.SetUndoRows(UndoItem.State.Remove, ToAdd, "Add Record (Remove)");
+                        Manager.SetUndoRows(UndoItem.State.Deleted, ToAdd, "Add Record (Remove)");
                     }
 
                     Geometry geom;
                     if (ToAdd.Count == 0)
                     {
-                        geom = new BrireLix.Spatial.VU.Geometry();
+                        geom = new Geometry();
                     }
                     else
                     {

@@ -117,7 +117,7 @@ namespace BrireLix.Spatial.Controls.Commands
 
         // Copy to buffer...
         var copies = Manager.HighlightedGeometries().Select(g => {
-            return g.Shift(finalXForm);
+            return g.Transform(finalXForm);
           }).ToList();
         // The Tag is cleared so the copies do not point at the source rows and are added as new
         // geometries.

@@ -89,7 +89,7 @@ namespace BrireLix.Spatial.Controls.Commands
             }
             // Only Point and PointZ geometries are used and any other highlighted geometry is
             // ignored. The query is lazy, so Count() and each later loop enumerate it again.
-            var Points = Manager.HighlightedGeometries().Where(g => (g.GeometryCode == GeometryTypeCode.Point)|| (g.GeometryCode == GeometryTypeCode.PointZ));
+            var Points = Manager.HighlightedGeometries().Where(g => (g.GeometryCode == GeometryTypeCode.POINT)|| (g.GeometryCode == GeometryTypeCode.POINT_Z));
             int Count = Points.Count();
             // Sorting by centroid X sets the order in which points enter each multipoint, so the
             // order handed to ShortestLineStringBetweenPoints does not depend on selection order.
@@ -132,7 +132,7 @@ namespace BrireLix.Spatial.Controls.Commands
                 // types.
                 bool m3 = true;
                 foreach (var lg in Points)
-                    if (lg.BaseObject().GeometryCode == GeometryTypeCode.PointZ)
+                    if (lg.BaseObject().GeometryCode == GeometryTypeCode.POINT_Z)
                         m3 = false;
                 // Maps each group key to its multipoint, stored as a plain Geometry so the
                 // shape-building loop below can treat both branches alike.
@@ -156,7 +156,7 @@ namespace BrireLix.Spatial.Controls.Commands
                             mp = new MultiPoint();
                             multiPoints[gr] = mp;
                         }
-                        mp.AddPoint(lg.BaseObject() as Point);
+                        mp.AddPoint(lg.BaseObject() as BrireLix.Spatial.SqlServer.Point);
                     }
 
                     foreach (var kv in multiPoints)
@@ -194,14 +194,14 @@ namespace BrireLix.Spatial.Controls.Commands
                     if (m3)
                     {
                         if (_Type == GeoType.Polygon)
-                            pts.Add(new Pair<string, Geometry>(it.Key,new BrireLix.Spatial.Polygon(Geometry.ShortestLineStringBetweenPoints(it.Value, true) as LineString)));
+                            pts.Add(new Pair<string, Geometry>(it.Key,new Polygon(Geometry.ShortestLineStringBetweenPoints(it.Value, true) as LineString)));
                         else
                             pts.Add(new Pair<string, Geometry>(it.Key, Geometry.ShortestLineStringBetweenPoints(it.Value, _Type != GeoType.LineString)));
                     }
                     else
                     {
                         if (_Type == GeoType.Polygon)
-                            pts.Add(new Pair<string, Geometry>(it.Key, new BrireLix.Spatial.PolygonZ(Geometry.ShortestLineStringBetweenPoints(it.Value, true) as LineStringZ)));
+                            pts.Add(new Pair<string, Geometry>(it.Key, new PolygonZ(Geometry.ShortestLineStringBetweenPoints(it.Value, true) as LineStringZ)));
                         else
                             pts.Add(new Pair<string, Geometry>(it.Key,Geometry.ShortestLineStringBetweenPoints(it.Value, _Type != GeoType.LineString)));
                     }

@@ -20,7 +20,7 @@ namespace BrireLix.Spatial.Controls.Commands
         {
             // Only the four line geometry types qualify; any other selected geometries are
             // ignored.
-            var geoms = Manager.GetHighlightedEditableGeometries().Where(g => g.GeometryCode == GeometryTypeCode.LineString || g.GeometryCode == GeometryTypeCode.LineStringZ || g.GeometryCode == GeometryTypeCode.MultiLineString || g.GeometryCode == GeometryTypeCode.MultiLineStringZ);
+            var geoms = Manager.GetHighlightedEditableGeometries().Where(g => g.GeometryCode == GeometryTypeCode.LINESTRING || g.GeometryCode == GeometryTypeCode.LINESTRING_Z || g.GeometryCode == GeometryTypeCode.MULTILINESTRING || g.GeometryCode == GeometryTypeCode.MULTILINESTRING_Z);
 
             if (geoms.Count() == 0)
             {
@@ -32,20 +32,20 @@ namespace BrireLix.Spatial.Controls.Commands
             Cursor.Current = Cursors.WaitCursor;
             try
             {
-                // The Before undo state must be captured before any geometry is reversed.
-                Manager.SetUndoRows(UndoItem.State.Before, geoms, "Reverse");
+                // The undo state must be captured before any geometry is reversed.
+                Manager.SetUndoRows(UndoItem.State.Modified, geoms, "Reverse");
                 foreach (var geom in geoms)
                 {
                     // Reverse is called on the object returned by BaseObject, chosen by that
                     // object's own GeometryCode.
                     var simpleGeom = geom.BaseObject();
-                    if (simpleGeom.GeometryCode == GeometryTypeCode.LineString)
+                    if (simpleGeom.GeometryCode == GeometryTypeCode.LINESTRING)
                         (simpleGeom as LineString).Reverse();
-                    else if (simpleGeom.GeometryCode == GeometryTypeCode.LineStringZ)
+                    else if (simpleGeom.GeometryCode == GeometryTypeCode.LINESTRING_Z)
                         (simpleGeom as LineStringZ).Reverse();
-                    else if (simpleGeom.GeometryCode == GeometryTypeCode.MultiLineStringZ)
+                    else if (simpleGeom.GeometryCode == GeometryTypeCode.MULTILINESTRING_Z)
                         (simpleGeom as MultiLineStringZ).Reverse();
-                    else if (simpleGeom.GeometryCode == GeometryTypeCode.MultiLineString)
+                    else if (simpleGeom.GeometryCode == GeometryTypeCode.MULTILINESTRING)
                         (simpleGeom as MultiLineString).Reverse();
 
                     var row = (geom.Tag as System.Data.DataRow);

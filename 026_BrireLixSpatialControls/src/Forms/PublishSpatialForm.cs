@@ -189,7 +189,7 @@ namespace BrireLix.Spatial.Controls.Forms
                 Image image = PublisherLogoPictureEdit.Image;
                 if (image != null)
                 {
-                    publishableSettings.Engine.LayerSet.PublisherLogo = image;
+                    publishableSettings.Engine.LayerSet.PublisherLogo = ImageHelper.ImageToString(image);
                     Settings.Default.LastPublisherLogo = ImageHelper.ImageToString(image);
                 }
                 else
@@ -204,7 +204,7 @@ namespace BrireLix.Spatial.Controls.Forms
                 Image image2 = ClientLogoPictureEdit.Image;
 				if (image2 != null)
 				{
-					publishableSettings.Engine.LayerSet.ClientLogo = image2;
+					publishableSettings.Engine.LayerSet.ClientLogo = ImageHelper.ImageToString(image2);
                     Settings.Default.LastClientLogo = ImageHelper.ImageToString(image2);
                 }
                 else

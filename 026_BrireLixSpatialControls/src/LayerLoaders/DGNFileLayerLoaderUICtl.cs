@@ -132,13 +132,13 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
         public string CommandText
         {
-            // Single layer stores the bare path, e.g. "a.dgn"; any other type appends a comma and
-            // the enum name.
-            get { return txtPath.Text + (LoadType == DGNFileLayerLoader.LoadTypeEnum.SingleLayer ? "" : ("," + LoadType.ToString())); }
+            // Single layer stores the bare path, e.g. "a.dgn"; any other type appends a bar and
+            // the enum name (the loader's "path|LoadType").
+            get { return txtPath.Text + (LoadType == DGNFileLayerLoader.LoadTypeEnum.Flat ? "" : ("|" + LoadType.ToString())); }
             set
             {
-                // Empty parts are dropped, so "a.dgn," reads as the path alone with single layer.
-                string[] cmds = value.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                // Empty parts are dropped, so "a.dgn|" reads as the path alone with single layer.
+                string[] cmds = value.Split("|".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 if(cmds.Length > 0)
                 {
                     txtPath.Text = cmds[0];
@@ -152,15 +152,15 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                         {
                             // A load type name that does not parse falls back to single layer
                             // rather than failing.
-                            LoadType = DGNFileLayerLoader.LoadTypeEnum.SingleLayer;
+                            LoadType = DGNFileLayerLoader.LoadTypeEnum.Flat;
                         }
                     }
-                    else LoadType = DGNFileLayerLoader.LoadTypeEnum.SingleLayer;
+                    else LoadType = DGNFileLayerLoader.LoadTypeEnum.Flat;
                 }
                 else
                 {
                     txtPath.Text = "";
-                    LoadType = DGNFileLayerLoader.LoadTypeEnum.SingleLayer;
+                    LoadType = DGNFileLayerLoader.LoadTypeEnum.Flat;
                 }
             }
         }

@@ -51,68 +51,41 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
 
             // Add new Layer loader user controls here to the map
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.BingLayerLoader), (ll) => { return new BingLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.BingLayerLoader), (ll) => { return new BingLayerLoaderUI(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.GoogleLayerLoader), (ll) => { return new GoogleLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.WebTileLayerLoader), (ll) => { return new WebTileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.OpenStreetMapsLayerLoader), (ll) => { return new OpenStreetMapsLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.CsvLayerLoader), (ll) => { return new CsvLayerLoaderUICtl(ll); });
+            // Loaders whose panel stands in no file (Csv, WebTile, Kml, Las, Dxf...) or that are not built (VDraw, Dcf, GRD, RowSet) are not mapped: GetUI gives null and the caller builds DefaultLayerLoaderUICtl.
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.OpenStreetMapsLayerLoader), (ll) => { return new OpenStreetMapsLayerLoaderControl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.AvroFileLayerLoader), (ll) => { return new AvroFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.XyzLayerLoader), (ll) => { return new XyzLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.DatamineBlockModelLayerLoader), (ll) => { return new DatamineBlockModelLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.XyzLayerLoader), (ll) => { return new XYZLayerLoaderUI(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.DataminePointFileLayerLoader), (ll) => { return new DataminePointFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.DatamineStringFileLayerLoader), (ll) => { return new DatamineStringFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.DatamineWireframeFileLayerLoader), (ll) => { return new DatamineWireframeFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.DGNFileLayerLoader), (ll) => { return new DGNFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.DWGFileLayerLoader), (ll) => { return new DWGFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.DXFLayerLoader), (ll) => { return new DXFLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.ImageFileLayerLoader), (ll) => { return new ImageFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.ModelMakerDTMFileLayerLoader), (ll) => { return new ModelMakerDTMFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.ModelMakerPointFileLayerLoader), (ll) => { return new ModelMakerPointFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.MsAccessLayerLoader), (ll) => { return new MsAccessLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SVUFileLayerLoader), (ll) => { return new SVUFileLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.VU.JSLayerLoader), (ll) => { return new JSLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.ExternalExcelLayerLoader), (ll) => { return new ExternalExcelLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.PSLayerLoader), (ll) => { return new PSLayerLoaderUICtl(ll); });
             // This key comes from the VU namespace, not LayerLoaders; matching is by exact class,
             // so the full type, namespace included, is what GetUI compares against.
             map.Add(typeof(BrireLix.Spatial.VU.NullLayerLoader), (ll) => { return new NullLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.OleDBLayerLoader), (ll) => { return new OleDBLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.OracleLayerLoader), (ll) => { return new OracleLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.PSLayerLoader), (ll) => { return new PSLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.VU.JSLayerLoader), (ll) => { return new JSLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.KmlFileLayerLoader), (ll) => { return new KmlFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.LandXmlLayerLoader), (ll) => { return new LandXmlLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.LasFileLayerLoader), (ll) => { return new LasFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.ShapeFileLayerLoader), (ll) => { return new ShapeFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.MapFileLayerLoader), (ll) => { return new MapFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.SqlLayerLoader), (ll) => { return new SqlLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SqliteLayerLoader), (ll) => { return new SqliteLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SqliteTileLayerLoader), (ll) => { return new SqliteTileLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SqliteLayerLoader), (ll) => { return new SqliteLayerEditor(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.SurferGridLayerLoader), (ll) => { return new SurferGridLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SurpacFileLayerLoader), (ll) => { return new SurpacFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SVUFileLayerLoader), (ll) => { return new SVUFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SVUGridFileLayerLoader), (ll) => { return new SVUGridFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.WMSLayerLoader), (ll) => { return new WMSLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.ExternalExcelLayerLoader), (ll) => { return new ExternalExcelLayerLoaderUICtl(ll); });
-            // The key and control names differ here (WhittleBlockModelLayerLoader builds
-            // WhittleBlockModelFileLayerLoaderUICtl); GetUI matches only the key, and the lambda
-            // alone decides which control is built.
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.WhittleBlockModelLayerLoader), (ll) => { return new WhittleBlockModelFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.PostgreSQLLayerLoader), (ll) => { return new PostgreSQLLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.VDrawLayerLoader), (ll) => { return new VDrawLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.DcfFileLayerLoader), (ll) => { return new DcfFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.OffFileLayerLoader), (ll) => { return new OffFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.ObjFileLayerLoader), (ll) => { return new ObjFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.HsfFileLayerLoader), (ll) => { return new HsfFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.GRDFileLayerLoader), (ll) => { return new GrdFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.LogASCIILayerLoader), (ll) => { return new LogASCIIStandardLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.RowSetLayerLoader), (ll) => { return new RowSetLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.GeoJsonFileLayerLoader), (ll) => { return new GeoJsonFileLayerLoaderUICtl(ll); });
 
 
 
 
             // Only these three loaders get save panels; a type may be a key in both tables because
             // the two dictionaries are independent.
-            saveMap.Add(typeof(BrireLix.Spatial.LayerLoaders.SqliteLayerLoader), (ll) => { return new SqliteLayerLoaderSaveUICtl(ll); });
+            saveMap.Add(typeof(BrireLix.Spatial.LayerLoaders.SqliteLayerLoader), (ll) => { return new SqliteLayerLoaderSaveUI(ll); });
             saveMap.Add(typeof(BrireLix.Spatial.LayerLoaders.SqlLayerLoader), (ll) => { return new SqlLayerLoaderSaveUICtl(ll); });
-            saveMap.Add(typeof(BrireLix.Spatial.LayerLoaders.OracleLayerLoader), (ll) => { return new OracleLayerLoaderSaveUICtl(ll); });
+            saveMap.Add(typeof(BrireLix.Spatial.LayerLoaders.OracleLayerLoader), (ll) => { return new OracleLayerSaveUI(ll); });
 
             // add new save UI controls here to the save Map
         }

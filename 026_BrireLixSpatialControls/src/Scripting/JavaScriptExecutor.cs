@@ -39,7 +39,7 @@ namespace BrireLix.Spatial.Controls.Scripting
             // The using block ends the wait cursor even when the script throws.
             using (new WaitCursor(null))
             {
-                jse.Execute(item.Script);
+                try { jse.Execute(item.Script); } finally { item.LastException = jse.LastException; }
             }
         }
 

@@ -1,6 +1,7 @@
 using DevExpress.XtraBars;
 using BrireLix.Spatial.Controls;
 using BrireLix.Spatial.Scripting;
+using BrireLix.Spatial.VU;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -88,7 +89,7 @@ namespace BrireLix.Spatial.Controls.Scripting
                 _Languages = value;
                 // The combo lists the executors' language names. Validate later looks up the
                 // executor by the name stored on the script.
-                this.repositoryItemComboBoxLanguage.Items.AddRange(_Languages.Select(l => l.ScriptLanguage).ToArray());
+                this.repositoryItemComboBoxLanguage.Items.AddRange(_Languages.Select(l => l.Language).ToArray());
             }
         }
 
@@ -229,9 +230,9 @@ namespace BrireLix.Spatial.Controls.Scripting
             ScriptItem item = this.gridViewScripts.GetFocusedRow() as ScriptItem;
             if (item != null)
             {
-                // The language is matched by exact string equality with ScriptLanguage; if no
+                // The language is matched by exact string equality with Language; if no
                 // executor matches, the click does nothing.
-                IScriptExecute exec = this._Languages.FirstOrDefault(l => l.ScriptLanguage == item.Language);
+                IScriptExecute exec = this._Languages.FirstOrDefault(l => l.Language == item.Language);
 
                 if (exec != null)
                 {
@@ -262,12 +263,12 @@ namespace BrireLix.Spatial.Controls.Scripting
         private void barStaticItemInfo_ItemDoubleClick(object sender, ItemClickEventArgs e)
         {
             ScriptItem item = this.gridViewScripts.GetFocusedRow() as ScriptItem;
-            if (item != null && item.LastException != null)
+            if (item != null && item.LastException is ScriptExecutionException lastException)
             {
                 // Jumps to the error stored on the focused script from its last run, not to errors
                 // found by Validate.
-                this.scriptEdit.Selection.SelectionRect = new System.Drawing.Rectangle(item.LastException.Column, item.LastException.Line, 1, 1);
-                this.scriptEdit.MakeVisible(new System.Drawing.Point(item.LastException.Column, item.LastException.Line));
+                this.scriptEdit.Selection.SelectionRect = new System.Drawing.Rectangle(lastException.Column, lastException.Line, 1, 1);
+                this.scriptEdit.MakeVisible(new System.Drawing.Point(lastException.Column, lastException.Line));
             }
         }
 

@@ -39,7 +39,7 @@ namespace BrireLix.Spatial.VU.Commands
 
                     // The fold covers indices 0 up to but not including Count, applying Intersect
                     // between results.
-                    var geo = GeometryExtensions.MultiOperation(geos, 0, geos.Count, (g1, g2) => g1.Intersect(g2));
+                    var geo = GeometryExtensions.MultiOperation(geos, 0, geos.Count, (g1, g2) => g1.Intersection(g2));
                     AddNewGeometry(geo, "Intersect Geometries");
                 }
                 catch (Exception ex)

@@ -79,11 +79,11 @@ namespace BrireLix.Spatial.Presentation.Forms
                         row.Properties.RowEdit = rcbChoices;
                         break;
                         
-                    case ParameterType.Number:
+                    case ParameterType.Integer:
                         row.Properties.UnboundType = DevExpress.Data.UnboundColumnType.Integer;
                         break;
 
-                    case ParameterType.Real:
+                    case ParameterType.Number:
                         row.Properties.UnboundType = DevExpress.Data.UnboundColumnType.Decimal;
                         break;
 

@@ -19,6 +19,8 @@ using System.ComponentModel;
 using BrireLix.Spatial.Controls.About;
 using BrireLix.Spatial.SurveyXL.LicenseService;
 using System.Linq;
+using LicenseException = System.ComponentModel.LicenseException;
+using WaitCursor = BrireLix.Survey.MineModeller.WaitCursor;
 
 namespace BrireLix.Spatial.SurveyXL
 {
@@ -117,9 +119,9 @@ namespace BrireLix.Spatial.SurveyXL
             // layer node's tag is an IGpsLayer.
             ctxMnu.Opening += (o, e) =>
             {
-                var layer = m_host.LayerControl.SelectedNode == null
+                var layer = m_host.LayerControl.SelectedLayer == null
                                 ? null
-                                : m_host.LayerControl.SelectedNode.Tag as IGpsLayer;
+                                : m_host.LayerControl.SelectedLayer as IGpsLayer;
                 parentMenu.Visible = (layer != null);
             };
             return removeMenu;

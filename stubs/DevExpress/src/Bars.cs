@@ -255,7 +255,7 @@ namespace DevExpress.XtraBars
         public int EditHeight { get; set; }
         public object EditValue { get => editValue; set { if (Equals(editValue, value)) return; editValue = value; foreach (var v in Views) if (v is ToolStripControlHost h && h.Control is BaseEdit be && !Equals(be.EditValue, value)) be.EditValue = value; EditValueChanged?.Invoke(this, EventArgs.Empty); } }
         public bool AutoFillWidth { get; set; }
-        public BarEditItemCaptionAlignment CaptionAlignment { get; set; }
+        public Utils.HorzAlignment CaptionAlignment { get; set; }
         public event EventHandler EditValueChanged, ShownEditor;
         public event ItemClickEventHandler HiddenEditor;
         public event ItemCancelEventHandler ShowingEditor;

@@ -379,7 +379,7 @@ namespace DevExpress.XtraReports
     [AttributeUsage(AttributeTargets.Class)] public partial class XRDesignerAttribute : Attribute { public XRDesignerAttribute(string t) { } public XRDesignerAttribute(Type t) { } public XRDesignerAttribute(string t, Type b) { } }
     public partial class XRDesigner { }
 }
-namespace DevExpress.XtraReports.Configuration { public static partial class Settings { public static object Default { get; } = new object(); } }
+namespace DevExpress.XtraReports.Configuration { public partial class Settings { public static Settings Default { get; } = new Settings(); public bool AllowCodeDomLayoutDeserialization { get; set; } } }
 namespace DevExpress.XtraReports.UI
 {
     public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter, Pixels }

@@ -193,7 +193,7 @@ namespace DevExpress.XtraBars.Ribbon
         public DefaultBoolean ShowPageHeadersInFormCaption { get; set; }
         public bool ShowSearchItem { get; set; }
         public DefaultBoolean ShowDisplayOptionsMenuButton { get; set; }
-        public bool ShowCustomizationMenu { get; set; } = true;
+        public event RibbonCustomizationMenuEventHandler ShowCustomizationMenu;
         public bool AllowCustomization { get; set; }
         public bool AllowMinimizeRibbon { get; set; } = true;
         public bool AllowKeyTips { get; set; } = true;

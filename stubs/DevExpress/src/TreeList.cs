@@ -452,7 +452,7 @@ namespace DevExpress.XtraTreeList
         public TreeListNode GetNodeByVisibleIndex(int i) => NodesIterator.All.Where(n => n.IsVisible).ElementAtOrDefault(i);
         public int GetVisibleIndexByNode(TreeListNode n) => NodesIterator.All.Where(x => x.IsVisible).ToList().IndexOf(n);
         public void MakeNodeVisible(TreeListNode n) => n?.View.EnsureVisible();
-        public void ExpandAll() { foreach (var n in NodesIterator.All.ToList()) n.Expand(); }
+        public void ExpandAll() { foreach (var n in Nodes.ToList()) n.ExpandAll(); }
         public void CollapseAll() => View.CollapseAll();
         public void ExpandToLevel(int level) { foreach (var n in NodesIterator.All.ToList()) if (n.Level < level) n.Expand(); }
         public void SetNodeCheckState(TreeListNode n, CheckState s) => n.CheckState = s;

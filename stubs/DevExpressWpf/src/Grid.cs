@@ -12,7 +12,7 @@ using DevExpress.XtraEditors.DXErrorProvider;
 namespace DevExpress.Xpf.Grid
 {
     [RuntimeNameProperty("Name")]
-    public class GridColumn
+    public partial class GridColumn
     {
         public string Name { get; set; }
         public string FieldName { get; set; }
@@ -106,7 +106,7 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
-    public class TableView
+    public partial class TableView
     {
         internal GridControl Grid { get; set; }
 

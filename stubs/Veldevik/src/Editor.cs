@@ -123,7 +123,7 @@ namespace Veldevik.Editor
     }
 
     [ToolboxItem(true)]
-    public class SyntaxEdit : RichTextBox
+    public partial class SyntaxEdit : RichTextBox
     {
         private ILexer lexer;
         private VisualThemeType visualThemeType;

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace BrireLix.Spatial
 {
-	public class CoordinateTransformation
+	public partial class CoordinateTransformation
 	{
         private ProjNet.CoordinateSystems.Transformations.ICoordinateTransformation _transform;
         private ProjNet.CoordinateSystems.Transformations.ICoordinateTransformation _inverse;

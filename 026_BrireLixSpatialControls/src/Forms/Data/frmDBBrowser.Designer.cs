@@ -18,12 +18,12 @@ namespace BrireLix.Spatial.Controls.Forms.Data
 
         private VU.ILayerLoader[] _Loaders = new VU.ILayerLoader[6]
         {
-            new LayerLoaders.SqlLayerLoader(),
-            new LayerLoaders.OracleLayerLoader(),
-            new LayerLoaders.OleDBLayerLoader(),
-            new LayerLoaders.SqliteLayerLoader(),
-            new LayerLoaders.PostgreSQLLayerLoader(),
-            new LayerLoaders.MsAccessLayerLoader()
+            new Spatial.LayerLoaders.SqlLayerLoader(),
+            new Spatial.LayerLoaders.OracleLayerLoader(),
+            new Spatial.LayerLoaders.OleDBLayerLoader(),
+            new Spatial.LayerLoaders.SqliteLayerLoader(),
+            new Spatial.LayerLoaders.PostgreSQLLayerLoader(),
+            new Spatial.LayerLoaders.MsAccessLayerLoader()
         };
 
         private string[] Loaders = new string[6]

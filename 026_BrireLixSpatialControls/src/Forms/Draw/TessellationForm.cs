@@ -279,15 +279,15 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 				// Labels come from the ID column; only the centre position is required, and the
 				// others are optional fallbacks.
 				_TesselationLayer.TextColumn = "Row['ID']";
-				_TesselationLayer.TextPlacements.BottomCenter = PositioningPriority.Optional;
-				_TesselationLayer.TextPlacements.BottomLeft = PositioningPriority.Optional;
-				_TesselationLayer.TextPlacements.BottomRight = PositioningPriority.Optional;
-				_TesselationLayer.TextPlacements.MiddleCenter = PositioningPriority.Required;
-				_TesselationLayer.TextPlacements.MiddleLeft = PositioningPriority.Optional;
-				_TesselationLayer.TextPlacements.MiddleRight = PositioningPriority.Optional;
-				_TesselationLayer.TextPlacements.TopLeft = PositioningPriority.Optional;
-				_TesselationLayer.TextPlacements.TopCenter = PositioningPriority.Optional;
-				_TesselationLayer.TextPlacements.TopRight = PositioningPriority.Optional;
+				_TesselationLayer.TextPlacements.BottomCenter = PositioningPriority.Low;
+				_TesselationLayer.TextPlacements.BottomLeft = PositioningPriority.Low;
+				_TesselationLayer.TextPlacements.BottomRight = PositioningPriority.Low;
+				_TesselationLayer.TextPlacements.MiddleCenter = PositioningPriority.High;
+				_TesselationLayer.TextPlacements.MiddleLeft = PositioningPriority.Low;
+				_TesselationLayer.TextPlacements.MiddleRight = PositioningPriority.Low;
+				_TesselationLayer.TextPlacements.TopLeft = PositioningPriority.Low;
+				_TesselationLayer.TextPlacements.TopCenter = PositioningPriority.Low;
+				_TesselationLayer.TextPlacements.TopRight = PositioningPriority.Low;
 
 			
                 _TesselationLayer.Data = dataTable;
@@ -312,7 +312,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 			{
 				var boundaryAddedItems = AddTessellationGeometries(tesselator, tessellationLayer);
 				// Registers all added geometries as one undo step labelled "Tessellation".
-				Manager.SetUndoRows(UndoItem.State.ADDED, boundaryAddedItems, "Tessellation");
+				Manager.SetUndoRows(UndoItem.State.Added, boundaryAddedItems, "Tessellation");
 				this.Invoke(new Action(() =>
 				{
 					Manager.Prompt("Tessellation complete");

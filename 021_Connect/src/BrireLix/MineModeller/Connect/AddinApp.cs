@@ -18,7 +18,7 @@ using System.Runtime.InteropServices;
 namespace BrireLix.MineModeller.Connect
 {
     [Bentley.MstnPlatformNET.AddIn(MdlTaskID = "MineModeller")]
-    public class AddinApp : Bentley.MstnPlatformNET.AddIn
+    public partial class AddinApp : Bentley.MstnPlatformNET.AddIn
     {
         [DllImport("kernel32.dll", SetLastError = true)]
         static extern IntPtr CreateMutex(IntPtr lpMutexAttributes, bool bInitialOwner, string lpName);

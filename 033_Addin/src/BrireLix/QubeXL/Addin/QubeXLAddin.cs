@@ -17,6 +17,7 @@ using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using WaitCursor = BrireLix.Spatial.VU.WaitCursor;
 
 namespace BrireLix.QubeXL.Addin
 {
@@ -246,7 +247,7 @@ namespace BrireLix.QubeXL.Addin
         public ITable LookupTable(string tableFullName)
         {
             // Returns null when no workspace window or model is open.
-            return qbForm?.Model?.Objects?.LookupTable(tableFullName);
+            return qbForm?.Model?.Tables.FirstOrDefault(t => t.FullName() == tableFullName);
         }
 
         public IEnumerable<ITable> Tables()

@@ -1,5 +1,5 @@
 // The add-in's settings, whose designer file is not in the first commit: the address of the licence key service (WCF), read
-// by the key dialogs. It points at this machine; the service is not here (its stand-in always refuses).
+// by the key dialogs, and the stored Mine Modeller parameters. The address points at this machine; the service is not here (its stand-in always refuses).
 namespace BrireLix.MineModeller.Connect.Properties
 {
     internal sealed class Settings : System.Configuration.ApplicationSettingsBase
@@ -14,6 +14,15 @@ namespace BrireLix.MineModeller.Connect.Properties
         {
             get { return (string)this["LicenseServerURL"]; }
             set { this["LicenseServerURL"] = value; }
+        }
+
+        /// <summary>The Mine Modeller parameters as text (WindowApp.MineModellerParameters).</summary>
+        [System.Configuration.UserScopedSetting]
+        [System.Configuration.DefaultSettingValue("")]
+        public string MineModellerParameters
+        {
+            get { return (string)this["MineModellerParameters"]; }
+            set { this["MineModellerParameters"] = value; }
         }
     }
 }

@@ -1,0 +1,153 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BrireLix.Spatial.Controls;
+using BrireLix.Spatial.Controls.Commands;
+using BrireLix.Spatial.Controls.Scripting;
+using BrireLix.Spatial.Scripting;
+using BrireLix.Spatial.SqlServer;
+using BrireLix.Spatial.VU;
+using Xunit;
+
+namespace BrireLix.Tests.SpatialControls4
+{
+	/// <summary>
+	/// The viewer's commands and windows of 026 that 044's viewer control starts (thin, add record, line/polygon from points,
+	/// the layer properties dialog, the script list), on a SceneManager and layers made here: the scene stays behind its
+	/// licence check, so no SpatialVUScene is made and the windows open without an owner.
+	/// </summary>
+	[Collection("WinForms")]
+	public class SpatialControls4ViewerJobsTests
+	{
+		private static Layer SpatialControls4Layer(SceneManager manager, string key, params string[] wkt)
+		{
+			var table = new DataTable(key);
+			table.Columns.Add("Shape", typeof(Geometry));
+			table.Columns.Add("Description", typeof(string));
+			foreach (string w in wkt) table.Rows.Add(Geometry.Parse(w), key);
+			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key, AllowGraphicEditing = true };
+		}
+
+		private static T SpatialControls4Field<T>(object owner, string name)
+			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+		private static void SpatialControls4Click(object owner, string handler)
+			=> owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { owner, EventArgs.Empty });
+
+		[Fact]
+		public void ThinCommandOpensItsWindowWhichThinsTheHighlightedLine()
+		{
+			var manager = new SceneManager();
+			Layer roads = SpatialControls4Layer(manager, "roads", "LINESTRING(0 0,1 0.01,2 0,3 0.01,4 0,5 0.01,6 0)");
+			roads.AllGeometries.Single().Highlighted = true;
+			manager.CurrentCommand = new ThinCommand();
+			using (var form = Application.OpenForms.OfType<frmThin>().Single())
+			{
+				Assert.Same(manager, form.Manager);
+				SpatialControls4Field<NumericUpDown>(form, "numDistance").Value = 0.5m;
+				SpatialControls4Click(form, "cmdFilter_Click");
+			}
+			Assert.Equal("LINESTRING(0 0,6 0)", roads.AllGeometries.Single().ToString());
+		}
+
+		[Fact]
+		public void AddRecordMovesTheHighlightedFeatureIntoTheCurrentLayer()
+		{
+			var manager = new SceneManager();
+			Layer holes = SpatialControls4Layer(manager, "holes", "POINT(1 2)", "POINT(3 4)");
+			Layer picked = SpatialControls4Layer(manager, "picked");
+			holes.AllGeometries.First().Highlighted = true;
+			manager.CurrentLayer = picked;
+			manager.CurrentCommand = new AddRecordCommand { Keep = false };
+			Assert.Equal("POINT(1 2)", picked.AllGeometries.Single().ToString());
+			Assert.Equal("POINT(3 4)", holes.AllGeometries.Single().ToString());
+		}
+
+		[Fact]
+		public void PointsBecomeOnePolygonPerGroupOnTheNewObjectLayer()
+		{
+			var manager = new SceneManager();
+			Layer corners = SpatialControls4Layer(manager, "corners", "POINT(0 0)", "POINT(10 0)", "POINT(10 10)", "POINT(0 10)");
+			foreach (Geometry g in corners.AllGeometries) g.Highlighted = true;
+			Layer made = SpatialControls4Layer(manager, "made");
+			manager.NewObjectlayer = made;
+			var command = new LineOrPolyFromPointsCommand { Type = LineOrPolyFromPointsCommand.GeoType.Polygon };
+			manager.CurrentCommand = command;
+			Geometry polygon = made.AllGeometries.Single();
+			Assert.Same(polygon, command.Geometries.Single());
+			Assert.Equal(GeometryTypeCode.POLYGON, polygon.GeometryCode);
+			Assert.Equal(100.0, polygon.Area(), 6);
+		}
+
+		[Fact]
+		public void LayerPropertiesDialogOpensOnTheAskedPageAndWritesItsPagesOnOk()
+		{
+			var manager = new SceneManager();
+			Layer holes = SpatialControls4Layer(manager, "holes", "POINT(1 2)");
+			using (var dialog = new frmLayerProperties { Layer = holes, CurrentTabPageName = "Them" })
+			{
+				dialog.Show();
+				Application.DoEvents();
+				Assert.StartsWith("Them", dialog.CurrentTabPageName);
+				var pages = SpatialControls4Field<ucLayerProperties>(dialog, "ucLayerProperties1");
+				SpatialControls4Field<TextBox>(pages, "txtDescription").Text = "drill holes";
+				dialog.AcceptButton.PerformClick();
+				Assert.Equal(DialogResult.OK, dialog.DialogResult);
+			}
+			Assert.Equal("drill holes", holes.Description);
+		}
+
+		[Fact]
+		public void ScriptWindowEditsTheFocusedScriptOfTheList()
+		{
+			var scripts = new ScriptItemList { new ScriptItem { Name = "first", Script = "var a = 1;" }, new ScriptItem { Name = "second", Script = "var b = 2;" } };
+			using (var form = new frmScripts { Scripts = scripts })
+			{
+				form.Show();
+				Application.DoEvents();
+				SpatialControls4Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridViewScripts").FocusedRowHandle = 1;
+				var editor = SpatialControls4Field<Control>(form, "scriptEdit");
+				Assert.Equal("var b = 2;", editor.Text);
+				editor.Text = "var b = 3;";
+			}
+			Assert.Equal("var b = 3;", scripts[1].Script);
+			Assert.Equal("var a = 1;", scripts[0].Script);
+		}
+
+		[Fact]
+		public void ScriptWindowShowsTheErrorOfTheFocusedScriptsLastRun()
+		{
+			var scripts = new ScriptItemList { new ScriptItem { Name = "fine", Script = "var a = 1;" }, new ScriptItem { Name = "broken", Script = "var a = 1;\nundefinedFunction();" } };
+			var executor = new JavaScriptExecutor(new SceneManager());
+			executor.Execute(scripts[0]);
+			Assert.Throws<ScriptExecutionException>(() => executor.Execute(scripts[1]));
+			Assert.Null(scripts[0].LastException);
+			Assert.Equal(2, ((ScriptExecutionException)scripts[1].LastException).Line);
+			using (var form = new frmScripts { Scripts = scripts, Languages = new IScriptExecute[] { executor } })
+			{
+				form.Show();
+				Application.DoEvents();
+				SpatialControls4Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridViewScripts").FocusedRowHandle = 1;
+				Assert.StartsWith("Last Error: ", SpatialControls4Field<DevExpress.XtraBars.BarStaticItem>(form, "barStaticItemInfo").Caption);
+			}
+		}
+
+		[Fact]
+		public void PivotCommandOpensOnePivotWindowOverTheCurrentLayersData()
+		{
+			var manager = new SceneManager();
+			Layer holes = SpatialControls4Layer(manager, "holes", "POINT(1 2)", "POINT(3 4)");
+			manager.CurrentLayer = holes;
+			manager.CurrentCommand = new ViewLayerPivotCommand();
+			using (var pivot = Application.OpenForms.OfType<BrireLix.Spatial.Controls.Forms.frmPivot>().Single())
+			{
+				Assert.Same(holes, pivot.Layer);
+				Assert.Equal(2, ((DataTable)pivot.Data).Rows.Count);
+				manager.CurrentCommand = new ViewLayerPivotCommand();
+				Assert.Same(pivot, Application.OpenForms.OfType<BrireLix.Spatial.Controls.Forms.frmPivot>().Single());
+			}
+		}
+	}
+}

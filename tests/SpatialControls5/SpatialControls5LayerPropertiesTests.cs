@@ -1,0 +1,204 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using BrireLix.Spatial.Controls;
+using BrireLix.Spatial.SqlServer;
+using BrireLix.Spatial.VU;
+using Xunit;
+
+namespace BrireLix.Tests.SpatialControls5
+{
+	/// <summary>
+	/// 026's layer property pages (ucLayerProperties, the pages frmLayerProperties shows) on a SceneManager and a layer
+	/// made here: the scene stays behind its licence check.
+	/// </summary>
+	[Collection("WinForms")]
+	public class SpatialControls5LayerPropertiesTests
+	{
+		internal static Layer SpatialControls5Layer(SceneManager manager, string key)
+		{
+			var table = new DataTable(key);
+			table.Columns.Add("Shape", typeof(Geometry));
+			table.Columns.Add("Grade", typeof(double));
+			table.Rows.Add(new PointZ(new SPoint3D(0, 0, 0)), 2.0);
+			table.Rows.Add(new PointZ(new SPoint3D(5, 5, 0)), 6.0);
+			table.Rows.Add(new PointZ(new SPoint3D(9, 1, 0)), 10.0);
+			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key };
+		}
+
+		internal static T SpatialControls5Field<T>(object owner, string name)
+			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+		[Fact]
+		public void PropertyPagesWriteTheEditedDescriptionColourAndTransparencyOntoTheLayer()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls5Layer(manager, "holes");
+			using (var form = new Form())
+			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
+			{
+				form.Controls.Add(pages);
+				pages.Layer = layer;
+				Assert.Equal("holes", SpatialControls5Field<TextBox>(pages, "txtDescription").Text);
+
+				SpatialControls5Field<TextBox>(pages, "txtDescription").Text = "drill holes";
+				SpatialControls5Field<DevExpress.XtraEditors.ColorPickEdit>(pages, "cpDefault").Color = Color.FromArgb(255, 200, 10, 30);
+				SpatialControls5Field<DevExpress.XtraEditors.ZoomTrackBarControl>(pages, "zcTransparency").Value = 4;
+
+				Assert.True(pages.SaveChanges());
+				Assert.Equal("drill holes", layer.Description);
+				Assert.Equal((int)SVUColor.FromArgb(255, 200, 10, 30), (int)layer.DefaultColour);
+				Assert.Equal(0.4f, layer.Transparency, 3);
+			}
+		}
+
+		[Fact]
+		public void PropertyPagesRefuseANumberThemeWithoutAColourColumn()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls5Layer(manager, "grades");
+			layer.NumberColourMapper.Items.Add(new LayerThemeItem(layer) { NumberMapped = 1, Colour = SVUColor.FromArgb(0, 0, 255) });
+			using (var pages = new ucLayerProperties())
+			{
+				pages.Layer = layer;
+				SpatialControls5Field<TextBox>(pages, "txtDescription").Text = "changed";
+				// The warning box is closed by the test guard; nothing is written.
+				Assert.False(pages.SaveChanges());
+				Assert.Equal("grades", layer.Description);
+			}
+		}
+		private const string SpatialControls5Wgs84 =
+			"GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563,AUTHORITY[\"EPSG\",\"7030\"]],AUTHORITY[\"EPSG\",\"6326\"]]," +
+			"PRIMEM[\"Greenwich\",0,AUTHORITY[\"EPSG\",\"8901\"]],UNIT[\"degree\",0.0174532925199433,AUTHORITY[\"EPSG\",\"9122\"]],AUTHORITY[\"EPSG\",\"4326\"]]";
+
+		[Fact]
+		public void ProjectionPageGivesTheLayerTheNamedProjectionOfItsSet()
+		{
+			var saved = BrireLix.Spatial.Controls.Properties.Settings.Default.StandardProjectionWKTs;
+			var kept = new string[saved?.Count ?? 0];
+			saved?.CopyTo(kept, 0);
+			BrireLix.Spatial.Controls.Properties.Settings.Default.StandardProjectionWKTs = new System.Collections.Specialized.StringCollection { "4326;" + SpatialControls5Wgs84 };
+			try
+			{
+				var manager = new SceneManager();
+				manager.LayerSet.Projections["site grid"] = SpatialControls5Wgs84;
+				Layer layer = SpatialControls5Layer(manager, "survey");
+				using (var pages = new ucLayerProperties())
+				{
+					pages.Layer = layer;
+					var page = SpatialControls5Field<ucLayerProjection>(pages, "projMain");
+					var known = SpatialControls5Field<ComboBox>(page, "cboExistingProjections");
+					Assert.Equal(new object[] { "site grid" }, known.Items.Cast<object>().ToArray());
+
+					known.SelectedIndex = 0;
+					page.GetType().GetMethod("btnApply_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty });
+					Assert.True(pages.SaveChanges());
+					Assert.Equal(SpatialControls5Wgs84.Replace(" ", ""), layer.ProjectionWKT);
+					Assert.Equal(4326, layer.SRID);
+				}
+			}
+			finally
+			{
+				var restored = new System.Collections.Specialized.StringCollection();
+				restored.AddRange(kept);
+				BrireLix.Spatial.Controls.Properties.Settings.Default.StandardProjectionWKTs = restored;
+			}
+		}
+
+		[Fact]
+		public void LoaderWithoutItsOwnEditorIsEditedInTheDefaultEditorAndKeepsItsSettings()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls5Layer(manager, "points");
+			var loader = new BrireLix.Spatial.LayerLoaders.CsvLayerLoader { Layer = layer };
+			layer.Loader = loader;
+			layer.SetBaseline(false);
+			Assert.Null(BrireLix.Spatial.Controls.LayerLoaders.LayerLoaderUIMaps.GetUI(loader));
+			using (var pages = new ucLayerProperties())
+			{
+				pages.Layer = layer;
+				var host = SpatialControls5Field<Control>(pages, "gbLoaderProperties");
+				var editor = Assert.IsType<BrireLix.Spatial.Controls.LayerLoaders.DefaultLayerLoaderUICtl>(host.Controls[0]);
+				editor.CommandText = "holes.csv";
+				editor.ConnectionString = "/data/site";
+
+				Assert.True(pages.SaveChanges());
+				Assert.Same(loader, layer.Loader);
+				Assert.Equal("holes.csv", layer.CommandText);
+				Assert.Equal("/data/site", layer.ConnectionString);
+			}
+		}
+		[Fact]
+		public void NumberThemeIsFilledFromTheColourColumnAndSwitchedToSteps()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls5Layer(manager, "assays");
+			using (var form = new Form { Size = new Size(700, 600) })
+			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
+			{
+				form.Controls.Add(pages);
+				form.Show();
+				pages.Layer = layer;
+				SpatialControls5Field<BrireLix.Spatial.Controls.UserControls.ucDataExpressionEdit>(pages, "ctlDataExpressionColourColumn").Value = "Grade";
+				SpatialControls5Field<NumericUpDown>(pages, "numAutoFillNumberCount").Value = 3;
+				// Mono's DataGridView (under the grid stand-in) adds rows of its own when a bound empty list fills: the grid is unbound here.
+				SpatialControls5Field<DevExpress.XtraGrid.GridControl>(pages, "gcNumberTheme").DataSource = null;
+				pages.GetType().GetMethod("cmdAutoFillNumbers_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pages, new object[] { pages, EventArgs.Empty });
+
+				NumberThemeList stops = layer.NumberColourMapper.Items;
+				Assert.Equal(new double?[] { 2, 6, 10 }, stops.Select(i => i.NumberMapped).ToArray());
+				Assert.IsType<LinearColourMapper>(layer.NumberColourMapper);
+				Assert.NotEqual((int)stops.Values[0].Colour, (int)layer.NumberColourMapper.Map(4));
+
+				// The step map keeps the stops; a value takes the colour of the stop below it, unblended.
+				SpatialControls5Field<ComboBox>(pages, "cbMapType").SelectedIndex = 1;
+				Assert.IsType<StepColourMapper>(layer.NumberColourMapper);
+				Assert.Same(stops, layer.NumberColourMapper.Items);
+				Assert.Equal((int)stops.Values[0].Colour, (int)layer.NumberColourMapper.Map(4));
+				SpatialControls5Field<ComboBox>(pages, "cmbThemeNumberFormat").Text = "0,0.0";
+				Assert.True(pages.SaveChanges());
+				Assert.Equal("Grade", layer.ColourColumn);
+				Assert.Equal(6.0.ToString("0,0.0") + " < Number <= " + 10.0.ToString("0,0.0"), stops.Values[1].Description);
+			}
+		}
+		[Fact]
+		public void StylingPresetTakenFromOneLayerIsAppliedToAnother()
+		{
+			string keptApp = BrireLix.Spatial.Controls.Pallette.PallatteItemList.AppName;
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "c026d-" + Guid.NewGuid().ToString("N"));
+			// An absolute application name puts the palette files under the test's own folder.
+			BrireLix.Spatial.Controls.Pallette.PallatteItemList.AppName = folder;
+			try
+			{
+				var manager = new SceneManager();
+				Layer roads = SpatialControls5Layer(manager, "roads");
+				Layer rivers = SpatialControls5Layer(manager, "rivers");
+				roads.DefaultColour = SVUColor.FromArgb(255, 180, 20, 20);
+				using (var pages = new ucLayerProperties())
+				{
+					pages.Layer = roads;
+					pages.GetType().GetMethod("cmdStylingPallette_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pages, new object[] { pages, EventArgs.Empty });
+					using (var palette = Application.OpenForms.OfType<frmPallette>().Single())
+					{
+						palette.AddCurrent("red lines");
+						Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "Palletes", "Drawing Style.Style")));
+
+						pages.Layer = rivers;
+						Assert.True(palette.ApplyItem(0, false));
+						Assert.True(pages.SaveChanges());
+						Assert.Equal((int)SVUColor.FromArgb(255, 180, 20, 20), (int)rivers.DefaultColour);
+						palette.Close();
+					}
+				}
+			}
+			finally
+			{
+				BrireLix.Spatial.Controls.Pallette.PallatteItemList.AppName = keptApp;
+				if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
+			}
+		}
+	}
+}

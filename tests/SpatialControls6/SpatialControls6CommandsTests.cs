@@ -1,0 +1,392 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using BrireLix.Spatial.Controls;
+using BrireLix.Spatial.Controls.Commands;
+using BrireLix.Spatial.SqlServer;
+using BrireLix.Spatial.VU;
+using BrireLix.Spatial.VU.Commands;
+using Xunit;
+
+namespace BrireLix.Tests.SpatialControls6
+{
+	/// <summary>
+	/// 026's geometry and data commands started as the viewer starts them (the command is handed the scene manager), on a
+	/// SceneManager and layers made here: the scene stays behind its licence check, so the windows they open have no owner.
+	/// </summary>
+	[Collection("WinForms")]
+	public class SpatialControls6CommandsTests
+	{
+		private static Layer SpatialControls6Layer(SceneManager manager, string key, params string[] wkt)
+		{
+			var table = new DataTable(key);
+			table.Columns.Add("Shape", typeof(Geometry));
+			foreach (string w in wkt) table.Rows.Add(Geometry.Parse(w));
+			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key, AllowGraphicEditing = true };
+		}
+
+		private static IEnumerable<Control> SpatialControls6All(Control c)
+		{
+			foreach (Control child in c.Controls)
+			{
+				yield return child;
+				foreach (Control d in SpatialControls6All(child)) yield return d;
+			}
+		}
+
+		/// <summary>Starts the command on the manager, clicks the named button of the window it opened and closes the window.
+		/// Message boxes the click shows are closed and their texts returned.</summary>
+		private static List<string> SpatialControls6Run<TForm>(CommandHandlerBase command, SceneManager manager, string button, Action<TForm> setUp = null, Func<TForm, bool> done = null) where TForm : Form
+		{
+			var messages = new List<string>();
+			var closer = new Timer { Interval = 50 };
+			closer.Tick += (s, e) =>
+			{
+				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+				{
+					// Mono draws the text itself: it is read from the box's string fields.
+					messages.Add(string.Join(" ", box.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+						.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box))) + " " + box.Text);
+					box.Close();
+				}
+			};
+			closer.Start();
+			try
+			{
+				command.Manager = manager;
+				TForm form = Application.OpenForms.OfType<TForm>().Single();
+				try
+				{
+					setUp?.Invoke(form);
+					// Clicked as a user would, also when its tab page is not the one showing (PerformClick skips hidden buttons).
+					Control target = SpatialControls6All(form).Single(c => c.Name == button);
+					typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(target, new object[] { EventArgs.Empty });
+					Application.DoEvents();
+					// A job run on a worker thread: its window is pumped until it is done (10 s at most).
+					var watch = System.Diagnostics.Stopwatch.StartNew();
+					while (done != null && !done(form) && watch.Elapsed < TimeSpan.FromSeconds(10))
+					{
+						Application.DoEvents();
+						System.Threading.Thread.Sleep(10);
+					}
+				}
+				finally
+				{
+					// Some windows only hide on close (kept for reuse): disposing takes them away.
+					if (!form.IsDisposed) { form.Close(); form.Dispose(); }
+				}
+			}
+			finally
+			{
+				closer.Dispose();
+			}
+			return messages;
+		}
+
+		private static bool SpatialControls6Is3D(Geometry g) => (int)g.BaseObject().GeometryCode > 1000;
+
+		private static T SpatialControls6Field<T>(Form form, string name) =>
+			(T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+
+		[Fact]
+		public void ConvertTo2DFlattensOnlyTheHighlightedEditableGeometries()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls6Layer(manager, "survey", "LINESTRING Z (0 0 5,10 0 6)", "LINESTRING Z (0 5 7,10 5 8)");
+			Geometry first = layer.AllGeometries.First();
+			first.Highlighted = true;
+
+			SpatialControls6Run<frmConvertTo2D>(new ConvertTo2DCommand(), manager, "cmdConvert");
+
+			List<Geometry> after = layer.AllGeometries.ToList();
+			Assert.Equal(2, after.Count);
+			Assert.Single(after, g => SpatialControls6Is3D(g));
+			Assert.Contains(after, g => !SpatialControls6Is3D(g) && g.Bounds().Center().Y == 0);
+		}
+
+		[Fact]
+		public void ConvertTo2DWithNothingHighlightedSaysSoAndChangesNothing()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls6Layer(manager, "survey", "LINESTRING Z (0 0 5,10 0 6)");
+
+			List<string> messages = SpatialControls6Run<frmConvertTo2D>(new ConvertTo2DCommand(), manager, "cmdConvert");
+
+			Assert.Contains(messages, m => m.Contains("No editable geometries selected"));
+			Assert.True(SpatialControls6Is3D(layer.AllGeometries.Single()));
+		}
+
+		[Fact]
+		public void FilterDistanceDropsTheVerticesCloserThanThePrecision()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls6Layer(manager, "roads", "LINESTRING(0 0,0.1 0,0.2 0,10 0,10.05 0,20 0)");
+			layer.AllGeometries.Single().Highlighted = true;
+
+			SpatialControls6Run<frmFilterDistance>(new FilterDistanceCommand(), manager, "cmdDone",
+				form => SpatialControls6Field<NumericUpDown>(form, "nudPrecision").Value = 1);
+
+			var line = (LineString)layer.AllGeometries.Single().BaseObject();
+			Assert.Equal(3, line.LineVertices.Count);
+		}
+
+		[Fact]
+		public void CreateIdsNumbersTheRowsByTheCheckedColumn()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls6Layer(manager, "wells", "POINT(0 0)", "POINT(1 1)", "POINT(2 2)");
+			var table = (DataTable)layer.Data;
+			table.Columns.Add("Owner", typeof(string));
+			table.Columns.Add("ID", typeof(int));
+			table.Rows[0]["Owner"] = "b";
+			table.Rows[1]["Owner"] = "a";
+			table.Rows[2]["Owner"] = "b";
+			manager.CurrentLayer = layer;
+
+			SpatialControls6Run<frmCreateIDs>(new CreateIDCommand(), manager, "cmdOK", form => form.SelectedColumns = new[] { "Owner" });
+
+			Assert.Equal(new object[] { 1, 0, 1 }, table.Rows.Cast<DataRow>().Select(r => r["ID"]).ToArray());
+		}
+
+		[Fact]
+		public void CopyOffsetAddsShiftedCopiesToTheNewObjectsLayer()
+		{
+			var manager = new SceneManager();
+			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(1 2)", "POINT(5 5)");
+			Layer drawn = SpatialControls6Layer(manager, "drawn");
+			manager.NewObjectlayer = drawn;
+			wells.AllGeometries.First().Highlighted = true;
+
+			SpatialControls6Run<frmCopyOffset>(new CopyOffsetCommand(), manager, "cmdCopy", form =>
+			{
+				form.IsShiftTransform = true;
+				form.ShiftXForm = new AffineTransform(10, 20, 0);
+			});
+
+			Assert.Equal(2, wells.AllGeometries.Count());
+			Assert.Equal(1, wells.AllGeometries.First().Bounds().Center().X, 6);
+			SPoint3D copy = drawn.AllGeometries.Single().Bounds().Center();
+			Assert.Equal(11, copy.X, 6);
+			Assert.Equal(22, copy.Y, 6);
+		}
+			[Fact]
+		public void ProjectOutDrawsOneOffsetLinePerRowOnTheNewObjectsLayer()
+		{
+			var manager = new SceneManager();
+			Layer drawn = SpatialControls6Layer(manager, "drawn");
+			manager.NewObjectlayer = drawn;
+			Geometry crest = Geometry.Parse("LINESTRING Z (0 0 100,100 0 100)");
+
+			SpatialControls6Run<frmProjectOut>(new ProjectOutCommand(), manager, "cmdDrawAsLines", form =>
+			{
+				form.BaseGeometry = crest;
+				var rows = SpatialControls6Field<frmProjectOut.ProjectEntries>(form, "entries");
+				((frmProjectOut.ProjectEntry)rows.AddNew()).Hor = 5;
+				var second = (frmProjectOut.ProjectEntry)rows.AddNew();
+				second.Hor = 5;
+				second.Vert = -2;
+			});
+
+			List<Geometry> lines = drawn.AllGeometries.ToList();
+			Assert.Equal(2, lines.Count);
+			Assert.All(lines, l => Assert.NotEqual(crest.ToString(), l.ToString()));
+			Assert.NotEqual(lines[0].Bounds().Center().Z, lines[1].Bounds().Center().Z);
+		}
+
+		[Fact]
+		public void AutoClusterNumbersNearbyFeaturesTogether()
+		{
+			var manager = new SceneManager();
+			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(0 0)", "POINT(10 10)", "POINT(0.01 0)", "POINT(10.01 10)");
+			var table = (DataTable)wells.Data;
+			table.Columns.Add("Cluster", typeof(int));
+			table.Columns.Add("Weight", typeof(double));
+
+			SpatialControls6Run<frmAutoCluster>(new AutoClusterCommand(), manager, "cmdCompute", form =>
+			{
+				form.SelectedLayer = wells;
+				SpatialControls6Field<ComboBox>(form, "cbField").SelectedItem = table.Columns["Cluster"];
+				// Count: each feature weighs one, at most two a cluster.
+				SpatialControls6Field<ComboBox>(form, "cbAggregation").SelectedIndex = 1;
+				form.AggregationLimit = 2;
+			});
+
+			object[] clusters = table.Rows.Cast<DataRow>().Select(r => r["Cluster"]).ToArray();
+			Assert.DoesNotContain(DBNull.Value, clusters);
+			Assert.Equal(clusters[0], clusters[2]);
+			Assert.Equal(clusters[1], clusters[3]);
+			Assert.NotEqual(clusters[0], clusters[1]);
+		}
+
+		[Fact]
+		public void ReverseAndLineToPolygonChangeTheHighlightedLinesInPlace()
+		{
+			var manager = new SceneManager();
+			Layer roads = SpatialControls6Layer(manager, "roads", "LINESTRING(0 0,10 0,10 10,0 10,0 0)", "LINESTRING(5 5,6 6)");
+			Geometry ring = roads.AllGeometries.First();
+			ring.Highlighted = true;
+
+			new ReverseCommand { Manager = manager };
+			var reversed = (LineString)roads.AllGeometries.First().BaseObject();
+			// (0 0,10 0,10 10,0 10,0 0) runs the other way round: (0 0,0 10,...).
+			Assert.Equal(0, reversed.LineVertices[1].X);
+			Assert.Equal(10, reversed.LineVertices[1].Y);
+
+			new ConvertLineStringToPolygonCommand { Manager = manager };
+			Assert.Contains(roads.AllGeometries, g => g.BaseObject().GeometryCode == GeometryTypeCode.MULTIPOLYGON);
+			Assert.Contains(roads.AllGeometries, g => g.BaseObject().GeometryCode == GeometryTypeCode.LINESTRING);
+		}
+			[Fact]
+		public void MoveGeometriesTakesTheHighlightedFeaturesToTheTypedPoint()
+		{
+			var manager = new SceneManager();
+			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(1 2)", "POINT(3 2)", "POINT(50 50)");
+			foreach (Geometry g in wells.AllGeometries.Take(2)) g.Highlighted = true;
+
+			new MoveGeometries { Manager = manager };
+			using (frmPlacePoint form = Application.OpenForms.OfType<frmPlacePoint>().Single())
+			{
+				// The pair moves by its centroid (2 2) to (12 7).
+				form.PlacePoint.Coordinates = new SPoint3D(12, 7, 0);
+				form.Close();
+			}
+
+			var moved = wells.AllGeometries.Select(g => g.Bounds().Center()).ToList();
+			Assert.Equal(11, moved[0].X, 6);
+			Assert.Equal(7, moved[0].Y, 6);
+			Assert.Equal(13, moved[1].X, 6);
+			Assert.Equal(50, moved[2].X, 6);
+		}
+			[Fact]
+		public void ViewRelationsKeepsTheRelationMadeInItsDialog()
+		{
+			var manager = new SceneManager();
+			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(0 0)");
+			((DataTable)wells.Data).Columns.Add("ID", typeof(int));
+			var samples = new Layer(manager, "samples", wells.Children, true) { Description = "samples", Data = new DataTable("samples") };
+			((DataTable)samples.Data).Columns.Add("WellID", typeof(int));
+			manager.CurrentLayer = wells;
+			bool seen = false;
+			// The command shows the dialog modally: the timer fills it in and presses OK (or, failing that, closes it).
+			var fill = new Timer { Interval = 50 };
+			fill.Tick += (s, e) =>
+			{
+				var dialog = Application.OpenForms.OfType<BrireLix.Spatial.Controls.Forms.frmRelations>().FirstOrDefault();
+				if (dialog == null || seen) return;
+				seen = true;
+				fill.Stop();
+				try
+				{
+					var buttons = SpatialControls6All(dialog).OfType<Button>().ToList();
+					buttons.Single(b => b.Text == "Add").PerformClick();
+					var combos = SpatialControls6All(dialog).OfType<ComboBox>().ToList();
+					combos.Single(c => c.Name == "cbParent").SelectedItem = wells;
+					combos.Single(c => c.Name == "cbChild").SelectedItem = samples;
+					SpatialControls6All(dialog).OfType<DataGridView>().Single().Rows.Add("ID", "WellID");
+					buttons.Single(b => b.Text == "OK").PerformClick();
+				}
+				finally
+				{
+					if (dialog.Visible) dialog.DialogResult = DialogResult.Cancel;
+				}
+			};
+			fill.Start();
+
+			new ViewRelationsCommand { Manager = manager };
+
+			Assert.True(seen);
+			var relation = wells.Relations.Single();
+			Assert.Same(wells, relation.Parent);
+			Assert.Same(samples, relation.Child);
+			Assert.Equal("WellID", relation.Columns.Single().ChildColumn);
+		}
+			[Fact]
+		public void AggregateLayersSumsThePointsInsideEachBlock()
+		{
+			var manager = new SceneManager();
+			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(1 1)", "POINT(2 2)", "POINT(20 20)");
+			var source = (DataTable)wells.Data;
+			source.Columns.Add("Tonnes", typeof(double));
+			for (int i = 0; i < 3; i++) source.Rows[i]["Tonnes"] = new[] { 2.0, 3.0, 100.0 }[i];
+			Layer blocks = SpatialControls6Layer(manager, "blocks", "POLYGON((0 0,10 0,10 10,0 10,0 0))", "POLYGON((15 15,30 15,30 30,15 30,15 15))");
+
+			SpatialControls6Run<AggregateLayersForm>(new AggregateLayersCommand(), manager, "AggregateButton", form =>
+			{
+				SpatialControls6Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "LayerFromComboBox").SelectedLayer = wells;
+				SpatialControls6Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "LayerToComboBox").SelectedLayer = blocks;
+				var rows = SpatialControls6Field<System.ComponentModel.BindingList<BrireLix.Spatial.VU.Aggregation.AggregationDataField>>(form, "_GridDataFields");
+				rows.Clear();
+				rows.Add(new BrireLix.Spatial.VU.Aggregation.AggregationDataField { Field = "Tonnes", Aggregation = BrireLix.Spatial.VU.Aggregation.AggregationEnum.Sum, NewName = "TotalTonnes" });
+			}, form => !form.Visible);
+
+			var target = (DataTable)blocks.Data;
+			Assert.Equal(5.0, Convert.ToDouble(target.Rows[0]["TotalTonnes"]), 6);
+			Assert.Equal(100.0, Convert.ToDouble(target.Rows[1]["TotalTonnes"]), 6);
+		}
+			[Fact]
+		public void MatchPointsPairsEachFeatureWithTheNearbyRecordSharingItsWords()
+		{
+			// The match measures distances on the earth: the scene needs its projection (here WGS 84, unprojected).
+			var manager = new SceneManager { ProjectionWKT = "GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]]" };
+			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(0 0)", "POINT(1 1)");
+			var input = (DataTable)wells.Data;
+			input.Columns.Add("Name", typeof(string));
+			input.Rows[0]["Name"] = "North Shaft";
+			input.Rows[1]["Name"] = "South Pit";
+			// Within the 500 m search radius (in degrees here) of the first well lie two records; only one shares its words.
+			Layer register = SpatialControls6Layer(manager, "register", "POINT(0.002 0)", "POINT(0.001 0)", "POINT(1.001 1)");
+			var reference = (DataTable)register.Data;
+			reference.Columns.Add("Title", typeof(string));
+			reference.Rows[0]["Title"] = "Quarry East";
+			reference.Rows[1]["Title"] = "shaft north";
+			reference.Rows[2]["Title"] = "Pit South";
+			DataTable results = null;
+
+			List<string> messages = SpatialControls6Run<frmMatchPoints>(new MatchPointsCommand(), manager, "cmdMatch", form =>
+			{
+				SpatialControls6Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "cbLayerToMatchFrom").SelectedLayer = wells;
+				SpatialControls6Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "cbUsingBaseLayer").SelectedLayer = register;
+				SpatialControls6Field<System.ComponentModel.BindingList<frmMatchPoints.MatchItem>>(form, "items")
+					.Add(new frmMatchPoints.MatchItem { InMatchColumns = "Name", BaseMatchColumns = "Title" });
+			}, form => (results = SpatialControls6Field<DevExpress.XtraGrid.GridControl>(form, "gdResults").DataSource as DataTable) != null);
+
+			Assert.True(results != null, string.Join(" | ", messages));
+			Assert.Equal(new[] { "shaft north", "Pit South" }, results.Rows.Cast<DataRow>().Select(r => (string)r["Title"]).ToArray());
+			Assert.Equal(2, results.Rows[0]["Count"]);
+		}
+			[Fact]
+		public void LoadOfflineLoadsTheLayersThatAreNotLoadedAutomatically()
+		{
+			var manager = new SceneManager();
+			var samples = new Layer(manager, "samples", manager.LayerSet, true) { Description = "samples", AutoLoad = false, CommandText = "\"Grade\",System.Double;" };
+			samples.Loader = new NullLayerLoader { Layer = samples };
+			bool seen = false;
+			// The command shows the dialog modally: the timer presses Load, then closes it.
+			var press = new Timer { Interval = 50 };
+			press.Tick += (s, e) =>
+			{
+				var dialog = Application.OpenForms.OfType<BrireLix.Spatial.Controls.Forms.frmLoadOffline>().FirstOrDefault();
+				if (dialog == null || seen) return;
+				seen = true;
+				press.Stop();
+				try
+				{
+					Assert.Contains("samples", SpatialControls6All(dialog).OfType<ListBox>().Single().Items.Cast<object>());
+					SpatialControls6All(dialog).OfType<Button>().Single(b => b.Text == "Load").PerformClick();
+				}
+				finally
+				{
+					dialog.DialogResult = DialogResult.Cancel;
+				}
+			};
+			press.Start();
+
+			new LoadOfflineCommand { Manager = manager };
+
+			Assert.True(seen);
+			Assert.True(((DataTable)samples.Data).Columns.Contains("Grade"));
+		}
+	}
+}
