@@ -17,9 +17,9 @@ namespace BrireLix.Spatial.SqlServer
         public IList<TinZ> GetConnectedComponents()
         {
             List<TinZ> ComponentList = new List<TinZ>();
-            // CalculateComponents leaves every vertex tag set to the identifier object of its
-            // component, and the filters below compare tags with that object by reference.
-            int Components = CalculateComponents();        // Cleans up tags too
+            // CalculateComponents numbers each facet's mark with its component (from 1), and the
+            // filters below pick a component's facets by that mark.
+            int Components = CalculateComponents();
             if (Components == 1)
             {
                 // A single component returns this same instance, so callers must not assume they
@@ -36,8 +36,8 @@ namespace BrireLix.Spatial.SqlServer
                     BoundingBox B = BoundingBox.Null;
 
                     // Find all the facets in this
-                    List<Facet> Facets = new List<Facet>(this._Facets.Where(f => f.Vertex1.Tag == this._Edges[i]));     // Use edge 1 tag as the component identifier
-                    List<Vertex> Vertices = new List<Vertex>(this._Vertices.Where(v => v.Tag == this._Edges[i]));
+                    List<Facet> Facets = new List<Facet>(this._Facets.Where(f => f.GetMark() == i + 1));     // The facet mark is the component number
+                    List<Vertex> Vertices = Facets.SelectMany(f => new[] { f.Vertex1, f.Vertex2, f.Vertex3 }).Distinct().ToList();
 
                     // Find the bounds for all these vertices
                     foreach (Vertex v in Vertices)
@@ -89,7 +89,7 @@ namespace BrireLix.Spatial.SqlServer
             for (int i = 0; i < Components; i++)
             {
                 ComponentList.Add(
-                    new List<Vertex>(this._Vertices.Where(v => v.Tag == this._Edges[i])));
+                    this._Facets.Where(f => f.GetMark() == i + 1).SelectMany(f => new[] { f.Vertex1, f.Vertex2, f.Vertex3 }).Distinct().ToList());
             } // for
             return ComponentList;
         }

@@ -59,7 +59,7 @@ namespace BrireLix.Spatial.Controls
             string x = this.ColumnName;
             if (x == string.Empty)
             {
-                MessageBox.Show(Resources.frmNewColumnName_cmdOK_Click_Column_Name_must_be_provided_);
+                MessageBox.Show(Brirelix_Spatial.Properties.Resources.frmNewColumnName_cmdOK_Click_Column_Name_must_be_provided_);
                 this.txtColumnName.Focus();
                 return;
             }
@@ -71,7 +71,7 @@ namespace BrireLix.Spatial.Controls
                     // The comparison ignores case, so "Name" clashes with an existing "name".
                     if (string.Compare(str, x, true) == 0)
                     {
-                        MessageBox.Show(Resources.frmNewColumnName_cmdOK_Click_Duplicate_name_would_be_specified_as_a_property_column_);
+                        MessageBox.Show(Brirelix_Spatial.Properties.Resources.frmNewColumnName_cmdOK_Click_Duplicate_name_would_be_specified_as_a_property_column_);
                         this.txtColumnName.Focus();
                         this.txtColumnName.SelectAll();
                         return;

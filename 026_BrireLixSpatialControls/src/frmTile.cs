@@ -809,7 +809,7 @@ namespace BrireLix.Spatial.Controls
                     loading = true;
 
                     tilerDoc.Load(dlg.FileName);
-                    XmlNode tilerNode = tilerDoc.SelectSingleNode("multitiler");
+                    XmlNode tilerNode = tilerDoc.SelectSingleNode("MultiTiler");
                     if (tilerNode == null)
                     {
                         MessageBox.Show("No multitiler nodes found in document");

@@ -37,6 +37,7 @@ namespace BrireLix.Spatial.VU
                 {
                     mCurrentZoomLevel = value;
                     mTiler.Scale = ScaleAt(mCurrentZoomLevel);
+                    mTiler.ZoomLevel = value;
                 }
             }
         }

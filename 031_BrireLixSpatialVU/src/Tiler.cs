@@ -411,8 +411,8 @@ namespace BrireLix.Spatial.VU
 
             viewScene = new SpatialVUScene(true);
             viewScene.Engine.ProjectionWKT = scene.Engine.ProjectionWKT;
-            viewScene.DPIX = scene.DPIX;
-            viewScene.DPIY = scene.DPIY;
+            viewScene.RenderProps.UPIX = scene.DPIX;
+            viewScene.RenderProps.UPIY = scene.DPIY;
             if (transparent)
                 viewScene.BackColor = Color.Transparent;
             else
@@ -452,7 +452,7 @@ namespace BrireLix.Spatial.VU
                 {
                     // capture a series of tiles at a time
                     // Note: center is the calculated center from the ComputeFactors() method call.   
-                    viewScene.ViewCenter = center;
+                    viewScene.Center = center;
 
                     using (viewScene.Engine.BeginScope(SpatialEngineScope.ImageCapture))
                     {
@@ -644,7 +644,7 @@ namespace BrireLix.Spatial.VU
             if (scene != null)
             {
                 GetBingBounds(zoomLevel, out var northWest, out var southEast, out var startX, out var startY, out var endX, out var endY, out var xcapture, out var ycapture);
-                foreach (TileItem tile in GenerateBingTiles(scene, zoomLevel, startX, endX, xcapture, startY, endY, ycapture))
+                foreach (TileItem tile in GenerateBingTiles(scene.SceneSettings, zoomLevel, startX, endX, xcapture, startY, endY, ycapture))
                     yield return tile;
             }
         }
@@ -679,7 +679,7 @@ namespace BrireLix.Spatial.VU
                 // image output possible.
                 vscene.ViewScale = 200d;
 
-                vscene.Center = scene.Center;
+                vscene.Center = scene.RenderProps.View.Center;
 
                 // loop through all the tilings
                 for (int y = startY; y <= endY; y += ycapture)
@@ -702,15 +702,15 @@ namespace BrireLix.Spatial.VU
                             continue;
 
                         vscene.Hidden = true;
-                        using (var t = new CoordinateTransformation(CoordinateTransformation.LatLongWKT, vscene.Engine.ProjectionWKT))
+                        var t = new CoordinateTransformation(CoordinateTransformation.LatLongWKT, vscene.Engine.ProjectionWKT);
                         {
                             // transform the corners ... 
-                            var p1 = t.TransformPointRaw(new SPoint3D(minLongitude, maxLatitude, 0)).Value;  // upper left
-                            var p2 = t.TransformPointRaw(new SPoint3D(minLongitude, minLatitude, 0)).Value;  // lower left
-                            var p3 = t.TransformPointRaw(new SPoint3D(maxLongitude, minLatitude, 0)).Value;  // lower right
+                            var p1 = t.Transform3D(new SPoint3D(minLongitude, maxLatitude, 0));  // upper left
+                            var p2 = t.Transform3D(new SPoint3D(minLongitude, minLatitude, 0));  // lower left
+                            var p3 = t.Transform3D(new SPoint3D(maxLongitude, minLatitude, 0));  // lower right
 
                             vscene.CameraMode = CameraMode.TwoD;
-                            vscene.ViewCenter = new SPoint3D((p1.X + p3.X) / 2, (p2.Y + p1.Y) / 2, 0);
+                            vscene.Center = new SPoint3D((p1.X + p3.X) / 2, (p2.Y + p1.Y) / 2, 0);
                             vscene.ViewWidth = (p3.X - p1.X);
                             vscene.ViewHeight = (p1.Y - p2.Y);
                         }
@@ -747,7 +747,7 @@ namespace BrireLix.Spatial.VU
                             // capture from 0 to 1
                             using (var screen = vscene.CaptureImage())  // this call takes a long time.
                             {
-                                SRectangle r = new SRectangle(0, screen.Height, 0, screen.Width);
+                                RectangleF r = new RectangleF(0, 0, screen.Width, screen.Height);
 
                                 using (var image2 = CropImage(screen, r))
                                 {
@@ -761,9 +761,9 @@ namespace BrireLix.Spatial.VU
                         // emit the tile metadata
                         yield return new TileItem()
                         {
-                            CenterX = vscene.ViewCenter.X,
-                            CenterY = vscene.ViewCenter.Y,
-                            CenterZ = vscene.ViewCenter.Z,
+                            CenterX = vscene.Center.X,
+                            CenterY = vscene.Center.Y,
+                            CenterZ = vscene.Center.Z,
                             XMax = maxLongitude, // extents are earth based
                             XMin = minLongitude,
                             YMax = minLatitude, // these are backwards because of the flipped y coordinates (minLatitude will set a larger y extent).

@@ -19,7 +19,7 @@ namespace BrireLix.Survey.MineModeller
     /// </summary>
     public static partial class IEditContainerFunctions
     {
-        public static IGraphicLayer GetGraphicsLayer(IGraphics graphics, string layerName)
+        public static IGraphicLayer GetGraphicsLayer(this IGraphics graphics, string layerName)
         {
             IGraphicLayer layer = null;
 

@@ -22,7 +22,7 @@ namespace BrireLix.Survey.MineModeller
             // Collects the selected closed outlines, sorts them into actual or planned by layer,
             // and returns the projection context used. Callers must reverse-project results
             // through this same context.
-            Spatial.Geometry geometry, geom;
+            Geometry geometry, geom;
 
             System.Collections.Generic.IList<IGraphicElement> selected = container.Graphics.GetSelectedElements();
             var prj = new ProjectionContext();
@@ -31,13 +31,13 @@ namespace BrireLix.Survey.MineModeller
                 geometry = element.AsGeometry();
                 if (geometry is null) continue;
 
-                Spatial.Geometry projectedGeom = null;
+                Geometry projectedGeom = null;
 
-                if (geometry.GeometryCode == Spatial.GeometryTypeCode.PolygonZ)
+                if (geometry.GeometryCode == GeometryTypeCode.POLYGON_Z)
                 {
                     projectedGeom = geometry;
                 }
-                else if (geometry.GeometryCode == Spatial.GeometryTypeCode.LineStringZ)
+                else if (geometry.GeometryCode == GeometryTypeCode.LINESTRING_Z)
                 {
                     // Open line strings cannot bound an area and are skipped. The same applies to
                     // any geometry type not listed here.
@@ -46,13 +46,13 @@ namespace BrireLix.Survey.MineModeller
                         projectedGeom = new PolygonZ(new LineStringZ[] { geometry.BaseObject() as LineStringZ });
                     }
                 }
-                else if (geometry.GeometryCode == Spatial.GeometryTypeCode.Polygon)
+                else if (geometry.GeometryCode == GeometryTypeCode.POLYGON)
                 {
                     // 2D input is lifted to 3D so that every branch hands a Z geometry to the
                     // projection.
                     projectedGeom = geometry.Project3D();
                 }
-                else if (geometry.GeometryCode == Spatial.GeometryTypeCode.LineString)
+                else if (geometry.GeometryCode == GeometryTypeCode.LINESTRING)
                 {
                     if (geometry.IsClosed() == 1)
                     {
@@ -65,7 +65,7 @@ namespace BrireLix.Survey.MineModeller
                     geom = prj.Project(projectedGeom);
                     // Outer rings with negative signed area are reversed so every polygon reaching
                     // the overlap calculations has the same winding.
-                    if (geom is Spatial.Polygon polygon && polygon.OuterRing.SignedArea() < 0)
+                    if (geom is Polygon polygon && polygon.OuterRing.SignedArea() < 0)
                         polygon.OuterRing.Reverse();
 
                     // Elements on any layer other than the two given are projected but then
@@ -104,7 +104,7 @@ namespace BrireLix.Survey.MineModeller
                         // The overmined area of a planned outline is credited to the first actual
                         // it intersects, even when several actuals cut it.
                         if (pillar is null)
-                            pillar = job.Pillars.First(a1 => a1.Geometry.Equals(a));
+                            pillar = job.Pillars.First(a1 => a1.Geometry.Equals(a) == 1);
 
                         // Each intersecting actual is subtracted in turn, so the remainder is the
                         // planned area that no actual covers.
@@ -170,7 +170,7 @@ namespace BrireLix.Survey.MineModeller
         public static void CreateOfflineMicrostationElement(Geometry geometry, Color color, string layer, IEditContainer container)
         {
             // Geometry types other than PolygonZ and MultiPolygonZ are ignored without notice.
-            if (geometry.GeometryCode == GeometryTypeCode.MultiPolygonZ)
+            if (geometry.GeometryCode == GeometryTypeCode.MULTIPOLYGON_Z)
             {
                 foreach (Geometry poly in (MultiPolygonZ)geometry)
                 {
@@ -190,7 +190,7 @@ namespace BrireLix.Survey.MineModeller
                     }
                 }
             }
-            else if (geometry.GeometryCode == GeometryTypeCode.PolygonZ)
+            else if (geometry.GeometryCode == GeometryTypeCode.POLYGON_Z)
             {
                 PolygonZ polygonZ = (PolygonZ)geometry;
 
@@ -246,10 +246,10 @@ namespace BrireLix.Survey.MineModeller
                 // pillar's value, or 0 for the first pillar.
                 switch (safetyFactor)
                 {
-                    case PillarFactorsJob.PillarSafetyFactorEnum.Squat:
+                    case PillarFactorsJob.PillarSafetyFactorEnum.SquatPillar:
                         factor = pillar.SquatSafety;
                         break;
-                    case PillarFactorsJob.PillarSafetyFactorEnum.Salamon:
+                    case PillarFactorsJob.PillarSafetyFactorEnum.SalamonMunro:
                         factor = pillar.SalamonSafety;
                         break;
                     case PillarFactorsJob.PillarSafetyFactorEnum.Bieniawski:

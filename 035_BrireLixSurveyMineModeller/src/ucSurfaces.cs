@@ -5,18 +5,11 @@ namespace BrireLix.Survey.MineModeller
     using System.Data;
     using System.Drawing;
     using System.Windows.Forms;
-    using Brirelix.Survey.MineModeller.Printing;
-    using BrireLix.Documents.Dialogs;
-    using BrireLix.Instruments.Presentation.Winforms;
-    using BrireLix.Reporting;
     using BrireLix.Survey.MineModeller;
     using BrireLix.Survey.MineModellerDAL;
-    using BrireLix.Win32;
-    using BrireLix.Win32.UI;
     using DevExpress.XtraGrid;
     using
     DevExpress.XtraGrid.Views.Grid;
-    using BrireLix.Documents;
     using BrireLix.Survey.MineModeller.Properties;
 
     public class ucSurfaces : UserControl

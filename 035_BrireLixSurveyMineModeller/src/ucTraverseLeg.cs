@@ -17,6 +17,14 @@ public class ucTraverseLeg : ucDoubleSetupButton
 
 	public bool FirstLeg { get; set; }
 
+	/// <summary>The double setup screen reads its job when it gets its container: until a leg is chosen it shows an empty one.</summary>
+	public new void SetContainer(IEditContainer ic)
+	{
+		if (Job == null)
+			Job = new BrireLix.Survey.MineModellerSurveyCalcs.DoubleSetupButtonJob();
+		base.SetContainer(ic);
+	}
+
 	public void SaveControls()
 	{
 		ValidateChildren(ValidationConstraints.Enabled);

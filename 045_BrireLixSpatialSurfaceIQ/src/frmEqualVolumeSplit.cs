@@ -133,7 +133,7 @@ public class frmEqualVolumeSplit : System.Windows.Forms.Form
                 return;
             }
             // selection
-            List<Geometry> geometries = this.m_host.SceneManager.HighlightedGeometries().Where(g => g.Type == GeometryType.Surface).ToList();
+            List<Geometry> geometries = this.m_host.SceneManager.HighlightedGeometries().Where(g => g.BaseObject() is TinZ).ToList();
             // Only surfaces count as selected here; highlighted geometries of any other type are
             // ignored.
             if (geometries.Count == 0)
@@ -153,20 +153,20 @@ public class frmEqualVolumeSplit : System.Windows.Forms.Form
                 this.SetStatus(true);
                 // This is paired with EndUpdateData in the finally block, so the layer is released
                 // on success, on cancel and on error alike.
-                destLayer.BeginUpdateData();
+                (destLayer.Data as System.Data.DataTable)?.BeginLoadData();
                 await Task.Run(() =>
                 {
                     foreach (Geometry g in geometries)
                     {
                         // first part will be this geometry
-                        int parts = BrireLix.Spatial.SurfaceIQ.SurfaceIQ.EqualVolumeSplit(g, direction, maximumVolume, 10000, 10000);
+                        IList<TinZ> parts = BrireLix.Spatial.SurfaceIQ.SurfaceIQ.EqualVolumeSplit(g, direction, maximumVolume, 10000, 10000);
 
                         count++;
                         // The first part stays in g, so only parts - 1 new geometries are added.
-                        // For example, parts = 3 adds 2 clones, and parts = 1 adds none.
-                        for (int i = 0; i < parts - 1; i++)
+                        // For example, 3 parts add 2, and 1 part adds none.
+                        for (int i = 0; i < parts.Count - 1; i++)
                         {
-                            destLayer.AddGeometry(g.Surface.Geometry.Clone());
+                            destLayer.AddGeometry(parts[i + 1]);
                         }
                         // Progress counts whole surfaces. With 3 surfaces, after the second one it
                         // reports (int)(100 * 2 / 3) = 66.
@@ -195,7 +195,7 @@ public class frmEqualVolumeSplit : System.Windows.Forms.Form
             }
             finally
             {
-                destLayer.EndUpdateData();
+                (destLayer.Data as System.Data.DataTable)?.EndLoadData();
                 this.SetStatus(false);
                 this.m_host.SetProgressPercentage(100);
             }

@@ -5,7 +5,9 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using BrireLix.Spatial.Presentation;
 using BrireLix.Spatial.ViewRenderer;
 using BrireLix.Spatial.VU;
 
@@ -15,7 +17,9 @@ namespace ViewerDemo
 	/// Makes a small shapefile (three squares and two points) and a CSV of their names and values,
 	/// loads them into a layer of a SceneManager themed by value, puts a SpatialVUScene for that
 	/// manager on a form and shows it. The scene is licensed through the product licence: without
-	/// one the form shows the refusal.
+	/// one the form shows the refusal. Then it registers the SurfaceIQ add-in (BrireLix.Spatial.SurfaceIQ.dll beside
+	/// the demo) under the key the viewer control dxSpatialScene reads, and puts that control on the form to load it;
+	/// the control's views are licensed the same way, so without a licence it refuses before any add-in loads.
 	/// Usage: ViewerDemo [outputFolder] [--screenshot file.png]
 	/// </summary>
 	internal static class Program
@@ -33,17 +37,32 @@ namespace ViewerDemo
 			Console.WriteLine($"Layer '{layer.Key}': {layer.RecordCount()} records, bounds {layer.Bounds().Lower} - {layer.Bounds().Upper}");
 
 			Application.EnableVisualStyles();
-			var form = new Form { Text = "BrireLix viewer demo", ClientSize = new Size(960, 400) };
+			var form = new Form { Text = "BrireLix viewer demo", ClientSize = new Size(960, 600) };
+			var split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
+			form.Controls.Add(split);
 			try
 			{
 				var scene = new SpatialVUScene { Engine = manager, Dock = DockStyle.Fill };
-				form.Controls.Add(scene);
+				split.Panel1.Controls.Add(scene);
 				form.Shown += (o, e) => scene.ZoomFit(layer);
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
 				Console.WriteLine("SpatialVUScene refused: " + ex.Message);
-				form.Controls.Add(new Label { Text = "SpatialVUScene refused: " + ex.Message, Dock = DockStyle.Fill, Padding = new Padding(12) });
+				split.Panel1.Controls.Add(new Label { Text = "SpatialVUScene refused: " + ex.Message, Dock = DockStyle.Fill, Padding = new Padding(12) });
+			}
+			string addinKey = RegisterSurfaceIQAddin();
+			try
+			{
+				var viewer = new dxSpatialScene { Dock = DockStyle.Fill };
+				split.Panel2.Controls.Add(viewer);
+				viewer.LoadAddins();
+				Console.WriteLine("dxSpatialScene add-ins: " + string.Join(", ", viewer.Addins.Select(a => $"{a.Name} (loaded {a.Loaded})")));
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				Console.WriteLine("dxSpatialScene refused: " + ex.Message + " (no add-in loaded)");
+				split.Panel2.Controls.Add(new Label { Text = "dxSpatialScene refused: " + ex.Message + " (no add-in loaded)", Dock = DockStyle.Fill, Padding = new Padding(12) });
 			}
 			if (screenshot != null)
 			{
@@ -63,7 +82,27 @@ namespace ViewerDemo
 				};
 			}
 			Application.Run(form);
+			// The demo leaves no add-in registered behind it.
+			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(addinKey, false);
 			return 0;
+		}
+
+		/// <summary>
+		/// Registers BrireLix.Spatial.SurfaceIQ.dll (beside the demo) as the add-in "SurfaceIQ" under the current user's
+		/// SOFTWARE\&lt;CompanyName&gt;\&lt;ProductName&gt;\Addins, value Location, as dxSpatialScene.LoadAddins reads it. The names are
+		/// those of the control's assembly; Mono's Control.CompanyName is one fixed name, so there it is read from a plain control.
+		/// Returns the add-in's key.
+		/// </summary>
+		private static string RegisterSurfaceIQAddin()
+		{
+			Assembly control = typeof(dxSpatialScene).Assembly;
+			string company = Type.GetType("Mono.Runtime") != null ? new Control().CompanyName : control.GetCustomAttribute<AssemblyCompanyAttribute>().Company;
+			string key = $@"SOFTWARE\{company}\{control.GetCustomAttribute<AssemblyProductAttribute>().Product}\Addins\SurfaceIQ";
+			string location = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BrireLix.Spatial.SurfaceIQ.dll");
+			using (var addin = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
+				addin.SetValue("Location", location);
+			Console.WriteLine($@"Add-in registered: HKCU\{key} Location={location} (exists {File.Exists(location)})");
+			return key;
 		}
 
 		/// <summary>Writes shapes.shp and shapes.csv (name and value per shape, in shape order); returns the folder.</summary>

@@ -95,6 +95,31 @@ namespace BrireLix.Tests.MineModellerScreens
         }
 
         [Fact]
+        public void PegScreenStoresAndApprovesTheTypedPegs()
+        {
+            using (var container = new ScreensContainer())
+            using (var form = new Form())
+            {
+                var screen = new ucPegEditCreate();
+                form.Controls.Add(screen);
+                screen.SetContainer(container);
+                form.Show();
+                screen.List = new PegList { ScreensContainer.NewPeg("P9", 5, 6, 7) };
+                Field<CheckBox>(screen, "chk_peg_safe").Checked = true; // its workplace W1 is new: added with the peg
+                var shown = new System.Collections.Generic.List<string>();
+
+                using (CloseMessageBoxes(shown))
+                    Call(screen, "btn_save_Click", null, EventArgs.Empty);
+
+                Assert.Empty(shown);
+                container.LoadPegData();
+                var stored = container.Data.Peg.FindByPegGroupCodePegID("G1", "P9");
+                Assert.Equal(6, stored.Y, 6);
+                Assert.False(string.IsNullOrEmpty(container.Data.PegJob.FindByJobID(stored.JobID).ApprovedBy));
+            }
+        }
+
+        [Fact]
         public void ResectionScreenComputesTheNewPegFromTwoStoredPegs()
         {
             using (var container = new ScreensContainer())
@@ -120,6 +145,47 @@ namespace BrireLix.Tests.MineModellerScreens
                 Assert.Equal("0", Field<TextBox>(screen, "txtNewPegY").Text);
                 Assert.Equal("2", Field<TextBox>(screen, "txtNewPegZ").Text);
                 Assert.Equal("P1", screen.Job.NewPeg.BacksightPegID);
+            }
+        }
+
+        [Fact]
+        public void TraverseScreenSpreadsTheMisclosureAndDrawsBothLines()
+        {
+            using (var container = new ScreensContainer())
+            using (var form = new Form())
+            {
+                // A closed traverse A -> B -> C, whose last station C is found 0.4 m east of A where it should close.
+                container.AddPegs(ScreensContainer.NewPeg("A", 1000, 2000, 100), ScreensContainer.NewPeg("B", 1030, 2040, 100), ScreensContainer.NewPeg("C", 1000.4, 2000, 100));
+                var manager = new BrireLix.Spatial.VU.SceneManager();
+                container.Graphics = new BrireLix.Spatial.SurveyXL.SVUMineModellerGAL(new BrireLix.Tests.SurveyXL.SurveyXLTestHost(manager));
+                var screen = new ucTraverse();
+                form.Controls.Add(screen);
+                screen.SetContainer(container);
+                form.Show();
+                var job = new TraverseJob { Closed = true };
+                for (int i = 0; i < 3; i++)
+                    job.Legs.AddNew();
+                screen.Traverse = job;
+                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(screen, "legsView");
+                var toPeg = Field<DevExpress.XtraGrid.Columns.GridColumn>(screen, "colToPeg");
+
+                // As the surveyor picks each leg's to-peg in the grid.
+                view.SetRowCellValue(0, toPeg, "A");
+                view.SetRowCellValue(1, toPeg, "B");
+                view.SetRowCellValue(2, toPeg, "C");
+
+                Assert.Equal(50, job.Legs[0].HD.Value, 6);
+                Assert.Equal("A", job.Legs[1].SetupJob.BackSightPeg.Name);
+                // Bowditch: B moves by its share of the length (50 of 99.76 m), C all the way back onto A (the store keeps ~4 decimals).
+                double share = 50 / (50 + Math.Sqrt(29.6 * 29.6 + 40 * 40));
+                Assert.Equal(1030 - 0.4 * share, job.Legs[1].CorrectedX, 4);
+                Assert.Equal(1000, job.Legs[2].CorrectedX, 6);
+                // The screen shows the measured line (red) and the corrected line (green) on the graphics, each drawn once.
+                var lines = manager.WorkLayer.AllGeometries.Cast<BrireLix.Spatial.SqlServer.LineStringZ>().ToList();
+                Assert.Equal(2, lines.Count);
+                Assert.Equal(1000.4, lines[0][lines[0].NumPoints() - 1].X, 4);
+                Assert.Equal(1000, lines[1][lines[1].NumPoints() - 1].X, 6);
+                Assert.Equal(1030 - 0.4 * share, lines[1][1].X, 4);
             }
         }
 
@@ -182,6 +248,31 @@ namespace BrireLix.Tests.MineModellerScreens
             }
         }
 
+        [Fact]
+        public void KeyRequestIsRefusedByTheLicenceServer()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/RequestService.svc/";
+            listener.Stop();
+            using (new LicenseRequestService.RefusingRequestService(url))
+            {
+                var domain = AppDomain.CreateDomain("MineModellerKeyRequest", null, AppDomain.CurrentDomain.SetupInformation);
+                try
+                {
+                    domain.SetData("url", url);
+                    domain.DoCallBack(RequestKey);
+                    Assert.Equal("Abort", domain.GetData("result"));
+                    Assert.True(string.IsNullOrEmpty((string)domain.GetData("key")));
+                    Assert.False(string.IsNullOrEmpty((string)domain.GetData("error")));
+                }
+                finally
+                {
+                    AppDomain.Unload(domain);
+                }
+            }
+        }
+
         /// <summary>
         /// Runs the key request form in the domain it is called in, against the licence server the domain's "url" names.
         /// Mono's WCF client, once it has failed to open a WSHttpBinding channel, leaves SQLite files of the process locked,
@@ -193,7 +284,14 @@ namespace BrireLix.Tests.MineModellerScreens
             BrireLix.Survey.MineModeller.Properties.Settings.Default.LicenseServerURL = (string)domain.GetData("url");
             using (var form = new KeyRequestForm("MineModeller"))
             {
-                domain.SetData("result", form.ShowDialog().ToString());
+                form.Show(); // its Load asks the service for a key; the answer closes the form with the outcome
+                var until = DateTime.Now.AddSeconds(30);
+                while (form.DialogResult == DialogResult.None && DateTime.Now < until)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                domain.SetData("result", form.DialogResult.ToString());
                 domain.SetData("key", form.GetLicenseKey());
                 domain.SetData("error", form.GetErrorMessage());
             }

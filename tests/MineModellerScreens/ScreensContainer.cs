@@ -70,7 +70,8 @@ namespace BrireLix.Tests.MineModellerScreens
         public MineModellerData Data { get; private set; }
         public IMineModellerDataAccess GetDAL() => dal;
         public bool DataDirty() => false;
-        public IGraphics Graphics => null;
+        /// <summary>The drawing surface the screens draw on; none unless a test hands one in.</summary>
+        public IGraphics Graphics { get; set; }
         public void LoadMetaData() { dal.LoadMetaData(Data); }
         public void LoadSettings() { }
         public void LoadTemplates() { }

@@ -7,6 +7,9 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using BrireLix.Spatial.Controls.Addins;
 using BrireLix.Spatial.Presentation;
+using BrireLix.Spatial.SurfaceIQ;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Ribbon;
 using Microsoft.Win32;
 using Xunit;
 
@@ -71,6 +74,7 @@ namespace BrireLix.Tests.Presentation
         {
             var scene = PresentationUnviewedScene();
             string key = PresentationAddinsKey(scene);
+            Registry.CurrentUser.DeleteSubKeyTree(key, false);
             using (var addin = Registry.CurrentUser.CreateSubKey(key + @"\PresentationTest"))
                 addin.SetValue("Location", typeof(PresentationRegistryAddin).Assembly.Location);
             using (var missing = Registry.CurrentUser.CreateSubKey(key + @"\PresentationMissing"))
@@ -90,6 +94,44 @@ namespace BrireLix.Tests.Presentation
             finally
             {
                 Registry.CurrentUser.DeleteSubKeyTree(key);
+            }
+        }
+
+        // 045's SurfaceIQ add-in, registered by its assembly's location, is loaded and started by the control itself; its Startup
+        // puts its commands and tools on the control's ribbon. MainRibbon is set here as the designer part sets it: the views,
+        // made before it there, refuse without a licence and stay unmade.
+        [Fact]
+        public void TheSurfaceIQAddinRegisteredByItsAssemblyIsStartedAndPutsItsCommandsOnTheControlsRibbon()
+        {
+            var scene = PresentationUnviewedScene();
+            scene.MainRibbon = new RibbonControl();
+            string key = PresentationAddinsKey(scene);
+            Registry.CurrentUser.DeleteSubKeyTree(key, false);
+            using (var addin = Registry.CurrentUser.CreateSubKey(key + @"\SurfaceIQ"))
+                addin.SetValue("Location", typeof(SurfaceIQAddin).Assembly.Location);
+            try
+            {
+                List<string> boxes = PresentationAnsweringBoxes(scene.LoadAddins);
+
+                Assert.Empty(boxes);
+                AddinEntry entry = Assert.Single(scene.Addins);
+                Assert.IsType<SurfaceIQAddin>(entry.Addin);
+                Assert.True(entry.Loaded);
+                RibbonPage page = Assert.Single(scene.MainRibbon.Pages, p => p.Text == "Surfaces");
+                var groups = page.Groups.ToDictionary(g => g.Text, g => g.ItemLinks.Select(l => l.Item).ToList());
+                Assert.Equal(new[] { "Build", "Operations", "Edit", "Extract" }, groups.Keys);
+                Assert.Superset(new HashSet<string> { "Between strings", "Between closed strings", "Build wall", "Build dump", "From Point Cloud" },
+                    new HashSet<string>(groups["Build"].Select(i => i.Caption)));
+                Assert.Superset(new HashSet<string> { "Contour/Section", "Cut and Fill", "Clean" }, new HashSet<string>(groups["Operations"].Select(i => i.Caption)));
+                Assert.Superset(new HashSet<string> { "Boundary", "Split equal volumes", "Split" }, new HashSet<string>(groups["Extract"].Select(i => i.Caption)));
+                Assert.Equal(new[] { "Delete Connected Facets", "Delete Facets", "Delete Vertex", "Flip Edge" },
+                    groups["Edit"].OfType<BarCheckItem>().Select(i => i.Caption));
+                Assert.Contains(groups["Edit"], i => i.Caption == "Copy Connected Facets");
+                Assert.All(groups.Values.SelectMany(v => v), i => Assert.Contains(i, scene.MainRibbon.Manager.Items.Cast<BarItem>()));
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(key, false);
             }
         }
     }

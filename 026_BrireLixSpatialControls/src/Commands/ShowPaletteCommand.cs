@@ -864,7 +864,7 @@ namespace BrireLix.Spatial.Controls.Commands
             {
                 // The undo rows are recorded from the original geometries before any replacement,
                 // labelled with this command's Name.
-                Manager.SetUndoRows(UndoItem.State.ChangeStart, geoms, Name);
+                Manager.SetUndoRows(UndoItem.State.Modified, geoms, Name);
 
                 foreach (Geometry geom in geoms)
                 {
@@ -915,10 +915,10 @@ namespace BrireLix.Spatial.Controls.Commands
             // code compared through an int cast; every other code is filtered out.
             var geoms = Manager.GetHighlightedEditableGeometries()
                 .Where(g => { return 
-                            g.GeometryCode == GeometryTypeCode.LineString || (int)g.GeometryCode == 1002 ||
-                            g.GeometryCode == GeometryTypeCode.MultiLineString || (int)g.GeometryCode == 1005 ||
-                            g.GeometryCode == GeometryTypeCode.Polygon || (int)g.GeometryCode == 1003 ||
-                            g.GeometryCode == GeometryTypeCode.MultiPolygon || (int)g.GeometryCode == 1006;
+                            g.GeometryCode == GeometryTypeCode.LINESTRING || (int)g.GeometryCode == 1002 ||
+                            g.GeometryCode == GeometryTypeCode.MULTILINESTRING || (int)g.GeometryCode == 1005 ||
+                            g.GeometryCode == GeometryTypeCode.POLYGON || (int)g.GeometryCode == 1003 ||
+                            g.GeometryCode == GeometryTypeCode.MULTIPOLYGON || (int)g.GeometryCode == 1006;
             });
 
             if (geoms.Count() == 0)
@@ -934,7 +934,7 @@ namespace BrireLix.Spatial.Controls.Commands
             {
                 // The undo rows are recorded before any shape changes, under the label
                 // CloseGeometry rather than this command's Name.
-                Manager.SetUndoRows(UndoItem.State.ChangeStart, geoms, "CloseGeometry");
+                Manager.SetUndoRows(UndoItem.State.Modified, geoms, "CloseGeometry");
 
                 foreach (Geometry geom in geoms)
                 {
@@ -945,17 +945,17 @@ namespace BrireLix.Spatial.Controls.Commands
                     // Single shapes use CloseInPlace and multi shapes use Close. Each numeric code
                     // has its own branch and cast, so a new shape type needs both a filter entry
                     // above and a branch here.
-                    if (bo.GeometryCode == GeometryTypeCode.LineString)
+                    if (bo.GeometryCode == GeometryTypeCode.LINESTRING)
                         ((LineString)bo).CloseInPlace();
                     else if ((int)bo.GeometryCode == 1002)
                         ((LineStringZ)bo).CloseInPlace();
                     else if ((int)bo.GeometryCode == 1005)
                         ((MultiLineStringZ)bo).Close();
-                    else if (bo.GeometryCode == GeometryTypeCode.MultiLineString)
+                    else if (bo.GeometryCode == GeometryTypeCode.MULTILINESTRING)
                         ((MultiLineString)bo).Close();
-                    else if (bo.GeometryCode == GeometryTypeCode.Polygon)
+                    else if (bo.GeometryCode == GeometryTypeCode.POLYGON)
                         ((Polygon)bo).CloseInPlace();
-                    else if (bo.GeometryCode == GeometryTypeCode.MultiPolygon)
+                    else if (bo.GeometryCode == GeometryTypeCode.MULTIPOLYGON)
                         ((MultiPolygon)bo).Close();
                     else if ((int)bo.GeometryCode == 1003)
                         ((PolygonZ)bo).CloseInPlace();
@@ -1010,8 +1010,8 @@ namespace BrireLix.Spatial.Controls.Commands
             // branches in the loop below.
             var geoms = Manager.GetHighlightedEditableGeometries()
                 .Where(g => { return
-                            g.GeometryCode == GeometryTypeCode.LineString || (int)g.GeometryCode == 1002 ||
-                            g.GeometryCode == GeometryTypeCode.MultiLineString || (int)g.GeometryCode == 1005;
+                            g.GeometryCode == GeometryTypeCode.LINESTRING || (int)g.GeometryCode == 1002 ||
+                            g.GeometryCode == GeometryTypeCode.MULTILINESTRING || (int)g.GeometryCode == 1005;
             });
 
             if (geoms.Count() == 0)
@@ -1031,7 +1031,7 @@ namespace BrireLix.Spatial.Controls.Commands
 
 
                 // The undo rows capture the original line geometries before any replacement.
-                Manager.SetUndoRows(UndoItem.State.ChangeStart, geoms, "ConvertLineStringToPolygon");
+                Manager.SetUndoRows(UndoItem.State.Modified, geoms, "ConvertLineStringToPolygon");
 
 
                 foreach (Geometry geom in geoms)
@@ -1044,13 +1044,13 @@ namespace BrireLix.Spatial.Controls.Commands
                     Geometry bo = geom.BaseObject();
                     Geometry newGeom = null;
 
-                    if (bo.GeometryCode == GeometryTypeCode.LineString)
+                    if (bo.GeometryCode == GeometryTypeCode.LINESTRING)
                         newGeom = ((LineString)bo).ToMultiPolygon();
                     else if ((int)bo.GeometryCode == 1002) // LineStringZ
                         newGeom = ((LineStringZ)bo).ToMultiPolygon();
                     else if ((int)bo.GeometryCode == 1005)
                         newGeom = ((MultiLineStringZ)bo).ToMultiPolygon();
-                    else if (bo.GeometryCode == GeometryTypeCode.MultiLineString)
+                    else if (bo.GeometryCode == GeometryTypeCode.MULTILINESTRING)
                         newGeom = ((MultiLineString)bo).ToMultiPolygon();
 
                     // Row marking happens before the replacement below and does not depend on it.
@@ -1103,8 +1103,8 @@ namespace BrireLix.Spatial.Controls.Commands
         {
             var geoms = Manager.GetHighlightedEditableGeometries()
                 .Where(g => { return
-                            g.GeometryCode == GeometryTypeCode.Polygon || (int)g.GeometryCode == 1003 ||
-                            g.GeometryCode == GeometryTypeCode.MultiPolygon || (int)g.GeometryCode == 1006;
+                            g.GeometryCode == GeometryTypeCode.POLYGON || (int)g.GeometryCode == 1003 ||
+                            g.GeometryCode == GeometryTypeCode.MULTIPOLYGON || (int)g.GeometryCode == 1006;
             });
 
             if (geoms.Count() == 0)
@@ -1133,13 +1133,13 @@ namespace BrireLix.Spatial.Controls.Commands
 
                     // Each polygon family, matched by enum member or numeric code, is cast to its
                     // own type and calls that type's ToLineString.
-                    if (bo.GeometryCode == GeometryTypeCode.Polygon)
+                    if (bo.GeometryCode == GeometryTypeCode.POLYGON)
                         newGeom = ((Polygon)bo).ToLineString();
                     else if ((int)bo.GeometryCode == 1003) // PolygonZ
                         newGeom = ((PolygonZ)bo).ToLineString();
                     else if ((int)bo.GeometryCode == 1006)
                         newGeom = ((MultiPolygonZ)bo).ToLineString();
-                    else if (bo.GeometryCode == GeometryTypeCode.MultiPolygon)
+                    else if (bo.GeometryCode == GeometryTypeCode.MULTIPOLYGON)
                         newGeom = ((MultiPolygon)bo).ToLineString();
 
                     System.Data.DataRow row = geom.Tag as System.Data.DataRow;
@@ -1162,7 +1162,7 @@ namespace BrireLix.Spatial.Controls.Commands
                 // SetUndoRows runs after every replacement and receives the new line geometries
                 // collected in the loop, with this literal label. If the loop throws, this line is
                 // skipped along with the refresh.
-                Manager.SetUndoRows(UndoItem.State.ChangeStart, geomsToReplace, "ConvertPolygonToLineString");
+                Manager.SetUndoRows(UndoItem.State.Modified, geomsToReplace, "ConvertPolygonToLineString");
                 Manager.RefreshScenes();
             }
             catch (Exception ex)

@@ -82,7 +82,7 @@ namespace Community.CsharpSqlite.SQLiteClient
         public override void ResetDbType() { DbType = DbType.String; }
     }
 
-    public class SqliteParameterCollection : DbParameterCollection
+    public partial class SqliteParameterCollection : DbParameterCollection
     {
         readonly List<SqliteParameter> items = new List<SqliteParameter>();
         public SqliteParameter Add(SqliteParameter p) { items.Add(p); return p; }
