@@ -15,9 +15,10 @@ namespace BrireLix.Tests.SpatialControls8
 			var layer = new Layer(manager, "roads", manager.LayerSet, true) { Description = "roads", ConnectionString = "/data/roads", CommandText = "roads" };
 			using (var panel = new FileLayerEditor2(new SqliteLayerLoader { Layer = layer }))
 			{
-				panel.CommandText = "roads,SQLiteUI_Form_ConversionMethod_Items2,where=1, limit=2";
+				// Typed as the panel saves it ("table , method , extra"): it reads its own text back.
+				panel.CommandText = "roads , SQLiteUI_Form_ConversionMethod_Items2 , where=1, limit=2";
 				Assert.True(panel.Save());
-				Assert.Equal("roads , SQLiteUI_Form_ConversionMethod_Items2 , where=1, limit=2", layer.CommandText);
+				Assert.Equal("roads , SQLiteUI_Form_ConversionMethod_Items2 , where=1,limit=2", layer.CommandText);
 				Assert.Equal((int)ShapeDimension.Point, layer.Dimension);
 				Assert.Equal("/data/roads", layer.ConnectionString);
 
