@@ -10,6 +10,14 @@ namespace System.Runtime.CompilerServices
 
 namespace BrireLix.Tests
 {
+    /// <summary>Sends posted continuations to a form's own thread (Mono's WindowsFormsSynchronizationContext posts to the thread that first made one).</summary>
+    internal sealed class WinFormsFormContext : System.Threading.SynchronizationContext
+    {
+        private readonly Control control;
+        public WinFormsFormContext(Control control) { this.control = control; }
+        public override void Post(System.Threading.SendOrPostCallback d, object state) => control.BeginInvoke(d, state);
+    }
+
     /// <summary>
     /// Keeps one screen's fault from stopping the whole run under Mono: an exception thrown in a window procedure is written out
     /// (without a handler Mono calls Application.Exit, which closes every form of the run), and a message box that no test

@@ -40,13 +40,6 @@ namespace BrireLix.Tests.Controls
 			}
 		}
 
-		/// <summary>Sends continuations to the form's own thread (Mono's WindowsFormsSynchronizationContext posts to the thread that first made one).</summary>
-		private sealed class FormsFormContext : System.Threading.SynchronizationContext
-		{
-			private readonly Control control;
-			public FormsFormContext(Control control) { this.control = control; }
-			public override void Post(System.Threading.SendOrPostCallback d, object state) => control.BeginInvoke(d, state);
-		}
 
 		private static Layer FormsTableLayer(SceneManager manager, string name, DataTable table) =>
 			new Layer(manager, name, manager.LayerSet, true) { Data = table, Description = name };
@@ -126,7 +119,7 @@ namespace BrireLix.Tests.Controls
 				// The click awaits the consolidation and goes on on the UI thread's context, as under Application.Run
 				// (the test runner's own context would send it to another thread).
 				var context = System.Threading.SynchronizationContext.Current;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new FormsFormContext(form));
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new WinFormsFormContext(form));
 				FormsInvoke(form, "ConsolidateButton_Click");
 				FormsPump(() => manager.LayerSet.Count() > 1);
 				System.Threading.SynchronizationContext.SetSynchronizationContext(context);

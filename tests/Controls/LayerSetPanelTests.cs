@@ -104,13 +104,6 @@ namespace BrireLix.Tests.Controls
 			}
 		}
 
-		private sealed class LayerSetPanelFormContext : System.Threading.SynchronizationContext
-		{
-			private readonly Control control;
-			public LayerSetPanelFormContext(Control control) { this.control = control; }
-			public override void Post(System.Threading.SendOrPostCallback d, object state) => control.BeginInvoke(d, state);
-		}
-
 		[Fact]
 		public void BufferMakesANewLayerOfDiscsAroundTheFeatures()
 		{
@@ -133,7 +126,7 @@ namespace BrireLix.Tests.Controls
 				};
 				accept.Start();
 				var context = System.Threading.SynchronizationContext.Current;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new LayerSetPanelFormContext(form));
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new WinFormsFormContext(form));
 				try
 				{
 					typeof(frmLayerOperations).GetMethod("btnOK_Click", flags).Invoke(form, new object[] { form, EventArgs.Empty });

@@ -27,13 +27,6 @@ namespace BrireLix.Tests.IssueJobs
 			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key };
 		}
 
-		// Lets the worker's completion, posted back to the form, run on this thread.
-		private sealed class IssueJobsFormContext : System.Threading.SynchronizationContext
-		{
-			private readonly Control control;
-			public IssueJobsFormContext(Control control) { this.control = control; }
-			public override void Post(System.Threading.SendOrPostCallback d, object state) => control.BeginInvoke(d, state);
-		}
 
 		[Fact]
 		public void ClipKeepsOnlyThePartsOfTheLayerInsideTheHighlightedPolygon()
@@ -59,7 +52,7 @@ namespace BrireLix.Tests.IssueJobs
 				};
 				accept.Start();
 				var context = System.Threading.SynchronizationContext.Current;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new IssueJobsFormContext(form));
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new WinFormsFormContext(form));
 				try
 				{
 					typeof(frmLayerOperations).GetMethod("btnOK_Click", flags).Invoke(form, new object[] { form, EventArgs.Empty });

@@ -84,20 +84,12 @@ namespace BrireLix.Tests.Presentation
             return layer;
         }
 
-        // Clicks a form's async button handler and pumps messages until done() holds.
-        /// <summary>Sends the awaited handler's continuation to the form's own thread (Mono's WindowsFormsSynchronizationContext posts to the thread that first made one).</summary>
-        sealed class SurfaceIQAddinFormContext : System.Threading.SynchronizationContext
-        {
-            readonly Control control;
-            public SurfaceIQAddinFormContext(Control control) { this.control = control; }
-            public override void Post(System.Threading.SendOrPostCallback d, object state) => control.BeginInvoke(d, state);
-        }
 
         static void SurfaceIQAddinClick(Form form, string handler, Func<bool> done)
         {
             var handle = form.Handle;
             var context = System.Threading.SynchronizationContext.Current;
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new SurfaceIQAddinFormContext(form));
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WinFormsFormContext(form));
             try
             {
                 form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
