@@ -85,6 +85,7 @@ namespace BrireLix.Tests.Presentation
         }
 
 
+        // Clicks a form's async button handler and pumps messages until done() holds.
         static void SurfaceIQAddinClick(Form form, string handler, Func<bool> done)
         {
             var handle = form.Handle;
