@@ -84,7 +84,6 @@ namespace BrireLix.Tests.Presentation
             return layer;
         }
 
-
         // Clicks a form's async button handler and pumps messages until done() holds.
         static void SurfaceIQAddinClick(Form form, string handler, Func<bool> done)
         {
