@@ -25,7 +25,7 @@ namespace BrireLix.Spatial.VU.Commands {
       oldCursor = Manager.Cursor;
       // Only surfaces are kept, so non-surface selections are ignored. If none are left, the
       // command ends at once.
-      highlighted = Scene.Functions.GetHighlightedEditableGeometries(Manager).Where(i => i.IsSurface).ToList();
+      highlighted = Scene.Functions.GetHighlightedEditableGeometries(Manager).Where(i => i.Dimension == GeoDataDimension.Surface).ToList();
       if (highlighted.Count() == 0) {
         MessageBox.Show("PickAugmentPolygons".Localize(), "NothingToDo".Localize(), MessageBoxButtons.OK, MessageBoxIcon.Information);
         FireOnEnded();

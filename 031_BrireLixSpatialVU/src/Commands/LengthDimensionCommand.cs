@@ -170,26 +170,26 @@ namespace BrireLix.Spatial.VU.Commands
                 table.Columns.Add(CustomDimensionColumn, typeof(double));
                 table.Columns.Add(CustomDimensionStringColumn, typeof(string));
 
-                layer = new Layer(Manager, DimensionLayerKey, Manager.LayerSet);
+                layer = new Layer(Manager, DimensionLayerKey, Manager.LayerSet, true);
                 layer.Description = "DimensionTable";
                 layer.Data = table;
                 // The label rounds the stored length to one decimal place, for example 12.34 shows
                 // as 12.3.
                 layer.TextColumn = "CAST(" + CustomDimensionColumn + " AS DECIMAL(15,1))";
                 layer.AlignText = true;
-                layer.TextHorizontalPlacement = VUTextAttributes.HorizontalPlacement.Inside;
-                layer.TextVerticalPlacement = VUTextAttributes.VerticalPlacement.Above;
-                layer.TextPlacements.BottomCenter = VUTextAttributes.PositioningPriority.None;
-                layer.TextPlacements.BottomLeft = VUTextAttributes.PositioningPriority.None;
-                layer.TextPlacements.BottomRight = VUTextAttributes.PositioningPriority.None;
-                layer.TextPlacements.MiddleCenter = VUTextAttributes.PositioningPriority.None;
-                layer.TextPlacements.MiddleLeft = VUTextAttributes.PositioningPriority.None;
-                layer.TextPlacements.MiddleRight = VUTextAttributes.PositioningPriority.None;
+                layer.TextHorizontalPlacement = HorizontalPlacement.Center;
+                layer.TextVerticalPlacement = VerticalPlacement.Top;
+                layer.TextPlacements.BottomCenter = PositioningPriority.None;
+                layer.TextPlacements.BottomLeft = PositioningPriority.None;
+                layer.TextPlacements.BottomRight = PositioningPriority.None;
+                layer.TextPlacements.MiddleCenter = PositioningPriority.None;
+                layer.TextPlacements.MiddleLeft = PositioningPriority.None;
+                layer.TextPlacements.MiddleRight = PositioningPriority.None;
                 // TopCenter is the only label position allowed, so the text sits centred above the
                 // line.
-                layer.TextPlacements.TopCenter = VUTextAttributes.PositioningPriority.High;
-                layer.TextPlacements.TopLeft = VUTextAttributes.PositioningPriority.None;
-                layer.TextPlacements.TopRight = VUTextAttributes.PositioningPriority.None;
+                layer.TextPlacements.TopCenter = PositioningPriority.High;
+                layer.TextPlacements.TopLeft = PositioningPriority.None;
+                layer.TextPlacements.TopRight = PositioningPriority.None;
                 layer.StartImage = new ImageWrapper(StartImagePath);
                 layer.EndImage = new ImageWrapper(EndImagePath);
                 layer.AlignEndImage = true;

@@ -22,7 +22,7 @@ namespace BrireLix.Spatial.VU.Commands
         {
             prevCursor = Manager.Cursor;
 
-            toTrim = Scene.Functions.GetHighlightedEditableGeometries(Manager).Where(geom => geom.GeometryCode == GeometryTypeCode.Polygon || geom.GeometryCode == GeometryTypeCode.MultiPolygon).ToList();
+            toTrim = Scene.Functions.GetHighlightedEditableGeometries(Manager).Where(geom => geom.GeometryCode == GeometryTypeCode.POLYGON || geom.GeometryCode == GeometryTypeCode.MULTIPOLYGON).ToList();
             if (toTrim.Count() == 0)
             {
                 MessageBox.Show("cmd_highlight_at_least_one_polygon_on_editable_layer", "cmd_error", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -72,7 +72,7 @@ namespace BrireLix.Spatial.VU.Commands
                 Geometry result;
                 // Flat polygons are cut with the 2D outline, and any other type is cut with the 3D
                 // area.
-                if (target.GeometryCode == GeometryTypeCode.MultiPolygon || target.GeometryCode == GeometryTypeCode.Polygon)
+                if (target.GeometryCode == GeometryTypeCode.MULTIPOLYGON || target.GeometryCode == GeometryTypeCode.POLYGON)
                 {
                     result = target.Difference(line);
                 }
