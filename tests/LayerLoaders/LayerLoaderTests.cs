@@ -436,5 +436,47 @@ namespace BrireLix.Tests.LayerLoaders
 				Assert.Contains(server.Queries, q => q.Contains("REQUEST=GetMap") && q.Contains("LAYERS=roads") && q.Contains("BBOX=110,-35,120,-30"));
 			}
 		}
+
+		[Fact]
+		public void GrdFileLoadsItsCellsWithTheirNamedFields()
+		{
+			using (var grd = new GrdFile { Origin = new SPoint3D(1000, 2000, 0), CellSize = new SPoint3D(10, 20, 5) })
+			{
+				grd.Create(Path.Combine(dir, "model.grd"));
+				foreach (double[] r in new[] { new[] { 1005.0, 2010, 50, 2.5, 7 }, new[] { 1015.0, 2010, 50, 3.5, 8 } })
+				{
+					grd.Geometry = new PointZ(new SPoint3D(r[0], r[1], r[2]));
+					grd.Fields.Clear();
+					grd.Fields.Add(r[3]);
+					grd.Fields.Add(r[4]);
+					grd.Write();
+				}
+			}
+			var loader = new GRDFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "model.grd,Polygons2D,Grade");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(new[] { "Geometry", "Grade", "Column1" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+			Assert.Equal(new object[] { 2.5, 3.5 }, table.Rows.Cast<DataRow>().Select(r => r["Grade"]));
+			Assert.Equal(8.0, table.Rows[1]["Column1"]);
+			var cell = Assert.IsType<Polygon>(table.Rows[1]["Geometry"]);
+			Assert.Equal(200, cell.Area(), 6);
+			Assert.Equal(1015, cell.Bounds().Center().X, 6);
+		}
+
+		[Fact]
+		public void GrdLoaderRefusesAnUnknownGridType()
+		{
+			var loader = new GRDFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "model.grd,Blocks");
+
+			loader.Load();
+
+			Assert.Contains("Blocks", loader.Error.Message);
+			Assert.Null(layer.Data);
+		}
 	}
 }
