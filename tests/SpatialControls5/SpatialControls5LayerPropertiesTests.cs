@@ -116,7 +116,7 @@ namespace BrireLix.Tests.SpatialControls5
 			var loader = new BrireLix.Spatial.LayerLoaders.CsvLayerLoader { Layer = layer };
 			layer.Loader = loader;
 			layer.SetBaseline(false);
-			Assert.Null(BrireLix.Spatial.Controls.LayerLoaders.LayerLoaderUIMaps.GetUI(loader));
+			Assert.IsType<BrireLix.Spatial.Controls.LayerLoaders.DefaultLayerLoaderUICtl>(BrireLix.Spatial.Controls.LayerLoaders.LayerLoaderUIMaps.GetUI(loader));
 			using (var pages = new ucLayerProperties())
 			{
 				pages.Layer = layer;

@@ -34,5 +34,21 @@ namespace BrireLix.Tests.SpatialControls5
 				Assert.Equal("site.dgn|ByTagSet", layer.CommandText);
 			}
 		}
+
+		[Fact]
+		public void GrdLoaderGetsTheGrdPanelWhichKeepsTheLayersGridType()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "grades");
+			layer.CommandText = "model.grd,Polygons,Grade";
+			var loader = new GRDFileLayerLoader { Layer = layer };
+
+			using (var panel = Assert.IsType<GrdFileLayerLoaderUICtl>(LayerLoaderUIMaps.GetUI(loader)))
+			{
+				Assert.True(panel.Save());
+				Assert.Equal("model.grd,Polygons,Grade", layer.CommandText);
+				Assert.Equal(1, layer.Dimension);
+			}
+		}
 	}
 }

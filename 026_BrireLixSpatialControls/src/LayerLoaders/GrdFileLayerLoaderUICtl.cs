@@ -63,8 +63,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         public GrdFileLayerLoaderUICtl(ILayerLoader loader)
         {
             InitializeComponent();
-            Loader = loader;
             cbDataType.SelectedIndex = 3;
+            Loader = loader;
         }
 
         public string ConnectionString

@@ -53,30 +53,57 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
             // Add new Layer loader user controls here to the map
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.BingLayerLoader), (ll) => { return new BingLayerLoaderUI(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.GoogleLayerLoader), (ll) => { return new GoogleLayerLoaderUICtl(ll); });
-            // Loaders whose panel stands in no file (Csv, WebTile, Kml, Las, Dxf...) or that are not built (VDraw, Dcf, GRD, RowSet) are not mapped: GetUI gives null and the caller builds DefaultLayerLoaderUICtl.
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.WebTileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.OpenStreetMapsLayerLoader), (ll) => { return new OpenStreetMapsLayerLoaderControl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.CsvLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.AvroFileLayerLoader), (ll) => { return new AvroFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.XyzLayerLoader), (ll) => { return new XYZLayerLoaderUI(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.DatamineBlockModelLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.DataminePointFileLayerLoader), (ll) => { return new DataminePointFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.DatamineStringFileLayerLoader), (ll) => { return new DatamineStringFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.DatamineWireframeFileLayerLoader), (ll) => { return new DatamineWireframeFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.DGNFileLayerLoader), (ll) => { return new DGNFileLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.DWGFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.DXFLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.ImageFileLayerLoader), (ll) => { return new ImageFileLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.ModelMakerDTMFileLayerLoader), (ll) => { return new ModelMakerDTMFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SVUFileLayerLoader), (ll) => { return new SVUFileLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.VU.JSLayerLoader), (ll) => { return new JSLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.ExternalExcelLayerLoader), (ll) => { return new ExternalExcelLayerLoaderUICtl(ll); });
-            map.Add(typeof(BrireLix.Spatial.LayerLoaders.PSLayerLoader), (ll) => { return new PSLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.ModelMakerPointFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.MsAccessLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             // This key comes from the VU namespace, not LayerLoaders; matching is by exact class,
             // so the full type, namespace included, is what GetUI compares against.
             map.Add(typeof(BrireLix.Spatial.VU.NullLayerLoader), (ll) => { return new NullLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.OleDBLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.OracleLayerLoader), (ll) => { return new OracleLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.PSLayerLoader), (ll) => { return new PSLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.VU.JSLayerLoader), (ll) => { return new JSLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.KmlFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.LandXmlLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.LasFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.ShapeFileLayerLoader), (ll) => { return new ShapeFileLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.MapFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.SqlLayerLoader), (ll) => { return new SqlLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.SqliteLayerLoader), (ll) => { return new SqliteLayerEditor(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SqliteTileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.SurferGridLayerLoader), (ll) => { return new SurferGridLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SurpacFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SVUFileLayerLoader), (ll) => { return new SVUFileLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.SVUGridFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.WMSLayerLoader), (ll) => { return new WMSLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.ExternalExcelLayerLoader), (ll) => { return new ExternalExcelLayerLoaderUICtl(ll); });
+            // The key and control names differ here (WhittleBlockModelLayerLoader builds
+            // DefaultLayerLoaderUICtl); GetUI matches only the key, and the lambda
+            // alone decides which control is built.
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.WhittleBlockModelLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
             map.Add(typeof(BrireLix.Spatial.LayerLoaders.PostgreSQLLayerLoader), (ll) => { return new PostgreSQLLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.VDrawLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.DcfFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.OffFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.ObjFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.HsfFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.GRDFileLayerLoader), (ll) => { return new GrdFileLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.LogASCIILayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.RowSetLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
+            map.Add(typeof(BrireLix.Spatial.LayerLoaders.GeoJsonFileLayerLoader), (ll) => { return new DefaultLayerLoaderUICtl(ll); });
 
 
 
@@ -117,7 +144,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         {
             // A null loader short-circuits to null before GetType is called. Matching uses the
             // runtime class, not the declared interface: a CsvLayerLoader yields a new
-            // CsvLayerLoaderUICtl, while an unregistered subclass of it yields null.
+            // DefaultLayerLoaderUICtl, while an unregistered subclass of it yields null.
             if (ldr != null && map.TryGetValue(ldr.GetType(), out var v))
             {
                 // Each call runs the factory, which uses new, so every call returns a fresh
