@@ -388,5 +388,20 @@ namespace BrireLix.Tests.SpatialControls6
 			Assert.True(seen);
 			Assert.True(((DataTable)samples.Data).Columns.Contains("Grade"));
 		}
+
+		[Theory]
+		[InlineData("LINESTRING(0 2,50 4,100 2)", "Average route deviation: 3.000\nMaximum route deviation: 4.000")]
+		[InlineData(null, "Highlight two line strings")]
+		public void CompareStringsReportsTheRouteDeviationOfTheActualLineFromThePlan(string actual, string expected)
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls6Layer(manager, "haul", new[] { "LINESTRING(0 0,100 0)", actual, "POLYGON((0 0,1 0,1 1,0 0))" }.Where(w => w != null).ToArray());
+			foreach (Geometry g in layer.AllGeometries) g.Highlighted = true;
+			Label result = null;
+
+			SpatialControls6Run<frmCompareStrings>(new CompareStringsCommand(), manager, "cmdCompare", form => result = SpatialControls6All(form).OfType<Label>().Single());
+
+			Assert.Contains(expected, result.Text);
+		}
 	}
 }
