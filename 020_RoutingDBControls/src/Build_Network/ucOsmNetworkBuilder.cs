@@ -44,6 +44,9 @@ namespace RoutingDBControls.Build_Network
             Settings.GetInstance().LastOsmTimeScript = time.Script;
             Settings.GetInstance().Save();
             OnStatusAlert("Building network...", 0);
+            // OSM node ids are large and sparse: a fresh network keeps them as mapped ids, as the shell's router does.
+            Router.Clear();
+            Router.MapIds = true;
             DisableControls(this);
             _NetworkBuilder.BuildNetworkFromOsmPbfFile(txtFile.Text, (double)numMaxSegment.Value, distance.Script, time.Script);
         }

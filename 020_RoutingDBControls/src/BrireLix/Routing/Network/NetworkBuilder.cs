@@ -2,8 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using BrireLix.Spatial.RoutingDB;
+using OsmSharp;
+using OsmSharp.Streams;
+using OsmSharp.Tags;
 
 namespace BrireLix.Routing.Network
 {
@@ -198,12 +202,55 @@ namespace BrireLix.Routing.Network
         }
 
         /// <summary>
-        /// OpenStreetMap PBF input: no PBF reader is part of this build, so this reports that and
-        /// builds nothing.
+        /// OpenStreetMap PBF input (read by OsmSharp): each way is cut at the nodes it shares with other
+        /// ways and, with a positive maxSegLength, where a piece reaches that length (in the file's
+        /// longitude/latitude units). Each piece is a link between its end nodes (named by their OSM ids),
+        /// weighted by the distance and time scripts over the way's tags and the piece's length; a way
+        /// tagged oneway=yes runs one way.
         /// </summary>
         public void BuildNetworkFromOsmPbfFile(string pbfFileName, double maxSegLength, string distanceScript, string timeScript)
         {
-            Progress("Reading OpenStreetMap PBF files is not available in this build", 100);
+            Guard(() =>
+            {
+                var nodes = new Dictionary<long, SPoint3D>();
+                var ways = new List<Way>();
+                using (var stream = File.OpenRead(pbfFileName))
+                    foreach (OsmGeo g in new PBFOsmStreamSource(stream))
+                        if (g is Node n && n.Longitude.HasValue && n.Latitude.HasValue)
+                            nodes[n.Id.Value] = new SPoint3D(n.Longitude.Value, n.Latitude.Value, 0);
+                        else if (g is Way w && w.Nodes != null)
+                            ways.Add(w);
+                var uses = ways.SelectMany(w => w.Nodes.Distinct()).GroupBy(id => id).ToDictionary(u => u.Key, u => u.Count());
+                var table = new DataTable();
+                table.Columns.Add("from");
+                table.Columns.Add("to");
+                foreach (string key in ways.SelectMany(w => w.Tags ?? Enumerable.Empty<Tag>()).Select(t => t.Key).Distinct())
+                    table.Columns.Add(key);
+                table.Columns.Add("Shape", typeof(Geometry));
+                foreach (Way w in ways)
+                {
+                    var ids = w.Nodes.Where(nodes.ContainsKey).ToList();
+                    double length = 0;
+                    for (int start = 0, i = 1; i < ids.Count; i++)
+                    {
+                        length += nodes[ids[i - 1]].DistanceTo(nodes[ids[i]]);
+                        if (i < ids.Count - 1 && uses[ids[i]] < 2 && (maxSegLength <= 0 || length < maxSegLength))
+                            continue;
+                        DataRow row = table.NewRow();
+                        row["from"] = ids[start];
+                        row["to"] = ids[i];
+                        foreach (Tag t in w.Tags ?? Enumerable.Empty<Tag>())
+                            row[t.Key] = t.Value;
+                        row["Shape"] = new LineStringZ(ids.Skip(start).Take(i - start + 1).Select(id => nodes[id]).ToArray());
+                        table.Rows.Add(row);
+                        start = i;
+                        length = 0;
+                    }
+                }
+                var cols = new NetworkColumns { StartNode = 0, EndNode = 1, NameColumn = table.Columns.IndexOf("name"), OneWayColumn = table.Columns.IndexOf("oneway"), OneWayValue = "yes",
+                    FirstWeightUseScript = true, FirstWeightScript = distanceScript, SecondWeightUseScript = true, SecondWeightScript = timeScript };
+                AddRecords(table, cols, false, false, false, 0);
+            });
         }
 
         /// <summary>The vertices of a point or line geometry, in order.</summary>
