@@ -133,6 +133,9 @@ namespace BrireLix.Spatial.SqlServer
             return ParemeterValidation.IsLicensed(this);
         }
 
+        /// <summary>Marks the licence checked and refused (the validator's outcome).</summary>
+        internal void Refuse(string reason) { _Checked = true; _Reason = reason; }
+
         private static byte[] HexStringToBytes(string hexString)
         {
             byte[] bytes = new byte[hexString.Length / 2];

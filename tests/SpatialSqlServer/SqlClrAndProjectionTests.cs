@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using BrireLix.Spatial.SqlServer;
@@ -38,6 +39,37 @@ namespace BrireLix.Tests.SpatialSqlServer
             int total = 0;
             for (int i = 0; i < result.Count; i++) total += result.Bucket(i).Count;
             Assert.Equal(4, total);
+        }
+
+        // Inside SQL Server VerifyLicense hands the stored key to Parameters.CheckLicense: the validator refuses it, and from then on
+        // every geometry made (VerifyLicense(null)) throws. Own domain: the refusal holds for the rest of the process.
+        [Fact]
+        public void LicenceCheckIsRefusedAndGeometriesThenThrow()
+        {
+            var domain = AppDomain.CreateDomain("SqlServerLicence", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(CheckLicenceInOwnDomain);
+                Assert.Equal(true, domain.GetData("checked"));
+                Assert.False(string.IsNullOrEmpty((string)domain.GetData("reason")));
+                Assert.Equal(typeof(LicenseException).FullName, domain.GetData("thrown"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void CheckLicenceInOwnDomain()
+        {
+            Geometry.Parse("POINT(1 2)"); // unchecked: no connection, no check yet
+            Parameters p = Parameters.TheParameters;
+            p.LicenseType = Parameters.LicenseTypeEnum.File;
+            p.CheckLicense(new byte[] { 1, 2, 3, 4 }, null);
+            AppDomain.CurrentDomain.SetData("checked", p.Checked);
+            AppDomain.CurrentDomain.SetData("reason", p.Reason);
+            try { Geometry.Parse("POINT(1 2)"); }
+            catch (Exception ex) { AppDomain.CurrentDomain.SetData("thrown", ex.GetType().FullName); }
         }
 
         [Fact]
