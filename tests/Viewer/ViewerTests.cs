@@ -52,6 +52,24 @@ namespace BrireLix.Tests.Viewer
 			return rp;
 		}
 
+		/// <summary>The layer's geometries drawn with their theme attributes through the GDI renderer, as the scene draws a layer.</summary>
+		private static Bitmap Picture(Layer layer, RenderProperties rp, int width, int height)
+		{
+			var bm = new Bitmap(width, height);
+			using (Graphics g = Graphics.FromImage(bm))
+			using (var r = new GDIRenderer(rp, g, Color.White))
+			{
+				r.StartDraw(null);
+				foreach (Geometry geo in layer.AllGeometries)
+				{
+					r.RenderAttributes = layer.RenderAttributesFor(geo);
+					r.Draw(geo);
+				}
+				r.EndDraw();
+			}
+			return bm;
+		}
+
 		private static Color Pixel(Bitmap bm, PointF p) => bm.GetPixel((int)p.X, (int)p.Y);
 
 		[Fact]
@@ -66,25 +84,35 @@ namespace BrireLix.Tests.Viewer
 			var manager = new SceneManager();
 			Layer layer = SquaresLayer(manager);
 			RenderProperties rp = FittedView(layer, 300, 120);
-			using (var bm = new Bitmap(300, 120))
+			using (Bitmap bm = Picture(layer, rp, 300, 120))
 			{
-				using (Graphics g = Graphics.FromImage(bm))
-				{
-					using (var r = new GDIRenderer(rp, g, Color.White))
-					{
-						r.StartDraw(null);
-						foreach (Geometry geo in layer.AllGeometries)
-						{
-							r.RenderAttributes = layer.RenderAttributesFor(geo);
-							r.Draw(geo);
-						}
-						r.EndDraw();
-					}
-				}
 				Assert.Equal(Color.Green.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(5, 5, 0))).ToArgb());
 				Assert.Equal(Color.Orange.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(25, 5, 0))).ToArgb());
 				Assert.Equal(Color.Red.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(45, 5, 0))).ToArgb());
 				Assert.Equal(Color.White.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(15, 5, 0))).ToArgb());
+			}
+		}
+
+		[Fact]
+		public void GdiRendererDrawsASurfaceAndAnImageOfALayer()
+		{
+			var manager = new SceneManager();
+			var table = new DataTable("surface");
+			table.Columns.Add("Shape", typeof(Geometry));
+			table.Rows.Add(new TinZ(new LineStringZ(new SPoint3D(0, 0, 0), new SPoint3D(10, 0, 0)), new LineStringZ(new SPoint3D(0, 10, 1), new SPoint3D(10, 10, 1))));
+			using (var image = new Bitmap(4, 4))
+			{
+				using (Graphics g = Graphics.FromImage(image)) g.Clear(Color.Blue);
+				table.Rows.Add(new Image2D { BasePoint = new SPoint2D(20, 0), Vx = new SPoint2D(10, 0), Vy = new SPoint2D(0, 10), Image = image });
+				var layer = new Layer(manager, "surface", manager.LayerSet, true) { Data = table };
+				layer.DefaultRenderAttributes = new RenderAttributes { Colour = SVUColor.Red };
+				RenderProperties rp = FittedView(layer, 300, 120);
+				using (Bitmap bm = Picture(layer, rp, 300, 120))
+				{
+					Assert.Equal(Color.Red.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(2, 5, 0))).ToArgb());
+					Assert.Equal(Color.Blue.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(25, 5, 0))).ToArgb());
+					Assert.Equal(Color.White.ToArgb(), Pixel(bm, rp.WorldCoordsToScreenF(new SPoint3D(15, 5, 0))).ToArgb());
+				}
 			}
 		}
 

@@ -8,7 +8,8 @@ namespace BrireLix.Spatial.ViewRenderer
 {
 	/// <summary>
 	/// Renderer that draws geometry with GDI+ (System.Drawing) on a Graphics: points as dots,
-	/// lines with the attribute's pen, polygons filled. World coordinates go to pixels through the
+	/// lines with the attribute's pen, polygons filled, surfaces by their facets, and the other kinds
+	/// through the printing renderer's handlers (P047.GDIRenderer.cs). World coordinates go to pixels through the
 	/// RenderProperties transform; handlers are keyed by the geometry's exact type, as in the other
 	/// renderers.
 	/// </summary>
@@ -40,6 +41,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			Handlers.Add(typeof(MultiPolygonZ), RenderCollection);
 			Handlers.Add(typeof(GeometryCollection), RenderCollection);
 			Handlers.Add(typeof(Geometry), a => { });
+			AddPrintingRendererKinds();
 		}
 
 		/// <summary>Draws into the image; GetSnapshot returns a copy of it.</summary>

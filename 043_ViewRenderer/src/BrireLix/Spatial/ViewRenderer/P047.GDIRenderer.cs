@@ -1,10 +1,36 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using DevExpress.XtraPrinting;
 
 namespace BrireLix.Spatial.ViewRenderer
 {
     public partial class GDIRenderer
     {
+        /// <summary>
+        /// The kinds the printing renderer draws and this one has no handler of its own for: surfaces (TinZ and the solids and
+        /// boxes drawn as TINs) by their facets, dynamic geometry as the geometry it generates, and arcs, ellipses, texts, grids,
+        /// blocks and images through the printing renderer's own handlers, drawn on this Graphics through GdiGraphics.
+        /// </summary>
+        private void AddPrintingRendererKinds()
+        {
+            Handlers.Add(typeof(TinZ), a => RenderTriangulatedSurface((TinZ)a));
+            Handlers.Add(typeof(DynamicGeometry), a => Draw(((DynamicGeometry)a).GeneratedGeometry));
+            var print = new XtraPrintingRenderer(_properties);
+            foreach (KeyValuePair<Type, RenderHandler> h in print.Handlers)
+                if (!typeof(TinZ).IsAssignableFrom(h.Key) && !Handlers.ContainsKey(h.Key))
+                    Handlers.Add(h.Key, a =>
+                    {
+                        print.Graphics = new GdiGraphics(_graphics, null);
+                        print.RenderAttributes = _ra;
+                        print.FillMode = FillMode;
+                        print.Transparency = Transparency;
+                        print.DrapeSet = DrapeSet;
+                        h.Value(a);
+                    });
+        }
+
         /// <summary>Fills each facet of the surface with the current colour (the printing renderer rasterises surfaces through this).</summary>
         public void RenderTriangulatedSurface(TinZ tin)
         {
