@@ -1,42 +1,53 @@
 /*
- * The query dialog the SQL, Oracle and PostgreSQL layer editors open: the query in its plainest
- * form, a text editor of the SQL with OK and Cancel. The caller sets SQL before showing it and
- * reads SQL back after OK. The connection and provider it is opened for are kept for the caller.
+ * The query dialog the SQL, Oracle and PostgreSQL layer editors open: 041's visual query builder over the
+ * caller's connection, its tables loaded by the SQL engine's loader for the provider (a provider the engine
+ * has no loader for leaves the builder without tables, its SQL written by hand), with OK and Cancel. The
+ * caller sets SQL before showing it and reads the builder's SQL back after OK.
  */
 using System.Drawing;
 using System.Windows.Forms;
+using BrireLix.SQL.Engine;
+using BrireLix.SQL.QueryBuilderControls;
 
 namespace BrireLix.Spatial.Controls
 {
     public class frmQueryBuilder : Form
     {
-        private readonly TextBox txtSql = new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, AcceptsReturn = true, AcceptsTab = true };
+        private readonly QueryBuilder builder = new QueryBuilder { Dock = DockStyle.Fill };
 
         public frmQueryBuilder(string connectionString, string provider)
         {
             ConnectionString = connectionString;
             Provider = provider;
             Text = "Query (" + provider + ")";
-            ClientSize = new Size(560, 360);
+            ClientSize = new Size(900, 600);
             StartPosition = FormStartPosition.CenterParent;
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             buttons.Controls.Add(cancel);
             buttons.Controls.Add(ok);
-            Controls.Add(txtSql);
+            Controls.Add(builder);
             Controls.Add(buttons);
             CancelButton = cancel;
+            if (DBLoader.List.TryGetValue(provider, out ISQLSourceLoader loader))
+            {
+                SQLSource source = loader.Load(connectionString, provider, string.Empty);
+                // SQLite's single database is left unnamed so that tables are referenced by their own names.
+                if (loader == DBLoader.List[Constants.Sqlite])
+                    source.Databases[0].Name = string.Empty;
+                builder.SourceTree.AddSource(source);
+            }
         }
 
         public string ConnectionString { get; }
         public string Provider { get; }
 
-        /// <summary>The query text shown and edited.</summary>
+        /// <summary>The query shown in the builder and edited there.</summary>
         public string SQL
         {
-            get { return txtSql.Text; }
-            set { txtSql.Text = value ?? string.Empty; }
+            get { return builder.SQL; }
+            set { builder.SQL = value ?? string.Empty; }
         }
     }
 }
