@@ -62,6 +62,18 @@ namespace BrireLix.Spatial.LayerLoaders
             return Layer.ProjectionWKT != string.Empty || System.IO.File.Exists(System.IO.Path.ChangeExtension(_FilePath, ".prj"));
         }
 
+        /// <summary>Opens the layer's file, with only the command text's columns active.</summary>
+        private SVUFile OpenRead()
+        {
+            ResolveFilePath();
+            var svu = new SVUFile();
+            svu.OpenRead(_FilePath);
+            if (_Columns.Length > 0)
+                foreach (SVUFile.Field field in svu.Fields)
+                    field.Active = Array.Exists(_Columns, c => string.Equals(c, field.Name, StringComparison.OrdinalIgnoreCase));
+            return svu;
+        }
+
         public void StartLoad()
         {
             Cancel();
@@ -89,14 +101,9 @@ namespace BrireLix.Spatial.LayerLoaders
                 var sw = Stopwatch.StartNew();
                 if (!string.IsNullOrWhiteSpace(Layer.LoadFilterScript))
                     throw new SpatialVUException("The " + Name + " loader does not support a layer filter");
-                ResolveFilePath();
                 var table = new DataTable(Layer.Description);
-                using (var svu = new SVUFile())
+                using (SVUFile svu = OpenRead())
                 {
-                    svu.OpenRead(_FilePath);
-                    if (_Columns.Length > 0)
-                        foreach (SVUFile.Field field in svu.Fields)
-                            field.Active = Array.Exists(_Columns, c => string.Equals(c, field.Name, StringComparison.OrdinalIgnoreCase));
                     svu.Fill(table);
                     if (!string.IsNullOrEmpty(svu.ProjectionWKT))
                         Layer.ProjectionWKT = svu.ProjectionWKT;
@@ -157,7 +164,18 @@ namespace BrireLix.Spatial.LayerLoaders
             }
         }
 
-        public object LoadSchema() => new DataTable();
+        /// <summary>The file's columns without its rows: the geometry column, then the file's fields (those the command text lists).</summary>
+        public object LoadSchema()
+        {
+            var table = new DataTable(Layer.Description);
+            table.Columns.Add("geometry", typeof(Geometry));
+            using (SVUFile svu = OpenRead())
+            {
+                svu.AddColumns(table);
+                svu.Close(false);
+            }
+            return table;
+        }
 
         public FieldList GetFieldList() => null;
 

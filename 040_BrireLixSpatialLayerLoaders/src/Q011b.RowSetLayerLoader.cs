@@ -78,7 +78,8 @@ namespace BrireLix.Spatial.LayerLoaders
             Load();
         }
 
-        public void Save(string connectionString, BrireLix.Spatial.VU.Saving.FieldList fields, string tableName) { }
+        /// <summary>A table service's table is not saved through the layer: recorded in Error, not thrown.</summary>
+        public void Save(string connectionString, BrireLix.Spatial.VU.Saving.FieldList fields, string tableName) => Error = new NotImplementedException();
 
         public BrireLix.Spatial.VU.Saving.FieldList GetFieldList() => null;
 

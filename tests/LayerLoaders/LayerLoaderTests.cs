@@ -252,6 +252,38 @@ namespace BrireLix.Tests.LayerLoaders
 		}
 
 		[Fact]
+		public void SvuLayerNotYetLoadedShowsTheFilesFields()
+		{
+			using (var svu = new SVUFile())
+			{
+				var fields = new List<SVUFile.Field> { new SVUFile.Field("Name", typeof(string)), new SVUFile.Field("Depth", typeof(double)) };
+				svu.Create(Path.Combine(dir, "wells.svu"), fields);
+				fields[0].Value = "W1";
+				fields[1].Value = 12.5;
+				svu.Add(Geometry.Parse("POINT(10 20)"));
+				svu.Close();
+			}
+			Layer layer = LoaderLayer(new SVUFileLayerLoader(), dir, "wells.svu");
+
+			var schema = Assert.IsType<DataTable>(layer.DataSchema);
+			Assert.Equal(new[] { "geometry", "Name", "Depth" }, schema.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+			Assert.Equal(typeof(double), schema.Columns["Depth"].DataType);
+			Assert.Empty(schema.Rows);
+		}
+
+		[Fact]
+		public void TableServiceLayerSaveReportsTheFailure()
+		{
+			var loader = new RowSetLayerLoader();
+			Layer layer = LoaderLayer(loader, "QubeXL", "Model.Table");
+			layer.Data = new DataTable("Table");
+
+			loader.Save(); // as SaveLayerDataCommand saves: Error == null is success
+
+			Assert.IsType<NotImplementedException>(loader.Error);
+		}
+
+		[Fact]
 		public void SqliteQueryLoadsTableRows()
 		{
 			string cs = "Data Source=file=" + Path.Combine(dir, "holes.db");
