@@ -17,6 +17,7 @@ namespace BrireLix.Licensing.Cloud.Client
         private string _email, _password, _serverUrl, _application;
         private int _timeoutMs = 5000;
         private readonly Func<string, object, object> _callback;
+        private readonly Func<string> _serverUrlOf;
 
         public License.AuthResource Resource { get; private set; }
 
@@ -38,12 +39,15 @@ namespace BrireLix.Licensing.Cloud.Client
             _email = resource?.Email; _application = resource?.Application; _serverUrl = resource?.ServerUrl;
         }
 
+        // A client that reads the host's server setting at each login (Parameters.CloudLicense).
+        public LicenseAccess(Func<string> serverUrl) => _serverUrlOf = serverUrl;
+
         public string Serialize() => JsonConvert.SerializeObject(Resource);
 
         public async Task<bool> LoginAsync() => (await LoginAsync(_email, _password, _serverUrl, _application, _timeoutMs, _callback).ConfigureAwait(false)).Item1;
 
         public Task<(bool, HttpStatusCode, string)> LoginAsync(string email, string password, string application, int timeoutMs, Func<string, object, object> callback)
-            => LoginAsync(email, password, _serverUrl, application, timeoutMs, callback);
+            => LoginAsync(email, password, _serverUrlOf?.Invoke() ?? _serverUrl, application, timeoutMs, callback);
 
         public async Task<(bool, HttpStatusCode, string)> LoginAsync(string email, string password, string serverUrl, string application, int timeoutMs, Func<string, object, object> callback)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -24,13 +25,19 @@ namespace BrireLix.Tests.Spatial
             Assert.Equal("Invalid license code", p.Reason);
         }
 
-        [Fact]
-        public async Task CloudLicenceIsRefusedByTheLicenceServer()
+        private static string FreeLoopbackUrl()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
             listener.Stop();
+            return url;
+        }
+
+        [Fact]
+        public async Task CloudLicenceIsRefusedByTheLicenceServer()
+        {
+            var url = FreeLoopbackUrl();
 
             using (new LicenseServer.RefusingLicenseServer(url))
             {
@@ -40,6 +47,43 @@ namespace BrireLix.Tests.Spatial
                 // "Access denied" comes only from an answer of the server, not from a failed connection.
                 Assert.Contains("Access denied", p.Reason);
             }
+        }
+
+        [Fact]
+        public void CloudLicenceCheckAsksTheServerAtServerUrl()
+        {
+            var url = FreeLoopbackUrl();
+            // The check looks for a licence file beside the program (the entry assembly), which a test host lacks: it runs in
+            // a domain that has run a program (the self-extractor listing its empty bundle).
+            var domain = AppDomain.CreateDomain("CloudLicenceCheck", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.ExecuteAssembly(typeof(BrireLix.SelfExtractor.SelfExtractorUtils).Assembly.Location, new[] { "--list" });
+                domain.SetData("url", url);
+
+                // Nothing listens there yet: the connection error is the reason.
+                domain.DoCallBack(CloudLicenceCheck);
+                Assert.Equal("Authentication Error!\r\nConnection refused", domain.GetData("reason"));
+
+                using (new LicenseServer.RefusingLicenseServer(url))
+                {
+                    domain.DoCallBack(CloudLicenceCheck);
+                    Assert.Equal("Authentication Error!\r\nLicence refused by server", domain.GetData("reason"));
+                }
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void CloudLicenceCheck()
+        {
+            var domain = AppDomain.CurrentDomain;
+            // ServerUrl is set after the client was made: the check reads it when it logs in.
+            var p = new Parameters { LicenseType = Parameters.LicenseTypeEnum.Cloud, ServerUrl = (string)domain.GetData("url"), Username = "someone@example.com", Password = "secret", Application = "SpatialVU" };
+            Task.Run(() => p.CheckLicense()).Wait();
+            domain.SetData("reason", p.IsLicensed() ? null : p.Reason);
         }
     }
 }
