@@ -6,8 +6,8 @@ using Xunit;
 namespace BrireLix.Tests.QubeXL
 {
     /// <summary>
-    /// QubeXL screens (011) over a model made here. The workspace itself is out of the build (README), so the
-    /// errors window is shown over the model's own error list, as the workspace hands it on.
+    /// QubeXL screens (011) over a model made here. The errors window is shown over the model's own error list, as the
+    /// workspace hands it on (the workspace itself: tests/QubeXLWorkspace).
     /// </summary>
     [Collection("WinForms")]
     public class QubeXLFormsTests

@@ -1,45 +1,36 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using BrireLix.QubeXL.Windows.Forms.Forms;
 using BrireLix.Spatial.StoryBoard;
 using BrireLix.Spatial.VU;
 using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking;
 using DevExpress.XtraDiagram;
 using Xunit;
 
 namespace BrireLix.Tests.Reporting
 {
 	/// <summary>
-	/// The story board window over a scene (the viewer control that implements IStoryBoard is not built yet, so a
-	/// small scene of the test's own stands in its place): scene steps are added and replayed; pages are saved and reloaded.
+	/// The story board window as the QubeXL workspace opens it from its own button, with the workspace as its application:
+	/// steps hold the workspace's state and ask it back; pages are saved into the workspace and reloaded from it.
 	/// </summary>
+	[Collection("WinForms")]
 	public class StoryBoardTests
 	{
-		/// <summary>A scene whose whole state is one string; the story board reads it and sets it back.</summary>
-		private sealed class ReportingTestScene : IStoryBoard
+		private static T Field<T>(frmQubeXLWorkSpace workspace, string name) =>
+			(T)typeof(frmQubeXLWorkSpace).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workspace);
+
+		/// <summary>Shows the workspace and clicks its story board button; the window it opens.</summary>
+		private static frmStoryBoard OpenStoryBoard(frmQubeXLWorkSpace workspace)
 		{
-			public string State = string.Empty;
-			public List<string> Applied = new List<string>();
-			public StoryBoardList Saved = new StoryBoardList();
-			public string AppName => "Scene";
-			public IEnumerable<IViewState> OpenViews => Enumerable.Empty<IViewState>();
-			public ViewStateItemList AllViewItems { get; } = new ViewStateItemList { new ViewStateItem { Name = "Layers" } };
-			public string GetViewDescription(string viewName) => viewName;
-			public Image GetViewThumbnail(string viewName, bool transparentBg = false) => GetAppThumbnail();
-			public Image GetAppThumbnail() => new Bitmap(40, 30);
-			public void SetViewState(string viewName, string state) { }
-			public void SetViewPosition(string viewName, string positionString) { }
-			public void SetAppState(string state) { State = state; Applied.Add(state); }
-			public string GetViewState(string viewName, ViewStateItem item) => State;
-			public string GetViewPosition(string viewName) => string.Empty;
-			public string GetAppState(ViewStateItemList items) => State;
-			public System.Xml.Serialization.IXmlSerializable LoadStoryBoardState() => Saved;
-			public void SaveStoryBoardState(System.Xml.Serialization.IXmlSerializable state) => Saved = (StoryBoardList)state;
-			public event EventHandler ViewsChanged { add { } remove { } }
+			workspace.Show();
+			Field<BarButtonItem>(workspace, "AboutButton").PerformClick();
+			Application.DoEvents();
+			return Field<frmStoryBoard>(workspace, "StoryBoardForm");
 		}
 
 		private static ucDiagram Diagram(frmStoryBoard form) => (ucDiagram)form.TabFormControl.SelectedPage.ContentContainer.Controls[0];
@@ -49,56 +40,74 @@ namespace BrireLix.Tests.Reporting
 		private static BarItem RibbonItem(ucDiagram uc, string caption) =>
 			uc.Controls.OfType<DevExpress.XtraBars.Ribbon.RibbonControl>().Single().Pages.SelectMany(p => p.Groups).SelectMany(g => g.ItemLinks).Select(l => l.Item).First(i => i.Caption == caption);
 
+		/// <summary>The visibility of the workspace's script panel in a state the workspace gave (its dock layout, escaped).</summary>
+		private static string ScriptPanelVisibility(string state) =>
+			System.Text.RegularExpressions.Regex.Match(state, @"dockPanelOutput[^>]*?Visibility=\W*(\w+)").Groups[1].Value;
+
 		[Fact]
-		public void SceneStepsReplayTheSceneInPresentationMode()
+		public void StepsHoldTheWorkspaceStateAndAskItBackInPresentationMode()
 		{
-			var scene = new ReportingTestScene();
-			using (var form = new frmStoryBoard())
+			using (var workspace = new frmQubeXLWorkSpace())
+			using (frmStoryBoard form = OpenStoryBoard(workspace))
 			{
-				form.StoryBoardApp = scene;
 				ucDiagram uc = Diagram(form);
-				// Two steps, each a snapshot of the scene as it was when the step was inserted.
-				foreach (string state in new[] { "view=north;scale=500", "view=south;scale=2000" })
+				// Two steps, each a snapshot of the workspace's layout as it was when the step was inserted.
+				var panel = Field<DockPanel>(workspace, "ScriptPanel");
+				foreach (DockVisibility visibility in new[] { DockVisibility.Hidden, DockVisibility.Visible })
 				{
-					scene.State = state;
+					panel.Visibility = visibility;
 					RibbonItem(uc, "Insert View").PerformClick();
 				}
 				DiagramControl canvas = Canvas(uc);
-				Assert.Equal(new[] { "view=north;scale=500", "view=south;scale=2000" }, canvas.Items.Select(i => ((PropertyBag)i.Tag)["ModelState"]));
+				Assert.Equal(new[] { "Hidden", "Visible" }, canvas.Items.Select(i => ScriptPanelVisibility(((PropertyBag)i.Tag)["ModelState"])));
 				Assert.IsType<DiagramImage>(((DiagramContainer)canvas.Items[0]).Items.Single());
 
-				// Selecting a step in presentation mode sets the scene back to that step.
-				scene.State = "view=west";
-				scene.Saved.PresentationMode = true;
+				// Outside presentation mode a selection leaves the workspace alone. (Mono's message box keeps its text in a private field.)
+				string message = null;
+				var reader = new Timer { Interval = 100 };
+				reader.Tick += (s, e) =>
+				{
+					var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+					message = (string)box?.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box) ?? message;
+					box?.Close();
+				};
+				reader.Start();
 				canvas.SelectItem(canvas.Items[0]);
-				Assert.Equal("view=north;scale=500", scene.State);
-				// Outside presentation mode a selection leaves the scene alone.
-				scene.Saved.PresentationMode = false;
+				Assert.Null(message);
+
+				// The workspace's present button puts the open window in presentation mode: selecting a step asks the workspace
+				// to set that state back. It cannot read it here (031's PropertyBag hides its separators, README), and the story
+				// board says so.
+				Field<BarButtonItem>(workspace, "ResetLayoutButton").PerformClick();
+				Assert.True(form.PresentationMode);
 				canvas.SelectItem(canvas.Items[1]);
-				Assert.Equal(new[] { "view=north;scale=500" }, scene.Applied);
+				reader.Dispose();
+				Assert.StartsWith("Failed to change application to requested state", message);
 			}
 		}
 
 		/// <summary>
-		/// Pages, their names, backgrounds and the presentation flag come back from the saved text. (A page's steps carry
-		/// their scene state in the viewer's property bag, whose text form is hidden: saving a page with steps stops there.)
+		/// Pages, their names, backgrounds and the presentation flag are saved into the workspace (its model's story board
+		/// data) and come back from the saved text. (A page's steps carry their state in the viewer's property bag, whose
+		/// text form is hidden: saving a page with steps stops there.)
 		/// </summary>
 		[Fact]
 		public void StoryBoardPagesAreSavedAndReloaded()
 		{
-			var scene = new ReportingTestScene();
 			string xml;
-			using (var form = new frmStoryBoard())
+			using (var workspace = new frmQubeXLWorkSpace())
+			using (frmStoryBoard form = OpenStoryBoard(workspace))
 			{
-				form.StoryBoardApp = scene;
 				var background = new Bitmap(8, 6);
 				background.SetPixel(2, 3, Color.Red);
 				((BarEditItem)RibbonItem(Diagram(form), "Background")).EditValue = background;
 				form.TabFormControl.AddNewPage();
-				scene.Saved.PresentationMode = true;
+				form.PresentationMode = true;
+				workspace.SaveStoryBoard();
+				Assert.Same(workspace.StoryBoards, workspace.Model.StoryboardData);
 				var sb = new System.Text.StringBuilder();
 				using (XmlWriter xw = XmlWriter.Create(sb))
-					((StoryBoardList)form.StoryBoardData()).WriteXml(xw);
+					((StoryBoardList)workspace.LoadStoryBoardState()).WriteXml(xw);
 				xml = sb.ToString();
 			}
 
@@ -110,11 +119,12 @@ namespace BrireLix.Tests.Reporting
 			Assert.Equal(Color.Red.ToArgb(), image.GetPixel(2, 3).ToArgb());
 			Assert.Null(reloaded[1].BackgroundImage);
 
-			// The reloaded list opens as the window's pages again.
-			using (var form = new frmStoryBoard())
+			// Handed back to a workspace, the reloaded list opens as its story board's pages again.
+			using (var workspace = new frmQubeXLWorkSpace())
 			{
-				form.StoryBoardApp = new ReportingTestScene { Saved = reloaded };
-				Assert.Equal(new[] { "Site Plan", "New Page" }, form.TabFormControl.Pages.Select(p => p.Text));
+				workspace.SaveStoryBoardState(reloaded);
+				using (frmStoryBoard form = OpenStoryBoard(workspace))
+					Assert.Equal(new[] { "Site Plan", "New Page" }, form.TabFormControl.Pages.Select(p => p.Text));
 			}
 		}
 	}
