@@ -1,8 +1,9 @@
 /*
  * The query dialog the SQL, Oracle and PostgreSQL layer editors open: 041's visual query builder over the
  * caller's connection, its tables loaded by the SQL engine's loader for the provider (a provider the engine
- * has no loader for leaves the builder without tables, its SQL written by hand), with OK and Cancel. The
- * caller sets SQL before showing it and reads the builder's SQL back after OK.
+ * has no loader for leaves the builder without tables and dialect: its SQL is placed in the editor unparsed, to
+ * be written by hand), with OK and Cancel. The caller sets SQL before showing it and reads the builder's SQL
+ * back after OK.
  */
 using System.Drawing;
 using System.Windows.Forms;
@@ -47,7 +48,13 @@ namespace BrireLix.Spatial.Controls
         public string SQL
         {
             get { return builder.SQL; }
-            set { builder.SQL = value ?? string.Empty; }
+            set
+            {
+                if (builder.Dialect != null)
+                    builder.SQL = value ?? string.Empty;
+                else
+                    builder.Controls.Find("textBoxSQL", true)[0].Text = value;
+            }
         }
     }
 }

@@ -1,6 +1,6 @@
 // The cut and fill screen that ucMain opens, written over 027's CutAndFillJob (the first commit holds the job, not the screen):
-// the new and base surfaces and the perimeter come from the drawing's selection, the cell size and levels are typed;
-// Calculate runs the job and shows the cut and fill of each level and their totals.
+// the new and base surfaces and the perimeter come from the drawing's selection, the cell size is typed;
+// Calculate runs the job on its default levels, made afresh each time, and shows the cut and fill of each level and their totals.
 using System;
 using System.Collections;
 using System.Linq;
@@ -131,6 +131,7 @@ namespace BrireLix.Survey.MineModeller
         private void btnCalculate_Click(object sender, EventArgs e)
         {
             job.CellSize = (double)txtCellSize.Value;
+            job.Levels.Clear(); // the job's default levels are made afresh for the surfaces of this run
             try
             {
                 job.Calculate();

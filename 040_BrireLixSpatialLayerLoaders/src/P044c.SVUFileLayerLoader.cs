@@ -62,12 +62,20 @@ namespace BrireLix.Spatial.LayerLoaders
             return Layer.ProjectionWKT != string.Empty || System.IO.File.Exists(System.IO.Path.ChangeExtension(_FilePath, ".prj"));
         }
 
-        /// <summary>Opens the layer's file, with only the command text's columns active.</summary>
+        /// <summary>Opens the layer's file, with only the command text's columns active; a file that fails to open is closed.</summary>
         private SVUFile OpenRead()
         {
             ResolveFilePath();
             var svu = new SVUFile();
-            svu.OpenRead(_FilePath);
+            try
+            {
+                svu.OpenRead(_FilePath);
+            }
+            catch
+            {
+                svu.Dispose();
+                throw;
+            }
             if (_Columns.Length > 0)
                 foreach (SVUFile.Field field in svu.Fields)
                     field.Active = Array.Exists(_Columns, c => string.Equals(c, field.Name, StringComparison.OrdinalIgnoreCase));

@@ -12,23 +12,23 @@ namespace BrireLix.Tests.MineModellerScreens
     /// <summary>The cut and fill and offline mining screens, on the drawing surface of the viewer's GAL, driven by their buttons.</summary>
     public class JobScreenTests
     {
-        static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
-        static void Press(Control screen, string text)
+        internal static void Press(Control screen, string text)
         {
             screen.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().Single(b => b.Text == text).PerformClick();
         }
 
-        static void SelectOnly(IGraphics graphics, Geometry geometry, IGraphicLayer layer)
+        internal static void SelectOnly(IGraphics graphics, Geometry geometry, IGraphicLayer layer)
         {
             graphics.UnselectAll();
             graphics.Select(graphics.CreateElement(geometry, layer));
         }
 
-        static TinZ Surface(double z)
+        internal static TinZ Surface(double z)
         {
             return new TinZ(new LineStringZ(new SPoint3D(0, 0, z), new SPoint3D(100, 0, z)), new LineStringZ(new SPoint3D(0, 100, z), new SPoint3D(100, 100, z)));
         }

@@ -18,7 +18,7 @@ namespace BrireLix.Tests.RoutingControls
     public class OsmNetworkTests
     {
         /// <summary>Fills the loader as a user would, presses Build and waits for the build to give the loader back.</summary>
-        static List<string> Build(Router router, string file, int maxSegment)
+        internal static List<string> Build(Router router, string file, int maxSegment)
         {
             var loader = new ucOsmNetworkBuilder { Router = router };
             var messages = new List<string>();
@@ -34,7 +34,7 @@ namespace BrireLix.Tests.RoutingControls
             return messages;
         }
 
-        static Way Way(long id, string tags, params long[] nodes)
+        internal static Way Way(long id, string tags, params long[] nodes)
         {
             return new Way { Id = id, Nodes = nodes, Tags = new TagsCollection(tags.Split(',').Select(t => new Tag(t.Split('=')[0], t.Split('=')[1]))),
                 Version = 1, ChangeSetId = 1, TimeStamp = DateTime.UtcNow, UserId = 1, UserName = "t", Visible = true };

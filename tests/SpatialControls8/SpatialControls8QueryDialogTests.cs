@@ -41,5 +41,15 @@ namespace BrireLix.Tests.SpatialControls8
 				File.Delete(file);
 			}
 		}
+
+		[Fact]
+		public void ProviderWithNoEngineLoaderTakesTheCallersSqlAndHandsItBack()
+		{
+			using (var dialog = new frmQueryBuilder("Data Source=nowhere", "SQLOLEDB"))
+			{
+				dialog.SQL = "SELECT name FROM parcel WHERE id > 2";
+				Assert.Equal("SELECT name FROM parcel WHERE id > 2", dialog.SQL);
+			}
+		}
 	}
 }

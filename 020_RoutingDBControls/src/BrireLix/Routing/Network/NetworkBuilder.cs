@@ -206,7 +206,7 @@ namespace BrireLix.Routing.Network
         /// ways and, with a positive maxSegLength, where a piece reaches that length (in the file's
         /// longitude/latitude units). Each piece is a link between its end nodes (named by their OSM ids),
         /// weighted by the distance and time scripts over the way's tags and the piece's length; a way
-        /// tagged oneway=yes runs one way.
+        /// tagged oneway=yes runs one way. Tags named like the builder's own columns (from, to, Shape) are not read.
         /// </summary>
         public void BuildNetworkFromOsmPbfFile(string pbfFileName, double maxSegLength, string distanceScript, string timeScript)
         {
@@ -222,9 +222,10 @@ namespace BrireLix.Routing.Network
                             ways.Add(w);
                 var uses = ways.SelectMany(w => w.Nodes.Distinct()).GroupBy(id => id).ToDictionary(u => u.Key, u => u.Count());
                 var table = new DataTable();
+                var own = new[] { "from", "to", "Shape" }; // the builder's columns: a tag named like one is left out
                 table.Columns.Add("from");
                 table.Columns.Add("to");
-                foreach (string key in ways.SelectMany(w => w.Tags ?? Enumerable.Empty<Tag>()).Select(t => t.Key).Distinct())
+                foreach (string key in ways.SelectMany(w => w.Tags ?? Enumerable.Empty<Tag>()).Select(t => t.Key).Distinct().Except(own))
                     table.Columns.Add(key);
                 table.Columns.Add("Shape", typeof(Geometry));
                 foreach (Way w in ways)
@@ -239,7 +240,7 @@ namespace BrireLix.Routing.Network
                         DataRow row = table.NewRow();
                         row["from"] = ids[start];
                         row["to"] = ids[i];
-                        foreach (Tag t in w.Tags ?? Enumerable.Empty<Tag>())
+                        foreach (Tag t in (w.Tags ?? Enumerable.Empty<Tag>()).Where(t => !own.Contains(t.Key)))
                             row[t.Key] = t.Value;
                         row["Shape"] = new LineStringZ(ids.Skip(start).Take(i - start + 1).Select(id => nodes[id]).ToArray());
                         table.Rows.Add(row);
