@@ -30,6 +30,7 @@ namespace BrireLix.Spatial.VU
 		private int updateLock;
 		private Bitmap lastFrame;
 		private Point mousePos;
+		private int rubberBand; // index of the tracked line's rubber-band vertex (0: none yet)
 
 		public SpatialVUScene() : this(false) { }
 
@@ -382,13 +383,34 @@ namespace BrireLix.Spatial.VU
 		// Input goes to the scene manager, whose current command (CommandHandlerBase) listens to it.
 		protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); Focus(); Engine.RaiseMouseDown(this, e); }
 		protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Engine.RaiseMouseUp(this, e); }
-		protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); mousePos = e.Location; Engine.RaiseMouseMove(this, e); if (DisplayCrossHair) Invalidate(); }
+		protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); mousePos = e.Location; Engine.RaiseMouseMove(this, e); TrackLineString(e, false); if (DisplayCrossHair) Invalidate(); }
 		protected override void OnMouseWheel(MouseEventArgs e) { base.OnMouseWheel(e); Engine.RaiseMouseWheel(this, e); }
-		protected override void OnMouseClick(MouseEventArgs e) { base.OnMouseClick(e); Engine.RaiseMouseClick(this, e); }
+		protected override void OnMouseClick(MouseEventArgs e) { base.OnMouseClick(e); Engine.RaiseMouseClick(this, e); TrackLineString(e, e.Button == MouseButtons.Left); }
 		protected override void OnMouseDoubleClick(MouseEventArgs e) { base.OnMouseDoubleClick(e); Engine.RaiseMouseDoubleClick(this, e); }
 		protected override void OnClick(EventArgs e) { base.OnClick(e); Engine.RaiseClick(this, e); }
 		protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); Engine.RaiseDoubleClick(this, e); }
 		protected override void OnKeyPress(KeyPressEventArgs e) { base.OnKeyPress(e); Engine.RaiseKeyPress(this, e); }
+
+		/// <summary>
+		/// While the manager tracks a line, its last vertex is the rubber-band point under the cursor (snap filter applied); a left
+		/// click fixes it there, makes it the base location and starts the next one. A line changed by its command (an undo) gets a
+		/// new rubber-band point.
+		/// </summary>
+		private void TrackLineString(MouseEventArgs e, bool fix)
+		{
+			LineStringZ line = Engine.TrackedLineString;
+			if (!Engine.TrackingLineStringActive || (line.VertexCount == 0 && !fix)) return;
+			SPoint3D p = ScreenCoordsToWorld(e.X, e.Y);
+			if (Engine.SnapFilter != null) p = Engine.SnapFilter(p);
+			if (rubberBand > 0 && line.VertexCount - 1 == rubberBand) line[rubberBand] = p; else line.Add(p);
+			if (fix) { line.Add(p); Engine.BaseWorldLocation = p; }
+			rubberBand = line.VertexCount - 1;
+			line.MakeDirty();
+			Engine.TrackedLineString = line;
+			using (Graphics g = StartDynamicDraw()) Engine.RaiseDrawRefreshLineString(g, WorldCoordsToScreen(line.Vertices));
+			EndDynamicDraw();
+			TrackedStringChanged?.Invoke(this, TrackEventState.Changed);
+		}
 
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
