@@ -1,0 +1,1 @@
+' SpatialXL macro module: add procedures below.
