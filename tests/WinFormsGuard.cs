@@ -26,6 +26,7 @@ namespace BrireLix.Tests
     internal static class WinFormsGuard
     {
         private static System.Threading.Timer timer;
+        private static System.Collections.Generic.List<Form> openAtLastTick = new System.Collections.Generic.List<Form>();
 
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Start()
@@ -33,11 +34,14 @@ namespace BrireLix.Tests
             Application.ThreadException += (s, e) => Console.Error.WriteLine("WinForms exception: " + e.Exception);
             timer = new System.Threading.Timer(_ =>
             {
-                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox") && f.IsHandleCreated).ToList())
+                // Only a box already open at the previous tick is closed, so a test still has time to read a box opened just now.
+                var open = Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox") && f.IsHandleCreated).ToList();
+                foreach (var box in open.Where(openAtLastTick.Contains))
                 {
                     Console.Error.WriteLine("Message box left open, closed: " + box.Text);
                     box.BeginInvoke((Action)box.Close);
                 }
+                openAtLastTick = open;
             }, null, 5000, 5000);
         }
     }

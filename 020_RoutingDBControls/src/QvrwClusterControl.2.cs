@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Globalization;
 using BrireLix.Spatial;
 using BrireLix.Spatial.RoutingDB;
+using BrireLix.Spatial.Drawing;
 using BrireLix.Spatial.VU;
 using BrireLix.Spatial.VU.Filtering;
 using BrireLix.Spatial.Controls;

@@ -9,6 +9,7 @@ using System.Data.SqlTypes;
 using System.ComponentModel;
 using Microsoft.SqlServer.Server;
 #if SELF_CONTAINED_APP
+using pt.algorithms;
 #else
 using BrireLix.Algorithms;
 #endif

@@ -754,7 +754,7 @@ namespace BrireLix.Spatial.SqlServer
                 return (pt - linePt2).Dot(pt - linePt2);
             }
             intp = linePt1 + segv * t;
-            return seg0.Dot(seg0) - t * t * len2;
+            return Math.Max(0, seg0.Dot(seg0) - t * t * len2);
         }
 
         public static double SquareDistanceBetweenSegments(SPoint2D line1Pt1, SPoint2D line1Pt2,

@@ -2,6 +2,7 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using ProjNet.CoordinateSystems;
 using System.Collections.Generic;
+using BrireLix.Spatial.SqlServer.Primitives;
 using Microsoft.SqlServer.Server;
 using System.Collections;
 

@@ -47,6 +47,7 @@ namespace BrireLix.Spatial.Controls
             new DXFLayerLoader(),
             new DWGFileLayerLoader(),
             new DGNFileLayerLoader(),
+            new GRDFileLayerLoader(),
             new MsAccessLayerLoader(),
             new ImageFileLayerLoader(),
             new DBaseFileDataLoader(),
@@ -68,12 +69,13 @@ namespace BrireLix.Spatial.Controls
             new ExternalExcelLayerLoader(),
             new WhittleBlockModelLayerLoader(),
             new PostgreSQLLayerLoader(),
+            new VDrawLayerLoader(),
             new OffFileLayerLoader(),
             new ObjFileLayerLoader(),
             new HsfFileLayerLoader(),
             new LasFileLayerLoader(),
             new LogASCIILayerLoader(),
-            // GRD, VDraw and row-set loaders: none is built in the suite
+            new RowSetLayerLoader(),
             new GeoJsonFileLayerLoader(),
             new GpxLayerLoader()
         };

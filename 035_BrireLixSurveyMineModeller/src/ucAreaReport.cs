@@ -18,6 +18,7 @@ namespace BrireLix.Survey.MineModeller
   using DevExpress.Utils;
 
   using BrireLix.Spatial;
+  using BrireLix.Spatial.Extensions;
   using BrireLix.Survey.MineModellerSurveyCalcs;
   using BrireLix.Survey.MineModellerGAL;
   using BrireLix.Survey.TemplateManager;

@@ -391,6 +391,7 @@ namespace BrireLix.Tests.SpatialControls6
 
 		[Theory]
 		[InlineData("LINESTRING(0 2,50 4,100 2)", "Average route deviation: 3.000\nMaximum route deviation: 4.000")]
+		[InlineData("LINESTRING(0 1,20 0,100 1)", "Average route deviation: 0.500\nMaximum route deviation: 1.000")]
 		[InlineData(null, "Highlight two line strings")]
 		public void CompareStringsReportsTheRouteDeviationOfTheActualLineFromThePlan(string actual, string expected)
 		{

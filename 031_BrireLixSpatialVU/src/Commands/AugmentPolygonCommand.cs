@@ -61,7 +61,8 @@ namespace BrireLix.Spatial.VU.Commands {
         // The highlight is cleared even when the replacement below is skipped.
         hg.Highlighted = false;
         var hglayer = Layer.FromObject(hg.Tag as System.Data.DataRow);
-        var newgeom = hg.Union(polygon);
+        // A flat polygon is joined with the flat outline, as the trim command cuts it with its 2D line.
+        var newgeom = hg.Union(hg.GeometryCode == GeometryTypeCode.POLYGON || hg.GeometryCode == GeometryTypeCode.MULTIPOLYGON ? polygon.Project2D() : polygon);
         if (hglayer != null && newgeom != null) {
           hglayer.ReplaceGeometry(hg, newgeom);
           newgeometries.Add(newgeom);

@@ -22,7 +22,8 @@ namespace BrireLix.Spatial.VU.Commands
         {
             prevCursor = Manager.Cursor;
 
-            toTrim = Scene.Functions.GetHighlightedEditableGeometries(Manager).Where(geom => geom.GeometryCode == GeometryTypeCode.POLYGON || geom.GeometryCode == GeometryTypeCode.MULTIPOLYGON).ToList();
+            toTrim = Scene.Functions.GetHighlightedEditableGeometries(Manager).Where(geom => geom.GeometryCode == GeometryTypeCode.POLYGON || geom.GeometryCode == GeometryTypeCode.MULTIPOLYGON
+                || geom.GeometryCode == GeometryTypeCode.POLYGON_Z || geom.GeometryCode == GeometryTypeCode.MULTIPOLYGON_Z).ToList();
             if (toTrim.Count() == 0)
             {
                 MessageBox.Show("cmd_highlight_at_least_one_polygon_on_editable_layer", "cmd_error", MessageBoxButtons.OK, MessageBoxIcon.Information);

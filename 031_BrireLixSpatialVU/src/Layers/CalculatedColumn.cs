@@ -6,6 +6,7 @@ using System.Data.SqlTypes;
 using System.Xml;
 using System.ComponentModel;
 using BrireLix.Spatial;
+using BrireLix.Spatial.Extensions;
 using BrireLix.Spatial.Tabular;
 
 using Jint;

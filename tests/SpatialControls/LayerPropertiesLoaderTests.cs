@@ -1,0 +1,28 @@
+using BrireLix.Spatial.Controls;
+using BrireLix.Spatial.LayerLoaders;
+using BrireLix.Spatial.VU;
+using BrireLix.Tests.SpatialControls5;
+using Xunit;
+
+namespace BrireLix.Tests.SpatialControls
+{
+	/// <summary>026's layer property pages (ucLayerProperties) keep the loader of a layer whose loader is one of the built-in list.</summary>
+	[Collection("WinForms")]
+	public class LayerPropertiesLoaderTests
+	{
+		[Fact]
+		public void GrdLayerKeepsItsLoaderWhenItsPropertiesAreSaved()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "grid");
+			var loader = new GRDFileLayerLoader { Layer = layer };
+			layer.Loader = loader;
+			using (var pages = new ucLayerProperties())
+			{
+				pages.Layer = layer;
+				Assert.True(pages.SaveChanges());
+				Assert.Same(loader, layer.Loader);
+			}
+		}
+	}
+}
