@@ -115,9 +115,9 @@ namespace BrireLix.Spatial.Controls
         {
             if (this.scene != null)
             {
-                // The edit value has the form "!IMAGECOMBO<n>!", where n is the numeric draw mode;
-                // for example, mode 2 gives "!IMAGECOMBO2!".
-                this.editWireframeMode.EditValue = string.Format("!IMAGECOMBO{0}!", (int)this.scene.WireframeDrawMode);
+                // The edit value is the numeric draw mode as text, which the change handler reads
+                // back with Convert.ToInt32; for example, mode 2 gives "2".
+                this.editWireframeMode.EditValue = string.Format("{0}", (int)this.scene.WireframeDrawMode);
             }
         }
 

@@ -73,12 +73,12 @@ namespace BrireLix.Survey.MineModeller
             // OnPropertyChanged writes each change straight into the job's point. Each box is
             // limited to ±1,000,000,000 with 3 decimals, and NumericUpDown throws if Value is set
             // outside that range.
-            startXUpDown.DataBindings.Add("Value", mJoinJob, "StartPoint.SX", true, DataSourceUpdateMode.OnPropertyChanged);
-            startYUpDown.DataBindings.Add("Value", mJoinJob, "StartPoint.SY", true, DataSourceUpdateMode.OnPropertyChanged);
-            startZUpDown.DataBindings.Add("Value", mJoinJob, "StartPoint.Z", true, DataSourceUpdateMode.OnPropertyChanged);
-            endXUpDown.DataBindings.Add("Value", mJoinJob, "EndPoint.SX", true, DataSourceUpdateMode.OnPropertyChanged);
-            endYUpDown.DataBindings.Add("Value", mJoinJob, "EndPoint.SY", true, DataSourceUpdateMode.OnPropertyChanged);
-            endZUpDown.DataBindings.Add("Value", mJoinJob, "EndPoint.Z", true, DataSourceUpdateMode.OnPropertyChanged);
+            startXUpDown.DataBindings.Add("Value", mJoinJob, "SStartX", true, DataSourceUpdateMode.OnPropertyChanged);
+            startYUpDown.DataBindings.Add("Value", mJoinJob, "SStartY", true, DataSourceUpdateMode.OnPropertyChanged);
+            startZUpDown.DataBindings.Add("Value", mJoinJob, "StartZ", true, DataSourceUpdateMode.OnPropertyChanged);
+            endXUpDown.DataBindings.Add("Value", mJoinJob, "SEndX", true, DataSourceUpdateMode.OnPropertyChanged);
+            endYUpDown.DataBindings.Add("Value", mJoinJob, "SEndY", true, DataSourceUpdateMode.OnPropertyChanged);
+            endZUpDown.DataBindings.Add("Value", mJoinJob, "EndZ", true, DataSourceUpdateMode.OnPropertyChanged);
         }
 
         private void InitializeComponent()
@@ -603,16 +603,16 @@ namespace BrireLix.Survey.MineModeller
                     startXUpDown.DataBindings.Clear();
                     startYUpDown.DataBindings.Clear();
                     startZUpDown.DataBindings.Clear();
-                    startXUpDown.DataBindings.Add("Value", mJoinJob, "StartPoint.SX", true, DataSourceUpdateMode.OnPropertyChanged);
-                    startYUpDown.DataBindings.Add("Value", mJoinJob, "StartPoint.SY", true, DataSourceUpdateMode.OnPropertyChanged);
-                    startZUpDown.DataBindings.Add("Value", mJoinJob, "StartPoint.Z", true, DataSourceUpdateMode.OnPropertyChanged);
+                    startXUpDown.DataBindings.Add("Value", mJoinJob, "SStartX", true, DataSourceUpdateMode.OnPropertyChanged);
+                    startYUpDown.DataBindings.Add("Value", mJoinJob, "SStartY", true, DataSourceUpdateMode.OnPropertyChanged);
+                    startZUpDown.DataBindings.Add("Value", mJoinJob, "StartZ", true, DataSourceUpdateMode.OnPropertyChanged);
 
                     endXUpDown.DataBindings.Clear();
                     endYUpDown.DataBindings.Clear();
                     endZUpDown.DataBindings.Clear();
-                    endXUpDown.DataBindings.Add("Value", mJoinJob, "EndPoint.SX", true, DataSourceUpdateMode.OnPropertyChanged);
-                    endYUpDown.DataBindings.Add("Value", mJoinJob, "EndPoint.SY", true, DataSourceUpdateMode.OnPropertyChanged);
-                    endZUpDown.DataBindings.Add("Value", mJoinJob, "EndPoint.Z", true, DataSourceUpdateMode.OnPropertyChanged);
+                    endXUpDown.DataBindings.Add("Value", mJoinJob, "SEndX", true, DataSourceUpdateMode.OnPropertyChanged);
+                    endYUpDown.DataBindings.Add("Value", mJoinJob, "SEndY", true, DataSourceUpdateMode.OnPropertyChanged);
+                    endZUpDown.DataBindings.Add("Value", mJoinJob, "EndZ", true, DataSourceUpdateMode.OnPropertyChanged);
                 }
             }
         }

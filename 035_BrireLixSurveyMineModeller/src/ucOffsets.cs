@@ -115,14 +115,14 @@ namespace BrireLix.Survey.MineModeller
             cmbMeasureFrom.SelectedIndex = BrireLix.Survey.MineModeller.Properties.Settings.GetInstance().OffsetsMeasureFrom;
             // The numeric boxes write back to the job on every change, so the tape error and the
             // drawing follow each keystroke.
-            numEndX.DataBindings.Add("Value", _job, "EndPointX", true, DataSourceUpdateMode.OnPropertyChanged);
-            numEndY.DataBindings.Add("Value", _job, "EndPointY", true, DataSourceUpdateMode.OnPropertyChanged);
-            numEndZ.DataBindings.Add("Value", _job, "EndPointZ", true, DataSourceUpdateMode.OnPropertyChanged);
-            numEndJoinX.DataBindings.Add("Value", _job, "EndBackX", true, DataSourceUpdateMode.OnPropertyChanged);
-            numEndJoinY.DataBindings.Add("Value", _job, "EndBackY", true, DataSourceUpdateMode.OnPropertyChanged);
-            numEndJoinZ.DataBindings.Add("Value", _job, "EndBackZ", true, DataSourceUpdateMode.OnPropertyChanged);
-            numEndJoinTape.DataBindings.Add("Value", _job, "EndBackTapeMeasured", true, DataSourceUpdateMode.OnPropertyChanged);
-            numEndTape.DataBindings.Add("Value", _job, "EndTapeDistance", true, DataSourceUpdateMode.OnPropertyChanged);
+            numEndX.DataBindings.Add("Value", _job, "StartX", true, DataSourceUpdateMode.OnPropertyChanged);
+            numEndY.DataBindings.Add("Value", _job, "StartY", true, DataSourceUpdateMode.OnPropertyChanged);
+            numEndZ.DataBindings.Add("Value", _job, "StartZ", true, DataSourceUpdateMode.OnPropertyChanged);
+            numEndJoinX.DataBindings.Add("Value", _job, "EndX", true, DataSourceUpdateMode.OnPropertyChanged);
+            numEndJoinY.DataBindings.Add("Value", _job, "EndY", true, DataSourceUpdateMode.OnPropertyChanged);
+            numEndJoinZ.DataBindings.Add("Value", _job, "EndZ", true, DataSourceUpdateMode.OnPropertyChanged);
+            numEndJoinTape.DataBindings.Add("Value", _job, "StartPos", true, DataSourceUpdateMode.OnPropertyChanged);
+            numEndTape.DataBindings.Add("Value", _job, "EndPos", true, DataSourceUpdateMode.OnPropertyChanged);
 
             // A job with no JobID has not been saved. Only such jobs can be edited; a saved job
             // opens read-only.

@@ -313,15 +313,16 @@ namespace BrireLix.Spatial.Reporting {
         /// Walks the form's private EventHandlerList by reflection: it reads the Form.EventClosing
         /// key, then follows the linked list's head/next entries until the entry with that key is
         /// found. It depends on the private field and method names "EventClosing", "get_Events",
-        /// "head", "handler", "next" and "key". If any of these is absent, GetField or GetMethod
-        /// returns null and the next dereference throws.
+        /// "head", "handler", "next" and "key". Where the "EventClosing" key is absent (Mono names
+        /// it otherwise) nothing is detached: no handler is attached to FormClosing at this point.
         /// </summary>
         void DetachFormClosingHandlers()
         {
             object result;
             const BindingFlags flags = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase;
             //look for the event hook
-            object o = typeof(Form).GetField("EventClosing", flags).GetValue(this);
+            object o = typeof(Form).GetField("EventClosing", flags)?.GetValue(this);
+            if (o == null) return;
             //obtain the event hooks
             EventHandlerList ehList = typeof(Form).GetMethod("get_Events", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[0]) as EventHandlerList;
 

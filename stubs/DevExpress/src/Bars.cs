@@ -267,7 +267,7 @@ namespace DevExpress.XtraBars
         {
             var ed = Edit != null ? Edit.CreateEditor() : new TextEdit();
             if (Edit != null) ed.UseProperties(Edit);
-            ed.Width = EditWidth; ed.EditValue = editValue;
+            ed.Width = EditWidth; ed.LoadValue(editValue);
             ed.EditValueChanged += (s, e) => EditValue = ed.EditValue;
             var host = new ToolStripControlHost(ed) { AutoSize = false, Width = EditWidth + (string.IsNullOrEmpty(Caption) ? 0 : 0), Height = 22 };
             host.Tag = link;

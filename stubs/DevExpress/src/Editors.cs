@@ -180,6 +180,8 @@ namespace DevExpress.XtraEditors
             }
         }
         protected virtual void OnEditValueChanged() { EditValueChanged?.Invoke(this, EventArgs.Empty); Properties.RaiseEditValueChanged(this); Modified?.Invoke(this, EventArgs.Empty); }
+        /// <summary>Loads a value without raising the change events, as while the owner is initialised.</summary>
+        internal void LoadValue(object value) { editValue = value; SyncInner(); }
         void SyncInner() { if (syncing) return; syncing = true; try { ShowValue(editValue); } finally { syncing = false; } }
         /// <summary>Puts the value into the inner control.</summary>
         protected virtual void ShowValue(object value) => Inner.Text = DisplayText(value);
@@ -849,9 +851,11 @@ namespace DevExpress.XtraEditors
     }
     public partial class ImageListBoxControl : ListBoxControl { }
     /// <summary>A checked list on CheckedListBox; items are CheckedListBoxItem.</summary>
-    public partial class CheckedListBoxControl : CheckedListBox
+    public partial class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
         public CheckedListBoxControl() { CheckOnClick = true; }
+        public void BeginInit() { }
+        public void EndInit() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public new CheckedListBoxItemCollection Items => items ?? (items = new CheckedListBoxItemCollection(this));
         CheckedListBoxItemCollection items;

@@ -777,6 +777,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public Rectangle GetRowBounds(int h) => Grid != null && h >= 0 && h < Grid.Rows.Count ? Grid.GetRowDisplayRectangle(h, false) : Rectangle.Empty;
         protected override void ApplyCellStyle(int row, GridColumn col, DataGridViewCellStyle style)
         {
+            if (Grid.Rows[row].IsNewRow) row = GridControl.NewItemRowHandle;
             if (RowStyle != null) { var a = new RowStyleEventArgs(row, new AppearanceObject()); RowStyle(this, a); Apply(a.Appearance, style); }
             if (RowCellStyle != null) { var a = new RowCellStyleEventArgs(row, col, new AppearanceObject()) { CellValue = GetRowCellValue(row, col) }; RowCellStyle(this, a); Apply(a.Appearance, style); }
         }

@@ -24,19 +24,19 @@ namespace DevExpress.XtraCharts
     public partial class FillOptionsBase { }
     public partial class RectangleGradientFillOptions : FillOptionsBase { public RectangleGradientMode GradientMode { get; set; } public Color Color2 { get; set; } }
     public partial class FillStyle { public FillMode FillMode { get; set; } public FillOptionsBase Options { get; set; } }
-    public partial class ChartElement { public object Tag { get; set; } }
+    public partial class ChartElement : ISupportInitialize { public object Tag { get; set; } public void BeginInit() { } public void EndInit() { } }
     public partial class Title : ChartElement { public string Text { get; set; } public bool Visible { get; set; } = true; public Font Font { get; set; } public Color TextColor { get; set; } public StringAlignment Alignment { get; set; } }
     public partial class ChartTitle : Title { }
     public partial class ChartTitleCollection : List<ChartTitle> { public void AddRange(ChartTitle[] t) => base.AddRange(t); }
     public partial class SeriesPoint : ChartElement { public SeriesPoint() { } public SeriesPoint(object argument, params double[] values) { Argument = argument; Values = values; } public SeriesPoint(object argument, params object[] values) { Argument = argument; Values = values.Select(Convert.ToDouble).ToArray(); } public object Argument { get; set; } public double[] Values { get; set; } = new double[0]; public Color Color { get; set; } public double NumericalArgument => Convert.ToDouble(Argument); }
     public partial class SeriesPointCollection : List<SeriesPoint> { public void AddRange(SeriesPoint[] p) => base.AddRange(p); public void AddPoint(object arg, double v) => Add(new SeriesPoint(arg, v)); public void BeginUpdate() { } public void EndUpdate() { } }
-    public partial class SeriesViewBase { public Color Color { get; set; } public FillStyle FillStyle { get; } = new FillStyle(); }
+    public partial class SeriesViewBase : ChartElement { public Color Color { get; set; } public FillStyle FillStyle { get; } = new FillStyle(); }
     public partial class BarSeriesView : SeriesViewBase { public double BarWidth { get; set; } }
     public partial class SideBySideBarSeriesView : BarSeriesView { }
     public partial class LineSeriesView : SeriesViewBase { public DefaultBoolean MarkerVisibility { get; set; } }
     public partial class ScatterLineSeriesView : LineSeriesView { }
     public partial class PointSeriesView : SeriesViewBase { }
-    public partial class SeriesLabelBase { public bool Visible { get; set; } public string TextPattern { get; set; } public DefaultBoolean LineVisibility { get; set; } }
+    public partial class SeriesLabelBase : ChartElement { public bool Visible { get; set; } public string TextPattern { get; set; } public DefaultBoolean LineVisibility { get; set; } }
     public partial class SideBySideBarSeriesLabel : SeriesLabelBase { public BarSeriesLabelPosition Position { get; set; } }
     public enum BarSeriesLabelPosition { Auto, Top, Center, TopInside, BottomInside }
     public partial class PointSeriesLabel : SeriesLabelBase { }
@@ -71,7 +71,7 @@ namespace DevExpress.XtraCharts
     public partial class GridLines { public bool Visible { get; set; } }
     public partial class AxisX : AxisBase { }
     public partial class AxisY : AxisBase { }
-    public partial class Diagram { }
+    public partial class Diagram : ChartElement { }
     public partial class XYDiagram : Diagram { public AxisX AxisX { get; } = new AxisX(); public AxisY AxisY { get; } = new AxisY(); public bool Rotated { get; set; } public bool EnableAxisXScrolling { get; set; } public bool EnableAxisXZooming { get; set; } public bool EnableAxisYScrolling { get; set; } public bool EnableAxisYZooming { get; set; } }
     public partial class Legend { public bool Visible { get; set; } = true; public DefaultBoolean Visibility { get; set; } public string Name { get; set; } public int BorderWidth { get; set; } = 1; public Color BorderColor { get; set; } }
     public partial class ChartHitInfo { public Series Series { get; set; } public SeriesPoint SeriesPoint { get; set; } public bool InSeries => Series != null; public bool InSeriesPoint => SeriesPoint != null; public bool InChartTitle { get; set; } }

@@ -177,6 +177,18 @@ namespace DevExpress.Utils
 
     public partial class ImageCollectionStreamer { }
 
+    /// <summary>The images of a collection by index and key. An image named past the end (its art not shipped) is a blank placeholder.</summary>
+    public partial class Images
+    {
+        readonly ImageList list;
+        internal Images(ImageList list) { this.list = list; }
+        public void SetKeyName(int index, string name)
+        {
+            while (list.Images.Count <= index) list.Images.Add(new Bitmap(list.ImageSize.Width, list.ImageSize.Height));
+            list.Images.SetKeyName(index, name);
+        }
+    }
+
     /// <summary>A list of images, kept in an ImageList for the WinForms controls.</summary>
     public partial class ImageCollection : Component, ISupportInitialize, IList
     {
@@ -185,7 +197,7 @@ namespace DevExpress.Utils
         public ImageList ImageList { get; } = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
         public Size ImageSize { get => ImageList.ImageSize; set => ImageList.ImageSize = value; }
         public ImageCollectionStreamer ImageStream { get; set; }
-        public ImageList.ImageCollection Images => ImageList.Images;
+        public Images Images => new Images(ImageList);
         public Color TransparentColor { get; set; }
         public void AddImage(Image image) => ImageList.Images.Add(image);
         public void AddImage(Image image, string key) => ImageList.Images.Add(key, image);

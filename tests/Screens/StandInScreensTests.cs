@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Windows.Forms;
+using BrireLix.Spatial.Controls;
+using BrireLix.Spatial.Controls.Commands;
+using BrireLix.Spatial.SqlServer;
+using BrireLix.Spatial.VU;
+using BrireLix.Survey.MineModeller;
+using BrireLix.Survey.MineModellerDAL;
+using BrireLix.Survey.MineModellerSurveyCalcs;
+using BrireLix.Tests.MineModellerScreens;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace BrireLix.Tests.Screens
+{
+	/// <summary>
+	/// Screens opened as their callers open them (a command handed the scene manager, the layer grid's Properties menu, the
+	/// Mine Modeller main control's handlers, the scene's title bar), shown and painted: a fault in a window procedure or a
+	/// message box counts against the screen. The scene stays behind its licence check: the one the title bar is set to is
+	/// begun past it.
+	/// </summary>
+	[Collection("WinForms")]
+	public class StandInScreensTests
+	{
+		static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+		/// <summary>Runs the job and pumps the windows it opens; gives back the faults thrown in window procedures and the texts of
+		/// the message boxes shown (each closed). Modal windows of the given types are closed once they have been shown.</summary>
+		static List<string> Faults(Action job, params Type[] modal)
+		{
+			var faults = new List<string>();
+			ThreadExceptionEventHandler fault = (s, e) => faults.Add(e.Exception.ToString());
+			using (var closer = new Timer { Interval = 300 })
+			{
+				closer.Tick += (s, e) =>
+				{
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox") || modal.Contains(f.GetType())).ToList())
+					{
+						if (f.GetType().Name.Contains("MessageBox"))
+							faults.Add(string.Join(" ", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))));
+						f.Close();
+					}
+				};
+				Application.ThreadException += fault;
+				closer.Start();
+				try
+				{
+					job();
+					foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Refresh();
+					Application.DoEvents();
+				}
+				finally { Application.ThreadException -= fault; }
+			}
+			return faults;
+		}
+
+		static void CloseAll<T>() where T : Form
+		{
+			foreach (var f in Application.OpenForms.OfType<T>().ToList()) { f.Close(); f.Dispose(); }
+		}
+
+		static Layer ShapesLayer(SceneManager manager)
+		{
+			var table = new DataTable("shapes");
+			table.Columns.Add("Shape", typeof(Geometry));
+			table.Columns.Add("Depth", typeof(double));
+			table.Rows.Add(Geometry.Parse("POINT(1 2)"), 10.0);
+			table.Rows.Add(Geometry.Parse("POINT(3 4)"), 20.0);
+			return new Layer(manager, "shapes", manager.LayerSet, true) { Data = table, Description = "shapes", AllowGraphicEditing = true };
+		}
+
+		/// <summary>A scene of the manager, made past its licence check: the settings that check guards hold the manager.</summary>
+		static SpatialVUScene SceneBehindLicence(SceneManager manager)
+		{
+			var settings = (BrireLix.Spatial.VU.Scene.SceneSettings)FormatterServices.GetUninitializedObject(typeof(BrireLix.Spatial.VU.Scene.SceneSettings));
+			settings.Engine = manager;
+			typeof(BrireLix.Spatial.VU.Scene.SceneSettings).GetMethod("SetRenderProps", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { new BrireLix.Spatial.ViewRenderer.RenderProperties() });
+			var scene = (SpatialVUScene)FormatterServices.GetUninitializedObject(typeof(SpatialVUScene));
+			typeof(UserControl).GetConstructor(Type.EmptyTypes).Invoke(scene, null);
+			typeof(SpatialVUScene).GetField("sceneSettings", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(scene, settings);
+			manager.SceneList.Add(scene);
+			return scene;
+		}
+
+		/// <summary>The Mine Modeller main control on a database made here, reached through its settings, group G1 chosen.</summary>
+		static void WithMainControl(Action<ucMain> test)
+		{
+			var settings = BrireLix.Survey.MineModeller.Properties.Settings.GetInstance();
+			string dal = settings.DAL, connection = settings.ConnectionString;
+			using (var db = new ScreensContainer())
+			using (var form = new Form { Width = 1024, Height = 768 })
+			{
+				db.AddPegs(ScreensContainer.NewPeg("A", 100, 200, 50), ScreensContainer.NewPeg("B", 110, 200, 50));
+				settings.DAL = new SQLiteDataAccess().Description;
+				settings.ConnectionString = db.ConnectionString;
+				try
+				{
+					// The host hands the main control the drawing surface of a viewer with one scene.
+					var manager = new SceneManager();
+					SceneBehindLicence(manager);
+					var main = new ucMain { Dock = DockStyle.Fill, AppName = "Mine Modeller", Graphics = new BrireLix.Spatial.SurveyXL.SVUMineModellerGAL(new BrireLix.Tests.SurveyXL.SurveyXLTestHost(manager)) };
+					form.Controls.Add(main);
+					form.Show();
+					main.LoadMetaData();
+					main.CurrentGroup = "G1";
+					test(main);
+				}
+				finally
+				{
+					settings.DAL = dal;
+					settings.ConnectionString = connection;
+				}
+			}
+		}
+
+		[Fact]
+		public void ScreensOnTheStandInsOpenFromTheirCallers()
+		{
+			var manager = new SceneManager();
+			var layer = ShapesLayer(manager);
+			manager.CurrentLayer = layer;
+			manager.NewObjectlayer = layer;
+			try
+			{
+				// The layer statistics window (chart) and the excavation instructions (ribbon with edit items), from their commands.
+				Assert.Empty(Faults(() => new StatsCommand().Manager = manager));
+				Assert.Single(Application.OpenForms.OfType<frmLayerStats>());
+				Assert.Empty(Faults(() => new ExcavationInstructionCommand().Manager = manager));
+				Assert.Single(Application.OpenForms.OfType<frmExcavationInstructions>());
+
+				// The geometry properties (checked list), from the layer grid's Properties menu: modal, closed once shown.
+				using (var form = new Form())
+				{
+					var grid = new ucGrid { Dock = DockStyle.Fill, Manager = manager };
+					form.Controls.Add(grid);
+					form.Show();
+					grid.Layer = layer;
+					Application.DoEvents();
+					bool shown = false;
+					Assert.Empty(Faults(() => { Application.Idle += (s, e) => shown |= Application.OpenForms.OfType<frmGeometryProperties>().Any(); grid.ShowProperties(); }, typeof(frmGeometryProperties)));
+					Assert.True(shown);
+				}
+
+				// The scene's title bar (its wireframe images and selector), set to a scene as the scene controls are made.
+				using (var form = new Form())
+				{
+					var scene = SceneBehindLicence(manager);
+					Assert.Empty(Faults(() => { scene.CreateTitleBar(form); form.Show(); }));
+					Assert.Same(scene, form.GetSceneTitleBar().Scene);
+				}
+			}
+			finally
+			{
+				CloseAll<frmLayerStats>();
+				CloseAll<frmExcavationInstructions>();
+			}
+
+			// The Mine Modeller's contours (chart) and traverse (grid with its new-item row, painted), from the main control.
+			WithMainControl(main =>
+			{
+				Assert.Empty(Faults(() => main.HandleContours()));
+				Assert.IsType<ucContours>(main.CurrentEditor);
+				Assert.Empty(Faults(() => main.HandleTraverse()));
+				Assert.IsType<ucTraverse>(main.CurrentEditor);
+			});
+		}
+
+		[Fact]
+		public void JoinScreenHandsTheTypedStartToItsJob()
+		{
+			WithMainControl(main =>
+			{
+				Assert.Empty(Faults(() => main.HandleJoin()));
+				var join = Assert.IsType<ucJoin>(main.CurrentEditor);
+				Field<NumericUpDown>(join, "startXUpDown").Value = 12.5m;
+				Field<NumericUpDown>(join, "startYUpDown").Value = 7m;
+				Field<NumericUpDown>(join, "startZUpDown").Value = 3m;
+				Assert.Equal(new[] { 12.5, 7, 3 }, new[] { join.Job.SStartX, join.Job.SStartY, join.Job.StartZ });
+			});
+		}
+
+		[Fact]
+		public void OffsetsScreenOpensOnANewJobAndHandsItTheTypedLine()
+		{
+			WithMainControl(main =>
+			{
+				Assert.Empty(Faults(() => main.HandleOffsets()));
+				var offsets = Assert.IsType<ucOffsets>(main.CurrentEditor);
+				// The first row is the line's start (its tape reading beside it), the second its end.
+				Field<NumericUpDown>(offsets, "numEndX").Value = 5m;
+				Field<NumericUpDown>(offsets, "numEndJoinTape").Value = 1m;
+				Field<NumericUpDown>(offsets, "numEndJoinX").Value = 25m;
+				Field<NumericUpDown>(offsets, "numEndTape").Value = 21m;
+				var job = offsets.OffsetJob;
+				Assert.Equal(new[] { 5.0, 1, 25, 21 }, new[] { job.StartX, job.StartPos, job.EndX, job.EndPos });
+				Assert.Equal(20, job.TapeDistance);
+			});
+		}
+
+		[Fact]
+		public void PrintDesignerOpensFromItsCommand()
+		{
+			try
+			{
+				// Its new template shows the active scene's view.
+				var manager = new SceneManager();
+				SceneBehindLicence(manager);
+				Assert.Empty(Faults(() => new BrireLix.Spatial.Presentation.Commands.PrintDesignerCommand().Manager = manager));
+				Assert.True(Application.OpenForms.OfType<BrireLix.Spatial.Reporting.DXPrintDesigner>().Single().Visible);
+			}
+			finally { CloseAll<BrireLix.Spatial.Reporting.DXPrintDesigner>(); }
+		}
+	}
+}
