@@ -34,6 +34,7 @@ namespace BrireLix.Tests.Screens
 		/// the message boxes shown (each closed). Modal windows of the given types are closed once they have been shown.</summary>
 		static List<string> Faults(Action job, params Type[] modal)
 		{
+			closedModal.Clear();
 			var faults = new List<string>();
 			ThreadExceptionEventHandler fault = (s, e) => faults.Add(e.Exception.ToString());
 			using (var closer = new Timer { Interval = 300 })
@@ -44,6 +45,7 @@ namespace BrireLix.Tests.Screens
 					{
 						if (f.GetType().Name.Contains("MessageBox"))
 							faults.Add(string.Join(" ", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))));
+						else closedModal.Add(f.GetType());
 						f.Close();
 					}
 				};
@@ -59,6 +61,9 @@ namespace BrireLix.Tests.Screens
 			}
 			return faults;
 		}
+
+		/// <summary>The modal windows the last <see cref="Faults"/> closed after they were shown.</summary>
+		static readonly List<Type> closedModal = new List<Type>();
 
 		static void CloseAll<T>() where T : Form
 		{
@@ -142,9 +147,8 @@ namespace BrireLix.Tests.Screens
 					form.Show();
 					grid.Layer = layer;
 					Application.DoEvents();
-					bool shown = false;
-					Assert.Empty(Faults(() => { Application.Idle += (s, e) => shown |= Application.OpenForms.OfType<frmGeometryProperties>().Any(); grid.ShowProperties(); }, typeof(frmGeometryProperties)));
-					Assert.True(shown);
+					Assert.Empty(Faults(() => grid.ShowProperties(), typeof(frmGeometryProperties)));
+					Assert.Contains(typeof(frmGeometryProperties), closedModal);
 				}
 
 				// The scene's title bar (its wireframe images and selector), set to a scene as the scene controls are made.
