@@ -26,9 +26,6 @@ namespace BrireLix.Tests.Screens
             return dialog;
         }
 
-        private static object ResourceScreensField(object owner, string name)
-            => owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-
         [Fact]
         public void ScreensReadingEmbeddedResourcesOpenAsTheirCallersOpenThem()
         {
@@ -64,7 +61,7 @@ namespace BrireLix.Tests.Screens
             using (var dialog = new BrireLix.Survey.MineModeller.frmProjection { ProjectionWKT = utm33 })
             {
                 dialog.Show();
-                var list = (DevExpress.XtraEditors.ComboBoxEdit)ResourceScreensField(ResourceScreensField(dialog, "projection"), "combSpatialReference");
+                var list = MineModellerScreens.JobScreenTests.Field<DevExpress.XtraEditors.ComboBoxEdit>(MineModellerScreens.JobScreenTests.Field<object>(dialog, "projection"), "combSpatialReference");
                 list.ShowPopup();
                 Assert.Contains("WGS 84 / UTM zone 33N", list.Properties.Items.Cast<object>().Select(o => o.ToString()));
             }

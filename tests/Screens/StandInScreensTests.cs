@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
 using BrireLix.Spatial.Controls;
@@ -28,8 +27,6 @@ namespace BrireLix.Tests.Screens
 	[Collection("WinForms")]
 	public class StandInScreensTests
 	{
-		static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-
 		/// <summary>Runs the job and pumps the windows it opens; gives back the faults thrown in window procedures and the texts of
 		/// the message boxes shown (each closed). Modal windows of the given types are closed once they have been shown.</summary>
 		static List<string> Faults(Action job, params Type[] modal)
@@ -80,19 +77,6 @@ namespace BrireLix.Tests.Screens
 			return new Layer(manager, "shapes", manager.LayerSet, true) { Data = table, Description = "shapes", AllowGraphicEditing = true };
 		}
 
-		/// <summary>A scene of the manager, made past its licence check: the settings that check guards hold the manager.</summary>
-		static SpatialVUScene SceneBehindLicence(SceneManager manager)
-		{
-			var settings = (BrireLix.Spatial.VU.Scene.SceneSettings)FormatterServices.GetUninitializedObject(typeof(BrireLix.Spatial.VU.Scene.SceneSettings));
-			settings.Engine = manager;
-			typeof(BrireLix.Spatial.VU.Scene.SceneSettings).GetMethod("SetRenderProps", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, new object[] { new BrireLix.Spatial.ViewRenderer.RenderProperties() });
-			var scene = (SpatialVUScene)FormatterServices.GetUninitializedObject(typeof(SpatialVUScene));
-			typeof(UserControl).GetConstructor(Type.EmptyTypes).Invoke(scene, null);
-			typeof(SpatialVUScene).GetField("sceneSettings", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(scene, settings);
-			manager.SceneList.Add(scene);
-			return scene;
-		}
-
 		/// <summary>The Mine Modeller main control on a database made here, reached through its settings, group G1 chosen.</summary>
 		static void WithMainControl(Action<ucMain> test)
 		{
@@ -108,7 +92,7 @@ namespace BrireLix.Tests.Screens
 				{
 					// The host hands the main control the drawing surface of a viewer with one scene.
 					var manager = new SceneManager();
-					SceneBehindLicence(manager);
+					BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager);
 					var main = new ucMain { Dock = DockStyle.Fill, AppName = "Mine Modeller", Graphics = new BrireLix.Spatial.SurveyXL.SVUMineModellerGAL(new BrireLix.Tests.SurveyXL.SurveyXLTestHost(manager)) };
 					form.Controls.Add(main);
 					form.Show();
@@ -154,7 +138,7 @@ namespace BrireLix.Tests.Screens
 				// The scene's title bar (its wireframe images and selector), set to a scene as the scene controls are made.
 				using (var form = new Form())
 				{
-					var scene = SceneBehindLicence(manager);
+					var scene = BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager);
 					Assert.Empty(Faults(() => { scene.CreateTitleBar(form); form.Show(); }));
 					Assert.Same(scene, form.GetSceneTitleBar().Scene);
 				}
@@ -182,9 +166,9 @@ namespace BrireLix.Tests.Screens
 			{
 				Assert.Empty(Faults(() => main.HandleJoin()));
 				var join = Assert.IsType<ucJoin>(main.CurrentEditor);
-				Field<NumericUpDown>(join, "startXUpDown").Value = 12.5m;
-				Field<NumericUpDown>(join, "startYUpDown").Value = 7m;
-				Field<NumericUpDown>(join, "startZUpDown").Value = 3m;
+				JobScreenTests.Field<NumericUpDown>(join, "startXUpDown").Value = 12.5m;
+				JobScreenTests.Field<NumericUpDown>(join, "startYUpDown").Value = 7m;
+				JobScreenTests.Field<NumericUpDown>(join, "startZUpDown").Value = 3m;
 				Assert.Equal(new[] { 12.5, 7, 3 }, new[] { join.Job.SStartX, join.Job.SStartY, join.Job.StartZ });
 			});
 		}
@@ -197,10 +181,10 @@ namespace BrireLix.Tests.Screens
 				Assert.Empty(Faults(() => main.HandleOffsets()));
 				var offsets = Assert.IsType<ucOffsets>(main.CurrentEditor);
 				// The first row is the line's start (its tape reading beside it), the second its end.
-				Field<NumericUpDown>(offsets, "numEndX").Value = 5m;
-				Field<NumericUpDown>(offsets, "numEndJoinTape").Value = 1m;
-				Field<NumericUpDown>(offsets, "numEndJoinX").Value = 25m;
-				Field<NumericUpDown>(offsets, "numEndTape").Value = 21m;
+				JobScreenTests.Field<NumericUpDown>(offsets, "numEndX").Value = 5m;
+				JobScreenTests.Field<NumericUpDown>(offsets, "numEndJoinTape").Value = 1m;
+				JobScreenTests.Field<NumericUpDown>(offsets, "numEndJoinX").Value = 25m;
+				JobScreenTests.Field<NumericUpDown>(offsets, "numEndTape").Value = 21m;
 				var job = offsets.OffsetJob;
 				Assert.Equal(new[] { 5.0, 1, 25, 21 }, new[] { job.StartX, job.StartPos, job.EndX, job.EndPos });
 				Assert.Equal(20, job.TapeDistance);
@@ -214,7 +198,7 @@ namespace BrireLix.Tests.Screens
 			{
 				// Its new template shows the active scene's view.
 				var manager = new SceneManager();
-				SceneBehindLicence(manager);
+				BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager);
 				Assert.Empty(Faults(() => new BrireLix.Spatial.Presentation.Commands.PrintDesignerCommand().Manager = manager));
 				Assert.True(Application.OpenForms.OfType<BrireLix.Spatial.Reporting.DXPrintDesigner>().Single().Visible);
 			}
