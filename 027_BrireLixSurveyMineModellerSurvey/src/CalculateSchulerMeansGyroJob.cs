@@ -54,7 +54,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                     // East 20, this West 12 gives ((10 + 12) / 2 + 20) / 2 = 15.5. A null reading
                     // makes the mean null, and the item then drops out of Mean and StdDev.
                     items[i].MeanLeft = ((items[i - 1].West + items[i].West) / 2 + items[i - 1].East) / 2;
-                    items[i].MeanRight = ((items[i - 1].East + items[i].East) / 2 + items[i - 1].West) / 2;
+                    items[i].MeanRight = ((items[i - 1].East + items[i].East) / 2 + items[i].West) / 2;
                 }
             }
         }

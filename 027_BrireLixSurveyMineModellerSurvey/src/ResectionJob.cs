@@ -296,8 +296,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             }
 
             // Copies the result field by field, keeping the existing newPeg instance.
-            newPeg.X = newPegPosition.X;
-            newPeg.Y = newPegPosition.Y;
+            newPeg.SX = newPegPosition.X;
+            newPeg.SY = newPegPosition.Y;
             newPeg.Z = newPegPosition.Z;
         }
 

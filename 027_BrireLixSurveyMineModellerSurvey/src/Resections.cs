@@ -129,8 +129,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         }
 
         /// <summary>
-        /// Each observation is reversed (direction turned by PI, vertical angle and slope distance
-        /// negated) so that Polar3D runs from the known point back to the station; the estimates
+        /// Each observation is reversed once (direction turned by PI, vertical angle negated) so
+        /// that Polar3D runs from the known point back to the station; the estimates
         /// are then averaged.
         /// </summary>
         public static SPoint3D Resection(SPoint3D point1, SPoint3D point2, double ha1, double va1, double sd1, double point1Height, double ha2, double va2, double sd2, double point2Height, double instrumentHeight)
@@ -143,7 +143,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va1 = va1 * -1;
-            sd1 = sd1 * -1;
 
             // Get the coordinate of the marker.
 
@@ -157,7 +156,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va2 = va2 * -1;
-            sd2 = sd2 * -1;
 
             // Get the coordinate of the marker.
 
@@ -181,7 +179,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va1 = va1 * -1;
-            sd1 = sd1 * -1;
 
             // Get the coordinate of the marker.
 
@@ -195,7 +192,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va2 = va2 * -1;
-            sd2 = sd2 * -1;
 
             // Get the coordinate of the marker.
 
@@ -209,7 +205,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va3 = va3 * -1;
-            sd3 = sd3 * -1;
 
             // Get the coordinate of the marker.
 
@@ -231,7 +226,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va1 = va1 * -1;
-            sd1 = sd1 * -1;
 
             // Get the coordinate of the marker.
 
@@ -245,7 +239,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va2 = va2 * -1;
-            sd2 = sd2 * -1;
 
             // Get the coordinate of the marker.
 
@@ -259,7 +252,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va3 = va3 * -1;
-            sd3 = sd3 * -1;
 
             // Get the coordinate of the marker.
 
@@ -273,7 +265,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Convert angles from the instrument.
             va4 = va4 * -1;
-            sd4 = sd4 * -1;
 
             // Get the coordinate of the marker.
 

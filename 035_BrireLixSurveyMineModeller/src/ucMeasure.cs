@@ -1,5 +1,5 @@
 // Stand-in for the measuring screen that ucMain opens: the first commit holds neither it nor the job it runs, so it is the
-// minimal editor panel ucMain can open and close (README: Mine Modeller stand-ins).
+// minimal editor panel ucMain can open and close (README: Out of the build).
 using System.Windows.Forms;
 
 namespace BrireLix.Survey.MineModeller

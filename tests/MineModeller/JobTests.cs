@@ -113,6 +113,30 @@ namespace BrireLix.Tests.MineModeller
         }
 
         [Fact]
+        public void ResectionFindsTheStation()
+        {
+            // Pegs where the file's own Polar3D puts each reading from a station at (100,190,50), in the survey frame the
+            // job reads pegs in; set up as the free station's resection screen does, worked on two pegs, then three.
+            var s = At("S", 100, 190, 50);
+            double[][] o = { new[] { 180, 0, 10.0 }, new[] { 225, -3, 14.142 }, new[] { 300, 5, 20.0 } };
+            Func<int, Peg> peg = i =>
+            {
+                var q = Resections.Polar3D(new SPoint3D(s.SX, s.SY, s.Z), o[i][2], o[i][0] * Math.PI / 180, o[i][1] * Math.PI / 180, 0, 0);
+                return new Peg { Name = "P" + i, SX = q.X, SY = q.Y, Z = q.Z };
+            };
+            var job = new ResectionJob { Peg1 = peg(0), Peg2 = peg(1), InstrumentHeight = 0, Peg1PrismHeight = 0, Peg2PrismHeight = 0,
+                HAPeg1 = o[0][0], VAPeg1 = o[0][1], DistanceToPeg1 = o[0][2], HAPeg2 = o[1][0], VAPeg2 = o[1][1], DistanceToPeg2 = o[1][2] };
+            for (int pegs = 2; pegs <= 3; pegs++)
+            {
+                if (pegs == 3) { job.Peg3 = peg(2); job.HAPeg3 = o[2][0]; job.VAPeg3 = o[2][1]; job.DistanceToPeg3 = o[2][2]; job.Peg3PrismHeight = 0; }
+                Assert.True(job.AllWithinTolerance());
+                Assert.Equal(100, job.NewPeg.X, 6);
+                Assert.Equal(190, job.NewPeg.Y, 6);
+                Assert.Equal(50, job.NewPeg.Z, 6);
+            }
+        }
+
+        [Fact]
         public void FreeStationTrilateration()
         {
             var job = new FreeStationTrilateration { Peg1 = At("P1", 10, 0, 0), Peg2 = At("P2", 0, 10, 0), Peg3 = At("P3", -10, 0, 0),
@@ -197,16 +221,20 @@ namespace BrireLix.Tests.MineModeller
         [Fact]
         public void CalculateSchulerMeansGyroJob()
         {
+            // Turning points W1 E1 W2 E2: left mean from W1 E1 W2, right mean from E1 W2 E2.
             var job = new CalculateSchulerMeansGyroJob { ObservervedAzimuth = 50, AzimuthGyroIndicatedNorth = 2 };
-            job.Items.Add(new SchulerMeansItem { West = 10, East = 12 });
-            job.Items.Add(new SchulerMeansItem { West = 10.2, East = 12.2 });
+            job.Items.Add(new SchulerMeansItem { West = 10, East = 19.9 });
+            job.Items.Add(new SchulerMeansItem { West = 10.2, East = 19.7 });
             job.Calculate();
 
-            Assert.Equal(38.95, job.MeanGyroAngleToReference.Value, 9);
-            Assert.Equal(40.95, job.AzimuthToReference.Value, 9);
+            Assert.Equal(15, job.Items[1].MeanLeft.Value, 9);
+            Assert.Equal(15, job.Items[1].MeanRight.Value, 9);
+            Assert.Equal(15, job.Mean.Value, 9);
+            Assert.Equal(35, job.MeanGyroAngleToReference.Value, 9);
+            Assert.Equal(37, job.AzimuthToReference.Value, 9);
 
             var back = RoundTrip(job);
-            Assert.Equal(40.95, back.AzimuthToReference.Value, 9);
+            Assert.Equal(37, back.AzimuthToReference.Value, 9);
         }
 
         static void AddSwings(TransitGyroItemList items, params double[] timeAndAmplitude)

@@ -1,5 +1,5 @@
 // Stand-in for the mesh boolean window that ucMainForm opens: the first commit holds neither it nor the mesh operations it
-// runs, so it is the minimal window ucMainForm can open and close on its graphics (README: Mine Modeller stand-ins).
+// runs, so it is the minimal window ucMainForm can open and close on its graphics (README: Out of the build).
 using System.Windows.Forms;
 
 namespace BrireLix.Survey.MineModeller.Forms
