@@ -381,11 +381,11 @@ namespace BrireLix.Spatial.VU
 		protected override void OnMouseEnter(EventArgs e) { base.OnMouseEnter(e); Engine.ActiveScene = this; }
 
 		// Input goes to the scene manager, whose current command (CommandHandlerBase) listens to it.
-		protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); Focus(); Engine.RaiseMouseDown(this, e); }
+		protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); Focus(); if (e.Button == MouseButtons.Left && e.Clicks == 1) TrackLineString(e, true); Engine.RaiseMouseDown(this, e); }
 		protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Engine.RaiseMouseUp(this, e); }
 		protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); mousePos = e.Location; Engine.RaiseMouseMove(this, e); TrackLineString(e, false); if (DisplayCrossHair) Invalidate(); }
 		protected override void OnMouseWheel(MouseEventArgs e) { base.OnMouseWheel(e); Engine.RaiseMouseWheel(this, e); }
-		protected override void OnMouseClick(MouseEventArgs e) { base.OnMouseClick(e); Engine.RaiseMouseClick(this, e); TrackLineString(e, e.Button == MouseButtons.Left); }
+		protected override void OnMouseClick(MouseEventArgs e) { base.OnMouseClick(e); Engine.RaiseMouseClick(this, e); TrackLineString(e, false); }
 		protected override void OnMouseDoubleClick(MouseEventArgs e) { base.OnMouseDoubleClick(e); Engine.RaiseMouseDoubleClick(this, e); }
 		protected override void OnClick(EventArgs e) { base.OnClick(e); Engine.RaiseClick(this, e); }
 		protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); Engine.RaiseDoubleClick(this, e); }
@@ -393,8 +393,8 @@ namespace BrireLix.Spatial.VU
 
 		/// <summary>
 		/// While the manager tracks a line, its last vertex is the rubber-band point under the cursor (snap filter applied); a left
-		/// click fixes it there, makes it the base location and starts the next one. A line changed by its command (an undo) gets a
-		/// new rubber-band point.
+		/// press (not a double click's second) fixes it there before the command hears of it, makes it the base location and starts
+		/// the next one. A line changed by its command (an undo) gets a new rubber-band point.
 		/// </summary>
 		private void TrackLineString(MouseEventArgs e, bool fix)
 		{
