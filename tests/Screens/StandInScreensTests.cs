@@ -192,15 +192,39 @@ namespace BrireLix.Tests.Screens
 		}
 
 		[Fact]
-		public void PrintDesignerOpensFromItsCommand()
+		public void LayerStatisticsShowTheColumnsFigures()
+		{
+			var manager = new SceneManager();
+			var layer = ShapesLayer(manager);
+			((DataTable)layer.Data).Rows.Add(Geometry.Parse("POINT(5 6)"), 35.0);
+			((DataTable)layer.Data).Rows.Add(Geometry.Parse("POINT(7 8)"), 15.0);
+			manager.CurrentLayer = layer;
+			try
+			{
+				Assert.Empty(Faults(() => new StatsCommand().Manager = manager));
+				var form = Application.OpenForms.OfType<frmLayerStats>().Single();
+				Assert.Empty(Faults(() => JobScreenTests.Field<ComboBox>(form, "columnComboBox").SelectedItem = "Depth"));
+				var grid = JobScreenTests.Field<Control>(JobScreenTests.Field<ucStats>(form, "histogramView"), "vgStats").Controls.OfType<DataGridView>().Single();
+				var shown = grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => r.Cells[0].Value.ToString().Trim(), r => double.Parse(r.Cells[1].Value.ToString()));
+				Assert.Equal(new[] { 4, 20, Math.Round(Math.Sqrt(87.5), 2), 4 }, new[] { shown["Count"], shown["Mean"], shown["StdDev"], shown["Distinct"] }.Select(v => Math.Round(v, 2)));
+			}
+			finally { CloseAll<frmLayerStats>(); }
+		}
+
+		[Fact]
+		public void PrintDesignerOpensFromItsCommandAndClosesBackToTheSelectionTool()
 		{
 			try
 			{
-				// Its new template shows the active scene's view.
+				// Its new template shows the active scene's view; once it is closed the selection tool is current, in move mode.
 				var manager = new SceneManager();
-				BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager);
-				Assert.Empty(Faults(() => new BrireLix.Spatial.Presentation.Commands.PrintDesignerCommand().Manager = manager));
-				Assert.True(Application.OpenForms.OfType<BrireLix.Spatial.Reporting.DXPrintDesigner>().Single().Visible);
+				var scene = BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager);
+				Assert.Empty(Faults(() => scene.CurrentCommand = new BrireLix.Spatial.Presentation.Commands.PrintDesignerCommand()));
+				var designer = Application.OpenForms.OfType<BrireLix.Spatial.Reporting.DXPrintDesigner>().Single();
+				Assert.True(designer.Visible);
+				Assert.Empty(Faults(() => designer.Close()));
+				Assert.Same(manager.SelectionCommand, manager.CurrentCommand);
+				Assert.Equal(BrireLix.Spatial.VU.Commands.MouseMode.Move, manager.SelectionCommand.MouseMode);
 			}
 			finally { CloseAll<BrireLix.Spatial.Reporting.DXPrintDesigner>(); }
 		}

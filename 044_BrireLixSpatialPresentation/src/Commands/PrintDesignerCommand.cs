@@ -36,12 +36,13 @@ namespace BrireLix.Spatial.Presentation.Commands
                 {
                     printForm         = new DXPrintDesigner();
                     printForm.Manager = Manager;
+                    var manager       = Manager;
                     // On close, the selection command becomes current again in move mode, so the
                     // map returns to its default tool.
                     printForm.FormClosed += delegate
                     {
-                        Manager.CurrentCommand = Manager.SelectionCommand;
-                        Manager.SelectionCommand.MouseMode = MouseMode.Move;
+                        manager.CurrentCommand = manager.SelectionCommand;
+                        manager.SelectionCommand.MouseMode = MouseMode.Move;
                     };
                     printForm.Show(Manager.FocusedScene);
                 }

@@ -303,7 +303,13 @@ namespace DevExpress.XtraEditors.Repository
             if (current == null || current == DBNull.Value || current is string) return string.IsNullOrEmpty(text) && current == null ? null : text;
             try { return Convert.ChangeType(text, current.GetType(), System.Globalization.CultureInfo.CurrentCulture); } catch { return text; }
         }
-        public virtual void Assign(RepositoryItem item) { ReadOnly = item.ReadOnly; NullText = item.NullText; DisplayFormat.Assign(item.DisplayFormat); EditFormat.Assign(item.EditFormat); Appearance.Assign(item.Appearance); }
+        public virtual void Assign(RepositoryItem item)
+        {
+            ReadOnly = item.ReadOnly; NullText = item.NullText; DisplayFormat.Assign(item.DisplayFormat); EditFormat.Assign(item.EditFormat); Appearance.Assign(item.Appearance);
+            // A combo's items and a look-up's list go with the settings.
+            if (this is RepositoryItemComboBox combo && item is RepositoryItemComboBox from) combo.Items.Assign(from.Items);
+            if (this is RepositoryItemLookUpEditBase list && item is RepositoryItemLookUpEditBase source) { list.DataSource = source.DataSource; list.DisplayMember = source.DisplayMember; list.ValueMember = source.ValueMember; }
+        }
         public virtual RepositoryItem Clone() { var c = (RepositoryItem)Activator.CreateInstance(GetType()); c.Assign(this); return c; }
         public bool IsLoading => false;
         public void BeginInit() { }

@@ -109,7 +109,19 @@ namespace DevExpress.XtraVerticalGrid
             {
                 if (building || e.RowIndex < 0 || e.ColumnIndex != 1) return;
                 var row = (Rows.EditorRow)Grid.Rows[e.RowIndex].Tag; if (row == null) return;
-                SetCellValue(row, 0, Grid.Rows[e.RowIndex].Cells[1].Value);
+                var value = Grid.Rows[e.RowIndex].Cells[1].Value;
+                // Typed text becomes the row's UnboundType; text that does not convert is refused and the cell shows its value again.
+                var type = new[] { null, typeof(int), typeof(decimal), typeof(DateTime), null, typeof(bool), null }[(int)row.Properties.UnboundType];
+                if (type != null && value is string text)
+                    try { value = Convert.ChangeType(text, type, System.Globalization.CultureInfo.CurrentCulture); }
+                    catch (Exception x) when (x is FormatException || x is OverflowException)
+                    {
+                        building = true;
+                        Grid.Rows[e.RowIndex].Cells[1].Value = (row.Properties.RowEdit ?? new RepositoryItemTextEdit()).GetDisplayText(GetCellValue(row, 0));
+                        building = false;
+                        return;
+                    }
+                SetCellValue(row, 0, value);
             };
             Grid.CurrentCellChanged += (s, e) => { if (!building) FocusedRowChanged?.Invoke(this, new Events.FocusedRowChangedEventArgs(FocusedRow, null)); };
             Controls.Add(Grid);
