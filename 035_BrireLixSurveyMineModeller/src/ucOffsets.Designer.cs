@@ -200,7 +200,7 @@ namespace BrireLix.Survey.MineModeller
             // 
             this.colLeft.Caption = "Left";
             this.colLeft.ColumnEdit = this.repositoryItemTextEdit1;
-            this.colLeft.FieldName = "Left";
+            this.colLeft.FieldName = "DYL";
             this.colLeft.Name = "colLeft";
             this.colLeft.OptionsColumn.AllowEdit = false;
             this.colLeft.OptionsColumn.AllowFocus = false;
@@ -212,7 +212,7 @@ namespace BrireLix.Survey.MineModeller
             // 
             this.colRight.Caption = "Right";
             this.colRight.ColumnEdit = this.repositoryItemTextEdit1;
-            this.colRight.FieldName = "Right";
+            this.colRight.FieldName = "DYR";
             this.colRight.Name = "colRight";
             this.colRight.OptionsColumn.AllowEdit = false;
             this.colRight.OptionsColumn.AllowFocus = false;
@@ -234,7 +234,7 @@ namespace BrireLix.Survey.MineModeller
             // 
             this.colCumulativeDist.Caption = "Cumulative";
             this.colCumulativeDist.ColumnEdit = this.repositoryItemTextEdit1;
-            this.colCumulativeDist.FieldName = "CumulativeDist";
+            this.colCumulativeDist.FieldName = "DX";
             this.colCumulativeDist.Name = "colCumulativeDist";
             this.colCumulativeDist.Visible = true;
             this.colCumulativeDist.VisibleIndex = 5;

@@ -534,19 +534,19 @@ namespace BrireLix.Survey.MineModeller
 				sPropertyName = gc.FieldName;
 				switch (sPropertyName)
 				{
-					case "Horizontal Angle":
+					case "HADMS":
 						bVisible = !bShowUnknown;
 						gc.Caption = "Horizontal Angle";
 						break;
-					case "Z":
+					case "HA":
 						bVisible = bShowUnknown;
 						gc.Caption = "Horizontal Angle";
 						break;
-					case "Zenith":
+					case "VADMS":
 						bVisible = !bShowUnknown;
 						gc.Caption = "Zenith";
 						break;
-					case "Vertical Angle":
+					case "VA":
 						bVisible = bShowUnknown;
 						gc.Caption = "Zenith";
 						break;
@@ -858,7 +858,7 @@ namespace BrireLix.Survey.MineModeller
 			this.gridColumn7.Caption = "Setup H.I.";
 			this.gridColumn7.DisplayFormat.FormatString = "f3";
 			this.gridColumn7.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-			this.gridColumn7.FieldName = "SetupHeightOfInstrument";
+			this.gridColumn7.FieldName = "InstrumentHeight";
 			this.gridColumn7.Name = "gridColumn7";
 			this.gridColumn7.Visible = true;
 			this.gridColumn7.VisibleIndex = 1;
@@ -877,7 +877,7 @@ namespace BrireLix.Survey.MineModeller
 			// gv_Z
 			// 
 			this.gv_Z.Caption = "Horizontal Angle";
-			this.gv_Z.FieldName = "Z";
+			this.gv_Z.FieldName = "HA";
 			this.gv_Z.Name = "gv_Z";
 			this.gv_Z.Visible = true;
 			this.gv_Z.VisibleIndex = 3;
@@ -887,14 +887,14 @@ namespace BrireLix.Survey.MineModeller
 			this.gridColumn4.Caption = "Horizontal Angle";
 			this.gridColumn4.DisplayFormat.FormatString = "##°##'##.###\"";
 			this.gridColumn4.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-			this.gridColumn4.FieldName = "Horizontal Angle";
+			this.gridColumn4.FieldName = "HADMS";
 			this.gridColumn4.Name = "gridColumn4";
 			this.gridColumn4.ToolTip = "The real horizontal angle from the setup peg to this site peg (DMS format)";
 			// 
 			// gridColumn1
 			// 
 			this.gridColumn1.Caption = "Zenith";
-			this.gridColumn1.FieldName = "Vertical Angle";
+			this.gridColumn1.FieldName = "VA";
 			this.gridColumn1.Name = "gridColumn1";
 			this.gridColumn1.Visible = true;
 			this.gridColumn1.VisibleIndex = 4;
@@ -904,7 +904,7 @@ namespace BrireLix.Survey.MineModeller
 			this.gv_ZenithDMS.Caption = "Zenith";
 			this.gv_ZenithDMS.DisplayFormat.FormatString = "##°##'##.###\"";
 			this.gv_ZenithDMS.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-			this.gv_ZenithDMS.FieldName = "Zenith";
+			this.gv_ZenithDMS.FieldName = "VADMS";
 			this.gv_ZenithDMS.Name = "gv_ZenithDMS";
 			this.gv_ZenithDMS.ToolTip = "The correct vertical angle from the setup peg to this site peg (DMS format)";
 			// 
@@ -923,7 +923,7 @@ namespace BrireLix.Survey.MineModeller
 			this.gv_SlopeDistance.Caption = "Slope Distance";
 			this.gv_SlopeDistance.DisplayFormat.FormatString = "f3";
 			this.gv_SlopeDistance.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-			this.gv_SlopeDistance.FieldName = "SlopeDistance";
+			this.gv_SlopeDistance.FieldName = "SD";
 			this.gv_SlopeDistance.Name = "gv_SlopeDistance";
 			this.gv_SlopeDistance.ToolTip = "The distance between the setup peg and this site peg (slope).";
 			this.gv_SlopeDistance.Visible = true;
@@ -943,7 +943,7 @@ namespace BrireLix.Survey.MineModeller
 			this.gv_X.Caption = "Y";
 			this.gv_X.DisplayFormat.FormatString = "f3";
 			this.gv_X.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-			this.gv_X.FieldName = "X";
+			this.gv_X.FieldName = "NewSY";
 			this.gv_X.Name = "gv_X";
 			this.gv_X.OptionsColumn.AllowEdit = false;
 			this.gv_X.OptionsColumn.ReadOnly = true;
@@ -956,7 +956,7 @@ namespace BrireLix.Survey.MineModeller
 			this.gv_Y.Caption = "X";
 			this.gv_Y.DisplayFormat.FormatString = "f3";
 			this.gv_Y.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-			this.gv_Y.FieldName = "Y";
+			this.gv_Y.FieldName = "NewSX";
 			this.gv_Y.Name = "gv_Y";
 			this.gv_Y.OptionsColumn.AllowEdit = false;
 			this.gv_Y.OptionsColumn.ReadOnly = true;
@@ -969,7 +969,7 @@ namespace BrireLix.Survey.MineModeller
 			this.gridColumn3.Caption = "Z";
 			this.gridColumn3.DisplayFormat.FormatString = "f3";
 			this.gridColumn3.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-			this.gridColumn3.FieldName = "Z";
+			this.gridColumn3.FieldName = "NewZ";
 			this.gridColumn3.Name = "gridColumn3";
 			this.gridColumn3.OptionsColumn.AllowEdit = false;
 			this.gridColumn3.OptionsColumn.ReadOnly = true;

@@ -98,5 +98,58 @@ namespace BrireLix.Tests.MineModellerScreens
                 Assert.True(over.Bounds().Lower.X >= 10 - 1e-9);
             }
         }
+
+        [Fact]
+        public void OffsetsGridRowTypedOnASetLineGivesItsLeftAndRightPoints()
+        {
+            BrireLix.Tests.Screens.StandInScreensTests.WithMainControl(main =>
+            {
+                main.HandleOffsets();
+                var screen = (ucOffsets)main.CurrentEditor;
+                // The line runs due north from (10 20 5) to (10 60 5), its tape reading 0 at the start.
+                foreach (var typed in new[] { ("numEndX", 10m), ("numEndY", 20m), ("numEndZ", 5m), ("numEndJoinX", 10m), ("numEndJoinY", 60m), ("numEndJoinZ", 5m) })
+                    Field<NumericUpDown>(screen, typed.Item1).Value = typed.Item2;
+                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(screen, "gridView1");
+                // Under Mono the DataGridView behind the stand-in adds a second entry for its own new-item row, so the row is
+                // added with that row off; ticking Check Error shows the Left and Right columns.
+                view.OptionsView.NewItemRowPosition = DevExpress.XtraGrid.Views.Grid.NewItemRowPosition.None;
+                Field<CheckBox>(screen, "chkCheckError").Checked = true;
+                view.AddNewRow();
+                foreach (var typed in new[] { ("colCumulativeDist", 30.0), ("colLeft", 1.5), ("colRight", 2.0) })
+                    view.SetRowCellValue(0, Field<DevExpress.XtraGrid.Columns.GridColumn>(screen, typed.Item1), typed.Item2);
+
+                // 30 along the line, 1.5 to its left (west) and 2 to its right (east).
+                var entry = screen.OffsetJob.Offsets.Single();
+                Assert.Equal(new SPoint3D(8.5, 50, 5), entry.LeftPoint);
+                Assert.Equal(new SPoint3D(12, 50, 5), entry.RightPoint);
+            });
+        }
+
+        [Fact]
+        public void PolarGridRowTypedFromAKnownPegCreatesTheNewPeg()
+        {
+            BrireLix.Tests.Screens.StandInScreensTests.WithMainControl(main =>
+            {
+                main.HandlePolar();
+                var screen = (ucPolarPegCreate)main.CurrentEditor;
+                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(screen, "grid_View_PorlarPeg");
+                { var g = (DataGridView)typeof(DevExpress.XtraGrid.GridControl).GetField("Grid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view.GridControl); Console.Error.WriteLine("DBG " + g.Rows.Count + " " + g.CurrentCell + " " + g.IsHandleCreated + " " + g.Visible + " " + g.AllowUserToAddRows + " " + g.ReadOnly + " " + g.DataSource + " " + view.OptionsView.NewItemRowPosition + " " + g.Columns.Count); }
+                view.AddNewRow();
+                foreach (var typed in new (string, object)[] { ("gv_SetupPegName", "A"), ("gv_NewPegName", "P1"), ("gv_Z", 90.0), ("gridColumn1", 90.0), ("gv_SlopeDistance", 10.0) })
+                    view.SetRowCellValue(0, Field<DevExpress.XtraGrid.Columns.GridColumn>(screen, typed.Item1), typed.Item2);
+                // The same reading from A (100 200 50) set in code; the item works in the pegs' X/Y, not SX/SY.
+                var inCode = new BrireLix.Survey.MineModellerSurveyCalcs.PolarPegItem { HA = 90, VA = 90, SD = 10 };
+                inCode.SetupPeg.Location = new SPoint3D(100, 200, 50);
+                Assert.Equal(inCode.NewSX, view.GetRowCellValue(0, Field<DevExpress.XtraGrid.Columns.GridColumn>(screen, "gv_Y")));
+
+                Field<DevExpress.XtraEditors.ComboBoxEdit>(screen, "cb_Workplace").SelectedItem = "W1";
+                Field<DevExpress.XtraEditors.ComboBoxEdit>(screen, "cb_PegType").SelectedItem = "T";
+                Field<Button>(screen, "btn_NewPeg").PerformClick();
+
+                var p1 = main.Data.Peg.FindByPegGroupCodePegID("G1", "P1");
+                Assert.Equal(new SPoint3D(90, 200, 50), inCode.NewPegLocation);
+                Assert.Equal(inCode.NewPegLocation, new SPoint3D(p1.X, p1.Y, p1.Z));
+            });
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace BrireLix.Tests.Screens
 		}
 
 		/// <summary>The Mine Modeller main control on a database made here, reached through its settings, group G1 chosen.</summary>
-		static void WithMainControl(Action<ucMain> test)
+		internal static void WithMainControl(Action<ucMain> test)
 		{
 			var settings = BrireLix.Survey.MineModeller.Properties.Settings.GetInstance();
 			string dal = settings.DAL, connection = settings.ConnectionString;
