@@ -192,13 +192,15 @@ namespace BrireLix.Spatial.Controls
         {
             
 
-            // FromString parses into Point1 in place. When parsing fails, a message is shown and
+            // FromString parses into a copy of Point1, assigned back once read. When parsing fails, a message is shown and
             // no rebuild happens.
-            if (!instruction.Point1.FromString(new StringParser(barEditBasePoint.EditValue.ToString() )))
+            SPoint3D point = instruction.Point1;
+            if (!point.FromString(new StringParser(barEditBasePoint.EditValue.ToString() )))
             {
                 MessageBox.Show("Invalid format for base point");
                 return;
             }
+            instruction.Point1 = point;
             Rebuild();
 
         }
@@ -207,11 +209,13 @@ namespace BrireLix.Spatial.Controls
         private void BarEdtDirection_EditValueChanged(object sender, EventArgs e)
         {
             
-            if (!instruction.Point2.FromString(new StringParser(barEdtDirection.EditValue.ToString())))
+            SPoint3D point = instruction.Point2;
+            if (!point.FromString(new StringParser(barEdtDirection.EditValue.ToString())))
             {
                 MessageBox.Show("Invalid format for direction point");
                 return;
             }
+            instruction.Point2 = point;
             Rebuild();
         }
 

@@ -160,6 +160,56 @@ namespace BrireLix.Tests.Screens
 		}
 
 		[Fact]
+		public void ExcavationPointsTypedGiveTheItemsOfThePointsPicked()
+		{
+			var manager = new SceneManager();
+			var layer = ShapesLayer(manager);
+			manager.NewObjectlayer = layer;
+			try
+			{
+				Faults(() => new ExcavationInstructionCommand().Manager = manager);
+				var form = Application.OpenForms.OfType<frmExcavationInstructions>().Single();
+				var instruction = JobScreenTests.Field<ExcavationInstruction>(form, "instruction");
+				void Press(string item) => JobScreenTests.Field<DevExpress.XtraBars.BarItem>(form, item).PerformClick();
+				void Type(string item, string text) => JobScreenTests.Field<DevExpress.XtraBars.BarEditItem>(form, item).EditValue = text;
+				// The sides, each highlighted and chosen: lines 3 left and 4 right of the way from (5 1) to (5 11).
+				foreach (var side in new[] { "1 LINESTRING(2 0,2 12)", "2 LINESTRING(9 0,9 12)" })
+				{
+					var line = Geometry.Parse(side.Substring(2));
+					layer.AddGeometry(line);
+					line.Highlighted = true;
+					Press("barBtnChooseSide" + side[0]);
+				}
+				string Generated()
+				{
+					// Auto Generate, answered Yes.
+					using (var yes = new Timer { Interval = 50 })
+					{
+						yes.Tick += (s, e) => { foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) box.DialogResult = DialogResult.Yes; };
+						yes.Start();
+						Press("batBtnAutoGenerate");
+					}
+					return string.Join("; ", instruction.Items.Select(i => $"{i.DistanceAlong} {i.AngleDegrees} {i.Offset1} {i.Offset2}"));
+				}
+				Faults(() => { Type("barEditBasePoint", "5 1 0"); Type("barEdtDirection", "5 11 0"); });
+				var typed = Generated();
+				// Picked: the point is set, then its text shown.
+				Assert.Empty(Faults(() =>
+				{
+					instruction.Point1 = new SPoint3D(5, 1, 0);
+					Type("barEditBasePoint", instruction.Point1.ToString());
+					instruction.Point2 = new SPoint3D(5, 11, 0);
+					Type("barEdtDirection", instruction.Point2.ToString());
+				}));
+				var picked = Generated();
+				// Six items 2 apart from the base point, each 3 from the left side and 4 from the right.
+				Assert.Equal("0 0 3 4; 2 0 3 4; 2 0 3 4; 2 0 3 4; 2 0 3 4; 2 0 3 4", picked);
+				Assert.Equal(picked, typed);
+			}
+			finally { CloseAll<frmExcavationInstructions>(); }
+		}
+
+		[Fact]
 		public void JoinScreenHandsTheTypedStartToItsJob()
 		{
 			WithMainControl(main =>

@@ -94,7 +94,8 @@ namespace DevExpress.Utils
         public string GetDisplayText(object value)
         {
             if (value == null || value == DBNull.Value) return "";
-            if (!string.IsNullOrEmpty(FormatString) && value is IFormattable f) return f.ToString(FormatString, Format);
+            // A format that does not fit the value (a date format on a number) leaves it as plain text.
+            if (!string.IsNullOrEmpty(FormatString) && value is IFormattable f) try { return f.ToString(FormatString, Format); } catch (FormatException) { }
             return value.ToString();
         }
         public void Assign(FormatInfo info) { FormatType = info.FormatType; FormatString = info.FormatString; Format = info.Format; }
