@@ -110,9 +110,7 @@ namespace BrireLix.Tests.MineModellerScreens
                 foreach (var typed in new[] { ("numEndX", 10m), ("numEndY", 20m), ("numEndZ", 5m), ("numEndJoinX", 10m), ("numEndJoinY", 60m), ("numEndJoinZ", 5m) })
                     Field<NumericUpDown>(screen, typed.Item1).Value = typed.Item2;
                 var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(screen, "gridView1");
-                // Under Mono the DataGridView behind the stand-in adds a second entry for its own new-item row, so the row is
-                // added with that row off; ticking Check Error shows the Left and Right columns.
-                view.OptionsView.NewItemRowPosition = DevExpress.XtraGrid.Views.Grid.NewItemRowPosition.None;
+                // Ticking Check Error shows the Left and Right columns.
                 Field<CheckBox>(screen, "chkCheckError").Checked = true;
                 view.AddNewRow();
                 foreach (var typed in new[] { ("colCumulativeDist", 30.0), ("colLeft", 1.5), ("colRight", 2.0) })
@@ -133,7 +131,6 @@ namespace BrireLix.Tests.MineModellerScreens
                 main.HandlePolar();
                 var screen = (ucPolarPegCreate)main.CurrentEditor;
                 var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(screen, "grid_View_PorlarPeg");
-                { var g = (DataGridView)typeof(DevExpress.XtraGrid.GridControl).GetField("Grid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view.GridControl); Console.Error.WriteLine("DBG " + g.Rows.Count + " " + g.CurrentCell + " " + g.IsHandleCreated + " " + g.Visible + " " + g.AllowUserToAddRows + " " + g.ReadOnly + " " + g.DataSource + " " + view.OptionsView.NewItemRowPosition + " " + g.Columns.Count); }
                 view.AddNewRow();
                 foreach (var typed in new (string, object)[] { ("gv_SetupPegName", "A"), ("gv_NewPegName", "P1"), ("gv_Z", 90.0), ("gridColumn1", 90.0), ("gv_SlopeDistance", 10.0) })
                     view.SetRowCellValue(0, Field<DevExpress.XtraGrid.Columns.GridColumn>(screen, typed.Item1), typed.Item2);

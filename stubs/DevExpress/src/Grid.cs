@@ -46,7 +46,7 @@ namespace DevExpress.XtraGrid
         public const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = int.MinValue + 1;
         public const int AutoFilterRowHandle = int.MinValue + 2;
-        internal readonly DataGridView Grid = new DataGridView
+        internal readonly NewRowGrid Grid = new NewRowGrid
         {
             Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
             SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, RowHeadersWidth = 24,
@@ -133,6 +133,7 @@ namespace DevExpress.XtraGrid
             var l = List;
             var target = l == null ? null : dataSource is DataSet ? (object)l : dataSource is IEnumerable && !(dataSource is IList) && !(dataSource is IListSource) ? l : dataSource;
             if (!ReferenceEquals(Grid.DataSource, target)) { Grid.DataSource = null; Grid.DataSource = target; }
+            (mainView as ColumnView)?.ApplyOptions();
             (mainView as ColumnView)?.ApplyFilter();
         }
         /// <summary>Makes the DataGridView's columns from the visible columns of the main view.</summary>
@@ -165,6 +166,20 @@ namespace DevExpress.XtraGrid
             } finally { Syncing = false; }
         }
         internal bool Syncing;
+        /// <summary>Under Mono the DataGridView adds an item on entering its new-item row and again as the list moves onto it,
+        /// and the list moves onto an added item before the grid has its row; here the view adds one item, as the user
+        /// begins an entry in that row, and the current cell waits for the added item's row.</summary>
+        internal sealed class NewRowGrid : DataGridView
+        {
+            protected override void OnUserAddedRow(DataGridViewRowEventArgs e) { }
+            protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick) =>
+                (rowIndex != NewRowIndex || rowIndex < 0 || rowIndex >= (((GridControl)Parent).List?.Count ?? 0)) && base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+            protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+            {
+                if (e.RowIndex == NewRowIndex && ((GridControl)Parent).MainView is ColumnView v) { e.Cancel = true; v.AddNewRow(); CurrentCell = Rows[v.FocusedRowHandle].Cells[e.ColumnIndex]; BeginEdit(true); }
+                else base.OnCellBeginEdit(e);
+            }
+        }
         /// <summary>A drop-down column for editor settings that pick from a list (look-up, image combo, fixed combo).</summary>
         static DataGridViewColumn ChoiceColumn(RepositoryItem edit)
         {
