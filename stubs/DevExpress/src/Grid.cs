@@ -314,7 +314,9 @@ namespace DevExpress.XtraGrid.Columns
         public UnboundColumnType UnboundType { get; set; }
         public string UnboundExpression { get; set; }
         public Type UnboundDataType { get; set; }
-        public Type ColumnType => View?.GridControl?.Fields.Find(fieldName, true)?.PropertyType ?? (UnboundType == UnboundColumnType.Boolean ? typeof(bool) : UnboundType == UnboundColumnType.Integer ? typeof(int) : UnboundType == UnboundColumnType.Decimal ? typeof(decimal) : UnboundType == UnboundColumnType.DateTime ? typeof(DateTime) : typeof(object));
+        public Type ColumnType => View?.GridControl?.Fields.Find(fieldName, true)?.PropertyType ?? TypeOf(UnboundType);
+        /// <summary>The value type of an unbound column (object where it names none).</summary>
+        internal static Type TypeOf(UnboundColumnType t) => t == UnboundColumnType.Boolean ? typeof(bool) : t == UnboundColumnType.Integer ? typeof(int) : t == UnboundColumnType.Decimal ? typeof(decimal) : t == UnboundColumnType.DateTime ? typeof(DateTime) : typeof(object);
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public ColumnSortOrder SortOrder { get; set; }
         public int SortIndex { get; set; } = -1;

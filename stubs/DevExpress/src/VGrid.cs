@@ -111,8 +111,8 @@ namespace DevExpress.XtraVerticalGrid
                 var row = (Rows.EditorRow)Grid.Rows[e.RowIndex].Tag; if (row == null) return;
                 var value = Grid.Rows[e.RowIndex].Cells[1].Value;
                 // Typed text becomes the row's UnboundType; text that does not convert is refused and the cell shows its value again.
-                var type = new[] { null, typeof(int), typeof(decimal), typeof(DateTime), null, typeof(bool), null }[(int)row.Properties.UnboundType];
-                if (type != null && value is string text)
+                var type = XtraGrid.Columns.GridColumn.TypeOf(row.Properties.UnboundType);
+                if (type != typeof(object) && value is string text)
                     try { value = Convert.ChangeType(text, type, System.Globalization.CultureInfo.CurrentCulture); }
                     catch (Exception x) when (x is FormatException || x is OverflowException)
                     {
