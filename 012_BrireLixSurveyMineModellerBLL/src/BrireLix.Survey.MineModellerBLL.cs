@@ -160,6 +160,11 @@ namespace BrireLix.Survey.MineModellerBLL
         private void PegRowFromPeg(MineModellerData.PegJobRow pjr, Peg newPeg)
         {
             MineModellerData.PegJobResultRow pjrs = this.Data.PegJobResult.NewPegJobResultRow();
+            if (this.DataAccess is SQLiteDataAccess)
+            {
+                // The file's ResultID is unique across groups: the next free one, after the results not yet saved.
+                pjrs["ResultID"] = ((SQLiteDataAccess)this.DataAccess).GetRowID("PegJobResult", "ResultID") + this.Data.PegJobResult.Select(null, null, System.Data.DataViewRowState.Added).Length;
+            }
             pjrs.BackSightPegID = newPeg.BacksightPegID;
             if (newPeg.FloorElevation == null)
             {
@@ -236,6 +241,10 @@ namespace BrireLix.Survey.MineModellerBLL
             try
             {
                 MineModellerData.PegJobRow pjr = this.Data.PegJob.NewPegJobRow();
+                if (this.DataAccess is SQLiteDataAccess)
+                {
+                    pjr.JobID = (int)((SQLiteDataAccess)this.DataAccess).GetRowID("PegJob", "JobID");
+                }
                 pjr.ApprovedBy = job.Approved;
                 pjr.Surveyor = job.Surveyor;
                 pjr.JobDate = job.DateCreated;
@@ -271,6 +280,10 @@ namespace BrireLix.Survey.MineModellerBLL
             try
             {
                 MineModellerData.PegJobRow pjr = this.Data.PegJob.NewPegJobRow();
+                if (this.DataAccess is SQLiteDataAccess)
+                {
+                    pjr.JobID = (int)((SQLiteDataAccess)this.DataAccess).GetRowID("PegJob", "JobID");
+                }
                 pjr.ApprovedBy = job.Approved;
                 pjr.Surveyor = job.Surveyor;
                 pjr.JobDate = job.DateCreated;
@@ -322,6 +335,11 @@ namespace BrireLix.Survey.MineModellerBLL
         private void UpdatePegJobRow(MineModellerData.PegJobRow pjr, Peg newPeg)
         {
             MineModellerData.PegJobResultRow pjrs = this.Data.PegJobResult.NewPegJobResultRow();
+            if (this.DataAccess is SQLiteDataAccess)
+            {
+                // The file's ResultID is unique across groups: the next free one, after the results not yet saved.
+                pjrs["ResultID"] = ((SQLiteDataAccess)this.DataAccess).GetRowID("PegJobResult", "ResultID") + this.Data.PegJobResult.Select(null, null, System.Data.DataViewRowState.Added).Length;
+            }
             MineModellerData.PegRow pr = this.Data.Peg.FindByPegGroupCodePegID(newPeg.PegGroup, newPeg.Name);
             pjrs.BackSightPegID = newPeg.BacksightPegID;
             if (newPeg.FloorElevation == null)

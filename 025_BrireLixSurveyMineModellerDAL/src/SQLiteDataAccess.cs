@@ -442,7 +442,7 @@ namespace BrireLix.Survey.MineModellerDAL
         private void UpdateTable(SqliteCommand cmd, MineModellerData.PointDataTable t)
         {
             string[] keyCols = { "Name", "ID", "Easting", "Northing", "RL", "Label", "Span" };
-            UpdateTable(cmd, t, "tPoint", keyCols, 1);
+            UpdateTable(cmd, t, "tPoint", keyCols, 2);
         }
 
         private void UpdateTable(SqliteCommand cmd, MineModellerData.PegJobResultDataTable t)
@@ -471,8 +471,7 @@ namespace BrireLix.Survey.MineModellerDAL
         {
             string[] keyCols = { "Name", "PegName", "Easting", "Northing", "RL", "Template", "Name",
                  "ID", "Timestamp", "Serial", "Ranges", "Strikes", "Tag"};
-            // Peg rows are matched on their first two columns when updating, where every other
-            // table uses one.
+            // Peg rows are matched on their first two columns (group and ID) when updating.
             UpdateTable(cmd, t, "tPeg", keyCols, 2);
         }
 

@@ -137,7 +137,8 @@ namespace BrireLix.Spatial.VU
 		/// <summary>Reports a change of the layer's data (columns added or removed).</summary>
 		private void cni(object changed = null) => engine?.FireLayerDataChanged(this, EventArgs.Empty);
 
-		public void RefreshSource() { Loader?.RefreshSource(); SourceRefreshed?.Invoke(this, EventArgs.Empty); }
+		/// <summary>Refreshes the loader's source and applies the themes' and filters' visibility to the features again.</summary>
+		public void RefreshSource() { Loader?.RefreshSource(); Filtering.Manager.UpdateLayerVisibility(this); SourceRefreshed?.Invoke(this, EventArgs.Empty); }
 
 		/// <summary>The layer that owns a table, row, row set or geometry, or null.</summary>
 		public static Layer FromObject(object o)

@@ -125,7 +125,8 @@ namespace BrireLix.Spatial.VU
 		{
 			var doc = new System.Xml.XmlDocument();
 			doc.LoadXml(xml);
-			var layer = new Layer(manager);
+			// Built as the layer-file loader builds one (SceneManager.LoadLayerFile): named, then read.
+			var layer = new Layer(manager, XmlHelper.Attribute(doc.DocumentElement, "name", string.Empty), (LayerSet)null, true);
 			layer.ReadXML(doc.DocumentElement);
 			return layer;
 		}

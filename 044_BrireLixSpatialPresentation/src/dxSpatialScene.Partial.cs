@@ -108,6 +108,7 @@ namespace BrireLix.Spatial.Presentation
 
       ScriptLanguages.Add(new JavaScriptExecutor(MainScene.Engine));
       Saving.FileSaved += AddRecentFile;
+      SaveTargetFiles.Register();
 
       // Replaces any storyboard list the engine already holds.
       MainScene.Engine.StoryBoardData = new StoryBoardList();

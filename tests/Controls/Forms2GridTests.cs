@@ -114,5 +114,32 @@ namespace BrireLix.Tests.Controls
 			Assert.Equal(new[] { "Name", "Depth", "Twice" }, wells.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
 			Assert.Equal(new[] { 20.0, 50.0, 80.0 }, wells.Rows.Cast<DataRow>().Select(r => (double)r["Twice"]));
 		}
+
+		[Fact]
+		public void CalculatedColumnReadsTheRowAsTheColumnMenuInsertsIt()
+		{
+			var manager = new SceneManager();
+			var blocks = new DataTable("blocks");
+			blocks.Columns.Add("Grade", typeof(double));
+			foreach (var grade in new[] { 1.0, 2.0, 3.0 })
+				blocks.Rows.Add(grade);
+			var layer = new Layer(manager, "blocks", manager.LayerSet, true) { Data = blocks, Description = "blocks" };
+
+			using (var form = new Form())
+			{
+				var grid = new ucGrid { Dock = DockStyle.Fill, Manager = manager };
+				form.Controls.Add(grid);
+				form.Show();
+				grid.Layer = layer;
+				Application.DoEvents();
+
+				// The calculated column dialog's column menu writes Row['Grade'].
+				typeof(ucGrid).GetMethod("AddCalculatedColumn", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { 1, "Double", "Row['Grade'] * 2", "n2", BrireLix.Spatial.VU.Layers.CalculatedColumn.ColumnTypeEnum.Number });
+				Application.DoEvents();
+
+				var view = (GridView)grid.GridControl.MainView;
+				Assert.Equal(new object[] { 2.0, 4.0, 6.0 }, Enumerable.Range(0, 3).Select(i => view.GetRowCellValue(i, "Double")));
+			}
+		}
 	}
 }

@@ -102,6 +102,47 @@ namespace BrireLix.Tests.Controls
 		}
 
 		[Fact]
+		public void LayerSavedThroughTheViewersShapefileTargetOpensAgainWithItsShapesAndGrade()
+		{
+			string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "save-target-" + System.Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(folder);
+			var before = SaveTargets.Targets.ToList();
+			BrireLix.Spatial.Presentation.SaveTargetFiles.Register();
+			try
+			{
+				var manager = new SceneManager();
+				var table = new DataTable("parcels");
+				table.Columns.Add("Geometry", typeof(Geometry));
+				table.Columns.Add("Grade", typeof(double));
+				table.Rows.Add(Geometry.Parse("POLYGON((0 0,10 0,10 10,0 0))"), 1.0);
+				table.Rows.Add(Geometry.Parse("POLYGON((20 0,30 0,30 10,20 0))"), 2.0);
+				var layer = new Layer(manager, "parcels", manager.LayerSet, true) { Data = table, Description = "parcels" };
+
+				// As Saving.PromptAndSaveAsData hands the chosen target to its handler.
+				SaveTarget shp = SaveTargets.Targets[SaveTargets.FilterIndex("*.shp") - 1];
+				shp.MandatoryFields.Reset();
+				shp.MandatoryFields.DataSource = layer;
+				shp.Handler(System.IO.Path.Combine(folder, "parcels.shp"), shp, layer, layer.Bounds(), manager.ProjectionWKT);
+
+				var loader = new BrireLix.Spatial.LayerLoaders.ShapeFileLayerLoader();
+				var opened = new Layer(manager, "opened", manager.LayerSet, true) { Loader = loader, ConnectionString = folder, CommandText = "parcels.shp" };
+				loader.Layer = opened;
+				loader.Load();
+
+				Assert.Null(loader.Error);
+				var read = Assert.IsType<DataTable>(opened.Data);
+				Assert.Equal(new[] { 1.0, 2.0 }, read.Rows.Cast<DataRow>().Select(r => System.Convert.ToDouble(r["Grade"])));
+				// A shapefile holds polygons as multipolygons.
+				Assert.Equal(new[] { "MULTIPOLYGON(((0 0,10 0,10 10,0 0)))", "MULTIPOLYGON(((20 0,30 0,30 10,20 0)))" }, read.Rows.Cast<DataRow>().Select(r => r[read.GetGeometryColumnIndex()].ToString()));
+			}
+			finally
+			{
+				SaveTargets.Targets.RemoveAll(t => !before.Contains(t));
+				System.IO.Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
 		public void BackgroundLayerDefaultIsStoredAndRestored()
 		{
 			var manager = new SceneManager();

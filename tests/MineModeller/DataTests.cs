@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using BrireLix.Spatial.SqlServer;
@@ -13,17 +14,30 @@ namespace BrireLix.Tests.MineModeller
 {
     public class DataTests
     {
-        static Peg NewPeg(string name, double x, double y, double z, string backsight = null)
+        static Peg NewPeg(string name, double x, double y, double z, string backsight = null, string group = "G1")
         {
-            return new Peg { Name = name, PegGroup = "G1", PegType = "T", Workplace = "W1", Location = new SPoint3D(x, y, z), BacksightPegID = backsight };
+            return new Peg { Name = name, PegGroup = group, PegType = "T", Workplace = "W1", Location = new SPoint3D(x, y, z), BacksightPegID = backsight };
         }
 
-        static MineModellerData Load(SQLiteDataAccess dal)
+        static MineModellerData Load(SQLiteDataAccess dal, string group = "G1")
         {
             var data = new MineModellerData();
             dal.LoadMetaData(data);
-            dal.LoadPegData(data, "G1");
+            dal.LoadPegData(data, group);
             return data;
+        }
+
+        /// <summary>A new file with groups G1 and G2 and pegs A, B, C saved in G1.</summary>
+        static SQLiteDataAccess ProjectWithPegsInG1(string file)
+        {
+            var dal = (SQLiteDataAccess)DALLoader.DALS["Dcs file SQLite access"];
+            dal.ConnectionString = "Data Source=file=" + file;
+            dal.CreateTables();
+            var data = Load(dal);
+            data.PegGroup.Rows.Add("G1");
+            data.PegGroup.Rows.Add("G2");
+            new PegServices(data, dal).CreateOrUpdatePeg(new List<Peg> { NewPeg("A", 100, 200, 50), NewPeg("B", 110, 200, 50), NewPeg("C", 120, 200, 50) }, new PolarPegJob(), "G1", true);
+            return dal;
         }
 
         [Fact]
@@ -103,6 +117,81 @@ namespace BrireLix.Tests.MineModeller
                 services.ApprovePeg(job, "boss");
 
                 Assert.Equal("boss", Load(dal).PegJob.FindByJobID(job.JobID.Value).ApprovedBy);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SQLiteSavesAChangedAndADeletedPointOfOneGroupOnly()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "mm-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            try
+            {
+                var dal = (SQLiteDataAccess)DALLoader.DALS["Dcs file SQLite access"];
+                dal.ConnectionString = "Data Source=file=" + file;
+                dal.CreateTables();
+                var data = Load(dal);
+                data.Point.Rows.Add("G1", "P1", 1.0, 0.0, 0.0);
+                data.Point.Rows.Add("G1", "P2", 4.0, 0.0, 0.0);
+                data.Point.Rows.Add("G1", "P3", 7.0, 0.0, 0.0);
+                data.Point.Rows.Add("G2", "Q1", 9.0, 0.0, 0.0);
+                dal.Update(data);
+
+                data = Load(dal);
+                data.Point.Rows.Find(new object[] { "G1", "P2" })["X"] = 40.0;
+                data.Point.Rows.Find(new object[] { "G1", "P3" }).Delete();
+                dal.Update(data);
+
+                var g1 = Load(dal).Point.Rows.Cast<DataRow>();
+                Assert.Equal(new[] { "P1 1", "P2 40" }, g1.Select(r => r["PointID"] + " " + r["X"]).OrderBy(t => t));
+                Assert.Equal("Q1", Assert.Single(Load(dal, "G2").Point.Rows.Cast<DataRow>())["PointID"]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void PegsMadeInASecondGroupKeepTheirResults()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "mm-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            try
+            {
+                var dal = ProjectWithPegsInG1(file);
+
+                var data = Load(dal, "G2");
+                new PegServices(data, dal).CreateOrUpdatePeg(new List<Peg> { NewPeg("X1", 0, 0, 0, null, "G2"), NewPeg("X2", 5, 0, 0, "X1", "G2") }, new PolarPegJob(), "G2", true);
+
+                data = Load(dal, "G2");
+                Assert.Equal(new[] { "X1", "X2" }, data.Peg.Rows.Cast<MineModellerData.PegRow>().Select(p => p.PegID).OrderBy(n => n));
+                Assert.Equal(2, data.PegJobResult.Rows.Count);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void PegMovedAndDeletedAfterAnotherGroupsJob()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "mm-" + Guid.NewGuid().ToString("N") + ".sqlite");
+            try
+            {
+                var dal = ProjectWithPegsInG1(file);
+                new PegServices(Load(dal, "G2"), dal).CreateOrUpdatePeg(new List<Peg> { NewPeg("X1", 0, 0, 0, null, "G2") }, new PolarPegJob(), "G2", true);
+
+                var services = new PegServices(Load(dal), dal);
+                services.UpdatePeg(new List<Peg> { NewPeg("C", 300, 200, 50) }, new PolarPegJob());
+                Assert.Equal(300, Load(dal).Peg.FindByPegGroupCodePegID("G1", "C").X);
+
+                services = new PegServices(Load(dal), dal);
+                services.DeletePegs(new List<Peg> { NewPeg("C", 300, 200, 50) }, new PolarPegJob());
+                Assert.Equal(new[] { "A", "B" }, Load(dal).Peg.Rows.Cast<MineModellerData.PegRow>().Select(p => p.PegID).OrderBy(n => n));
             }
             finally
             {

@@ -153,7 +153,7 @@ namespace BrireLix.Spatial.Controls.UserControls
             {
                 isCount = true;
             }
-            PivotGridField field = new PivotGridField() { Caption = name, Area = PivotArea.FilterArea, UnboundFieldName = formula };
+            PivotGridField field = new PivotGridField() { Caption = name, Area = PivotArea.FilterArea, UnboundFieldName = formula, UnboundType = isCount ? UnboundColumnType.Integer : UnboundColumnType.Decimal };
             // Counts sum whole 1s, so they show with no decimals; expression results show two.
             if (isCount)
             {

@@ -130,7 +130,7 @@ public class CalculatedColumn
    public object Calculation(DataRow dr) {
       // Globals are reset before each evaluation, so a row's result does not depend on the
       // previous row's bindings.
-      GetOrCreateEngine().SetValue("_this", new Layer.DataRowWrapper(dr));
+      GetOrCreateEngine().SetValue("_this", new Layer.DataRowWrapper(dr)).SetValue("Row", GetOrCreateEngine().GetValue("_this"));
       Layer l = Layer.FromObject(dr);
       if (l != null) {
          GetOrCreateEngine().SetValue("sadm", l.Engine);
@@ -163,7 +163,7 @@ public class CalculatedColumn
    /// Same steps as the DataRow overload but wraps a tabular row; keep the two in step.
    /// </summary>
    public object Calculation(IRow row) {
-      GetOrCreateEngine().SetValue("_this", new Layer.TableRowWrapper(row));
+      GetOrCreateEngine().SetValue("_this", new Layer.TableRowWrapper(row)).SetValue("Row", GetOrCreateEngine().GetValue("_this"));
       Layer l = Layer.FromObject(row);
       if (l != null) {
          GetOrCreateEngine().SetValue("sadm", l.Engine);

@@ -484,7 +484,19 @@ namespace DevExpress.XtraGrid.Views.Base
         public void SetFocusedRowCellValue(GridColumn c, object v) => SetRowCellValue(FocusedRowHandle, c, v);
         public void SetFocusedRowCellValue(string f, object v) => SetRowCellValue(FocusedRowHandle, f, v);
         public void SetFocusedValue(object v) => SetFocusedRowCellValue(FocusedColumn, v);
-        public object GetListSourceRowCellValue(int listSourceRowIndex, GridColumn column) { var l = GridControl?.List; return l != null && listSourceRowIndex >= 0 && listSourceRowIndex < l.Count && FieldValue(l[listSourceRowIndex], column.FieldName, out var v) ? v : null; }
+        public object GetListSourceRowCellValue(int listSourceRowIndex, GridColumn column)
+        {
+            var l = GridControl?.List;
+            if (l == null || listSourceRowIndex < 0 || listSourceRowIndex >= l.Count) return null;
+            // An unbound column's value comes from CustomUnboundColumnData, as the grid shows it.
+            if (column.UnboundType != UnboundColumnType.Bound && CustomUnboundColumnData != null)
+            {
+                var a = new CustomColumnDataEventArgs(column, listSourceRowIndex, l[listSourceRowIndex], null, true);
+                CustomUnboundColumnData(this, a);
+                return a.Value;
+            }
+            return FieldValue(l[listSourceRowIndex], column.FieldName, out var v) ? v : null;
+        }
         public object GetListSourceRowCellValue(int listSourceRowIndex, string f) => GetListSourceRowCellValue(listSourceRowIndex, new GridColumn { FieldName = f });
         internal static bool FieldValue(object row, string field, out object value)
         {

@@ -105,7 +105,7 @@ namespace DevExpress.XtraTreeList.Nodes
         internal object Record;
         internal bool ChildrenLoaded = true;
         public TreeListNode(int id, TreeListNodes owner) { Id = id; owner2 = owner; Nodes = new TreeListNodes(owner.TreeList, this); View.Tag = this; }
-        readonly TreeListNodes owner2;
+        internal TreeListNodes owner2;
         public int Id { get; }
         public TreeList TreeList => owner2.TreeList;
         public TreeListNodes Nodes { get; }
@@ -435,7 +435,7 @@ namespace DevExpress.XtraTreeList
         public void DeleteSelectedNodes() { foreach (var n in Selection.ToList()) DeleteNode(n); }
         public void ClearNodes() { Nodes.Clear(); }
         public void MoveNode(TreeListNode n, TreeListNode dest) => MoveNode(n, dest, false);
-        public void MoveNode(TreeListNode n, TreeListNode dest, bool a) { n.Owner.Remove(n); (dest?.Nodes ?? Nodes).Insert(int.MaxValue, n); }
+        public void MoveNode(TreeListNode n, TreeListNode dest, bool a) { n.Owner.Remove(n); n.owner2 = dest?.Nodes ?? Nodes; n.owner2.Insert(int.MaxValue, n); }
         public void SetNodeIndex(TreeListNode n, int index) => n.Owner.Move(n, index);
         public int GetNodeIndex(TreeListNode n) => n.Index;
         public TreeListNode FocusedNode { get => View.SelectedNode?.Tag as TreeListNode; set => View.SelectedNode = value?.View; }
