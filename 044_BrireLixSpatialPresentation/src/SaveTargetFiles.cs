@@ -131,7 +131,7 @@ namespace BrireLix.Spatial.Presentation
             {
                 xyz.Create(fileName);
                 foreach (var r in Records(target, layer, bounds))
-                    foreach (var p in (r.Item2 as IVertexEnumerable)?.Vertices ?? Enumerable.Empty<SPoint3D>())
+                    foreach (var p in r.Item2 is IVertexEnumerable v ? v.Vertices : (r.Item2 as IVertexEnumerable2D)?.Vertices2D.Select(p2 => p2.Project3D()) ?? Enumerable.Empty<SPoint3D>())
                     {
                         xyz.CurrentPoint = p;
                         xyz.Write();
