@@ -272,8 +272,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// With exactly one char left it reports false even if that char is '\n'. A lone '\r' does
-        /// not count as a line end; "\r\n" and '\n' do.
+        /// A lone '\r' does not count as a line end unless it is the last char; "\r\n" and '\n' do.
         /// </summary>
         public bool EndOfLine
         {
@@ -283,7 +282,7 @@ namespace BrireLix.Spatial.SqlServer
                 if (currBufferPos >= currBufferCount)
                     return true;
                 if(currBufferCount-currBufferPos < 2)
-                    return false;
+                    return lookaheadBuffer[currBufferPos] == '\n' || lookaheadBuffer[currBufferPos] == '\r';
                 return (lookaheadBuffer[currBufferPos] == '\r' && lookaheadBuffer[currBufferPos+1]=='\n') 
                     || lookaheadBuffer[currBufferPos] == 10;
             }

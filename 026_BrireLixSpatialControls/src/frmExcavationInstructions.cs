@@ -192,8 +192,8 @@ namespace BrireLix.Spatial.Controls
         {
             
 
-            // FromString parses into a copy of Point1, assigned back once read. When parsing fails, a message is shown and
-            // no rebuild happens.
+            // FromString parses into a copy of Point1, assigned back once read. When parsing
+            // fails, a message is shown and no rebuild happens.
             SPoint3D point = instruction.Point1;
             if (!point.FromString(new StringParser(barEditBasePoint.EditValue.ToString() )))
             {

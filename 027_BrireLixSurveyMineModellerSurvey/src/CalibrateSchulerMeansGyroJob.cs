@@ -54,7 +54,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                     // reading between them. Example: West 10 then 12, East before 20, gives
                     // ((10+12)/2 + 20)/2 = 15.5. Any null reading makes the result null.
                     _items[i].MeanLeft = ((_items[i - 1].West + _items[i].West) / 2 + _items[i - 1].East) / 2;
-                    _items[i].MeanRight = ((_items[i - 1].East + _items[i].East) / 2 + _items[i - 1].West) / 2;
+                    _items[i].MeanRight = ((_items[i - 1].East + _items[i].East) / 2 + _items[i].West) / 2;
                 }
             }
         }

@@ -146,7 +146,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c1 = Polar3D(point1, sd1, ha1, va1, instrumentHeight, point1Height);
+            SPoint3D c1 = Polar3D(point1, sd1, ha1, va1, point1Height - instrumentHeight, point1Height);
 
             // Get the angle between north and this mark.
             if (ha2 < 0)
@@ -159,7 +159,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c2 = Polar3D(point2, sd2, ha2, va2, instrumentHeight, point2Height);
+            SPoint3D c2 = Polar3D(point2, sd2, ha2, va2, point2Height - instrumentHeight, point2Height);
 
             // This is an unweighted mean, so each observation counts equally whatever its
             // distance.
@@ -182,7 +182,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c1 = Polar3D(point1, sd1, ha1, va1, instrumentHeight, point1Height);
+            SPoint3D c1 = Polar3D(point1, sd1, ha1, va1, point1Height - instrumentHeight, point1Height);
 
             // Get the angle between north and this mark.
             if (ha2 < 0)
@@ -195,7 +195,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c2 = Polar3D(point2, sd2, ha2, va2, instrumentHeight, point2Height);
+            SPoint3D c2 = Polar3D(point2, sd2, ha2, va2, point2Height - instrumentHeight, point2Height);
 
             // Get the angle between north and this mark.
             if (ha3 < 0)
@@ -208,7 +208,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c3 = Polar3D(point3, sd3, ha3, va3, instrumentHeight, point3Height);
+            SPoint3D c3 = Polar3D(point3, sd3, ha3, va3, point3Height - instrumentHeight, point3Height);
 
             return new SPoint3D((c1.X + c2.X + c3.X) / 3, (c1.Y + c2.Y + c3.Y) / 3, (c1.Z + c2.Z + c3.Z) / 3);
         }
@@ -229,7 +229,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c1 = Polar3D(point1, sd1, ha1, va1, instrumentHeight, point1Height);
+            SPoint3D c1 = Polar3D(point1, sd1, ha1, va1, point1Height - instrumentHeight, point1Height);
 
             // Get the angle between north and this mark.
             if (ha2 < 0)
@@ -242,7 +242,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c2 = Polar3D(point2, sd2, ha2, va2, instrumentHeight, point2Height);
+            SPoint3D c2 = Polar3D(point2, sd2, ha2, va2, point2Height - instrumentHeight, point2Height);
 
             // Get the angle between north and this mark.
             if (ha3 < 0)
@@ -255,7 +255,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c3 = Polar3D(point3, sd3, ha3, va3, instrumentHeight, point3Height);
+            SPoint3D c3 = Polar3D(point3, sd3, ha3, va3, point3Height - instrumentHeight, point3Height);
 
             // Get the angle between north and this mark.
             if (ha4 < 0)
@@ -268,7 +268,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // Get the coordinate of the marker.
 
-            SPoint3D c4 = Polar3D(point4, sd4, ha4, va4, instrumentHeight, point4Height);
+            SPoint3D c4 = Polar3D(point4, sd4, ha4, va4, point4Height - instrumentHeight, point4Height);
 
             return new SPoint3D((c1.X + c2.X + c3.X + c4.X) / 4, (c1.Y + c2.Y + c3.Y + c4.Y) / 4, (c1.Z + c2.Z + c3.Z + c4.Z) / 4);
         }

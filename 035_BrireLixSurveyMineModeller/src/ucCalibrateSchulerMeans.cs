@@ -198,13 +198,13 @@ namespace BrireLix.Survey.MineModeller
 
             gridView.InvalidateRows();
 
-            editStdDev.SetValue(m_gyroJob.Mean);
+            editStdDev.SetValue(m_gyroJob.StdDev);
             editAzimuthIndicatedNorth.SetValue(m_gyroJob.AzimuthGyroIndicatedNorth);
             editBearingIndicatedNorth.SetValue(m_gyroJob.BearingGyroIndicatedNorth);
             editAngleToNorth.SetValue(m_gyroJob.MeanGyroAngleToReference);
             editMeridianConvergence.SetValue(m_gyroJob.MeridianConvergence);
 
-            editMeanAngleToReference.SetValue(m_gyroJob.StdDev);
+            editMeanAngleToReference.SetValue(m_gyroJob.Mean);
         }
 
         private void OnInsertItem(object sender, System.EventArgs e)

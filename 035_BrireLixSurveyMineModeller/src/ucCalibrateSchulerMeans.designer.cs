@@ -113,7 +113,7 @@ namespace BrireLix.Survey.MineModeller
             this.btnReport.Text = "Print";
             this.btnReport.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.btnReport.UseVisualStyleBackColor = true;
-            this.btnReport.Click += new System.EventHandler(this.OnLoad);
+            this.btnReport.Click += new System.EventHandler(this.OnReport);
             // 
             // editStdDev
             // 
@@ -299,7 +299,7 @@ namespace BrireLix.Survey.MineModeller
             this.btnLoad.Text = "Load";
             this.btnLoad.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
             this.btnLoad.UseVisualStyleBackColor = true;
-            this.btnLoad.Click += new System.EventHandler(this.OnReport);
+            this.btnLoad.Click += new System.EventHandler(this.OnLoad);
             // 
             // btnExport
             // 
@@ -432,7 +432,7 @@ namespace BrireLix.Survey.MineModeller
             // 
             this.colIndex.Caption = "#";
             this.colIndex.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.colIndex.FieldName = "Index";
+            this.colIndex.FieldName = "Number";
             this.colIndex.Name = "colIndex";
             this.colIndex.OptionsColumn.AllowEdit = false;
             this.colIndex.OptionsColumn.AllowFocus = false;
@@ -446,30 +446,30 @@ namespace BrireLix.Survey.MineModeller
             // 
             // colAzimuthGyroIndicatedNorth
             // 
-            this.colAzimuthGyroIndicatedNorth.Caption = "AzimuthGyroIndicatedNorth";
+            this.colAzimuthGyroIndicatedNorth.Caption = "West";
             this.colAzimuthGyroIndicatedNorth.DisplayFormat.FormatString = "0.0000";
             this.colAzimuthGyroIndicatedNorth.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-            this.colAzimuthGyroIndicatedNorth.FieldName = "AzimuthGyroIndicatedNorth";
+            this.colAzimuthGyroIndicatedNorth.FieldName = "West";
             this.colAzimuthGyroIndicatedNorth.Name = "colAzimuthGyroIndicatedNorth";
             this.colAzimuthGyroIndicatedNorth.Visible = true;
             this.colAzimuthGyroIndicatedNorth.VisibleIndex = 1;
             // 
             // colBearingGyroIndicatedNorth
             // 
-            this.colBearingGyroIndicatedNorth.Caption = "BearingGyroIndicatedNorth";
+            this.colBearingGyroIndicatedNorth.Caption = "East";
             this.colBearingGyroIndicatedNorth.DisplayFormat.FormatString = "0.0000";
             this.colBearingGyroIndicatedNorth.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-            this.colBearingGyroIndicatedNorth.FieldName = "BearingGyroIndicatedNorth";
+            this.colBearingGyroIndicatedNorth.FieldName = "East";
             this.colBearingGyroIndicatedNorth.Name = "colBearingGyroIndicatedNorth";
             this.colBearingGyroIndicatedNorth.Visible = true;
             this.colBearingGyroIndicatedNorth.VisibleIndex = 2;
             // 
             // colMeanGyroAngleToReference
             // 
-            this.colMeanGyroAngleToReference.Caption = "Gyro to Ref";
+            this.colMeanGyroAngleToReference.Caption = "Mean Left";
             this.colMeanGyroAngleToReference.DisplayFormat.FormatString = "0.0000";
             this.colMeanGyroAngleToReference.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-            this.colMeanGyroAngleToReference.FieldName = "MeanGyroAngleToReference";
+            this.colMeanGyroAngleToReference.FieldName = "MeanLeft";
             this.colMeanGyroAngleToReference.Name = "colMeanGyroAngleToReference";
             this.colMeanGyroAngleToReference.OptionsColumn.AllowEdit = false;
             this.colMeanGyroAngleToReference.OptionsColumn.AllowFocus = false;
@@ -478,10 +478,10 @@ namespace BrireLix.Survey.MineModeller
             // 
             // colAngleToNorth
             // 
-            this.colAngleToNorth.Caption = "Mean to Ref";
+            this.colAngleToNorth.Caption = "Mean Right";
             this.colAngleToNorth.DisplayFormat.FormatString = "0.0000";
             this.colAngleToNorth.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-            this.colAngleToNorth.FieldName = "AngleToNorth";
+            this.colAngleToNorth.FieldName = "MeanRight";
             this.colAngleToNorth.Name = "colAngleToNorth";
             this.colAngleToNorth.OptionsColumn.AllowEdit = false;
             this.colAngleToNorth.OptionsColumn.AllowFocus = false;
@@ -492,8 +492,8 @@ namespace BrireLix.Survey.MineModeller
             // 
             this.gridColBearingIndicatedNorthDMS.AppearanceCell.Options.UseTextOptions = true;
             this.gridColBearingIndicatedNorthDMS.AppearanceCell.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Far;
-            this.gridColBearingIndicatedNorthDMS.Caption = "AzimuthGyroIndicatedNorth";
-            this.gridColBearingIndicatedNorthDMS.FieldName = "BearingIndicatedNorth";
+            this.gridColBearingIndicatedNorthDMS.Caption = "West";
+            this.gridColBearingIndicatedNorthDMS.FieldName = "WestDMS";
             this.gridColBearingIndicatedNorthDMS.Name = "gridColBearingIndicatedNorthDMS";
             this.gridColBearingIndicatedNorthDMS.Visible = true;
             this.gridColBearingIndicatedNorthDMS.VisibleIndex = 5;
@@ -502,8 +502,8 @@ namespace BrireLix.Survey.MineModeller
             // 
             this.gridColBearingGyroIndicatedNorthDMS.AppearanceCell.Options.UseTextOptions = true;
             this.gridColBearingGyroIndicatedNorthDMS.AppearanceCell.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Far;
-            this.gridColBearingGyroIndicatedNorthDMS.Caption = "BearingGyroIndicatedNorth";
-            this.gridColBearingGyroIndicatedNorthDMS.FieldName = "BearingGyroIndicatedNorth";
+            this.gridColBearingGyroIndicatedNorthDMS.Caption = "East";
+            this.gridColBearingGyroIndicatedNorthDMS.FieldName = "EastDMS";
             this.gridColBearingGyroIndicatedNorthDMS.Name = "gridColBearingGyroIndicatedNorthDMS";
             this.gridColBearingGyroIndicatedNorthDMS.Visible = true;
             this.gridColBearingGyroIndicatedNorthDMS.VisibleIndex = 6;
@@ -512,8 +512,8 @@ namespace BrireLix.Survey.MineModeller
             // 
             this.gridColAngleToNorthDMS.AppearanceCell.Options.UseTextOptions = true;
             this.gridColAngleToNorthDMS.AppearanceCell.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Far;
-            this.gridColAngleToNorthDMS.Caption = "Gyro to Ref";
-            this.gridColAngleToNorthDMS.FieldName = "AngleToNorthDMS";
+            this.gridColAngleToNorthDMS.Caption = "Mean Left";
+            this.gridColAngleToNorthDMS.FieldName = "MeanLeftDMS";
             this.gridColAngleToNorthDMS.Name = "gridColAngleToNorthDMS";
             this.gridColAngleToNorthDMS.OptionsColumn.AllowFocus = false;
             this.gridColAngleToNorthDMS.Visible = true;
@@ -523,8 +523,8 @@ namespace BrireLix.Survey.MineModeller
             // 
             this.gridColMeanAngleToReferenceDMS.AppearanceCell.Options.UseTextOptions = true;
             this.gridColMeanAngleToReferenceDMS.AppearanceCell.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Far;
-            this.gridColMeanAngleToReferenceDMS.Caption = "Mean to Ref";
-            this.gridColMeanAngleToReferenceDMS.FieldName = "MeanGyroAngleToReferenceDMS";
+            this.gridColMeanAngleToReferenceDMS.Caption = "Mean Right";
+            this.gridColMeanAngleToReferenceDMS.FieldName = "MeanRightDMS";
             this.gridColMeanAngleToReferenceDMS.Name = "gridColMeanAngleToReferenceDMS";
             this.gridColMeanAngleToReferenceDMS.OptionsColumn.AllowFocus = false;
             this.gridColMeanAngleToReferenceDMS.Visible = true;

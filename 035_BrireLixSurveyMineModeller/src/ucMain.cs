@@ -1866,7 +1866,7 @@ namespace BrireLix.Survey.MineModeller
                 return;
 
             frmImportXyz p = new frmImportXyz();
-
+            p.SetContainer(this);
             p.SetLayers(graphics);
 
             p.FileName = ofd.FileName;

@@ -518,9 +518,7 @@ namespace BrireLix.Survey.MineModeller
 		}
 
 		/// <summary>
-		/// Columns are matched by FieldName, so two columns bound to the same field both follow the
-		/// same case. Visible columns are numbered in collection order starting at 1. Hidden
-		/// columns get -1.
+		/// Visible columns are numbered in collection order starting at 1. Hidden columns get -1.
 		/// </summary>
 		private void ShowOrHideColumns(bool bShowUnknown)
 		{

@@ -805,6 +805,9 @@ namespace BrireLix.Spatial.Presentation
             this.layerDockPanel.CustomHeaderButtons.Add(new DevExpress.XtraBars.Docking.CustomHeaderButton { Caption = "Up" });
             this.layerDockPanel.CustomHeaderButtons.Add(new DevExpress.XtraBars.Docking.CustomHeaderButton { Caption = "Down" });
             this.dockPanel3.CustomHeaderButtons.Add(new DevExpress.XtraBars.Docking.CustomHeaderButton { Caption = "NEW" });
+            this.dockPanel2.CustomHeaderButtons.Add(new DevExpress.XtraBars.Docking.CustomHeaderButton { Caption = "Edit" });
+            this.dockPanel2.CustomHeaderButtons.Add(new DevExpress.XtraBars.Docking.CustomHeaderButton { Caption = "Pin" });
+            this.dockPanel2.CustomHeaderButtons.Add(new DevExpress.XtraBars.Docking.CustomHeaderButton { Caption = "Size" });
             this.SceneView.AllowDrop = true;
             this.SceneView.ContextMenuStrip = this.contextMenu;
             this.documentManager.ContainerControl = this;

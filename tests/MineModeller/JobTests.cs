@@ -137,6 +137,21 @@ namespace BrireLix.Tests.MineModeller
         }
 
         [Fact]
+        public void ResectionTakesTheInstrumentHeight()
+        {
+            // Station (100,190,50) in the survey frame, instrument 1.5 m up, prisms of height 0 on marks level with the station.
+            double va = Math.Atan(0.15) * 180 / Math.PI, sd = Math.Sqrt(102.25);
+            var job = new ResectionJob { Peg1 = new Peg { Name = "P1", SX = 100, SY = 200, Z = 50 }, Peg2 = new Peg { Name = "P2", SX = 110, SY = 190, Z = 50 },
+                InstrumentHeight = 1.5, Peg1PrismHeight = 0, Peg2PrismHeight = 0,
+                HAPeg1 = 90, VAPeg1 = va, DistanceToPeg1 = sd, HAPeg2 = 0, VAPeg2 = va, DistanceToPeg2 = sd };
+            job.Calculate();
+
+            Assert.Equal(100, job.NewPeg.SX, 3);
+            Assert.Equal(190, job.NewPeg.SY, 3);
+            Assert.Equal(50, job.NewPeg.Z, 3);
+        }
+
+        [Fact]
         public void FreeStationTrilateration()
         {
             var job = new FreeStationTrilateration { Peg1 = At("P1", 10, 0, 0), Peg2 = At("P2", 0, 10, 0), Peg3 = At("P3", -10, 0, 0),
@@ -207,15 +222,17 @@ namespace BrireLix.Tests.MineModeller
         [Fact]
         public void CalibrateSchulerMeansGyroJob()
         {
+            // Turning points W1 E1 W2 E2: left mean from W1 E1 W2, right mean from E1 W2 E2.
             var job = new CalibrateSchulerMeansGyroJob { ObservervedAzimuth = 1 };
-            job.Items.Add(new SchulerMeansItem { West = 10, East = 12 });
-            job.Items.Add(new SchulerMeansItem { West = 10.2, East = 12.2 });
+            job.Items.Add(new SchulerMeansItem { West = 10, East = 19.9 });
+            job.Items.Add(new SchulerMeansItem { West = 10.2, East = 19.7 });
             job.Calculate();
 
-            Assert.Equal(11.05, job.Mean.Value, 9);
-            Assert.Equal(12.05, job.MeanGyroAngleToReference.Value, 9);
+            Assert.Equal(15, job.Items[1].MeanLeft.Value, 9);
+            Assert.Equal(15, job.Items[1].MeanRight.Value, 9);
+            Assert.Equal(16, job.MeanGyroAngleToReference.Value, 9);
 
-            Assert.Equal(11.05, RoundTrip(job).Mean.Value, 9);
+            Assert.Equal(15, RoundTrip(job).Mean.Value, 9);
         }
 
         [Fact]

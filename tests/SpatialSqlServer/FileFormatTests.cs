@@ -153,6 +153,27 @@ namespace BrireLix.Tests.SpatialSqlServer
         }
 
         [Fact]
+        public void LastLineEndsAtALoneLineBreak()
+        {
+            File.WriteAllText(F("p.csv"), "1,100,200,50,S1\n2,110,200,51,S2\n");
+            using (var csv = new CsvFile { HasHeader = false })
+            {
+                csv.Open(F("p.csv"));
+                Assert.Equal("S1", csv.Read()[4].ToString());
+                Assert.Equal("S2", csv.Read()[4].ToString());
+                Assert.Null(csv.Read());
+            }
+            File.WriteAllText(F("p.xyz"), "100 200 50\n110 200 51\n");
+            var r = new XyzFile();
+            r.Open(F("p.xyz"));
+            Assert.True(r.Read());
+            Assert.True(r.Read());
+            Assert.Equal(new SPoint3D(110, 200, 51), r.CurrentPoint);
+            Assert.False(r.Read());
+            r.Close();
+        }
+
+        [Fact]
         public void Las()
         {
             File.WriteAllText(F("w1.las"),

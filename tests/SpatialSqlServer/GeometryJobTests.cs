@@ -31,6 +31,23 @@ namespace BrireLix.Tests.SpatialSqlServer
         }
 
         [Fact]
+        public void ArcsGiveAVertexForEachStep()
+        {
+            // A full circle as the Mine Modeller draws one: a vertex each 2pi / segment count, closed on its start.
+            var centre = new SPoint3D(5, 5, 1);
+            var circle = (LineStringZ)new ArcZ(centre, new SPoint3D(10, 0, 0), new SPoint3D(0, 10, 0), 0, Math.PI * 2).ToLineString();
+            Assert.Equal(Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT + 1, circle.VertexCount);
+            for (int i = 0; i < circle.VertexCount; i++)
+                Assert.Equal(10, Math.Sqrt(Math.Pow(circle[i].X - 5, 2) + Math.Pow(circle[i].Y - 5, 2)), 9);
+
+            var quarter = (LineStringZ)new ArcZ(centre, new SPoint3D(10, 0, 0), new SPoint3D(0, 10, 0), 0, Math.PI / 2).ToLineString();
+            Assert.Equal(15, quarter[0].X, 9);
+            Assert.Equal(5, quarter[0].Y, 9);
+            Assert.Equal(5, quarter[quarter.VertexCount - 1].X, 9);
+            Assert.Equal(15, quarter[quarter.VertexCount - 1].Y, 9);
+        }
+
+        [Fact]
         public void OgcPredicates()
         {
             Geometry a = Geometry.Parse("POLYGON((0 0,10 0,10 10,0 10,0 0))");

@@ -304,6 +304,49 @@ namespace BrireLix.Tests.Viewer
 		}
 
 		[Fact]
+		public void SessionLayersComeBackWithNamesRowsAndLoaders()
+		{
+			string csv = Path.Combine(Path.GetTempPath(), "sites-" + Guid.NewGuid().ToString("N") + ".csv");
+			File.WriteAllLines(csv, new[] { "Name,X,Y", "S1,5,5", "S2,6,6" });
+			try
+			{
+				var manager = new SceneManager();
+				var table = new DataTable("wells");
+				table.Columns.Add("Shape", typeof(Geometry));
+				table.Columns.Add("Name", typeof(string));
+				table.Columns.Add("Grade", typeof(double));
+				for (int i = 1; i <= 3; i++) table.Rows.Add(new PointZ(new SPoint3D(10 * i, 5, 100 + i)), "W" + i, (double)i);
+				new Layer(manager, "wells", manager.LayerSet, true) { Data = table, Description = "Wells" };
+				// The sites layer as the viewer's CSV handler adds it: the file is the layer's command text.
+				var sites = new Layer(manager, "sites", manager.LayerSet, true) { CommandText = csv, Description = "sites" };
+				sites.Loader = new BrireLix.Spatial.LayerLoaders.CsvLayerLoader { Layer = sites };
+				sites.Load();
+				var text = new System.Text.StringBuilder();
+				using (XmlWriter xw = XmlWriter.Create(text)) manager.LayerSet.WriteXML(xw, true);
+				var doc = new XmlDocument();
+				doc.LoadXml(text.ToString());
+
+				var back = new SceneManager();
+				back.LayerSet.ReadXML(doc.DocumentElement);
+				Layer wells = back.LayerSet.Lookup("wells");
+				Assert.Equal("Wells", wells.Description);
+				DataRow[] rows = ((DataTable)wells.Data).Rows.Cast<DataRow>().ToArray();
+				Assert.Equal(new object[] { "W1", "W2", "W3" }, rows.Select(r => r["Name"]));
+				Assert.Equal(new object[] { 1.0, 2.0, 3.0 }, rows.Select(r => r["Grade"]));
+				Assert.Equal(new SPoint3D(20, 5, 102), ((PointZ)wells.AllGeometries.ElementAt(1)).Location);
+				Layer site = back.LayerSet.Lookup("sites");
+				Assert.Equal("sites", site.Description);
+				Assert.IsType<BrireLix.Spatial.LayerLoaders.CsvLayerLoader>(site.Loader);
+				Assert.Equal(csv, site.CommandText);
+				Assert.Equal(new object[] { "S1", "S2" }, ((DataTable)site.Data).Rows.Cast<DataRow>().Select(r => r["Name"]));
+			}
+			finally
+			{
+				File.Delete(csv);
+			}
+		}
+
+		[Fact]
 		public void FieldListMapsAndFiltersTheLayersRecords()
 		{
 			var manager = new SceneManager();
