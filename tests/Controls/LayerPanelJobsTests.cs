@@ -77,6 +77,9 @@ namespace BrireLix.Tests.Controls
 			Assert.False(pasted.Visible);
 			Assert.Equal(0.4f, pasted.Transparency);
 			Assert.NotEqual(layer.Key, pasted.Key);
+			var rows = (DataTable)pasted.Data;
+			Assert.Equal(new[] { "road", "river" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["Kind"]));
+			Assert.Equal(new PointZ(new SPoint3D(5, 5, 0)).ToString(), rows.Rows[1]["Shape"].ToString());
 		}
 
 		[Fact]
