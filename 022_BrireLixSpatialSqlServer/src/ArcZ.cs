@@ -900,10 +900,10 @@ namespace BrireLix.Spatial.SqlServer
                 int index = -2;
                 while (true)
                 {
-                    // Stops when the angle is back at StartAngle (after the first pass) or after
-                    // about LineSegments steps; the last vertex is always the exact EndAngle point
-                    // so rounding never leaves a gap at the end.
-                    if ((curAngle == StartAngle && index != -2) || (index +2 >= Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT && index != 0))
+                    // Stops when the angle is back at StartAngle or clamped to EndAngle (after the first
+                    // pass) or after about LineSegments steps; the last vertex is always the exact EndAngle
+                    // point so rounding never leaves a gap at the end.
+                    if (((curAngle == StartAngle || curAngle == EndAngle) && index != -2) || (index +2 >= Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT && index != 0))
                     {
                         // Might as well add 0, assuming Arcs are apt to be shorter than 2*Pi; 
                         // Only done to reduce a few places of error

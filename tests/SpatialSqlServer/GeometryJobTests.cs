@@ -45,6 +45,7 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(5, quarter[0].Y, 9);
             Assert.Equal(5, quarter[quarter.VertexCount - 1].X, 9);
             Assert.Equal(15, quarter[quarter.VertexCount - 1].Y, 9);
+            Assert.Equal(Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT / 4 + 1, quarter.VertexCount);
         }
 
         [Fact]
