@@ -92,8 +92,6 @@ namespace BrireLix.Spatial.SqlServer {
                 if(_Parser.End)
                     return false;
 
-                // Blank lines fall through and loop, so they are skipped without counting as
-                // records.
                 if(!_Parser.EndOfLine) {
                     if(!_Parser.Pass("#", false)) {
                         if(!_Parser.PassDouble(ref x)) {
@@ -121,7 +119,8 @@ namespace BrireLix.Spatial.SqlServer {
                         // Lines starting with '#' are skipped whole.
                         _Parser.PassLine();
                     }
-                }
+                } else
+                    _Parser.PassLine();
             }
             // got the data
             _Pt.X = x;
