@@ -353,11 +353,8 @@ namespace BrireLix.Spatial.SqlServer
                                 else
                                     tw.Write(',');
                                 tw.Write(Environment.NewLine);
-                                // The quotes added here wrap a name that ToJsonString has already
-                                // encoded. ToGeoJsonArray does not add them.
-                                tw.Write(@"""");
                                 tw.Write(NumberFormatter.ToJsonString(dc.ColumnName));
-                                tw.Write(@""" : ");
+                                tw.Write(@" : ");
                                 tw.Write(NumberFormatter.ToJsonString(dr[dc]));
                             }
                         }
