@@ -270,9 +270,11 @@ namespace BrireLix.Spatial
                     else
                     {
                         // A non-null value overwrites the type, so the last feature with a value
-                        // for a key decides the column type. A key seen only as null keeps
+                        // for a key decides the column type, except that a whole number after a
+                        // decimal one keeps the column double. A key seen only as null keeps
                         // typeof(object).
-                        columns[prop.Key] = prop.Value.GetType();
+                        if (!(prop.Value is long && columns.TryGetValue(prop.Key, out Type had) && had == typeof(double)))
+                            columns[prop.Key] = prop.Value.GetType();
                     }
                 }
             }
