@@ -793,6 +793,9 @@ namespace BrireLix.Spatial.SqlServer
                         currtype = parser.PassDXF(vertexFile);
                         l.Add(new SPoint3D(vertexFile.GetDouble(10), vertexFile.GetDouble(20), vertexFile.GetDouble(30)));
                     }
+                    // Bit 1 of group 70 marks a closed polyline.
+                    if ((plineFile.GetInt(70) & 1) != 0)
+                        l.CloseInPlace();
                     geometry = l;
                     layer = plineFile.GetString(8);
                     recordNumber++;
@@ -844,6 +847,8 @@ namespace BrireLix.Spatial.SqlServer
                     // error.
                     if (!first)
                         l.Add(v);
+                    if ((lwplineFile.GetInt(70) & 1) != 0)
+                        l.CloseInPlace();
                     geometry = l;
                     layer = lwplineFile.GetString(8);
                     recordNumber++;
