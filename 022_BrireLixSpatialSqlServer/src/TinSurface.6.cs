@@ -494,10 +494,10 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 else
                 {
-                    // A quadrilateral 0,1,2,3 is split along the diagonal from 1 to 2 into
-                    // triangles 0,1,2 and 2,1,3.
+                    // A quadrilateral 0,1,2,3 is split along the diagonal from 0 to 2 into
+                    // triangles 0,1,2 and 0,2,3.
                     T.TryAddFacet(VertexNumber[0], VertexNumber[1], VertexNumber[2]);
-                    T.TryAddFacet(VertexNumber[2], VertexNumber[1], VertexNumber[3]);
+                    T.TryAddFacet(VertexNumber[0], VertexNumber[2], VertexNumber[3]);
                     // Add two facets for four sided to avoid 'holes'
                 }
             }

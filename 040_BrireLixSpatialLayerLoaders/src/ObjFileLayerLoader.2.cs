@@ -206,9 +206,10 @@ namespace BrireLix.Spatial.LayerLoaders
             foreach (ObjFace f in obj.Faces)
             {
                 // OBJ vertex indices start at 1 and the TinZ facets use 0-based positions, so for
-                // example face "1 2 3" becomes facet 0,1,2. Only the first three vertices of each
-                // face are used.
-                tin.AddFacet(f.Vertices[0].Vertex - 1, f.Vertices[1].Vertex - 1, f.Vertices[2].Vertex - 1);
+                // example face "1 2 3" becomes facet 0,1,2. A face of more corners is fanned from
+                // its first corner, so "1 2 3 4" gives facets 0,1,2 and 0,2,3.
+                for (int k = 1; k + 1 < f.Vertices.Count; k++)
+                    tin.AddFacet(f.Vertices[0].Vertex - 1, f.Vertices[k].Vertex - 1, f.Vertices[k + 1].Vertex - 1);
             }
 
             DataTable dt;
