@@ -54,7 +54,7 @@ namespace BrireLix.Instruments
             MeasurementSet set = new MeasurementSet();
             // Strips the two-character escape prefix before the text is split into lines.
             data = data.Replace("\x1b%", string.Empty);
-            foreach (string line0 in data.Split('\r'))
+            foreach (string line0 in data.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None))
             {
                 string line = line0;
                 // A leading '*' and a trailing '?' on a line are framing marks, not data, so they
