@@ -350,12 +350,12 @@ public class TopconParser : IInstrumentDataParser
         {
             case 'f':
                 distance = distance / 1000;
-                distance = distance / 4.724409448818897;
+                distance = distance * 1200.0 / 3937.0; // metres in a US survey foot
                 break;
 
             case 'i':
                 distance = distance / 1000;
-                distance = distance * 39.37007874015748; // gives inches
+                distance = distance * 0.0254; // metres in an inch
                 break;
 
             case 'k':
