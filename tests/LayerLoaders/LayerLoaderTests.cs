@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using System.Threading.Tasks;
 using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
@@ -109,6 +110,44 @@ namespace BrireLix.Tests.LayerLoaders
 			Assert.Equal(4, tin.Vertices.Count);
 			Assert.Equal(new[] { "\"Tin Z(((0 0 5,10 0 5,10 10 6,0 0 5)))\"", "\"Tin Z(((0 0 5,10 10 6,0 10 6,0 0 5)))\"" }, tin.FacetsCsv().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Skip(1));
 			Assert.Equal(6, tin.Bounds().Upper.Z, 6);
+		}
+
+		[Fact]
+		public void XyzFileWithACommentAndABlankLineLoadsThreePoints()
+		{
+			string file = Path.Combine(dir, "pts.xyz");
+			File.WriteAllText(file, "# comment\r\n1 2 3\r\n4.5 5 6\r\n\r\n7 8 9.25\r\n");
+			var loader = new XyzLayerLoader();
+			// As the viewer's open-file handler sets it up: the file's full path is the command text.
+			Layer layer = LoaderLayer(loader, null, file);
+
+			Assert.True(Task.Run(loader.Load).Wait(10000));
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(new[] { new SPoint3D(1, 2, 3), new SPoint3D(4.5, 5, 6), new SPoint3D(7, 8, 9.25) },
+				table.Rows.Cast<DataRow>().Select(r => ((PointZ)r[0]).Position));
+		}
+
+		[Fact]
+		public void ObjAndOffQuadFacesEachCoverTheirSquare()
+		{
+			File.WriteAllLines(Path.Combine(dir, "sq.obj"), new[] { "v 0 0 0", "v 1 0 0", "v 1 1 0", "v 0 1 0", "f 1 2 3 4" });
+			File.WriteAllLines(Path.Combine(dir, "sq.off"), new[] { "OFF", "4 1 0", "0 0 0", "1 0 0", "1 1 0", "0 1 0", "4 0 1 2 3" });
+			foreach (ILayerLoader loader in new ILayerLoader[] { new ObjFileLayerLoader(), new OffFileLayerLoader() })
+			{
+				Layer layer = LoaderLayer(loader, null, Path.Combine(dir, loader is ObjFileLayerLoader ? "sq.obj" : "sq.off"));
+
+				loader.Load();
+
+				Assert.Null(loader.Error);
+				var tin = Assert.IsType<TinZ>(Assert.Single(((DataTable)layer.Data).Rows.Cast<DataRow>())[0]);
+				Assert.Equal(2, tin.GetFacetCount());
+				Assert.Equal(1, tin.Area(), 9);
+				// Two facets of area 1 over the unit square overlap unless together they reach each corner.
+				var hit = new SPoint3D();
+				Assert.True(tin.IntersectRay(new SPoint3D(0.2, 0.7, 1), new SPoint3D(0.2, 0.7, -1), ref hit));
+			}
 		}
 
 		[Fact]
