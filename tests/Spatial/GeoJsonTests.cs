@@ -1,7 +1,9 @@
 using System;
 using System.Data;
 using System.IO;
+using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.SqlServer;
+using BrireLix.Spatial.VU;
 using Xunit;
 using GeoJson = BrireLix.Spatial.GeoJson;
 
@@ -47,6 +49,37 @@ namespace BrireLix.Tests.Spatial
                 Assert.Single(pit.InteriorRings);
                 Assert.Equal(96, pit.Area(), 9);
                 Assert.Equal("Pit", table.Rows[3]["name"]);
+            }
+            finally { File.Delete(file); }
+        }
+
+        [Fact]
+        public void ATableWrittenAsAFeatureCollectionLoadsBackThroughTheGeoJsonLoader()
+        {
+            var source = new DataTable();
+            source.Columns.Add("Shape", typeof(Geometry));
+            source.Columns.Add("Code", typeof(string));
+            source.Columns.Add("RL", typeof(double));
+            source.Rows.Add(Geometry.Parse("POINT(10 20)"), "CP1", 101.5);
+            source.Rows.Add(Geometry.Parse("POINT(30 40)"), "CP2", 99.25);
+            var file = Path.Combine(Path.GetTempPath(), "spatial-" + Guid.NewGuid().ToString("N") + ".geojson");
+            try
+            {
+                using (var st = File.Create(file))
+                    source.ToGeoJsonCollection(st);
+                // As the viewer's open-file handler sets the loader up: the file's full path is the command text.
+                var loader = new GeoJsonFileLayerLoader();
+                var manager = new SceneManager();
+                var layer = new Layer(manager, "geojson", manager.LayerSet, true) { Loader = loader, CommandText = file };
+                loader.Layer = layer;
+
+                loader.Load();
+
+                Assert.Null(loader.Error);
+                var table = Assert.IsType<DataTable>(layer.Data);
+                Assert.Equal(new object[] { "CP1", "CP2" }, new[] { table.Rows[0]["Code"], table.Rows[1]["Code"] });
+                Assert.Equal(new object[] { 101.5, 99.25 }, new[] { table.Rows[0]["RL"], table.Rows[1]["RL"] });
+                Assert.Equal(30, Assert.IsType<Point>(table.Rows[1][0]).X);
             }
             finally { File.Delete(file); }
         }
