@@ -89,6 +89,26 @@ namespace BrireLix.Tests.Instruments
         }
 
         [Fact]
+        public void GsiLinesEndedByCrLfReadTheStationAndItsPoints()
+        {
+            var set = Parse("Sokkia GSI", Write("obs.gsi", "*F20000+00000ST1 580000+00001550 \r\n*D20000+00000P01 310000+00012345 \r\n*D20000+00000P02 310000+00023456 \r\n"));
+
+            var st = set.Single(s => s.MeasureMents.Count > 0);
+            Assert.Equal("ST1", st.StationName);
+            Assert.Equal(new[] { "P01", "P02" }, st.MeasureMents.Select(m => m.PointName));
+        }
+
+        [Fact]
+        public void TopconDistancesInUsFeetAndInchesReadAsMetres()
+        {
+            var set = Parse("Topcon", Write("obs.gts", "'STN1_)1.55_+P01_ ?+00010000f 0900000 0453000d_+P02_ ?+00010000i 0900000 0453000d_"));
+
+            var shots = set.Single(s => s.MeasureMents.Count > 0).MeasureMents;
+            Assert.Equal(3.048006, shots[0].SD.Value, 6);
+            Assert.Equal(0.254, shots[1].SD.Value, 6);
+        }
+
+        [Fact]
         public void MeasurementSetSnapshotRevertAndOutputs()
         {
             var set = Parse("Topcon", Write("obs.gts", "'STN1_)1.55_+P01_*PT_,1.3_ ?12345m 0900000 0453000d_x100500_y200250_z10000"));
