@@ -593,6 +593,7 @@ namespace BrireLix.Spatial.SqlServer
 					tin.TryAddFacet(v2, v1, vp1);
 					tin.TryAddFacet(v2, vp1, vp2);
 				}
+			tin.MakeDirty();
 			return tin;
 		}
 

@@ -413,9 +413,9 @@ namespace BrireLix.Spatial.SqlServer
             {
                 RingBuffer<double> dots = new RingBuffer<double>(new[] { facet.Vertex1.Position, facet.Vertex2.Position, facet.Vertex3.Position }.Select(pp => pp.Dot(normal)));
 
-                // Facets lying wholly above dotNormalFrom or at or below dotNormalTo are dropped
+                // Facets lying wholly at or below dotNormalFrom or at or above dotNormalTo are dropped
                 // before splitting so fewer edges need cutting.
-                if (dots.All(d => d > dotNormalFrom) || dots.All(d => d <= dotNormalTo))
+                if (dots.All(d => d <= dotNormalFrom) || dots.All(d => d >= dotNormalTo))
                 {
                     removeDirect.Add(facet);
                 }
@@ -430,17 +430,20 @@ namespace BrireLix.Spatial.SqlServer
             // Splitting adds and removes edges, so the loop works over a copy of the list taken
             // before any splitting.
             List<Edge> edges2Split = new List<Edge>(subject.Edges); // this gets modified so we need a seperate list
-            foreach(Edge edge in edges2Split)
+            foreach(Edge listed in edges2Split)
             {
                 Facet f1;
                 Facet f2;
                 Vertex v1;
                 Vertex v2;
-                // An edge whose facets on both sides were already removed by an earlier split is
-                // skipped.
+                Edge edge = listed;
+                // An edge whose facets on both sides were removed by an earlier split is taken
+                // from the facets rebuilt there, or skipped when the split cut it.
                 if (edge.Facet == null && (edge.Other == null || edge.Other.Facet == null))
                 {
-                    continue; // edge has already been removed
+                    edge = ContainingEdge(listed.Vertex1, listed.Vertex2);
+                    if (edge == null)
+                        continue; // edge has already been removed
                 }
                 v1 = edge.Vertex1;
                 v2 = edge.Vertex2;
@@ -548,7 +551,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 RingBuffer<double> dots = new RingBuffer<double>(new[] { facet.Vertex1.Position, facet.Vertex2.Position, facet.Vertex3.Position }.Select(pp => pp.Dot(normal)));
 
-                if (dots.All(d => d > dotNormalFrom) || dots.All(d => d <= dotNormalTo))
+                if (dots.All(d => d <= dotNormalFrom) || dots.All(d => d >= dotNormalTo))
                 {
                     removeDirect.Add(facet);
                 }

@@ -93,20 +93,21 @@ namespace BrireLix.Survey.MineModeller
                 if (tmpObjectsList.Count == 2)
                 {
                     JoinJob firstObj = new JoinJob();
-                    Geometry pnt = tmpObjectsList[0].StartPoint3D();
-                    Geometry pnt2 = tmpObjectsList[0].EndPoint3D();
+                    Geometry pnt = tmpObjectsList[0].Project3D().StartPoint3D();
+                    Geometry pnt2 = tmpObjectsList[0].Project3D().EndPoint3D();
                     firstObj.StartPoint = new SPoint3D(pnt.X, pnt.Y, pnt.Z);
                     firstObj.EndPoint = new SPoint3D(pnt2.X, pnt2.Y, pnt2.Z);
 
                     JoinJob secondObj = new JoinJob();
-                    Geometry pnt3 = tmpObjectsList[1].StartPoint3D();
-                    Geometry pnt4 = tmpObjectsList[1].EndPoint3D();
+                    Geometry pnt3 = tmpObjectsList[1].Project3D().StartPoint3D();
+                    Geometry pnt4 = tmpObjectsList[1].Project3D().EndPoint3D();
                     secondObj.StartPoint = new SPoint3D(pnt3.X, pnt3.Y, pnt3.Z);
                     secondObj.EndPoint = new SPoint3D(pnt4.X, pnt4.Y, pnt4.Z);
 
-                    // Acute and obtuse are supplementary. For a difference of 120, acute = 60 and
-                    // obtuse = 120. At exactly 90, both show 90.
-                    double tempAngle = Math.Round(Math.Abs(firstObj.HA - secondObj.HA), 2);
+                    // The difference is folded into 0-180 first; acute and obtuse are then supplementary.
+                    // For a difference of 120 or 240, acute = 60 and obtuse = 120. At exactly 90, both show 90.
+                    double tempAngle = Math.Abs(firstObj.HA - secondObj.HA);
+                    tempAngle = Math.Round(tempAngle > 180.0 ? 360.0 - tempAngle : tempAngle, 2);
 
                     this.Acute = tempAngle <= 90.0 ? tempAngle : Math.Round(180.0 - tempAngle, 2);
                     this.Obtuse = tempAngle >= 90.0 ? tempAngle : Math.Round(180.0 - tempAngle, 2);

@@ -1381,6 +1381,7 @@ namespace BrireLix.Schedule.Core
 
             if (dataTable != null)
             {
+                List<DataRow> taken = new List<DataRow>();
                 foreach (DataRow r in dataTable.AsEnumerable())
                 {
                     // skip geometries that are not selected
@@ -1395,6 +1396,7 @@ namespace BrireLix.Schedule.Core
                             continue;
                     }
 
+                    taken.Add(r);
                     // Each row has a key
                     string keyID = GetStringValue(r, KeyColumn);
 
@@ -1449,8 +1451,9 @@ namespace BrireLix.Schedule.Core
                     }
                 }
 
-                // snap final links from data table
-                foreach (DataRow r in dataTable.AsEnumerable())
+                // snap final links from the rows taken above; a predecessor key whose row was left
+                // out has no task, so the lookup below throws KeyNotFoundException for it.
+                foreach (DataRow r in taken)
                 {
                     string k = GetStringValue(r, KeyColumn);
 

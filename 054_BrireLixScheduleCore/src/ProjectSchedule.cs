@@ -335,9 +335,9 @@ namespace BrireLix.Schedule.Core
         /// <summary>
         /// This returns the fraction of a period the task can run, from 0 to 1. Free capacity is
         /// the calendar availability minus what is already booked, with a floor of 0. A
-        /// physical-support resource is all-or-nothing: if it is short, the result is 0. If any
-        /// other resource is short, the result drops to that resource's free amount. A missing
-        /// totals entry is created with 0.
+        /// physical-support resource is all-or-nothing: if it is short, the result is 0. If other
+        /// resources are short, the result is the smallest of free amount / rate over them. A
+        /// missing totals entry is created with 0.
         /// </summary>
         double CurrentAvailability(Task task, int period)
         {
@@ -369,7 +369,7 @@ namespace BrireLix.Schedule.Core
                 else
                 {
                     if (required > availability)
-                        iMin = availability;
+                        iMin = Math.Min(iMin, availability / required);
                     if (iMin > 1.0)
                         iMin = 1.0;
                 }

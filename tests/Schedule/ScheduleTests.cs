@@ -110,6 +110,32 @@ namespace BrireLix.Tests.Schedule
 		}
 
 		[Fact]
+		public void LevellingNeverBooksMoreTrucksThanADayHolds()
+		{
+			// Three trucks a day; two tasks each need two trucks: on the first day the second gets the one truck left.
+			var p = new Project { ID = "Haul" };
+			p.ProjectCalendar.ScheduleUnit = Calendar.UnitType.Day;
+			p.ProjectCalendar.StartDate = new DateTime(2024, 1, 1);
+			p.ProjectCalendar.Count = 14;
+			var truck = (Resource)p.Resources.AddNew();
+			truck.ID = "Truck";
+			truck.DurationScript = "task.Value";
+			for (int i = 0; i < p.ProjectCalendar.Count; i++)
+				truck.CalendarAvailability[i] = 3.0;
+			foreach (string id in new[] { "A", "B" })
+			{
+				var t = new Task(p) { ID = id, Value = 2 };
+				t.ResourceUsages.Add(new ResourceUsage(t) { Resource = truck, Rate = 2.0 });
+				p.Tasks.Add(t);
+			}
+			p.CurrentSchedule = (ProjectSchedule)p.Schedules.AddNew();
+			Assert.Equal(0, Level(p));
+			var totals = p.CurrentSchedule.ResourcePeriodTotals[truck];
+			Assert.All(totals.Values, v => Assert.InRange(v, 0.0, 3.0 + 1e-9));
+			Assert.Equal(3.0, totals[0], 6);
+		}
+
+		[Fact]
 		public void CircularLinkStillSchedulesAndEnds()
 		{
 			Project p = ScheduleProject();

@@ -91,6 +91,22 @@ namespace BrireLix.Tests.ScheduleXL2
 				Assert.Empty(project.Tasks["K1_Dig"].Links);
 			}
 		}
+
+		[Fact]
+		public void TasksForTheSelectedRecordsAreGeneratedWhileAnUnselectedOneNamesAPredecessor()
+		{
+			var project = ScheduleXL2Data.LinkedProject(new SceneManager(), new Project());
+			DataTable table = project.DataTable;
+			table.Columns.Add("After", typeof(string));
+			table.Rows[1]["After"] = "K1";
+			project.PredecessorsColumn = "After";
+			table.Rows[0].GetGeometry().Highlighted = true;
+			table.Rows[2].GetGeometry().Highlighted = true;
+
+			project.GenerateTasks(true, false);
+
+			Assert.Equal(new[] { "K1_Dig", "K3_Dig" }, project.Tasks.Select(t => t.ID));
+		}
 	}
 
 	internal static class ScheduleXL2Data
