@@ -961,7 +961,7 @@ namespace BrireLix.Spatial.SqlServer
 		public GeometryCollection GetEnclosedSurface(String topVar, String bottomVar)
 		{
 			int ix, iy;
-			int v1, v2, v3, v4;
+			int v1, v2, v3, v4, b1, b2, b3, b4;
 			IGridVariable set1, set2;
 			int[,] topTriangles;
 			int[,] bottomTriangles;
@@ -1016,20 +1016,54 @@ namespace BrireLix.Spatial.SqlServer
 					v2 = topTriangles[ix + 1, iy];
 					v3 = topTriangles[ix, iy + 1];
 					v4 = topTriangles[ix + 1, iy + 1];
+					b1 = bottomTriangles[ix, iy];
+					b2 = bottomTriangles[ix + 1, iy];
+					b3 = bottomTriangles[ix, iy + 1];
+					b4 = bottomTriangles[ix + 1, iy + 1];
 					// Only corners whose codes have the same sign become a facet, and they go into
 					// the surface that the sign names. Subtracting 1, or negating and then
 					// subtracting 1, restores the zero-based vertex index. A corner coded 0,
 					// meaning missing or equal values, never passes either test, so no facet is
-					// built across it.
+					// built across it. The lower points (bottomTriangles, same signs) give the
+					// same facets wound the other way, so the lower sheet faces down.
 					if (v1 > 0 && v4 > 0 && v3 > 0)
+					{
 						top.AddFacet(v1 - 1, v4 - 1, v3 - 1);
+						top.AddFacet(b1 - 1, b3 - 1, b4 - 1);
+					}
 					else if (v1 < 0 && v4 < 0 && v3 < 0)
+					{
 						bottom.AddFacet(-v1 - 1, -v4 - 1, -v3 - 1);
+						bottom.AddFacet(-b1 - 1, -b3 - 1, -b4 - 1);
+					}
 					if (v1 > 0 && v2 > 0 && v4 > 0)
+					{
 						top.AddFacet(v1 - 1, v2 - 1, v4 - 1);
+						top.AddFacet(b1 - 1, b4 - 1, b2 - 1);
+					}
 					else if (v1 < 0 && v2 < 0 && v4 < 0)
+					{
 						bottom.AddFacet(-v1 - 1, -v2 - 1, -v4 - 1);
+						bottom.AddFacet(-b1 - 1, -b4 - 1, -b2 - 1);
+					}
 				}
+			// Each upper point is followed by its lower point, so each rim edge of an upper sheet
+			// gets two side facets down to the lower sheet's matching edge, closing the surface.
+			foreach (TinZ sheet in new[] { top, bottom })
+			{
+				for (int i = 0; i < sheet.VertexCount; i += 2)
+					sheet.Vertices[i].Tag = sheet.Vertices[i + 1];
+				foreach (List<TinZ.Vertex> chain in sheet.BoundaryVertices())
+					for (int i = 0; i < chain.Count - 1; i++)
+					{
+						TinZ.Vertex lower1 = chain[i].Tag as TinZ.Vertex;
+						TinZ.Vertex lower2 = chain[i + 1].Tag as TinZ.Vertex;
+						if (lower1 == null || lower2 == null)
+							break;
+						sheet.TryAddFacet(chain[i + 1], chain[i], lower1);
+						sheet.TryAddFacet(chain[i + 1], lower1, lower2);
+					}
+			}
 			return sf;
 		}
 

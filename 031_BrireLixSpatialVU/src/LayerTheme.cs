@@ -211,7 +211,7 @@ namespace BrireLix.Spatial.VU
 			set { Layer.SetValue<Color>(ref _FontColour, value); }
 		}
 
-		string _TextFormat = "K0";
+		string _TextFormat = "0,0";
 		public string TextFormat
 		{
 			get { return _TextFormat; }
@@ -555,7 +555,7 @@ namespace BrireLix.Spatial.VU
 			set { _NumberColourMapper = value; }
 		}
 
-        private string _NumberColourMapperFormatString = "K0";
+        private string _NumberColourMapperFormatString = "0,0";
 		public string NumberColourMapperFormatString
 		{
             get { return _NumberColourMapperFormatString; }
@@ -869,7 +869,7 @@ namespace BrireLix.Spatial.VU
 			MaximumScale = XmlHelper.InnerDouble(xn, "MaximumScale", 0.6E9);
 			MinimumScaleText = XmlHelper.InnerDouble(xn, "MinimumScaleText", 0);
 			MaximumScaleText = XmlHelper.InnerDouble(xn, "MaximumScaleText", 0.6E9);
-            NumberColourMapperFormatString = XmlHelper.InnerText(xn, "NumberColourMapperFormatString", "K0");
+            NumberColourMapperFormatString = XmlHelper.InnerText(xn, "NumberColourMapperFormatString", "0,0");
 
 			ReadLineSettings(xn);
 			ReadColourSettings(xn);
@@ -1429,7 +1429,7 @@ namespace BrireLix.Spatial.VU
 				xw.WriteString(NumberFormatter.ToString(MaximumScaleText));
 				xw.WriteEndElement();
 			}
-            if (NumberColourMapperFormatString != "K0")
+            if (NumberColourMapperFormatString != "0,0")
             {
                 xw.WriteStartElement("NumberColourMapperFormatString");
                 xw.WriteString(NumberColourMapperFormatString);

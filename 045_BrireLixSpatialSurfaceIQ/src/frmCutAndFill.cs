@@ -233,17 +233,17 @@ namespace BrireLix.Spatial.SurfaceIQ
 				dt.Columns.Add("Volume", typeof(double));
 				dt.Columns.Add("Closed", typeof(bool));
 				SetStatus("Getting resultant surfaces...");
-				// Index 0 is treated as the cut surface and index 1 as the fill surface. A result
+				// Index 0 (new above base) is the fill surface and index 1 the cut surface. A result
 				// with fewer surfaces adds only the rows that exist.
 				GeometryCollection geoTemp = grid.GetEnclosedSurface("new", "base");
 				if (geoTemp.Count > 0)
 				{
 					// IsClosed returns a number, and only 1 counts as closed.
-					dt.Rows.Add(new object[] { geoTemp[0], "Cut", geoTemp[0].Volume(), geoTemp[0].IsClosed() == 1 });
+					dt.Rows.Add(new object[] { geoTemp[0], "Fill", geoTemp[0].Volume(), geoTemp[0].IsClosed() == 1 });
 				}
 				if (geoTemp.Count > 1)
 				{
-					dt.Rows.Add(new object[] { geoTemp[1], "Fill", geoTemp[1].Volume(), geoTemp[1].IsClosed() == 1 });
+					dt.Rows.Add(new object[] { geoTemp[1], "Cut", geoTemp[1].Volume(), geoTemp[1].IsClosed() == 1 });
 				}
 
 				// show results

@@ -148,6 +148,7 @@ public class frmEqualVolumeSplit : System.Windows.Forms.Form
             this.lblStatus.Text = string.Format("Splitting {0} surfaces...", geometries.Count);
             this.m_host.SetProgressPercentage(0);
             int count = 0;
+            int partCount = 0;
             try
             {
                 this.SetStatus(true);
@@ -162,6 +163,7 @@ public class frmEqualVolumeSplit : System.Windows.Forms.Form
                         IList<TinZ> parts = BrireLix.Spatial.SurfaceIQ.SurfaceIQ.EqualVolumeSplit(g, direction, maximumVolume, 10000, 10000);
 
                         count++;
+                        partCount += parts.Count;
                         // The first part stays in g, so only parts - 1 new geometries are added.
                         // For example, 3 parts add 2, and 1 part adds none.
                         for (int i = 0; i < parts.Count - 1; i++)
@@ -184,7 +186,7 @@ public class frmEqualVolumeSplit : System.Windows.Forms.Form
                 }
                 else
                 {
-                    this.lblStatus.Text = string.Format("Split {0} surfaces into {1} parts", geometries.Count, count);
+                    this.lblStatus.Text = string.Format("Split {0} surfaces into {1} parts", geometries.Count, partCount);
                 }
             }
             catch (Exception oops)

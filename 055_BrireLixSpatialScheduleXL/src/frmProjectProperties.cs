@@ -12,13 +12,15 @@ namespace BrireLix.Spatial.ScheduleXL
     {
         Project project;
         readonly TextBox descriptionEdit = new TextBox { Dock = DockStyle.Fill };
-        readonly ComboBox unitCombo = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList, DataSource = Enum.GetValues(typeof(Calendar.UnitType)) };
+        readonly ComboBox unitCombo = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
         readonly DateTimePicker startPicker = new DateTimePicker { Dock = DockStyle.Fill };
         readonly DateTimePicker endPicker = new DateTimePicker { Dock = DockStyle.Fill };
 
         public frmProjectProperties()
         {
             Text = "Project Properties";
+            foreach (object unit in Enum.GetValues(typeof(Calendar.UnitType)))
+                unitCombo.Items.Add(unit);
             ClientSize = new System.Drawing.Size(360, 160);
             var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
             AddRow(layout, "Description", descriptionEdit);

@@ -122,7 +122,7 @@ namespace BrireLix.Spatial.ScheduleXL
             // 
             colName.Caption = "Name";
             colName.ColumnEdit = cbResources;
-            colName.FieldName = "Name";
+            colName.FieldName = "Resource";
             colName.MinWidth = 19;
             colName.Name = "colName";
             colName.Visible = true;

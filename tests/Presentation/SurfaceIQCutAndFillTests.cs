@@ -43,7 +43,33 @@ namespace BrireLix.Tests.Presentation
                 Assert.Equal(150.0, Math.Abs(level.Cut) + Math.Abs(level.Fill), 0);
                 Assert.True(level.Cut == 0 || level.Fill == 0);
                 var results = (DataTable)PresentationField<GridControl>(form, "gdResults").DataSource;
-                Assert.Equal("Cut", results.Rows[0]["Type"]);
+                Assert.Equal("Fill", results.Rows[0]["Type"]);
+            }
+        }
+
+        [Fact]
+        public void ANewSurfaceAboveTheBaseGivesAClosedFillSurfaceHoldingItsVolume()
+        {
+            using (var form = new frmCutAndFill())
+            {
+                foreach (var (list, z) in new[] { ("ctlNewSurfaces", 2.0), ("ctlBaseSurfaces", 0.0) })
+                {
+                    var square = new TinZ();
+                    square.AddFacet(new SPoint3D(0, 0, z), new SPoint3D(10, 0, z), new SPoint3D(10, 10, z));
+                    square.AddFacet(new SPoint3D(0, 0, z), new SPoint3D(10, 10, z), new SPoint3D(0, 10, z));
+                    PresentationField<ucGeometryCollection>(form, list).Items.Add(square);
+                }
+                PresentationField<NumericUpDown>(form, "numCellSize").Value = 1m;
+
+                typeof(frmCutAndFill).GetMethod("cmdCutAndFill_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal("Cut and fill complete", PresentationField<ToolStripStatusLabel>(form, "stsLabelMain").Text);
+                // 9 x 9 cells between the cell centres, 2 m high; the cut surface is empty.
+                var results = (DataTable)PresentationField<GridControl>(form, "gdResults").DataSource;
+                Assert.Equal("Fill", results.Rows[0]["Type"]);
+                Assert.Equal(162.0, (double)results.Rows[0]["Volume"], 6);
+                Assert.True((bool)results.Rows[0]["Closed"]);
+                Assert.Equal(0, ((TinZ)results.Rows[1]["Geometry"]).Facets.Count);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Drawing;
@@ -164,6 +165,36 @@ namespace BrireLix.Tests.SpatialControls5
 				Assert.Equal(6.0.ToString("0,0.0") + " < Number <= " + 10.0.ToString("0,0.0"), stops.Values[1].Description);
 			}
 		}
+		[Fact]
+		public void NumberRangesInTheDefaultFormatGiveEachGradeItsRange()
+		{
+			var manager = new SceneManager();
+			var table = new DataTable("grades");
+			table.Columns.Add("Shape", typeof(Geometry));
+			table.Columns.Add("Grade", typeof(double));
+			for (int i = 1; i <= 9; i++)
+				table.Rows.Add(new PointZ(new SPoint3D(i, 0, 0)), (double)i);
+			var layer = new Layer(manager, "grades", manager.LayerSet, true) { Data = table, Description = "grades" };
+			using (var form = new Form { Size = new Size(700, 600) })
+			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
+			{
+				form.Controls.Add(pages);
+				form.Show();
+				pages.Layer = layer;
+				SpatialControls5Field<BrireLix.Spatial.Controls.UserControls.ucDataExpressionEdit>(pages, "ctlDataExpressionColourColumn").Value = "Grade";
+				SpatialControls5Field<NumericUpDown>(pages, "numAutoFillNumberCount").Value = 3;
+				SpatialControls5Field<DevExpress.XtraGrid.GridControl>(pages, "gcNumberTheme").DataSource = null;
+				pages.GetType().GetMethod("cmdAutoFillNumbers_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pages, new object[] { pages, EventArgs.Empty });
+				SpatialControls5Field<ComboBox>(pages, "cbMapType").SelectedIndex = 1;
+
+				// The theme's own number format is shown and applied as it is.
+				Assert.True(pages.SaveChanges());
+				IList<LayerThemeItem> stops = layer.NumberColourMapper.Items.Values;
+				Assert.Equal(new[] { stops[0], stops[1], stops[2] }, new double[] { 3, 6, 9 }.Select(g => layer.NumberColourMapper.MapItem(g)));
+				Assert.Equal(stops[0].NumberMapped.Value.ToString("0,0") + " < Number <= " + stops[1].NumberMapped.Value.ToString("0,0"), stops[0].Description);
+			}
+		}
+
 		[Fact]
 		public void StylingPresetTakenFromOneLayerIsAppliedToAnother()
 		{

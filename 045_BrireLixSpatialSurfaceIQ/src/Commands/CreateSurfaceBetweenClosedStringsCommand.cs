@@ -61,7 +61,7 @@ namespace BrireLix.Spatial.SurfaceIQ.Commands
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                var selected = Manager.HighlightedGeometries().Where(geom => (geom is LineString) || (geom is Polygon)).ToList();
+                var selected = Manager.HighlightedGeometries().Where(geom => (geom is LineString) || (geom is Polygon) || (geom is LineStringZ) || (geom is PolygonZ)).ToList();
                 // Exactly two qualifying geometries must be highlighted; other highlighted
                 // geometries are ignored.
                 if (selected.Count != 2)

@@ -42,7 +42,7 @@ namespace BrireLix.Spatial.SurfaceIQ.Commands
                 Cursor.Current = Cursors.WaitCursor;
                 // Only line strings count, so polygons in the selection do not add to the required
                 // count of two.
-                var selected = Manager.HighlightedGeometries().Where(geom => geom is LineString).ToList();
+                var selected = Manager.HighlightedGeometries().Where(geom => geom is LineString || geom is LineStringZ).ToList();
                 if (selected.Count != 2)
                 {
                     MessageBox.Show("Please choose two linsetrings");
