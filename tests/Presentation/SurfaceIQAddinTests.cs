@@ -153,6 +153,51 @@ namespace BrireLix.Tests.Presentation
         }
 
         [Fact]
+        public void ClosedPolygonContoursGiveEachBandItsHalfOfAPlane()
+        {
+            var host = new SurfaceIQAddinTestHost();
+            var addin = new SurfaceIQAddin();
+            addin.Startup(host);
+            // The plane z = x over a 10 x 10 square: bands 0-5 and 5-10 each hold half of it.
+            var tin = new TinZ();
+            tin.AddFacet(new SPoint3D(0, 0, 0), new SPoint3D(10, 0, 10), new SPoint3D(10, 10, 10));
+            tin.AddFacet(new SPoint3D(0, 0, 0), new SPoint3D(10, 10, 10), new SPoint3D(0, 10, 0));
+            SurfaceIQAddinLayer(host, "Surfaces", tin);
+            Layer bands = SurfaceIQAddinLayer(host, "Bands");
+            host.SceneManager.NewObjectlayer = bands;
+
+            var contour = host.Items.Single(i => i.Item.Caption == "Contour/Section");
+            contour.Handler(null, new ItemClickEventArgs(contour.Item, null));
+            using (var form = (frmContour)typeof(SurfaceIQAddin).GetField("m_frmContour", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(addin))
+            {
+                form.MakeClosedPolygons = true;
+                form.Interval = 5;
+                form.Count = 2;
+                typeof(SurfaceIQAddin).GetMethod("m_frmContour_ContourClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addin, new object[] { null, EventArgs.Empty });
+            }
+
+            Assert.Equal(new[] { 70.711, 70.711 }, bands.AllGeometries.Select(g => Math.Round(g.Area(), 3)));
+        }
+
+        [Fact]
+        public void BetweenStringsBuildsASurfaceBetweenTwo3DStrings()
+        {
+            var host = new SurfaceIQAddinTestHost();
+            new SurfaceIQAddin().Startup(host);
+            SurfaceIQAddinLayer(host, "Strings", Geometry.Parse("LINESTRING Z(0 0 0,10 0 0)"), Geometry.Parse("LINESTRING Z(0 10 5,10 10 5)"));
+            Layer surfaces = SurfaceIQAddinLayer(host, "Surfaces");
+            surfaces.AllowGraphicEditing = true;
+            host.SceneManager.NewObjectlayer = surfaces;
+
+            var between = host.Items.Single(i => i.Item.Caption == "Between strings");
+            between.Handler(null, new ItemClickEventArgs(between.Item, null));
+
+            var surface = Assert.IsType<TinZ>(surfaces.AllGeometries.Single());
+            Assert.Equal(10 * Math.Sqrt(125), surface.Area(), 6);
+            Assert.Equal(5, surface.Bounds().Upper.Z, 6);
+        }
+
+        [Fact]
         public void CleanSurfaceMergesNearVerticesAndDropsASmallLoosePart()
         {
             var host = new SurfaceIQAddinTestHost();
@@ -191,7 +236,7 @@ namespace BrireLix.Tests.Presentation
             using (var form = new frmEqualVolumeSplit(host) { Direction = new SPoint3D(1, 0, 0), MaximumVolume = 1 })
             {
                 Control status = form.Controls.Find("lblStatus", true).Single();
-                SurfaceIQAddinClick(form, "cmdSplit_Click", () => status.Text.StartsWith("Split 1 surfaces"));
+                SurfaceIQAddinClick(form, "cmdSplit_Click", () => status.Text == "Split 1 surfaces into 4 parts");
             }
 
             Assert.Empty(host.Messages);
