@@ -291,7 +291,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn() { DisplayFormat.FormatType = FormatType.None; }
         internal void Changed() => (View?.GridControl)?.SyncColumns();
         public ColumnView View { get; internal set; }
-        public string Name { get; set; }
+        public string Name { get; set; } = string.Empty;
         public string FieldName { get => fieldName; set { fieldName = value ?? ""; Changed(); } }
         public string Caption { get => caption; set { caption = value; Changed(); } }
         public string CustomizationCaption { get; set; }
@@ -331,7 +331,7 @@ namespace DevExpress.XtraGrid.Columns
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public XtraGrid.GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();
         public XtraGrid.GridColumnSummaryItem SummaryItem { get; } = new GridColumnSummaryItem();
-        public string ToolTip { get; set; }
+        public string ToolTip { get; set; } = string.Empty;
         public object Tag { get; set; }
         public Views.Grid.GridColumnImageOptions ImageOptions { get; } = new Views.Grid.GridColumnImageOptions();
         public Image Image { get; set; }
