@@ -1877,7 +1877,7 @@ namespace BrireLix.Spatial.SqlServer
                     ix = dv.Find(sr[skeyCol]);
                     if (ix >= 0)
                     {
-                        Extracts(dt.Rows[ix], segCols, yc);
+                        Extracts(dv[ix].Row, segCols, yc);
                         Extractd(sr, valueCols, vals);
                         if (ret.TryGetValue(SegmentData.Hash(yc), out sd))
                         {

@@ -1201,9 +1201,8 @@ namespace BrireLix.Spatial.SqlServer
 
 
         /// <summary>
-        /// Keeps the first point, then each point at least delta from the last kept point. If the
-        /// final gap is under 1/5 of delta in squared terms (under about 0.45·delta in distance),
-        /// the last kept point is replaced by the true endpoint so the line still ends where it
+        /// Keeps the first point, then each point at least delta from the last kept point, and the
+        /// end point whenever it differs from the last kept point, so the line still ends where it
         /// did.
         /// </summary>
         public static Point3DList FilterDistance(Point3DList pts, double delta)
@@ -1219,14 +1218,12 @@ namespace BrireLix.Spatial.SqlServer
             for (int i = 1; i < pts.Count; i++)
             {
                 d = (pts[i] - last).LengthSquared();
-                if (d >= delta)
+                if (d >= delta || (d > 0 && i == pts.Count - 1))
                 {
                     last = pts[i];
                     filtered.Add(last);
                 }
             }
-            // d is the squared distance from the last input point to the last kept point. When the
-            // last point was itself kept, d is at least delta and this step is skipped.
             if (filtered.Count > 1 && d < delta / 5)
             {
                 filtered.RemoveAt(filtered.Count - 1);

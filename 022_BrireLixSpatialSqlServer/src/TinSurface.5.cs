@@ -677,7 +677,7 @@ namespace BrireLix.Spatial.SqlServer
 			{
 				SPoint3D fB = (gT as PointZ).BasePoint3D;
 				SPoint3D tP2 = new SPoint3D();
-				if (IntersectRay(fB, fB + direction, ref tP2) == true)
+				if (IntersectRay(fB - direction, fB + direction, ref tP2) == true)
 					return toDrape.MakeSame(new PointZ(tP2));
 			}
 			else if (gT is LineStringZ)
@@ -687,7 +687,7 @@ namespace BrireLix.Spatial.SqlServer
 				{
 					SPoint3D fB = lsz[0];
 					SPoint3D tP2 = new SPoint3D();
-					if (IntersectRay(fB, fB + direction, ref tP2) == true)
+					if (IntersectRay(fB - direction, fB + direction, ref tP2) == true)
 						return toDrape.MakeSame(new PointZ(tP2));
 				}
 			}
@@ -699,7 +699,7 @@ namespace BrireLix.Spatial.SqlServer
 					SPoint2D sp = lsz[0];
 					SPoint3D fB = sp.Project3D();
 					SPoint3D tP2 = new SPoint3D();
-					if (IntersectRay(fB, fB + direction, ref tP2) == true)
+					if (IntersectRay(fB - direction, fB + direction, ref tP2) == true)
 						return toDrape.MakeSame(new PointZ(tP2));
 				}
 			}
@@ -709,7 +709,7 @@ namespace BrireLix.Spatial.SqlServer
 				foreach (SPoint3D fB in (gT as MultiPointZ).Vertices)
 				{
 					SPoint3D tP2 = new SPoint3D();
-					if (IntersectRay(fB, fB + direction, ref tP2) == true)
+					if (IntersectRay(fB - direction, fB + direction, ref tP2) == true)
 						mpz.Add(new PointZ(tP2));
 				}
 				return toDrape.MakeSame(mpz);
@@ -719,7 +719,7 @@ namespace BrireLix.Spatial.SqlServer
 				SPoint2D spz = (gT as Point).BasePoint;
 				SPoint3D fB = spz.Project3D();
 				SPoint3D tP2 = new SPoint3D();
-				if (IntersectRay(fB, fB + direction, ref tP2) == true)
+				if (IntersectRay(fB - direction, fB + direction, ref tP2) == true)
 					return toDrape.MakeSame(new PointZ(tP2));
 			}
 			else if (gT is MultiPoint)
@@ -729,7 +729,7 @@ namespace BrireLix.Spatial.SqlServer
 				{
 					SPoint3D fB = spz.Project3D();
 					SPoint3D tP2 = new SPoint3D();
-					if (IntersectRay(fB, fB + direction, ref tP2) == true)
+					if (IntersectRay(fB - direction, fB + direction, ref tP2) == true)
 						mpz.Add(new PointZ(tP2));
 				}
 				return toDrape.MakeSame(mpz);

@@ -441,12 +441,12 @@ namespace BrireLix.Spatial.Controls
 				bool doVis = chkVisible.Checked;
 				double aggLimit = numAggLimit.GetValue();
 				int? maxCluster = MaxClusterValue();
-				// The counter starts at the highest existing number, so new clusters continue
+				// The counter starts after the highest existing number, so new clusters continue
 				// after existing ones instead of reusing their numbers.
 				int start = 0;
 				if (maxCluster != null)
 				{
-					start = (int)maxCluster;
+					start = (int)maxCluster + 1;
 				}
 
 				// With no category column, a single null entry makes one pass over all rows. In

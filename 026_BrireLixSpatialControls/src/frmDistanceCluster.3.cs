@@ -244,9 +244,9 @@ namespace BrireLix.Spatial.Controls {
                 var distance = distanceBox.GetValue() ;
                 var maxVal = GetMaxClusterValue() ;
                 int clusterNum = 0 ;
-                // Numbering carries on from the largest number already in the field, so earlier
+                // Numbering carries on after the largest number already in the field, so earlier
                 // runs keep their values. With no numeric values it starts at 0.
-                if ( maxVal.HasValue ) { clusterNum = maxVal.Value ; }
+                if ( maxVal.HasValue ) { clusterNum = maxVal.Value + 1 ; }
 
                 // With no category field, a single null entry makes the loop run once.
                 // ClusterCategory ignores the value when categoryColumn is null.

@@ -121,7 +121,7 @@ namespace BrireLix.Spatial.Controls
                         try
                         {
                             DataSourceComputedValue dscv = new DataSourceComputedValue(_Layer);
-                            repCBFields.Items.AddRange(dscv.FieldNames(true, true, true, true).ToArray());
+                            repCBFields.Items.AddRange(dscv.FieldNames(true, true, true, true).ConvertAll(f => f.Item1).ToArray());
                             // Needs _Manager to be set, because the bounds and defaults come from
                             // its active scene.
                             UpdateGridBoundsFromScene();

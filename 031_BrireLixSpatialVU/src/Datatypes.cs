@@ -392,7 +392,7 @@ namespace BrireLix.Spatial.VU
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
-            using (XmlWriter xw = XmlWriter.Create(sb))
+            using (XmlWriter xw = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
             {
 
                 WriteXML(xw);

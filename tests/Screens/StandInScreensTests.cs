@@ -191,7 +191,10 @@ namespace BrireLix.Tests.Screens
 					}
 					return string.Join("; ", instruction.Items.Select(i => $"{i.DistanceAlong} {i.AngleDegrees} {i.Offset1} {i.Offset2}"));
 				}
-				Faults(() => { Type("barEditBasePoint", "5 1 0"); Type("barEdtDirection", "5 11 0"); });
+				// The base point typed before the direction meets the drawing's note that the direction is not set yet (as a base
+				// point picked first does); the typed texts themselves are read without a fault.
+				Assert.Equal(new[] { "No base and direction points have been set up" },
+					Faults(() => { Type("barEditBasePoint", "5 1 0"); Type("barEdtDirection", "5 11 0"); }).Select(f => f.Trim()));
 				var typed = Generated();
 				// Picked: the point is set, then its text shown.
 				Assert.Empty(Faults(() =>

@@ -133,6 +133,73 @@ namespace BrireLix.Tests.SpatialControls6
 		}
 
 		[Fact]
+		public void FilterDistanceKeepsTheEndOfA3DLine()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls6Layer(manager, "roads", "LINESTRING Z(0 0 0,1 0 0,1.5 0 0)");
+			layer.AllGeometries.Single().Highlighted = true;
+
+			SpatialControls6Run<frmFilterDistance>(new FilterDistanceCommand(), manager, "cmdDone",
+				form => SpatialControls6Field<NumericUpDown>(form, "nudPrecision").Value = 1);
+
+			var line = (LineStringZ)layer.AllGeometries.Single().BaseObject();
+			Assert.Equal(new[] { 0, 1, 1.5 }, line.LineVertices.Select(v => v.X));
+		}
+
+		/// <summary>Extrapolate Survey with the area table not in key order (B north, A south, C north): each area takes the
+		/// mean of the survey values of its own region (A 10, B 20).</summary>
+		[Fact]
+		public void ExtrapolateSurveyGivesEachAreaTheMeanOfItsRegion()
+		{
+			var manager = new SceneManager();
+			Layer areas = SpatialControls6Layer(manager, "areas", "POINT(0 0)", "POINT(1 0)", "POINT(2 0)");
+			var area = (DataTable)areas.Data;
+			area.Columns.Add("Area", typeof(string));
+			area.Columns.Add("Region", typeof(string));
+			area.Columns.Add("Au", typeof(double));
+			foreach (var (row, key, region) in new[] { (0, "B", "north"), (1, "A", "south"), (2, "C", "north") }) { area.Rows[row]["Area"] = key; area.Rows[row]["Region"] = region; }
+			Layer survey = SpatialControls6Layer(manager, "survey", "POINT(0 0)", "POINT(1 0)");
+			var samples = (DataTable)survey.Data;
+			samples.Columns.Add("Area", typeof(string));
+			samples.Columns.Add("Au", typeof(double));
+			samples.Rows[0]["Area"] = "A"; samples.Rows[0]["Au"] = 10.0;
+			samples.Rows[1]["Area"] = "B"; samples.Rows[1]["Au"] = 20.0;
+			bool started = false;
+			// The command shows its window modally: the timer fills it in, presses Extrapolate and closes it when the run is done.
+			var fill = new Timer { Interval = 50 };
+			fill.Tick += (s, e) =>
+			{
+				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) box.Close();
+				var form = Application.OpenForms.OfType<frmExtrapolateSurvey>().FirstOrDefault();
+				if (form == null) return;
+				if (!started)
+				{
+					started = true;
+					form.SurveyLayer = survey;
+					form.ExtrapolationLayer = areas;
+					SpatialControls6Field<ComboBox>(form, "cbSurveyAreaKey").SelectedItem = "Area";
+					SpatialControls6Field<ComboBox>(form, "cbExtrapolationAreaKey").SelectedItem = "Area";
+					var values = SpatialControls6Field<CheckedListBox>(form, "clbValueColumns");
+					values.SetItemChecked(values.Items.IndexOf("Au"), true);
+					var segments = SpatialControls6Field<CheckedListBox>(form, "cbSegmentationColumns");
+					segments.SetItemChecked(segments.Items.IndexOf("Region"), true);
+					SpatialControls6Field<Button>(form, "cmdExtrapolate").PerformClick();
+				}
+				else if (SpatialControls6Field<System.Threading.Tasks.Task>(form, "task") == null)
+				{
+					fill.Stop();
+					form.Close();
+				}
+			};
+			fill.Start();
+
+			new ExtrapolateSurveyCommand { Manager = manager };
+
+			fill.Dispose();
+			Assert.Equal(new object[] { 20.0, 10.0, 20.0 }, area.Rows.Cast<DataRow>().Select(r => r["Au"]).ToArray());
+		}
+
+		[Fact]
 		public void CreateIdsNumbersTheRowsByTheCheckedColumn()
 		{
 			var manager = new SceneManager();
@@ -218,6 +285,29 @@ namespace BrireLix.Tests.SpatialControls6
 			Assert.Equal(clusters[0], clusters[2]);
 			Assert.Equal(clusters[1], clusters[3]);
 			Assert.NotEqual(clusters[0], clusters[1]);
+		}
+
+		[Fact]
+		public void AutoClusterNumbersNewClustersAfterTheHighestExistingOne()
+		{
+			var manager = new SceneManager();
+			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(0 0)", "POINT(0.01 0)", "POINT(10 10)", "POINT(10.01 10)", "POINT(20 20)", "POINT(20.01 20)");
+			var table = (DataTable)wells.Data;
+			table.Columns.Add("Cluster", typeof(int));
+			table.Columns.Add("Weight", typeof(double));
+			for (int i = 0; i < 4; i++) table.Rows[i]["Cluster"] = i / 2;
+			foreach (Geometry g in wells.AllGeometries.Skip(4)) g.Highlighted = true;
+
+			SpatialControls6Run<frmAutoCluster>(new AutoClusterCommand(), manager, "cmdCompute", form =>
+			{
+				form.SelectedLayer = wells;
+				SpatialControls6Field<ComboBox>(form, "cbField").SelectedItem = table.Columns["Cluster"];
+				SpatialControls6Field<ComboBox>(form, "cbAggregation").SelectedIndex = 1;
+				form.AggregationLimit = 2;
+				SpatialControls6Field<CheckBox>(form, "chkSelected").Checked = true;
+			});
+
+			Assert.Equal(new object[] { 0, 0, 1, 1, 2, 2 }, table.Rows.Cast<DataRow>().Select(r => r["Cluster"]).ToArray());
 		}
 
 		[Fact]

@@ -46,6 +46,15 @@ namespace BrireLix.Tests.SpatialSqlServer
         }
 
         [Fact]
+        public void DrapeRaisesAPointBelowTheSurfaceOntoIt()
+        {
+            // A flat surface at z 10 over a 2D point, draped along the plan view's direction (looking down).
+            TinZ flat = TinZ.BuildFromRingAndPoints(Geometry.Parse("LINESTRING Z(0 0 10,100 0 10,100 100 10,0 100 10,0 0 10)"), Geometry.Parse("MULTIPOINT Z((50 50 10))"));
+            SPoint3D p = ((PointZ)flat.Drape(Geometry.Parse("POINT(30 40)"), new SPoint3D(0, 0, -1)).BaseObject()).BasePoint3D;
+            Assert.Equal(new[] { 30, 40, 10.0 }, new[] { p.X, p.Y, p.Z });
+        }
+
+        [Fact]
         public void ClusteringSplitsByValue()
         {
             var ac = new AutoCluster<int>();

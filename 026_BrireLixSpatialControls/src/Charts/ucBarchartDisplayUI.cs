@@ -268,10 +268,10 @@ namespace BrireLix.Spatial.Controls.Charts
         {
             
             // Dividing by 10 and by 2.54 treats ChartWidth as millimetres and turns it into
-            // inches, and DeviceDpi turns that into pixels; for example, 25.4 at 96 dpi gives 96
+            // inches, and the screen DPI turns that into pixels; for example, 25.4 at 96 dpi gives 96
             // pixels.
-            float pixWidth = DeviceDpi * _Layer.ChartWidth / 10 / 2.54f;
-            float pixHeight = DeviceDpi * _Layer.ChartHeight / 10 / 2.54f;
+            float pixWidth = CreateGraphics().DpiX * _Layer.ChartWidth / 10 / 2.54f;
+            float pixHeight = CreateGraphics().DpiX * _Layer.ChartHeight / 10 / 2.54f;
 
          
             // The extra two pixels leave a one-pixel margin on each side, so a 96 by 96 chart is

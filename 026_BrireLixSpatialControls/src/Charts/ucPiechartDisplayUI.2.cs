@@ -65,8 +65,8 @@ namespace BrireLix.Spatial.Controls.Charts
 
             // Chart size is converted millimetres to centimetres to inches to pixels. Example: at
             // 96 DPI a width of 50 gives 96 * 50 / 10 / 2.54 ≈ 189 px.
-            float h_px = this.DeviceDpi * _CurrentLayer.ChartWidth / 10 / 2.54f;
-            float v_px = this.DeviceDpi * _CurrentLayer.ChartHeight / 10 / 2.54f;
+            float h_px = this.CreateGraphics().DpiX * _CurrentLayer.ChartWidth / 10 / 2.54f;
+            float v_px = this.CreateGraphics().DpiX * _CurrentLayer.ChartHeight / 10 / 2.54f;
 
             // Two extra pixels leave a one-pixel margin on each side, matching the render
             // rectangle offset at (1, 1) and shrunk by 2.

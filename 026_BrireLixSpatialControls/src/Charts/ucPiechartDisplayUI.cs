@@ -75,10 +75,10 @@ namespace BrireLix.Spatial.Controls.Charts
                 return;
 
             //create a chart of the right size
-            float w = this.DeviceDpi * _Layer.ChartWidth / 10 / 2.54f;
+            float w = this.CreateGraphics().DpiX * _Layer.ChartWidth / 10 / 2.54f;
             // ChartWidth and ChartHeight go from millimetres to inches and then to pixels: at 96
             // DPI, 25.4 gives 96 * 25.4 / 10 / 2.54 = 96 pixels.
-            float h = this.DeviceDpi * _Layer.ChartHeight / 10 / 2.54f;
+            float h = this.CreateGraphics().DpiX * _Layer.ChartHeight / 10 / 2.54f;
             
             // The bitmap is two pixels larger than the chart, so the render rectangle sits inside
             // a one-pixel margin.

@@ -47,7 +47,7 @@ namespace BrireLix.Spatial.Controls.Commands
         if (frm.ShowDialog() != DialogResult.OK)
             return;
 
-        int currentDPI = this.Manager.FocusedScene.DeviceDpi;
+        int currentDPI = (int)this.Manager.FocusedScene.DPIX;
 
         // Size scales by chosen over device DPI; for example 800 px at 96 DPI to 300 DPI gives
         // 2500 px. Multiplying first keeps integer division precise.

@@ -26,7 +26,7 @@ namespace BrireLix.Spatial.Controls.Commands
             if (frm.ShowDialog() != DialogResult.OK)
                 return;
 
-            int uiDPI = ((Control)Manager.FocusedScene).DeviceDpi;
+            int uiDPI = (int)Manager.FocusedScene.DPIX;
             // The pixel size scales by chosen DPI over screen DPI, and multiplying first keeps
             // integer division precise: an 800 by 600 scene at 96 DPI with 300 chosen becomes 2500
             // by 1875.

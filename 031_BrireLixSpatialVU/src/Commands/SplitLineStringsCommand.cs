@@ -1,9 +1,9 @@
-using BrireLix.Spatial.VU.Scene;
 using System;
-using System.Data;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using BrireLix.Spatial.VU.Scene;
 namespace BrireLix.Spatial.VU.Commands
 {
     /// <summary>
@@ -63,23 +63,31 @@ namespace BrireLix.Spatial.VU.Commands
                 FireOnEnded();
                 return;
             }
-            Geometry cutter = GetTrackedLinestring().Project2D();
+            var cutter = (LineString)GetTrackedLinestring().Project2D();
             Manager.TrackingLineStringActive = false;
             try
             {
                 foreach (LineStringZ target in gg)
                 {
-                    // The line is cut in plan; each piece is taken back from the 3D line between the
-                    // lengths at its ends, so it keeps the line's heights.
-                    var plan = (LineString)target.Project2D();
-                    var pieces = plan.SplitWithLinestring(cutter) as MultiLineString;
-                    if (pieces == null)
-                        continue;
+                    // The cuts are found in plan on the 3D line's own segments, as fractional vertex indexes; the pieces
+                    // lie between consecutive cuts and keep the line's heights, and a closed line's two end pieces are one.
+                    var cuts = new SortedSet<double> { 0, target.VertexCount - 1 };
+                    for (int i = 0; i < target.VertexCount - 1; i++)
+                        foreach (double t in Crossings(target[i].Project(), target[i + 1].Project(), cutter))
+                            cuts.Add(i + t);
+                    var at = cuts.ToList();
                     var newlyAdded = new List<Geometry>();
-                    for (int i = 0; i < pieces.Count; i++)
+                    for (int i = 0; i < at.Count - 1; i++)
+                        if (at[i + 1] - at[i] > 1e-9)
+                            newlyAdded.Add(Piece(target, at[i], at[i + 1]));
+                    if (newlyAdded.Count < 2)
+                        continue;
+                    if (target.IsClosed() == 1)
                     {
-                        double from = target.LengthAtIndex(PlanIndex(plan, pieces[i][0])), to = target.LengthAtIndex(PlanIndex(plan, pieces[i][pieces[i].VertexCount - 1]));
-                        newlyAdded.Add(target.SegmentAtLocation(Math.Min(from, to), Math.Max(from, to)));
+                        LineStringZ first = (LineStringZ)newlyAdded[0], last = (LineStringZ)newlyAdded[newlyAdded.Count - 1];
+                        for (int k = 1; k < first.VertexCount; k++)
+                            last.Add(first[k]);
+                        newlyAdded.RemoveAt(0);
                     }
                     Manager.Cursor = Cursors.WaitCursor;
                     target.Highlighted = false;
@@ -117,11 +125,34 @@ namespace BrireLix.Spatial.VU.Commands
             FireOnEnded();
         }
 
-        /// <summary>The fractional vertex index of a point on the plan line.</summary>
-        static double PlanIndex(LineString plan, SPoint2D p)
+        /// <summary>Where the plan segment a-b crosses the cutter, as fractions of a-b; a segment with no length in plan
+        /// crosses nothing.</summary>
+        static IEnumerable<double> Crossings(SPoint2D a, SPoint2D b, LineString cutter)
         {
-            GeometryOps.SquareDistanceBetween(p, plan.LineVertices, out SPoint2D near, out int i);
-            return i + near.DistanceTo(plan[i]) / plan[i].DistanceTo(plan[i + 1]);
+            for (int j = 0; j < cutter.VertexCount - 1; j++)
+            {
+                SPoint2D r = b - a, s = cutter[j + 1] - cutter[j], q = cutter[j] - a;
+                double den = r.X * s.Y - r.Y * s.X, t = (q.X * s.Y - q.Y * s.X) / den, u = (q.X * r.Y - q.Y * r.X) / den;
+                if (den != 0 && t >= 0 && t <= 1 && u >= 0 && u <= 1)
+                    yield return t;
+            }
+        }
+
+        /// <summary>The line between two fractional vertex indexes.</summary>
+        static LineStringZ Piece(LineStringZ line, double from, double to)
+        {
+            var piece = new LineStringZ();
+            piece.Add(At(line, from));
+            for (int k = (int)from + 1; k < to; k++)
+                piece.Add(line[k]);
+            piece.Add(At(line, to));
+            return piece;
+        }
+
+        static SPoint3D At(LineStringZ line, double index)
+        {
+            int i = Math.Min((int)index, line.VertexCount - 2);
+            return line[i] + (line[i + 1] - line[i]) * (index - i);
         }
 
 

@@ -29,7 +29,7 @@ namespace BrireLix.Spatial.Presentation.Commands
             // Cancelling the file dialog skips the export but still ends the command.
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                int orgDpi = Manager.FocusedScene.DeviceDpi;
+                int orgDpi = (int)Manager.FocusedScene.DPIX;
                 // Multiplies before dividing so integer division keeps precision: a
                 // 1000-pixel-wide scene at 96 DPI exported at 300 DPI gives 1000 * 300 / 96 = 3125
                 // pixels.

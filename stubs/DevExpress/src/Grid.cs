@@ -158,7 +158,7 @@ namespace DevExpress.XtraGrid
                 if (!string.IsNullOrEmpty(c.DisplayFormat.FormatString)) dc.DefaultCellStyle.Format = c.DisplayFormat.FormatString;
                 if (c.AppearanceCell.Options.UseBackColor) dc.DefaultCellStyle.BackColor = c.AppearanceCell.BackColor;
                 if (c.AppearanceCell.Options.UseForeColor) dc.DefaultCellStyle.ForeColor = c.AppearanceCell.ForeColor;
-                if (c.Fixed != FixedStyle.None) dc.Frozen = true;
+                if (c.Fixed != FixedStyle.None) { dc.Frozen = true; dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells; }
                 Grid.Columns.Add(dc);
             }
             view.ApplyOptions();

@@ -27,7 +27,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 			int num = Settings.Default.LastImageDPI;
 			if (num == 0)
 			{
-				num = base.DeviceDpi;
+				num = (int)CreateGraphics().DpiX;
 			}
 			DPI = num;
 		}
@@ -76,7 +76,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 
 		private void sbUseSystem_Click(object sender, EventArgs e)
 		{
-			cbDpi.Text = base.DeviceDpi.ToString();
+			cbDpi.Text = ((int)CreateGraphics().DpiX).ToString();
 		}
 
 		protected override void Dispose(bool disposing)
