@@ -158,8 +158,10 @@ namespace DevExpress.XtraGrid
                 if (!string.IsNullOrEmpty(c.DisplayFormat.FormatString)) dc.DefaultCellStyle.Format = c.DisplayFormat.FormatString;
                 if (c.AppearanceCell.Options.UseBackColor) dc.DefaultCellStyle.BackColor = c.AppearanceCell.BackColor;
                 if (c.AppearanceCell.Options.UseForeColor) dc.DefaultCellStyle.ForeColor = c.AppearanceCell.ForeColor;
-                if (c.Fixed != FixedStyle.None) { dc.Frozen = true; dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells; }
+                if (c.Fixed != FixedStyle.None) dc.Frozen = true;
                 Grid.Columns.Add(dc);
+                // A frozen column takes its cells' width (the DataGridView fills no frozen column), set once its cells exist.
+                if (dc.Frozen) dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
             }
             view.ApplyOptions();
             if (focused >= 0) view.FocusedRowHandle = focused;
