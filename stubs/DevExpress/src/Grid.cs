@@ -160,6 +160,8 @@ namespace DevExpress.XtraGrid
                 if (c.AppearanceCell.Options.UseForeColor) dc.DefaultCellStyle.ForeColor = c.AppearanceCell.ForeColor;
                 if (c.Fixed != FixedStyle.None) dc.Frozen = true;
                 Grid.Columns.Add(dc);
+                // A frozen column takes its cells' width (the DataGridView fills no frozen column), set once its cells exist.
+                if (dc.Frozen) dc.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
             }
             view.ApplyOptions();
             if (focused >= 0) view.FocusedRowHandle = focused;
