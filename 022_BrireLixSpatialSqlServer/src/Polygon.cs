@@ -1106,7 +1106,7 @@ namespace BrireLix.Spatial.SqlServer
             // Facet indices that come back from the native side are positions in the order the
             // coordinates were sent. They line up with s.Vertices only because each coordinate is
             // added to s in that same order.
-            var tess = Triangulate2DPoly(bbs, v.Count, v.ToArray());
+            var tess = Triangulate2DPoly(bbs, v.Count / 2, v.ToArray());
 
             try
             {
