@@ -178,7 +178,7 @@ namespace BrireLix.Spatial.SqlServer
         public void Add(SPoint3D p, T tag)
         {
             _Count++;
-            _ActualBounds.UnionPoint(p);
+            _ActualBounds.UnionWithSPoint3D(p);
 
             Node node = NodeContaining(p);
             if (node == null)

@@ -128,5 +128,31 @@ namespace BrireLix.Tests.Presentation
                 Assert.Equal(2, dumps.AllGeometries.Count());
             }
         }
+
+        [Fact]
+        public void SurfaceFromAPointCloudClosesAroundItsPoints()
+        {
+            var host = new PresentationTestHost();
+            var points = PresentationSelectedLine(host, "POINT Z(0 0 0)");
+            foreach (var wkt in new[] { "POINT Z(10 0 0)", "POINT Z(10 10 0)", "POINT Z(0 10 0)", "POINT Z(5 5 10)" })
+            {
+                Geometry p = Geometry.Parse(wkt);
+                points.AddGeometry(p);
+                p.Highlighted = true;
+            }
+            host.SceneManager.NewObjectlayer = points;
+            using (var form = new frmSurfaceFromPointCloud(host))
+            {
+                // The longest edge kept, as typed in the settings grid; then Generate Surface.
+                var setting = (frmSurfaceFromPointCloud.SettingData)form.GetType().GetField("_setting", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                setting.MaxEdgeLength = 100;
+                PresentationInvoke(form, "barBtnGenerateSurface_ItemClick", null, null);
+                // The pyramid of base 100 and height 10 that the points span.
+                Assert.True(setting.Closed);
+                Assert.Equal(1000 / 3.0, System.Math.Abs(setting.Volume), 6);
+                Assert.Equal(0, setting.ExcludedTetrahedra);
+                Assert.Equal(6, points.AllGeometries.OfType<TinZ>().Single().Facets.Count);
+            }
+        }
     }
 }

@@ -210,6 +210,29 @@ namespace BrireLix.Tests.Screens
 		}
 
 		[Fact]
+		public void CreateSurfaceBuildsATinOnTheSelectedPoints()
+		{
+			WithMainControl(main =>
+			{
+				var points = main.Graphics.Layers.AddLayer("points");
+				foreach (var wkt in new[] { "POINT Z(0 0 10)", "POINT Z(10 0 10)", "POINT Z(10 10 20)", "POINT Z(0 10 20)" })
+					main.Graphics.CreateElement(Geometry.Parse(wkt), points).AsGeometry().Highlighted = true;
+				// The surface dialog, given a new layer and accepted once shown.
+				using (var ok = new Timer { Interval = 100 })
+				{
+					ok.Tick += (s, e) => Application.OpenForms.OfType<frmCreateSurface>().ToList().ForEach(f => { JobScreenTests.Field<ComboBox>(f, "comboLayer").Text = "surface"; f.AcceptButton.PerformClick(); });
+					ok.Start();
+					Assert.Empty(Faults(() => main.HandleCreateSurface()));
+				}
+				var tin = main.Graphics.GetElementsInBounds(new BoundingBox(-1, -1, 0, 11, 11, 30)).Select(e => e.AsGeometry()).OfType<TinZ>().Single();
+				Assert.Equal(2, tin.Facets.Count);
+				var at = new SPoint3D();
+				Assert.True(tin.IntersectRay(new SPoint3D(3, 6, 100), new SPoint3D(3, 6, -100), ref at));
+				Assert.Equal(16, at.Z, 6);
+			});
+		}
+
+		[Fact]
 		public void JoinScreenHandsTheTypedStartToItsJob()
 		{
 			WithMainControl(main =>

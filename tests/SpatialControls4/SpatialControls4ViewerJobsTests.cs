@@ -82,6 +82,25 @@ namespace BrireLix.Tests.SpatialControls4
 		}
 
 		[Fact]
+		public void PolygonFromPointsOutlinesTheSelectedPoints()
+		{
+			var manager = new SceneManager();
+			Layer corners = SpatialControls4Layer(manager, "corners", "POINT(0 0)", "POINT(10 0)", "POINT(10 10)", "POINT(0 10)", "POINT(5 5)");
+			foreach (Geometry g in corners.AllGeometries) g.Highlighted = true;
+			Layer made = SpatialControls4Layer(manager, "made");
+			manager.NewObjectlayer = made;
+			manager.CurrentCommand = new PolygonFromPointsCommand();
+			using (var form = Application.OpenForms.OfType<frmPolyFromPoints>().Single())
+			{
+				// Every edge kept: the outline of the points' triangulation.
+				SpatialControls4Field<DevExpress.XtraEditors.ZoomTrackBarControl>(form, "trackEdgeLimit").Value = 100;
+				SpatialControls4Click(form, "btnMakePolygons_Click");
+			}
+			var outline = Assert.IsType<MultiPolygon>(made.AllGeometries.Single());
+			Assert.Equal(100.0, outline.Area(), 6);
+		}
+
+		[Fact]
 		public void LayerPropertiesDialogOpensOnTheAskedPageAndWritesItsPagesOnOk()
 		{
 			var manager = new SceneManager();
