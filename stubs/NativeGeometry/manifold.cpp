@@ -122,6 +122,8 @@ EXPORT int ManifoldFaceCount(Mesh* m) { return m ? m->faces.size() / 3 : 0; }
 // The buffers' sizes are numbers of doubles and of indices.
 EXPORT void ManifoldGeometry(Mesh* m, double* vertices, int maxVertices, int* faceVertices, int maxFaceVertices)
 {
+    if (!m)
+        return;
     std::copy(m->points.begin(), m->points.begin() + std::min<size_t>(maxVertices, m->points.size()), vertices);
     std::copy(m->faces.begin(), m->faces.begin() + std::min<size_t>(maxFaceVertices, m->faces.size()), faceVertices);
 }
