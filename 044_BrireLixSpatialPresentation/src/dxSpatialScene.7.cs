@@ -359,10 +359,9 @@ namespace BrireLix.Spatial.Presentation {
         /// no idea what links together multiple instances)
         /// </remarks>
         private IEnumerable<object> GetAddinsOfType(Type extensionType) {
-            // Matches the exact runtime type only, so add-ins deriving from or implementing
-            // extensionType are left out. With no match the sequence is empty. The query is lazy
-            // and reads addinEntries when it is enumerated.
-            return this.addinEntries.Select(e => e.Addin).Where(e => e.GetType() == extensionType);
+            // Matches the add-ins that are, derive from or implement extensionType. With no match
+            // the sequence is empty. The query is lazy and reads addinEntries when it is enumerated.
+            return this.addinEntries.Select(e => e.Addin).Where(e => extensionType.IsInstanceOfType(e));
         }
 
         /// <summary>

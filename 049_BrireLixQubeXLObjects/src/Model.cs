@@ -1055,7 +1055,7 @@ namespace BrireLix.QubeXL.Objects
                 mObjectsField.Clear();
                 mDependencies = null;
                 mCalculationList = null;
-                foreach (XmlNode nd in d.DocumentElement.SelectNodes("objects/object"))
+                foreach (XmlNode nd in d.DocumentElement.SelectNodes("objects/NSSObject"))
                 {
                     QubeXLObject obj = new QubeXLObject(String.Empty);
                     obj.Model = this;
@@ -1812,13 +1812,6 @@ namespace BrireLix.QubeXL.Objects
                             col.FormulaObjectCode = null;
                         }
                     }
-                    mCalculationList = new List<IDependencyItem>(GetAllDependentItems());
-                    List<int> indices = new List<int>();
-                    foreach (IDependencyItem item in CalculationList)
-                        item.Index = (item.Index << 8) + index;
-                    mCalculationList.Sort((x, y) => x.Index.CompareTo(y.Index));
-                    foreach (IDependencyItem item in CalculationList)
-                        item.Index = indices[item.Index];
                 }
             }
         }

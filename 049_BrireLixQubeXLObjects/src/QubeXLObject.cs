@@ -337,6 +337,13 @@ namespace BrireLix.QubeXL.Objects
             tables.Clear();
             node.SelectNodes("MetaData");
 
+            foreach (XmlNode n in node.SelectNodes("group"))
+            {
+                Table t = new Table(string.Empty);
+                t.FromXmlNode(n);
+                tables.Add(t);
+            }
+
             foreach (XmlNode n in node.SelectNodes("NSSObject"))
             {
                 // Model is assigned before recursing so the child has its model while it loads.

@@ -28,7 +28,7 @@ namespace BrireLix.QubeXL.Objects {
         /// </summary>
         private List<FilterItem> xf = new List<FilterItem>();
         /// <summary>
-        /// Row index sources. Named entries are ignored when rows are enumerated.
+        /// Row index sources. A row is enumerated only when every index selector holds it.
         /// </summary>
         private List<SelectorItem> xg = new List<SelectorItem>();
         /// <summary>
@@ -87,7 +87,7 @@ namespace BrireLix.QubeXL.Objects {
         }
         public IEnumerator<Row> GetEnumerator() {
             if (xg.Count > 0) {
-                // Indices come only from unnamed index selectors. Filtered also rejects indices
+                // Indices are those every index selector holds. Filtered also rejects indices
                 // outside the table, so a stale index is skipped rather than throwing.
                 foreach (var index in FastSelector()) {
                     if (Filtered(index)) {
@@ -217,14 +217,14 @@ namespace BrireLix.QubeXL.Objects {
             }
         }
         public IEnumerable<int> FastSelector() {
+            IEnumerable<int> rows = null;
             foreach (var item in xg) {
-                if (item.Name == null) {
-                    if (item.Function == null) {
-                        foreach (var rowIndex in item.Indices) {
-                            yield return rowIndex;
-                        }
-                    }
+                if (item.Function == null) {
+                    rows = rows == null ? item.Indices : rows.Intersect(item.Indices);
                 }
+            }
+            foreach (var rowIndex in rows ?? new int[0]) {
+                yield return rowIndex;
             }
         }
         /// <summary>
@@ -785,9 +785,9 @@ namespace BrireLix.QubeXL.Objects {
                 var builder = factory.CreateCommandBuilder();
                 builder.DataAdapter = dataList;
                 builder.DataAdapter.SelectCommand = command1;
-                // Passing true makes parameter names follow column names. That is why they are
-                // looked up as "@" + field name, so every field name must match a destination
-                // column.
+                // Each parameter is looked up by its source column, which every provider's builder
+                // sets (their parameter names differ), so every field name must match a
+                // destination column.
                 var command2 = builder.GetInsertCommand(true);
                 command2.Connection = Table.CreateDbConnection(provider, connectionString);
                 command2.Connection.Open();
@@ -801,7 +801,7 @@ namespace BrireLix.QubeXL.Objects {
                         }
                         // Null values are sent as DBNull, since ADO.NET parameters do not treat a
                         // null Value as a database NULL.
-                        command2.Parameters["@" + FieldName(i)].Value = v;
+                        command2.Parameters.Cast<IDataParameter>().First(p => p.SourceColumn == FieldName(i)).Value = v;
                     }
                     command2.ExecuteNonQuery();
                     j++;

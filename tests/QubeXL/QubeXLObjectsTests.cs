@@ -40,6 +40,86 @@ namespace BrireLix.Tests.QubeXL
         private static double QubeXLSum(Table table, string column) =>
             Enumerable.Range(0, (int)table.RowCount).Sum(i => Convert.ToDouble(table.Columns[column].GetValue(i), CultureInfo.InvariantCulture));
 
+        /// <summary>Mine.Ore: pit A 100 grade 1, B 250 grade 3, A 50 grade 2, C 10 grade 3; pit and grade indexed.</summary>
+        private static Table QubeXLOre()
+        {
+            var model = new Model { Name = "Test" };
+            var mine = new QubeXLObject("Mine");
+            model.Objects.Add(mine);
+            var ore = new Table("Ore");
+            mine.Tables.Add(ore);
+            ore.AddColumn("pit", typeof(string));
+            ore.AddColumn("t", typeof(double));
+            ore.AddColumn("grade", typeof(double));
+            ore.Add(new object[] { "A", 100.0, 1.0 });
+            ore.Add(new object[] { "B", 250.0, 3.0 });
+            ore.Add(new object[] { "A", 50.0, 2.0 });
+            ore.Add(new object[] { "C", 10.0, 3.0 });
+            ore.Columns["pit"].Indexed = true;
+            ore.Columns["grade"].Indexed = true;
+            return ore;
+        }
+
+        [Fact]
+        public void CalculateAllGivesEachFormulaTheValueItGivesAlone()
+        {
+            var ore = QubeXLTable("Ore", out var model);
+            ore.AddColumn("qty", typeof(double));
+            foreach (var qty in new[] { 2.0, 3.0, 5.0 })
+                ore.Add(new object[] { qty });
+            var total = new Formula(ore) { Name = "total" };
+            total.Script.Code = "Rows.Sum(function (r) { return r.Item.CurrentValue('qty'); })";
+            ore.Formulae.Add(total);
+            var twice = new Formula(ore) { Name = "twice" };
+            twice.Script.Code = "This.Formula('total').Value * 2";
+            ore.Formulae.Add(twice);
+            Assert.Equal(new object[] { 10.0, 20.0 }, new[] { total.Value, twice.Value });
+
+            // Calculate all behind the licence check: the dependency list, then each item of it.
+            model.GenerateNewDependencies();
+            foreach (var item in model.CalculationList)
+                item.Script.CalculationState = Script.CalculationStateEnum.NotCalculated;
+            foreach (var item in model.CalculationList)
+                item.Calculate();
+
+            Assert.Contains(ore, model.CalculationList);
+            Assert.Equal(new object[] { 10.0, 20.0 }, new[] { total.Value, twice.Value });
+        }
+
+        [Fact]
+        public void LookupOnOneIndexedColumnGivesItsRows()
+        {
+            Assert.Equal(new[] { 100.0, 50.0 }, QubeXLOre().Lookup("pit", "A").Select(r => (double)r.Item["t"]));
+        }
+
+        [Fact]
+        public void LookupOnTwoIndexedColumnsGivesTheRowsMatchingBoth()
+        {
+            Assert.Equal(new[] { 50.0 }, QubeXLOre().Lookup(new[] { "pit", "grade" }, new object[] { "A", 2.0 }).Select(r => (double)r.Item["t"]));
+        }
+
+        [Fact]
+        public void ModelSavedAsQubeXLXmlOpensWithItsObjectsAndTableNames()
+        {
+            var ore = QubeXLOre();
+            var model = ore.Parent.Model;
+            var plant = new QubeXLObject("Plant");
+            model.Objects.Add(plant);
+            plant.Tables.Add(new Table("Prices"));
+
+            // Written as Model.Save writes a .qbxl behind its licence check.
+            var document = new System.Xml.XmlDocument();
+            var objects = document.AppendChild(document.CreateElement("qubexl")).AppendChild(document.CreateElement("objects"));
+            foreach (var obj in model.Objects)
+                obj.ToXmlNode(objects);
+            var file = Path.Combine(_dir, "mine" + Model.QubeXLXmlFileExtension);
+            document.Save(file);
+
+            var opened = new Model();
+            opened.Load(file);
+            Assert.Equal(new[] { "Mine[Ore]", "Plant[Prices]" }, opened.Objects.Select(o => o.Name + "[" + string.Join(",", o.Tables.Select(t => t.Name)) + "]"));
+        }
+
         [Fact]
         public void CsvModelComputesAndItsParquetExportReloadsWithTheSameTotals()
         {
@@ -121,6 +201,34 @@ namespace BrireLix.Tests.QubeXL
             Assert.Equal(3, sales.RowCount);
             Assert.Equal(10, QubeXLSum(sales, "qty"), 6);
             Assert.Equal("South", sales.Columns["region"].GetValue(1));
+        }
+
+        [Fact]
+        public void TableSavedToMariaDbReadsBack()
+        {
+            var cs = Environment.GetEnvironmentVariable("BRIRELIX_MYSQL");
+            if (string.IsNullOrEmpty(cs)) return; // no MariaDB here (README: .ci/run starts it and sets BRIRELIX_MYSQL)
+            const string provider = "MySql.Data.MySqlClient";
+            using (var connection = Table.CreateDbConnection(provider, cs))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "DROP TABLE IF EXISTS qubexl_totals; CREATE TABLE qubexl_totals (region VARCHAR(20), total DOUBLE);";
+                command.ExecuteNonQuery();
+            }
+            var totals = QubeXLTable("Totals", out _);
+            totals.AddColumn("region", typeof(string));
+            totals.AddColumn("total", typeof(double));
+            totals.Add(new object[] { "North", 21.0 });
+            totals.Add(new object[] { "South", 12.0 });
+
+            totals.Rows.SaveSql(provider, cs, "qubexl_totals");
+
+            var read = QubeXLTable("Read", out _);
+            read.LoadSql(provider, cs, "SELECT region, total FROM qubexl_totals ORDER BY region", null, false);
+            Assert.Equal(2, read.RowCount);
+            Assert.Equal("South", read.Columns["region"].GetValue(1));
+            Assert.Equal(33, QubeXLSum(read, "total"), 6);
         }
     }
 }

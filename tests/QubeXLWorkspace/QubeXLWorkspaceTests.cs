@@ -77,6 +77,40 @@ namespace BrireLix.Tests.QubeXLWorkspace
             }
         }
 
+        [Fact]
+        public void TabSeparatedRowsPasteAsATableOfThreeRows()
+        {
+            using (var workspace = new frmQubeXLWorkSpace())
+            {
+                var mine = new QubeXLObject("Mine");
+                workspace.Model.Objects.Add(mine);
+                workspace.Show();
+                QubeXLWorkspacePump();
+                // The setting's default; Mono's settings save can leave it blank in user.config.
+                BrireLix.QubeXL.Windows.Forms.Properties.Settings.Default.LastClipSeperator = "tab";
+                Clipboard.SetText("pit\tqty\nA\t100\nB\t250\nC\t10\n");
+                frmPasteTable answered = null;
+                EventHandler confirm = (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<frmPasteTable>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null || dialog == answered)
+                        return;
+                    dialog.TableName = "Ore";
+                    // Confirmed once; the dialog shown again after a failed paste is cancelled.
+                    dialog.DialogResult = answered == null ? DialogResult.OK : DialogResult.Cancel;
+                    answered = dialog;
+                };
+                Application.Idle += confirm;
+                typeof(frmQubeXLWorkSpace).GetMethod("PasteFromClipboard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(workspace, new object[] { new DevExpress.Utils.Menu.DXMenuItem("Open Excel File") { Tag = mine }, EventArgs.Empty });
+                Application.Idle -= confirm;
+
+                var ore = mine.Tables.Single();
+                Assert.Equal(3, ore.RowCount);
+                Assert.Equal(new[] { "pit", "qty" }, ore.Columns.Keys);
+            }
+        }
+
         /// <summary>A host made here: the viewer's scene manager (no scene: a scene needs the viewer's licence).</summary>
         private sealed class QubeXLWorkspaceHost : ISpatialUIHost
         {

@@ -261,7 +261,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
         public void DoSearch(string text, bool caseInssensitive, bool useRegexp = false)
         {
             EnsureSearchForm();
-            SearchForm.Search(text, caseInssensitive, useRegexp);
+            SearchForm.Search(text, !caseInssensitive, useRegexp);
         }
 
         private void EnsureSearchForm()
@@ -333,9 +333,9 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
         private void ShowDependencies(IDependencyItem item)
         {
-            // The final argument is true here and false for dependents. That flag chooses the
+            // The final argument is false here and true for dependents. That flag chooses the
             // direction of the report, and each direction wires a different navigation handler.
-            var f = new frmDependencies(model, item, true);
+            var f = new frmDependencies(model, item, false);
             f.SetSelectItemHandler(new Action<object>(this.SelectItem));
             f.ItemNavigate += new EventHandler<Pair<IDependencyItem, DisplayType>>(ShowDependencyItem);
             f.Show(this);
@@ -366,7 +366,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
         private void ShowDependents(IDependencyItem item)
         {
-            var f = new frmDependencies(model, item, false);
+            var f = new frmDependencies(model, item, true);
             f.SetSelectItemHandler(new Action<object>(this.SelectItem));
             f.ItemNavigate += new EventHandler<Pair<IDependencyItem, DisplayType>>(ShowDependencyItemDetails);
             f.Show(this);

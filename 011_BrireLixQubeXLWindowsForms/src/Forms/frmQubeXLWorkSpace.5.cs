@@ -647,7 +647,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                         System.Windows.Forms.MessageBox.Show("ERROR - unable to add Object: " + FormatExceptionMessages(ex));
                     }
                 }
-                else if (item.Tag is List<QubeXLObject>)
+                else if (item.Tag is List<QubeXLObject> || item.Tag is Model)
                 {
                     try
                     {

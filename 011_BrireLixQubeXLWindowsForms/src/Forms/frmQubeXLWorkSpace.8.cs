@@ -755,7 +755,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             ODataLogForm.FormClosing += ClearLogForm;
         }
 
-        private void OnStartServerClick(object sender, ItemClickEventArgs e)
+        private async void OnStartServerClick(object sender, ItemClickEventArgs e)
         {
             // Only one service runs at a time. A new one can start only when none was created or
             // the previous process has exited.
@@ -772,8 +772,10 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                     }
 
                     // The service is started with model.FileName, so the model is saved first and
-                    // the process reads the current content rather than the last saved copy.
-                    model.Save();
+                    // the process reads the current content rather than the last saved copy. It is
+                    // saved off this thread, as the Save button does: the save's licence check waits
+                    // for a login whose continuation would need this thread.
+                    await model.SaveFileAsync();
 
                     LogBuffer.Clear();
                     LogBuffer.Append("Starting OData Service, please wait!<br><br>");

@@ -445,7 +445,8 @@ namespace DevExpress.XtraTreeList
         public void ClearSelection() { }
         public void SelectAll() { }
         public TreeListNode FindNodeByID(int id) => NodesIterator.All.FirstOrDefault(n => n.Id == id);
-        public TreeListNode FindNode(Predicate<TreeListNode> match) => NodesIterator.All.FirstOrDefault(n => match(n));
+        /// <summary>Finds a node whatever is collapsed: a virtual node's children are loaded as the walk passes it.</summary>
+        public TreeListNode FindNode(Predicate<TreeListNode> match) => NodesIterator.All.FirstOrDefault(n => { if (match(n)) return true; LoadChildren(n); return false; });
         public TreeListNode FindNodeByFieldValue(string field, object value) => NodesIterator.All.FirstOrDefault(n => Equals(n.GetValue(field), value));
         public TreeListNode FindNodeByKeyID(object key) => FindNodeByFieldValue(KeyFieldName, key);
         public object GetDataRecordByNode(TreeListNode n) => n?.Record;
