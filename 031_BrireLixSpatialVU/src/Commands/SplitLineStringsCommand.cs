@@ -125,16 +125,21 @@ namespace BrireLix.Spatial.VU.Commands
             FireOnEnded();
         }
 
-        /// <summary>Where the plan segment a-b crosses the cutter, as fractions of a-b; a segment with no length in plan
-        /// crosses nothing.</summary>
+        /// <summary>Where the plan segment a-b meets the cutter (SPoint2D.Intersect), as fractions of a-b; a segment with no
+        /// length in plan crosses nothing.</summary>
         static IEnumerable<double> Crossings(SPoint2D a, SPoint2D b, LineString cutter)
         {
+            double length = a.DistanceTo(b);
+            if (length == 0)
+                yield break;
+            var pt = new SPoint2D[2];
+            var pos1 = new int[2];
+            var pos2 = new int[2];
             for (int j = 0; j < cutter.VertexCount - 1; j++)
             {
-                SPoint2D r = b - a, s = cutter[j + 1] - cutter[j], q = cutter[j] - a;
-                double den = r.X * s.Y - r.Y * s.X, t = (q.X * s.Y - q.Y * s.X) / den, u = (q.X * r.Y - q.Y * r.X) / den;
-                if (den != 0 && t >= 0 && t <= 1 && u >= 0 && u <= 1)
-                    yield return t;
+                int n = SPoint2D.Intersect(a, b, cutter[j], cutter[j + 1], ref pt, ref pos1, ref pos2, Parameters.TheParameters.TOLERANCE2D);
+                for (int k = 0; k < n; k++)
+                    yield return a.DistanceTo(pt[k]) / length;
             }
         }
 
