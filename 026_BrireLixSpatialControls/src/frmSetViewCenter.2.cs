@@ -208,7 +208,7 @@ namespace BrireLix.Spatial.Controls
         {
             // remove redundant space, if any
             coordinate = coordinate.Trim();
-            coordinate = coordinate.Replace('-', '+');
+            bool negative = coordinate.StartsWith("-");
 
             // Empty pieces are kept, so "12  30" (two spaces) yields an empty middle piece. The
             // result then depends on how NumberFormatter handles an empty string.
@@ -233,7 +233,7 @@ namespace BrireLix.Spatial.Controls
                 !NumberFormatter.TryParse(group[2], out sec))
                 return false;
 
-            if (deg >= 0)
+            if (!negative)
             {
                 // Example: "12 30 45" gives 12 + 30/60 + 45/3600 = 12.5125. For a negative degree,
                 // the minutes and seconds are subtracted so they move away from zero.
@@ -249,9 +249,10 @@ namespace BrireLix.Spatial.Controls
 
         private bool TryParse(string coordinate, out double value)
         {
-            // Plain decimals are tried first. DMS parsing is only the fallback for text that is
-            // not a single number.
-            if (!NumberFormatter.TryParse(coordinate, out value))
+            // Text with a DMS separator is read as degrees, minutes and seconds, as NumberFormatter
+            // would drop its spaces; other text as a plain decimal.
+            if (coordinate.Trim().IndexOfAny(new char[] { ' ', '\'', '"', '˚', ':' }) >= 0 ||
+                !NumberFormatter.TryParse(coordinate, out value))
             {
                 if (!DMS(coordinate, out value))
                 {

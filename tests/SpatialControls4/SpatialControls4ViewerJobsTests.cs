@@ -16,7 +16,8 @@ namespace BrireLix.Tests.SpatialControls4
 	/// <summary>
 	/// The viewer's commands and windows of 026 that 044's viewer control starts (thin, add record, line/polygon from points,
 	/// the layer properties dialog, the script list), on a SceneManager and layers made here: the scene stays behind its
-	/// licence check, so no SpatialVUScene is made and the windows open without an owner.
+	/// licence check, so no SpatialVUScene is made (the view centre's is begun behind it, as SceneTrackingTests does) and
+	/// the windows open without an owner.
 	/// </summary>
 	[Collection("WinForms")]
 	public class SpatialControls4ViewerJobsTests
@@ -98,6 +99,25 @@ namespace BrireLix.Tests.SpatialControls4
 			}
 			var outline = Assert.IsType<MultiPolygon>(made.AllGeometries.Single());
 			Assert.Equal(100.0, outline.Area(), 6);
+		}
+
+		[Fact]
+		public void SetViewCenterReadsDegreesMinutesSecondsWithTheirSign()
+		{
+			var manager = new SceneManager();
+			SpatialVUScene scene = BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager);
+			manager.CurrentCommand = new SetViewCenterCommand();
+			using (var form = Application.OpenForms.OfType<frmSetViewCenter>().Single())
+			{
+				SpatialControls4Field<TextBox>(form, "_txtX").Text = "12 30 45";
+				SpatialControls4Field<TextBox>(form, "_txtY").Text = "45 15 0";
+				SpatialControls4Click(form, "_btnSetCenter_Click");
+				Assert.Equal(12.5125, scene.Center.X, 6);
+				Assert.Equal(45.25, scene.Center.Y, 6);
+				SpatialControls4Field<TextBox>(form, "_txtX").Text = "-12 30 0";
+				SpatialControls4Click(form, "_btnSetCenter_Click");
+				Assert.Equal(-12.5, scene.Center.X, 6);
+			}
 		}
 
 		[Fact]
