@@ -152,6 +152,8 @@ namespace BrireLix.Spatial.Controls
                     // which then finds cmd null and does nothing more.
                     cmd.OnEnded += delegate(object s, EventArgs e)
                     {
+                        // A command replaced by an option change ends too; it leaves the new one be.
+                        if (s != cmd) return;
                         cmd = null;
                         Manager.CurrentCommand = null;
                         chkDraw.Checked = false;
