@@ -567,9 +567,9 @@ namespace BrireLix.Spatial.Presentation
             this.barCheck51.Caption = "Points";
             this.barCheck50.Caption = "Lines";
             this.barCheck44.Caption = "Toggle Render Attributes";
-            this.barCheck56.Caption = "Snap Off";
-            this.barCheck57.Caption = "Snap Grid";
-            this.barCheck58.Caption = "Snap Point";
+            this.barCheck56.Caption = "Snap Object";
+            this.barCheck57.Caption = "Snap Vertex";
+            this.barCheck58.Caption = "Snap None";
             this.StoryBoardCheckItem.Caption = "Show On Open";
             this.barCheck61.Caption = "Legend";
             this.barCheck62.Caption = "Scale Bar";
