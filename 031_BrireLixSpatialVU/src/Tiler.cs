@@ -374,6 +374,8 @@ namespace BrireLix.Spatial.VU
                 // factors are kept instead.
                 if (yCaptureCount <= 0 || xCaptureCount <= 0)
                     return;
+                viewScene.Width = tileWidth * xCaptureCount;
+                viewScene.Height = tileHeight * yCaptureCount;
 
                 // The capture size in world units comes from pixels: pixels / dpi gives inches, *
                 // 2.54 / 100 gives metres, then * scale and the view's input factor. With
@@ -397,9 +399,9 @@ namespace BrireLix.Spatial.VU
         }
 
         /// <summary>
-        /// Builds a separate scene for capture, copied from the given scene, so rendering tiles
-        /// leaves the user's scene as it was. Its pixel size is one capture set, TileWidth *
-        /// XCaptureCount by TileHeight * YCaptureCount, fixed at the time Scene is set.
+        /// Builds a separate scene for capture on the given scene's engine (its layers), so rendering
+        /// tiles leaves the user's view as it was. ComputeFactors sizes it to one capture set,
+        /// TileWidth * XCaptureCount by TileHeight * YCaptureCount.
         /// </summary>
         private void CreateViewScene()
         {
@@ -409,7 +411,7 @@ namespace BrireLix.Spatial.VU
                 return;
             }
 
-            viewScene = new SpatialVUScene(true);
+            viewScene = new SpatialVUScene(true) { Engine = scene.Engine };
             viewScene.Engine.ProjectionWKT = scene.Engine.ProjectionWKT;
             viewScene.RenderProps.UPIX = scene.DPIX;
             viewScene.RenderProps.UPIY = scene.DPIY;
@@ -422,10 +424,6 @@ namespace BrireLix.Spatial.VU
             viewScene.ViewDistance = scene.ViewDistance;
             viewScene.LayerSettingsXML = scene.LayerSettingsXML;
             viewScene.EnableGrid = scene.EnableGrid;
-            // Width and height are copied only here; later changes to tile size or capture count
-            // leave the view scene as it is until Scene is set again.
-            viewScene.Width = tileWidth * xCaptureCount;
-            viewScene.Height = tileHeight * yCaptureCount;
 
             // The buffer and background loading are switched off so one render holds everything
             // before the image is taken.

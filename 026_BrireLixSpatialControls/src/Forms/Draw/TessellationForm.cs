@@ -347,7 +347,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 		{
 			List<Geometry> boundaryAddedItems = new List<Geometry>();
 			int counter = 0;
-			foreach (Geometry  geometry in tesselator.Tesselation)
+			foreach (Geometry  geometry in ((BaseTesselator)tesselator).GetEnumerator())
 			{
 				counter++;
 				var layer_id = geometry.Tag as string;

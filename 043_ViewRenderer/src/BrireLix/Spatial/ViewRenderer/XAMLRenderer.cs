@@ -1354,7 +1354,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			text = text.Replace(">", "&gt;");
 			// The apostrophe is replaced because every attribute value here is delimited with
 			// single quotes.
-			text = text.Replace("'", "&#42;");
+			text = text.Replace("'", "&#39;");
 
             // Border, padding, background, halo and vy are not written; only the text, font,
             // colour, position and rotation reach the output.
