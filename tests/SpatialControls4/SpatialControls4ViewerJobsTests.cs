@@ -53,6 +53,30 @@ namespace BrireLix.Tests.SpatialControls4
 		}
 
 		[Fact]
+		public void TessellationCutsTheHighlightedSquareIntoTheFourNamedCellsItMeets()
+		{
+			var manager = new SceneManager { ProjectionWKT = CoordinateTransformation.WorldMercatorWKT };
+			Layer squares = SpatialControls4Layer(manager, "squares", "POLYGON((5 5,15 5,15 15,5 15,5 5))");
+			squares.AllGeometries.Single().Highlighted = true;
+			using (var form = new BrireLix.Spatial.Controls.Forms.Draw.TessellationForm { Manager = manager })
+			{
+				Assert.NotEqual(IntPtr.Zero, form.Handle);
+				// Rectangle, 10 x 10 cells from (0,0) on the plan axes.
+				foreach (string axis in new[] { "XAxisXNumericUpDown", "YAxisYNumericUpDown", "ZAxisZNumericUpDown" })
+					SpatialControls4Field<NumericUpDown>(form, axis).Value = 1;
+				SpatialControls4Field<NumericUpDown>(form, "WidthNumericUpDown").Value = 10;
+				SpatialControls4Field<NumericUpDown>(form, "HeightNumericUpDown").Value = 10;
+				SpatialControls4Click(form, "DrawTessellationButton_Click");
+				Layer cells = SpatialControls4Field<Layer>(form, "_TesselationLayer");
+				for (DateTime until = DateTime.Now.AddSeconds(20); !manager.LayerSet.Contains(cells) && DateTime.Now < until;)
+					Application.DoEvents();
+				SpatialControls4Click(form, "CancelButton_Click");
+				Assert.Equal(new[] { "A0", "A1", "B0", "B1" }, ((DataTable)cells.Data).Rows.Cast<DataRow>().Select(r => (string)r["ID"]));
+				Assert.All(cells.AllGeometries, g => Assert.Equal(100.0, g.Area(), 6));
+			}
+		}
+
+		[Fact]
 		public void AddRecordMovesTheHighlightedFeatureIntoTheCurrentLayer()
 		{
 			var manager = new SceneManager();
