@@ -70,7 +70,9 @@ namespace Community.CsharpSqlite.SQLiteClient
         public SqliteParameter(string name, object value) { ParameterName = name; Value = value; }
         public SqliteParameter(string name, DbType type) { ParameterName = name; DbType = type; }
         public SqliteParameter(string name, DbType type, string sourceColumn) : this(name, type) { SourceColumn = sourceColumn; }
-        public override DbType DbType { get; set; } = DbType.String;
+        DbType? dbType;
+        /// <summary>A type never set follows the value, as the Mono parameter infers it (a byte array binds as a blob).</summary>
+        public override DbType DbType { get { return dbType ?? new M.SqliteParameter(null, Value).DbType; } set { dbType = value; } }
         public override ParameterDirection Direction { get; set; } = ParameterDirection.Input;
         public override bool IsNullable { get; set; }
         public override string ParameterName { get; set; }
@@ -79,7 +81,7 @@ namespace Community.CsharpSqlite.SQLiteClient
         public override bool SourceColumnNullMapping { get; set; }
         public override DataRowVersion SourceVersion { get; set; } = DataRowVersion.Current;
         public override object Value { get; set; }
-        public override void ResetDbType() { DbType = DbType.String; }
+        public override void ResetDbType() { dbType = null; }
     }
 
     public partial class SqliteParameterCollection : DbParameterCollection
@@ -215,7 +217,8 @@ namespace Community.CsharpSqlite.SQLiteClient
         public SqliteCommandBuilder() { QuotePrefix = "["; QuoteSuffix = "]"; }
         public SqliteCommandBuilder(SqliteDataAdapter adapter) : this() { DataAdapter = adapter; }
         public new SqliteDataAdapter DataAdapter { get { return (SqliteDataAdapter)base.DataAdapter; } set { base.DataAdapter = value; } }
-        protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
+        /// <summary>Each parameter takes its column's type, which the Mono schema table gives as ProviderType.</summary>
+        protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { parameter.DbType = (DbType)row[SchemaTableColumn.ProviderType]; }
         protected override string GetParameterName(int parameterOrdinal) { return "@p" + parameterOrdinal; }
         protected override string GetParameterName(string parameterName) { return "@" + parameterName; }
         protected override string GetParameterPlaceholder(int parameterOrdinal) { return "@p" + parameterOrdinal; }
