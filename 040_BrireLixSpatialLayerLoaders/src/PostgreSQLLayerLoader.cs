@@ -517,7 +517,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 DataTable dt = layer.Data as DataTable;
                 if (dt != null)
                 {
-                    using (NpgsqlConnection connectionStr = new NpgsqlConnection(layer.MappedConnectionString + " users=" + "SDE.DEFAULT"))
+                    using (NpgsqlConnection connectionStr = new NpgsqlConnection(layer.MappedConnectionString))
                     {
                         connectionStr.Open();
                         if (dt.TableName == string.Empty || dt.TableName == null)
@@ -777,17 +777,14 @@ namespace BrireLix.Spatial.LayerLoaders
 
         public static string GetTableName(string sql)
         {
-            Regex rgx = new Regex(@"from\s+(\[[\w_]+\]\.)(\[[\w_]+\]\.)?(\[[\w_]+\])", RegexOptions.IgnoreCase);
+            // The name after FROM, plain or bracketed, keeps its schema so that it names the table on this connection
+            Regex rgx = new Regex(@"from\s+((\[?[\w_]+\]?\.)?\[?[\w_]+\]?)", RegexOptions.IgnoreCase);
             Match ma = rgx.Match(sql);
-            if (ma != null && ma.Groups.Count > 1)
+            if (ma.Success)
             {
                 string tableName = ma.Groups[1].Value;
                 tableName = tableName.Replace("[dbo].", string.Empty);
-                if (tableName.Contains("."))
-                {
-                    tableName = tableName.Substring(tableName.IndexOf('.') + 1);
-                }
-                tableName = tableName.Replace("[", string.Empty);
+                tableName = tableName.Replace("[", string.Empty).Replace("]", string.Empty);
                 return tableName;
             }
             return null;
