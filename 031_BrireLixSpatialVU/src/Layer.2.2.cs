@@ -21,6 +21,9 @@ using System.Linq;
 
 namespace BrireLix.Spatial.VU
 {
+	// The geometry transforms take 022's CoordinateTransformation (BrireLix.Spatial names another).
+	using CoordinateTransformation = BrireLix.Spatial.SqlServer.CoordinateTransformation;
+
 	/// <summary>
 	/// A layer contain a spatial data theme to include the thematic mapping properties and the
 	/// data to be mapped.

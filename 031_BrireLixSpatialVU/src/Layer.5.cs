@@ -83,7 +83,7 @@ namespace BrireLix.Spatial.VU
         private int geometryCount;
         private string sourceProjectionWkt = string.Empty;
         private AffineTransformGroup inputTransform = new AffineTransformGroup();
-        private CoordinateTransformation coordinateTransform;
+        private BrireLix.Spatial.SqlServer.CoordinateTransformation coordinateTransform;
         private CoordinateTransformation inverseTransform;
         private bool isDirty;
         private bool isRefreshing;
@@ -1225,8 +1225,9 @@ namespace BrireLix.Spatial.VU
                 ExecuteWhenLocked(dataLock, () =>
                 {
                     data = value;
-                    // The table leads back to its layer (Layer.FromObject) for undo, filters and relations.
-                    if (data is DataTable table) SetTableLayer(table);
+                    // A loaded table's geometry columns become Geometry objects of the layer, and the table leads back to
+                    // its layer (Layer.FromObject) for undo, filters and relations.
+                    if (data is DataTable table) ImportData(table, false);
                     // Cached bounds, sample geometry and count are reset with every new data
                     // object; a geometryCount of -1 marks the count as not yet worked out.
                     bounds = BoundingBox.Null;

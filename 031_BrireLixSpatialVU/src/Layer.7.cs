@@ -70,15 +70,6 @@ namespace BrireLix.Spatial.VU
 		public Color FontColour { get => CurrentTheme.FontColour; set => CurrentTheme.FontColour = value; }
 
 		public GeoColumnSpecs ColumnSpecs { get => CurrentTheme.ColumnSpecs; set => CurrentTheme.ColumnSpecs = value; }
-		// The label settings as Layer.2.2.cs (out of the build, see the project file) gives them; drop these when it comes in.
-		public int TextBorderWidth { get => CurrentTheme.TextBorderWidth; set => CurrentTheme.TextBorderWidth = value; }
-		public int TextPadding { get => CurrentTheme.TextPadding; set => CurrentTheme.TextPadding = value; }
-		public Color TextBorderColor { get => CurrentTheme.TextBorderColor; set => CurrentTheme.TextBorderColor = value; }
-		public int TextHaloWidth { get => CurrentTheme.TextHaloWidth; set => CurrentTheme.TextHaloWidth = value; }
-		public Color TextHaloColour { get => CurrentTheme.TextHaloColour; set => CurrentTheme.TextHaloColour = value; }
-		public Color TextBackgroundColor { get => CurrentTheme.TextBackgroundColor; set => CurrentTheme.TextBackgroundColor = value; }
-		public bool UseThemeColourForTextBackGround { get => CurrentTheme.UseThemeColourForTextBackGround; set => CurrentTheme.UseThemeColourForTextBackGround = value; }
-		public string TextFormat { get => CurrentTheme.TextFormat; set => CurrentTheme.TextFormat = value; }
 		#endregion
 
 		/// <summary>Rebuilds what is derived from the data: the spatial index of its geometries (GetGeometriesIn), bounds and count.</summary>
@@ -118,7 +109,9 @@ namespace BrireLix.Spatial.VU
 		public BrireLix.Spatial.VU.Layers.CalculatedColumnList CalculatedColumns => calculatedColumns;
 		public RelationList Relations => relationList ?? (relationList = new RelationList(this));
 		public AffineTransformGroup InputTransform { get => inputTransform; set => inputTransform = value; }
-		public CoordinateTransformation CoordinateTransformation => coordinateTransform;
+		public BrireLix.Spatial.SqlServer.CoordinateTransformation CoordinateTransformation => coordinateTransform;
+		// Layer.2.2.cs's table import names the transformation field so.
+		private BrireLix.Spatial.SqlServer.CoordinateTransformation coordinateTransformation { get => coordinateTransform; set => coordinateTransform = value; }
 		public string ActualProjectionWKT() => string.IsNullOrEmpty(sourceProjectionWkt) ? engine?.ProjectionWKT ?? string.Empty : sourceProjectionWkt;
 		public int Count => RecordCount();
 		public LayerSet GetTopLevelLayerset() => TopLevelLayerSet;
@@ -155,6 +148,11 @@ namespace BrireLix.Spatial.VU
 
 		/// <summary>Marks the table as this layer's, so rows and geometries lead back to it.</summary>
 		internal void SetTableLayer(DataTable table) => table.ExtendedProperties["Layer"] = this;
+		private void SetDataSetLayer(DataSet dataSet) => dataSet.ExtendedProperties["Layer"] = this;
+
+		/// <summary>Marks the table with the projection its geometries stand in once imported; ComputeProjectionWKT reads it back (empty when unmarked).</summary>
+		private void SetProjectionInfo(DataTable table, string wkt) => table.ExtendedProperties["ProjectionWKT"] = wkt;
+		private string ComputeProjectionWKT(DataTable table) => table.ExtendedProperties["ProjectionWKT"] as string ?? string.Empty;
 
 		public static Jint.Engine CreateScriptEngine() => new Jint.Engine(o => o.AllowClr(typeof(Geometry).Assembly));
 
@@ -279,6 +277,9 @@ namespace BrireLix.Spatial.VU
 		#endregion
 	}
 }
+
+// Named by Layer.2.2.cs's usings; no type of this suite stands in them.
+namespace BrireLix.Spatial.Files.Tiff { }
 
 namespace BrireLix.Spatial.VU
 {

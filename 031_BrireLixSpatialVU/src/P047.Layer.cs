@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.VU
 		{
 			string sceneWkt = engine?.ProjectionWKT;
 			if (coordinateTransform == null && !string.IsNullOrEmpty(sourceProjectionWkt) && !string.IsNullOrEmpty(sceneWkt) && sourceProjectionWkt != sceneWkt)
-				coordinateTransform = new CoordinateTransformation(sourceProjectionWkt, sceneWkt);
+				coordinateTransform = new BrireLix.Spatial.SqlServer.CoordinateTransformation(sourceProjectionWkt, sceneWkt);
 		}
 	}
 }
