@@ -48,7 +48,8 @@ internal sealed class SqliteLayerEditor : System.Windows.Forms.UserControl, ILay
 
 	public bool Save()
 	{
-		fLayerLoader.Layer.CommandText = cmbCommandText.Text;
+		// A table or view chosen from the list loads that whole table (the loader runs the command as SQL).
+		fLayerLoader.Layer.CommandText = cmbCommandText.Items.Contains(cmbCommandText.Text) ? "SELECT * FROM " + cmbCommandText.Text : cmbCommandText.Text;
 		fLayerLoader.Layer.ConnectionString = ConnectionString;
 		return true;
 	}

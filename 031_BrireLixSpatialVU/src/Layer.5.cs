@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Threading;
 using BrireLix.Spatial;
 using System.ComponentModel;
@@ -1225,9 +1226,16 @@ namespace BrireLix.Spatial.VU
                 ExecuteWhenLocked(dataLock, () =>
                 {
                     data = value;
-                    // A loaded table's geometry columns become Geometry objects of the layer, and the table leads back to
-                    // its layer (Layer.FromObject) for undo, filters and relations.
-                    if (data is DataTable table) ImportData(table, false);
+                    // The table leads back to its layer (Layer.FromObject) for undo, filters and relations. A loaded table
+                    // with a stored (binary) geometry column, or one the layer's column specification reads, gets its
+                    // Geometry objects (ImportData); a table of plain values stays as it is.
+                    if (data is DataTable table)
+                    {
+                        if (ColumnSpecs.GeoType != GeoColumnSpecs.GeoTypeEnum.Default || table.Columns.Cast<DataColumn>().Any(c => c.DataType == typeof(byte[])))
+                            ImportData(table, false);
+                        else
+                            SetTableLayer(table);
+                    }
                     // Cached bounds, sample geometry and count are reset with every new data
                     // object; a geometryCount of -1 marks the count as not yet worked out.
                     bounds = BoundingBox.Null;

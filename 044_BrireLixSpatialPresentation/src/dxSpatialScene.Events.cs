@@ -439,10 +439,10 @@ namespace BrireLix.Spatial.Presentation
             // Set the loader
             switch (sqlTable.Schema.Database.Source.SqlDialectName)
             {
-                case "SQLITE":
+                case BrireLix.SQL.Engine.Constants.Sqlite:
                     layer.Loader = new LayerLoaders.SqliteLayerLoader();
                     break;
-                case "OLEDB":
+                case BrireLix.SQL.Engine.Constants.OleDB:
                     layer.Loader = new LayerLoaders.OleDBLayerLoader();
                     break;
                 case "Oracle":
@@ -451,10 +451,10 @@ namespace BrireLix.Spatial.Presentation
                 case "MSSQL":
                     layer.Loader = new LayerLoaders.SqlLayerLoader();
                     break;
-                case "ACCESS":
+                case BrireLix.SQL.Engine.Constants.MSAccess:
                     layer.Loader = new LayerLoaders.MsAccessLayerLoader();
                     break;
-                case "POSTGRES":
+                case BrireLix.SQL.Engine.Constants.PostgreSQL:
                     layer.Loader = new LayerLoaders.PostgreSQLLayerLoader();
                     break;
             }

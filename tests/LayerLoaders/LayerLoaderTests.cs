@@ -348,6 +348,31 @@ namespace BrireLix.Tests.LayerLoaders
 		}
 
 		[Fact]
+		public void SqliteQueryGivesTheGeometriesOfItsBinaryShapeColumn()
+		{
+			string cs = "Data Source=file=" + Path.Combine(dir, "mines.db");
+			string Wkb(string wkt) => "X'" + BitConverter.ToString(Geometry.FromWKT(wkt).AsBinary().Value).Replace("-", "") + "'";
+			using (var con = new Community.CsharpSqlite.SQLiteClient.SqliteConnection(cs))
+			{
+				con.Open();
+				using (var cmd = con.CreateCommand())
+				{
+					cmd.CommandText = "CREATE TABLE pits (id integer primary key, name text, depth real, shape blob); INSERT INTO pits VALUES " +
+						"(1, 'P1', 3, " + Wkb("POINT(1 1)") + "), (2, 'P2', 8, " + Wkb("LINESTRING(0 0,3 4)") + "), " +
+						"(3, 'P3', 12, " + Wkb("POLYGON((0 0,4 0,4 4,0 4,0 0))") + "), (4, 'P4', 20, " + Wkb("POINT(5 5)") + ")";
+					cmd.ExecuteNonQuery();
+				}
+			}
+			var loader = new SqliteLayerLoader();
+			Layer layer = LoaderLayer(loader, cs, "SELECT * FROM pits WHERE depth > 5 ORDER BY id");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			Assert.Equal(new[] { "LINESTRING(0 0,3 4)", "POLYGON((0 0,4 0,4 4,0 4,0 0))", "POINT(5 5)" }, layer.AllGeometries.Select(g => g.ToString()));
+		}
+
+		[Fact]
 		public void PostgreSqlQueryLoadsTableRows()
 		{
 			string cs = Environment.GetEnvironmentVariable("BRIRELIX_PG");
