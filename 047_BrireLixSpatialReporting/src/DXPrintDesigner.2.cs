@@ -102,7 +102,7 @@ namespace BrireLix.Spatial.Reporting
                     // The stream must be rewound after SaveLayout, or ReadToEnd returns nothing.
                     ms.Position = 0;
                     StreamReader sr = new StreamReader(ms);
-                    templateItem.Xml = sr.ReadToEnd();
+                    templateItem.Xml = StripXmlHeader(sr.ReadToEnd());
                 }
                 //Try load the report from the xml string
                 try

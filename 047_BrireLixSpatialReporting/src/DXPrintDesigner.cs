@@ -373,7 +373,8 @@ namespace BrireLix.Spatial.Reporting {
         }
 
         /// <summary>
-        /// Serialises the current report layout as the text that SaveLayout writes. It is null when
+        /// Serialises the current report layout as the text that SaveLayout writes, without its XML
+        /// declaration, as the scene file holds it raw. It is null when
         /// no design panel is open. The setter loads a layout from such text. A null, empty or
         /// whitespace value starts a new blank report instead, and the setter does nothing when
         /// there is no panel.
@@ -390,7 +391,7 @@ namespace BrireLix.Spatial.Reporting {
                     // The stream must be rewound after writing, or the reader would start at the
                     // end and return an empty string.
                     writeToMem.Position = 0;
-                    return new System.IO.StreamReader(writeToMem).ReadToEnd();
+                    return StripXmlHeader(new System.IO.StreamReader(writeToMem).ReadToEnd());
                 }
                 return null;
             }
@@ -417,6 +418,15 @@ namespace BrireLix.Spatial.Reporting {
                     }
                 }
             }
+        }
+
+        private static string StripXmlHeader(string xml)
+        {
+            if (xml.StartsWith("<?xml"))
+            {
+                xml = xml.Substring(xml.IndexOf("?>") + 2);
+            }
+            return xml;
         }
 
 
@@ -627,7 +637,7 @@ namespace BrireLix.Spatial.Reporting {
             set { extraToolboxItemTypes = value; }
         }
              /// <summary>
-             /// Rebuilds the data-source combo box from scene layers in the layer set, in reverse
+             /// Rebuilds the data-source combo box from the layers whose data is a table, in reverse
              /// order including descendants. The current selection is restored afterwards. If the
              /// selected item is no longer among the new items, the edit value is still put back
              /// unchanged.
@@ -638,7 +648,7 @@ namespace BrireLix.Spatial.Reporting {
             dataSourceComboBox.Items.Clear();
             if (sceneManager != null)
             {
-                dataSourceComboBox.Items.AddRange(sceneManager.LayerSet.FilterItemsPlusDescendentsReverse(l => l is SpatialVUScene, l => l is SpatialVUScene).Select(l => new LayerDataItem(l)).ToArray());
+                dataSourceComboBox.Items.AddRange(sceneManager.LayerSet.FilterItemsPlusDescendentsReverse(l => l.Data is DataTable).Select(l => new LayerDataItem(l)).ToArray());
             }
             dataSourceEditItem.EditValue = editValue;
         }

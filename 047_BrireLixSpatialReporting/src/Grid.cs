@@ -1,4 +1,5 @@
 using DevExpress.Utils.Design;
+using DevExpress.Utils.Serializing;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
@@ -55,7 +56,7 @@ namespace BrireLix.Spatial.Reporting
         /// Holds the key of the selected layer, which is what UpdateControl looks up; setting it
         /// rebuilds the printed component.
         /// </summary>
-        [Browsable(false)]
+        [Browsable(false), XtraSerializableProperty]
         public string LayerKey
         {
             get
@@ -172,7 +173,7 @@ namespace BrireLix.Spatial.Reporting
             }
         }
 
-        [Category("Appearance")]
+        [Category("Appearance"), XtraSerializableProperty]
         public string Caption { 
             get
             {

@@ -1,4 +1,5 @@
 using DevExpress.Utils.Design;
+using DevExpress.Utils.Serializing;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.BrickExporters;
 using DevExpress.XtraReports.UI;
@@ -43,7 +44,7 @@ namespace BrireLix.Spatial.Reporting
         /// <value>
         /// The name of the current <see cref="Scene">Scene</see>.
         /// </value>
-        [Browsable(false)]
+        [Browsable(false), XtraSerializableProperty]
         public string SceneName
         {
             get
@@ -65,7 +66,7 @@ namespace BrireLix.Spatial.Reporting
         protected override int DefaultWidth => 500;
 
         private Color _legendColour = System.Drawing.Color.Gray;
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public Color LegendColour
         {
             get
@@ -79,7 +80,7 @@ namespace BrireLix.Spatial.Reporting
         }
 
         private Int32 _legendItemWidth = 10;
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public Int32 LegendItemWidthMM
         {
             get
@@ -93,7 +94,7 @@ namespace BrireLix.Spatial.Reporting
         }
 
         private Int32 _levelIndent = 5;
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public Int32 LevelIndentMM
         {
             get
@@ -107,7 +108,7 @@ namespace BrireLix.Spatial.Reporting
         }
 
         private Color _themeColour = System.Drawing.Color.Gray;
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public Color ThemeColour
         {
             get
@@ -121,7 +122,7 @@ namespace BrireLix.Spatial.Reporting
         }
 
         private String _legendTitle = "Legend";
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public String LegendTitle
         {
             get
@@ -135,7 +136,7 @@ namespace BrireLix.Spatial.Reporting
         }
 
         private Color _titleColour = System.Drawing.Color.Gray;
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public Color TitleColour
         {
             get
@@ -149,7 +150,7 @@ namespace BrireLix.Spatial.Reporting
         }
 
         private Font _titleFont = new Font("Arial", 12);
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public Font TitleFont
         {
             get
@@ -162,7 +163,7 @@ namespace BrireLix.Spatial.Reporting
             }
         }
         private int _itemWidthBorder1 = 2;
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public int ItemBorderWidth1
         {
             get
@@ -176,7 +177,7 @@ namespace BrireLix.Spatial.Reporting
         }
 
         private Color _itemBorderColour1 = System.Drawing.Color.LightGray;
-        [Category("Styling")]
+        [Category("Styling"), XtraSerializableProperty]
         public Color ItemBorderColour1
         {
             get

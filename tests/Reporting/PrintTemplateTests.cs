@@ -1,6 +1,10 @@
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Xml;
 using BrireLix.Spatial.Reporting;
+using SceneManager = BrireLix.Spatial.VU.SceneManager;
+using BrireLix.Spatial.VU.Printing;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraReports.UserDesigner;
 using Xunit;
@@ -10,8 +14,7 @@ namespace BrireLix.Tests.Reporting
 	/// <summary>
 	/// A print template as the designer keeps it: a scene picture with a legend, north arrow and scale bar that find their scene
 	/// by name. Drawing them needs a licensed scene (the scene settings refuse here); what they draw from is the linked scene's
-	/// view, checked here. (The designer window itself can't be made under Mono: its constructor reads .NET Framework's private
-	/// Form fields.)
+	/// view, checked here.
 	/// </summary>
 	[Collection("WinForms")]
 	public class PrintTemplateTests
@@ -50,7 +53,7 @@ namespace BrireLix.Tests.Reporting
 			var arrow2 = reloaded.AllControls<NorthArrow>().Single();
 			Assert.Equal(40, bar2.ScaleBarWidthMM);
 			Assert.Equal(' ', arrow2.Symbol);
-			// The legend comes back as a legend; none of its settings is marked for the layout, so it reloads with its defaults.
+			// The legend comes back as a legend.
 			Assert.Single(reloaded.AllControls<Legend>());
 			// The scale bar and north arrow draw from the scene they name: its scale and rotation, as the reloaded template holds them.
 			Assert.Same(scene2, bar2.Scene);
@@ -59,6 +62,30 @@ namespace BrireLix.Tests.Reporting
 			scene2.ViewRotation = 90;
 			Assert.Equal(10000, bar2.Scene.ViewScale);
 			Assert.Equal(90, arrow2.Scene.ViewRotation, 6);
+		}
+
+		[Fact]
+		public void SceneWithADesignedTemplateIsWrittenAsReadableXml()
+		{
+			var manager = new SceneManager();
+			BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager);
+			var item = new PrintTemplateItem { Name = "Pit plan" };
+			manager.PrintTemplates.Add(item);
+			// The scene writes its print templates with each template's layout raw inside.
+			XmlDocument Written()
+			{
+				var text = new StringBuilder();
+				using (XmlWriter xw = XmlWriter.Create(text)) manager.PrintTemplates.WriteXML(xw);
+				var doc = new XmlDocument();
+				doc.LoadXml(text.ToString());
+				return doc;
+			}
+
+			// The panel's EDIT opens the designer: the template keeps its new page at once, and the layout again on closing.
+			DXPrintDesigner.ShowForm(manager, item);
+			try { Assert.NotNull(Written().SelectSingleNode("//XtraReport")); }
+			finally { DXPrintDesigner.GetForm(item).Close(); }
+			Assert.Equal("Pit plan", Written().SelectSingleNode("//XtraReport/@DisplayName").Value);
 		}
 	}
 }

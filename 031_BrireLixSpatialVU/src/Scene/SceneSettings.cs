@@ -378,7 +378,7 @@ namespace BrireLix.Spatial.VU.Scene
 				}
 			}
 
-			var dn = xn.SelectSingleNode("dashboards");
+			var dn = xn.SelectSingleNode("DashBoards");
 			if (dn != null)
 			{
 				Engine.DashBoards.ReadXML(dn);
