@@ -539,4 +539,4 @@ namespace DevExpress.XtraReports.UserDesigner
 }
 namespace DevExpress.XtraBars.Commands { public partial class CommandBarGalleryDropDown : PopupMenu { public CommandBarGalleryDropDown() { } public CommandBarGalleryDropDown(IContainer c) : base(c) { } public Ribbon.GalleryControlGallery Gallery { get; } = new Ribbon.GalleryControlGallery(); } }
 
-namespace DevExpress.XtraReports.Native.Data { public partial class DataContextServiceBase : IDisposable { public void Dispose() { } } }
+namespace DevExpress.XtraReports.Native.Data { public partial class DataContextServiceBase : IDisposable, global::DevExpress.Data.Browsing.Design.IDataContextService { public void Dispose() { } } }

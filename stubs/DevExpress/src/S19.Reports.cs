@@ -131,7 +131,15 @@ namespace DevExpress.XtraReports.UserDesigner
         public XtraBars.Docking.DockPanel this[DesignDockPanelType type] => Panels.Cast<XtraBars.Docking.DockPanel>().FirstOrDefault(p => p.GetType().Name == (type == DesignDockPanelType.ToolBox ? "ToolBox" : type.ToString()) + "DockPanel");
     }
     public partial class XRDesignMdiController { public event DesignerLoadedEventHandler DesignerLoaded; }
-    public partial class XRDesignPanel { public new object GetService(Type serviceType) => base.GetService(serviceType); }
+    public partial class XRDesignPanel
+    {
+        System.ComponentModel.Design.DesignSurface surface;
+        public new object GetService(Type serviceType)
+        {
+            if (surface == null) { surface = new System.ComponentModel.Design.DesignSurface(); ((System.ComponentModel.Design.IServiceContainer)surface.GetService(typeof(System.ComponentModel.Design.IDesignerHost))).AddService(typeof(global::DevExpress.Data.Browsing.Design.IDataContextService), new global::DevExpress.XtraReports.Native.Data.DataContextServiceBase()); }
+            return surface.GetService(serviceType) ?? base.GetService(serviceType);
+        }
+    }
 }
 namespace DevExpress.XtraReports.Design
 {
