@@ -114,16 +114,7 @@ namespace BrireLix.Spatial.VU
 
         internal static Image2D ToImage2D(Image image, double xMin, double yMin, double xMax, double yMax, int srid)
         {
-            return new Image2D
-            {
-                Image = image,
-                ImageWidth = image.Width,
-                ImageHeight = image.Height,
-                SRID = srid,
-                BasePoint = new SPoint2D(xMin, yMin),
-                Vx = new SPoint2D(xMax - xMin, 0),
-                Vy = new SPoint2D(0, yMax - yMin)
-            };
+            return ImageExtensions.LoadImage(ImageHelper.GetImageFormat(image), new SPoint2D(xMin, yMin), new SPoint2D(xMax - xMin, 0), new SPoint2D(0, yMax - yMin), image, srid);
         }
     }
 }
