@@ -148,7 +148,7 @@ namespace Community.CsharpSqlite.SQLiteClient
             inner.Transaction = Transaction?.Inner;
             inner.Parameters.Clear();
             foreach (SqliteParameter p in parameters)
-                inner.Parameters.Add(new M.SqliteParameter(p.ParameterName, p.Value is byte[] ? DbType.Binary : p.DbType) { Value = p.Value ?? DBNull.Value, Direction = p.Direction });
+                inner.Parameters.Add(new M.SqliteParameter(p.ParameterName, p.DbType) { Value = p.Value ?? DBNull.Value, Direction = p.Direction });
             return inner;
         }
         public override int ExecuteNonQuery() { return Sync().ExecuteNonQuery(); }
