@@ -1172,8 +1172,10 @@ namespace BrireLix.Spatial.LayerLoaders
 								{
 									// SqliteCommandBuilder derives insert, update and delete
 									// commands from the layer's select, and Update applies each
-									// row according to its RowState.
+									// row according to its RowState, finding it by its key alone: a converted
+									// geometry column holds no original bytes to compare.
 									SqliteCommandBuilder builder	= new SqliteCommandBuilder();
+									builder.ConflictOption			= ConflictOption.OverwriteChanges;
 									builder.DataAdapter				= adapter;
 									adapter.Update(dt);
 								}

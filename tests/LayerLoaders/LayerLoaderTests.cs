@@ -351,35 +351,38 @@ namespace BrireLix.Tests.LayerLoaders
 		public void SqliteEditsAreSavedBackAndTheirBlobsReadBack()
 		{
 			string cs = "Data Source=file=" + Path.Combine(dir, "pits.db");
+			string Wkb(string wkt) => "X'" + BitConverter.ToString(Geometry.FromWKT(wkt).AsBinary().Value).Replace("-", "") + "'";
 			using (var con = new Community.CsharpSqlite.SQLiteClient.SqliteConnection(cs))
 			{
 				con.Open();
 				using (var cmd = con.CreateCommand())
 				{
-					cmd.CommandText = "CREATE TABLE pits (id integer primary key, name text, depth real, photo blob); " +
-						"INSERT INTO pits VALUES (1, 'P1', 3, x'FFD801'), (2, 'P2', 8, x'FFD802'), (3, 'P3', 12, x'FFD803'), (4, 'P4', 20, x'FFD804')";
+					cmd.CommandText = "CREATE TABLE pits (id integer primary key, name text, depth real, photo blob, shape blob); INSERT INTO pits VALUES " +
+						"(1, 'P1', 3, x'FFD801', " + Wkb("POINT(1 1)") + "), (2, 'P2', 8, x'FFD802', " + Wkb("LINESTRING(0 0,3 4)") + "), " +
+						"(3, 'P3', 12, x'FFD803', " + Wkb("POINT(3 3)") + "), (4, 'P4', 20, x'FFD804', " + Wkb("POINT(5 5)") + ")";
 					cmd.ExecuteNonQuery();
 				}
 			}
 			var loader = new SqliteLayerLoader();
-			Layer layer = LoaderLayer(loader, cs, "SELECT id, name, depth, photo FROM pits WHERE depth > 5");
+			Layer layer = LoaderLayer(loader, cs, "SELECT id, name, depth, photo, shape FROM pits WHERE depth > 5");
 			loader.Load();
 			var table = (DataTable)layer.Data;
 			table.Rows[0]["name"] = "P2b";
 			table.Rows[1]["depth"] = 15.0;
 			table.Rows[2].Delete();
-			table.Rows.Add(5, "P5", 30.0, new byte[] { 0xFF, 0xD8, 0x05, 0x00 });
+			table.Rows.Add(5, "P5", 30.0, new byte[] { 0xFF, 0xD8, 0x05, 0x00 }, Geometry.FromWKT("POINT(7 8)"));
 
 			loader.Save(null, null, null); // as "Save Layer Database Changes" saves: Error == null is success
 
 			Assert.Null(loader.Error);
 			var reader = new SqliteLayerLoader();
-			Layer again = LoaderLayer(reader, cs, "SELECT id, name, depth, photo FROM pits ORDER BY id");
+			Layer again = LoaderLayer(reader, cs, "SELECT id, name, depth, photo, shape FROM pits ORDER BY id");
 			reader.Load();
 			var rows = ((DataTable)again.Data).Rows.Cast<DataRow>().ToList();
 			Assert.Equal(new[] { "P1", "P2b", "P3", "P5" }, rows.Select(r => (string)r["name"]));
 			Assert.Equal(15.0, Convert.ToDouble(rows[2]["depth"]));
 			Assert.Equal(new byte[] { 0xFF, 0xD8, 0x05, 0x00 }, rows[3]["photo"]);
+			Assert.Equal(new[] { "POINT(1 1)", "LINESTRING(0 0,3 4)", "POINT(3 3)", "POINT(7 8)" }, rows.Select(r => r["shape"].ToString()));
 		}
 
 		[Fact]
