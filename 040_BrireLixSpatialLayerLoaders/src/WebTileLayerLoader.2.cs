@@ -271,7 +271,11 @@ namespace BrireLix.Spatial.LayerLoaders
             var rqst = result.AsyncState as TileRequest;
             try
             {
-                System.Drawing.Image nImg = Image.FromStream(rqst.WebRqst.EndGetResponse(result).GetResponseStream());
+                // The response and its stream are disposed once read, freeing the connection for
+                // the host's next tile; the image keeps a copy of the bytes it is drawn from.
+                var bytes = new MemoryStream();
+                using (var response = rqst.WebRqst.EndGetResponse(result)) using (var stream = response.GetResponseStream()) { stream.CopyTo(bytes); }
+                System.Drawing.Image nImg = Image.FromStream(bytes);
                 BingTileSystem.QuadKeyToTopLeftLatLong(rqst.QuadKey, out var lat, out var lon, out var latSpan, out var lonSpan);
                 // The image is scaled to 101% of the tile span, which hides seams between
                 // neighbouring tiles.
