@@ -73,9 +73,8 @@ internal sealed class MeasurementServer
                     var numberOfBytesRead = networkStream.Read(readBuffer, 0, readBuffer.Length);
                     if (Encoding.ASCII.GetString(readBuffer, 0, numberOfBytesRead) == "GetInstrumentData")
                     {
-                        // Throws if no measurement set was assigned, which ends the loop and is
-                        // kept as the error.
-                        var responseData = Encoding.ASCII.GetBytes(GetMeasurements().ToString());
+                        // Before a set is held, an empty set is sent.
+                        var responseData = Encoding.ASCII.GetBytes((GetMeasurements() ?? new MeasurementSet()).ToString());
                         networkStream.Write(responseData, 0, responseData.Length);
                     }
                     else
