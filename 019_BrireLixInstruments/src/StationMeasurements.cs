@@ -480,9 +480,9 @@ namespace BrireLix.Instruments
 			if (lookup == null)
 			{
 				lookup = new Dictionary<string, List<Measurement>>(new CaseInsensitiveStringComparer());
-				// Only sightings with a positive horizontal angle are indexed; a reading with HA
-				// of zero is left out of every by-name query.
-				foreach (var m in _measurements.Where(i => i.HA > 0))
+				// Only sightings with a horizontal angle are indexed; one with none is left out of
+				// every by-name query.
+				foreach (var m in _measurements.Where(i => i.HA.HasValue))
 				{
 					// Names are grouped without regard to case, so "P1" and "p1" share one entry.
 					if (lookup.TryGetValue(m.PointName, out var ml))

@@ -943,6 +943,7 @@ namespace BrireLix.Survey.MineModeller
             if (arcSightL.Length == 0 || arcSightR.Length == 0 || btnSightL.Length == 0 || btnSightR.Length == 0)
             {
                 MessageBox.Show("Some sight details are missing. This job will not work unless the target heights are entered manually.");
+                return;
             }
             _Job.BackCheckLeftVA = arcSightL[0].VA;
             _Job.BackCheckRightVA = arcSightR[0].VA;
