@@ -140,19 +140,19 @@ namespace BrireLix.QubeXL.Objects
             if (!DayToOffset().TryGetValue(startDayName, out startDayOffset))
                 throw new ArgumentException("Invalid day name '" + startDayName + "'");
 
-            // What day-of-week is day 1 in the year?
-            int dayOfWeek = 1 + (int)(new DateTime(date.Year, 1, 1).DayOfWeek);
+            // What day-of-week is day 1 in the year? Numbered Monday = 1 to Sunday = 7, as DayToOffset.
+            int dayOfWeek = 1 + ((int)(new DateTime(date.Year, 1, 1).DayOfWeek) + 6) % 7;
 
             int fwdOffset;
-            // fwdOffset is always in the range 1 to 7. Equal day numbers take the else branch and
-            // give 7.
-            if (startDayOffset < dayOfWeek)
+            // fwdOffset is the number of days from the week's start day back to January 1, in the
+            // range 0 to 6. Equal day numbers give 0.
+            if (startDayOffset <= dayOfWeek)
                 fwdOffset = dayOfWeek - startDayOffset;
             else
                 fwdOffset = 7 + dayOfWeek - startDayOffset;
 
-            // Integer division. For example, DayOfYear 10 with fwdOffset 3 gives 13 / 7 = 1.
-            return (date.DayOfYear + fwdOffset) / 7;
+            // Weeks count from 1. For example, DayOfYear 10 with fwdOffset 3 gives (13 + 6) / 7 = 2.
+            return (date.DayOfYear + fwdOffset + 6) / 7;
         }
         /// <summary>
         /// Cumulative day totals at the end of each 4-4-5 period: 28 = 4 weeks, 56 = 8 weeks, 91 =
@@ -176,11 +176,11 @@ namespace BrireLix.QubeXL.Objects
             if (!DayToOffset().TryGetValue(startDayName, out startDayOffset))
                 throw new ArgumentException("Invalid day name '" + startDayName + "'");
 
-            // What day-of-week is day 1 in the year?
-            int dayOfWeek = 1 + (int)(new DateTime(date.Year, 1, 1).DayOfWeek);
+            // What day-of-week is day 1 in the year? Numbered Monday = 1 to Sunday = 7, as DayToOffset.
+            int dayOfWeek = 1 + ((int)(new DateTime(date.Year, 1, 1).DayOfWeek) + 6) % 7;
 
             int fwdOffset;
-            if (startDayOffset < dayOfWeek)
+            if (startDayOffset <= dayOfWeek)
                 fwdOffset = dayOfWeek - startDayOffset;
             else
                 fwdOffset = 7 + dayOfWeek - startDayOffset;

@@ -181,6 +181,25 @@ namespace BrireLix.Tests.QubeXL
         }
 
         [Fact]
+        public void Week445AndMonth445ScriptsCountFromOneFromTheStartDay()
+        {
+            var table = QubeXLTable("Days", out _);
+            table.AddColumn("day", typeof(DateTime));
+            foreach (var day in new[] { "2024-01-01", "2024-01-07", "2024-01-08", "2024-01-14", "2024-01-28", "2024-01-29", "2024-03-31", "2024-04-01" })
+                table.Add(new object[] { DateTime.Parse(day, CultureInfo.InvariantCulture) });
+            var week = table.AddColumn("week", typeof(double));
+            week.Script.Code = "Helpers.Week445(Row.Item.CurrentValue('day'), 'Monday')";
+            week.Calculate();
+            var month = table.AddColumn("month", typeof(double));
+            month.Script.Code = "Helpers.Month445(Row.Item.CurrentValue('day'), 'mon')";
+            month.Calculate();
+
+            Assert.True(week.CalculationException == null, week.CalculationException?.ToString());
+            Assert.Equal(new[] { 1.0, 1.0, 2.0, 2.0 }, Enumerable.Range(0, 4).Select(i => Convert.ToDouble(week.GetValue(i))));
+            Assert.Equal(new[] { 1.0, 2.0, 3.0, 4.0 }, Enumerable.Range(4, 4).Select(i => Convert.ToDouble(month.GetValue(i))));
+        }
+
+        [Fact]
         public void MariaDbSourceReadsATableMadeHere()
         {
             var cs = Environment.GetEnvironmentVariable("BRIRELIX_MYSQL");
