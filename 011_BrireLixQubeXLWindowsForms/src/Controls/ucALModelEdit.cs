@@ -263,7 +263,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
         }
 
         /// <summary>
-        /// This handler is wired to Leave. The rename goes through FilterScript.Name. If it throws,
+        /// This handler is wired to Leave. The rename goes through the model's Name. If it throws,
         /// focus is returned to the name box so the value can be corrected.
         /// </summary>
         private void txtModelName_Validated(object sender, EventArgs e)
@@ -272,7 +272,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
             {
                 try
                 {
-                    alModel.FilterScript.Name = txtALModelName.Text;
+                    alModel.Name = txtALModelName.Text;
                     // Column 1 of the tree node shows the model name.
                     treeNode.SetValue(1, alModel.Name);
                 }
