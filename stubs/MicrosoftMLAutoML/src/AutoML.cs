@@ -123,7 +123,12 @@ namespace Microsoft.ML.AutoML
                 pipeline = preFeaturizer.Append(pipeline);
             pipeline = pipeline.Append(_context.Transforms.Concatenate("Features", features))
                 .Append(_context.Transforms.NormalizeMinMax("Features")).Append(_trainer(label));
-            var model = pipeline.Fit(trainData);
+            // The fit runs beside the caller, which waits no longer than the experiment's time limit
+            // and then ends the experiment without a run; the unfinished fit is left to end by itself.
+            var fit = System.Threading.Tasks.Task.Run(() => pipeline.Fit(trainData));
+            if (!fit.Wait((int)Math.Min(int.MaxValue, _settings.MaxExperimentTimeInSeconds * 1000L), _settings.CancellationToken))
+                throw new TimeoutException("Training time finished without completing a trial run");
+            var model = fit.Result;
             var run = new RunDetail<TMetrics>
             {
                 TrainerName = _trainerName,
