@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Microsoft.ML.Data;
+using Microsoft.ML.Trainers;
 
 namespace Microsoft.ML.AutoML
 {
@@ -56,7 +57,12 @@ namespace Microsoft.ML.AutoML
 
         public Experiment<RegressionMetrics> CreateRegressionExperiment(RegressionExperimentSettings settings) =>
             new Experiment<RegressionMetrics>(_context, settings, "Sdca",
-                label => _context.Regression.Trainers.Sdca(label, "Features"),
+                // The bias is learnt with the weights (bias learning rate 0) under a small L2: the default
+                // bias step and automatic L2 let SDCA diverge or stop off the line on small tables.
+                label => _context.Regression.Trainers.Sdca(new SdcaRegressionTrainer.Options
+                {
+                    LabelColumnName = label, FeatureColumnName = "Features", BiasLearningRate = 0, L2Regularization = 1e-6f,
+                }),
                 (data, label) => _context.Regression.Evaluate(data, label));
 
         public Experiment<BinaryClassificationMetrics> CreateBinaryClassificationExperiment(BinaryExperimentSettings settings) =>
