@@ -173,5 +173,18 @@ namespace BrireLix.Tests.Instruments
             Assert.Equal(2000 + Math.Sin(60 * Math.PI / 180) * hd, y, 0.01);
             Assert.Equal(100 - Math.Sin(10 * Math.PI / 180) * 100.001, z, 0.01);
         }
+
+        [Fact]
+        public void SightingsOfABacksightZeroedOnTheInstrumentAreFoundByName()
+        {
+            // Station A as the single-button setup's Get values reads it: B left at HA 0 (as zeroed), N1 at 90, B right at 180,
+            // N1 right at 270; the same lookups as with B at 10.
+            var station = new StationMeasurements { StationName = "A" };
+            foreach (var (name, ha, va) in new[] { ("B", 0.0, 90.0), ("N1", 90.0, 88.0), ("B", 180.0, 270.0), ("N1", 270.0, 272.0) })
+                station.MeasureMents.Add(new Measurement { PointName = name, HA = ha, VA = va, SD = 10 });
+            Assert.Equal(new[] { "B", "N1" }, new[] { station.FirstSight(), station.SecondSight() });
+            Assert.Equal(new double?[] { 0, 180, 90, 270 }, new[] { ("B", true), ("B", false), ("N1", true), ("N1", false) }
+                .Select(s => Assert.Single(station.MeasurementsFor(s.Item1, s.Item2)).HA));
+        }
     }
 }

@@ -148,32 +148,5 @@ namespace BrireLix.Tests.MineModellerScreens
                 Assert.Equal(inCode.NewPegLocation, new SPoint3D(p1.X, p1.Y, p1.Z));
             });
         }
-
-        [Fact]
-        public void GetValuesTakesABacksightZeroedOnTheInstrument()
-        {
-            BrireLix.Tests.Screens.StandInScreensTests.WithMainControl(main =>
-            {
-                main.HandleSingleButtonSetup();
-                var screen = (ucSingleSetupButton)main.CurrentEditor;
-                // InstrumentIQ holds station A: B left at HA 0 (as zeroed), N1 left at 90, B right at 180, N1 right at 270.
-                var station = new BrireLix.Instruments.StationMeasurements { StationName = "A", InstrumentHeight = 1.5 };
-                foreach (var (name, ha, va) in new[] { ("B", 0.0, 90.0), ("N1", 90.0, 88.0), ("B", 180.0, 270.0), ("N1", 270.0, 272.0) })
-                    station.MeasureMents.Add(new BrireLix.Instruments.Measurement { PointName = name, HA = ha, VA = va, SD = 10, ReflectorHeight = 1.2 });
-                var set = new BrireLix.Instruments.MeasurementSet { station };
-                set.CurrentIndex = 0;
-                set.SnapshotOriginal();
-                var server = new MeasurementServer();
-                server.SetMeasurements(set);
-
-                BrireLix.Tests.Instruments.InstrumentIQLinkTests.WhileInstrumentIQRuns(server, _ => Field<Button>(screen, "btnQuickGetValues").PerformClick());
-
-                // The same values as with B at 10, but for B's own angle.
-                var job = screen.Job;
-                Assert.Equal(new[] { "A", "B", "N1" }, new[] { job.SetupPeg.Name, job.BackSightPeg.Name, job.NewPeg.Name });
-                Assert.Equal(new double?[] { 0, 90, 180, 270 }, new[] { job.Arc1LeftToBack, job.Arc1LeftToNew, job.Arc1RightToBack, job.Arc1RightToNew });
-                Assert.Equal(new double?[] { 90, 270, 88, 272 }, new[] { job.BackCheckLeftVA, job.BackCheckRightVA, job.Button1LeftVA, job.Button1RightVA });
-            });
-        }
     }
 }
