@@ -1412,8 +1412,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         }
 
         /// <summary>
-        /// Converts the library azimuth of the backsight-to-setup vector to a bearing with 90 - az.
-        /// It is wrapped once into the 0 to 360 range. Example: az 30 gives 60.
+        /// The compass bearing (the library azimuth) of the backsight-to-setup vector, in the 0 to
+        /// 360 range. Example: a backsight due south of the setup gives 0.
         /// </summary>
         [TemplateFiller(RenderType = RenderType.Ignore)]
         public double? BackBearing
@@ -1424,9 +1424,6 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                     return null;
 
                 double az = (setupPeg.Location - backSightPeg.Location).AzimuthDegrees();
-
-                az = az - 90;
-                az = -az;
 
                 if (az < 0)
                 {
@@ -1517,8 +1514,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
                 //Convert to Mine Survey Coords
                 fw = -fw;
-                // Turns the bearing back to the azimuth convention with 90 - bearing before the
-                // cos and sin. This undoes the conversion made in BackBearing.
+                // Turns the compass bearing into the mathematical angle 90 - bearing before the
+                // cos and sin.
                 fw = fw + 90;
                 fw = fw / 180 * Math.PI;
 

@@ -1019,12 +1019,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 {
                     return null;
                 }
-                // The direction runs from the backsight to the setup. The azimuth is then
-                // converted as 360 - (az - 90), wrapped once. For example, an azimuth of 30 gives
-                // 60, and an azimuth of 120 gives 330.
+                // The direction runs from the backsight to the setup, taken as its compass bearing
+                // (the library azimuth, clockwise from north).
                 double bearing = (this.setupPeg.Location - this.backsightPeg.Location).AzimuthDegrees();
-                bearing -= 90;
-                bearing = -bearing;
                 if ((bearing < 0))
                 {
                     bearing += 360;

@@ -86,10 +86,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         {
             get
             {
-                // Takes the azimuth of the vector from the setup peg to the reference peg,
-                // subtracts 90 and wraps the result once in each direction; for example, an
-                // azimuth of 30 gives -60, which becomes 300.
-                var b = (referencePeg.Location - setupPeg.Location).AzimuthDegrees() - 90.0;
+                // Takes the azimuth (compass bearing) of the vector from the setup peg to the
+                // reference peg and wraps the result once in each direction.
+                var b = (referencePeg.Location - setupPeg.Location).AzimuthDegrees();
                 if (b < 0) b += 360.0;
                 if(b >= 360.0) b -= 360.0;
                 return b;

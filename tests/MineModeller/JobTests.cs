@@ -211,12 +211,12 @@ namespace BrireLix.Tests.MineModeller
         {
             var job = new SurveyGyroJob { SetupPeg = At("S", 0, 0, 0), ReferencePeg = At("R", 10, 0, 0), ObservervedAzimuth = 12.5, Recorder = "bob" };
 
-            Assert.Equal(0, job.CalculatedBearingToReference, 9);
+            Assert.Equal(90, job.CalculatedBearingToReference, 9);
 
             var back = RoundTrip(job);
             Assert.Equal(12.5, back.ObservervedAzimuth);
             Assert.Equal("bob", back.Recorder);
-            Assert.Equal(0, back.CalculatedBearingToReference, 9);
+            Assert.Equal(90, back.CalculatedBearingToReference, 9);
         }
 
         [Fact]
@@ -310,6 +310,47 @@ namespace BrireLix.Tests.MineModeller
             Assert.True(back.IsDoubleSetup);
             Assert.Equal(p.X, back.NewPegLocation.Value.X, 6);
             Assert.Equal(p.Z, back.NewPegLocation.Value.Z, 6);
+        }
+
+        /// <summary>Level face-left and face-right readings (both arcs) that turn the angle clockwise from the backsight, SD both ways.</summary>
+        static DoubleSetupButtonJob Turn(DoubleSetupButtonJob job, double angle, double sd)
+        {
+            job.IsDoubleSetup = true;
+            job.Button1LeftVA = job.Button2LeftVA = 90;
+            job.Button1RightVA = job.Button2RightVA = -90;
+            job.SetupToNewSD = job.NewTosetupSD = sd;
+            job.SetupToNewBobHt = job.SetupToNewInstHt = job.NewToSetupBobHt = job.NewToSetupInstHt = 0;
+            job.Arc1LeftToBack = job.Arc2LeftToBack = 0;
+            job.Arc1LeftToNew = job.Arc2LeftToNew = angle;
+            job.Arc1RightToBack = job.Arc2RightToBack = 180;
+            job.Arc1RightToNew = job.Arc2RightToNew = 180 + angle;
+            return job;
+        }
+
+        static void AssertAt(double x, double y, SPoint3D p)
+        {
+            Assert.Equal(x, p.X, 6);
+            Assert.Equal(y, p.Y, 6);
+        }
+
+        [Fact]
+        public void SetupsAndTraverseTurnFromTheBacksightsCompassBearing()
+        {
+            // Backsight due south of A: 180 goes straight on (north), 90 clockwise turns west, 270 east.
+            foreach (var (angle, x, y) in new[] { (180.0, 0.0, 50.0), (90.0, -50.0, 0.0), (270.0, 50.0, 0.0) })
+                AssertAt(x, y, Turn(new DoubleSetupButtonJob { SetupPeg = At("A", 0, 0, 0), BackSightPeg = At("BS", 0, -100, 0), NewPeg = new Peg { Name = "N" } }, angle, sd: 50).NewPegLocation.Value);
+
+            // The traverse as its screen builds it: each station's new peg places the next station, which then backsights it.
+            var job = new TraverseJob();
+            foreach (var name in new[] { "A", "B", "C" })
+                job.Legs.AddNew().StationName = name;
+            job.Legs[0].BackSightPeg = At("BS", 0, -100, 0);
+            Turn(job.Legs[0].SetupJob, 180, 50);
+            Turn(job.Legs[1].SetupJob, 90, 30);
+            job.Calculate();
+
+            AssertAt(0, 50, job.Legs[1].Peg.Location);
+            AssertAt(-30, 50, job.Legs[2].Peg.Location);
         }
 
         [Fact]
