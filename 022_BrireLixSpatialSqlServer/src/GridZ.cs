@@ -1629,7 +1629,7 @@ namespace BrireLix.Spatial.SqlServer
 						gr.NX = nx;
 						gr.NY = ny;
 						gr.NZ = 1;
-						gr.BasePoint3D = new SPoint3D(ymin, xmin, 0);
+						gr.BasePoint3D = new SPoint3D(ymin - dy_y / 2, xmin - dx_x / 2, 0);
 						gr.Vx3D = new SPoint3D(dy_y, 0, 0);
 						gr.Vy3D = new SPoint3D(0, dx_x, 0);
 						gr.Vz3D = new SPoint3D(0, 0, 0);
@@ -1686,11 +1686,11 @@ namespace BrireLix.Spatial.SqlServer
 							gr.NX = nx;
 							gr.NY = ny;
 							gr.NZ = 1;
-							gr.BasePoint3D = new SPoint3D(xmin, ymin, 0);
-							// The cell size is the header extent divided by the count. For
-							// example, x from 0 to 100 with nx = 50 gives cells 2 units wide.
-							gr.Vx3D = new SPoint3D((xmax - xmin) / nx, 0, 0);
-							gr.Vy3D = new SPoint3D(0, (ymax - ymin) / ny, 0);
+							gr.BasePoint3D = new SPoint3D(xmin - (xmax - xmin) / (nx - 1) / 2, ymin - (ymax - ymin) / (ny - 1) / 2, 0);
+							// The header gives the first and last node, so nodes are the extent over the
+							// count less one apart (x from 0 to 100 with nx = 51 gives 2), each a cell centre.
+							gr.Vx3D = new SPoint3D((xmax - xmin) / (nx - 1), 0, 0);
+							gr.Vy3D = new SPoint3D(0, (ymax - ymin) / (ny - 1), 0);
 							gr.Vz3D = new SPoint3D(0, 0, 0);
 							float[, ,] data = gr.Variables.Add<float>("Data").RawData as float[, ,];
 							for (x = 0; x < ny; x++)
@@ -1733,9 +1733,9 @@ namespace BrireLix.Spatial.SqlServer
 						gr.NX = numx;
 						gr.NY = numy;
 						gr.NZ = 1;
-						gr.BasePoint3D = new SPoint3D(minXX, minYY, 0);
-						gr.Vx3D = new SPoint3D((maxXX - minXX) / numx, 0, 0);
-						gr.Vy3D = new SPoint3D(0, (maxYY - minYY) / numy, 0);
+						gr.BasePoint3D = new SPoint3D(minXX - (maxXX - minXX) / (numx - 1) / 2, minYY - (maxYY - minYY) / (numy - 1) / 2, 0);
+						gr.Vx3D = new SPoint3D((maxXX - minXX) / (numx - 1), 0, 0);
+						gr.Vy3D = new SPoint3D(0, (maxYY - minYY) / (numy - 1), 0);
 						gr.Vz3D = new SPoint3D(0, 0, 0);
 						// The text format names its variable after the file, while both binary
 						// formats use "Data".

@@ -225,7 +225,7 @@ namespace BrireLix.Spatial.SqlServer
 		}
 
 		/// <summary>
-		/// Builds a TIN from the surface's points and faces; face indexes in the file start at 1.
+		/// Builds a TIN from the surface's points and faces; a face names its points by their id.
 		/// </summary>
 		private Geometry FromSurface(XmlNode node)
 		{
@@ -235,8 +235,10 @@ namespace BrireLix.Spatial.SqlServer
 			int a;
 			int b;
 			int c;
+			var ids = new System.Collections.Generic.Dictionary<int, int>();
 			foreach (XmlNode pnt in node.SelectNodes("lxl:Definition/lxl:Pnts/lxl:P", m_namespaceManager))
 			{
+				ids[XmlHelper.AttributeInt(pnt, "id", tin.VertexCount + 1)] = tin.VertexCount;
 				// Each point is expected to carry three values; one with two gives a Point, not a
 				// PointZ, and the cast then yields null.
 				tin.AddVertexNoCheck((FromPoint(pnt) as PointZ).UnderlyingPoint);
@@ -246,14 +248,13 @@ namespace BrireLix.Spatial.SqlServer
 				var fdat = face.InnerText.Split(" \t".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 				if (fdat.Length == 3)
 				{
-					// A value that fails to parse becomes 0, which is -1 after the decrement below
-					// and so the face is skipped.
+					// A number that names no point's id becomes -1, and so the face is skipped.
 					int.TryParse(fdat[0], out a);
 					int.TryParse(fdat[1], out b);
 					int.TryParse(fdat[2], out c);
-					a--;
-					b--;
-					c--;
+					a = ids.TryGetValue(a, out int ia) ? ia : -1;
+					b = ids.TryGetValue(b, out int ib) ? ib : -1;
+					c = ids.TryGetValue(c, out int ic) ? ic : -1;
 					// Faces that point past the loaded vertices are dropped rather than failing
 					// the import.
 					if (a >= 0 && b >= 0 && c >= 0 && a < tin.VertexCount && b < tin.VertexCount && c < tin.VertexCount)

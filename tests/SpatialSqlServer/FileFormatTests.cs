@@ -121,6 +121,17 @@ namespace BrireLix.Tests.SpatialSqlServer
         }
 
         [Fact]
+        public void SurferAsciiGridNodesStandWhereTheHeaderSays()
+        {
+            // Surfer's header gives the first and last node: x 0..20 over 3 nodes, y 0..10 over 2.
+            File.WriteAllText(F("n.grd"), "DSAA\r\n3 2\r\n0 20\r\n0 10\r\n1 6\r\n1 2 3\r\n4 5 6\r\n");
+            GridZ grid = GridZ.LoadSurferGRD(F("n.grd"));
+            Assert.Equal(new SPoint3D(0, 0, 0), grid.GetPoint(0, 0, 0));
+            Assert.Equal(new SPoint3D(10, 0, 0), grid.GetPoint(1, 0, 0));
+            Assert.Equal(new SPoint3D(20, 10, 0), grid.GetPoint(2, 1, 0));
+        }
+
+        [Fact]
         public void Csv()
         {
             var w = new CsvFile();
@@ -206,6 +217,17 @@ namespace BrireLix.Tests.SpatialSqlServer
                 "<CgPoint name=\"P1\">200.0 100.0 5.0</CgPoint></CgPoints></LandXML>";
             DataTable t = LandXML.LoadLandXmlIntoDataTable(xml, "");
             Assert.Equal(1, t.Rows.Count);
+        }
+
+        [Fact]
+        public void LandXmlSurfaceFacesNameTheirPointsById()
+        {
+            string xml = "<LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\"><Surfaces><Surface name=\"S\"><Definition surfType=\"TIN\"><Pnts>" +
+                "<P id=\"101\">0 0 0</P><P id=\"102\">0 2 0</P><P id=\"103\">2 2 1</P><P id=\"104\">2 0 1</P></Pnts>" +
+                "<Faces><F>101 102 103</F><F>101 103 104</F></Faces></Definition></Surface></Surfaces></LandXML>";
+            var tin = Assert.IsType<TinZ>(LandXML.LoadLandXmlIntoDataTable(xml, "").Rows.Cast<DataRow>().Single()[0]);
+            Assert.Equal(2, tin.Facets.Count);
+            Assert.Equal(2 * Math.Sqrt(5), tin.Area(), 6);
         }
 
         [Fact]
