@@ -694,21 +694,24 @@ namespace BrireLix.Spatial.SqlServer
                                 this.streamParser.SkipLine();
                                 return true;
                             }
-                        } else if (this.datatype == DataTypeEnum.MultiStrings) {
+                        } else if (this.datatype == DataTypeEnum.MultiStrings && this.geomLineZ.VertexCount > 0) {
                             this.geomLineZ = new LineStringZ();
                             this.geomPolyZ.Add(this.geomLineZ);
                         } //Just skip this line and create a new one
                         // The three coordinate fields of the zero line are skipped. A fourth field
                         // of END marks the end of the whole file's data.
-                        string v0 = this.streamParser.PassDelimeted(',');//Read the '0, 0.0,'
-                        string v1 = this.streamParser.PassDelimeted(',');//Read the '0, 0.0,'
-                        string v2 = this.streamParser.PassDelimeted(',');//Read the '0, 0.0,'
-                        string str = this.streamParser.PassDelimeted(',');
+                        string v0 = this.streamParser.Pass(",", false) ? this.streamParser.PassDelimeted(',') : null;//Read the '0, 0.0,'
+                        string v1 = this.streamParser.Pass(",", false) ? this.streamParser.PassDelimeted(',') : null;//Read the '0, 0.0,'
+                        string v2 = this.streamParser.Pass(",", false) ? this.streamParser.PassDelimeted(',') : null;//Read the '0, 0.0,'
+                        string str = this.streamParser.Pass(",", false) ? this.streamParser.PassDelimeted(',') : null;
                         if ((str != null)) {
                             str = str.Trim();
                         }
-                        // On END, what is left in the multi-line is returned as the last geometry.
+                        // On END, what is left in the multi-line is returned as the last geometry,
+                        // without the empty line just started for the zero line.
                         if ((str == "END") && (this.datatype == DataTypeEnum.MultiStrings) && (this.geomPolyZ.NumGeometries() > 0)) {
+                            this.geomPolyZ.Remove(this.geomLineZ);
+                            this.streamParser.PassLine();
                             this.recordNo++;
                             this.geometry = this.geomPolyZ.Clone();
                             this.iObjectNo = this.iChainNo;
@@ -729,12 +732,12 @@ namespace BrireLix.Spatial.SqlServer
                         if (this.geomPolyZ.NumGeometries() > 0) {
                             this.recordNo++;
                             this.geometry = this.geomPolyZ.Clone();
+                            this.iObjectNo = this.iChainNo;
                             this.iChainNo = currentChainNo;
                             this.fUnreadChainNo = true;
                             this.geomPolyZ.Clear();
                             this.geomLineZ = new LineStringZ();
                             this.geomPolyZ.Add(this.geomLineZ);
-                            this.iObjectNo = this.iChainNo;
                             return true;
                         }
                     }

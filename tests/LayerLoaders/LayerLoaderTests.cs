@@ -275,6 +275,24 @@ namespace BrireLix.Tests.LayerLoaders
 		}
 
 		[Fact]
+		public void SurpacMultiStringsGiveEachStringWithItsNumber()
+		{
+			File.WriteAllLines(Path.Combine(dir, "roads.str"), new[] { "roads,19-Dec-26,,", "0, 0.000, 0.000, 0.000,",
+				"1, 0.000, 0.000, 0.000, main", "1, 10.000, 0.000, 0.000", "1, 20.000, 0.000, 0.000", "0, 0.000, 0.000, 0.000,",
+				"2, 5.000, 0.000, 0.000, track", "2, 5.000, 10.000, 0.000", "0, 0.000, 0.000, 0.000, END" });
+			var loader = new SurpacFileLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "roads.str,MultiStrings,kind");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var rows = Assert.IsType<DataTable>(layer.Data).Rows.Cast<DataRow>().ToList();
+			Assert.Equal(new[] { 1, 2 }, rows.Select(r => (int)r["ObjectNumber"]));
+			Assert.Equal(new[] { "main", "track" }, rows.Select(r => r["kind"]));
+			Assert.Equal(new[] { 20.0, 10.0 }, rows.Select(r => ((Geometry)r["Geometry"]).Length()));
+		}
+
+		[Fact]
 		public void SurpacUnknownDataTypeFailsAndLeavesPreviousData()
 		{
 			WriteSurpacStrings();
