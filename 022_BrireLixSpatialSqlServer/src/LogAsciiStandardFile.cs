@@ -158,7 +158,7 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 else
                 {
-                    string name = sp.PassDelimeted('.');
+                    string name = sp.PassDelimeted('.')?.Trim();
                     if (name == null)
                     {
                         throw new SpatialVUException(string.Format("Expected well variable line in LAS file {0} Line {1}", wellInfo.FileName, sp.LineNumber));
@@ -220,7 +220,7 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 else
                 {
-                    string name = sp.PassDelimeted('.');
+                    string name = sp.PassDelimeted('.')?.Trim();
                     if (name == null)
                     {
                         throw new SpatialVUException(string.Format("Expected well parameter line in LAS file {0} Line {1}", wellInfo.FileName, sp.LineNumber));
@@ -276,7 +276,7 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 else
                 {
-                    string name = sp.PassDelimeted('.');
+                    string name = sp.PassDelimeted('.')?.Trim();
                     if (name == null)
                     {
                         throw new SpatialVUException(string.Format("Expected well curve item line in LAS file {0} Line {1}", wellInfo.FileName, sp.LineNumber));
