@@ -924,11 +924,12 @@ namespace BrireLix.Spatial.SqlServer
                         curAngle += 2 * Math.PI / Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT;
                         while (curAngle > Math.PI * 2) curAngle -= Math.PI * 2;
                     }
-                    // Clamps the step to EndAngle so the last segment ends exactly on the arc end.
-                    // When the arc wraps past 2*pi counter-clockwise (StartAngle > EndAngle),
-                    // nothing clamps here and the loop runs until the segment limit.
-                    if (_StartAngle < _EndAngle && curAngle >= _EndAngle) curAngle = _EndAngle;
-                    else if (_StartAngle > _EndAngle && _ClockWise && curAngle <= _EndAngle) curAngle = _EndAngle;
+                    // Clamps the step to EndAngle, in the direction the arc turns, so the last segment ends
+                    // exactly on the arc end; a clockwise arc with StartAngle < EndAngle is clamped once it has
+                    // wrapped past 0 (above StartAngle). When the arc wraps past 2*pi counter-clockwise
+                    // (StartAngle > EndAngle), nothing clamps here and the loop runs until the segment limit.
+                    if (!_ClockWise && _StartAngle < _EndAngle && curAngle >= _EndAngle) curAngle = _EndAngle;
+                    else if (_ClockWise && curAngle <= _EndAngle && (_StartAngle > _EndAngle || curAngle > _StartAngle)) curAngle = _EndAngle;
                 }
             }
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data.SqlTypes;
 using BrireLix.Spatial.SqlServer;
 using Xunit;
@@ -46,6 +47,17 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(5, quarter[quarter.VertexCount - 1].X, 9);
             Assert.Equal(15, quarter[quarter.VertexCount - 1].Y, 9);
             Assert.Equal(Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT / 4 + 1, quarter.VertexCount);
+        }
+
+        [Fact]
+        public void ClockwiseArcThroughThreePointsRunsThroughItsMiddlePoint()
+        {
+            // Draw Circle's 3D arc through (40,50), (50,60), (60,50): clockwise, start angle 0 below end angle pi.
+            var arc = (LineStringZ)new ArcZ(new SPoint3D(40, 50, 0), new SPoint3D(50, 60, 0), new SPoint3D(60, 50, 0)).ToLineString();
+            Assert.Equal(new[] { 40.0, 50.0, 60.0, 50.0 }, new[] { arc[0].X, arc[0].Y, arc[arc.VertexCount - 1].X, arc[arc.VertexCount - 1].Y }.Select(v => Math.Round(v, 9)));
+            Assert.Contains(Enumerable.Range(0, arc.VertexCount), i => Math.Abs(arc[i].X - 50) < 1e-6 && Math.Abs(arc[i].Y - 60) < 1e-6);
+            for (int i = 0; i < arc.VertexCount; i++)
+                Assert.Equal(10, Math.Sqrt(Math.Pow(arc[i].X - 50, 2) + Math.Pow(arc[i].Y - 50, 2)), 9);
         }
 
         [Fact]
