@@ -667,7 +667,7 @@ namespace BrireLix.Spatial.SqlServer
                 // The octree query box is a cube, so candidates are filtered again by true
                 // Euclidean distance. The first vertex found within tolerance wins, and which one
                 // depends on octree order when several qualify.
-                foreach (Vertex v in index.TouchingBounds(BoundingBox.FromCentrePoint(pt.X, pt.Y, pt.Z, eps, eps, eps)))
+                foreach (Vertex v in index.TouchingBounds(BoundingBox.FromCentrePoint(pt.X, pt.Y, pt.Z, 2 * eps, 2 * eps, 2 * eps)))
                 {
                     if ((v.Position - pt).LengthSquared() < sqeps) return v;
                 }

@@ -54,6 +54,32 @@ namespace BrireLix.Tests.SpatialControls4
 		}
 
 		[Fact]
+		public void ThinMergesTinVerticesUpToTheWholeDistanceApart()
+		{
+			// A 10 x 10 square TIN with an extra vertex (0.3 0 0) on its lower side, thinned by 0.5: the square's two facets.
+			var manager = new SceneManager();
+			var tin = new TinZ();
+			tin.Vertices.Bounds = new BoundingBox(0, 0, -1, 10, 10, 1);
+			tin.AddFacet(new SPoint3D(0, 0, 0), new SPoint3D(0.3, 0, 0), new SPoint3D(0, 10, 0));
+			tin.AddFacet(new SPoint3D(0.3, 0, 0), new SPoint3D(10, 0, 0), new SPoint3D(10, 10, 0));
+			tin.AddFacet(new SPoint3D(0.3, 0, 0), new SPoint3D(10, 10, 0), new SPoint3D(0, 10, 0));
+			var table = new DataTable("surfaces");
+			table.Columns.Add("Shape", typeof(Geometry));
+			table.Rows.Add(tin);
+			var surfaces = new Layer(manager, "surfaces", manager.LayerSet, true) { Data = table, AllowGraphicEditing = true };
+			surfaces.AllGeometries.Single().Highlighted = true;
+			manager.CurrentCommand = new ThinCommand();
+			using (var form = Application.OpenForms.OfType<frmThin>().Single())
+			{
+				SpatialControls4Field<NumericUpDown>(form, "numDistance").Value = 0.5m;
+				SpatialControls4Click(form, "cmdFilter_Click");
+			}
+			var thinned = (TinZ)surfaces.AllGeometries.Single();
+			Assert.Equal(new[] { 2, 4 }, new[] { thinned.Facets.Count, thinned.VertexCount });
+			Assert.Equal(100, thinned.Area(), 6);
+		}
+
+		[Fact]
 		public void TessellationCutsTheHighlightedSquareIntoTheFourNamedCellsItMeets()
 		{
 			var manager = new SceneManager { ProjectionWKT = CoordinateTransformation.WorldMercatorWKT };
