@@ -875,6 +875,11 @@ namespace BrireLix.Spatial.SqlServer
 			int[,] vi = new int[_NX, _NY];
 			int v0, v1, v2, v3;
 			int ix, iy, iz;
+			// Flat grids, such as those loaded from GRD files, have a zero Vz; the values then move
+			// the points along the unit normal of the grid plane, as in FillSurfacePair.
+			SPoint3D vertDir = _Vz;
+			if (_Vz.Length() < Parameters.TheParameters.TOLERANCE3D)
+				vertDir = (_Vx * _Vy).Normalize();
 
 			if (iGridVariable.ComponentType == typeof(double))
 			{
@@ -883,8 +888,8 @@ namespace BrireLix.Spatial.SqlServer
 				{
 					for (iy = 0; iy < _NY; iy++)
 					{
-						// Only z layer 0 is used. Each value moves the cell-centre point along Vz
-						// by that many Vz lengths.
+						// Only z layer 0 is used. Each value moves the cell-centre point along vertDir
+						// by that many vertDir lengths.
 						double zVal = values[ix, iy, 0];
 						if (Double.IsNaN(zVal))
 						{
@@ -895,7 +900,7 @@ namespace BrireLix.Spatial.SqlServer
 						else
 						{
 							SPoint3D v0pt = GetPoint(ix, iy, 0);
-							v0pt = v0pt + _Vz * zVal;
+							v0pt = v0pt + vertDir * zVal;
 
 							// The vertex count is read before the add, so it is the index the new
 							// vertex will get.
@@ -920,7 +925,7 @@ namespace BrireLix.Spatial.SqlServer
 						else
 						{
 							SPoint3D v0pt = GetPoint(ix, iy, 0);
-							v0pt = v0pt + _Vz * zVal;
+							v0pt = v0pt + vertDir * zVal;
 
 							vi[ix, iy] = tin.VertexCount;
 							tin.AddVertexNoCheck(v0pt);
