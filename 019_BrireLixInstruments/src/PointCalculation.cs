@@ -163,9 +163,9 @@ namespace BrireLix.Instruments
 			{
 				get
 				{
-					// The angle is measured from the zenith, so subtracting 90 gives elevation; VA
-					// 80, SD 100 gives sin(-10 degrees)*100 = about -17.36.
-					return Math.Sin((VANormalAvg - 90) * Math.PI / 180) * SDNormalAvg;
+					// The angle is measured from the zenith, so 90 less it gives elevation; VA
+					// 80, SD 100 gives sin(10 degrees)*100 = about 17.36.
+					return Math.Sin((90 - VANormalAvg) * Math.PI / 180) * SDNormalAvg;
 				}
 			}
 
@@ -182,7 +182,7 @@ namespace BrireLix.Instruments
 			{
 				get
 				{
-					return Math.Sin((VATransitAvg - 90) * Math.PI / 180) * SDTransitAvg;
+					return Math.Sin((90 - VATransitAvg) * Math.PI / 180) * SDTransitAvg;
 				}
 			}
 
@@ -206,7 +206,7 @@ namespace BrireLix.Instruments
 			{
 				get
 				{
-					return Math.Sin((VAAvg - 90) * Math.PI / 180) * SDAvg;
+					return Math.Sin((90 - VAAvg) * Math.PI / 180) * SDAvg;
 				}
 			}
 

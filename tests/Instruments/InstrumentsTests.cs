@@ -158,6 +158,16 @@ namespace BrireLix.Tests.Instruments
         }
 
         [Fact]
+        public void PointListKeepsTheLeadingZerosOfNamesAndPages()
+        {
+            var points = new PointList { FileName = Write("points.csv", "StationName,X,Y,Z,Location,Surveyor,FieldBook,FieldBookPage\r\n"
+                + "001,1000,2000,100,,,FB1,03\r\n002,1010,2000,101,,,FB1,03\r\n0103,1020,2000,102,,,FB1,04\r\n") };
+            points.Open();
+            Assert.Equal(1000, points.Lookup("001").X.Value, 6);
+            Assert.Equal(new[] { "03", "03", "04" }, new[] { "001", "002", "0103" }.Select(n => points.Lookup(n).FieldBookPage));
+        }
+
+        [Fact]
         public void PointCalculationAveragesFaceLeftAndFaceRight()
         {
             // Face left VA 80, face right VA 280 (they add up to 360), slope distance 100, bearing 30.
@@ -171,7 +181,7 @@ namespace BrireLix.Tests.Instruments
             double hd = Math.Cos(10 * Math.PI / 180) * 100.001;
             Assert.Equal(1000 + Math.Cos(60 * Math.PI / 180) * hd, x, 0.01);
             Assert.Equal(2000 + Math.Sin(60 * Math.PI / 180) * hd, y, 0.01);
-            Assert.Equal(100 - Math.Sin(10 * Math.PI / 180) * 100.001, z, 0.01);
+            Assert.Equal(100 + Math.Sin(10 * Math.PI / 180) * 100.001, z, 0.01);
         }
 
         [Fact]
