@@ -80,6 +80,9 @@ namespace BrireLix.Instruments
                             csv.DataTable.Columns[i].ColumnName + "'");
                     }
                 }
+                // Names and pages are read as text, so "001" keeps its zeros; only X, Y and Z are numbers.
+                foreach (string name in Columnnames.Except(new[] { "X", "Y", "Z" }))
+                    csv.DataTable.Columns[name].DataType = typeof(string);
                 // Clear marks the list dirty and fires Reset before any rows are read.
                 Clear();
                 while (csv.Read() != null)
