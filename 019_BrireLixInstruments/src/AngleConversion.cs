@@ -28,16 +28,14 @@ internal static class AngleConversion
 
     public static int Minutes(this double value)
     {
-        double angle = RoundToSecond(Math.Abs(value));
-        double fraction = angle - Math.Truncate(angle);
-        return (int)Math.Truncate(fraction * 60d);
+        double seconds = Math.Round(Math.Abs(value) * 3600d);
+        return (int)Math.Truncate(seconds / 60d % 60d);
     }
 
     public static double Seconds(this double value)
     {
-        double minutes = RoundToSecond(Math.Abs(value)) * 60d;
-        double fraction = minutes - Math.Truncate(minutes);
-        return Math.Round(fraction * 60d, RoundingDigits);
+        double seconds = Math.Round(Math.Abs(value) * 3600d);
+        return Math.Round(seconds % 60d, RoundingDigits);
     }
 
     public static double SetWholeDegrees(this double value, int degrees)
