@@ -313,8 +313,8 @@ namespace BrireLix.Instruments
                         }
                         else
                         {
-                            // Fields that are not recognised are skipped one separator at a time.
-                            m_Parser.Pass(";", true);
+                            // Fields that are not recognised are skipped up to and past their ';'.
+                            m_Parser.PassString(';');
                         }
                         continue;
                     }
