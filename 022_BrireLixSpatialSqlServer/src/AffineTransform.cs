@@ -417,7 +417,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			get
 			{
-				return Offset == SPoint3D.Null && Rows[0] == new SPoint3D(1.0, 0.0, 0.0) && Rows[1] == new SPoint3D(0.0, 1.0, 0.0) && Rows[2] == new SPoint3D(0.0, 0.0, 1.0);
+				return Offset == SPoint3D.Zero && Rows[0] == new SPoint3D(1.0, 0.0, 0.0) && Rows[1] == new SPoint3D(0.0, 1.0, 0.0) && Rows[2] == new SPoint3D(0.0, 0.0, 1.0);
 			}
 		}
 
