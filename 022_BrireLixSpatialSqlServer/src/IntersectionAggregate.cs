@@ -44,7 +44,8 @@ namespace BrireLix.Spatial.SqlServer
             // The running geometry takes the SRID of the incoming value before intersecting, so
             // the two operands agree.
             this.holder.SRID = c_.SRID;
-            this.holder = holder.Intersection(c_);
+            // The blank Geometry from Init stands for no rows yet: the first row's shape is taken as it comes.
+            this.holder = holder.GetType() == typeof(Geometry) ? c_ : holder.Intersection(c_);
 
             // The store entry is refreshed after every step because Terminate reads from the
             // store, not from the field.
@@ -58,9 +59,10 @@ namespace BrireLix.Spatial.SqlServer
         public void Merge(IntersectionAggregate Group)
         {
             // Merge copies the other group's SRID onto this holder before intersecting the two
-            // partial results.
+            // partial results. A group that saw no rows changes nothing.
+            if (Group.holder.GetType() == typeof(Geometry)) return;
             holder.SRID = Group.holder.SRID;
-            holder = holder.Intersection(Group.holder);
+            holder = holder.GetType() == typeof(Geometry) ? Group.holder : holder.Intersection(Group.holder);
             SpatialObjectStore.Store(key, holder);
         }
         /// <summary>

@@ -236,32 +236,15 @@ namespace BrireLix.Spatial.SqlServer
             ClampIndex(ref dipBucketMax, _Spec.NumDips);
 
 
-            int lagBucketMin, lagBucketMax;
-
-            // Lags beyond the first-lag band use the first-lag interval, and lags inside it use
-            // the second formula; the clamps below keep either in range.
-            if ((originalLag - _Spec.FirstLagTolerance) >= (_Spec.NumFirstLags * _Spec.FirstLagInterval))
+            // A pair counts in each lag whose centre (VariogramSpec.Lag), plus or minus that lag's
+            // tolerance, holds its distance: the first lags take the first-lag tolerance, the
+            // second lags the second-lag one, so a distance between the lags' ranges counts in none.
+            for (int lagBucket = 0; lagBucket < this.NumLags; lagBucket++)
             {
-                lagBucketMin = (int)((originalLag - _Spec.FirstLagTolerance) / _Spec.FirstLagInterval - 0.5);
-            }
-            else
-            {
-                lagBucketMin = _Spec.NumFirstLags + (int)((originalLag - _Spec.FirstLagTolerance - _Spec.NumFirstLags * _Spec.FirstLagInterval) / _Spec.NumSecondLags - 0.5);
-            }
-            if ((originalLag + _Spec.FirstLagTolerance) >= (_Spec.NumFirstLags * _Spec.FirstLagInterval))
-            {
-                lagBucketMax = (int)((originalLag + _Spec.FirstLagTolerance) / _Spec.FirstLagInterval - 0.5);
-            }
-            else
-            {
-                lagBucketMax = _Spec.NumFirstLags + (int)((originalLag + _Spec.FirstLagTolerance - _Spec.NumFirstLags * _Spec.FirstLagInterval) / _Spec.NumSecondLags - 0.5);
-            }
-
-            ClampIndex(ref lagBucketMin, this.NumLags);
-            ClampIndex(ref lagBucketMax, this.NumLags);
-
-            for (int lagBucket = lagBucketMin; lagBucket <= lagBucketMax; lagBucket++)
-            {
+                if (Math.Abs(originalLag - _Spec.Lag(lagBucket)) > (lagBucket < _Spec.NumFirstLags ? _Spec.FirstLagTolerance : _Spec.SecondLagTolerance))
+                {
+                    continue;
+                }
                 for (int dirBucket = dirBucketMin; dirBucket <= dirBucketMax; dirBucket++)
                 {
                     for (int dipBucket = dipBucketMin; dipBucket <= dipBucketMax; dipBucket++)

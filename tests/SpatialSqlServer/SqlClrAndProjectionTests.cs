@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
+using System.Linq;
 using BrireLix.Spatial.SqlServer;
 using Xunit;
 
@@ -39,6 +40,48 @@ namespace BrireLix.Tests.SpatialSqlServer
             int total = 0;
             for (int i = 0; i < result.Count; i++) total += result.Bucket(i).Count;
             Assert.Equal(4, total);
+        }
+
+        // Squares [0,4] and [1,5] in one group, [0,3] in another, and a group that saw no rows.
+        [Fact]
+        public void IntersectionAggregateOfParallelGroupsIsTheCommonSquare()
+        {
+            var a = new IntersectionAggregate();
+            a.Init();
+            a.Accumulate(Geometry.Parse("POLYGON((0 0,4 0,4 4,0 4,0 0))"));
+            a.Accumulate(Geometry.Parse("POLYGON((1 1,5 1,5 5,1 5,1 1))"));
+            var b = new IntersectionAggregate();
+            b.Init();
+            b.Accumulate(Geometry.Parse("POLYGON((0 0,3 0,3 3,0 3,0 0))"));
+            var empty = new IntersectionAggregate();
+            empty.Init();
+            a.Merge(b);
+            a.Merge(empty);
+            Assert.Equal(4.0, a.Terminate().Area(), 6);
+        }
+
+        // Lags 1 and 3 (tolerance 0.5) and 9 (tolerance 5); values 1, 3, 6 at x = 0, 1, 3 in two groups.
+        // Distance 2 and a point with itself fall in no lag; each pair counts both ways.
+        [Fact]
+        public void ComputeVariogramPutsEachPairInTheLagWhoseToleranceHoldsItsDistance()
+        {
+            var ms = new System.IO.MemoryStream();
+            var w = new System.IO.BinaryWriter(ms);
+            w.Write(0); w.Write(2); w.Write(2.0); w.Write(0.5); w.Write(1); w.Write(10.0); w.Write(5.0);
+            w.Write(1); w.Write(0.0); w.Write(360.0); w.Write(180.0);
+            w.Write(1); w.Write(-90.0); w.Write(180.0); w.Write(90.0); w.Write(0.0);
+            VariogramSpec spec = VariogramSpec.FromBinary(ms.ToArray());
+            var a = new ComputeVariogram();
+            a.Init();
+            a.Accumulate(spec, new LocatedVariable(new SPoint3D(0, 0, 0), 1.0));
+            a.Accumulate(spec, new LocatedVariable(new SPoint3D(1, 0, 0), 3.0));
+            var b = new ComputeVariogram();
+            b.Init();
+            b.Accumulate(spec, new LocatedVariable(new SPoint3D(3, 0, 0), 6.0));
+            a.Merge(b);
+            Variogram v = a.Terminate();
+            Assert.Equal(new[] { 2, 2, 0 }, new[] { 0, 1, 2 }.Select(i => v.Bucket(i, 0, 0).Count));
+            Assert.Equal(new[] { 8.0, 50.0, 0.0 }, new[] { 0, 1, 2 }.Select(i => v.Bucket(i, 0, 0).SumX2[0]));
         }
 
         // Inside SQL Server VerifyLicense hands the stored key to Parameters.CheckLicense: the validator refuses it, and from then on
