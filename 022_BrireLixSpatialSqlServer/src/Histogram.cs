@@ -810,16 +810,18 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// Adds rhs's totals and widens the minimum and maximum. The bucket bounds are left
-        /// unchanged.
+        /// Adds rhs's totals and widens the minimum and maximum; an empty bucket on either side
+        /// brings no minimum or maximum of its own. The bucket bounds are left unchanged.
         /// </summary>
         public void MergeWith(HistogramBucket rhs)
         {
+            if (rhs._Count == 0)
+                return;
+            _Minimum = _Count == 0 ? rhs._Minimum : Math.Min(_Minimum, rhs._Minimum);
+            _Maximum = _Count == 0 ? rhs._Maximum : Math.Max(_Maximum, rhs._Maximum);
             _Count += rhs._Count;
             _Sum += rhs._Sum;
             _SumSquares += rhs.SumSquares;
-            _Minimum = Math.Min(_Minimum, rhs._Minimum);
-            _Maximum = Math.Max(_Maximum, rhs._Maximum);
         }
 
 
