@@ -109,7 +109,7 @@ namespace BrireLix.QubeXL.Objects
                 {
                     HashSet<int> rows;
 
-                    if (m_dictionary.TryGetValue(val, out rows))
+                    if (m_dictionary.TryGetValue(ConvertForIndex(val, m_type), out rows))
                     {
                         return rows;
                     }

@@ -99,6 +99,28 @@ namespace BrireLix.Tests.QubeXL
         }
 
         [Fact]
+        public void ColumnScriptLooksUpAnIndexedWholeNumberColumnByTheScriptsNumber()
+        {
+            var ore = QubeXLTable("Ore", out _);
+            var prices = new Table("Prices");
+            ore.Parent.Tables.Add(prices);
+            prices.AddColumn("code", typeof(int));
+            prices.AddColumn("price", typeof(double));
+            for (int code = 1; code <= 3; code++)
+                prices.Add(new object[] { code, 10.0 * code });
+            prices.Columns["code"].Indexed = true;
+            ore.AddColumn("code", typeof(int));
+            foreach (var code in new[] { 1, 2, 1, 3 })
+                ore.Add(new object[] { code });
+            var price = ore.AddColumn("price", typeof(double));
+            price.Script.Code = "Row.Table('Prices').Lookup('code', Row.Item['code']).First().Item['price']";
+            price.Calculate();
+
+            Assert.True(price.CalculationException == null, price.CalculationException?.ToString());
+            Assert.Equal(new[] { 10.0, 20.0, 10.0, 30.0 }, Enumerable.Range(0, 4).Select(i => (double)price.GetValue(i)));
+        }
+
+        [Fact]
         public void ModelSavedAsQubeXLXmlOpensWithItsObjectsAndTableNames()
         {
             var ore = QubeXLOre();
