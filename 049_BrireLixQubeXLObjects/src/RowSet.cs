@@ -433,7 +433,7 @@ namespace BrireLix.QubeXL.Objects {
         public RowSet WhereScript(string rowFilterScript) {
             if (!string.IsNullOrWhiteSpace(rowFilterScript)) {
                 var s = new Script {Code = rowFilterScript};
-                xf.Add(new FilterItem{Function = (IRow a) => Convert.ToBoolean(s.Evaluate(xd.Contexts(this, a))), IsWithColumnSelector = (xe == null || xe.Count == 0)});
+                xf.Add(new FilterItem{Function = (IRow a) => Convert.ToBoolean(s.Evaluate(xd.Contexts(this, a))), IsWithColumnSelector = (xe != null && xe.Count > 0)});
             }
             return this;
         }
