@@ -192,7 +192,7 @@ namespace BrireLix.Spatial.SqlServer
 
 		public override void FilterDistanceInPlace( double tolerance )
 		{
-			var filteredpoints = GeometryOps.FilterDistance( LineVertices, tolerance );
+			var filteredpoints = new List<SPoint2D>( GeometryOps.FilterDistance( LineVertices, tolerance ) );
 			LineVertices.Clear();
 			LineVertices.AddRange( filteredpoints );
 		}

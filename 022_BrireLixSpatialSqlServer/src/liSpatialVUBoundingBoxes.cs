@@ -832,7 +832,7 @@ namespace BrireLix.Spatial.SqlServer
             if (addReverse)
             {
                 // Clipper requires a backward loop
-                for (int i = res.Count - 2; i > 0; i--)
+                for (int i = res.Count - 2; i >= 0; i--)
                 {
                     res.Add(res[i]);
                 }
