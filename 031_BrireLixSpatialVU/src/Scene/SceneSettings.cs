@@ -956,6 +956,10 @@ namespace BrireLix.Spatial.VU.Scene
 			{
 				RenderProps.ZExaggeration = vs.ZExaggeration;
 			}
+			if (vs.UseDepth)
+			{
+				RenderProps.View.Depth = vs.ViewDepth;
+			}
 		}
 
 		/// <summary>
