@@ -151,7 +151,7 @@ namespace BrireLix.Spatial.Controls
                 {
                     for (int ncol = 0; ncol < item.ColumnCount; ncol++)
                     {
-                        var colProperties = layer.ColumnProperties[consTable.Columns[item.BaseColumnIndex + ncol].ColumnName];
+                        var colProperties = layer.ColumnProperties[consTable.Columns[1 + item.BaseColumnIndex + ncol].ColumnName];
                         switch (item.Type)
                         {
                             case DataTableConsolidationTypeEnum.Earliest:

@@ -132,6 +132,9 @@ namespace BrireLix.Tests.Controls
 			var sums = table.Rows.Cast<DataRow>().ToDictionary(r => r["Hole"].ToString(), r => Convert.ToDouble(r[1]));
 			Assert.Equal(4.0, sums["A"]);
 			Assert.Equal(2.0, sums["B"]);
+			// The key column comes first: it keeps its format, and the sums column is formatted.
+			Assert.Equal("", consolidated.ColumnProperties["Hole"].Format);
+			Assert.Equal("n3", consolidated.ColumnProperties[table.Columns[1].ColumnName].Format);
 		}
 
 		[Fact]
