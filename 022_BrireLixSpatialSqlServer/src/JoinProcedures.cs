@@ -965,12 +965,13 @@ namespace BrireLix.Spatial.SqlServer
             }
 
             // Output columns carry each table's prefix. A top column whose unprefixed name already
-            // exists in ret gets "_Right" appended.
+            // exists in ret gets "_Right" appended until the name is free.
             string leftPrefix = DataSetExtensions.GetColumnPrefix(bottomTable); 
             string rightPrefix = DataSetExtensions.GetColumnPrefix(topTable);
 
 
             DataTable ret = new DataTable();
+            Dictionary<string, string> rightColumns = new Dictionary<string, string>();
 
             foreach (DataColumn dc in bottomTable.Columns)
             {
@@ -1007,8 +1008,11 @@ namespace BrireLix.Spatial.SqlServer
                     }
                     else
                     {
-                        ret.Columns.Add(new DataColumn(rightPrefix + dc.ColumnName + "_Right", dc.DataType));
+                        string free = rightPrefix + dc.ColumnName + "_Right";
+                        while (ret.Columns.Contains(free)) free += "_Right";
+                        ret.Columns.Add(new DataColumn(free, dc.DataType));
                     }
+                    rightColumns[dc.ColumnName] = ret.Columns[ret.Columns.Count - 1].ColumnName;
                 }
 
             }
@@ -1110,7 +1114,7 @@ namespace BrireLix.Spatial.SqlServer
                             }
                             if (includeBottomRemainders)
                             {
-                                leftRemainder = leftRemainder.Difference(inters);
+                                leftRemainder = leftRemainder.Difference(taggedRight.gji());
                                 // Slivers are filtered at 0.0001 after each difference, so
                                 // near-zero leftovers do not count as remainders.
                                 leftRemainder.FilterDistanceInPlace(0.0001);
@@ -1241,10 +1245,9 @@ namespace BrireLix.Spatial.SqlServer
                             return null;
                         }
                         string colName = rightPrefix + dc.ColumnName;
-                        string colName2 = colName + "_Right";
+                        string colName2 = rightColumns.ContainsKey(dc.ColumnName) ? rightColumns[dc.ColumnName] : colName + "_Right";
 
-                        // The "_Right" column is tried first, matching the renaming done when the
-                        // columns were created.
+                        // The column made for it when the columns were created is tried first.
                         if (ret.Columns.Contains(colName2))
                         {
                             if (dc.DataType == ret.Columns[colName2].DataType)

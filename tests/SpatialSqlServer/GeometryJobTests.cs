@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using System.Data.SqlTypes;
+using System.Linq;
 using BrireLix.Spatial.SqlServer;
 using Xunit;
 
@@ -28,6 +30,39 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(175.0, a.Union(b).Area(), 3);
             // Polygons are buffered with mitred corners, so the square grows to 12 x 12.
             Assert.Equal(144.0, a.Buffer(1.0).Area(), 3);
+        }
+
+        [Fact]
+        public void TwoPointLineBufferIsTheStripOfTheLine()
+        {
+            // Buffer filters the vertices first: a two-point line keeps both (the same strip as LINESTRING(0 0,5 0,10 0)).
+            Assert.Equal(22.0, Geometry.Parse("LINESTRING(0 0,10 0)").Buffer(1.0).Area(), 3);
+        }
+
+        private static DataTable GradeTable(double grade, params string[] wkt)
+        {
+            var table = new DataTable();
+            table.Columns.Add("Shape", typeof(Geometry));
+            table.Columns.Add("Grade", typeof(double));
+            foreach (string w in wkt) table.Rows.Add(Geometry.Parse(w), grade++);
+            return table;
+        }
+
+        [Fact]
+        public void MultiIntersectionOfThreeLayersWithAGradeColumnEach()
+        {
+            DataTable result = JoinProcedures.HandleIntersectionJoinWithMultipleTables(new[]
+            {
+                GradeTable(1, "POLYGON((0 0,20 0,20 20,0 20,0 0))"),
+                GradeTable(2, "POLYGON((10 10,30 10,30 30,10 30,10 10))", "POLYGON((60 60,70 60,70 70,60 70,60 60))"),
+                GradeTable(4, "POLYGON((15 15,25 15,25 25,15 25,15 15))", "POLYGON((80 0,90 0,90 10,80 10,80 0))", "POLYGON((80 80,90 80,90 90,80 90,80 80))"),
+            }, null, null);
+            var rows = result.Rows.Cast<DataRow>().ToDictionary(r => r, r => Math.Round(((Geometry)r["Geometry"]).Area(), 6));
+            // Each clip maps onto the integer grid of its own operands' box, so the chain leaves a sliver of area near 0 beside the pieces.
+            Assert.Equal(new[] { 25.0, 75, 75, 100, 100, 100, 225, 300 }, rows.Values.Where(a => a > 0).OrderBy(a => a));
+            // The piece under all three layers holds each layer's grade in the column made for it.
+            DataRow all = rows.Single(r => r.Value == 25).Key;
+            Assert.Equal(new object[] { 1.0, 2.0, 4.0 }, new[] { all["Grade"], all["Grade_Right"], all["Grade_Right_Right"] });
         }
 
         [Fact]
