@@ -70,7 +70,7 @@ internal sealed partial class LeafNode : ParseNode
 
     public override string ToString()
     {
-        return Reference3.ToString();
+        return string.IsNullOrEmpty(Alias) ? Reference3.ToString() : Reference3.ToString() + " " + Alias;
     }
 
     /// <summary>

@@ -505,7 +505,7 @@ internal sealed class SqliteSourceLoader : ISQLSourceLoader
             SQLSource newsource = new SQLSource(string.Empty + cn.DataSource, sourceAlias);
             newsource.SqlDialectName = DialectNames.SQLITESQLDIALECT;
             newsource.ConnectionString = connectionString;
-            newsource.TypeMap = new Dictionary<string, string>();
+            newsource.TypeMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
             DataTable dtypes = cn.GetSchema("DataTypes");
 
@@ -552,9 +552,11 @@ internal sealed class SqliteSourceLoader : ISQLSourceLoader
                                     string columnname = readerc["name"].ToString();
                                     string typename = readerc["type"].ToString();
 
-                                    // The declared SQLite type text is passed to Type.GetType,
-                                    // which is null unless the text names a loadable .NET type.
-                                    table.Columns.Add(new SQLColumn(columnname, Type.GetType(typename), typename));
+                                    // The declared SQLite type is looked up in the type map; an
+                                    // unmapped type keeps its own name as the type string.
+                                    string xmlsqltype;
+                                    newsource.TypeMap.TryGetValue(typename, out xmlsqltype);
+                                    table.Columns.Add(new SQLColumn(columnname, Type.GetType(xmlsqltype ?? typename), typename));
                                 }
                             }
                         }

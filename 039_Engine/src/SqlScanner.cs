@@ -365,11 +365,11 @@ internal sealed class SqlScanner
         while ((c = ReadChar()) != -1)
         {
             char ch = (char)c;
-            // There is no escape for a doubled quote, so 'it''s' ends at the first inner quote.
-            if (ch == '\'')
+            // A doubled quote stands for one quote inside the string, so 'it''s' reads it's.
+            if (ch == '\'' && PeekChar() != '\'')
                 break;
             else
-                sb.Append(ch);
+                sb.Append(ch == '\'' ? (char)ReadChar() : ch);
         }
 
         if (c == -1)

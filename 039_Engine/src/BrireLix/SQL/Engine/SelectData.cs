@@ -174,6 +174,11 @@ namespace BrireLix.SQL.Engine {
 													!refRight.Column2().FindSource(rightList, out rightTable, out rightColumnIndex) ) {
 													rightTable = rightList[0];
 												}
+												// The relation keeps the join's sides, whichever way round the ON expression names them.
+												if ( rightList.Contains(leftTable) && leftList.Contains(rightTable) ) {
+													SQLQueryTable swapTable = leftTable; leftTable = rightTable; rightTable = swapTable;
+													int swapIndex = leftColumnIndex; leftColumnIndex = rightColumnIndex; rightColumnIndex = swapIndex;
+												}
 												SQLQueryRelation sqr = new SQLQueryRelation(leftTable, rightTable, bon.ToString());
 												sqr.LeftColumnIndex = leftColumnIndex;
 												sqr.RightColumnIndex = rightColumnIndex;
