@@ -62,6 +62,13 @@ namespace BrireLix.Tests.SqlEngine
         }
 
         [Fact]
+        public void TableAliasesAreWrittenBack()
+        {
+            SelectNode sel = Parse("select p.name from parcel p left join [plot owner] o on o.parcel_id = p.id");
+            Assert.Equal("parcel p LEFT OUTER JOIN [plot owner] o ON o.parcel_id = p.id", sel.Tables.ToString());
+        }
+
+        [Fact]
         public void MalformedStatementRaisesStatementParseException()
         {
             StatementParseException e = Assert.Throws<StatementParseException>(() => Parse("select a from t where"));
@@ -202,6 +209,15 @@ namespace BrireLix.Tests.SqlEngine
             Assert.Equal(0, rel.LeftColumnIndex);
 
             Assert.Equal(tables[0].Reference() + " AS p LEFT OUTER JOIN " + tables[1].Reference() + " AS o ON p.id = o.pid",
+                SQLQueryTable.GenerateFromClause(tables, src.Dialect));
+        }
+
+        [Fact]
+        public void QueryDesignerKeepsTheJoinSidesWhenTheOnExpressionNamesThemReversed()
+        {
+            SQLSource src = SourceTree();
+            IList<SQLQueryTable> tables = Parse("select p.name from parcel p left outer join owner o on o.pid = p.id").GetTables(src);
+            Assert.Equal(tables[0].Reference() + " AS p LEFT OUTER JOIN " + tables[1].Reference() + " AS o ON o.pid = p.id",
                 SQLQueryTable.GenerateFromClause(tables, src.Dialect));
         }
 
