@@ -49,6 +49,18 @@ namespace BrireLix.Tests.SpatialSqlServer
         }
 
         [Fact]
+        public void JoinByIntersectionGivesTheLinesBottomRemainderOutsideTheSquare()
+        {
+            DataTable result = JoinProcedures.HandleIntersectionJoinWithTables(GradeTable(1, "LINESTRING(-10 10,30 10)"),
+                GradeTable(2, "POLYGON((0 0,20 0,20 20,0 20,0 0))"), true, true, true, null, null);
+            var shapes = result.Rows.Cast<DataRow>().Select(r => (Geometry)r["Geometry"]).ToList();
+            // The intersection, the line's two end pieces as the bottom remainder, and the square as the top remainder.
+            Assert.Equal(new[] { 20.0, 20, 80 }, shapes.Select(g => Math.Round(g.Length(), 6)));
+            Assert.Equal(2, shapes[1].NumGeometries());
+            Assert.Equal(400.0, shapes[2].Area(), 6);
+        }
+
+        [Fact]
         public void MultiIntersectionOfThreeLayersWithAGradeColumnEach()
         {
             DataTable result = JoinProcedures.HandleIntersectionJoinWithMultipleTables(new[]
