@@ -200,6 +200,26 @@ namespace BrireLix.Tests.QubeXL
         }
 
         [Fact]
+        public void RegressionALModelOnRowsOffALineFitsTheLeastSquaresLine()
+        {
+            var fit = QubeXLTable("Fit", out _);
+            fit.AddColumn("x", typeof(double));
+            fit.AddColumn("y", typeof(double));
+            foreach (var (x, y) in new[] { (1.0, 2.0), (2.0, 3.0), (3.0, 5.0) })
+                fit.Add(new object[] { x, y });
+            var alModel = new ALModel(fit) { ModelType = ALModel.ModelTypeEnum.Regression, OutputColumn = "y", MaxTimeSeconds = 20 };
+            alModel.InputColumns.Add("x");
+
+            alModel.NewModel();
+
+            // y = 1.5x + 1/3 at x = 2.5, written to a row added after the build.
+            fit.Add(new object[] { 2.5, 0.0 });
+            fit.AddColumn("fitted", typeof(double));
+            alModel.Apply(new RowSet(fit, 3), "fitted");
+            Assert.Equal(4.083, (double)fit.Columns["fitted"].GetValue(3), 0.2);
+        }
+
+        [Fact]
         public void MariaDbSourceReadsATableMadeHere()
         {
             var cs = Environment.GetEnvironmentVariable("BRIRELIX_MYSQL");

@@ -58,10 +58,12 @@ namespace Microsoft.ML.AutoML
         public Experiment<RegressionMetrics> CreateRegressionExperiment(RegressionExperimentSettings settings) =>
             new Experiment<RegressionMetrics>(_context, settings, "Sdca",
                 // The bias is learnt with the weights (bias learning rate 0) under a small L2: the default
-                // bias step and automatic L2 let SDCA diverge or stop off the line on small tables.
+                // bias step and automatic L2 let SDCA diverge or stop off the line on small tables. The passes are bounded:
+                // under that L2 the automatic count (1.5 million / rows) runs for minutes where no line fits every row.
                 label => _context.Regression.Trainers.Sdca(new SdcaRegressionTrainer.Options
                 {
                     LabelColumnName = label, FeatureColumnName = "Features", BiasLearningRate = 0, L2Regularization = 1e-6f,
+                    MaximumNumberOfIterations = 100,
                 }),
                 (data, label) => _context.Regression.Evaluate(data, label));
 
