@@ -472,6 +472,15 @@ namespace DevExpress.XtraEditors
             Inner.Text = string.Join(sep + " ", Properties.Items.Cast<CheckedListBoxItem>().Where(i => i.CheckState == CheckState.Checked).Select(i => i.ToString()));
         }
         protected override void SetFromInner() { }
+        /// <summary>The edit value, first brought in step with the items' check states, which callers also set on the items themselves.</summary>
+        public override object EditValue { get { FollowItems(); return base.EditValue; } set => base.EditValue = value; }
+        internal override void ApplyProperties() { FollowItems(); base.ApplyProperties(); }
+        void FollowItems()
+        {
+            var parts = Convert.ToString(base.EditValue ?? "").Split(Properties.SeparatorChar).Select(p => p.Trim()).ToList();
+            if (Properties.Items.Cast<CheckedListBoxItem>().Any(i => parts.Contains(Convert.ToString(i.Value)) != (i.CheckState == CheckState.Checked)))
+                LoadValue(Properties.GetCheckedItems());
+        }
         public void CheckAll() { Properties.Items.CheckAll(); EditValue = Properties.GetCheckedItems(); }
         public void SetEditValue(object value) => EditValue = value;
     }
