@@ -627,9 +627,9 @@ namespace BrireLix.Spatial.SqlServer
                     // X and Y are written.
                     writer.WriteLine(s.Vx.Length());
                     writer.WriteLine("50");
-                    writer.WriteLine(s.StartAngle);
+                    writer.WriteLine(s.StartAngle * 180 / Math.PI);
                     writer.WriteLine("51");
-                    writer.WriteLine(s.EndAngle);
+                    writer.WriteLine(s.EndAngle * 180 / Math.PI);
                     break;
                 case GeometryTypeCode.LINESTRING:
                     LineString l = geometry as LineString;
