@@ -390,6 +390,24 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
+        // The edges meeting the plane at a vertex the contour passes through are passed with it.
+        private static void MarkEdgesAt(TinZ.Vertex vertex)
+        {
+            foreach (Edge e0 in vertex.Edges)
+            {
+                if (e0.Facet != null)
+                {
+                    foreach (Edge e in new Edge[] { e0.Facet.Edge1, e0.Facet.Edge2, e0.Facet.Edge3 })
+                    {
+                        if (e.Contains(vertex))
+                        {
+                            MarkEdge(e);
+                        }
+                    }
+                }
+            }
+        }
+
         public Geometry Slice(SPoint3D normal, double dotNormalFrom, double dotNormalTo, bool trimRemoved = true)
         {
             double upper;
@@ -427,11 +445,12 @@ namespace BrireLix.Spatial.SqlServer
                 subject.RemoveFacet(facet, true);
             }
 
-            // Splitting adds and removes edges, so the loop works over a copy of the list taken
-            // before any splitting.
-            List<Edge> edges2Split = new List<Edge>(subject.Edges); // this gets modified so we need a seperate list
-            foreach(Edge listed in edges2Split)
+            // Splitting adds edges at the end of the list, and those that cross a plane are split
+            // in turn.
+            List<Edge> edges2Split = subject.Edges;
+            for (int k = 0; k < edges2Split.Count; k++)
             {
+                Edge listed = edges2Split[k];
                 Facet f1;
                 Facet f2;
                 Vertex v1;
@@ -455,6 +474,9 @@ namespace BrireLix.Spatial.SqlServer
                 SPoint3D clip2 = new SPoint3D();
                 bool? clipped1 = GeometryOps.IntersectPlaneAndLineSegment(normal, dotNormalFrom, p1, p2, ref clip1);
                 bool? clipped2 = GeometryOps.IntersectPlaneAndLineSegment(normal, dotNormalTo, p1, p2, ref clip2);
+                // A plane met only at an end of the edge leaves nothing to split.
+                clipped1 = clipped1 == true && Math.Min(Math.Abs(d1 - dotNormalFrom), Math.Abs(d2 - dotNormalFrom)) > Parameters.TheParameters.TOLERANCE3D;
+                clipped2 = clipped2 == true && Math.Min(Math.Abs(d1 - dotNormalTo), Math.Abs(d2 - dotNormalTo)) > Parameters.TheParameters.TOLERANCE3D;
 
                 if (clipped1 == true || clipped2 == true)
                 {
@@ -546,12 +568,13 @@ namespace BrireLix.Spatial.SqlServer
             }
             removeDirect.Clear();
             // After splitting, every facet lies wholly between, above or below the planes, so a
-            // second pass removes the split pieces outside the slab.
+            // second pass removes the split pieces outside the slab, whose new vertices lie on a plane
+            // to within the tolerance.
             foreach (Facet facet in subject._Facets)
             {
                 RingBuffer<double> dots = new RingBuffer<double>(new[] { facet.Vertex1.Position, facet.Vertex2.Position, facet.Vertex3.Position }.Select(pp => pp.Dot(normal)));
 
-                if (dots.All(d => d <= dotNormalFrom) || dots.All(d => d >= dotNormalTo))
+                if (dots.All(d => d <= dotNormalFrom + Parameters.TheParameters.TOLERANCE3D) || dots.All(d => d >= dotNormalTo - Parameters.TheParameters.TOLERANCE3D))
                 {
                     removeDirect.Add(facet);
                 }
@@ -680,17 +703,20 @@ namespace BrireLix.Spatial.SqlServer
                     // vertex many times.
                     if (crossing.PracticallyEqual(edge.Vertex1.Position, tolerance2) || crossing.PracticallyEqual(edge.Vertex2.Position, tolerance2))
                     {
-                        MarkEdge(edge);
                         continue;
                     }
                 }
                 LineStringZ contour = new LineStringZ();
                 retVal.Add(contour);
                 others.Clear();
+                Edge start = edge;
+                bool? startCross = cross;
+                SPoint3D startCrossing = crossing;
+                bool turned = false;
                 do
                 {
-                    // The starting edge is not marked on the first step, so a closed contour can
-                    // come back and finish on it.
+                    // On the first step the starting edge is marked only on the side the walk
+                    // leaves by, so a closed contour can come back and finish on it.
                     bool first = others.Count == 0;
                     others.Clear();
 
@@ -701,6 +727,7 @@ namespace BrireLix.Spatial.SqlServer
                         // in each facet around it.
                         if (crossing.PracticallyEqual(edge.Vertex1.Position, tolerance2))
                         {
+                            MarkEdgesAt(edge.Vertex1);
                             foreach (Edge thisEdge in edge.Vertex1.Edges)
                             {
                                 if (thisEdge.Facet != null)
@@ -720,6 +747,7 @@ namespace BrireLix.Spatial.SqlServer
                         }
                         else if (crossing.PracticallyEqual(edge.Vertex2.Position, tolerance2))
                         {
+                            MarkEdgesAt(edge.Vertex2);
                             foreach (Edge thisEdge in edge.Vertex2.Edges)
                             {
                                 if (thisEdge.Facet != null)
@@ -801,6 +829,8 @@ namespace BrireLix.Spatial.SqlServer
                         }
                         if (endVert != null)
                         {
+                            MarkEdgesAt(edge.Vertex1);
+                            MarkEdgesAt(edge.Vertex2);
                             foreach (Edge e0 in endVert.Edges)
                             {
                                 Facet f1 = e0.Facet;
@@ -820,6 +850,10 @@ namespace BrireLix.Spatial.SqlServer
                     if (first == false)
                     {
                         MarkEdge(edge);
+                    }
+                    else
+                    {
+                        (edge.Other?.Facet != null ? edge.Other : edge).Marked = true;
                     }
                     // The walk goes on only while a neighbouring unmarked edge crosses the plane;
                     // a walk that reaches a boundary or loops back stops here.
@@ -849,6 +883,18 @@ namespace BrireLix.Spatial.SqlServer
                         }
 
                         MarkEdge(newEdge);
+                    }
+                    // A walk that began inside the surface and ran out at its boundary goes back
+                    // to its start and carries on the other way.
+                    if (cross == false && turned == false && !contour[0].PracticallyEqual(contour[contour.VertexCount - 1], tolerance2))
+                    {
+                        turned = true;
+                        MarkEdge(start);
+                        contour.Reverse();
+                        contour.RemoveAt(contour.VertexCount - 1);
+                        edge = start;
+                        cross = startCross;
+                        crossing = startCrossing;
                     }
                 } while (cross != false);
             }

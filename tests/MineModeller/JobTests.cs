@@ -370,6 +370,34 @@ namespace BrireLix.Tests.MineModeller
             Assert.All(job.Contours, c => Assert.Equal(100, c.Contour.Length(), 6));
         }
 
+        /// <summary>The plane z = x / 2 over a square of the given side, from its corners and middle point, as the contours window joins loose points.</summary>
+        static TinZ HalfSlope(double side)
+        {
+            var points = new MultiPointZ(new[] { new PointZ(new SPoint3D(0, 0, 0)), new PointZ(new SPoint3D(side, 0, side / 2)), new PointZ(new SPoint3D(side, side, side / 2)), new PointZ(new SPoint3D(0, side, 0)), new PointZ(new SPoint3D(side / 2, side / 2, side / 4)) });
+            return TinZ.BuildFromPoints(points, points.PlaneNormal());
+        }
+
+        [Fact]
+        public void ContourJobTracesEachContourOnceOnAFourFacetPlane()
+        {
+            var job = new ContourJob { Direction = new SPoint3D(0, 0, 1), StartLevel = 10, Interval = 10, GenerationCount = 3, Tension = 1 };
+            job.Surfaces.Add(HalfSlope(100));
+            job.Calculate();
+
+            Assert.Equal(new[] { 100.0, 100, 100 }, job.Contours.Select(c => Math.Round(c.Contour.Length(), 6)));
+            Assert.Equal(Math.Sqrt(125), HalfSlope(10).Contour(new SPoint3D(0, 1, 0), 3).Length(), 6);
+        }
+
+        [Fact]
+        public void FilledContourJobBandsHoldOnlyTheirStrip()
+        {
+            var job = new ContourJob { Direction = new SPoint3D(0, 0, 1), StartLevel = 10, Interval = 10, GenerationCount = 3, Tension = 1, Filled = true };
+            job.Surfaces.Add(HalfSlope(100));
+            job.Calculate();
+
+            Assert.Equal(new[] { 2236.068, 2236.068 }, job.Contours.Select(c => Math.Round(c.Area, 3)));
+        }
+
         [Fact]
         public void ProfileJob()
         {
