@@ -263,11 +263,11 @@ namespace BrireLix.Schedule.Core
 					result = (int)(date - StartDate).TotalDays;
 					break;
 				case UnitType.Month:
-					// Month and Year use fixed 30 and 365 day lengths, so near month or year ends
-					// the result can differ by one from the unit reported by the indexer.
-					result = (int)((date - StartDate).TotalDays / 30.0);
+					result = (date.Year - StartDate.Year) * 12 + date.Month - StartDate.Month;
 					break;
 				case UnitType.Year:
+					// Year uses a fixed 365 day length, so near year ends the result can differ by
+					// one from the unit reported by the indexer.
 					result = (int)((date - StartDate).TotalDays / 365.0);
 					break;
 			}

@@ -109,29 +109,25 @@ namespace BrireLix.Schedule.Core
 			}
 			else if (unit == Calendar.UnitType.Hour)
 			{
-				// Only the Hours and Minutes parts are used, so whole days in the span are not
-				// counted.
-				duration = Convert.ToDouble(ts.Hours)
+				duration = Convert.ToDouble(ts.Days * 24 + ts.Hours)
 					+ Convert.ToDouble(ts.Minutes) / 60.0;
 			}
 			else if (unit == Calendar.UnitType.Month)
 			{
 				if (ts.Days > startDate.DaysInYear())
 				{
-					// The day differences here and below are integer divisions, so the fractional
-					// month part is always a whole number, usually zero.
 					duration = (endDate.Year - startDate.Year) * 12
-						+ endDate.Month - 1
-						+ (endDate.Day - startDate.Day) / endDate.DaysInMonth();
+						+ endDate.Month - startDate.Month
+						+ (endDate.Day - startDate.Day) / (double)endDate.DaysInMonth();
 				}
 				else if (ts.Days > DaysInMonth(startDate))
 				{
-					duration = endDate.Month - startDate.Month
-						+ (endDate.Day - startDate.Day) / endDate.DaysInMonth();
+					duration = (endDate.Year - startDate.Year) * 12 + endDate.Month - startDate.Month
+						+ (endDate.Day - startDate.Day) / (double)endDate.DaysInMonth();
 				}
 				else
 				{
-					duration = ts.Days / endDate.DaysInMonth();
+					duration = ts.Days / (double)startDate.DaysInMonth();
 				}
 			}
 			else if (unit == Calendar.UnitType.Year)

@@ -149,6 +149,22 @@ namespace BrireLix.Tests.Schedule
 			Assert.Equal(0, Level(p));
 		}
 
+		[Fact]
+		public void MonthAndHourCalendarsCountWholeUnits()
+		{
+			var p = new Project { ID = "Units" };
+			p.ProjectCalendar.ScheduleUnit = Calendar.UnitType.Month;
+			p.ProjectCalendar.StartDate = new DateTime(2024, 1, 1);
+			p.ProjectCalendar.EndDate = new DateTime(2024, 6, 30);
+			var t = new Task(p) { ID = "T", StartDate = new DateTime(2024, 5, 31) };
+			Assert.Equal(4, t.StartingUnitNo);
+			Assert.Equal(5, p.ProjectCalendar.GetUnit(new DateTime(2024, 6, 30)));
+			Assert.Equal(1, new DateTime(2024, 4, 1).GetDuration(new DateTime(2024, 5, 1), Calendar.UnitType.Month), 9);
+			Assert.Equal(15, new DateTime(2024, 3, 1).GetDuration(new DateTime(2025, 6, 1), Calendar.UnitType.Month), 9);
+			// Monday 07:00 to Tuesday 09:00.
+			Assert.Equal(26, new DateTime(2024, 1, 1, 7, 0, 0).GetDuration(new DateTime(2024, 1, 2, 9, 0, 0), Calendar.UnitType.Hour), 9);
+		}
+
 		private static void AssertSameProject(Project p, Project q)
 		{
 			Assert.Equal(p.ID, q.ID);
