@@ -712,7 +712,8 @@ namespace BrireLix.Spatial.SqlServer
                 Edge start = edge;
                 bool? startCross = cross;
                 SPoint3D startCrossing = crossing;
-                bool turned = false;
+                // A walk from a crossing on the boundary has nothing behind it to turn back for.
+                bool turned = cross == true && start.IsBoundary();
                 do
                 {
                     // On the first step the starting edge is marked only on the side the walk
