@@ -398,7 +398,9 @@ namespace BrireLix.Spatial.LayerLoaders
             {
                 // This callback runs on a thread-pool thread, so every write to the shared level
                 // table is done under a lock on that table.
-                Image im = Image.FromStream(request.Request.EndGetResponse(ar).GetResponseStream());
+                var bytes = new MemoryStream();
+                using (var response = request.Request.EndGetResponse(ar)) using (var stream = response.GetResponseStream()) { stream.CopyTo(bytes); }
+                Image im = Image.FromStream(bytes);
 
                 double soundings;
                 Image2D iv;

@@ -475,7 +475,9 @@ namespace BrireLix.Spatial.LayerLoaders
 
             try
             {
-                Image image = Image.FromStream(state.Request.EndGetResponse(ar).GetResponseStream());
+                var bytes = new System.IO.MemoryStream();
+                using (var response = state.Request.EndGetResponse(ar)) using (var stream = response.GetResponseStream()) { stream.CopyTo(bytes); }
+                Image image = Image.FromStream(bytes);
 
                 double scl;
                 double imgMin, imgMax, imgBtm;

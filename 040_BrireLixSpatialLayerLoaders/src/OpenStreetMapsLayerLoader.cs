@@ -376,7 +376,9 @@ namespace BrireLix.Spatial.LayerLoaders
             {              
                 // This runs on a callback thread while OnLoadWork or ClearCacheing may touch the
                 // same table, so the row insert below takes the same table lock they do.
-                Image image= Image.FromStream(state.Request.EndGetResponse(asynchronousResult).GetResponseStream());
+                var bytes = new MemoryStream();
+                using (var response = state.Request.EndGetResponse(asynchronousResult)) using (var stream = response.GetResponseStream()) { stream.CopyTo(bytes); }
+                Image image= Image.FromStream(bytes);
 
                 BingTileSystem.QuadKeyToTopLeftLatLong(state.QuadKey,out double topleftLat, out double topleftLong, out double minlong,out double max);
                 // The tile is placed from its top-left corner down by its height, and its size is
