@@ -8,6 +8,7 @@ namespace BrireLix.QubeXL.Objects
         private DependencyNode _filter;
         private DependencyNode _externalDependencyTable;
         private DependencyNode _columnDependencyTable;
+        private DependencyNode _rowDependencyTable;
 
         /// <summary>The column's formula: the code of its script.</summary>
         public string Formula => Script.Code;
@@ -29,7 +30,7 @@ namespace BrireLix.QubeXL.Objects
         public IDependencyItem[] DependentScripts { get; set; } = new IDependencyItem[0];
 
         /// <summary>The rows of the column's own table that its formula reads.</summary>
-        public DependencyNode RowDependencyTable => _parentTable?.RowDependencyTable;
+        public DependencyNode RowDependencyTable => _rowDependencyTable ??= new DependencyNode("RowDependencies", this) { Parent = _parentTable };
 
         /// <summary>The columns of other tables that its formula reads.</summary>
         public DependencyNode ExternalDependencyTable => _externalDependencyTable ??= new DependencyNode("ExternalDependencies", this);

@@ -1592,7 +1592,8 @@ namespace BrireLix.QubeXL.Objects
         {
             int index = 0;
             int index1 = 0;
-            foreach (Column col in Columns)
+            // The columns of the objects' children; the loop over the objects below lays out the objects' own tables.
+            foreach (Column col in Columns.Where(c => c.Parent.Parent.Parent != null))
             {
                 col.Script.Code = col.Formula;
                 col.Prepare();

@@ -87,6 +87,33 @@ namespace BrireLix.Tests.QubeXL
         }
 
         [Fact]
+        public void CalculateAllPlacesEachItemOfTheListOnceSoNoCycleIsReported()
+        {
+            var ore = QubeXLTable("Ore", out var model);
+            ore.AddColumn("qty", typeof(double));
+            foreach (var qty in new[] { 2.0, 3.0, 5.0 })
+                ore.Add(new object[] { qty });
+            var waste = new Table("Waste");
+            ore.Parent.Tables.Add(waste);
+            waste.AddColumn("qty", typeof(double));
+            waste.AddColumn("grade", typeof(double));
+            waste.Add(new object[] { 7.0, 1.0 });
+            waste.Add(new object[] { 11.0, 2.0 });
+
+            // Calculate all behind the licence check, to its last step: the list ordered by its dependencies.
+            model.GenerateNewDependencies();
+            foreach (var item in model.CalculationList)
+                item.Script.CalculationState = Script.CalculationStateEnum.NotCalculated;
+            foreach (var item in model.CalculationList)
+                item.Calculate();
+            typeof(Model).GetMethod("FindNewIndexes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(model, null);
+
+            Assert.Empty(model.Errors);
+            Assert.Equal(model.CalculationList.Count, model.CalculationList.Distinct().Count());
+            Assert.Contains(waste.Columns["grade"], model.CalculationList);
+        }
+
+        [Fact]
         public void LookupOnOneIndexedColumnGivesItsRows()
         {
             Assert.Equal(new[] { 100.0, 50.0 }, QubeXLOre().Lookup("pit", "A").Select(r => (double)r.Item["t"]));
