@@ -78,7 +78,7 @@ namespace BrireLix.Tests.QubeXLWorkspace
         }
 
         [Fact]
-        public void TabSeparatedRowsPasteAsATableOfThreeRows()
+        public void TabSeparatedRowsPastedAfterASettingsSaveGiveATableOfThreeRows()
         {
             using (var workspace = new frmQubeXLWorkSpace())
             {
@@ -86,8 +86,9 @@ namespace BrireLix.Tests.QubeXLWorkspace
                 workspace.Model.Objects.Add(mine);
                 workspace.Show();
                 QubeXLWorkspacePump();
-                // The setting's default; Mono's settings save can leave it blank in user.config.
-                BrireLix.QubeXL.Windows.Forms.Properties.Settings.Default.LastClipSeperator = "tab";
+                // The workspace's settings saved before the clipboard separator is read, and read back as the next session reads them.
+                BrireLix.QubeXL.Windows.Forms.Properties.Settings.Default.Save();
+                BrireLix.QubeXL.Windows.Forms.Properties.Settings.Default.Reload();
                 Clipboard.SetText("pit\tqty\nA\t100\nB\t250\nC\t10\n");
                 frmPasteTable answered = null;
                 EventHandler confirm = (s, e) =>

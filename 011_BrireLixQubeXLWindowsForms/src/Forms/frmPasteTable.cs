@@ -64,8 +64,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             set { typeBox.SelectedItem = value; ShowSettings(); }
         }
 
-        /// <summary>The clipboard separator; the word <c>tab</c> (the setting's default) is the tab character.</summary>
-        public string ClipSeparator { get { return clipSeparator == "tab" ? "\t" : clipSeparator; } set { clipSeparator = value; ShowSettings(); } }
+        /// <summary>The clipboard separator; the word <c>tab</c> (the setting's default) or nothing is the tab character.</summary>
+        public string ClipSeparator { get { return clipSeparator == "tab" || string.IsNullOrEmpty(clipSeparator) ? "\t" : clipSeparator; } set { clipSeparator = value; ShowSettings(); } }
 
         public int ClipGuessRows { get { return clipGuessRows; } set { clipGuessRows = value; ShowSettings(); } }
 

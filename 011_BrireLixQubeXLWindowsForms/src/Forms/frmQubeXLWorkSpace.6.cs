@@ -366,7 +366,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 {
                     tableName = pt.TableName;
 
-                    settings.Name = pt.ClipSeparator;
+                    settings.Name = pt.ClipSeparator == "\t" ? "tab" : pt.ClipSeparator;
                     settings.Start = pt.ClipGuessRows;
 
                     settings.Value = pt.CsvSeparator;
@@ -396,9 +396,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                                     Table t = new Table(tableName);
 
                                     t.Source = ResourceStrings.fu(-550219240);
-                                    // Only the first character of the separator string is used, so
-                                    // an empty separator throws here and the error is reported by
-                                    // the catch below.
+                                    // Only the first character of the separator string is used.
                                     t.LoadCsv(new MemoryStream(Encoding.UTF8.GetBytes(txt)), pt.ClipSeparator[0], pt.ClipGuessRows);
 
                                     tc.Insert(index, t);
