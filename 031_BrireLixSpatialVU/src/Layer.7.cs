@@ -264,14 +264,15 @@ namespace BrireLix.Spatial.VU
 			}
 		}
 
-		/// <summary>The attributes a geometry is drawn with: selected, themed colour, or the theme's default.</summary>
+		/// <summary>The attributes a geometry is drawn with: selected, themed colour (a number theme's mapped from the record's value), or the theme's default.</summary>
 		public RenderAttributes RenderAttributesFor(Geometry g)
 		{
 			if (g.Highlighted) return SelectedRenderAttributes;
 			LayerThemeItem item = ThemeItemFor(g.Tag);
 			if (item == null) return DefaultRenderAttributes;
 			RenderAttributes ra = DefaultRenderAttributes.Clone();
-			ra.Colour = item.Colour;
+			LayerTheme t = CurrentTheme;
+			ra.Colour = t.StringColourMapper != null && t.StringColourMapper.Count > 0 ? item.Colour : t.NumberColourMapper.Map(Convert.ToDouble(ColumnValue(t.ColourColumn.Trim('[', ']'), g.Tag)));
 			return ra;
 		}
 		#endregion

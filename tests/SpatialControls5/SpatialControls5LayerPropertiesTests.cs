@@ -165,26 +165,38 @@ namespace BrireLix.Tests.SpatialControls5
 				Assert.Equal(6.0.ToString("0,0.0") + " < Number <= " + 10.0.ToString("0,0.0"), stops.Values[1].Description);
 			}
 		}
-		[Fact]
-		public void NumberRangesInTheDefaultFormatGiveEachGradeItsRange()
+		/// <summary>9 points with Grade 1..9.</summary>
+		private static Layer SpatialControls5Grades(SceneManager manager)
 		{
-			var manager = new SceneManager();
 			var table = new DataTable("grades");
 			table.Columns.Add("Shape", typeof(Geometry));
 			table.Columns.Add("Grade", typeof(double));
 			for (int i = 1; i <= 9; i++)
 				table.Rows.Add(new PointZ(new SPoint3D(i, 0, 0)), (double)i);
-			var layer = new Layer(manager, "grades", manager.LayerSet, true) { Data = table, Description = "grades" };
+			return new Layer(manager, "grades", manager.LayerSet, true) { Data = table, Description = "grades" };
+		}
+
+		/// <summary>The pages shown on the layer, colour column Grade, Auto fill 3.</summary>
+		private static void SpatialControls5AutoFill(Form form, ucLayerProperties pages, Layer layer)
+		{
+			form.Controls.Add(pages);
+			form.Show();
+			pages.Layer = layer;
+			SpatialControls5Field<BrireLix.Spatial.Controls.UserControls.ucDataExpressionEdit>(pages, "ctlDataExpressionColourColumn").Value = "Grade";
+			SpatialControls5Field<NumericUpDown>(pages, "numAutoFillNumberCount").Value = 3;
+			SpatialControls5Field<DevExpress.XtraGrid.GridControl>(pages, "gcNumberTheme").DataSource = null;
+			pages.GetType().GetMethod("cmdAutoFillNumbers_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pages, new object[] { pages, EventArgs.Empty });
+		}
+
+		[Fact]
+		public void NumberRangesInTheDefaultFormatGiveEachGradeItsRange()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls5Grades(manager);
 			using (var form = new Form { Size = new Size(700, 600) })
 			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
 			{
-				form.Controls.Add(pages);
-				form.Show();
-				pages.Layer = layer;
-				SpatialControls5Field<BrireLix.Spatial.Controls.UserControls.ucDataExpressionEdit>(pages, "ctlDataExpressionColourColumn").Value = "Grade";
-				SpatialControls5Field<NumericUpDown>(pages, "numAutoFillNumberCount").Value = 3;
-				SpatialControls5Field<DevExpress.XtraGrid.GridControl>(pages, "gcNumberTheme").DataSource = null;
-				pages.GetType().GetMethod("cmdAutoFillNumbers_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pages, new object[] { pages, EventArgs.Empty });
+				SpatialControls5AutoFill(form, pages, layer);
 				SpatialControls5Field<ComboBox>(pages, "cbMapType").SelectedIndex = 1;
 
 				// The theme's own number format is shown and applied as it is.
@@ -192,6 +204,24 @@ namespace BrireLix.Tests.SpatialControls5
 				IList<LayerThemeItem> stops = layer.NumberColourMapper.Items.Values;
 				Assert.Equal(new[] { stops[0], stops[1], stops[2] }, new double[] { 3, 6, 9 }.Select(g => layer.NumberColourMapper.MapItem(g)));
 				Assert.Equal(stops[0].NumberMapped.Value.ToString("0,0") + " < Number <= " + stops[1].NumberMapped.Value.ToString("0,0"), stops[0].Description);
+			}
+		}
+
+		[Fact]
+		public void LinearNumberThemeDrawsAGradeBlendedBetweenTheStopsAroundIt()
+		{
+			var manager = new SceneManager();
+			Layer layer = SpatialControls5Grades(manager);
+			using (var form = new Form { Size = new Size(700, 600) })
+			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
+			{
+				SpatialControls5AutoFill(form, pages, layer);
+				Assert.True(pages.SaveChanges());
+				Geometry[] points = layer.AllGeometries.ToArray();
+				SVUColor one = layer.RenderAttributesFor(points[0]).Colour, three = layer.RenderAttributesFor(points[2]).Colour;
+				// Stops 1 (0, 0, 255) and 5 (127, 0, 127): Grade 3 lies halfway between them.
+				Assert.Equal(new[] { 0, 0, 255 }, new int[] { one.R, one.G, one.B });
+				Assert.Equal(new[] { 63, 0, 191 }, new int[] { three.R, three.G, three.B });
 			}
 		}
 

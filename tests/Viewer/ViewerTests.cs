@@ -22,7 +22,7 @@ namespace BrireLix.Tests.Viewer
 		private static PolygonZ Square(double x, double y, double size) =>
 			new PolygonZ(new LineStringZ(new[] { new SPoint3D(x, y, 0), new SPoint3D(x + size, y, 0), new SPoint3D(x + size, y + size, 0), new SPoint3D(x, y + size, 0), new SPoint3D(x, y, 0) }));
 
-		/// <summary>Squares at x 0, 20 and 40 (size 10) with values 2, 12 and 25, themed green / orange / red by value ranges.</summary>
+		/// <summary>Squares at x 0, 20 and 40 (size 10) with values 2, 12 and 25, themed green / orange / red by value ranges (a step map).</summary>
 		private static Layer SquaresLayer(SceneManager manager, string key = "squares")
 		{
 			var table = new DataTable(key);
@@ -34,6 +34,7 @@ namespace BrireLix.Tests.Viewer
 			table.Rows.Add(Square(40, 0, 10), "high", 25.0);
 			var layer = new Layer(manager, key, manager.LayerSet, true) { Data = table };
 			layer.ColourColumn = "Value";
+			layer.NumberColourMapper = new StepColourMapper(layer);
 			layer.NumberColourMapper.Items.Add(new LayerThemeItem(layer) { NumberMapped = 0, Colour = SVUColor.Green, Description = "0 - 10" });
 			layer.NumberColourMapper.Items.Add(new LayerThemeItem(layer) { NumberMapped = 10, Colour = SVUColor.Orange, Description = "10 - 20" });
 			layer.NumberColourMapper.Items.Add(new LayerThemeItem(layer) { NumberMapped = 20, Colour = SVUColor.Red, Description = "20 and more" });
