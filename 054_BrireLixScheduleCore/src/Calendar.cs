@@ -266,9 +266,7 @@ namespace BrireLix.Schedule.Core
 					result = (date.Year - StartDate.Year) * 12 + date.Month - StartDate.Month;
 					break;
 				case UnitType.Year:
-					// Year uses a fixed 365 day length, so near year ends the result can differ by
-					// one from the unit reported by the indexer.
-					result = (int)((date - StartDate).TotalDays / 365.0);
+					result = date.Year - StartDate.Year;
 					break;
 			}
 

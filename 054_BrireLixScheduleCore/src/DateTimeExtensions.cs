@@ -135,11 +135,11 @@ namespace BrireLix.Schedule.Core
 				if (ts.Days > startDate.DaysInYear())
 				{
 					duration = endDate.Year - startDate.Year
-					+ endDate.DayOfYear / endDate.DaysInYear();
+					+ (endDate.DayOfYear - startDate.DayOfYear) / (double)endDate.DaysInYear();
 				}
 				else
 				{
-					duration = ts.Days / endDate.DaysInYear();
+					duration = ts.Days / (double)startDate.DaysInYear();
 				}
 			}
 

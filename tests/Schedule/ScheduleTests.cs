@@ -165,6 +165,22 @@ namespace BrireLix.Tests.Schedule
 			Assert.Equal(26, new DateTime(2024, 1, 1, 7, 0, 0).GetDuration(new DateTime(2024, 1, 2, 9, 0, 0), Calendar.UnitType.Hour), 9);
 		}
 
+		[Fact]
+		public void YearCalendarsCountCalendarYearsAndPartYears()
+		{
+			var p = new Project { ID = "Years" };
+			p.ProjectCalendar.ScheduleUnit = Calendar.UnitType.Year;
+			p.ProjectCalendar.StartDate = new DateTime(2024, 1, 1);
+			p.ProjectCalendar.EndDate = new DateTime(2027, 12, 31);
+			var t = new Task(p) { ID = "T", StartDate = new DateTime(2024, 12, 31) };
+			Assert.Equal(0, t.StartingUnitNo);
+			Assert.Equal(new DateTime(2024, 1, 1), t.StartDate);
+			var u = new Task(p) { ID = "U", StartDate = new DateTime(2025, 1, 1) };
+			u.EndDate = new DateTime(2025, 7, 2);
+			Assert.Equal(182 / 365.0, u.Duration, 9);
+			Assert.Equal(new DateTime(2025, 7, 2), u.EndDate);
+		}
+
 		private static void AssertSameProject(Project p, Project q)
 		{
 			Assert.Equal(p.ID, q.ID);
