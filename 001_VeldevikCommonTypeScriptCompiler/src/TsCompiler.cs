@@ -48,6 +48,9 @@ namespace Veldevik.Common.TypeScript.Compiler
 
         public Diagnostic[] Compile(string fileName, string outputDirectoryPath)
         {
+            FileSystemUtility.EnsureDirectoryExists(outputDirectoryPath);
+            outputDirectoryPath = PathUtilities.GetExactPath(outputDirectoryPath);
+
             var moduleResolver = new TypeDefinitionsLoader(this.typeDefinitionsLocator, this.hostItemsConfiguration);
 
             // Order matters: each file passes through the inheritance rewrite first, and the cast
