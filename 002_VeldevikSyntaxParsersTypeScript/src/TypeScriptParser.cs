@@ -583,6 +583,8 @@ namespace Veldevik.Syntax.Parsers.TypeScript
                                 if (async)
                                 {
                                     await Task.Run(() => insert = Repository.GetDocCommentTemplateAtPosition(new Point(0, position.Y)));
+                                    if (removed && cancellationToken.IsCancellationRequested)
+                                        UpdateDocument(true);
                                     cancellationToken.ThrowIfCancellationRequested();
                                 }
                                 else
@@ -984,7 +986,7 @@ namespace Veldevik.Syntax.Parsers.TypeScript
                     position = resolver.TextToPoint(info.TextSpan.Start);
                     return new SymbolLocation()
                     {
-                        FileName = new Uri(Path.GetFullPath(info.FileName)).LocalPath,
+                        FileName = filePath,
                         Line = position.Y,
                         Column = position.X,
                         Symbol = info,
@@ -1213,6 +1215,8 @@ namespace Veldevik.Syntax.Parsers.TypeScript
         /// It can be greater then total number lines in text.</param>
         protected async void ReparseTextAsync(int first, int last)
         {
+            if (parseTokenSource != null)
+                parseTokenSource.Cancel();
             parseTokenSource = new CancellationTokenSource();
             CancellationToken cancellationToken = parseTokenSource.Token;
 
@@ -1220,6 +1224,7 @@ namespace Veldevik.Syntax.Parsers.TypeScript
             {
                 UpdateDocument();
                 await ParseSyntaxAsync(first, last, cancellationToken);
+                cancellationToken.ThrowIfCancellationRequested();
                 // The first notification follows the syntax pass alone. The second follows the
                 // semantic pass and is skipped if the run was cancelled, and so is OnTextParsed.
                 if ((Options & SyntaxOptions.ParseAsync) != 0)
@@ -1334,8 +1339,8 @@ namespace Veldevik.Syntax.Parsers.TypeScript
         /// <param name="text">The text.</param>
         protected void UpdateDocument(string text)
         {
-            Repository.ReplaceDocument(Repository.FileName, text);
             documentChanged = false;
+            Repository.ReplaceDocument(Repository.FileName, text);
         }
 
         /// <summary>
