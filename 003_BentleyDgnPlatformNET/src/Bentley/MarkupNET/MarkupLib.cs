@@ -141,9 +141,8 @@ namespace Bentley.MarkupNET
             {
             DgnModelP activeModelP;
           	
-          	// GetNative is called on activeModel directly, so a null argument throws here before
-          	// any native call is made.
-          	IntPtr refP = activeModel.GetNative();	
+          	// A null activeModel is passed on to the native call as a null pointer.
+          	IntPtr refP = (null == activeModel) ? IntPtr.Zero : activeModel.GetNative();	
           	    
           	activeModelP = (DgnModelP) refP;
           		
