@@ -145,7 +145,8 @@ namespace Bentley.DgnPlatformNET.ECPresentationNET
             // {2} the model name, {3} the model id and {4} the model's Is3d flag.
             String data = String.Format("<bsicliproot MSTOPWINDOWID=\"{0}\">" +
                 "<datanode formatName=\"MicroStation Model List v2\" data=\"&lt;ModelList&gt;&lt;Models&gt;&lt;Model fileName=&quot;{1}&quot; name=&quot;{2}&quot; id=&quot;{3}&quot; is3D=&quot;{4}&quot;/&gt;&lt;/Models&gt;&lt;/ModelList&gt;\"/></bsicliproot>",
-                hwnd.ToInt32(), model.GetDgnFile().GetFileName(), model.ModelName, model.GetModelId(), model.GetModelInfo().Is3d);
+                hwnd.ToInt32(), System.Security.SecurityElement.Escape(System.Security.SecurityElement.Escape(model.GetDgnFile().GetFileName())),
+                System.Security.SecurityElement.Escape(System.Security.SecurityElement.Escape(model.ModelName)), model.GetModelId(), model.GetModelInfo().Is3d);
 
             System.Windows.Forms.DataObject dataObject = new System.Windows.Forms.DataObject();
             // Stored as plain text, so drop targets receive the XML as a string rather than under
