@@ -62,6 +62,9 @@ public class ToolBarProvider : IECBToolBarProvider, IAUICommandExecutorExtension
         if (disposing)
             {
             EventHookManager.UnregisterEventHook (this);
+            AUICommandExecutor.GetInstance().UnregisterExtension (this);
+            if (s_instance == this)
+                s_instance = null;
             }
         }
 
@@ -73,12 +76,13 @@ public class ToolBarProvider : IECBToolBarProvider, IAUICommandExecutorExtension
         AUICommandItemList[] instanceToolBar = m_instanceToolBar;
         if (null == instanceToolBar)
             {
-            m_instanceToolBar = new AUICommandItemList[1];
-            m_instanceToolBar[0] = GetCommandExtension().GetCommands(extendedParameters);
-
-            instanceToolBar = m_instanceToolBar;
-            if (null == (object)instanceToolBar[0])
+            AUICommandItemList commands = GetCommandExtension().GetCommands(extendedParameters);
+            if (null == (object)commands)
                 return null;
+
+            m_instanceToolBar = new AUICommandItemList[1];
+            m_instanceToolBar[0] = commands;
+            instanceToolBar = m_instanceToolBar;
             }
 
         return instanceToolBar;
