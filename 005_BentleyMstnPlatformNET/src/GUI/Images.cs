@@ -105,11 +105,15 @@ namespace Bentley.MstnPlatformNET.GUI
                     text = string.Format("{0}_23x23", iconName);
                 }
             }
-            // Only the Windows icon type is built here; other types compute the name but construct
-            // nothing in this method.
+            // Only the Windows icon type is built as an icon here; other types build a bitmap
+            // from the computed name.
             if (IconType.WindowsIcon == iconType)
             {
                 this.ConstructIconWithName(text, rscFileHandle, iconStyle, bgColorIndex, ref size);
+            }
+            else
+            {
+                this.ConstructBitmapWithName(text, iconStyle, bgColorIndex);
             }
             // Keeps this object reachable until the native calls above have finished.
             GC.KeepAlive(this);
