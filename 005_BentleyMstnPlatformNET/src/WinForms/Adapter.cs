@@ -292,7 +292,7 @@ namespace Bentley.MstnPlatformNET.WinForms
             string windowName = "";
             if (m_helpTag != null && m_helpTag.Length > 0)
                 windowName = m_helpTag;
-            else if (this.Name != ADAPTER_FORM_TEXT)
+            else if (!string.IsNullOrEmpty(this.Name) && this.Name != ADAPTER_FORM_TEXT)
                 windowName = this.Name;
             else if (this.Text != ADAPTER_FORM_TEXT)
                 windowName = this.Text;
