@@ -381,8 +381,11 @@ namespace Bentley.MstnPlatformNET.WinForms
         protected override void _CreateBitmapFromFileName(string fileName)
         {
             // Copying into a new Bitmap detaches the result from the image returned by FromFile;
-            // that intermediate image is not disposed here.
-            m_pBitmap = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(fileName));
+            // that intermediate image is disposed once copied.
+            using (System.Drawing.Image image = System.Drawing.Image.FromFile(fileName))
+            {
+                m_pBitmap = new System.Drawing.Bitmap(image);
+            }
             m_pIcon = null;
             m_disposed = false;
         }
