@@ -673,13 +673,14 @@ namespace Bentley.MstnPlatformNET.WinForms
         }
 
         /// <summary>
-        /// Also sets ForwardF1Key to false, so F1 reaches ShowHelp_Click instead of the host. Each
-        /// call adds another HelpRequested handler, so calling it twice shows help twice.
+        /// Also sets ForwardF1Key to false, so F1 reaches ShowHelp_Click instead of the host. Any
+        /// earlier handler is removed first, so help is shown once however often this is called.
         /// </summary>
         public void SetHelpInfo(string chmFile, string helpTag)
         {
             m_chmFile = chmFile;
             m_helpTag = helpTag;
+            HelpRequested -= new HelpEventHandler(ShowHelp_Click);
             HelpRequested += new HelpEventHandler(ShowHelp_Click);
             ForwardF1Key = false;
         }

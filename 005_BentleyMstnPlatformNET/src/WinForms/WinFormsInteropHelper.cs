@@ -48,8 +48,9 @@ namespace Bentley.MstnPlatformNET.WinForms
         public override void SetHelpInfo(string chmFile, string helpTag)
         {
             base.SetHelpInfo(chmFile, helpTag);
-            // Each call adds another handler, so calling this repeatedly shows help more than once
-            // per request.
+            // Any earlier handler is removed first, so help is shown once per request however
+            // often this is called.
+            this.m_form.HelpRequested -= new HelpEventHandler(this.ShowHelpEventHandler);
             this.m_form.HelpRequested += new HelpEventHandler(this.ShowHelpEventHandler);
         }
 
