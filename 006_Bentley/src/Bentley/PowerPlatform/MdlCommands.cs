@@ -34,22 +34,19 @@ namespace Bentley.PowerPlatform
             if (0 != cmpres)
                 return cmpres;
 
-            // A zero number on this side compares equal to any number of the same task. Nonzero
-            // numbers order by value.
+            // Numbers order by value, so the wildcard number 0 sorts before every other number of
+            // the same task.
             ulong first = this.cmdNumber;
-            if (0 != first)
+            ulong second = other.cmdNumber;
+            if (first != second)
             {
-                ulong second = other.cmdNumber;
-                if (first != second)
-                {
-                    // Returns ±1 rather than the difference, which for ulong values cannot fit in
-                    // an int.
-                    var result = -1;
-                    if (first >= second)
-                        result = -result;
+                // Returns ±1 rather than the difference, which for ulong values cannot fit in
+                // an int.
+                var result = -1;
+                if (first >= second)
+                    result = -result;
 
-                    return result;
-                }
+                return result;
             }
 
             return 0;
@@ -93,6 +90,12 @@ namespace Bentley.PowerPlatform
             // A negative result means no match. With several matching records, any one of them may
             // be returned.
             int indexOfLongest = InnerList.BinarySearch(lookupRecord);
+            if (0 > indexOfLongest && 0 != cmdNumber)
+            {
+                // A command without its own rule falls back to the task's wildcard rule.
+                lookupRecord.cmdNumber = 0;
+                indexOfLongest = InnerList.BinarySearch(lookupRecord);
+            }
             if (0 > indexOfLongest)
             {
                 mdlCmd = new MdlCommand();
