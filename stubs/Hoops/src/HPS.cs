@@ -19,7 +19,7 @@ namespace HPS
 	public static class Search
 	{
 		public enum Type { Everything }
-		public enum Space { SubsegmentsAndIncludes }
+		public enum Space { SegmentOnly, SubsegmentsAndIncludes }
 	}
 
 	public static class Text
@@ -50,6 +50,7 @@ namespace HPS
 	public class Model
 	{
 		public SegmentKey GetSegmentKey() => new SegmentKey();
+		public void Delete() { }
 	}
 
 	public static class Factory

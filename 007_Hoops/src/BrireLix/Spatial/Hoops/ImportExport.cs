@@ -32,7 +32,8 @@ namespace BrireLix.Spatial.Hoops
 			}
 
 			// Each call builds a fresh model, so nothing carries over between exports.
-			var modelKey = Factory.CreateModel().GetSegmentKey();
+			var model = Factory.CreateModel();
+			var modelKey = model.GetSegmentKey();
 			modelKey.InsertDistantLight(new Vector(1.0f, 1.0f, 0.0f));
 
 			foreach (var geo in geos)
@@ -45,6 +46,7 @@ namespace BrireLix.Spatial.Hoops
 			// Blocks until the file is fully written, so the caller can use the file once this
 			// returns.
 			notifier.Wait();
+			model.Delete();
 		}
 		/// <summary>
 		/// Adds one geometry to the segment; types not matched below are skipped silently.
@@ -121,9 +123,8 @@ namespace BrireLix.Spatial.Hoops
 			}
 			else if (geo is MultiPolygon mp)
 			{
-				// Each member is cast to PolygonZ, so a member of another type throws
-				// InvalidCastException.
-				foreach (PolygonZ poly in mp)
+				// The members are plain Polygons (MultiPolygon.Add takes a Polygon).
+				foreach (Polygon poly in mp)
 				{
 					Add(poly, modelKey);
 				}
@@ -261,9 +262,9 @@ namespace BrireLix.Spatial.Hoops
 		/// </summary>
 		static internal System.Collections.Generic.IEnumerable<Geometry> ReadSegmentKey(HPS.SegmentKey segmentKey)
 		{
-			// The search covers subsegments, so each nested item is also reached through its own
-			// recursive call and may be yielded more than once.
-			segmentKey.Find(HPS.Search.Type.Everything, HPS.Search.Space.SubsegmentsAndIncludes, out var searchResults);
+			// The search covers only this segment; nested items are reached through their own
+			// recursive call.
+			segmentKey.Find(HPS.Search.Type.Everything, HPS.Search.Space.SegmentOnly, out var searchResults);
 
 			var iter = searchResults.GetIterator();
 
