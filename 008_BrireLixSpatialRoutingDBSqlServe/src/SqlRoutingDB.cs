@@ -216,7 +216,7 @@ namespace BrireLix.Spatial.RoutingDB.SqlServer
 				BinaryWriter wtr = new BinaryWriter(s);
 				_Cache.router.Save(wtr);
 				wtr.Flush();
-				return new SqlBytes(s.GetBuffer());
+				return new SqlBytes(s.ToArray());
 			}
 		}
 
