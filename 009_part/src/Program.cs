@@ -62,19 +62,24 @@ public sealed partial class MainForm : Form
 			return null;
 		}
 
+		var parentKey = key;
 		key = key.OpenSubKey(CompanyName);
+		parentKey.Dispose();
 		if (key == null)
 		{
 			return null;
 		}
 
+		parentKey = key;
 		key = key.OpenSubKey(ProductName);
+		parentKey.Dispose();
 		if (key == null)
 		{
 			return null;
 		}
 
 		var uri = key.GetValue("BriefcaseDirectoryUri", string.Empty);
+		key.Dispose();
 		if (uri == null || uri == (object)string.Empty)
 		{
 			return null;
@@ -305,7 +310,7 @@ public sealed partial class MainForm : Form
 		wc.DownloadFileCompleted += state.WebClient_DownloadFileCompletedClass;
 		try
 		{
-			using (Cursor = Cursors.WaitCursor)
+			Cursor = Cursors.WaitCursor;
 			{
 				if (!Directory.Exists(state.targetFolder))
 				{
@@ -319,6 +324,7 @@ public sealed partial class MainForm : Form
 				wc.Credentials = CredentialCache.DefaultNetworkCredentials;
 				wc.DownloadFileAsync(uri, state.destinationFile);
 			}
+			Cursor = Cursors.Default;
 		}
 		catch (Exception ex)
 		{
@@ -339,9 +345,16 @@ public sealed partial class MainForm : Form
 		var proc = new Process();
 		proc.EnableRaisingEvents = true;
 		proc.StartInfo.FileName = exePath;
-		proc.StartInfo.Arguments = string.Format(@"--dir ""{0}""", Path.GetDirectoryName(directory));
+		proc.StartInfo.Arguments = string.Format(@"--dir ""{0}""", directory);
+		proc.StartInfo.UseShellExecute = false;
+		proc.StartInfo.RedirectStandardError = true;
 		proc.ErrorDataReceived += (s, e) =>
 		{
+			// The end of the stream comes with null data, when nothing more was written.
+			if (e.Data == null)
+			{
+				return;
+			}
 			var msg = "An unexpected error occurred." + Environment.NewLine;
 			if(e.Data != null)
 			{
@@ -354,6 +367,7 @@ public sealed partial class MainForm : Form
 		try
 		{
 			proc.Start();
+			proc.BeginErrorReadLine();
 		}
 		catch(Exception ex)
 		{

@@ -87,7 +87,7 @@ namespace BrireLix.Tests.Programs
 				domain.SetData("args", new[] { "after", "download" });
 				domain.DoCallBack(StartDownload);
 				string[] runs = WaitForClientRuns(2);
-				Assert.Equal(new[] { "--dir|" + Path.GetDirectoryName(MainForm.GetUpdateFolder()), "after|download" }, runs);
+				Assert.Equal(new[] { "--dir|" + MainForm.GetUpdateFolder(), "after|download" }, runs);
 			}
 			finally
 			{
