@@ -7,6 +7,7 @@ internal sealed class Startup
 	{
 	}
 
+	[STAThread]
 	private static void Main(string[] args)
 	{
 		Application.EnableVisualStyles();
