@@ -82,6 +82,7 @@ namespace BrireLix.Spatial.Tabular
                         : base(df.ColumnSelectors != null && df.ColumnSelectors.Count > 0 ? df.ColumnSelectors.Keys.ElementAt(col) : df.Table.Columns[col].Name, new Attribute[0])
             {
                 colIndex = col;
+                componentType = typeof(IRow);
                 if (df.ColumnSelectors != null && df.ColumnSelectors.Count > 0)
                 {
                     type = typeof(object);
