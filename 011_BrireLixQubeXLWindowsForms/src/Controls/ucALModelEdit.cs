@@ -123,6 +123,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
 
                 spMaxTimeSeconds.Value = alModel.MaxTimeSeconds;
                 spTestPercentage.Value = alModel.TestPercentage;
+                chkReadOnly.Checked = alModel.ReadOnly;
 
                 try
                 {
@@ -210,9 +211,9 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
         {
             string selText = null;
 
-            // An empty editor leaves selText null, so the whole script is compiled. Otherwise only
-            // the selected text is compiled.
-            if (!string.IsNullOrWhiteSpace(editBox.Text))
+            // An empty editor or an empty selection leaves selText null, so the whole script is
+            // compiled. Otherwise only the selected text is compiled.
+            if (!string.IsNullOrWhiteSpace(editBox.Text) && !string.IsNullOrEmpty(editBox.Selection.SelectedText))
                 selText = editBox.Selection.SelectedText;
 
             try
