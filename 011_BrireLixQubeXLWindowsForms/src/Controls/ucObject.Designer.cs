@@ -46,15 +46,15 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls {
             }
             set {
                 this.theObject = value;
-                this.syntaxEdit.Text = this.theObject.ObjectScript.Code;
-                this.tbName.Text = this.theObject.Name;
-                this.tbSource.Text = this.theObject.Source;
+                this.syntaxEdit.Text = this.theObject?.ObjectScript.Code;
+                this.tbName.Text = this.theObject?.Name;
+                this.tbSource.Text = this.theObject?.Source;
                 this.ucDocumentation.Documentable = this.theObject;
                 if ((this.theObject != null)) {
                     BrireLix.QubeXL.Windows.Forms.Scripting.ScriptEditHelpers.SetEditorCompletions(this.syntaxEdit, this.theObject.Model, this.theObject, null, null);
                     BrireLix.QubeXL.Windows.Forms.Scripting.ScriptEditHelpers.EnableCodeDragDrop(this.syntaxEdit, this.theObject);
                 }
-                this.chkReadOnly.Checked = this.theObject.ReadOnly;
+                this.chkReadOnly.Checked = this.theObject != null && this.theObject.ReadOnly;
             }
         }
         public BrireLix.QubeXL.Windows.Forms.DisplayType DisplayType {
@@ -112,15 +112,18 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls {
             }
         }
         private void syntaxEdit_TextChanged(object sender, System.EventArgs args) {
+            if ((this.theObject == null)) return;
             this.theObject.ObjectScript.Code = this.syntaxEdit.Text;
         }
         private void tbName_TextChanged(object sender, System.EventArgs args) {
+            if ((this.theObject == null)) return;
             this.theObject.Name = this.tbName.Text;
             if ((this.treeNode != null)) {
                 this.treeNode.SetValue(1, this.theObject.Name);
             }
         }
         private void chkReadOnly_CheckedChanged(object sender, System.EventArgs args) {
+            if ((this.theObject == null)) return;
             this.theObject.ReadOnly = this.chkReadOnly.Checked;
             this.tbName.ReadOnly = this.theObject.ReadOnly;
             this.ucDocumentation.ReadOnly = this.theObject.ReadOnly;
