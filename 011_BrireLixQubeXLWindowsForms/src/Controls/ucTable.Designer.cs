@@ -529,7 +529,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
             this.cmdDeleteRow.TabIndex = 24;
             this.cmdDeleteRow.Text = "Delete";
             this.cmdDeleteRow.ToolTip = "Delete the row set";
-            this.cmdDeleteRow.Click += new System.EventHandler(this.cmdRenameRowSet_Click);
+            this.cmdDeleteRow.Click += new System.EventHandler(this.cmdDeleteRow_Click);
             // 
             // cmdSetFileCacheDependency
             // 
@@ -540,7 +540,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Controls
             this.cmdSetFileCacheDependency.Text = "Rename";
             this.cmdSetFileCacheDependency.ToolTip = "Select a file that this calculation will wait for if changed before calculation, i" +
     "f defined";
-            this.cmdSetFileCacheDependency.Click += new System.EventHandler(this.cmdDeleteRow_Click);
+            this.cmdSetFileCacheDependency.Click += new System.EventHandler(this.cmdRenameRowSet_Click);
             // 
             // cmdDataScopes
             // 
