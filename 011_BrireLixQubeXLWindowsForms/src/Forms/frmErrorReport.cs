@@ -47,18 +47,16 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
           // none.
           if (message.Length > 0) message.Append("\r\n\r\nInner Exception\r\n");
 
-          // Fields are appended without line breaks between them, so they run together on one
-          // line.
-          message.Append("Message : " + ex.Message);
-          message.Append("Source : " + ex.Source);
-          message.Append("Target : " + ex.TargetSite?.ToString());
+          // Each field is appended on its own line.
+          message.Append("Message : " + ex.Message + "\r\n");
+          message.Append("Source : " + ex.Source + "\r\n");
+          message.Append("Target : " + ex.TargetSite?.ToString() + "\r\n");
           message.Append("Stack : " + ex.StackTrace);
 
           if (ex.Data != null)
           {
-            // Assumes every Data key is a string; a key of any other type throws an invalid cast
-            // inside this setter.
-            foreach (string key in ex.Data.Keys)
+            // Data keys may be of any type; each is written using its string form.
+            foreach (object key in ex.Data.Keys)
             {
               message.Append("\r\n\r\n");
               message.Append(key);
@@ -72,10 +70,10 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
         // Environment details are added once, after the whole inner-exception chain.
         message.Append("\r\n");
-        message.Append("OS : " + Environment.MachineName);
-        message.Append("Domain : " + Environment.UserDomainName);
-        message.Append("User name : " + Environment.UserName);
-        message.Append("OS version : " + Environment.OSVersion.ToString());
+        message.Append("Machine name : " + Environment.MachineName + "\r\n");
+        message.Append("Domain : " + Environment.UserDomainName + "\r\n");
+        message.Append("User name : " + Environment.UserName + "\r\n");
+        message.Append("OS version : " + Environment.OSVersion.ToString() + "\r\n");
         message.Append("Stack : " + Environment.StackTrace);
 
         txtError.Text = message.ToString();
