@@ -238,15 +238,17 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             if (!ConfirmDiscardChanges())
                 return;
 
-            var openFileDialog = new OpenFileDialog()
+            using (var openFileDialog = new OpenFileDialog()
             {
                 Title = "Select a QubeXL Model",
                 DefaultExt = Model.QubeXLCompressedFileExtension,
                 Filter = model.FilenameFilter
-            };
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            })
             {
-                LoadFileAsync(openFileDialog.FileName);
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
+                {
+                    LoadFileAsync(openFileDialog.FileName);
+                }
             }
         }
 
@@ -590,8 +592,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             // the model and both script editors are cleared at once.
             if ((model.Objects.Count() > 0 || model.Annotations.Count > 0) && model.Dirty)
             {
-                if (MessageBox.Show("Do you wish to save before closing?", "QubeXL",
-                    MessageBoxButtons.YesNoCancel) == DialogResult.Yes)
+                if (ConfirmDiscardChanges())
                 {
                     model.Clear();
                     treeList.RefreshDataSource();
