@@ -34,15 +34,23 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 return;
             }
 
-            // When the model is dirty, closing proceeds only on Yes, and then layouts, settings
-            // and the helper process are left as they are; only a clean close reaches the save
-            // branch.
+            // When the model is dirty, closing proceeds only on Yes, and then layouts and settings
+            // are left as they are while the helper process is stopped; only a clean close reaches
+            // the save branch.
             if (model.Dirty)
             {
                 // Both No and Cancel keep the form open.
                 if (MessageBox.Show("There are unsaved changes. Would you like to exit without saving?", "Close Workbook", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation) == DialogResult.Yes)
                 {
                     e.Cancel = false;
+                    if (ExternalProcess != null && !ExternalProcess.HasExited)
+                    {
+                        try
+                        {
+                            ExternalProcess.Kill();
+                        }
+                        catch {}
+                    }
                 }
                 else
                 {
