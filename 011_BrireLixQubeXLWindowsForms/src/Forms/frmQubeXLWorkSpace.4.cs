@@ -157,10 +157,10 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
                     if (clipboardActions.Item is Dashboard)
                     {
-                        var itemDetails = new DevExpress.Utils.Menu.DXMenuItem("Open Dashboard Designer", ViewDashboard, ImageResources.GetBitmap20()) { Tag = clipboardActions.Item };
+                        var itemDetails = new DevExpress.Utils.Menu.DXMenuItem("Open Dashboard Designer", EditDashboard, ImageResources.GetBitmap20()) { Tag = clipboardActions.Item };
                         e.Menu.Items.Add(itemDetails);
 
-                        var viewerItem = new DevExpress.Utils.Menu.DXMenuItem("Open Dashboard Viewer", EditDashboard, ImageResources.GetBitmap20()) { Tag = clipboardActions.Item };
+                        var viewerItem = new DevExpress.Utils.Menu.DXMenuItem("Open Dashboard Viewer", ViewDashboard, ImageResources.GetBitmap20()) { Tag = clipboardActions.Item };
                         e.Menu.Items.Add(viewerItem);
                     }
 
@@ -347,7 +347,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                     {
                         // This branch matches the format that the multi-column "Export To
                         // Formalism" item places in its tag, a BinarySerializableList<Column>.
-                        if (clipboardActions.Item is Table || clipboardActions.Item is BinarySerializableList<Column>)
+                        if (clipboardActions.Item is Table || clipboardActions.Item is ArrayStringDictionary<Column>)
                         {
                             var itemImportFrom = new DevExpress.Utils.Menu.DXMenuItem("Import From Clipboard", InsertItemFromMenu, ImageResources.GetBitmap24()) { Tag = clipboardActions.Item };
                             e.Menu.Items.Add(itemImportFrom);
@@ -385,13 +385,13 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                     }
                     else if (Clipboard.ContainsData("CollectionOfAL"))
                     {
-                        if (clipboardActions.Item is ALModel || clipboardActions.Item is ArrayStringDictionary<ALModel>)
+                        if (clipboardActions.Item is Table || clipboardActions.Item is ArrayStringDictionary<ALModel>)
                         {
                             var itemImportFrom = new DevExpress.Utils.Menu.DXMenuItem("Import From Clipboard", InsertItemFromMenu, ImageResources.GetBitmap24()) { Tag = clipboardActions.Item };
                             e.Menu.Items.Add(itemImportFrom);
                         }
                         else
-                        if (clipboardActions.Item is Formula)
+                        if (clipboardActions.Item is ALModel)
                         {
                             DXSubMenuItem itemImportFrom1 = new DevExpress.Utils.Menu.DXSubMenuItem("Import From Clipboard") { };
                             itemImportFrom1.ImageOptions.Image = ImageResources.GetBitmap24();
