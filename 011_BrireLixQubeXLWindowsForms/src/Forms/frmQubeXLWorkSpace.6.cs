@@ -315,8 +315,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             // settings the user entered. The loop ends only on a successful import, an Excel
             // choice, an unknown extension or Cancel.
             while (true)
+            using (frmPasteTable pt = new frmPasteTable())
             {
-                frmPasteTable pt = new frmPasteTable();
 
                 pt.TableName = tableName;
 
@@ -741,7 +741,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                             o1.Parent.Children.Remove(o1);
 
                             // Insert in new location
-                            item.Insert(dstIndex, o1);
+                            MO.Objects.Insert(dstIndex, o1);
                         }
                     }
                     else if (dstOb is ObjectCollection d)
