@@ -80,7 +80,12 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
                 // From here on the panel holds at most one control. The highlight step and the
                 // navigation handlers always read Controls[0].
+                Control[] previousControls = pnl.ControlContainer.Controls.Cast<Control>().ToArray();
                 pnl.ControlContainer.Controls.Clear();
+                foreach (Control previousControl in previousControls)
+                {
+                    previousControl.Dispose();
+                }
                 // An annotation is recognised by its context rather than its own type: the parent
                 // node holds an Annotations collection and the node's value is a name/value pair.
                 Annotations annotations = node.ParentNode?.GetValue(dataColumn) as Annotations;
@@ -97,7 +102,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                         AnnotationValue = pair.Value,
                         Dock = DockStyle.Fill,
                         TreeNode = node,
-                        Enabled = (node.ParentNode?.ParentNode?.GetValue(dataColumn) as IDependencyItem)?.ReadOnly ?? false
+                        Enabled = !((node.ParentNode?.ParentNode?.GetValue(dataColumn) as IDependencyItem)?.ReadOnly ?? false)
                     });
                 }
                 else if (value is Model theModel)
@@ -647,12 +652,12 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             else if (((DevExpress.XtraEditors.ButtonPanel.IBaseButton)e.Button).Properties.Caption == "Move forwards")
             {
                 // Forward and back move SelectionIndex within the bounds of the history list. Each
-                // replays the entry read at the index before it changes, with no calculation
+                // replays the entry read at the index after it changes, with no calculation
                 // group.
                 if (SelectionIndex < GetHistory().Count - 1)
                 {
-                    NavigationEntry item = GetHistory()[SelectionIndex];
                     SelectionIndex++;
+                    NavigationEntry item = GetHistory()[SelectionIndex];
                     ShowNode(item.GetNode(), item.GetMode(), item.GetText(), item.GetPattern(), null);
                 }
             }
@@ -660,8 +665,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             {
                 if (SelectionIndex > 0)
                 {
-                    NavigationEntry item = GetHistory()[SelectionIndex];
                     SelectionIndex--;
+                    NavigationEntry item = GetHistory()[SelectionIndex];
                     ShowNode(item.GetNode(), item.GetMode(), item.GetText(), item.GetPattern(), null);
                 }
             }
