@@ -389,12 +389,12 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             }
             else if (viewKey.StartsWith("Table: "))
             {
-                var viewType = viewKey.Substring(6);
+                var viewType = viewKey.Substring(7);
                 return "Station Document: " + viewType;
             }
             else if (viewKey.StartsWith("Dashboard: "))
             {
-                var viewType = viewKey.Substring(10);
+                var viewType = viewKey.Substring(11);
                 return "Station Dashboard: " + viewType;
             }
 
@@ -418,7 +418,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 // See if the view is for a table or a dashboard
 
                 if (key.StartsWith("Table: ")) {
-                    key = key.Substring(6);
+                    key = key.Substring(7);
 
                     var tbl = this.model.Objects.Table(key);
                     if (tbl != null) {
@@ -427,7 +427,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                     }
                 }
                 else if (key.StartsWith("Dashboard: ")) {
-                    key = key.Substring(10);
+                    key = key.Substring(11);
                     var dsh = this.model.Objects.Dashboard(key);
                     if (dsh != null) {
                         this.ShowDashboardViewer(dsh, w);
@@ -553,8 +553,9 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             foreach (var v in this.OpenViews)
             {
                 var vs = viewStateItems.Lookup(v.GetViewType());
-                vs.Marked = true;
-                if (vs.Checked)
+                if (vs != null)
+                    vs.Marked = true;
+                if (vs?.Checked ?? true)
                 {
                     var pl = new PropertyList();
                     pl.Add(v.GetViewStateString(vs));
@@ -731,6 +732,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                     // 0.5 on a 1920 by 1080 screen place the thumbnail at (480, 540). Thumbnails
                     // are drawn unscaled, in the order of the open forms.
                     g.DrawImageUnscaled(thumb, (int)(pos.Left * rect.Width), (int)(pos.Top * rect.Height));
+                    thumb?.Dispose();
                 }
             }
 
@@ -793,6 +795,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                         return;
                     }
 
+                    this.ExternalProcess?.Dispose();
                     this.ExternalProcess = new Process();
                     // The service executable is found relative to this assembly's folder, in a
                     // sibling OData folder, not relative to the working directory.
@@ -859,6 +862,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             if (this.ExternalProcess != null && !ExternalProcess.HasExited) {
                 try {
                     this.ExternalProcess.Kill();
+                    this.ExternalProcess.Dispose();
                     this.ExternalProcess = null;
                     this.RunButton.Enabled = true;
                     this.ClearOdataButton.Enabled = false;
