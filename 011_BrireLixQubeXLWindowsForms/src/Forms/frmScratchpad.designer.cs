@@ -49,8 +49,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 get
                 {
                     return new ParameterInfo[] {
-                    new ParameterInfo(ParameterType.Reference, ParameterAttributes.Required),
-                    new ParameterInfo(ParameterType.Reference, ParameterAttributes.OptionalUnlimited) };
+                    new ParameterInfo(ParameterType.Value, ParameterAttributes.Required),
+                    new ParameterInfo(ParameterType.Value, ParameterAttributes.OptionalUnlimited) };
                 }
             }
 
