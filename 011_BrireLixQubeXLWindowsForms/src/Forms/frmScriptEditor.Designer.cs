@@ -89,7 +89,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
             };
             if (saveDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                syntaxEdit1.SaveFile(saveDialog.FileName, System.Text.Encoding.ASCII);
+                syntaxEdit1.SaveFile(saveDialog.FileName, new System.Text.UTF8Encoding(false));
             }
 
         }
