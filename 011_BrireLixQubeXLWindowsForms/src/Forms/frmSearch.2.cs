@@ -41,9 +41,8 @@ public partial class frmSearch : RibbonForm
 
             foreach (var di in dataModel.GetAllDependentItems())
             {
-                // The case-sensitive branch compares with the current culture, while the
-                // case-insensitive branch compares ordinally.
-                if (di.Script.Code.IndexOf(search, caseInsensitive ? StringComparison.OrdinalIgnoreCase : StringComparison.CurrentCulture) != -1)
+                // Both branches compare ordinally; only case sensitivity differs.
+                if (di.Script.Code.IndexOf(search, caseInsensitive ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) != -1)
                 {
                     yield return di;
                 }
