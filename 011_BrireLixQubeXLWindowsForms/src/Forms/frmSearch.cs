@@ -39,9 +39,16 @@ public partial class frmSearch : RibbonForm
 
     private IEnumerable<IDependencyItem?> CreateSearchResults(string? text, bool caseSensitive, bool regexp)
     {
-        // When case-insensitive, only the search text and item names are lowered. Script code is
-        // always matched in its stored case, so "Sum" finds "Sum" in code but not "sum".
+        // When case-insensitive, a plain search lowers only the search text and item names, so
+        // script code is matched in its stored case against the lowered text: "Sum" finds "sum"
+        // in code but not "Sum". A case-insensitive regex search ignores case in names and code
+        // alike.
         var search = caseSensitive ? text : text!.ToLower();
+
+        // Only the mode of this search keeps a pattern or text, so a replace and the highlight
+        // never use one from an earlier search.
+        plainSearchText = null;
+        searchRegex = null;
 
         if (regexp)
         {
@@ -52,7 +59,16 @@ public partial class frmSearch : RibbonForm
                     .Union(dataModel.Columns)
                     .Union(dataModel.Tables.Cast<IDependencyItem>());
 
-            var regex = new Regex(search!);
+            Regex regex;
+            try
+            {
+                regex = new Regex(text!, caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
+            }
+            catch (ArgumentException ex)
+            {
+                MessageBox.Show(ex.Message);
+                return Enumerable.Empty<IDependencyItem?>();
+            }
             // Kept for ReplaceInItems, which uses the pattern of the last regex search, not
             // whatever is in the find box now.
             searchRegex = regex;
@@ -176,13 +192,13 @@ public partial class frmSearch : RibbonForm
     }
 
     /// <summary>
-    /// Replaces every occurrence in each item's code. The mode comes from the checkbox at click
-    /// time, so it must match the mode of the last search, or the stored pattern or text may be
-    /// null.
+    /// Replaces every occurrence in each item's code. The mode comes from the last search, so it
+    /// always matches the stored pattern or text. Nothing is replaced before any search, or after
+    /// one whose pattern was invalid.
     /// </summary>
     private void ReplaceInItems(IEnumerable<IDependencyItem?> data)
     {
-        if (regexCheckItem.Checked)
+        if (searchRegex != null)
         {
             foreach (var item in data)
             {
@@ -191,6 +207,8 @@ public partial class frmSearch : RibbonForm
         }
         else
         {
+            if (plainSearchText == null)
+                return;
             foreach (var item in data)
             {
                 item!.Script.Code = item.Script.Code.Replace(plainSearchText!, replaceTextBox.Text);
