@@ -160,7 +160,7 @@ public class WindowPosition
 
         var rect = scr.Bounds;
 
-        var current = frm.DesktopBounds;
+        var current = frm.WindowState == System.Windows.Forms.FormWindowState.Minimized ? frm.RestoreBounds : frm.DesktopBounds;
 
         Left = (float) current.X / (float) rect.Width;
         Top = (float) current.Y / (float) rect.Height;

@@ -190,7 +190,7 @@ namespace BrireLix.Spatial.VU
 			Rectangle totalScreen = Screen.FromControl(frm).Bounds;
 			// DesktopBounds is relative to the working area, while the divisor is full screen
 			// bounds.
-			Rectangle rct = frm.DesktopBounds;
+			Rectangle rct = frm.WindowState == FormWindowState.Minimized ? frm.RestoreBounds : frm.DesktopBounds;
 			Left = (float)rct.X / totalScreen.Width;
 			Top = (float)rct.Y / totalScreen.Height;
 			Width = (float)rct.Width / totalScreen.Width;

@@ -135,7 +135,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Helpers
         public void GetFrom(Form frm)
         {
             Rectangle screen = Screen.FromControl(frm).Bounds;
-            Rectangle window = frm.DesktopBounds;
+            Rectangle window = frm.WindowState == FormWindowState.Minimized ? frm.RestoreBounds : frm.DesktopBounds;
 
             // Each value is a fraction of the current screen: a window at X=480 on a 1920-pixel
             // screen gives Left 0.25.
