@@ -74,10 +74,9 @@ public static class ScriptEditHelpers
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             // Copies the embedded resource text into a .ts file so the TypeScript project can
             // register it as a code file.
-            File.WriteAllText(path,
-                (new StreamReader(typeof(ScriptEditHelpers).Assembly
+            using (var reader = new StreamReader(typeof(ScriptEditHelpers).Assembly
                     .GetManifestResourceStream("BrireLix.QubeXL.Windows.Forms.Scripting.qubexl.DataModel.cs")))
-                .ReadToEnd());
+                File.WriteAllText(path, reader.ReadToEnd());
         }
             
         e.Repository.RegisterCodeFiles(new string[] { path });
@@ -256,9 +255,9 @@ public static class ScriptEditHelpers
             edt.Lexer = syntax;
             edt.HighlightReferences = true;
 
-            // defaultName is passed as defaultExt and not as defaultName, so a name such as
-            // "script" yields a suggested file "untitled.script".
-            SetEditorMenus(edt, "Script File (*.qxs)|*.qxs", defaultName);
+            // defaultName is passed as the suggested file name, with "qxs" as the default
+            // extension.
+            SetEditorMenus(edt, "Script File (*.qxs)|*.qxs", "qxs", defaultName);
         }
 
         public string GetText() => edt.Text;
