@@ -58,8 +58,8 @@ namespace BrireLix.Spatial
 			{
 				yield return sp2.Project();
 			}
-			// Also true when both ends lie on the plane, where f divides zero by zero.
-			if (((sp1.Z <= 0 && sp2.Z >= 0) || (sp1.Z >= 0 && sp2.Z <= 0)))
+			// Skipped when both ends lie on the plane, where the endpoints above already cover it.
+			if (((sp1.Z <= 0 && sp2.Z >= 0) || (sp1.Z >= 0 && sp2.Z <= 0)) && sp1.Z != sp2.Z)
 			{
 				// Fraction along the edge where Z reaches zero; Z from -2 to 6 gives f = 0.25.
 				double f = (0 - sp1.Z) / (sp2.Z - sp1.Z);
