@@ -186,6 +186,7 @@ namespace Veldevik.Common.TypeScript.Compiler
         /// </summary>
         public Types.Diagnostic[] Compile(string fileName, string outputDirectoryPath)
         {
+            FileSystemUtility.EnsureDirectoryExists(outputDirectoryPath);
             // This loader feeds only the preprocessors' parsers; the site gets its own separate
             // instance.
             var typeDefinitionsLoader = new TypeDefinitionsLoader(typeDefinitionsLocator, hostItemsConfiguration);
