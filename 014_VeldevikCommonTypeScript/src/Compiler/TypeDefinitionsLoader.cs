@@ -37,7 +37,9 @@ namespace Veldevik.Common.TypeScript.Compiler
                 return this.GetLibFileContent();
             }
 
-            var code = this.userDefinedTypeDefinitionsLoader.TryLoadModule(filePath);
+            var code = this.typeDefinitionsLocator.LoadUserTypeDefinitions
+                ? this.userDefinedTypeDefinitionsLoader.TryLoadModule(filePath)
+                : null;
             if (code != null)
             {
                 return code;
