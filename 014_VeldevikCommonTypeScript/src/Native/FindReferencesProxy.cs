@@ -27,8 +27,8 @@ namespace Veldevik.Common.TypeScript.Native
             {
                 // The script takes line then column, so the point's Y goes first and X second.
                 var l = parser.getReferencesAtPosition(fileName, position.Y, position.X);
-                return ParserProxyHelpers.JsArrayToEnumerable(
-                    l, new Func<dynamic, ReferenceEntry>(x => GetReferenceEntry(x)));
+                return new List<ReferenceEntry>(ParserProxyHelpers.JsArrayToEnumerable(
+                    l, new Func<dynamic, ReferenceEntry>(x => GetReferenceEntry(x))));
             }
             catch
             {
@@ -51,8 +51,8 @@ namespace Veldevik.Common.TypeScript.Native
             try
             {
                 var l = parser.getDocumentHighlights(fileName, position.Y, position.X);
-                return ParserProxyHelpers.JsArrayToEnumerable(
-                    l, new Func<dynamic, DocumentHighlights>(x => GetDocumentHighlights(x)));
+                return new List<DocumentHighlights>(ParserProxyHelpers.JsArrayToEnumerable(
+                    l, new Func<dynamic, DocumentHighlights>(x => GetDocumentHighlights(x))));
             }
             catch
             {
@@ -84,8 +84,8 @@ namespace Veldevik.Common.TypeScript.Native
                     GetReferencedSymbolDefinition(x.definition),
                     ParserProxyHelpers.JsArrayToEnumerable(x.references, refFunc));
 
-                return ParserProxyHelpers.JsArrayToEnumerable(
-                    l, func);
+                return new List<ReferencedSymbol>(ParserProxyHelpers.JsArrayToEnumerable(
+                    l, func));
             }
             catch
             {
