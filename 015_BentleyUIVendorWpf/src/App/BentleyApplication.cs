@@ -129,8 +129,9 @@ namespace Bentley.UI.Vendor.Wpf.App
             timer = new System.Threading.Timer(
                 (x) => { SetMenuDropAlignment(); timer.Dispose(); },
                 null,
-                TimeSpan.FromMilliseconds(2),
+                TimeSpan.FromMilliseconds(-1),
                 TimeSpan.FromMilliseconds(-1));
+            timer.Change(TimeSpan.FromMilliseconds(2), TimeSpan.FromMilliseconds(-1));
         }
     }
 }
