@@ -149,7 +149,12 @@ namespace Bentley.UI.Vendor.Wpf
             {
             ColorBook ctl = d as ColorBook;
             if (ctl != null)
+                {
+                ColorBookViewModel oldBook = e.OldValue as ColorBookViewModel;
+                if (oldBook != null)
+                    oldBook.Entries.Filter -= ctl.FilterColor;
                 ctl.OnSelectedBookChanged();
+                }
             }
 
         private static void OnSelectedColorPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
