@@ -222,6 +222,8 @@ namespace Bentley.UI.Vendor.Wpf
                 double angle = (double)(values[3]);
                 double shift = (double)(values[4]);
                 ObservableCollection<ColorGradientStopViewModel> collection = values[6] as ObservableCollection<ColorGradientStopViewModel>;
+                if (collection == null)
+                    return null;
 
                 return new ImageBrush(GetBitmap(collection, inverted, value, angle, shift));
             }
@@ -277,6 +279,7 @@ namespace Bentley.UI.Vendor.Wpf
                     this.red[c] = stop.DgnColor.R / 255f;
                     this.blue[c] = stop.DgnColor.B / 255f;
                     this.green[c] = stop.DgnColor.G / 255f;
+                    this.alpha[c] = 1f;
 
                     this.colorMap[c] = (float)colors[c].Offset;
                 }
