@@ -86,8 +86,9 @@ namespace Bentley.UI.Vendor.Wpf
             if (nextColorIndex > Byte.MaxValue)
                 nextColorIndex = 0;
 
-            // Assigning the same instance back does not raise a change in the dependency property,
-            // so the palette highlight is not refreshed by this line.
+            // Another entry is assigned first so that assigning the original instance back raises
+            // a change in the dependency property and refreshes the palette highlight.
+            this.SelectedColor = colors[nextColorIndex % colors.Count];
             this.SelectedColor = selectedColor;
         }
 
@@ -115,7 +116,7 @@ namespace Bentley.UI.Vendor.Wpf
                 if (this.SelectedColor != null && this.SelectedColor.DgnColorType == DgnColorType.Index)
                     colorIndex = this.SelectedColor.ColorIndex;
                 if (this.SelectedColor != null && this.SelectedColor.DgnColorType == DgnColorType.TrueColor)
-                    colorIndex = this.SelectedColor.ColorIndex;
+                    colorIndex = 99999;
 
                 var colors = this.Colors;
                 if (colors == null)
