@@ -319,7 +319,7 @@ namespace Bentley.UI.Vendor.Wpf
         ///  Gets or sets wich tab in the control is currently selected
         /// </summary>
         public static readonly DependencyProperty SelectedTabProperty
-                                        = DependencyProperty.Register ("SelectedTabProperty",
+                                        = DependencyProperty.Register ("SelectedTab",
                                                                         typeof (ColorMode),
                                                                         typeof (ColorPicker));
 
@@ -369,7 +369,7 @@ namespace Bentley.UI.Vendor.Wpf
                 // index 3 with 10 colours selects IndexColors[3], while index 12 leaves
                 // BackgroundColor unchanged.
                 int backgroundColorIndex = BackgroundColorIndex;
-                if (backgroundColorIndex >= 0 && backgroundColorIndex < value.Count)
+                if (null != value && backgroundColorIndex >= 0 && backgroundColorIndex < value.Count)
                     {
                     BackgroundColor = value[backgroundColorIndex];
                     }
@@ -807,6 +807,8 @@ namespace Bentley.UI.Vendor.Wpf
 
             // A colour that is already of Level type is used as it is, rather than being wrapped a
             // second time.
+            if (null == ByLevelColor)
+                ByLevelColor = DgnColor.CreateRGBColor (0xff, 0xff, 0xff);
             if (DgnColorType.Level == ByLevelColor.DgnColorType)
                 SelectedColor = ByLevelColor;
             else
@@ -850,9 +852,9 @@ namespace Bentley.UI.Vendor.Wpf
                         {
                         ByCellColor = DgnColor.CreateRGBColor (0xff, 0xff, 0xff);
                         }
-                    // A by-cell colour is shown through a by-level wrapper of ByCellColor, with
+                    // A by-cell colour is shown through a by-cell wrapper of ByCellColor, with
                     // white used when none is set.
-                    colorSelector.SelectedColor = DgnColor.CreateByLevelColor (ByCellColor);
+                    colorSelector.SelectedColor = DgnColor.CreateByCellColor (ByCellColor);
                     break;
                 }
             }
@@ -876,7 +878,7 @@ namespace Bentley.UI.Vendor.Wpf
                 {
                 indexColor = DgnColor.CreateByCellColor (DgnColor.CreateRGBColor (0xff, 0xff, 0xff));
                 }
-            else if (null != IndexColors && index < IndexColors.Count)
+            else if (null != IndexColors && index >= 0 && index < IndexColors.Count)
                 {
                 indexColor = IndexColors[index];
                 }
