@@ -35,13 +35,13 @@ namespace Bentley.UI.Vendor.Wpf
             //Convert to double    
             double result;
             // NumberStyles.Any also accepts signs, thousands separators and currency symbols for
-            // the culture. Text that cannot be parsed becomes 0.
+            // the culture. Text that cannot be parsed is reported as a conversion failure.
             if (double.TryParse(input, System.Globalization.NumberStyles.Any, culture, out result))
             {
                 return result;
             }
 
-            return 0;
+            return System.Windows.DependencyProperty.UnsetValue;
         }
        
     }
