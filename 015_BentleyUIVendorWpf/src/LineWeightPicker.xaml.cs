@@ -31,7 +31,7 @@ namespace Bentley.UI.Vendor.Wpf
 			this.InitializeComponent();
 
 			// Register for the events
-			EventManager.RegisterClassHandler(typeof(Telerik.Windows.Controls.RadListBoxItem), UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(HandleMouseLeftButtonDown), true);
+			this.AddHandler(UIElement.MouseLeftButtonDownEvent, new MouseButtonEventHandler(HandleMouseLeftButtonDown), true);
 		}
 
 		#region Public properties
@@ -77,7 +77,11 @@ namespace Bentley.UI.Vendor.Wpf
 
 		void HandleMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
-			var pickerItem = sender as Telerik.Windows.Controls.RadListBoxItem;
+			var source = e.OriginalSource as DependencyObject;
+			if (source == null)
+				return;
+
+			var pickerItem = ItemsControl.ContainerFromElement(this.listBox, source) as Telerik.Windows.Controls.RadListBoxItem;
 			if (pickerItem == null)
 				return;
 
