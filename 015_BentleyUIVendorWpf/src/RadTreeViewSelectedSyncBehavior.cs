@@ -46,6 +46,11 @@ namespace Bentley.UI.Vendor.Wpf
         {
             INotifyCollectionChanged source = args.NewValue as INotifyCollectionChanged;
             RadTreeViewSelectedSyncBehavior behavior = target as RadTreeViewSelectedSyncBehavior;
+            INotifyCollectionChanged oldSource = args.OldValue as INotifyCollectionChanged;
+            if (oldSource != null)
+            {
+                oldSource.CollectionChanged -= new NotifyCollectionChangedEventHandler(behavior.ContextSelectedItems_CollectionChanged);
+            }
             behavior.Initialize(source);
         }
 
