@@ -93,8 +93,8 @@ namespace Bentley.UI.Vendor.Wpf {
                 var maxW = popup.MaxWidth;
                 var maxH = popup.MaxHeight;
 
-                if (thumb.Cursor == Cursors.SizeNWSE) popup.Width = System.Math.Min(maxW, System.Math.Max(popup.Width + e.HorizontalChange, minW));
-                if (thumb.Cursor == Cursors.SizeNWSE) popup.Height = System.Math.Min(maxH, System.Math.Max(popup.Height + e.VerticalChange, minH));
+                if (thumb.Cursor == Cursors.SizeNWSE) popup.Width = System.Math.Min(maxW, System.Math.Max((double.IsNaN(popup.Width) ? popup.Child.RenderSize.Width : popup.Width) + e.HorizontalChange, minW));
+                if (thumb.Cursor == Cursors.SizeNWSE) popup.Height = System.Math.Min(maxH, System.Math.Max((double.IsNaN(popup.Height) ? popup.Child.RenderSize.Height : popup.Height) + e.VerticalChange, minH));
             }
         }
 
