@@ -21,9 +21,9 @@ namespace Bentley.UI.Vendor.Wpf
             }
             catch
             {
-                // Unparsable input becomes 0 instead of a binding error, so clearing the box
-                // writes 0 to the source.
-                return 0;
+                // Unparsable input is reported as a conversion error and leaves the source as it
+                // was.
+                return System.Windows.DependencyProperty.UnsetValue;
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Windows;
 using System.Windows.Data;
 
 namespace Bentley.UI.Vendor.Wpf
@@ -11,19 +12,19 @@ namespace Bentley.UI.Vendor.Wpf
 
 			// Parses with the invariant culture, so "2.6" becomes 3 whatever the UI culture;
 			// Math.Round uses banker's rounding, so 2.5 gives 2.
-			return Math.Round(Double.Parse(value.ToString(), CultureInfo.InvariantCulture.NumberFormat));
+			return Math.Round(Double.Parse(System.Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture.NumberFormat));
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 		{
 			try
 			{
-				return Math.Round(Double.Parse(value.ToString(), CultureInfo.InvariantCulture.NumberFormat));
+				return Math.Round(Double.Parse(System.Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture.NumberFormat));
 			}
 			catch
 			{
 
-				return 0;
+				return DependencyProperty.UnsetValue;
 			}
 		}
 	}
