@@ -372,9 +372,9 @@ namespace Bentley.UI.Vendor.Wpf
 
             if (this._popup != null)
             {
-                // Applies the offset at once using the popup's own Width, because a PopupWidth set
+                // Applies the offset at once using PopupWidth, because a PopupWidth set
                 // before the template loaded found no popup to adjust.
-                this.OnPopupWidthChanged((double)this._popup.Width);
+                this.OnPopupWidthChanged(this.PopupWidth);
                 this._popup.Opened += popup_Opened;
                 this._popup.Closed += popup_Closed;
             }
