@@ -53,7 +53,9 @@ namespace Bentley.UI.Vendor.Wpf {
             if (!Contains(item)) {
                 base.InsertItem(index, item);
 
-                item.OnAddedToCollection();
+                if (item != null) {
+                    item.OnAddedToCollection();
+                }
             }
         }
     }
