@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Windows;
 using System.Windows.Data;
 
 namespace Bentley.UI.Vendor.Wpf
@@ -10,7 +11,7 @@ namespace Bentley.UI.Vendor.Wpf
 		{
 			// Transparency is read as a percentage and rounded first, so 25.4 gives 25 and then an
 			// opacity of 0.75.
-			double val = Math.Round(Double.Parse(value.ToString(), CultureInfo.InvariantCulture.NumberFormat));
+			double val = Math.Round(Double.Parse(System.Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture.NumberFormat));
 			return 1.00 - (val / 100);
 		}
 
@@ -19,14 +20,14 @@ namespace Bentley.UI.Vendor.Wpf
 
 			try
 			{
-				// Returns the rounded input as it is, with no inverse of the opacity formula; any
-				// parse failure yields 0.
-				double val = Math.Round(Double.Parse(value.ToString(), CultureInfo.InvariantCulture.NumberFormat));
-				return val;
+				// Returns the rounded transparency percentage from the opacity; a parse
+				// failure is reported as a conversion error.
+				double val = Double.Parse(System.Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture.NumberFormat);
+				return Math.Round((1.00 - val) * 100);
 			}
 			catch
 			{
-				return 0;
+				return DependencyProperty.UnsetValue;
 			}
 		}
 	}
