@@ -54,8 +54,9 @@ namespace Bentley.UI.Vendor.Wpf
             var popup = gridSplitter.ParentOfType<Popup>();
             if (null != popup)
             {
-                // A bare popup is resized without limits, and a NaN height stays NaN.
-                popup.Height = popup.Height + e.VerticalChange;
+                // A bare popup is resized without limits; an unset height starts from the rendered child height.
+                double currentHeight = double.IsNaN(popup.Height) ? popup.Child.RenderSize.Height : popup.Height;
+                popup.Height = currentHeight + e.VerticalChange;
                 return;
             }
         }
