@@ -75,6 +75,11 @@ namespace BrireLix.Spatial
                 {
                   thisangle = thisangle - (2*Math.PI);
                   resetAngle = true;
+                  if (thisangle > _EndAngle)
+                  {
+                    foundEnd = true;
+                    thisangle = _EndAngle;
+                  }
                 }
               }
             }
@@ -116,6 +121,11 @@ namespace BrireLix.Spatial
                 {
                   thisangle = thisangle + 2*Math.PI;
                   resetAngle = true;
+                  if (thisangle < _EndAngle)
+                  {
+                    foundEnd = true;
+                    thisangle = _EndAngle;
+                  }
                 }
               }
             }            
