@@ -69,6 +69,11 @@ namespace BrireLix.Spatial
                 {
                   thisangle = thisangle - (2*Math.PI);
                   resetAngle = true;
+                  if (thisangle > _EndAngle)
+                  {
+                    foundEnd = true;
+                    thisangle = _EndAngle;
+                  }
                 }
               }
             }
@@ -108,6 +113,11 @@ namespace BrireLix.Spatial
                 {
                   thisangle = thisangle + 2*Math.PI;
                   resetAngle = true;
+                  if (thisangle < _EndAngle)
+                  {
+                    foundEnd = true;
+                    thisangle = _EndAngle;
+                  }
                 }
               }
             }
