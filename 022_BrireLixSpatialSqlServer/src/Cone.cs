@@ -237,13 +237,12 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// Setting TopFactor does not rebuild the mesh, unlike the vector properties; call
-        /// Regenerate or Create afterwards.
+        /// Setting TopFactor rebuilds the mesh, like the vector properties.
         /// </summary>
         public double TopFactor
         {
             get { return _TopFactor; }
-            set { _TopFactor = value; }
+            set { _TopFactor = value; Regenerate(); }
         }
 
         #endregion Non-OGC methods
@@ -292,9 +291,11 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public override Geometry Centroid()
         {
-            // The point reported is half way up the axis, not the volume centroid, which for a
-            // pointed cone is a quarter of the height above the base.
-            return MakeSame(new PointZ(_BasePoint + _Vz / 2.0));
+            // The volume centroid: half way up for equal rings, a quarter of the height for a
+            // pointed cone.
+            double t = _TopFactor >= Parameters.TheParameters.TOLERANCE3D ? _TopFactor : 0.0;
+            double frac = (1 + 2 * t + 3 * t * t) / (4 * (1 + t + t * t));
+            return MakeSame(new PointZ(_BasePoint + (_Vz * frac)));
         }
 
         /// <summary>

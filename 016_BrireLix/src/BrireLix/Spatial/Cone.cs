@@ -194,9 +194,8 @@ namespace  BrireLix.Spatial
     public double TopFactor
     {
       get { return _TopFactor; }
-      // Stores the value without calling Regenerate, so the mesh reflects it only after the next
-      // rebuild, for example through Create or HorizontalSegments.
-      set { _TopFactor = value; }
+      // Stores the value and calls Regenerate, so the mesh reflects it at once.
+      set { _TopFactor = value; Regenerate(); }
     }
 
 
@@ -216,7 +215,9 @@ namespace  BrireLix.Spatial
 
     public override Geometry Centroid()
     {
-      return MakeSame(new PointZ(_BasePoint + (_Vz / 2)));
+      double t = _TopFactor >= Parameters.TheParameters.TOLERANCE3D ? _TopFactor : 0.0;
+      double frac = (1 + 2 * t + 3 * t * t) / (4 * (1 + t + t * t));
+      return MakeSame(new PointZ(_BasePoint + (_Vz * frac)));
     }
 
 
