@@ -140,6 +140,8 @@ namespace BrireLix.Spatial.Controls
                     _LayerConsolidator.Table = fromLayer.Data as DataTable;
                     consTable = _LayerConsolidator.Consolidate();
                 });
+                if (consTable == null)
+                    return; // cancelled
 
                 // Ok now we have a new datatable, add as a layer and open it
                 var layer = new VU.Layer(Manager) { Description = fromLayer.Description + " - Consolidated", Display = false };

@@ -162,6 +162,7 @@ namespace BrireLix.Spatial.Consolidation
       string KeyColumnName = this.KeyColumnName;
       foreach (DataRow Row in _Table.Rows)
       {
+        if (_Cancel) return null;
         string ConsolidationKey = Row[KeyColumnName].ToString();
 
 
