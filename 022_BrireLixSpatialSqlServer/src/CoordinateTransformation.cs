@@ -79,8 +79,15 @@ namespace BrireLix.Spatial.SqlServer
     /// <returns></returns>
     public static bool Isvalid(string wkt)
     {
-      CoordinateSystemFactory fac = new CoordinateSystemFactory();
-      return fac.CreateFromWkt(wkt) != null;
+      try
+      {
+        CoordinateSystemFactory fac = new CoordinateSystemFactory();
+        return fac.CreateFromWkt(wkt) != null;
+      }
+      catch (Exception)
+      {
+        return false;
+      }
     }
 
 
@@ -813,9 +820,8 @@ namespace BrireLix.Spatial.SqlServer
       CoordinateTransformationFactory mycttf = new CoordinateTransformationFactory();
 
       ICoordinateTransformation transform = mycttf.CreateFromCoordinateSystems(cs1, cs2);
-      // Dictionary.Add throws when the pair is already cached, so loading the same pair twice
-      // fails.
-      transformCache.Add(p, transform);
+      // Loading a pair again replaces its cached transform.
+      transformCache[p] = transform;
     }
 
 
@@ -1045,7 +1051,7 @@ namespace BrireLix.Spatial.SqlServer
         // it empty, and it is checked again on each read.
         if (sourceBounds.Empty)
         {
-          double[] db = transformFrom.SourceCS.DefaultEnvelope;
+          double[] db = transformFrom.SourceCS.DefaultEnvelope ?? new double[0];
           if (db.Length == 4)
             sourceBounds = new BoundingBox(new SPoint3D(db[0], db[1], 0), new SPoint3D(db[2], db[3], 0));
           else if (db.Length == 6)
@@ -1063,7 +1069,7 @@ namespace BrireLix.Spatial.SqlServer
       {
         if (destinationBounds.Empty)
         {
-          double[] db = transformFrom.TargetCS.DefaultEnvelope;
+          double[] db = transformFrom.TargetCS.DefaultEnvelope ?? new double[0];
           if (db.Length == 4)
             destinationBounds = new BoundingBox(new SPoint3D(db[0], db[1], 0), new SPoint3D(db[2], db[3], 0));
           else if (db.Length == 6)
@@ -1359,9 +1365,11 @@ namespace BrireLix.Spatial.SqlServer
     /// <param name="sridTo"></param>
     public void Initialize(int sridFrom, int sridTo)
     {
-      // Only the forward transform is replaced; the inverse methods keep using the previous
-      // reverse transform.
+      // Replaces both the forward and the inverse transform.
       transformFrom = GetTransformation(sridFrom, sridTo);
+      transformTo = GetTransformation(sridTo, sridFrom);
+      sourceBounds = BoundingBox.Null;
+      destinationBounds = BoundingBox.Null;
     }
   }
 }

@@ -25,9 +25,8 @@ namespace BrireLix.Spatial.SqlServer
         static readonly Dictionary<Pair, ICoordinateTransformation> _ctCache = new Dictionary<Pair, ICoordinateTransformation>();
 
         /// <summary>
-        /// Registers both directions from caller-supplied WKT. Dictionary.Add throws if either
-        /// direction is already cached, and if the second call throws, the first direction stays
-        /// cached.
+        /// Registers both directions from caller-supplied WKT. A direction already cached is
+        /// replaced.
         /// </summary>
         public static void LoadTransformation(int sridFrom, string wktFrom, int sridTo, string wktTo)
         {
@@ -44,8 +43,7 @@ namespace BrireLix.Spatial.SqlServer
         [SqlProcedure]
         public static void LoadKnownTransformation(int sridFrom, int sridTo)
         {
-            // Only the forward key is checked, so a pair whose reverse was cached without the
-            // forward would reach the Add calls below and throw on the reverse entry.
+            // Only the forward key is checked; a reverse entry already cached is replaced below.
             Pair pair = new Pair(sridFrom, sridTo);
             if (_ctCache.ContainsKey(pair))
                 return;
@@ -93,7 +91,7 @@ namespace BrireLix.Spatial.SqlServer
 
         /// <summary>
         /// Builds one direction of a transform from two WKT strings and adds it under (sridFrom,
-        /// sridTo). It throws if that key already exists, or if either WKT cannot be parsed by
+        /// sridTo), replacing one already there. It throws if either WKT cannot be parsed by
         /// ProjNet.
         /// </summary>
         private static void LoadTransform_intern(int sridFrom, string wktFrom, int sridTo, string wktTo)
@@ -111,7 +109,7 @@ namespace BrireLix.Spatial.SqlServer
             ICoordinateTransformation ctFrom = new ProjNet.CoordinateSystems.Transformations.CoordinateTransformationFactory().CreateFromCoordinateSystems(csFrom, csTo); 
 
             // Store the transformation in the dictionary
-            _ctCache.Add(pair, ctFrom);
+            _ctCache[pair] = ctFrom;
         }
 
 

@@ -63,14 +63,20 @@ namespace BrireLix.Spatial
         public static readonly string WorldMercatorWKT = "PROJCS[\"World_Mercator\",GEOGCS[\"GCS_WGS_1984\",DATUM[\"WGS_1984\",SPHEROID[\"WGS_1984\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.017453292519943295]],PROJECTION[\"Mercator_1SP\"],PARAMETER[\"False_Easting\",0],PARAMETER[\"False_Northing\",0],PARAMETER[\"Central_Meridian\",0],PARAMETER[\"latitude_of_origin\",0],UNIT[\"Meter\",1]]";
 
         /// <summary>
-        /// CreateFromWkt throws on malformed input, so this call can throw rather than return
-        /// false.
+        /// CreateFromWkt throws on malformed input, which is reported here as false.
         /// </summary>
         public static bool Isvalid(string wkt)
         {
-            ProjNet.CoordinateSystems.CoordinateSystemFactory f = new ProjNet.CoordinateSystems.CoordinateSystemFactory();
-            var c = f.CreateFromWkt(wkt);
-            return c != null;
+            try
+            {
+                ProjNet.CoordinateSystems.CoordinateSystemFactory f = new ProjNet.CoordinateSystems.CoordinateSystemFactory();
+                var c = f.CreateFromWkt(wkt);
+                return c != null;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         public static double MetersPerDegree
@@ -715,8 +721,11 @@ namespace BrireLix.Spatial
 
         public void Initialize(int sridFrom, int sridTo)
         {
-            // Replaces only the forward transform. _inverse keeps its earlier pair.
+            // Replaces both the forward and the inverse transform.
             _transform = GetTransform(sridFrom, sridTo);
+            _inverse = GetTransform(sridTo, sridFrom);
+            sourceBounds = BoundingBox.Null;
+            destinationBounds = BoundingBox.Null;
         }
 
         // Convert a Point3DZ according to the source and destination defined at initialization time.
@@ -811,7 +820,7 @@ namespace BrireLix.Spatial
                 // Empty.
                 if (sourceBounds.Empty)
                 {
-                    var w = _transform.SourceCS.DefaultEnvelope;
+                    var w = _transform.SourceCS.DefaultEnvelope ?? new double[0];
                     if (w.Length == 4)
                     {
                         sourceBounds = new BoundingBox(new SPoint3D(w[0], w[1], 0), new SPoint3D(w[2], w[3], 0));
@@ -831,7 +840,7 @@ namespace BrireLix.Spatial
             {
                 if (destinationBounds.Empty)
                 {
-                    var w = _transform.TargetCS.DefaultEnvelope;
+                    var w = _transform.TargetCS.DefaultEnvelope ?? new double[0];
                     if (w.Length == 4)
                     {
                         destinationBounds = new BoundingBox(new SPoint3D(w[0], w[1], 0), new SPoint3D(w[2], w[3], 0));
@@ -847,8 +856,7 @@ namespace BrireLix.Spatial
 
         public static void LoadTransformation(int sridFrom, string wktFrom, int sridTo, string wktTo)
         {
-            // Caches both directions. Dictionary.Add throws if either pair is already loaded, so a
-            // pair can be loaded only once per process.
+            // Caches both directions. Loading a pair again replaces its cached transforms.
             GetTransform(sridFrom, wktFrom, sridTo, wktTo);
             GetTransform(sridTo, wktTo, sridFrom, wktFrom);
         }
@@ -861,7 +869,7 @@ namespace BrireLix.Spatial
             var csTo = f.CreateFromWkt(wktTo);
             ProjNet.CoordinateSystems.Transformations.CoordinateTransformationFactory create = new ProjNet.CoordinateSystems.Transformations.CoordinateTransformationFactory();
             var t = create.CreateFromCoordinateSystems(csFrom, csTo);
-            _transformationCache.Add(key, t);
+            _transformationCache[key] = t;
         }
 
         public static List<string> GetdefaultSpatialReferenceSystems()
