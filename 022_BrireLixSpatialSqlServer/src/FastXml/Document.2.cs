@@ -26,14 +26,12 @@ namespace BrireLix.Spatial.SqlServer.FastXml
 
                 {
                     #region match leaf
-                    if (reader.NodeType == XmlNodeType.Text)
+                    reader.MoveToContent();
+                    if (reader.NodeType == XmlNodeType.Text || reader.NodeType == XmlNodeType.CDATA)
                     {
                         var leafnode = new Node(node, "", null);
                         leafnode.Name = "";
                         leafnode.Value = reader.Value;
-                        // Moves past the text node; the start-element check below then sees the
-                        // node after it in the same pass.
-                        reader.Read();
 
                         // Only the first matching pattern is reported for a leaf.
                         foreach (var match in matchList)
@@ -44,7 +42,8 @@ namespace BrireLix.Spatial.SqlServer.FastXml
                                 break;
                             }
                         }
-
+                        // The element's end tag is read by a later iteration.
+                        continue;
                     }
                     #endregion
 
@@ -101,6 +100,8 @@ namespace BrireLix.Spatial.SqlServer.FastXml
 
                     #region bottom match
                     {
+                        if (reader.NodeType != XmlNodeType.EndElement)
+                            continue;
                         if (parentstack.Count > 0)
                         {
 

@@ -96,14 +96,15 @@ namespace BrireLix.Spatial.SqlServer.FastXml
             while (rdr.Read())
             {
                 j++;
-                if (rdr.NodeType == XmlNodeType.Text)
+                rdr.MoveToContent();
+                if (rdr.NodeType == XmlNodeType.Text || rdr.NodeType == XmlNodeType.CDATA)
                 {
                     // this is an element with a single child that contains the node value.
                     Node recContent = new Node(currNode);
                     recContent.Name = "";
                     recContent.Value = rdr.Value;
-                    // Read the end element of the prior text
-                    rdr.Read();
+                    // The element's end tag is read by a later iteration.
+                    continue;
                 }
 
                 if (rdr.IsStartElement())
@@ -128,7 +129,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
                     if (!rdr.IsEmptyElement)
                         currNode = subNode;
                 }
-                else
+                else if (rdr.NodeType == XmlNodeType.EndElement)
                 {
                     if (currNode.Parent != null)
                         currNode = currNode.Parent;

@@ -30,14 +30,14 @@ namespace BrireLix.Spatial.FastXml
             while (rdr.Read())
             {
                 debugCount++;
-                if (rdr.NodeType == XmlNodeType.Text)
+                rdr.MoveToContent();
+                if (rdr.NodeType == XmlNodeType.Text || rdr.NodeType == XmlNodeType.CDATA)
                 {
                     var node = new Node(current, "", null);
                     node.Name = "";
                     node.Value = rdr.Value;
-                    // Reads past the text, so the end-element branch below pops this element and
-                    // moves current up to its parent.
-                    rdr.Read(); // cursor is on end element
+                    // The text stays a child of current. The element's end tag is read by a later
+                    // iteration, which pops this element and moves current up to its parent.
                     foreach (var m in matchers)
                     {
                         if (m.MatchFromBottom(node))
@@ -46,6 +46,7 @@ namespace BrireLix.Spatial.FastXml
                             break;
                         }
                     }
+                    continue;
                 }
 
                 if (rdr.IsStartElement())
@@ -95,6 +96,8 @@ namespace BrireLix.Spatial.FastXml
                 }
                 else
                 {
+                    if (rdr.NodeType != XmlNodeType.EndElement)
+                        continue;
                     if (matches.Count > 0)
                     {
                         var m = matches.Peek();
