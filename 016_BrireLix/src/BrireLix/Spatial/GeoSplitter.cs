@@ -35,8 +35,8 @@ namespace BrireLix.Spatial
                 {
                     // A remainder below min is spread over adjRatio+1 pieces together with
                     // adjRatio full ones. For example, 21 with max 10 and min 3 gives rem 1 and
-                    // adjRatio 0, so only one 10 is cut and the last piece is 11.
-                    var adjRatio = Math.Truncate((minVolumeSize - rem) / (maxVolumeSize - minVolumeSize));
+                    // adjRatio 1, so only one 10 is cut and the remaining 11 becomes two 5.5s.
+                    var adjRatio = Math.Ceiling((minVolumeSize - rem) / (maxVolumeSize - minVolumeSize));
                     double adjSize = (adjRatio * maxVolumeSize + rem) / (adjRatio + 1);
                     // If more full pieces are needed than exist, no cut is made and the whole
                     // shape comes back as a single piece.
