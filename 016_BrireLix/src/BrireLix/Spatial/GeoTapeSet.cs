@@ -45,8 +45,18 @@ namespace BrireLix.Spatial
                         yield return GridEntryEnum.Point;
                         yield return GridEntryEnum.Tape;
                         break;
-                    // Plane and Point rows offer no kinds here, so a row after them gets an empty
-                    // list.
+                    // After a point, its extra ties, another point, a new plane or a new tape may
+                    // follow.
+                    case GridEntryEnum.Point:
+                        yield return GridEntryEnum.Tie;
+                        yield return GridEntryEnum.Point;
+                        yield return GridEntryEnum.Plane;
+                        yield return GridEntryEnum.Tape;
+                        break;
+                    // A plane row opens a point set, so a point follows it.
+                    case GridEntryEnum.Plane:
+                        yield return GridEntryEnum.Point;
+                        break;
                     default:
                         break;
                 }
