@@ -84,11 +84,12 @@ namespace BrireLix.Spatial
                     GradeNames = null;
                 else
                 {
-                    // Empty entries between commas are dropped before trimming. A whitespace-only
-                    // entry such as "a, ,b" therefore survives as an empty name.
+                    // Empty entries between commas are dropped before trimming. Entries that are
+                    // empty after trimming, such as in "a, ,b", are dropped as well.
                     GradeNames = value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < GradeNames.Length; i++)
                         GradeNames[i] = GradeNames[i].Trim();
+                    GradeNames = GradeNames.Where(n => n.Length > 0).ToArray();
                 }
             }
         }
@@ -291,8 +292,8 @@ namespace BrireLix.Spatial
                         throw new SpatialVUException("Layer to evaluate with is not of correct type");
                     break;
                 case "Datamine Block Model Evaluator":
-                    // Any failure building the block model evaluator is swallowed. Evaluator may
-                    // be left null or partly configured, with no exception raised.
+                    // Any failure building the block model evaluator clears Evaluator and is
+                    // passed on to the caller.
                     try
                     {
                         Evaluator = new DatamineBlockModelEvaluator(BlockModelFileName, DensityColumn, CWColumn, GradeNames);
@@ -300,7 +301,11 @@ namespace BrireLix.Spatial
                         (Evaluator as DatamineBlockModelEvaluator).YSplits = NumSplits;
                         (Evaluator as DatamineBlockModelEvaluator).ZSplits = NumSplits;
                     }
-                    catch { }
+                    catch
+                    {
+                        Evaluator = null;
+                        throw;
+                    }
                     return;
                 case "Grid Point evaluator":
                     // If the picked layer is not a GridZ, a null grid is passed on without any
