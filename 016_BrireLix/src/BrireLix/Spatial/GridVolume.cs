@@ -107,51 +107,49 @@ namespace BrireLix.Spatial
             }
 
             /// <summary>
-            /// Only pairs that overlap add a result here, each covering the outer ends of the pair.
-            /// The pointers move the same way as in Intersection.
+            /// Segments from both lists are taken in order of Start. One that overlaps the last
+            /// result extends it, and any other one starts a new result.
             /// </summary>
             public SegmentList Union(SegmentList other)
             {
                 SegmentList newSegs = new SegmentList();
                 int A = 0;
                 int B = 0;
-                while (A < Count && B < other.Count)
+                while (A < Count || B < other.Count)
                 {
-                    if (this[A].Start < other[B].End && this[A].End > other[B].Start)
-                    {
-                        newSegs.Add(new Segment(Math.Min(this[A].Start, other[B].Start), Math.Max(this[A].End, other[B].End)));
-                    }
-                    if (this[A].End < other[B].End)
-                        A++;
+                    Segment seg = (B >= other.Count || (A < Count && this[A].Start < other[B].Start)) ? this[A++] : other[B++];
+                    if (newSegs.Count > 0 && seg.Start < newSegs[newSegs.Count - 1].End)
+                        newSegs[newSegs.Count - 1].End = Math.Max(newSegs[newSegs.Count - 1].End, seg.End);
                     else
-                        B++;
+                        newSegs.Add(new Segment(seg.Start, seg.End));
                 }
 
                 return newSegs;
             }
 
             /// <summary>
-            /// For each overlapping pair, the parts of this segment that lie below or above the
-            /// other one are added. Pointers move as in Intersection.
+            /// Each segment of this list is cut by every segment of the other list that overlaps
+            /// it, and the remaining pieces are added. A segment with no overlap is copied.
             /// </summary>
             public SegmentList Difference(SegmentList other)
             {
                 SegmentList newSegs = new SegmentList();
                 int A = 0;
                 int B = 0;
-                while (A < Count && B < other.Count)
+                while (A < Count)
                 {
-                    if (this[A].Start < other[B].End && this[A].End > other[B].Start)
-                    {
-                        if (this[A].Start < other[B].Start)
-                            newSegs.Add(new Segment(this[A].Start, other[B].Start));
-                        if (this[A].End > other[B].End)
-                            newSegs.Add(new Segment(other[B].End,  this[A].End));
-                    }
-                    if (this[A].End < other[B].End)
-                        A++;
-                    else
+                    double start = this[A].Start;
+                    while (B < other.Count && other[B].End <= start)
                         B++;
+                    for (int k = B; k < other.Count && other[k].Start < this[A].End; k++)
+                    {
+                        if (start < other[k].Start)
+                            newSegs.Add(new Segment(start, other[k].Start));
+                        start = Math.Max(start, other[k].End);
+                    }
+                    if (start < this[A].End)
+                        newSegs.Add(new Segment(start, this[A].End));
+                    A++;
                 }
 
                 return newSegs;
@@ -248,8 +246,8 @@ namespace BrireLix.Spatial
             _Dy = dy;
             // Ceiling keeps a partial cell at the upper edge. For example, a width of 7 with dx =
             // 2 gives 4 cells.
-            int nx = (int)Math.Ceiling(bounds.Width() / dx);
-            int ny = (int)Math.Ceiling(bounds.Height() / dy);
+            int nx = (int)Math.Ceiling((bounds.Lower.X - _Origin.X + bounds.Width()) / dx);
+            int ny = (int)Math.Ceiling((bounds.Lower.Y - _Origin.Y + bounds.Height()) / dy);
             _Grid = new SegmentList[nx, ny];
         }
 
@@ -493,7 +491,7 @@ namespace BrireLix.Spatial
 
             // When no cell is occupied, the minimum indices are still Nx and Ny and the result is
             // BoundingBox.Null.
-            if (iMax == 0 || jMax == 0 || iMin == Nx || jMin == Ny)
+            if (iMin == Nx || jMin == Ny)
                 return BoundingBox.Null;
 
             // Cell i spans from Origin.X + i*Dx up to Origin.X + (i+1)*Dx, so the upper bound is
@@ -518,10 +516,10 @@ namespace BrireLix.Spatial
 
         private (int,int) OffsetWith(GridVolume other)
         {
-            // The origin difference in whole cells, truncated toward zero. For example, origins at
-            // x = 10 and x = 4 with Dx = 2 give 3. The boolean operations add this value to a
-            // result index to find the source cell.
-            return ( (int) ((_Origin.X-other._Origin.X)/_Dx), (int)((_Origin.Y - other._Origin.Y) / _Dy) );
+            // The origin difference in whole cells, truncated toward zero. For example, this origin
+            // at x = 10 and the other at x = 4 with Dx = 2 give -3. The boolean operations add this
+            // value to a result index to find the source cell.
+            return ( (int) ((other._Origin.X-_Origin.X)/_Dx), (int)((other._Origin.Y - _Origin.Y) / _Dy) );
         }
 
         public GridVolume Intersection(GridVolume other)
@@ -908,6 +906,11 @@ namespace BrireLix.Spatial
                                     tin.AddFacet(v3, v0, v0u);
                                     tin.AddFacet(v0u, v3u, v3);
                                 }
+                                if (j == Ny - 2)
+                                {
+                                    tin.AddFacet(v2, v3, v3u);
+                                    tin.AddFacet(v3u, v2u, v2);
+                                }
 
 
 
@@ -963,6 +966,11 @@ namespace BrireLix.Spatial
                                 {
                                     tin.AddFacet(v0, v1, v1u);
                                     tin.AddFacet(v1u, v0u, v0);
+                                }
+                                if (i == Nx - 2)
+                                {
+                                    tin.AddFacet(v1, v2, v2u);
+                                    tin.AddFacet(v2u, v1u, v1);
                                 }
 
                             }
@@ -1064,6 +1072,9 @@ namespace BrireLix.Spatial
                                     {
 
                                         tin.RemoveFacet(facet, false);
+                                        facet = tin.GetFacet(v1u, v0u, v0);
+                                        if (facet != null)
+                                            tin.RemoveFacet(facet, false);
 
                                     }
                                 }
