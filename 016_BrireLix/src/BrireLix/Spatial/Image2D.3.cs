@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace BrireLix.Spatial
 {
     [Serializable]
-    public sealed class Image2D : BoundedGeometry, IVertexEnumerable2D, IVertexEditable, IDisposable
+    public sealed partial class Image2D : BoundedGeometry, IVertexEnumerable2D, IVertexEditable, IDisposable
     {
         IEnumerable<SPoint2D> IVertexEnumerable2D.Vertices2D
         {
