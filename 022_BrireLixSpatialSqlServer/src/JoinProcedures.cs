@@ -123,6 +123,7 @@ namespace BrireLix.Spatial.SqlServer
 
             SqlCommand com = new SqlCommand(leftQuery, connection) { CommandTimeout = 6000 };
             SqlDataReader dr2 = com.ExecuteReader();
+            try {
 
             leftSchema = dr2.GetSchemaTable();
 
@@ -437,6 +438,9 @@ namespace BrireLix.Spatial.SqlServer
                 // last batch of up to 1000 rows would never reach the server.
                 WriteRow(outputTable, bc, null);
             }
+            } finally {
+                dr2.Close();
+            }
         }
 
 
@@ -581,7 +585,12 @@ namespace BrireLix.Spatial.SqlServer
         {
             if (dc.DataType == typeof(byte))
             {
-                return "CHAR(1)";
+                return "TINYINT";
+            }
+
+            if (dc.DataType == typeof(Geometry))
+            {
+                return "varbinary(max)";
             }
 
             if (dc.DataType == typeof(Int16))
@@ -695,6 +704,7 @@ namespace BrireLix.Spatial.SqlServer
 
             SqlCommand command = new SqlCommand(rightQuery, connection);      
             SqlDataReader dr = command.ExecuteReader();
+            try {
 
             // Both queries must return an id in column 0 and a geometry as binary in column 1. Any
             // further columns are ignored.
@@ -869,6 +879,9 @@ namespace BrireLix.Spatial.SqlServer
 
                 return results;
             }
+            } finally {
+                dr.Close();
+            }
         }
         /// <summary>
         /// Returns the value of the first Geometry-typed column, or null if there is none.
@@ -932,7 +945,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 // Each join's result becomes the left side of the next join, and the previous left
                 // table is disposed. When dts[0] is disposed, it is the caller's table.
-                DataTable next = HandleIntersectionJoinWithTables(lastResult, dts[count], true, true, true, worker, workerArgs, 100 / dts.Count, dts.Count);
+                DataTable next = HandleIntersectionJoinWithTables(lastResult, dts[count], true, true, true, worker, workerArgs, (count - 1) * 100 / dts.Count, dts.Count);
                 lastResult.Dispose();
                 lastResult = next;
             }

@@ -84,7 +84,7 @@ namespace BrireLix.Spatial {
                 }
 
                 SqlCommand lc = new SqlCommand(leftQuery, connection) { CommandTimeout = 6000 };
-                SqlDataReader sdr = lc.ExecuteReader();
+                using (SqlDataReader sdr = lc.ExecuteReader()) {
                 DataTable schemaTable = sdr.GetSchemaTable();
                 int leftGeometryIdx = -1;
                 DataTable outputTable = new DataTable();
@@ -305,6 +305,7 @@ namespace BrireLix.Spatial {
                     // A null row flushes whatever is still buffered in the output table.
                     WriteRow(outputTable, bc, null);
                 }
+                }
 
             }
         }
@@ -386,7 +387,9 @@ namespace BrireLix.Spatial {
         }
         private static string SqlTypeName(DataColumn dc) {
             if (dc.DataType == typeof(byte))
-                return "CHAR(1)";
+                return "TINYINT";
+            if (dc.DataType == typeof(Geometry))
+                return "varbinary(max)";
             if (dc.DataType == typeof(short))
                 return "SMALLINT";
             if (dc.DataType == typeof(int))
@@ -460,6 +463,7 @@ namespace BrireLix.Spatial {
 
             SqlCommand rightCommand = new SqlCommand(rightQuery, connection);
             SqlDataReader sdr = rightCommand.ExecuteReader();
+            try {
             // The first column is read as the id and the second as geometry bytes, so fewer than
             // two columns can't be used.
             if (sdr.VisibleFieldCount < 2)
@@ -582,7 +586,9 @@ namespace BrireLix.Spatial {
                 }
                 return results;
             }
-
+            } finally {
+                sdr.Close();
+            }
         }
 
         /// <summary>
@@ -702,9 +708,9 @@ namespace BrireLix.Spatial {
                 return null;
             var ret = items[0];
             for (int i = 1; i < items.Count; i++) {
-                // Each step uses 100 / count as its progress divisor, so with 4 tables raw
-                // progress of 100 is reported as 25 above the base.
-                DataTable iv = HandleIntersectionJoinWithTables(ret, items[i], true, true, true, worker, workerArgs, 100 / items.Count, items.Count);
+                // Each step starts at (i - 1) * 100 / count and divides its raw progress by count,
+                // so with 4 tables the second step reports from 25 to 50.
+                DataTable iv = HandleIntersectionJoinWithTables(ret, items[i], true, true, true, worker, workerArgs, (i - 1) * 100 / items.Count, items.Count);
                 // The intermediate table is disposed once the next result replaces it, and that
                 // includes the first input table.
                 ret.Dispose();
@@ -1008,7 +1014,7 @@ namespace BrireLix.Spatial {
                         e.Cancel = true;
                         return null;
                     }
-                    if (j.axa() != null) {
+                    if (j.axa() == null) {
                         DistanceItem item = new DistanceItem() { rightIndex = j.awz(), Distance = -1, LeftIndex = -1 };
                         items.Add(item);
                     }
