@@ -17,7 +17,7 @@ namespace BrireLix.Spatial.SqlServer
         WellTraceSet _Traces = new WellTraceSet();
         /// <summary>
         /// NaN never compares equal, so no data value is treated as null until a ~W NULL entry sets
-        /// this field. The value carries over into files read later.
+        /// this field. It is reset for each file.
         /// </summary>
         double _NullValue=double.NaN;
 
@@ -29,7 +29,8 @@ namespace BrireLix.Spatial.SqlServer
 
         public void Open(string path)
         {
-            Open(Path.GetDirectoryName(path), Path.GetFileName(path));
+            string dir = Path.GetDirectoryName(path);
+            Open(dir == "" ? "." : dir, Path.GetFileName(path));
         }
 
         public void Open(string directory, string filePattern)
@@ -37,6 +38,7 @@ namespace BrireLix.Spatial.SqlServer
             string[] lasFiles = Directory.GetFiles(directory, filePattern);
             foreach (string lasFile in lasFiles)
             {
+                _NullValue = double.NaN;
                 WellTrace wellInfo = new WellTrace(_Traces);
                 wellInfo.FileName = lasFile;
                 wellInfo.Properties[_Traces.KeyProperty] = Path.GetFileNameWithoutExtension(lasFile);
@@ -254,6 +256,7 @@ namespace BrireLix.Spatial.SqlServer
                             val = valr.Trim();
                         }
                     }
+                    sp.Pass(":", false);
 
                     string description = (sp.PassLine() ?? "").Trim();
                     wellInfo.AddParameter(name, val, description,units);

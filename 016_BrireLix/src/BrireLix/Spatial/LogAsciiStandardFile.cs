@@ -29,13 +29,15 @@ namespace BrireLix.Spatial
         {
             // A single path is treated as a directory plus a file pattern, so wildcards in the
             // file name load every matching file.
-            Open(Path.GetDirectoryName(path), Path.GetFileName(path));
+            string dir = Path.GetDirectoryName(path);
+            Open(dir == "" ? "." : dir, Path.GetFileName(path));
         }
 
         public void Open(string directory, string filePattern)
         {
             foreach (string name in Directory.GetFiles(directory, filePattern))
             {
+                _nullValue = double.NaN;
                 // The trace is added to the set before parsing, so a file that throws partway
                 // still leaves its partial trace in the set.
                 WellTrace w = new WellTrace(_traces);
@@ -183,6 +185,7 @@ namespace BrireLix.Spatial
                     else if (DateTime.TryParse(vstr, out tm)) val = tm;
                     else
                         val = vstr.Trim();
+                    p.Pass(":", false);
                     string desc = p.PassLine()?.Trim() ?? "";
                     w.AddParameter(mnem, val, desc, units);
                 }
