@@ -24,9 +24,8 @@ namespace BrireLix.Spatial.SqlServer
                 string path;
                 if (_LogPaths.TryGetValue(name, out path))
                 {
-                    // "hh" is a 12-hour clock with no AM/PM marker, so a morning and an evening
-                    // entry can show the same time.
-                    File.AppendAllText(path, DateTime.Now.ToString("yy-MM-dd hh:mm:ss: ")+ text+ "\r\n");
+                    // "HH" is a 24-hour clock, so morning and evening entries are distinct.
+                    File.AppendAllText(path, DateTime.Now.ToString("yy-MM-dd HH:mm:ss: ")+ text+ "\r\n");
                 }
             }
             catch

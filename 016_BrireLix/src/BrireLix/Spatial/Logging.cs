@@ -40,9 +40,9 @@ namespace BrireLix.Spatial
                 string s;
                 if (s_paths.TryGetValue(name, out s))
                 {
-                    // The stamp uses "hh", a 12-hour clock with no AM/PM marker, so morning and
-                    // evening times look the same.
-                    File.AppendAllText(s, DateTime.Now.ToString("yy-MM-dd hh:mm:ss: ") + text + "\r\n");
+                    // The stamp uses "HH", a 24-hour clock, so morning and evening times are
+                    // distinct.
+                    File.AppendAllText(s, DateTime.Now.ToString("yy-MM-dd HH:mm:ss: ") + text + "\r\n");
                 }
             }
             catch
