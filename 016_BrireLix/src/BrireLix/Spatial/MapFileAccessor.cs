@@ -141,13 +141,27 @@ namespace BrireLix.Spatial
             {
                 case FeatureType.TABFC_Region:
                     MultiPolygon mp = new MultiPolygon();
+                    List<List<Vertex>> rings = new List<List<Vertex>>();
                     foreach (Part p in f.Parts)
                     {
-                        LineString l = new LineString();
-                        foreach (Vertex v in p.Vertices) l.Add(new SPoint2D(v.X, v.Y));
-                        // Each part becomes a separate polygon with no holes, even when a part
-                        // lies inside another.
-                        mp.Objects.Add(new Polygon(new LineString[] { l }));
+                        List<Vertex> ring = new List<Vertex>();
+                        foreach (Vertex v in p.Vertices) ring.Add(v);
+                        rings.Add(ring);
+                    }
+                    // A part nested inside an odd number of other parts is a hole of the part
+                    // directly enclosing it; the others become separate polygons.
+                    int[] depth = new int[rings.Count];
+                    for (int i = 0; i < rings.Count; i++)
+                        for (int j = 0; j < rings.Count; j++)
+                            if (i != j && rings[i].Count > 0 && _Inside(rings[i][0], rings[j])) depth[i]++;
+                    for (int i = 0; i < rings.Count; i++)
+                    {
+                        if (depth[i] % 2 != 0) continue;
+                        List<LineString> ls = new List<LineString>();
+                        ls.Add(_Ring(rings[i]));
+                        for (int k = 0; k < rings.Count; k++)
+                            if (depth[k] == depth[i] + 1 && rings[k].Count > 0 && _Inside(rings[k][0], rings[i])) ls.Add(_Ring(rings[k]));
+                        mp.Objects.Add(new Polygon(ls.ToArray()));
                     }
                     if (mp.Objects.Count == 1) return mp[0];
                     else return mp;
@@ -181,6 +195,25 @@ namespace BrireLix.Spatial
                     // never mutate the shared instance.
                     return Geometry.Null.Clone();
             }
+        }
+
+        static LineString _Ring(List<Vertex> ring)
+        {
+            LineString l = new LineString();
+            foreach (Vertex v in ring) l.Add(new SPoint2D(v.X, v.Y));
+            return l;
+        }
+
+        static bool _Inside(Vertex pt, List<Vertex> ring)
+        {
+            bool inside = false;
+            for (int i = 0, j = ring.Count - 1; i < ring.Count; j = i++)
+            {
+                if ((ring[i].Y > pt.Y) != (ring[j].Y > pt.Y) &&
+                    pt.X < (ring[j].X - ring[i].X) * (pt.Y - ring[i].Y) / (ring[j].Y - ring[i].Y) + ring[i].X)
+                    inside = !inside;
+            }
+            return inside;
         }
 
         /// <summary>
