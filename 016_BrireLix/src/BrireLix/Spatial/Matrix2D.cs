@@ -61,8 +61,8 @@ namespace BrireLix.Spatial
             return new Matrix2D
             {
                 XX = YY / d,
-                XY = -YX / d,
-                YX = -XY / d,
+                XY = -XY / d,
+                YX = -YX / d,
                 YY = XX / d
             };
         }
