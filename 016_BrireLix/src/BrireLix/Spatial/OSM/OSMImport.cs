@@ -161,11 +161,14 @@ namespace BrireLix.Spatial.OSM
 		private void ReadUnknown()
 		{
 			// Skip to the end. This will take all of the child 
-			// elements in one go and will carry on with the next
-			// element in the list.
+			// elements in one go and will stop on the end tag so the
+			// main loop carries on with the next element in the list.
 
 			if (UnknownEvent == null && ! xml.IsEmptyElement)
-				xml.Skip();
+			{
+				int depth = xml.Depth;
+				while (xml.Read() && xml.Depth > depth) {}
+			}
 
 			OnUnknownEvent();
 		}
