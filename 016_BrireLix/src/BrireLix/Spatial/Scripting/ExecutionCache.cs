@@ -8,7 +8,7 @@ namespace BrireLix.Spatial.Scripting {
     /// Cache of parsed scriptlets keyed by their exact source text, evicting the least recently
     /// used entries once the size limit is reached.
     /// </summary>
-    public class ExecutionCache {
+    public partial class ExecutionCache {
 
         static public readonly ExecutionCache Default = new ExecutionCache();
 
