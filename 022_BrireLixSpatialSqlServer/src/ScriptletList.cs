@@ -108,9 +108,11 @@ namespace BrireLix.Spatial.SqlServer
 
 		public bool Remove(Scriptlet item)
 		{
-			// Removes the name from the dictionary even if this exact object is not in the list.
+			// The name is removed from the dictionary only when this exact object leaves the list.
+			if (!list.Remove(item))
+				return false;
 			dict.Remove(item.Name);
-			return list.Remove(item);
+			return true;
 		}
 
 		public IEnumerator<Scriptlet> GetEnumerator()
@@ -157,10 +159,10 @@ namespace BrireLix.Spatial.SqlServer
 			{
 				// Replacing by name removes the old object from the list and appends the new one
 				// at the end, so its position changes.
+				if (!dict.Comparer.Equals(key, value.Name))
+					throw new ArgumentException("Scriptlet name must match the key", "value");
 				if (dict.ContainsKey(key))
 					list.Remove(dict[key]);
-				// The key given here is used as the dictionary key, which need not match
-				// value.Name.
 				dict[key] = value;
 				list.Add(value);
 			}

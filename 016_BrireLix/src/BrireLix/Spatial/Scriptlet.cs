@@ -51,6 +51,7 @@ namespace BrireLix.Spatial {
             }
             set {
                 _Script = value;
+                engine = null;
             }
         }
 
@@ -92,6 +93,7 @@ namespace BrireLix.Spatial {
                 _Parameters.Add(pd);
             }
             _Script = XmlHelper.InnerText(elt, "script", "");
+            engine = null;
         }
 
         public void WriteXml(XmlWriter writer) {
@@ -121,6 +123,7 @@ namespace BrireLix.Spatial {
                 _Parameters.Add(pd);
             }
             _Script = r.ReadString();
+            engine = null;
         }
 
         /// <summary>
@@ -280,9 +283,10 @@ namespace BrireLix.Spatial {
         public object ExecuteFunction(string functionName, ParameterValueList pars) {
             try {
                 if (engine == null) {
-                    engine = new Jint.Engine(delegate (Engine cfg, Jint.Options o) {});
+                    var e = new Jint.Engine(delegate (Engine cfg, Jint.Options o) {});
                     // Runs the top-level script to define its functions before any is invoked.
-                    engine.Execute(_Script);
+                    e.Execute(_Script);
+                    engine = e;
                 }
                 JsValue res;
                 // A null Values array invokes the function with no arguments.
@@ -387,11 +391,13 @@ namespace BrireLix.Spatial {
         }
 
         /// <summary>
-        /// The name is removed from dict even when this exact item is not in the list.
+        /// The name is removed from dict only when this exact item is removed from the list.
         /// </summary>
         public bool Remove(Scriptlet item) {
+            if (!this.list.Remove(item))
+                return false;
             this.dict.Remove(item.Name);
-            return this.list.Remove(item);
+            return true;
         }
 
         public IEnumerator<Scriptlet> GetEnumerator() {
@@ -435,6 +441,8 @@ namespace BrireLix.Spatial {
             // Replaces the existing entry of that key and appends the new value at the end of the
             // list rather than keeping its position.
             set {
+                if (!this.dict.Comparer.Equals(key, value.Name))
+                    throw new ArgumentException("Scriptlet name must match the key", "value");
                 if (this.dict.ContainsKey(key))
                     this.list.Remove(this.dict[key]);
                 this.dict[key] = value;
