@@ -246,9 +246,9 @@ namespace BrireLix.Spatial.SqlServer {
 
 				// Create and open the file for writing
 				FileStream shapefs = new FileStream(filename, FileMode.Create);
-				FileStream indexfs = new FileStream(Path.ChangeExtension(filename, "shx"), FileMode.Create);
-
 				_shpWriter = new BinaryWriter(shapefs);
+
+				FileStream indexfs = new FileStream(Path.ChangeExtension(filename, "shx"), FileMode.Create);
 				_shxWriter = new BinaryWriter(indexfs);
 
 				// Write a null  header now; we'll come back later to rewrite it
@@ -346,6 +346,25 @@ namespace BrireLix.Spatial.SqlServer {
 					double x = rdr.ReadDouble();
 					double y = rdr.ReadDouble();
 					return new BoundingBox(x, y, 0, x, y, 0);
+				}
+
+				case ShapeType.PointZ: {
+					double x = rdr.ReadDouble();
+					double y = rdr.ReadDouble();
+					double z = rdr.ReadDouble();
+					return new BoundingBox(x, y, z, x, y, z);
+				}
+
+				case ShapeType.MultiPointZ: {
+					xmin = rdr.ReadDouble();
+					ymin = rdr.ReadDouble();
+					xmax = rdr.ReadDouble();
+					ymax = rdr.ReadDouble();
+					int numPts = rdr.ReadInt32();
+					rdr.Position += numPts * 8 * 2;
+					double zmin = rdr.ReadDouble();
+					double zmax = rdr.ReadDouble();
+					return new BoundingBox(xmin, ymin, zmin, xmax, ymax, zmax);
 				}
 
 				case ShapeType.MultiPoint:

@@ -350,9 +350,9 @@ namespace BrireLix.Spatial
                 bounds.Empty = true; // Will be set on each WriteNext.
 
                 FileStream fs = new FileStream(filename, FileMode.Create);
-                FileStream fsIndex = new FileStream(Path.ChangeExtension(filename, "shx"), FileMode.Create);
-
                 wrtr = new BinaryWriter(fs);
+
+                FileStream fsIndex = new FileStream(Path.ChangeExtension(filename, "shx"), FileMode.Create);
                 wrtrSHX = new BinaryWriter(fsIndex);
 
                 // These headers are placeholders. Close rewrites the .shp header in full and
@@ -508,6 +508,30 @@ namespace BrireLix.Spatial
                         double puX = rdr.ReadDouble();
                         double puY = rdr.ReadDouble();
                         return new BoundingBox(puX, puY, 0, puX, puY, 0);
+                    }
+                case ShapeType.PointZ:
+                    {
+                        double pzX = rdr.ReadDouble();
+                        double pzY = rdr.ReadDouble();
+                        double pzZ = rdr.ReadDouble();
+                        return new BoundingBox(pzX, pzY, pzZ, pzX, pzY, pzZ);
+                    }
+                case ShapeType.MultiPointZ:
+                    {
+                        double mzLowX = rdr.ReadDouble();
+                        double mzLowY = rdr.ReadDouble();
+                        double mzUpX = rdr.ReadDouble();
+                        double mzUpY = rdr.ReadDouble();
+
+                        int mzNumPoints = rdr.ReadInt32();   // Number of points.
+
+                        // Short Cut For Z.
+                        rdr.Position += mzNumPoints * 8 * 2;
+
+                        double mzAltMin = rdr.ReadDouble();
+                        double mzAltMax = rdr.ReadDouble();
+
+                        return new BoundingBox(mzLowX, mzLowY, mzAltMin, mzUpX, mzUpY, mzAltMax);
                     }
                 case ShapeType.MultiPoint:
                 case ShapeType.MultiPointM:
