@@ -292,6 +292,8 @@ namespace BrireLix.Spatial.StreamFile
 		public override int ReadByte()
 		{
 			CheckStream();
+			if (_CurrStream.Position >= _CurrStream.Length)
+				return -1;
 			if (_CurrStream.CurrentBlock == null)
 			{
 				int l_BlockNo = GetBlockIndex(_CurrStream, _CurrStream.Position);
@@ -303,6 +305,12 @@ namespace BrireLix.Spatial.StreamFile
 			IncPosition();
 			return l_Result;
 		}
+		private void SetCurrentBlockDirty()
+		{
+			Block l_Block = _CurrStream.CurrentBlock;
+			l_Block.Dirty = true;
+			_BlockCache[l_Block.BlockNo] = l_Block;
+		}
 		private void IncPosition()
 		{
 			Position += 1;
@@ -313,8 +321,6 @@ namespace BrireLix.Spatial.StreamFile
 		{
 			int l_Result;
 			int l_BlockPos = pos / _Header.BlockSize;
-			if (pos % _Header.BlockSize != 0)
-				l_BlockPos++;
 			int l_BlockNo = sh.FirstBlockNo;
 			for (int l_Cnt = 0; l_Cnt < l_BlockPos; l_Cnt++)
 			{
@@ -336,7 +342,7 @@ namespace BrireLix.Spatial.StreamFile
 				_CurrStream.CurrentBlock = _BlockCache.GetBlock(l_BlockNo);
 			}
 			_CurrStream.CurrentBlock.Data[_CurrStream.Position % _Header.BlockSize] = value;
-			_CurrStream.CurrentBlock.Dirty = true;
+			SetCurrentBlockDirty();
 			IncPosition();
 		}
 		 void CheckStream()
@@ -427,6 +433,8 @@ namespace BrireLix.Spatial.StreamFile
 				else
 					_Streams[l_AE.StreamIndex].FirstBlockNo = l_FreeEntry;
 			}
+			else
+				_Allocation[l_AE.PrevBlockNo].NextNlockNo = l_FreeEntry;
 			if (l_AE.NextNlockNo == -1)
 			{
 				if (l_AE.StreamIndex == -1)
@@ -434,9 +442,21 @@ namespace BrireLix.Spatial.StreamFile
 				else
 					_Streams[l_AE.StreamIndex].LastBlockNo = l_FreeEntry;
 			}
+			else
+				_Allocation[l_AE.NextNlockNo].PrevBlockNo = l_FreeEntry;
+			l_AE.StreamIndex = -3;
+			l_AE.NextNlockNo = -1;
+			l_AE.PrevBlockNo = -1;
+			_Header.NumBlocks = _Allocation.Count;
 			Block l_FreeBlock = _BlockCache.GetBlock(indx);
+			_BlockCache.Remove(indx);
 			l_FreeBlock.BlockNo = l_FreeEntry;
 			l_FreeBlock.Dirty = true;
+			_BlockCache[l_FreeEntry] = l_FreeBlock;
+			// A stream whose current block was evicted still holds the old copy; it moves on to the relocated one.
+			StreamHeader l_Owner = l_FreeAE.StreamIndex == -1 ? _Header.DirectoryStream : _Streams[l_FreeAE.StreamIndex];
+			if (l_Owner.CurrentBlock != null && l_Owner.CurrentBlock.BlockNo == indx)
+				l_Owner.CurrentBlock = l_FreeBlock;
 		}
 		private void ReadAllocationTable()
 		{
@@ -543,6 +563,7 @@ namespace BrireLix.Spatial.StreamFile
             } 
 			else
 				_Allocation[l_AE.NextNlockNo].PrevBlockNo = l_AE.PrevBlockNo;
+			(l_AE.StreamIndex == -1 ? _Header.DirectoryStream : _Streams[l_AE.StreamIndex]).NumBlocks--;
 			l_AE.StreamIndex = -2; // free
 		}
 		private void WriteBlockAllocationTable()
@@ -689,7 +710,7 @@ namespace BrireLix.Spatial.StreamFile
 					Position += offset;
 					break;
 				case SeekOrigin.End:
-					Position = Length - offset;
+					Position = Length + offset;
 					break;
 			}
 			return Position;
@@ -699,7 +720,7 @@ namespace BrireLix.Spatial.StreamFile
 			CheckStream();
 			if (value > _CurrStream.Length) // increase the blocks used
 			{
-				int l_Dif = (int)value / _Header.BlockSize - (_CurrStream.Length - 1) / _Header.BlockSize;
+				int l_Dif = (int)value / _Header.BlockSize - ((_CurrStream.Length + _Header.BlockSize - 1) / _Header.BlockSize - 1);
 				for (int l_Cnt = 0; l_Cnt < l_Dif; l_Cnt++)
 					AddBlock(_CurrStream);
 				_CurrStream.CurrentBlock = null;
@@ -756,7 +777,7 @@ namespace BrireLix.Spatial.StreamFile
 				int l_BlockPos = _CurrStream.Position % _Header.BlockSize;
 				int l_ToWrite = Math.Min(count, _Header.BlockSize - l_BlockPos);
 				Array.Copy(buffer, offset, _CurrStream.CurrentBlock.Data, l_BlockPos, l_ToWrite);
-				_CurrStream.CurrentBlock.Dirty = true;
+				SetCurrentBlockDirty();
 				count -= l_ToWrite;
 				Position += l_ToWrite;
 				offset += l_ToWrite;
