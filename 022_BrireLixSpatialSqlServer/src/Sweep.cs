@@ -294,12 +294,15 @@ namespace BrireLix.Spatial.SqlServer
                 } 
             }
             int n = listx.Count;
+            List<double> splits = new List<double>();
             for(int j=0; j<n; j++)
+                splits.Add(GetX(listy[j], listx[j], ref ss));
+            splits.Sort();
+            for(int j=n-1; j>=0; j--)
             {
-                // Each split inserts at a+1, so band a keeps shrinking downward. Later crossings
-                // are still searched in band a, whose interpolated x values now refer to the lower
-                // piece.
-                if(SplitLineSegment(a, GetX(listy[j], listx[j], ref ss)))
+                // All crossing heights are found before any split; band a is then split from the
+                // highest crossing down, so each remaining one stays in band a.
+                if(SplitLineSegment(a, splits[j]))
                 {
                     removed++;
                 }
@@ -550,12 +553,12 @@ namespace BrireLix.Spatial.SqlServer
         /// <summary>
         /// Finds the height at which the new segment, running ss.lowerX→ss.upperX across the band,
         /// meets an item running xb→xe, by equating the two linear interpolations. For example, the
-        /// new segment 0→10 against an item 10→0 gives weight (0-10)/(10-0-(0-10)) = -0.5, which
-        /// comes from the sign convention of the inputs. Parallel lines give a zero denominator.
+        /// new segment 0→10 against an item 10→0 gives weight (10-0)/(10-0-(0-10)) = 0.5, halfway
+        /// up the band. Parallel lines give a zero denominator.
         /// </summary>
         private static double GetX(double xb, double xe, ref IntersectionContext ss)
         {
-            double weightB = (ss.lowerX - xb) / (ss.upperX - ss.lowerX - (xe - xb));
+            double weightB = (xb - ss.lowerX) / (ss.upperX - ss.lowerX - (xe - xb));
             return ss.line.Lower + weightB * (ss.line.Upper - ss.line.Lower);
         }
 

@@ -248,11 +248,15 @@ namespace BrireLix.Spatial
                 }
                 SplitContext limits = new SplitContext() { StartX = y1, EndX = y2, Line = sl };
                 int cnt = listLower.Count;
+                List<double> splits = new List<double>();
                 for (int i = 0; i < cnt; i++)
+                    splits.Add(ContainedLimit(listUpper[i], listLower[i], ref limits));
+                splits.Sort();
+                for (int i = cnt - 1; i >= 0; i--)
                 {
-                    // Each crossing y splits band a; later crossings still look up band a and the
-                    // limits captured before any split.
-                    if (ContainedIndex(a, ContainedLimit(listUpper[i], listLower[i], ref limits)))
+                    // All crossing ys are found with the limits captured before any split; band a
+                    // is then split from the highest crossing down, so each remaining one stays in band a.
+                    if (ContainedIndex(a, splits[i]))
                         retCount++;
                 }
                 return retCount;
@@ -494,7 +498,7 @@ namespace BrireLix.Spatial
             // Solves for the fraction of the band's height where the item and the edge have the
             // same x: where the gap between them at the lower bound is closed by the difference of
             // their slopes across the band.
-            double grad = (sline.StartX - xlimit) / (sline.EndX - sline.StartX - (tlimit - xlimit));
+            double grad = (xlimit - sline.StartX) / (sline.EndX - sline.StartX - (tlimit - xlimit));
             return sline.Line.Lower + grad * (sline.Line.Upper - sline.Line.Lower);
         }
 
