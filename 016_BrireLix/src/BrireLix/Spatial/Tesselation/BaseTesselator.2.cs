@@ -106,6 +106,7 @@ namespace BrireLix.Spatial.Tesselation
                     }
                 }
             }
+            Cancel = false;
             yield break;
         }
     }
