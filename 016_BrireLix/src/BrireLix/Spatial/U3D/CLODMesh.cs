@@ -333,6 +333,9 @@ namespace BrireLix.Spatial.U3D {
             resourceParameters.Write(bsw);
 
             bsw.WriteU32((uint)skeleton.Count);
+            foreach (Bone bone in skeleton.Values) {
+                bone.Marked = false;
+            }
             List<Bone> orderedBones = new List<Bone>();
             bool pending;
             do {
