@@ -269,7 +269,7 @@ namespace BrireLix.Spatial.U3D
             DataBlockType bt = (DataBlockType)br.ReadUInt32();
             if (!blockMap.TryGetValue(bt, out type))
             {
-                if (((uint)bt < 256) && ((uint)bt > 0xffffff))
+                if (((uint)bt < 256) || ((uint)bt > 0xffffff))
                 {
                     throw new Exception("Unknown block type: " + ((uint)bt).ToString());
                 }
