@@ -106,6 +106,7 @@ namespace BrireLix.Spatial.U3D
             // closes that stream.
             using (BinaryReader reader = new BinaryReader(bsr.GetStream()))
             {
+                blocks.Clear();
                 for (int x = 0; x < chainCount; x++)
                 {
                     blocks.Add(DataBlock.Read(reader));
