@@ -82,10 +82,9 @@ namespace BrireLix.Spatial.U3D
             nearClip = fv;
             bsr.ReadF32(out fv);
             farClip = fv;
-            // Only one projection field is present, selected by the exact attribute value. A value
-            // that matches no case, such as 3, reads no projection field, so the viewport floats
-            // follow right after far clip.
-            switch (attributes)
+            // Only one projection field is present, selected by the projection bits of the attributes.
+            // The percentage bit does not change which projection field is read.
+            switch (attributes & ~ViewAttributes.Percentage)
             {
                 // Percentage and Default both carry a single field of view float.
                 case ViewAttributes.Percentage:
@@ -154,7 +153,7 @@ namespace BrireLix.Spatial.U3D
             bsw.WriteF32((float)farClip);
             // This switch must match the read switch case for case, or the fields that follow move
             // out of place.
-            switch (attributes)
+            switch (attributes & ~ViewAttributes.Percentage)
             {
                 case ViewAttributes.Percentage:
                 case ViewAttributes.Default:
