@@ -493,10 +493,12 @@ namespace BrireLix.Spatial.SqlServer
          {
          // The archive is opened only when enumeration starts, and each table is built as it is
          // requested.
-         ZipFile zip = new ZipFile(zipFileName);
+         using (ZipFile zip = new ZipFile(zipFileName))
          foreach (ZipEntry entry in zip.Entries)
             {
-            DataTable table = LoadIntoDataTable(entry.OpenReader());
+            DataTable table;
+            using (Stream reader = entry.OpenReader())
+               table = LoadIntoDataTable(reader);
             table.TableName = entry.FileName;
             yield return table;
             }
@@ -508,12 +510,13 @@ namespace BrireLix.Spatial.SqlServer
       public static IEnumerable<FastXml.Document> ReadDocuments(string zipFileName)
          {
          // The documents are loaded lazily, one entry per step of the enumeration.
-         ZipFile zip = new ZipFile(zipFileName);
+         using (ZipFile zip = new ZipFile(zipFileName))
          foreach (ZipEntry entry in zip.Entries)
             {
             FastXml.Document document = new FastXml.Document();
             document.FileName = entry.FileName;
-            document.Load(entry.OpenReader());
+            using (Stream reader = entry.OpenReader())
+               document.Load(reader);
             yield return document;
             }
          }

@@ -21,12 +21,13 @@ namespace BrireLix.Spatial
         {
             // The archive is opened lazily on the first MoveNext, and each Document is loaded from
             // its entry reader before it is yielded.
-            var zip = new ZipFile(archivePath);
+            using (var zip = new ZipFile(archivePath))
             foreach (var entry in zip.Entries)
             {
                 var o = new Document();
                 o.FileName = entry.FileName;
-                o.Load(entry.OpenReader());
+                using (var reader = entry.OpenReader())
+                    o.Load(reader);
                 yield return o;
             }
         }
@@ -38,12 +39,14 @@ namespace BrireLix.Spatial
         /// <returns></returns>
         public IEnumerable<DataTable> EnumerateZipAsTables(string archivePath)
         {
-            var zip = new ZipFile(archivePath);
+            using (var zip = new ZipFile(archivePath))
             foreach (var entry in zip.Entries)
             {
                 // Every entry is assumed to hold a table, and the entry name becomes the table
                 // name, so duplicate entry names yield tables with the same name.
-                var n = LoadIntoDataTable(entry.OpenReader());
+                DataTable n;
+                using (var reader = entry.OpenReader())
+                    n = LoadIntoDataTable(reader);
                 n.TableName = entry.FileName;
                 yield return n;
             }
