@@ -64,7 +64,10 @@ namespace BrireLix.Spatial.SqlServer
 
         public IEnumerable<Geometry> SearchGeometries(string fileName)
         {
-            return SearchGeometries(GetVdclStream(fileName));
+            using (Stream stream = GetVdclStream(fileName))
+            {
+                foreach (Geometry g in SearchGeometries(stream)) yield return g;
+            }
         }
 
         /// <summary>
@@ -121,7 +124,10 @@ namespace BrireLix.Spatial.SqlServer
 
         public DataTable LoadVdclIntoDataTable(string fileName)
         {
-            return LoadIntoDataTable(GetVdclStream(fileName));
+            using (Stream stream = GetVdclStream(fileName))
+            {
+                return LoadIntoDataTable(stream);
+            }
         }
 
         public IEnumerable<Document> LoadDcf(string fileName)

@@ -50,7 +50,10 @@ namespace BrireLix.Spatial
         /// <param name="fileName"></param>
         public IEnumerable<Geometry> SearchGeometries(String fileName)
         {
-            return SearchGeometries(GetVdclStream(fileName));
+            using (Stream stream = GetVdclStream(fileName))
+            {
+                foreach (Geometry g in SearchGeometries(stream)) yield return g;
+            }
         }
         public IEnumerable<Geometry> SearchGeometries(Stream stream)
         {
@@ -184,7 +187,10 @@ namespace BrireLix.Spatial
         /// <param name="fileName"></param>
         public DataTable LoadVdclIntoDataTable(String fileName)
         {
-            return LoadIntoDataTable(GetVdclStream(fileName));
+            using (Stream stream = GetVdclStream(fileName))
+            {
+                return LoadIntoDataTable(stream);
+            }
         }
 
         /// <summary>
@@ -308,7 +314,7 @@ No of cells = 20
                 if (line != "#Conversion Key Tables") throw new FormatException("Expected '#Conversion Key Tables' at line 3");
                 line = sr.ReadLine().Trim();
                 sa = line.Split(' ');
-                if (Int32.Parse(sa[3]) != 4) throw new FormatException("Expected '>No of tables = 4' at line 4");
+                if (Int32.Parse(sa[4]) != 4) throw new FormatException("Expected '>No of tables = 4' at line 4");
                 for (int tabCount = 0; tabCount < 4; tabCount++)
                 {
                     // create a data-table to hold the conversion table
@@ -329,7 +335,7 @@ No of cells = 20
                     sa = line.Split(' ');
                     // The declared cell count must equal rows times columns. For example, 5 rows
                     // by 4 columns requires "No of cells = 20".
-                    if (Int32.Parse(sa[5]) != (totalRows * totalCols)) throw new FormatException("hmm... 'No of cells = " + sa[5] + "', expected " + (totalRows * totalCols));
+                    if (Int32.Parse(sa[4]) != (totalRows * totalCols)) throw new FormatException("hmm... 'No of cells = " + sa[4] + "', expected " + (totalRows * totalCols));
 
                     for (int row = 0; row < totalRows; row++)
                     {
