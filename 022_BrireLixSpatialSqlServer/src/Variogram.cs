@@ -25,7 +25,7 @@ namespace BrireLix.Spatial.SqlServer
     {
         #region VariogramSpecProxy
 
-        private VariogramSpec _Spec;
+        private VariogramSpec _Spec = new VariogramSpec();
 
         #endregion
 
@@ -230,10 +230,12 @@ namespace BrireLix.Spatial.SqlServer
             int dirBucketMax = (int)((olaz + _Spec.DirectionTolerance - _Spec.StartDirection) / _Spec.DirectionInterval - 0.5);
 
 
-            ClampIndex(ref dirBucketMin, _Spec.NumDirections);
-            ClampIndex(ref dirBucketMax, _Spec.NumDirections);
-            ClampIndex(ref dipBucketMin, _Spec.NumDips);
-            ClampIndex(ref dipBucketMax, _Spec.NumDips);
+            // Bucket ranges are trimmed to the grid, so a pair whose whole range lies outside it
+            // is skipped.
+            if (dirBucketMin < 0) dirBucketMin = 0;
+            if (dirBucketMax >= _Spec.NumDirections) dirBucketMax = _Spec.NumDirections - 1;
+            if (dipBucketMin < 0) dipBucketMin = 0;
+            if (dipBucketMax >= _Spec.NumDips) dipBucketMax = _Spec.NumDips - 1;
 
 
             // A pair counts in each lag whose centre (VariogramSpec.Lag), plus or minus that lag's
@@ -302,8 +304,7 @@ namespace BrireLix.Spatial.SqlServer
                 hash.Insert(lv);
             }
 
-            // The search box spans twice the range each way, and every point finds itself too,
-            // giving a zero-lag pair.
+            // The search box spans twice the range each way; a point is not paired with itself.
             double searchDist = this.Range * 2.0;
 
             i = 0;
@@ -318,6 +319,7 @@ namespace BrireLix.Spatial.SqlServer
 
                 foreach (LocatedVariable il2 in hash.Query(BoundingBox.MakeAboutPoint(il1.Location, searchDist, searchDist, searchDist)))
                 {
+                    if (object.ReferenceEquals(il1, il2)) continue;
                     Add(il1.Values, il2.Values, il1.Location, il2.Location);
                 }
                 i++;
@@ -529,16 +531,18 @@ namespace BrireLix.Spatial.SqlServer
                 switch (reader.LocalName)
                 {
                     case "numVars":
-                        this._NumVars = reader.ReadElementContentAsInt();
+                        this._NumVars = XmlConvert.ToInt32(reader.Value);
                         break;
 
                     case "srid":
-                        this._SRID = reader.ReadElementContentAsInt();
+                        this._SRID = XmlConvert.ToInt32(reader.Value);
                         break;
 
                 }
             }
 
+            reader.MoveToElement();
+            reader.ReadStartElement("variogram");
             _Spec.ReadXml(reader);
 
             // Buckets are rebuilt after the spec is read, and their XML must come in AllBuckets

@@ -209,22 +209,25 @@ public class VariogramBucket : IBinarySerialize, IXmlSerializable, INullable
             reader.MoveToAttribute(i);
             switch (reader.LocalName)
             {
-                case "lag": _Lag = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                case "direction": _Direction = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                case "dip": _Dip = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                case "count": _Count = reader.ReadElementContentAsInt(); break;
+                case "lag": _Lag = NumberFormatter.StringToDouble(reader.Value); break;
+                case "direction": _Direction = NumberFormatter.StringToDouble(reader.Value); break;
+                case "dip": _Dip = NumberFormatter.StringToDouble(reader.Value); break;
+                case "count": _Count = XmlConvert.ToInt32(reader.Value); break;
             }
         }
+        reader.MoveToElement();
+        bool empty = reader.IsEmptyElement;
+        reader.ReadStartElement("variogramBucket");
         List<double> sx2 = new List<double>();
         while (reader.IsStartElement("sumx2"))
         {
             sx2.Add(NumberFormatter.StringToDouble(reader.ReadElementString()));
-            reader.ReadEndElement();
         }
         // An element with no sumx2 children gives zero variables, which reads back as null.
         _Numvars = sx2.Count;
         _SumX2 = sx2.ToArray();
-        reader.ReadEndElement();
+        if (!empty)
+            reader.ReadEndElement();
     }
 
     public void WriteXml(XmlWriter writer)

@@ -371,24 +371,26 @@ namespace BrireLix.Spatial.SqlServer
                 reader.MoveToAttribute(i);
                 switch (reader.LocalName)
                 {
-                    case "numFirstLags": _NumFirstLags = reader.ReadElementContentAsInt(); break;
-                    case "firstLagInterval": _FirstLagInterval = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "firstLagTolerance": _FirstLagTolerance = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "numSecondLags": _NumSecondLags = reader.ReadElementContentAsInt(); break;
-                    case "secondLagInterval": _SecondLagInterval = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "secondLagTolerance": _SecondLagTolerance = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "startDirection": _StartDirection = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "directionInterval": _DirectionInterval = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "directionTolerance": _DirectionTolerance = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "numDirections": _NumDirections = reader.ReadElementContentAsInt(); break;
-                    case "startDip": _StartDip = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "dipInterval": _DipInterval = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "dipTolerance": _DipTolerance = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
-                    case "numDips": _NumDips = reader.ReadElementContentAsInt(); break;
-                    case "cylinderRadius": _CylinderRadius = NumberFormatter.StringToDouble(reader.ReadElementContentAsString()); break;
+                    case "numFirstLags": _NumFirstLags = XmlConvert.ToInt32(reader.Value); break;
+                    case "firstLagInterval": _FirstLagInterval = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "firstLagTolerance": _FirstLagTolerance = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "numSecondLags": _NumSecondLags = XmlConvert.ToInt32(reader.Value); break;
+                    case "secondLagInterval": _SecondLagInterval = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "secondLagTolerance": _SecondLagTolerance = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "startDirection": _StartDirection = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "directionInterval": _DirectionInterval = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "directionTolerance": _DirectionTolerance = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "numDirections": _NumDirections = XmlConvert.ToInt32(reader.Value); break;
+                    case "startDip": _StartDip = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "dipInterval": _DipInterval = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "dipTolerance": _DipTolerance = NumberFormatter.StringToDouble(reader.Value); break;
+                    case "numDips": _NumDips = XmlConvert.ToInt32(reader.Value); break;
+                    case "cylinderRadius": _CylinderRadius = NumberFormatter.StringToDouble(reader.Value); break;
                 }
             }
-            reader.ReadEndElement();
+            // The settings are all attributes, so the element is passed over whole, empty or not.
+            reader.MoveToElement();
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)

@@ -26,7 +26,7 @@ namespace BrireLix.Spatial
         /// This is the specification for the variogram object. This is a small C struct-like object
         /// that describes all the details about drilhole pairs, directions, grouping etc.
         /// </summary>
-        VariogramSpec _Spec;
+        VariogramSpec _Spec = new VariogramSpec();
         int _NumVars;
         protected int _SRID;
         private Object _Tag;
@@ -239,28 +239,28 @@ namespace BrireLix.Spatial
             dp1 = (int)((lagg + _Spec.DipTolerance - _Spec.StartDip) / _Spec.DipInterval - 0.5);
             d0 = (int)((dirr - _Spec.DirectionTolerance - _Spec.StartDirection) / _Spec.DirectionInterval - 0.5);
             d1 = (int)((dirr + _Spec.DirectionTolerance - _Spec.StartDirection) / _Spec.DirectionInterval - 0.5);
-            // Out-of-range bins are clamped to the first or last bucket rather than dropped, so
-            // pairs beyond the spec still land in the edge buckets.
-            fixup(ref d0, _Spec.NumDirections);
-            fixup(ref d1, _Spec.NumDirections);
+            // Bin spans are trimmed to the spec, so pairs whose whole span lies outside it are
+            // skipped.
+            if (d0 < 0) d0 = 0;
+            if (d1 >= _Spec.NumDirections) d1 = _Spec.NumDirections - 1;
 
-            fixup(ref dp0, _Spec.NumDips);
-            fixup(ref dp1, _Spec.NumDips);
+            if (dp0 < 0) dp0 = 0;
+            if (dp1 >= _Spec.NumDips) dp1 = _Spec.NumDips - 1;
 
-            // Lags past NumFirstLags*FirstLagInterval use the first-lag interval, and shorter
-            // distances use the offset formula with NumSecondLags as divisor. Both results are
-            // clamped below, so the arrays are always indexed within range.
-            if (distance - _Spec.FirstLagTolerance >= _Spec.NumFirstLags * _Spec.FirstLagInterval)
+            // Lags within NumFirstLags*FirstLagInterval use the first-lag interval, and longer
+            // distances use the offset formula with the second-lag interval. Both results are
+            // trimmed below, so the arrays are always indexed within range.
+            if (distance - _Spec.FirstLagTolerance < _Spec.NumFirstLags * _Spec.FirstLagInterval)
                 l0 = (int)((distance - _Spec.FirstLagTolerance) / _Spec.FirstLagInterval - 0.5);
-            else l0 = _Spec.NumFirstLags + (int)((distance - _Spec.FirstLagTolerance - _Spec.NumFirstLags * _Spec.FirstLagInterval) / _Spec.NumSecondLags - 0.5);
+            else l0 = _Spec.NumFirstLags + (int)((distance - _Spec.FirstLagTolerance - _Spec.NumFirstLags * _Spec.FirstLagInterval) / _Spec.SecondLagInterval - 0.5);
 
 
-            if (distance + _Spec.FirstLagTolerance >= _Spec.NumFirstLags * _Spec.FirstLagInterval)
+            if (distance + _Spec.FirstLagTolerance < _Spec.NumFirstLags * _Spec.FirstLagInterval)
                 l1 = (int)((distance + _Spec.FirstLagTolerance) / _Spec.FirstLagInterval - 0.5);
-            else l1 = _Spec.NumFirstLags + (int)((distance + _Spec.FirstLagTolerance - _Spec.NumFirstLags * _Spec.FirstLagInterval) / _Spec.NumSecondLags - 0.5);
+            else l1 = _Spec.NumFirstLags + (int)((distance + _Spec.FirstLagTolerance - _Spec.NumFirstLags * _Spec.FirstLagInterval) / _Spec.SecondLagInterval - 0.5);
 
-            fixup(ref l0, NumLags);
-            fixup(ref l1, NumLags);
+            if (l0 < 0) l0 = 0;
+            if (l1 >= NumLags) l1 = NumLags - 1;
 
             for (lag = l0; lag <= l1; lag++)
             {
@@ -318,7 +318,7 @@ namespace BrireLix.Spatial
             }
 
             // The search box spans twice Range on each side of every point. Each unordered pair is
-            // visited twice, once from each end, and a point also pairs with itself at zero lag.
+            // visited twice, once from each end, and a point is not paired with itself.
             double check = Range * 2;
 
             c = 0;
@@ -330,6 +330,7 @@ namespace BrireLix.Spatial
                     throw new SpatialVUException("Variogram calc cancelled");
                 foreach (LocatedVariable v2 in qt2.ItemsInBB(BoundingBox.MakeAboutPoint(v1.Location, check, check, check)))
                 {
+                    if (object.ReferenceEquals(v1, v2)) continue;
                     Add(v1.Values, v2.Values, v1.Location, v2.Location);
                 }
                 c++;
@@ -502,7 +503,7 @@ namespace BrireLix.Spatial
 
         public void ReadXml(XmlReader reader)
         {
-            // Attributes are scanned by index, and numVars and srid are read as content. The spec
+            // Attributes are scanned by index, and numVars and srid are read from their values. The spec
             // and then every bucket follow in the same order WriteXml emits them.
             if (!reader.IsStartElement("variogram")) throw new SpatialVUException("Expected variogram");
             for (int i = 0; i < reader.AttributeCount; i++)
@@ -511,13 +512,15 @@ namespace BrireLix.Spatial
                 switch (reader.LocalName)
                 {
                     case "numVars":
-                        _NumVars = reader.ReadElementContentAsInt();
+                        _NumVars = XmlConvert.ToInt32(reader.Value);
                         break;
                     case "srid":
-                        _SRID = reader.ReadElementContentAsInt();
+                        _SRID = XmlConvert.ToInt32(reader.Value);
                         break;
                 }
             }
+            reader.MoveToElement();
+            reader.ReadStartElement("variogram");
             _Spec.ReadXml(reader);
             recreateBuckets();
             foreach (VariogramBucket b in AllBuckets)
