@@ -47,7 +47,7 @@ internal sealed class Point3DConverter : ExpandableObjectConverter
 			}
 			if (value is string)
 			{
-				return SPoint3D.Parse(new SqlString(value.ToString()));
+				return SPoint3D.Parse(new SqlString(value.ToString())).ToString();
 			}
 			return ((SPoint3D)value).ToString();
 		}
