@@ -21,7 +21,7 @@ internal sealed class VariogramConverter : ExpandableObjectConverter
 	{
 		if (value == null)
 		{
-			return new Geometry();
+			return null;
 		}
 		if (value.GetType() == typeof(string))
 		{
