@@ -120,9 +120,9 @@ internal struct WideInteger
             {
                 return value.high * shift64;
             }
-            // Negative values are converted through their ones' complement magnitude and then
-            // negated.
-            return -(double)(~value.low + ~value.high * shift64);
+            // Negative values are converted through their magnitude (ones' complement plus one)
+            // and then negated.
+            return -(double)((~value.low + 1ul) + ~value.high * shift64);
         }
         return (double)(value.low + value.high * shift64);
     }
