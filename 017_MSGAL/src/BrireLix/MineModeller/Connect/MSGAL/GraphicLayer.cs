@@ -233,6 +233,7 @@ namespace BrireLix.MineModeller.Connect.MSGAL
                 }
                 catch
                 {
+                    throw;
                 }
             }
         }
