@@ -67,7 +67,7 @@ namespace BrireLix.MineModeller.Connect.MSGAL
             try
             {
                 // An element wrapper that yields no host element is skipped quietly, and any
-                // failure while adding or redrawing is swallowed as well.
+                // failure while adding or redrawing is passed on to the caller.
                 if (de != null)
                 {
                     Utilities.ComApp.ActiveModelReference.AddElement(de);
@@ -76,7 +76,7 @@ namespace BrireLix.MineModeller.Connect.MSGAL
             }
             catch
             {
-
+                throw;
             }
         }
 

@@ -78,7 +78,7 @@ namespace BrireLix.MineModeller.Connect.MSGAL
             try
             {
                 // A null native element adds nothing. Exceptions from adding or redrawing are
-                // caught and ignored, so the caller gets no result either way.
+                // passed on to the caller.
                 if (element != null)
                 {
                     Utilities.ComApp.ActiveModelReference.AddElement(element);
@@ -88,6 +88,7 @@ namespace BrireLix.MineModeller.Connect.MSGAL
             }
             catch
             {
+                throw;
             }
         }
 
