@@ -478,10 +478,10 @@ internal sealed partial class GraphicElement : IGraphicElement, IDisposable {
             } else {
                 ChrWidth = TotalChrWidth;
             }
-			// Both direction vectors come from the rotation rows and are scaled by the character
-			// width.
+			// Both direction vectors come from the rotation rows. The horizontal one is scaled by
+			// the character width and the vertical one by the text height.
 			txt.Vx3D = new SPoint3D(M.RowX.X, M.RowX.Y, M.RowX.Z) * ChrWidth;
-			txt.Vy3D = new SPoint3D(M.RowY.X, M.RowY.Y, M.RowY.Z) * ChrWidth;
+			txt.Vy3D = new SPoint3D(M.RowY.X, M.RowY.Y, M.RowY.Z) * TotalChrHeight;
 
             return txt;
         } else if (Ele.IsComplexShapeElement()) {

@@ -502,15 +502,15 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
             result.BasePoint3D = new SPoint3D(org.X, org.Y, org.Z);
             var rot = t.Rotation;
             // The total text length is divided by the character count to give a per-character
-            // length, which scales both direction vectors. For example, a length of 10 over 5
-            // characters gives 2. Empty text keeps the total length, and the height is not used.
+            // length, which scales the horizontal vector; the height scales the vertical one. For
+            // example, a length of 10 over 5 characters gives 2. Empty text keeps the total length.
             t.GetTotalTextSize(out double len, out double height); 
             if (result.Text.Length > 0)
             {
                 len = len / result.Text.Length;
             }
             result.Vx3D = new SPoint3D(rot.RowX.X, rot.RowX.Y, rot.RowX.Z) * len;
-            result.Vy3D = new SPoint3D(rot.RowY.X, rot.RowY.Y, rot.RowY.Z) * len;                
+            result.Vy3D = new SPoint3D(rot.RowY.X, rot.RowY.Y, rot.RowY.Z) * height;                
             return result;
         }
         #endregion
