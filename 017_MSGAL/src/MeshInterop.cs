@@ -310,6 +310,7 @@ internal static class MeshInterop {
                     }
                     inc++;
                 }
+                int next = (n + (inc + 1));
                 // When a run ends on its own first index, as a closed loop does, the repeated
                 // closing index is left out of the length.
                 if (((inc > 0) && (indices[((n + inc) - 1)] == indices[n]))) {
@@ -321,8 +322,8 @@ internal static class MeshInterop {
                     ret.AddStrip(indices, n, inc);
                 } catch {
                 }
-                // Moves past the run length plus one position, which would be the separator.
-                n = (n + (inc + 1));
+                // Moves past the whole run plus one position, which would be the separator.
+                n = next;
             }
         }
         return ret;

@@ -118,6 +118,7 @@ internal static class MeshNativeBridge
                     if (indices[startOfFacet + facetLength] == -1)
                         break;
                 }
+                int next = startOfFacet + facetLength + 1;
                 // A face that repeats its first vertex at the end is shortened by one, so 0,1,2,0
                 // gives the three-vertex face 0,1,2. The check runs on native positions, before
                 // remapping.
@@ -143,10 +144,8 @@ internal static class MeshNativeBridge
                 }
             
             
-                // The extra one skips the terminator. When a closing repeat was trimmed, this
-                // lands on the terminator instead; that terminator then reads as an empty face and
-                // is stepped over on the next pass.
-                startOfFacet += facetLength + 1;
+                // Moves past the whole face, before any trimming, and the terminator after it.
+                startOfFacet = next;
             }
               
         }
