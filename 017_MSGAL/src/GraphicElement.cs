@@ -579,8 +579,9 @@ internal sealed partial class GraphicElement : IGraphicElement, IDisposable {
 	public System.Drawing.Color Color {
         get {
             // Assumes a non-empty wrapper. The getter reads the element colour index even for
-            // text, while the setter writes the text style colour for text.
-            return GraphicElement.ColorFromIndex(_Element.Color);
+            // text, while the setter writes the text style colour for text; -1 (by level) takes
+            // the level's element colour.
+            return GraphicElement.ColorFromIndex(_Element.Color == -1 ? _Element.Level.ElementColor : _Element.Color);
         }
         set {
             if (_Element != null) {

@@ -252,8 +252,9 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
     }
 
     /// <summary>
-    /// The two private maps below are exact inverses, so a value written through this property
-    /// reads back unchanged. Any value outside the nine listed cases throws ArgumentException.
+    /// The two private maps below pair alignments by meaning. Baseline and bottom both use the
+    /// bottom justification, which reads back as bottom. Any value outside the twelve listed cases
+    /// throws ArgumentException.
     /// </summary>
     public TextAlignment TextAlignment
     {
@@ -274,20 +275,26 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
             case TextAlignment.BaselineCenter:
                 return MsdTextJustification.msdTextJustificationCenterBottom;
             case TextAlignment.BaselineLeft:
-                return MsdTextJustification.msdTextJustificationCenterCenter;
-            case TextAlignment.BaselineRight:
-                return MsdTextJustification.msdTextJustificationCenterTop;
-            case TextAlignment.BottomCenter:
                 return MsdTextJustification.msdTextJustificationLeftBottom;
-            case TextAlignment.BottomLeft:
-                return MsdTextJustification.msdTextJustificationLeftCenter;
-            case TextAlignment.BottomRight:
-                return MsdTextJustification.msdTextJustificationLeftTop;
-            case TextAlignment.MiddleCenter:
+            case TextAlignment.BaselineRight:
                 return MsdTextJustification.msdTextJustificationRightBottom;
+            case TextAlignment.BottomCenter:
+                return MsdTextJustification.msdTextJustificationCenterBottom;
+            case TextAlignment.BottomLeft:
+                return MsdTextJustification.msdTextJustificationLeftBottom;
+            case TextAlignment.BottomRight:
+                return MsdTextJustification.msdTextJustificationRightBottom;
+            case TextAlignment.MiddleCenter:
+                return MsdTextJustification.msdTextJustificationCenterCenter;
             case TextAlignment.MiddleLeft:
-                return MsdTextJustification.msdTextJustificationRightCenter;
+                return MsdTextJustification.msdTextJustificationLeftCenter;
             case TextAlignment.MiddleRight:
+                return MsdTextJustification.msdTextJustificationRightCenter;
+            case TextAlignment.TopCenter:
+                return MsdTextJustification.msdTextJustificationCenterTop;
+            case TextAlignment.TopLeft:
+                return MsdTextJustification.msdTextJustificationLeftTop;
+            case TextAlignment.TopRight:
                 return MsdTextJustification.msdTextJustificationRightTop;
             default:
                 throw new ArgumentException("Unknown text alignment provided");
@@ -299,23 +306,23 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
         switch (j)
         {
             case MsdTextJustification.msdTextJustificationCenterBottom:
-                return TextAlignment.BaselineCenter;
-            case MsdTextJustification.msdTextJustificationCenterCenter:
-                return TextAlignment.BaselineLeft;
-            case MsdTextJustification.msdTextJustificationCenterTop:
-                return TextAlignment.BaselineRight;
-            case MsdTextJustification.msdTextJustificationLeftBottom:
                 return TextAlignment.BottomCenter;
-            case MsdTextJustification.msdTextJustificationLeftCenter:
+            case MsdTextJustification.msdTextJustificationLeftBottom:
                 return TextAlignment.BottomLeft;
-            case MsdTextJustification.msdTextJustificationLeftTop:
-                return TextAlignment.BottomRight;
             case MsdTextJustification.msdTextJustificationRightBottom:
+                return TextAlignment.BottomRight;
+            case MsdTextJustification.msdTextJustificationCenterCenter:
                 return TextAlignment.MiddleCenter;
-            case MsdTextJustification.msdTextJustificationRightCenter:
+            case MsdTextJustification.msdTextJustificationLeftCenter:
                 return TextAlignment.MiddleLeft;
-            case MsdTextJustification.msdTextJustificationRightTop:
+            case MsdTextJustification.msdTextJustificationRightCenter:
                 return TextAlignment.MiddleRight;
+            case MsdTextJustification.msdTextJustificationCenterTop:
+                return TextAlignment.TopCenter;
+            case MsdTextJustification.msdTextJustificationLeftTop:
+                return TextAlignment.TopLeft;
+            case MsdTextJustification.msdTextJustificationRightTop:
+                return TextAlignment.TopRight;
             default:
                 throw new ArgumentException("Unknown text justification value");
         }
@@ -465,7 +472,7 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
     #region AsGeometry
     public Geometry AsGeometry()
     {
-        return ElementToGeometry(this.element);
+        return this.element == null ? null : ElementToGeometry(this.element);
     }
 
     /// <summary>
@@ -606,8 +613,12 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
     {
         get
         {
-            // The element's colour number is used directly as a colour table index.
-            return ColorFromIndex(this.element.Color);
+            // The element's colour number is used as a colour table index; -1 (by level) takes the
+            // level's element colour.
+            int colorIndex = this.element.Color;
+            if (colorIndex == -1)
+                colorIndex = this.element.Level.ElementColor;
+            return ColorFromIndex(colorIndex);
         }
         set
         {

@@ -145,6 +145,7 @@ namespace Bentley.Interop.MicroStationDGN
         public long ID { get; } = nextId++;
         public int Number { get; set; }
         public string Name { get; set; }
+        public int ElementColor { get; set; }
         /// <summary>The COM indexed property IsEffectivelyDisplayedInView[view].</summary>
         public DisplayedInView IsEffectivelyDisplayedInView => new DisplayedInView(this);
         public struct DisplayedInView { readonly Level level; internal DisplayedInView(Level l) { level = l; } public bool this[View view] => level.get_IsDisplayedInView(view); }
