@@ -158,6 +158,7 @@ namespace BrireLix.OfficeTools
         public static Excel.Range GetSelectedRange(Excel.Application xlApp)
         {
             Excel.Range range = xlApp.Selection as Excel.Range;
+            if (range == null) return null;
 
             //Any time you want to extract information from a range that
             //could potentially have hidden cells/rows you need to use
@@ -244,10 +245,10 @@ namespace BrireLix.OfficeTools
             {
                 nameSpaceToPrefix.Add(string.Empty, string.Empty); // need a fake default entry
                 nameSpaceToPrefix.Add(Constants.XSLT_NAMESPACE, Constants.XSLT_NAMESPACE_PREFIX);
-                // These two entries are added with key and value in the opposite order to the XSLT
-                // entry, so lookups here are by the prefix constant.
-                nameSpaceToPrefix.Add(Constants.K2_WORK_PACKAGE_NAMESPACE_PREFIX, Constants.K2_WORK_PACKAGE_NAMESPACE);
-                nameSpaceToPrefix.Add(Constants.K2_INSTANCE_NAMESPACE_PREFIX, Constants.K2_INSTANCE_NAMESPACE);
+                // These two entries are keyed by namespace like the XSLT entry, so lookups here are
+                // by the namespace constant.
+                nameSpaceToPrefix.Add(Constants.K2_WORK_PACKAGE_NAMESPACE, Constants.K2_WORK_PACKAGE_NAMESPACE_PREFIX);
+                nameSpaceToPrefix.Add(Constants.K2_INSTANCE_NAMESPACE, Constants.K2_INSTANCE_NAMESPACE_PREFIX);
             }
 
             string prefix;
@@ -277,13 +278,13 @@ namespace BrireLix.OfficeTools
             }
             foreach (Office.CustomXMLNode node in part.ChildNodes)
             {
-                // Text nodes are copied as text. Other node kinds that are not elements go down
-                // the element branch.
+                // Text nodes are copied as text. Other node kinds that are not elements are
+                // skipped.
                 if (node.BaseName == "#text")
                 {
                     parent.AppendChild(parent.OwnerDocument.CreateTextNode(node.NodeValue));
                 }
-                else
+                else if (node.NodeType == Office.MsoCustomXMLNodeType.msoCustomXMLNodeElement)
                 {
                     string ns = node.NamespaceURI.Replace(customXMLNamespace, string.Empty);
                     XmlElement el = parent.OwnerDocument.CreateElement(GetNameSpacePrefix(ns), node.BaseName, ns);

@@ -68,6 +68,7 @@ namespace Microsoft.Office.Core
         public string BaseName => _node is XmlElement || _node is XmlAttribute ? _node.LocalName : _node.Name;
         public string NamespaceURI => _node.NamespaceURI;
         public string NodeValue => _node.Value;
+        public MsoCustomXMLNodeType NodeType => (MsoCustomXMLNodeType)(int)_node.NodeType;
         public string Text { get => _node.InnerText; set => _node.InnerText = value; }
         public string XML => _node.OuterXml;
 
@@ -75,6 +76,9 @@ namespace Microsoft.Office.Core
             : _node.Attributes.Cast<XmlAttribute>().Where(a => a.NamespaceURI != "http://www.w3.org/2000/xmlns/").Cast<XmlNode>().ToList());
         public CustomXMLNodes ChildNodes => new CustomXMLNodes(_node.ChildNodes.Cast<XmlNode>().ToList());
     }
+
+    // The node kinds number as the XML DOM's, which NodeType hands on.
+    public enum MsoCustomXMLNodeType { msoCustomXMLNodeElement = 1 }
 
     public class CustomXMLNodes : IEnumerable
     {
