@@ -20,6 +20,9 @@ namespace BrireLix.OfficeTools
         private CustomTaskPane _taskPane = null;
         private HostForm _floatingForm = new HostForm();
         private ViewType _currentType;
+        private string _paneWidth = PaneWidth;
+        private string _paneHeight = PaneHeight;
+        private string _paneDockPosition = PaneDockPosition;
 
         public enum ViewType { Pane, Window, Docked = Pane, Floating = Window };
         public delegate void ViewChangedDelegate(ViewType newViewType);
@@ -57,13 +60,16 @@ namespace BrireLix.OfficeTools
 
             _taskPane.DockPositionChanged += (o, e) =>
             {
-                // These statics are shared by every TaskPaneHost, so the last pane to raise an
-                // event sets what GetXML writes for all hosts.
+                // These statics are shared by every TaskPaneHost, so each host also keeps its own
+                // copy, which GetXML writes for that host.
                 PaneDockPosition = TaskPaneFunctions.GetDockPositionString(_taskPane.DockPosition);
+                _paneDockPosition = PaneDockPosition;
             };
             _taskPane.VisibleChanged += (o, e) =>
             {
                 PaneWidth = _taskPane.Width.ToString();
+                _paneWidth = PaneWidth;
+                _paneHeight = _taskPane.Height.ToString();
                 PaneHeight = _taskPane.Height.ToString();                   
             };
 
@@ -124,10 +130,9 @@ namespace BrireLix.OfficeTools
             }
             set
             {
-                // The field is set before the handlers run, so a cancelled change still leaves
-                // CurrentViewType at the new value even though nothing is shown.
-                _currentType = value;
-                SetCurrentView(_currentType);
+                // The field is set only after the handlers run, so a cancelled change leaves
+                // CurrentViewType at its previous value.
+                SetCurrentView(value);
             }
         }
   
@@ -140,6 +145,8 @@ namespace BrireLix.OfficeTools
             }
 
             if (cancel) return;
+
+            _currentType = newView;
 
             if (newView == ViewType.Pane)
             {
@@ -218,6 +225,9 @@ namespace BrireLix.OfficeTools
                 WritePaneWindowElement(xw, _floatingForm);
 
                 // storage for the pane itself
+                PaneDockPosition = _paneDockPosition;
+                PaneWidth = _paneWidth;
+                PaneHeight = _paneHeight;
                 WritePaneElement(xw, _taskPane);
 
                 // finish        
