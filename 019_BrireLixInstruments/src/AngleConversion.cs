@@ -101,7 +101,7 @@ internal static class AngleConversion
                 int.TryParse(parts[1], out minutes);
             if (parts.Length > 2)
                 int.TryParse(parts[2], out seconds);
-            if (degrees < 0)
+            if (degrees < 0 || parts[0].Trim().StartsWith("-", StringComparison.Ordinal))
                 return -(-degrees + minutes / 60d + seconds / 3600d);
             return degrees + minutes / 60d + seconds / 3600d;
         }
@@ -125,8 +125,8 @@ internal static class AngleConversion
             if (digits.Length > 4)
                 NumberFormatter.TryParse("0." + digits.Substring(4), out secondFraction);
         }
-        // The sign comes only from the degrees, so "-0.3000" parses as +0.5.
-        if (wholeDegrees < 0)
+        // The sign comes from the degrees or a leading minus, so "-0.3000" parses as -0.5.
+        if (wholeDegrees < 0 || text.StartsWith("-", StringComparison.Ordinal))
             return -(-wholeDegrees + wholeMinutes / 60d + (wholeSeconds + secondFraction) / 3600d);
         return wholeDegrees + wholeMinutes / 60d + (wholeSeconds + secondFraction) / 3600d;
     }
