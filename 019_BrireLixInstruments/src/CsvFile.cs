@@ -54,14 +54,14 @@ namespace BrireLix.Instruments
 
         /// <summary>
         /// Null and DBNull write nothing, which leaves an empty field between delimiters. A value
-        /// containing the delimiter or a quote is quoted, and its inner quotes are doubled.
+        /// containing the delimiter, a quote or a line break is quoted, and its inner quotes are doubled.
         /// </summary>
         private void WriteValue(object value)
         {
             if (value == DBNull.Value || value == null)
                 return;
             string valueString = NumberFormatter.ToString(value);
-            if (valueString.IndexOfAny(new char[] { _Delimeter[0], '\"' }) >= 0)
+            if (valueString.IndexOfAny(new char[] { _Delimeter[0], '\"', '\r', '\n' }) >= 0)
                 valueString = "\"" + valueString.Replace("\"", "\"\"") + "\"";
             // Trim runs after quoting, so spaces inside a quoted value are kept.
             writer.Write(valueString.Trim());
@@ -69,6 +69,7 @@ namespace BrireLix.Instruments
 
         public void Create(string path, string[] columns)
         {
+            Close();
             // Writing requires a single-character delimiter; anything else falls back to a comma.
             if (_Delimeter.Length != 1)
                 _Delimeter = ",";
@@ -306,9 +307,9 @@ namespace BrireLix.Instruments
         /// </summary>
         public void Open(Stream st, int bufferSize = 512000)
         {
-            // The delimiter is reset to a comma on every open, so a value set before opening does
-            // not survive.
-            _Delimeter = ",";
+            // The delimiter defaults to a comma when none has been set before opening.
+            if (_Delimeter.Length == 0)
+                _Delimeter = ",";
             Close();
             this.stream = new StreamParser(new StreamReader(st), bufferSize);
             this.table = new DataTable();

@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 namespace BrireLix.Spatial.SqlServer
 {
 	/// <summary>
-	/// Reads or writes one delimited file at a time; Open and Create each call or assume Close
+	/// Reads or writes one delimited file at a time; Open and Create each call Close
 	/// first, so one instance never holds a reader and a writer together.
 	/// </summary>
 	public class CsvFile : IDisposable
@@ -361,6 +361,7 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public void Create(string path, string[] columns)
         {
+            Close();
             if (delimeter.Length != 1)
                 delimeter = ";";
             tw = File.CreateText(path);
@@ -395,7 +396,7 @@ namespace BrireLix.Spatial.SqlServer
                 tw.Write("\r\n");
         }
 
-        // We wrap strings in quotes if they contain the delimeter or a quote
+        // We wrap strings in quotes if they contain the delimeter, a quote or a line break
         private void OutputField(object field1)
         {
             if (field1 == null || field1 == DBNull.Value)
@@ -403,7 +404,7 @@ namespace BrireLix.Spatial.SqlServer
             string item = NumberFormatter.ToString(field1);
             // Only the first delimiter character is checked, which is why Create forces a
             // one-character delimiter.
-            if (item.IndexOfAny(new char[] { delimeter[0], '"' }) >= 0)
+            if (item.IndexOfAny(new char[] { delimeter[0], '"', '\r', '\n' }) >= 0)
                 item = "\"" + item.Replace("\"", "\"\"") + "\"";
             // Trimming happens after quoting, so spaces inside a quoted field are kept but leading
             // or trailing spaces on an unquoted field are dropped.
