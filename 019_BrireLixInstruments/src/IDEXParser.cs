@@ -44,6 +44,7 @@ namespace BrireLix.Instruments
         {
             m_Parser = new StringParser(data);
             m_set = new MeasurementSet();
+            m_Time = DateTime.Now;
 
             // The order matters: each section reader expects the parser to be positioned just
             // after the section before it.
@@ -74,7 +75,7 @@ namespace BrireLix.Instruments
             }
 
             DateTime res;
-            if (DateTime.TryParseExact(s, "yyyy-MM-ddTHH:mm:ss", CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out res))
+            if (DateTime.TryParseExact(s, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out res))
             {
                 return res;
             }
@@ -398,12 +399,12 @@ namespace BrireLix.Instruments
         }
 
         /// <summary>
-        /// Returns null instead of throwing; parsing uses the current culture.
+        /// Returns null instead of throwing; parsing uses the invariant culture.
         /// </summary>
         private double? TryParseDouble(string s)
         {
             double d;
-            if (!double.TryParse(s, out d))
+            if (!double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
                 return null;
             return d;
         }

@@ -124,8 +124,7 @@ namespace BrireLix.Instruments
 			string invalidChar = @"-+0123456789.eE";
 			while (invalidChar.IndexOf((char)CurrChar()) >= 0)
 				NextChar();
-			// Parses with the current culture, unlike the stream parser's number reader.
-			if (!double.TryParse(_st.Substring(_markedpos, _pos - _markedpos), out result))
+			if (!double.TryParse(_st.Substring(_markedpos, _pos - _markedpos), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
 			{
 				RestoreMarkedPosition();
 				return false;
