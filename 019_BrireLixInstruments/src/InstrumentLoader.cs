@@ -185,7 +185,7 @@ namespace BrireLix.Instruments
                 throw new InstrumentException("Unknown instrument name:" + instname);
             }
 
-            IInstrument inst = this.Lookup(instname, xmldoc.DocumentElement.InnerXml);
+            IInstrument inst = this.Lookup(instname, xmldoc.DocumentElement.InnerText);
 
             return inst;
         }
