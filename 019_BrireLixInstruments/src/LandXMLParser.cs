@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using System.Linq;
+using System.Globalization;
 
 namespace BrireLix.Instruments
 {
@@ -57,9 +58,8 @@ namespace BrireLix.Instruments
 			if (idx >= 0) data = data.Substring(idx);
 
 			// check for } lots at the end
-			int fbidx = data.LastIndexOf('}');
-			// This cuts at the last '}' anywhere in the text, so a '}' inside the XML body would
-			// also truncate the document.
+			int fbidx = data.IndexOf('}', data.LastIndexOf('>') + 1);
+			// This cuts only at a '}' after the last '>', so a '}' inside the XML body is kept.
 			if (fbidx >= 0) data = data.Substring(0, fbidx);
 
 			//Remove all EOF (Ctrl Z) chars that my occur due to buggy Leica handheld
@@ -87,13 +87,13 @@ namespace BrireLix.Instruments
 
 
 			// look for PPM
-			XmlNode ppmN = xmldoc.SelectSingleNode("//ln:CoordinateSystem/ln:Ellipsoid/ln:SemiMajorAxis/@scaleFactor", ns);
+			XmlNode ppmN = xmldoc.SelectSingleNode("//ln:CoordinateSystem/ln:Ellipsoid/ln:SemiMajorAxis[@scaleFactor]", ns);
 			double? nppm = null;
 			if (ppmN != null)
 			{
-				// The node selected here is the scaleFactor attribute itself, but the value is
-				// read as a "prismConstant" attribute of that node.
-				nppm = XmlHelper.AttributeNullableDouble(ppmN, "prismConstant", nppm);
+				// The node selected here is the SemiMajorAxis element, and the value is
+				// read from its "scaleFactor" attribute.
+				nppm = XmlHelper.AttributeNullableDouble(ppmN, "scaleFactor", nppm);
 			}
 
 			foreach (XmlNode ndict in observations)
@@ -178,18 +178,18 @@ namespace BrireLix.Instruments
 			{
 				// The PointName text is split on spaces into X, Y and Z in that order. A missing
 				// or unparsable token leaves that coordinate unchanged. double.TryParse uses the
-				// current culture.
+				// invariant culture.
 				var toks = txt.Split(" ".ToArray<char>(), StringSplitOptions.RemoveEmptyEntries);
 				double tval;
-				if (toks.Length > 0 && double.TryParse(toks[0], out tval))
+				if (toks.Length > 0 && double.TryParse(toks[0], NumberStyles.Float, CultureInfo.InvariantCulture, out tval))
 				{
 					meas.X = tval;
 				}
-				if (toks.Length > 1 && double.TryParse(toks[1], out tval))
+				if (toks.Length > 1 && double.TryParse(toks[1], NumberStyles.Float, CultureInfo.InvariantCulture, out tval))
 				{
 					meas.Y = tval;
 				}
-				if (toks.Length > 2 && double.TryParse(toks[2], out tval))
+				if (toks.Length > 2 && double.TryParse(toks[2], NumberStyles.Float, CultureInfo.InvariantCulture, out tval))
 				{
 					meas.Z = tval;
 				}
