@@ -333,9 +333,8 @@ namespace BrireLix.Instruments
             string retdata = sdata.Substring(0, pos);
             data.Length = 0;
             data.Append(sdata, pos + 1, sdata.Length - (pos + 1));
-            // This removes "UN1N" and then every 'E' and 'N' character, which also strips those
-            // letters from job names.
-            var nn = retdata.Replace("UN1N", string.Empty).Replace("E", string.Empty).Replace("N", string.Empty);
+            // This removes "UN1N" from the block.
+            var nn = retdata.Replace("UN1N", string.Empty);
             return nn;
         }
 
