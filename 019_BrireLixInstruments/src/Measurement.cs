@@ -261,8 +261,7 @@ namespace BrireLix.Instruments
 			xw.WriteAttributeString("Name", _pointName);
 			xw.WriteAttributeString("Code", _pointCode);
 			xw.WriteAttributeString("ReflectorHeight", _reflectorHeight.ToString());
-			// An empty comment writes no element, and FromXml does not read Comment back, so the
-			// field stays at its default after loading.
+			// An empty comment writes no element, which FromXml reads back as an empty string.
 			if (_comment != String.Empty)
 			{
 				xw.WriteStartElement("Comment");
@@ -338,6 +337,7 @@ namespace BrireLix.Instruments
 			_pointCode = GetAttribute(xn, "Code");
 			// A missing reflector height loads as 0.
 			_reflectorHeight = GetDoubleAttribute(xn, "ReflectorHeight", 0);
+			_comment = GetElementText(xn, "Comment");
 			_sd = GetNullableDouble(xn, "SlopeDistance");
 			_vd = GetNullableDouble(xn, "VerticalDistance");
 			_hd = GetNullableDouble(xn, "HorizontalDistance");
