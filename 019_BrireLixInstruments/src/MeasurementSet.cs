@@ -60,9 +60,9 @@ namespace BrireLix.Instruments
 
 		public Boolean CurrentSetChanged()
 		{
-			// Compares serialized text by position; it assumes the snapshot has at least as many
-			// entries as the live list up to the current index, otherwise the indexer throws.
-			return _currentIndex > -1 && _currentIndex < _items.Count && this[_currentIndex].ToString() != _original[_currentIndex].ToString();
+			// Compares serialized text by position; an entry with no counterpart in the snapshot
+			// counts as changed.
+			return _currentIndex > -1 && _currentIndex < _items.Count && (_currentIndex >= _original.Count || this[_currentIndex].ToString() != _original[_currentIndex].ToString());
 		}
 
 		private string _source;
@@ -283,8 +283,8 @@ namespace BrireLix.Instruments
 			_csv.Append('"');
 			if (s != null)
 			{
-				// Embedded quotes are escaped with a backslash rather than doubled.
-				_csv.Append(s.Replace("\"", "\\\""));
+				// Embedded quotes are doubled.
+				_csv.Append(s.Replace("\"", "\"\""));
 			}
 			_csv.Append('"');
 		}
