@@ -53,7 +53,7 @@ namespace BrireLix.Instruments
 			if (t == typeof(String))
 			{
 				// Quotes are replaced with the text &qu; rather than backslash-escaped.
-				return "\"" + obj.ToString().Replace("\"", "&qu;") + "\"";
+				return "\"" + obj.ToString().Replace("\\", "\\\\").Replace("\"", "&qu;").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t") + "\"";
 			}
 			else if (t == typeof(int) || t == typeof(long) || t == typeof(decimal) || t == typeof(double) || t == typeof(float) || t == typeof(byte))
 			{
@@ -100,7 +100,7 @@ namespace BrireLix.Instruments
 			}
 			else if (obj.GetType() == typeof(float))
 			{
-				return Convert.ToDouble(obj).ToString(FormatInfo);
+				return Convert.ToSingle(obj).ToString(FormatInfo);
 			}
 			else if (obj.GetType() == typeof(decimal))
 			{

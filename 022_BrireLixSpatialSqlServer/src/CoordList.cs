@@ -58,9 +58,8 @@ namespace BrireLix.Spatial.SqlServer
             Type t = obj.GetType();
             if (t == typeof(string))
             {
-                // Only backslashes are escaped; quotes and control characters inside the string
-                // pass through unchanged.
-                return "\"" + obj.ToString().Replace("\\", "\\\\") + "\"";
+                // Backslashes, quotes, line breaks and tabs inside the string are escaped.
+                return "\"" + obj.ToString().Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t") + "\"";
             }
             else if (t == typeof(int) ||
                 t == typeof(long) ||
@@ -112,9 +111,7 @@ namespace BrireLix.Spatial.SqlServer
             }
             else if (obj.GetType() == typeof(float))
             {
-                // Widening float to double can show extra digits, e.g. 0.1f prints as
-                // 0.100000001490116.
-                return Convert.ToDouble(obj).ToString(FormatInfo);
+                return Convert.ToSingle(obj).ToString(FormatInfo);
             }
             else if (obj.GetType() == typeof(decimal))
             {

@@ -52,7 +52,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Helpers
 
             if (type == typeof(string))
             {
-                return "\"" + (obj.ToString().Replace("\"", "\\\"")) + "\"";
+                return "\"" + (obj.ToString().Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t")) + "\"";
             }
             else if (type == typeof(int) || type == typeof(long) || type == typeof(decimal) || type == typeof(double) || type == typeof(float) || type == typeof(byte))
             {
@@ -112,7 +112,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Helpers
             else 
             if (obj.GetType() == typeof(float))
             {
-                return System.Convert.ToDouble(obj).ToString(FormatInfo);
+                return System.Convert.ToSingle(obj).ToString(FormatInfo);
             }
             else
             if (obj.GetType() == typeof(decimal))
