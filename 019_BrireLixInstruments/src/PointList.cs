@@ -363,8 +363,11 @@ namespace BrireLix.Instruments
 
         public int Add(object value)
         {
-            Add(value as StationMeasurements );
-            return list.Count - 1;
+            if (!Add(value as StationMeasurements ))
+            {
+                return -1;
+            }
+            return 0;
         }
 
         public bool Contains(object value)
@@ -399,7 +402,7 @@ namespace BrireLix.Instruments
 
         public void RemoveAt(int index)
         {
-            string key = list[index].StationName;
+            string key = list[index].Key;
             Remove(key ); 
         }
 
@@ -415,11 +418,17 @@ namespace BrireLix.Instruments
                 if (String.Compare(list[index].StationName, ms.StationName, true) == 0)
                 {
                     // same key - just replace
+                    ms.Key = list[index].Key;
+                    dict[ms.Key] = ms;
                     list[index] = ms;
                 }
                 else
                 {
                     // remove and add with new key
+                    if (String.Compare(list[index].Key, ms.StationName, true) != 0 && Contains(ms.StationName))
+                    {
+                        throw new ArgumentException("Station name already exists: '" + ms.StationName + "'");
+                    }
                     dict.Remove(list[index].Key);
                     dict.Add(ms.StationName, ms);
                     ms.Key = ms.StationName;
