@@ -13,6 +13,7 @@ namespace BrireLix.Instruments
         /// </summary>
         public delegate StateDelegate StateDelegate();
         StateDelegate curHandler;
+        readonly object stateLock = new object();
 
         public abstract StateDelegate GetStartHandler();
 
@@ -22,6 +23,7 @@ namespace BrireLix.Instruments
         /// </summary>
         public void HandleState()
         {
+            lock (stateLock)
             try
             {
                 if (curHandler != null)
@@ -53,7 +55,7 @@ namespace BrireLix.Instruments
                 // open port.
                 Port.ReadBufferSize = 16 * 1024;
                 Port.Open();
-                curHandler = GetStartHandler();
+                lock (stateLock) curHandler = GetStartHandler();
             }
             catch (Exception ex)
             {
