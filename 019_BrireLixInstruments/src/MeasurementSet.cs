@@ -293,7 +293,7 @@ namespace BrireLix.Instruments
 		{
 			if (s != null)
 			{
-				_csv.Append(s.ToString());
+				_csv.Append(NumberFormatter.ToString(s));
 			}
 		}
 

@@ -280,10 +280,10 @@ namespace BrireLix.Instruments
 		/// <param name="o">The o.</param>
 		private void Add(object o)
 		{
-			// Numbers use the current culture's ToString; a null value leaves the field empty
+			// Numbers are written with the dot format; a null value leaves the field empty
 			// between commas.
 			if (o != null)
-				_sb.Append(o.ToString());
+				_sb.Append(o is IFormattable f ? f.ToString(null, _invariantCulture) : o.ToString());
 		}
 
 		private void AddSep()
@@ -371,18 +371,24 @@ namespace BrireLix.Instruments
 
 		public void BeginEdit()
 		{
-			// The snapshot is the XML from ToString; calling CancelEdit without BeginEdit passes
-			// null to FromString.
-			m_state = this.ToString();
+			// The snapshot is the XML from ToString; calling CancelEdit without BeginEdit does
+			// nothing.
+			if (m_state == null)
+				m_state = this.ToString();
 		}
 
 		public void CancelEdit()
 		{
-			FromString(m_state);
+			if (m_state != null)
+			{
+				FromString(m_state);
+				m_state = null;
+			}
 		}
 
 		public void EndEdit()
 		{
+			m_state = null;
 		}
 
 		public string FirstSight()
