@@ -207,9 +207,8 @@ namespace BrireLix.Instruments
 			{
 				char c1 = InternalEatChar();
 				Char c2 = st[i];
-				// A mismatch in either the table or exact comparison fails, so matching is
-				// effectively exact.
-				if (!(c1 >= 127 || c2 >= 127) && !_comparemap[c1, c2] || c1 != c2)
+				// ASCII chars use the case-insensitive table; others must match exactly.
+				if ((c1 >= 127 || c2 >= 127) ? c1 != c2 : !_comparemap[c1, c2])
 				{
 					RestoreMarkedPosition();
 					return false;
@@ -288,7 +287,7 @@ namespace BrireLix.Instruments
 					return true;
 				// A lone trailing char that is not a line end leaves this false.
 				if (_endpos - _pos < 2)
-					return false;
+					return _str[_pos] == '\n';
 				return (_str[_pos] == '\r' && _str[_pos + 1] == '\n') ||
 					(_str[_pos] == '\n');
 			}
@@ -349,13 +348,12 @@ namespace BrireLix.Instruments
 			var sb = new StringBuilder();
 			while (!End)
 			{
-				// Consumes one line end; "\r\n" and "\n\r" are swallowed as a single break, as are
-				// two "\n" in a row.
+				// Consumes one line end; "\r\n" and "\n\r" are swallowed as a single break.
 				char ch = NextChar();
 				if (ch == '\r' || ch == '\n')
 				{
-					ch = CurrChar();
-					if (ch == '\r' || ch == '\n')
+					char next = CurrChar();
+					if ((next == '\r' || next == '\n') && next != ch)
 						NextChar();
 					break;
 				}
@@ -425,7 +423,7 @@ namespace BrireLix.Instruments
 			var sb = new StringBuilder();
 			int n;
 
-			while ((n = InternalEatChar()) != -1)
+			while ((n = InternalEatChar()) != 0)
 			{
 				char ch = (char)n;
 				if (ch == '"')
@@ -447,7 +445,7 @@ namespace BrireLix.Instruments
 					else
 						sb.Append(ch);
 			}
-			if (n == -1)
+			if (n == 0)
 				throw new InvalidOperationException("Unexpected end of stream");
 			str = sb.ToString();
 			return true;
