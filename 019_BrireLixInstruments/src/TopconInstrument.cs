@@ -102,6 +102,7 @@ public class TopconInstrument : StateMachineSerialInstrument
 
         // Clears data left by an earlier download before new data is appended.
         this.ReceivedData.Length = 0;
+        this.RetryCount = 0;
         this.progress.Status("Connecting to instrument");
 
         return this.State2;
