@@ -64,6 +64,7 @@ namespace RoutingDBControls.Build_Network
                     Application.DoEvents();
                     // Uses the flags computed for the current base node, so they must match the
                     // router's present node set.
+                    if (_model.NodeAccessibility == null) return;
                     _model.Router.RemoveDisconnected(_model.NodeAccessibility);
                     // Assigning the index recomputes accessibility over the reduced network before
                     // the grid refreshes.
@@ -169,8 +170,7 @@ namespace RoutingDBControls.Build_Network
 
             /// <summary>
             /// Recomputes only when a router is set and the base index is within 0..NodeCount-1;
-            /// otherwise the previous array, possibly from another router or base node, stays in
-            /// place.
+            /// otherwise the previous array is cleared.
             /// </summary>
             public void UpdateAccessibility()
             {
@@ -204,6 +204,8 @@ namespace RoutingDBControls.Build_Network
                         // raised.
                         EndBusy?.Invoke(this, EventArgs.Empty);
                     }
+                else
+                    _accessibility = null;
             }
 
             public event EventHandler StartBusy;
