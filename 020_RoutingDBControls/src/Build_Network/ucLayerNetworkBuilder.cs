@@ -141,8 +141,9 @@ namespace RoutingDBControls.Build_Network
 
             if (lo != null)
             {
-                // Loads the columns of whichever layer ends up selected after rebinding.
-                cboFeatureLayer_SelectedIndexChanged(lo);
+                // Loads the columns and saved settings of whichever layer ends up selected after
+                // rebinding.
+                cboFeatureLayer_SelectedIndexChanged();
             }
         }
         #endregion
@@ -206,8 +207,7 @@ namespace RoutingDBControls.Build_Network
             DataTable table = layer.Data as DataTable;
             if (table != null)
             {
-                // _Data is replaced only when the layer's data is a DataTable. Otherwise the
-                // previously chosen table stays in use.
+                // _Data holds the layer's table, or null when the layer's data is not a DataTable.
                 _Data = table;
 
                 for (int n = 0; n < table.Columns.Count; n++)
@@ -223,6 +223,8 @@ namespace RoutingDBControls.Build_Network
                     columndata.Add(column.ColumnName);
                 }
             }
+            else
+                _Data = null;
             // The script editors receive the column names even when the list is empty, so they
             // never keep columns from an earlier layer.
             jFirstWeight.SetColumns(columndata);
@@ -248,8 +250,8 @@ namespace RoutingDBControls.Build_Network
                     cboRoadName.SelectedIndex = Math.Min(_NetworkSettings.NameColumn + 1, cboRoadName.Items.Count - 1);
                     chkMakeRoutable.Checked = _NetworkSettings.MakeRoutable;
 
-                    cboEnd.SelectedIndex = Math.Min(_NetworkSettings.StartNode + 1, cboEnd.Items.Count - 1);
-                    cboBegin.SelectedIndex = Math.Min(_NetworkSettings.EndNode + 1, cboBegin.Items.Count - 1);
+                    cboEnd.SelectedIndex = Math.Min(_NetworkSettings.EndNode + 1, cboEnd.Items.Count - 1);
+                    cboBegin.SelectedIndex = Math.Min(_NetworkSettings.StartNode + 1, cboBegin.Items.Count - 1);
 
                     cboOneWayColumn.SelectedIndex = Math.Min(_NetworkSettings.OneWayColumn + 2, cboOneWayColumn.Items.Count - 1);
                     txtOneWayValue.Text = _NetworkSettings.OneWayValue;
@@ -321,8 +323,8 @@ namespace RoutingDBControls.Build_Network
             _NetworkSettings.OneWayValue = txtOneWayValue.Text;
             // These lists have one "<None>" entry, so index 0 is stored as -1 and index 3 as
             // column 2.
-            _NetworkSettings.StartNode = cboEnd.SelectedIndex - 1;
-            _NetworkSettings.EndNode = cboBegin.SelectedIndex - 1;
+            _NetworkSettings.StartNode = cboBegin.SelectedIndex - 1;
+            _NetworkSettings.EndNode = cboEnd.SelectedIndex - 1;
             _NetworkSettings.NameColumn = cboRoadName.SelectedIndex - 1;
             
             // The weight lists have no placeholder, so the index is stored unchanged as the column
@@ -402,6 +404,12 @@ namespace RoutingDBControls.Build_Network
             // base class.
             if (disposing && (components != null))
                 components.Dispose();
+
+            if (disposing && _LayerSet != null)
+            {
+                _LayerSet.LayerAdded -= _LayerSet_LayerAdded;
+                _LayerSet.LayerDeleted -= _LayerSet_LayerDeleted;
+            }
 
             base.Dispose(disposing);
         }
@@ -744,7 +752,7 @@ namespace RoutingDBControls.Build_Network
             this.chkFirstWeightUseScript.TabIndex = 4;
             this.chkFirstWeightUseScript.Text = "Use Script";
             this.chkFirstWeightUseScript.UseVisualStyleBackColor = true;
-            this.chkFirstWeightUseScript.Click += new System.EventHandler(this.trueFirstWeightScript_Click);
+            this.chkFirstWeightUseScript.CheckedChanged += new System.EventHandler(this.trueFirstWeightScript_Click);
             // 
             // cboFirstWeight
             // 
