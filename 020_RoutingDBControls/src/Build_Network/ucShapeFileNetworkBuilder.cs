@@ -30,8 +30,13 @@ namespace RoutingDBControls.Build_Network
             string nodesFile;
             string projectionWKT;
 
-            if (LoadShapeFile(out loadtime, out nodesFile, out nodeSF, out nodeDBF, out projectionWKT))
+            ShapeFile sf;
+            DBaseFile dbf;
+
+            if (LoadShapeFile(out loadtime, out nodesFile, out sf, out dbf, out projectionWKT))
             {
+                nodeSF = sf;
+                nodeDBF = dbf;
                 txtNodesFile.Text = nodesFile;
                 if (!String.IsNullOrWhiteSpace(projectionWKT))
                 {
@@ -54,8 +59,13 @@ namespace RoutingDBControls.Build_Network
             string linksFile;
             string projectionWKT;
 
-            if (LoadShapeFile(out loadtime, out linksFile, out linkSF, out linkDBF, out projectionWKT))
+            ShapeFile sf;
+            DBaseFile dbf;
+
+            if (LoadShapeFile(out loadtime, out linksFile, out sf, out dbf, out projectionWKT))
             {
+                linkSF = sf;
+                linkDBF = dbf;
                 txtLinksFile.Text = linksFile;
                 
                 if (!String.IsNullOrWhiteSpace(projectionWKT))
