@@ -77,7 +77,8 @@ namespace RoutingDBControls
             sfd.Title = "Save to CSV File";
             sfd.Filter = "CSV File (*.csv)|*.csv";
             sfd.DefaultExt = "csv";
-            if (sfd.ShowDialog() == DialogResult.OK)
+            if (sfd.ShowDialog() != DialogResult.OK)
+                return false;
                 using (StreamWriter sw = File.CreateText(sfd.FileName))
                 {
                     var sb = new StringBuilder();
@@ -89,7 +90,7 @@ namespace RoutingDBControls
                     sw.Write(sb.ToString());
                     sw.Close();
                 }
-            // Returns true even when the dialog is cancelled and nothing is written.
+            // Returns true only when the file has been written; a cancelled dialog returns false.
             return true;
         }
 
