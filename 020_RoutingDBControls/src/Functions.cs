@@ -86,8 +86,9 @@ namespace RoutingDBControls
                     sw.Write(sb.ToString());
                     sw.Close();
                 }
+                return true;
             }
-            return true;
+            return false;
         }
 
         /// <summary>
