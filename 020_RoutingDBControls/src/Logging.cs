@@ -31,10 +31,10 @@ namespace RoutingDBControls
 
         public static string GetLogFile(string name, string pfx, string ext)
         {
-            // The timestamp has one-second resolution, so two calls within the same second return
-            // the same path; pfx is not used in the name.
+            // The timestamp has one-second resolution, so two calls with the same pfx within the same
+            // second return the same path.
             var rightNow = DateTime.Now.ToString("yyyyMMdd_HHmmss");
-            var output = GetLogFolder(name) + "\\" + rightNow + "." + ext;
+            var output = GetLogFolder(name) + "\\" + pfx + rightNow + "." + ext;
             return output;
         }
     }
