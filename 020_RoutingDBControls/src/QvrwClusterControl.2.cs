@@ -298,9 +298,8 @@ namespace RoutingDBControls
             //Save layout binary to string.
             MemoryStream ms = new MemoryStream();
             gv.SaveLayoutToStream(ms, new DevExpress.Utils.OptionsLayoutBase() { LayoutVersion = "1" });
-            // GetBuffer returns the whole internal buffer, so the string can include trailing zero
-            // bytes after the saved layout.
-            return Encoding.UTF8.GetString(ms.GetBuffer());
+            // ToArray returns only the bytes written, so the string holds just the saved layout.
+            return Encoding.UTF8.GetString(ms.ToArray());
         }
 
         private string GetPivotLayout(DevExpress.XtraPivotGrid.PivotGridControl pv)
@@ -308,7 +307,7 @@ namespace RoutingDBControls
             //Save layout binary to string.
             MemoryStream ms = new MemoryStream();
             pv.SaveLayoutToStream(ms, new DevExpress.Utils.OptionsLayoutBase() { LayoutVersion = "1" });
-            return Encoding.UTF8.GetString(ms.GetBuffer());
+            return Encoding.UTF8.GetString(ms.ToArray());
         }
 
         private void LoadGridLayout(GridView gv, string debugres)
@@ -457,6 +456,7 @@ namespace RoutingDBControls
             // Blocks the calling thread until every worker has run its finally block, even if one
             // of them threw.
             synchandle.WaitOne();
+            synchandle.Dispose();
 
             for (int syncwrite = 0; syncwrite < syncevents.Length; syncwrite++)
             {
@@ -930,13 +930,15 @@ namespace RoutingDBControls
         void RefreshPointClusters()
         {
             string[] clusters = problem.GetClusterColumns();
+            int v = 0;
             for (int j = 0; j < clusters.Length; j++)
             {
-                // Selector items were created only for non-blank names, so for a blank name this
-                // position can point at the selector for a later cluster.
-                if (j < variableItems.Count)
+                // Selector items were created only for non-blank names, so blank names are
+                // skipped and the selector position is counted separately.
+                if (string.IsNullOrWhiteSpace(clusters[j])) continue;
+                if (v < variableItems.Count)
                 {
-                    DevExpress.XtraBars.BarEditItem glc = variableItems[j];
+                    DevExpress.XtraBars.BarEditItem glc = variableItems[v++];
                     RepositoryItemComboBox combo = (glc.Edit as RepositoryItemComboBox);
                     // Keeps the value shown in the editor while its list of values is rebuilt.
                     object glccurrent = glc.EditValue;
