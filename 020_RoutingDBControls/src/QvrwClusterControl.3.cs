@@ -484,9 +484,10 @@ namespace RoutingDBControls
             RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Remove( p );
 
             // At most one entry is trimmed, before the insert. A list already at NumMRUFiles
-            // therefore ends one longer than that, and a list shrunk by a lowered setting only
+            // therefore keeps that length, and a list shrunk by a lowered setting only
             // shrinks by one each time.
-            if( RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Count >
+            if( RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Count > 0 &&
+                RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Count >=
                 RoutingDBControls.Properties.Settings.GetInstance().NumMRUFiles )
             {
                 RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.RemoveAt(
@@ -878,10 +879,14 @@ namespace RoutingDBControls
 
                 if( problem.Results != null )
                 {
-                    // Every stored result is relabelled with the new cluster values, not only the
-                    // results for the highlighted points.
+                    // Only the stored results for the highlighted points are relabelled with the
+                    // new cluster values.
                     foreach( Result r in problem.Results )
-                        r.Cluster = sV;
+                    {
+                        Geometry g = problem.PointTable.Rows[r.PointIndex].GetGeometry();
+                        if( !depots.Contains( r.PointIndex ) && g != null && g.Highlighted && g.Visible )
+                            r.Cluster = sV;
+                    }
 
                     RefreshResultColumns();
                 }
@@ -954,6 +959,8 @@ namespace RoutingDBControls
             {
                 problem.ProjectionWKT = _frmChooseProjection.ProjectionWKT;
             }
+
+            _frmChooseProjection.Dispose();
         }
 
         private void AddResultsLayer( object p, ItemClickEventArgs x )
@@ -1017,20 +1024,18 @@ namespace RoutingDBControls
             // then triggers the save prompt.
             SaveThemeSettings();
 
-            // Both branches cancel the close. After "No", Dirty is cleared so the next close
-            // attempt goes through without asking again. After "Yes", a successful save is
-            // expected to clear Dirty in the same way.
+            // After "No", Dirty is cleared and the close goes ahead. After "Yes", a successful
+            // save is expected to clear Dirty, and the close is cancelled only if it stays dirty.
             if( problem.Dirty )
             {
                 if( MessageBox.Show( Common.RM.GetString( "TU34" ), Common.RM.GetString( "TU50" ), MessageBoxButtons.YesNo ) == DialogResult.Yes )
                 {
                     SaveCurrentProblem();
-                    x.Cancel = true;
+                    x.Cancel = problem.Dirty;
                 }
                 else
                 {
                     problem.Dirty = false;
-                    x.Cancel = true;
                 }
             }
         }
@@ -1084,10 +1089,13 @@ namespace RoutingDBControls
         {
             Form F = ParentForm;
 
-            // The handler is added on every parent change and never removed, so reparenting to the
-            // same form attaches it again.
+            // The handler is removed before it is added, so reparenting to the same form does not
+            // attach it again.
             if( F != null )
+            {
+                F.FormClosing -= new FormClosingEventHandler( OnFormClosing );
                 F.FormClosing += new FormClosingEventHandler( OnFormClosing );
+            }
         }
         #endregion DataAccess
 
@@ -1186,7 +1194,8 @@ namespace RoutingDBControls
             // Selected rows are resolved to objects before removing anything; removing by index
             // would shift the later indices.
             foreach( int i in iss )
-                css.Add( problem.Clusters[i] );
+                if( clusterGridView.GetRow( i ) is Cluster cl )
+                    css.Add( cl );
 
             foreach( Cluster c in css )
                 problem.Clusters.Remove( c );
