@@ -49,7 +49,7 @@ namespace RoutingDBControls
             // Every selected row, the focused one included, takes the pool of the focused cluster.
             if (!(clusterGridView.GetFocusedRow() is Cluster c)) return;
             foreach (int index in selectedRows)
-                problem.Clusters[index].Pool = c.Pool;
+                if (clusterGridView.GetRow(index) is Cluster target) target.Pool = c.Pool;
             clusterGridView.RefreshData();
         }
 
@@ -153,6 +153,8 @@ namespace RoutingDBControls
             var strategy = actionComboBox1.SelectedItem as Tuple<string, Type, Type>;
             // The panel is emptied even when nothing is selected, so a cleared selection removes
             // the previous editor.
+            foreach (Control old in actionPanel.Controls.Cast<Control>().ToArray()) old.Dispose();
+            autoClusterControl = null;
             actionPanel.Controls.Clear();
             if (strategy == null) return;
             var core = Activator.CreateInstance(strategy.Item2) as IAutoCluster;
