@@ -79,8 +79,8 @@ namespace RoutingDBControls
             var cellRange = table.DataRange;
             // The index is relative to the first data row of the points table, and the header row
             // is not counted. For example, with TopRowIndex 4 and index 2, sheet row 6 is checked.
-            // The method returns the row's Visible flag, so it is true when the row is shown.
-            return cellRange.Worksheet.Rows[cellRange.TopRowIndex + index].Visible;
+            // The method returns the inverse of the row's Visible flag, so it is true when the row is hidden.
+            return !cellRange.Worksheet.Rows[cellRange.TopRowIndex + index].Visible;
         }
 
         public QvrwProblem Problem
