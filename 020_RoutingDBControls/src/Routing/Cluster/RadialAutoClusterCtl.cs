@@ -151,6 +151,9 @@ namespace RoutingDBControls.Routing.Cluster
             {
                 components.Dispose();
             }
+            if (disposing && chkCentreClickNearestNode != null && chkCentreClickNearestNode.Checked)
+                // remove the click event from the scene map
+                this.Manager.ActiveScene.Click -= new EventHandler(Scene_Click);
             base.Dispose(disposing);
         }
 
