@@ -65,14 +65,15 @@ namespace RoutingDBControls {
         }
 
         private void btnBrowse_Click(object sender, EventArgs e) {
-            FolderBrowserDialog dlg = new FolderBrowserDialog();
-            dlg.Description = "Please select the folder in which the GPX file is being saved.";
-            // Opens the browser at the folder already typed so the user starts from the current
-            // choice.
-            dlg.SelectedPath = txtExportFolder.Text;
+            using (FolderBrowserDialog dlg = new FolderBrowserDialog()) {
+                dlg.Description = "Please select the folder in which the GPX file is being saved.";
+                // Opens the browser at the folder already typed so the user starts from the current
+                // choice.
+                dlg.SelectedPath = txtExportFolder.Text;
 
-            if (dlg.ShowDialog() == DialogResult.OK) {
-                txtExportFolder.Text = dlg.SelectedPath;
+                if (dlg.ShowDialog() == DialogResult.OK) {
+                    txtExportFolder.Text = dlg.SelectedPath;
+                }
             }
         }
 
