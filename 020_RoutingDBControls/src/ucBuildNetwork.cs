@@ -108,6 +108,8 @@ namespace RoutingDBControls
         {
             if (InvokeRequired)
                 Invoke(new Action(loadRouterSettings));
+            else
+                loadRouterSettings();
         }
 
         private void Router_ProjectionWKTChanged(String s)
@@ -277,13 +279,15 @@ namespace RoutingDBControls
         /// </summary>
         private void loadProjectionFromGrid(object p, EventArgs x)
         {
-            var nSimple = new frmProjection();
-            nSimple.ProjectionWKT = _router.ProjectionWKT;
-            
-            if (nSimple.ShowDialog() ==  DialogResult.OK)
+            using (var nSimple = new frmProjection())
             {
-                _router.ProjectionWKT = nSimple.ProjectionWKT;
-                loadProjection();
+                nSimple.ProjectionWKT = _router.ProjectionWKT;
+                
+                if (nSimple.ShowDialog() ==  DialogResult.OK)
+                {
+                    _router.ProjectionWKT = nSimple.ProjectionWKT;
+                    loadProjection();
+                }
             }
         }
 
@@ -437,6 +441,9 @@ namespace RoutingDBControls
                 return;
             }
 
+            if (_loaderLayers == null || _loaderLayers.Layers == null)
+                return;
+
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
             var nTable = _router.ToDataTable();
@@ -457,7 +464,8 @@ namespace RoutingDBControls
             {
                 // ShowDialog is modal, so the router is not changed from this panel while the
                 // dialog is open.
-                new frmNetworkConnectivity() { Router = _router }.ShowDialog();
+                using (var nConnectivity = new frmNetworkConnectivity() { Router = _router })
+                    nConnectivity.ShowDialog();
             }
             catch (Exception ex)
             {
