@@ -171,7 +171,7 @@ namespace RoutingDBControls
             if (comboLatColumn15.SelectedIndex == -1)
                 SelectItemByName(comboLatColumn15, "endlat");
             if (comboLatColumn15.SelectedIndex == -1)
-                SelectItemByName(comboLatColumn15, "startlat");
+                SelectItemByName(comboLatColumn15, "finishlat");
             if (comboLatColumn15.SelectedIndex == -1)
                 SelectItemByName(comboLatColumn15, "y");
 
@@ -181,7 +181,7 @@ namespace RoutingDBControls
             if (comboLongColumn15.SelectedIndex == -1)
                 SelectItemByName(comboLongColumn15, "lng");
             if (comboLongColumn15.SelectedIndex == -1)
-                SelectItemByName(comboLongColumn15, "y");
+                SelectItemByName(comboLongColumn15, "x");
         }
 
         private static void SelectItemByName(ComboBox comboBox, string startingName)
