@@ -220,9 +220,10 @@ namespace RoutingDBControls
             var stopwatch = Stopwatch.StartNew();
             var finished = false;
             string resultText = null;
+            Task work = null;
 
             // A Windows Forms Timer ticks on the UI thread, so the handler may show message boxes
-            // and touch controls; it polls every 500 ms until mObj is no longer busy.
+            // and touch controls; it polls every 500 ms until the calculation task has completed.
             var timer = new Timer {Interval = 500};
             timer.Tick += delegate
                           {
@@ -237,20 +238,19 @@ namespace RoutingDBControls
                                   SetStatusText("Apparent time-out", 99);
                                   mProgress = 99;
                               }
-                              if (!mObj.Busy)
+                              if (work != null && work.IsCompleted)
                               {
                                   stopwatch.Stop();
                                   SetCancelVisible(false);
                                   timer.Stop();
-                                  // On the error path the timer is stopped but only disposed on
-                                  // success.
+                                  // The timer is stopped and disposed on both paths.
+                                  timer.Dispose();
                                   if (resultText != null)
                                   {
                                       MessageBox.Show(resultText, "Error during calculation");
                                   }
                                   else
                                   {
-                                      timer.Dispose();
                                       SetStatusText("Operation completed successfully", 100);
                                       mProgress = 100;
                                   }
@@ -261,8 +261,8 @@ namespace RoutingDBControls
             Application.DoEvents();
 
             // Runs on a thread-pool thread; the Tick handler on the UI thread picks up the outcome
-            // only through resultText and mObj.Busy.
-            Task.Factory.StartNew(
+            // only through resultText and the completion of this task.
+            work = Task.Factory.StartNew(
                                   delegate
                                   {
                                       try
@@ -280,8 +280,8 @@ namespace RoutingDBControls
                                       }
                                       catch (Exception ex)
                                       {
-                                          // Sets resultText, so the next Tick that sees mObj.Busy
-                                          // false shows this message instead of the success
+                                          // Sets resultText, so the next Tick that sees the task
+                                          // completed shows this message instead of the success
                                           // status.
                                           resultText = ex.Message;
                                           if (ex.InnerException != null)
