@@ -230,8 +230,8 @@ namespace RoutingDBControls
                 if (weightsInRange.Count > 0)
                 {
                     this.OnStatusAlert("DriveTime analysis complete in " + timer1.ElapsedMilliseconds.ToString("#,0") + " ms", 0);
-                    // The row index passed equals the count, one past the last row.
-                    this.gdvDriveTime.MakeRowVisible(weightsInRange.Count);
+                    // The row index passed is that of the last row.
+                    this.gdvDriveTime.MakeRowVisible(weightsInRange.Count - 1);
                     this.DisplayAnalysisItem(item);
                 }
                 else
