@@ -415,8 +415,13 @@ namespace RoutingDBControls
 
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    UpdateProgress("Saving " + dlg.FileName, 1);
                     DataTable dtMatrix = gridLatLong.DataSource as DataTable;
+                    if (dtMatrix == null)
+                    {
+                        MessageBox.Show("No data has been loaded.");
+                        return;
+                    }
+                    UpdateProgress("Saving " + dlg.FileName, 1);
                     List<int> columns = new List<int>();
                     for (int i = 0; i < dtMatrix.Columns.Count; i++)
                     {
@@ -493,6 +498,7 @@ namespace RoutingDBControls
             // button is clicked repeatedly.
             m_Router.OnProgress -= UpdateProgress;
             m_Router.OnProgress += UpdateProgress;
+            bool taskStarted = false;
 
             try
 			{
@@ -556,10 +562,12 @@ namespace RoutingDBControls
                 UpdateProgress("Calculating", 0);
 
                 // The task is not awaited, so control reaches the finally block straight away.
-                // That block detaches OnProgress while CalcMatrix may still be running. An
-                // exception inside the task is not caught by the catch block here.
+                // The task detaches OnProgress itself once CalcMatrix has finished, and shows
+                // any exception raised inside it.
                 Task.Factory.StartNew(() => 
                 {
+                    try
+                    {
                     Stopwatch sw = Stopwatch.StartNew();
 
                     List<BrireLix.Spatial.RoutingDB.RouteResult> results;
@@ -575,9 +583,18 @@ namespace RoutingDBControls
                     }));
 
                     sw.Stop();
-
-                    OnCancelVisible(false);
+                    }
+                    catch (Exception ex)
+                    {
+                        BeginInvoke((Action)(() => MessageBox.Show("An error occurred: " + ex.Message)));
+                    }
+                    finally
+                    {
+                        m_Router.OnProgress -= UpdateProgress;
+                        OnCancelVisible(false);
+                    }
                 });
+                taskStarted = true;
 
             }
 			catch (Exception ex)
@@ -586,8 +603,12 @@ namespace RoutingDBControls
 			}
 			finally
 			{
-                // Runs as soon as the task has been started, not when it finishes.
-                m_Router.OnProgress -= UpdateProgress;
+                // Runs as soon as the task has been started, not when it finishes. A started
+                // task detaches the handler itself.
+                if (!taskStarted)
+                {
+                    m_Router.OnProgress -= UpdateProgress;
+                }
                 Cursor.Current = Cursors.Default;
             }
         }
@@ -737,6 +758,11 @@ namespace RoutingDBControls
             dataTable.Columns.Add(Router.SecondVariableName);
 
             IEnumerable<RouteResult> results = gridResult.DataSource as IEnumerable<RouteResult>;
+            if (results == null)
+            {
+                MessageBox.Show("No results have been calculated.");
+                return;
+            }
 
             try
             {
@@ -1050,12 +1076,12 @@ namespace RoutingDBControls
             this.tsmLatLongLoadCsv.Name = "tsmLatLongLoadCsv";
             this.tsmLatLongLoadCsv.Size = new System.Drawing.Size(202, 38);
             this.tsmLatLongLoadCsv.Text = "Load CSV...";
-            this.tsmLatLongLoadCsv.Click += new System.EventHandler(this.resultsPasteToolStripMenuItem_Click);
+            this.tsmLatLongLoadCsv.Click += new System.EventHandler(this.ucLatLongToMatrix_Load);
             this.tsmLatLongPaste.Image = ((System.Drawing.Image)(resources.GetObject("tsmLatLongPaste.Image")));
             this.tsmLatLongPaste.Name = "tsmLatLongPaste";
             this.tsmLatLongPaste.Size = new System.Drawing.Size(202, 38);
             this.tsmLatLongPaste.Text = "Paste";
-            this.tsmLatLongPaste.Click += new System.EventHandler(this.ucLatLongToMatrix_Load);
+            this.tsmLatLongPaste.Click += new System.EventHandler(this.resultsPasteToolStripMenuItem_Click);
             this.periodToolStripMenuItem.Name = "periodToolStripMenuItem";
             this.periodToolStripMenuItem.Size = new System.Drawing.Size(199, 6);
             this.tsmLatLongCopy.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {

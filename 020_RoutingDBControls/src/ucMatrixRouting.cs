@@ -62,7 +62,7 @@ namespace RoutingDBControls {
 		private Dictionary<string, DataRow> nodeIdLookup = new Dictionary<string, DataRow>();
 		/// <summary>
 		/// Exposed through GetCancelVisibility. OnCancelVisible sets it to true when a routing run
-		/// starts.
+		/// starts and to false when it ends.
 		/// </summary>
 		private bool cancelVisible = false;
 
@@ -328,8 +328,12 @@ namespace RoutingDBControls {
 				saveFileDialog.Title = "Save Input";
 				saveFileDialog.Filter = "CSV files (*.csv)|*.csv|All files (*.*)|*.*";
 				if (saveFileDialog.ShowDialog(this) == DialogResult.OK) {
-					UpdateProgress("Saving " + saveFileDialog.FileName, 1);
 					DataTable data = gridControlMatrix.DataSource as DataTable;
+					if (data == null) {
+						MessageBox.Show("No data has been loaded.");
+						return;
+					}
+					UpdateProgress("Saving " + saveFileDialog.FileName, 1);
 					List<int> columns = new List<int>();
 					for (int c = 0; c < data.Columns.Count; c++)
 						columns.Add(c);
@@ -411,6 +415,7 @@ namespace RoutingDBControls {
 			// often the button is clicked.
 			Router.OnProgress -= new Router.ProgressDelegate(UpdateProgress);
 			Router.OnProgress += new Router.ProgressDelegate(UpdateProgress);
+			bool taskStarted = false;
 			try {
 				if (Router.NodeCount == 0) {
 					MessageBox.Show("Routing network has not been built.");
@@ -479,16 +484,20 @@ namespace RoutingDBControls {
 					} finally {
 						stopwatchRouting.Stop();
 						// Calls Router.CancelRouting after every run, whether it succeeded or
-						// failed.
+						// failed, and detaches the progress handler once the run is over.
 						Cancel();
+						Router.OnProgress -= new Router.ProgressDelegate(UpdateProgress);
+						OnCancelVisible(false);
 					}
 				}
 			);
+				taskStarted = true;
 			} catch (Exception ex) {
 				MessageBox.Show("An Error Has Occurred.\r\n\r\n" + ex.Message); 
 			} finally {
-				// Removes the progress handler when the click handler returns.
-				Router.OnProgress -= new Router.ProgressDelegate(UpdateProgress);
+				// Removes the progress handler when no run was started; a started run removes it itself.
+				if (!taskStarted)
+					Router.OnProgress -= new Router.ProgressDelegate(UpdateProgress);
 				Cursor.Current = System.Windows.Forms.Cursors.Default;
 			}
 		}
@@ -604,6 +613,10 @@ namespace RoutingDBControls {
 			table.Columns.Add(Router.SecondVariableName);
 
 			var results = gridControlResults.DataSource as IEnumerable<RouteResult>;
+			if (results == null) {
+				MessageBox.Show("No results have been calculated.");
+				return;
+			}
 			try
 			{
 				splashScreenManager1.ShowWaitForm();
