@@ -808,10 +808,10 @@ namespace RoutingDBControls
                         dt.Rows.Add(csv.CurrentRow.ItemArray);
                     }
                     dt.AcceptChanges();
-                    //Check tablename is valid and cleanup
+                    //Check column names are valid and cleanup
                     foreach (DataColumn dc in dt.Columns)
                     {
-                        dt.TableName = dt.TableName.Trim();
+                        dc.ColumnName = dc.ColumnName.Trim();
                     }
                     return dt;
                 }

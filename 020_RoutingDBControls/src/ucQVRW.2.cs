@@ -364,7 +364,7 @@ namespace RoutingDBControls
         {
             MemoryStream memoryStream = new MemoryStream();
             view.SaveLayoutToStream(memoryStream, new DevExpress.Utils.OptionsLayoutBase { LayoutVersion=t.gf(1463224441) });
-            return Encoding.UTF8.GetString(memoryStream.GetBuffer());
+            return Encoding.UTF8.GetString(memoryStream.ToArray());
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace RoutingDBControls
         {
             MemoryStream memoryStream = new MemoryStream();
             pivot.SaveLayoutToStream(memoryStream, new DevExpress.Utils.OptionsLayoutBase { LayoutVersion = t.gf(1463224441) });
-            return Encoding.UTF8.GetString(memoryStream.GetBuffer());
+            return Encoding.UTF8.GetString(memoryStream.ToArray());
         }
 
         /// <summary>
@@ -853,7 +853,7 @@ namespace RoutingDBControls
 
                         foreach (DataColumn column in table.Columns)
                         {
-                            table.TableName = table.TableName.Trim();
+                            column.ColumnName = column.ColumnName.Trim();
                         }
 
                         return table;
@@ -1035,17 +1035,19 @@ namespace RoutingDBControls
 
         /// <summary>
         /// Refills each dynamic cluster combo with the values of its cluster column and keeps the
-        /// current value. Combo x receives the values of res[x], and names beyond ame's count are
-        /// ignored.
+        /// current value. Each combo receives the values of the non-blank name it was created for,
+        /// and names beyond ame's count are ignored.
         /// </summary>
         void bne()
         {
             string[] res = aln.GetClusterColumns();
+            int k = 0;
             for (int x = 0; x < res.Length; x++)
             {
-                if (x < ame.Count)
+                if (string.IsNullOrWhiteSpace(res[x])) continue;
+                if (k < ame.Count)
                 {
-                    DevExpress.XtraBars.BarEditItem bar = ame[x];
+                    DevExpress.XtraBars.BarEditItem bar = ame[k++];
                     DevExpress.XtraEditors.Repository.RepositoryItemComboBox rcombo = bar.Edit as DevExpress.XtraEditors.Repository.RepositoryItemComboBox;
                     object val = bar.EditValue;
                     rcombo.Items.Clear();
