@@ -150,7 +150,7 @@ namespace RoutingDBControls
             // point. A Sequence of 1 is the first stop and has no previous leg, so it gets no
             // value.
             var prev = problem.Results[e.ListSourceRowIndex - 1];
-            e.Value = problem.Distances[prev.PointIndex, result.PointIndex];
+            e.Value = problem.Times[prev.PointIndex, result.PointIndex];
           }
         }
       }
@@ -572,7 +572,7 @@ namespace RoutingDBControls
     {
       // Remove it, then add it to the front.
       RoutingDBControls.Properties.Settings.rd().MRUQvrFiles.Remove(filename);  // only one entry
-      if (RoutingDBControls.Properties.Settings.rd().MRUQvrFiles.Count > RoutingDBControls.Properties.Settings.rd().NumMRUFiles)
+      if (RoutingDBControls.Properties.Settings.rd().MRUQvrFiles.Count >= RoutingDBControls.Properties.Settings.rd().NumMRUFiles)
         RoutingDBControls.Properties.Settings.rd().MRUQvrFiles.RemoveAt(RoutingDBControls.Properties.Settings.rd().MRUQvrFiles.Count - 1);
 
       RoutingDBControls.Properties.Settings.rd().MRUQvrFiles.Insert(0, filename);   // put it at the front
@@ -971,6 +971,7 @@ namespace RoutingDBControls
         }
 
         // Actually set the values
+        var changedIndices = new HashSet<int>();
         foreach (DataRow dr in problem.PointTable.Rows)
         {
           if (!depotIndices.Contains(dr.Table.Rows.IndexOf(dr)))
@@ -979,6 +980,7 @@ namespace RoutingDBControls
             if (geo != null && geo.Highlighted && geo.Visible)
             {
               problem.SetClusters(dr, values);
+              changedIndices.Add(dr.Table.Rows.IndexOf(dr));
             }
           }
         }
@@ -995,7 +997,8 @@ namespace RoutingDBControls
         if (problem.Results != null)
         {
           foreach (var result in problem.Results)
-            result.Cluster = values;
+            if (changedIndices.Contains(result.PointIndex))
+              result.Cluster = values;
 
           RevaluateOrderListCountCol();
         }
@@ -1172,12 +1175,12 @@ namespace RoutingDBControls
         DialogResult.Yes)
         {
           Save();
-          e.Cancel = true;
+          e.Cancel = false;
         }
         else
         {
           problem.Dirty = false;
-          e.Cancel = true;
+          e.Cancel = false;
         }
       }
     }
@@ -1359,7 +1362,7 @@ namespace RoutingDBControls
       List<Cluster> l = new List<Cluster>();
       foreach (var row in r)
       {
-        l.Add(problem.Clusters[row]);
+        l.Add(gridViewClusters.GetRow(row) as Cluster);
       }
 
       // Delete them.
