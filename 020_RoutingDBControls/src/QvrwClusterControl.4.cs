@@ -38,13 +38,13 @@ namespace RoutingDBControls
             if (MessageBox.Show(StringTable.gf(-1931727985), StringTable.gf(-1931727884), MessageBoxButtons.YesNoCancel) != DialogResult.Yes) return;
             try
             {
-                // A false result from Validate aborts the action, but an exception only shows its
-                // message and lets the assignment go on.
+                // A false result from Validate or an exception (shown) aborts the action.
                 if (!problem.Validate(false)) return;
             }
             catch (Exception e)
             {
                 MessageBox.Show(e.Message ?? string.Empty, StringTable.gf(-1931727900), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
             // Every selected row, the focused one included, takes the pool of the focused cluster.
             if (!(clusterGridView.GetFocusedRow() is Cluster c)) return;
@@ -63,6 +63,7 @@ namespace RoutingDBControls
             catch (Exception e)
             {
                 MessageBox.Show(e.Message ?? string.Empty, StringTable.gf(-1931727900), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
             // Only keys that have no pool yet get a new cluster on the current pool, so running
             // this twice adds nothing more.

@@ -62,6 +62,7 @@ public partial class ucQVRW : UserControl, IRoutingControl
         {
             dt = t.gf(1463222471);
             MessageBox.Show(ex.Message ?? "", dt, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            return;
         }
 
         // If the focused row is not a Cluster, for example when no row is focused, the handler
@@ -71,12 +72,15 @@ public partial class ucQVRW : UserControl, IRoutingControl
             return;
         }
 
-        // Row handles from GetSelectedRows are used directly as positions in aln.Clusters, so the
-        // two have to line up. Example: with rows 2, 5 and 7 selected and row 5 focused with pool
+        // Each row handle from GetSelectedRows is resolved to its Cluster through the view, so
+        // sorting and filtering do not matter. Example: with rows 2, 5 and 7 selected and row 5 focused with pool
         // "A", all three rows get "A".
         for (int i = 0; i < array.Length; i++)
         {
-            aln.Clusters[array[i]].Pool = cluster.Pool;
+            if (aqn.GetRow(array[i]) is Cluster selected)
+            {
+                selected.Pool = cluster.Pool;
+            }
         }
 
         // The pools were changed in the list itself rather than through the grid, so the view must
@@ -103,6 +107,7 @@ public partial class ucQVRW : UserControl, IRoutingControl
         {
             dt = t.gf(1463222471);
             MessageBox.Show(ex.Message ?? "", dt, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            return;
         }
 
         // Each packed cluster value whose pool lookup returns an empty string gets a new cluster
