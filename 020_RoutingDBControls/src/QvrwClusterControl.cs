@@ -236,6 +236,8 @@ namespace RoutingDBControls
 
             Cell cell = spreadsheet.ActiveCell;
             Worksheet worksheet = spreadsheet.ActiveSheet;
+            if (worksheet == null || table.Range.Worksheet.Name != worksheet.Name)
+                return -1;
 
             int record = cell.TopRowIndex;
             int column = cell.LeftColumnIndex;
@@ -925,6 +927,7 @@ namespace RoutingDBControls
                 // isLoading stays set while cells are written, so change handlers can ignore these
                 // edits made by the program.
                 isLoading = true;
+                spreadsheet.BeginUpdate();
                 Table table = FindTableByName(tableName);
                 if (table == null)
                 {
@@ -932,8 +935,6 @@ namespace RoutingDBControls
                 }
 
                 int column = FindColumnIndex(table, columnName);
-
-                spreadsheet.BeginUpdate();
 
                 if (column != -1)
                 {
@@ -953,8 +954,7 @@ namespace RoutingDBControls
             }
             finally
             {
-                // The finally block pairs EndUpdate with BeginUpdate. Note that an early return
-                // for a missing table reaches EndUpdate without a matching BeginUpdate.
+                // The finally block pairs EndUpdate with BeginUpdate, also for an early return.
                 spreadsheet.EndUpdate();
                 isLoading = false;
             }
@@ -968,16 +968,10 @@ namespace RoutingDBControls
             try
             {
                 isLoading = true;
-                Table resultTable = FindTableByName(StringTable.gf(-1931730542));
-                if (resultTable == null)
-                {
-                    return;
-                }
-
-                int usedColumn = FindColumnIndex(resultTable, StringTable.gf(-1931729992));
-
-
                 spreadsheet.BeginUpdate();
+                Table resultTable = FindTableByName(StringTable.gf(-1931730542));
+                int usedColumn = resultTable == null ? -1 : FindColumnIndex(resultTable, StringTable.gf(-1931729992));
+
                 if (usedColumn != -1)
                 {
                     CellRange dataRange = resultTable.DataRange;
@@ -1208,8 +1202,8 @@ namespace RoutingDBControls
             Tuple<int, int> ndi = GetFocusedRowPair();
             // The route is a straight line between two point geometries: the one indexed by the
             // second combo and the one at the focused grid row.
-            return new LineString(new Point[]{Problem.GetPointGeometry(ndi.Item1, Router.ProjectionWKT),
-                                                Problem.GetPointGeometry(ndi.Item2, Router.ProjectionWKT)});
+            return new LineString(new Point[]{Problem.GetPointGeometry(ndi.Item1, sceneManager.ProjectionWKT),
+                                                Problem.GetPointGeometry(ndi.Item2, sceneManager.ProjectionWKT)});
         }
 
         /// <summary>

@@ -342,6 +342,8 @@ namespace RoutingDBControls
 
             Cell activeCell = spreadsheetControl1.ActiveCell;
             Worksheet sheet = spreadsheetControl1.ActiveSheet;
+            if (sheet == null || table.Range.Worksheet.Name != sheet.Name)
+                return -1;
             int row = activeCell.TopRowIndex;
             int column = activeCell.LeftColumnIndex;
 
@@ -527,8 +529,8 @@ namespace RoutingDBControls
         /// <summary>
         /// Called for each cell that will not convert. Only the first cell's A1 reference goes into
         /// the message that ConvertSpreadsheetToTable shows, and the sheet scrolls to each bad
-        /// cell. The whole row is then skipped, so the exported table has fewer rows than the sheet
-        /// table.
+        /// cell. The bad value is left empty and the row is kept, so the exported table has as many
+        /// rows as the sheet table.
         /// </summary>
         private void Table_CellValueConversionError(object sender, DevExpress.Spreadsheet.Export.CellValueConversionErrorEventArgs e)
         {
@@ -540,7 +542,7 @@ namespace RoutingDBControls
 
             e.Cell.Worksheet.ScrollTo(e.Cell.RowIndex, e.Cell.ColumnIndex);
             e.DataTableValue = null;
-            e.Action = DevExpress.Spreadsheet.Export.DataTableExporterAction.SkipRow;
+            e.Action = DevExpress.Spreadsheet.Export.DataTableExporterAction.Continue;
         }
 
         /// <summary>
@@ -1063,14 +1065,10 @@ namespace RoutingDBControls
             {
                 mIsUpdating = true;
 
-                Table vehicleTable = GetPointTable(KeyVehicleTable);
-                if (vehicleTable == null)
-                {
-                    return;
-                }
-
-                int usedIndex = FindColumnIndex(vehicleTable, "Used");
                 spreadsheetControl1.BeginUpdate();
+                Table vehicleTable = GetPointTable(KeyVehicleTable);
+
+                int usedIndex = vehicleTable == null ? -1 : FindColumnIndex(vehicleTable, "Used");
                 if (usedIndex != -1)
                 {
                     CellRange vehicleRange = vehicleTable.DataRange;
@@ -1264,12 +1262,12 @@ namespace RoutingDBControls
 
         /// <summary>
         /// Builds a two-point line from the problem's geometries for the origin and leg indices,
-        /// both in the router's projection.
+        /// both in the map's projection.
         /// </summary>
         private LineString CurrentRouteLine()
         {
             Tuple<int, int> legs = GetSelectedLegIndices();
-            return new LineString(new BrireLix.Spatial.Point[] { mProblem.GetPointGeometry(legs.Item1, mRouter.ProjectionWKT), mProblem.GetPointGeometry(legs.Item2, mRouter.ProjectionWKT) });
+            return new LineString(new BrireLix.Spatial.Point[] { mProblem.GetPointGeometry(legs.Item1, mMapScene.ProjectionWKT), mProblem.GetPointGeometry(legs.Item2, mMapScene.ProjectionWKT) });
         }
 
         /// <summary>
