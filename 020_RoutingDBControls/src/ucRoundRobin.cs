@@ -903,7 +903,7 @@ namespace RoutingDBControls
 
         /// <summary>
         /// The re-entry guard stops a rebuild from starting while the combo's own events fire. With
-        /// no scene manager it returns early and leaves the guard set.
+        /// no scene manager it clears the guard and returns early.
         /// </summary>
         private void FillLayerList()
         {
@@ -916,6 +916,7 @@ namespace RoutingDBControls
             this.cbxLayer.DisplayMember = StringTable.Get(-1931709892);
             if (this.WithEventsStandardSceneManager == null)
             {
+                this.loadingLayers = false;
                 return;
             }
             // Only layers whose data is a DataTable can supply route points. Removing from the end
@@ -952,8 +953,8 @@ namespace RoutingDBControls
         {
             if (fromLayer)
             {
-                this.loadingLayers = true;
                 this.FillLayerList();
+                this.loadingLayers = true;
                 for (int index = 0; index < this.cbxLayer.Items.Count; index++)
                 {
                     // Matching is by reference, so a different layer object with the same data is
@@ -1929,8 +1930,19 @@ namespace RoutingDBControls
             job.owner = this;
             job.stopwatch = Stopwatch.StartNew();
             this.SetStatus(StringTable.Get(-1931655511), 1);
-            this.optimizer.CalcCrowsFlightWeights();
-            this.Invoke(new Action(job.ShowResults));
+            try
+            {
+                this.optimizer.CalcCrowsFlightWeights();
+                this.Invoke(new Action(job.ShowResults));
+            }
+            catch (Exception ex)
+            {
+                this.Invoke(new Action(() =>
+                {
+                    MessageBox.Show(StringTable.Get(-1931717622) + ex.Message);
+                    this.SetCalculating(false);
+                }));
+            }
         }
 
         private sealed partial class RouteWeightJob
