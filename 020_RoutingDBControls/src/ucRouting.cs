@@ -202,6 +202,7 @@ namespace RoutingDBControls
                     rp.Index = index++;
                     routeTable.Rows.Add(new object[] { rp.Index, rp.Geometry, rp.Distance, rp.Time });
                 }
+                routeTable.EndLoadData();
             }
 
             DisplayData?.Invoke(routeTable);
@@ -238,7 +239,15 @@ namespace RoutingDBControls
             // display are all sent back to the UI thread through Invoke.
             Task.Factory.StartNew(() =>
             {
-                string error = action(weightOptimized, routeMode);
+                string error;
+                try
+                {
+                    error = action(weightOptimized, routeMode);
+                }
+                catch (Exception ex)
+                {
+                    error = ex.Message;
+                }
 
                 if (InvokeRequired)
                 {
