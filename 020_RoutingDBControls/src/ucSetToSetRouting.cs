@@ -262,13 +262,17 @@ namespace RoutingDBControls
 		{
 			if (tabMultiple.SelectedTabPage == tabSourceOne)
 			{
-				CsvFile csv = LoadCsv();
-				DisplayFirstSource(csv);
+				using (CsvFile csv = LoadCsv())
+				{
+					DisplayFirstSource(csv);
+				}
 			}
 			else if (tabMultiple.SelectedTabPage == tabSourceTwo)
 			{
-				CsvFile csv = LoadCsv();
-				DisplaySecondSource(csv);
+				using (CsvFile csv = LoadCsv())
+				{
+					DisplaySecondSource(csv);
+				}
 			}
 		}
 
@@ -616,7 +620,7 @@ namespace RoutingDBControls
 				NumberDecimalSeparator = "."
 			};
 
-			foreach (DevExpress.XtraGrid.Columns.GridColumn item in gridView1.Columns)
+			foreach (DevExpress.XtraGrid.Columns.GridColumn item in (sender as DevExpress.XtraGrid.Views.Grid.GridView ?? gridView1).Columns)
 			{
 				item.DisplayFormat.Format = nfi;
 			}
