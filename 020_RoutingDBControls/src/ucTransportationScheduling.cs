@@ -251,7 +251,7 @@ namespace RoutingDBControls {
 			this.cboCallPointField5.DataSource = this.GetColumnList(callPointsTable, true);
 			this.cboCallPointField4.DataSource = this.GetColumnList(callPointsTable, true);
 
-			this.cboCallPointExtra.DataSource = this.GetColumnList(callPointsTable, false);
+			this.cboCallPointExtra.DataSource = this.GetColumnList(callPointsTable, true);
 			this.cboCallPointOption.DataSource = this.GetColumnList(callPointsTable, true);
 
 			ucTransportationScheduling.SelectColumn(this.cboCallPointId, "Location ID");
@@ -303,11 +303,11 @@ namespace RoutingDBControls {
 
 		private void mnuLoadCsv_Click(object sender, EventArgs e) {
 			if(this.tabData.SelectedTabPage == this.tabDepots) {
-				CsvFile csv = this.LoadCsv();
-				this.LoadDepots(csv);
+				using(CsvFile csv = this.LoadCsv())
+					this.LoadDepots(csv);
 			} else if(this.tabData.SelectedTabPage == this.tabCallPoints) {
-				CsvFile csv = this.LoadCsv();
-				this.LoadCallPoints(csv);
+				using(CsvFile csv = this.LoadCsv())
+					this.LoadCallPoints(csv);
 			}
 		}
 
