@@ -67,7 +67,7 @@ namespace BrireLix.MineModeller.Connect.Forms.About
             // from it.
             RefreshStatus();
             
-            lbl5.Text = Environment.UserDomainName + " \\ " + Environment.MachineName + " (" + Environment.UserName;
+            lbl5.Text = Environment.UserDomainName + " \\ " + Environment.MachineName + " (" + Environment.UserName + ")";
 
             // Reads the whole RTF resource by its full manifest name, so renaming the file, its
             // folder or the default namespace breaks this lookup.
@@ -133,11 +133,13 @@ namespace BrireLix.MineModeller.Connect.Forms.About
         /// </summary>
         async void cmdRefreshLicense_Click(object sender, EventArgs e)
         {
-            LoginDialog frmLogin = new LoginDialog();
-            frmLogin.SetParameters(parameters);
-            if (frmLogin.ShowDialog(this) != DialogResult.OK)
+            using (LoginDialog frmLogin = new LoginDialog())
             {
-                return;
+                frmLogin.SetParameters(parameters);
+                if (frmLogin.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
             }
 
             // Both arguments are passed as null, and the logout completes before the host's
@@ -373,11 +375,15 @@ namespace BrireLix.MineModeller.Connect.Forms.About
         {
             // A missing key or denied access ends in an exception that the calling click handlers
             // catch and report.
-            RegistryKey zdream = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Zdream\Plataforma");
-            // GetValue returns null for an absent value, which string.Format renders as an empty
-            // string.
-            object bpVersion = zdream.GetValue("OmnicientBPVersion");
-            object platVersion = zdream.GetValue("PlataformaVersion");
+            object bpVersion;
+            object platVersion;
+            using (RegistryKey zdream = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Zdream\Plataforma"))
+            {
+                // GetValue returns null for an absent value, which string.Format renders as an empty
+                // string.
+                bpVersion = zdream.GetValue("OmnicientBPVersion");
+                platVersion = zdream.GetValue("PlataformaVersion");
+            }
             return HttpUtility.UrlEncode("License Server Info:\r\n" + lbl2.Text + "\r\n" + 
                 string.Format("Omnicient License Server Version: {0}\r\n", bpVersion) + 
                 string.Format("Plataforma Version: {0}\r\n", platVersion) + 
@@ -468,7 +474,8 @@ namespace BrireLix.MineModeller.Connect.Forms.About
                     if (lr.Product == lbl2.Text)
                     {
                         isFound = true; 
-                        if (lr.LatestVersion != lblVersion.Text)
+                        Version latest;
+                        if (Version.TryParse(lr.LatestVersion.Trim(), out latest) ? latest > new Version(lblVersion.Text) : lr.LatestVersion != lblVersion.Text)
                         {
                             var frmNV = new frmNewVersion(lr.Product, lr.ProductLink, "http://www.vendor.example/product-list");
                             frmNV.ShowDialog();
