@@ -18,7 +18,8 @@ namespace BrireLix.MineModeller.Connect.Views {
             var slashScreen = new SplashScreen();
             slashScreen.Show();
             timer.Elapsed += (X, Y) => {
-                slashScreen.Hide();
+                timer.Stop();
+                Dispatcher.BeginInvoke(new System.Action(() => slashScreen.Hide()));
             };
             this.Loaded += (X, Y)=>{
                 timer.Start();
