@@ -249,6 +249,10 @@ namespace BrireLix.Spatial.SqlServer
 		public override bool Equals(object obj)
 		{
 			AffineTransformGroup affineTransformGroup = obj as AffineTransformGroup;
+			if (affineTransformGroup == null)
+			{
+				return false;
+			}
 			if (affineTransformGroup.Count != Count)
 			{
 				return false;
@@ -267,7 +271,15 @@ namespace BrireLix.Spatial.SqlServer
 
 		public override int GetHashCode()
 		{
-			return _Items.GetHashCode();
+			unchecked
+			{
+				int hash = Count;
+				for (int i = 0; i < Count; i++)
+				{
+					hash = hash * 31 + (_Items[i] == null ? 0 : _Items[i].GetHashCode());
+				}
+				return hash;
+			}
 		}
 
 		/// <summary>
