@@ -139,10 +139,15 @@ namespace BrireLix.Spatial.SqlServer.Aggregation
                 {
                     if (destGeo.Intersection(sourceGeo).IsNull)
                         continue;
-                    // Cancelling returns without calling EndLoadData, leaving the target table in
-                    // load mode with partial results.
+                    if (selectedOnly && !sourceGeo.Selected)
+                        continue;
+                    // Cancelling ends load mode and returns, leaving the target table with
+                    // partial results.
                     if (cancel == true)
+                    {
+                        TargetDataTable.EndLoadData();
                         return;
+                    }
                     sourceRow = sourceGeo.Tag as DataRow;
                     overlaps++;
                     wt = 1.0;
