@@ -46,6 +46,10 @@ public sealed partial class Arc : BoundedGeometry, IVertexEnumerable2D {
                     } else if (angle > Math.PI * 2.0) {
                         angle -= Math.PI * 2.0;
                         wrapped = true;
+                        if (angle > _EndAngle) {
+                            done = true;
+                            angle = _EndAngle;
+                        }
                     }
                     yield return PointAtAngle(angle);
                 }
@@ -61,6 +65,10 @@ public sealed partial class Arc : BoundedGeometry, IVertexEnumerable2D {
                     } else if (angle < 0.0) {
                         angle += Math.PI * 2.0;
                         wrapped = true;
+                        if (angle < _EndAngle) {
+                            done = true;
+                            angle = _EndAngle;
+                        }
                     }
                     yield return PointAtAngle(angle);
                 }
