@@ -66,6 +66,28 @@ namespace BrireLix.Tests.MicroStation
         }
 
         [Fact]
+        public void TextReadsBackWithItsHeightOnTheUpVector()
+        {
+            var graphics = NewGraphics();
+            var text = graphics.CreateTextElement(new SPoint3D(0, 0, 0), "AB", AffineTransform.Identity);
+            text.TextWidth = 2;
+            text.TextHeight = 5;
+            var back = Assert.IsType<GraphicTextZ>(text.AsGeometry());
+            Assert.Equal(new SPoint3D(2, 0, 0), back.Vx3D);
+            Assert.Equal(new SPoint3D(0, 5, 0), back.Vy3D);
+        }
+
+        [Fact]
+        public void ByLevelElementTakesItsLevelColour()
+        {
+            var graphics = NewGraphics();
+            var level = MicroStationTestSession.App.ActiveDesignFile.AddNewLevel("By level colour");
+            level.ElementColor = 100;
+            var element = graphics.CreateElement(new LineStringZ(new SPoint3D(0, 0, 0), new SPoint3D(1, 0, 0)), new GraphicLayer(level));
+            Assert.Equal(System.Drawing.Color.FromArgb(100, 100, 100).ToArgb(), element.Color.ToArgb());
+        }
+
+        [Fact]
         public void TextAlignmentRoundTripsThroughHostJustification()
         {
             var text = new GraphicElement(new SPoint3D(0, 0, 0), "A", AffineTransform.Identity);
@@ -90,6 +112,17 @@ namespace BrireLix.Tests.MicroStation
             var textBack = Assert.IsType<GraphicTextZ>(text.AsGeometry());
             Assert.Equal("AB", textBack.Text);
             Assert.Equal(-1, line.TextWidth);
+        }
+
+        [Fact]
+        public void MicroStationElementPairsTextAlignmentWithHostJustificationByMeaning()
+        {
+            var text = new MicroStationElement(new SPoint3D(1, 2, 3), "AB", AffineTransform.Identity);
+            text.TextAlignment = TextAlignment.MiddleLeft;
+            var native = (TextElement)text.GetElement();
+            Assert.Equal(MsdTextJustification.msdTextJustificationLeftCenter, native.TextStyle.Justification);
+            native.TextStyle.Justification = MsdTextJustification.msdTextJustificationRightBottom;
+            Assert.Equal(TextAlignment.BottomRight, text.TextAlignment);
         }
 
         [Fact]
