@@ -129,6 +129,42 @@ namespace BrireLix.Tests.RoutingControls
         }
 
         /// <summary>
+        /// Without Make Routable each record names its nodes: the arc runs from the node of the
+        /// begin column to the node of the end column (one-way here, so only that direction).
+        /// </summary>
+        [Fact]
+        public void ArcsRunFromTheBeginColumnsNodeToTheEndColumnsNode()
+        {
+            var table = new DataTable("arcs");
+            table.Columns.Add("From", typeof(string));
+            table.Columns.Add("To", typeof(string));
+            table.Columns.Add("Length", typeof(double));
+            table.Columns.Add("OneWay", typeof(string));
+            table.Columns.Add("Shape", typeof(Geometry));
+            table.Rows.Add("A", "B", 10.0, "Y", new LineStringZ(new SPoint3D(0, 0, 0), new SPoint3D(10, 0, 0)));
+            var manager = new SceneManager();
+            new Layer(manager, "arcs", manager.LayerSet, true) { Data = table, Description = "Arcs" };
+            var router = new Router { MapIds = true };      // as the shell makes it
+            var loader = new ucLayerNetworkBuilder { Router = router, Layers = manager.LayerSet };
+            RoutingControlsField<CheckBox>(loader, "chkMakeRoutable").Checked = false;
+            RoutingControlsField<CheckBox>(loader, "chkFirstWeightUseScript").Checked = false;
+            RoutingControlsField<ComboBox>(loader, "cboBegin").SelectedIndex = 1;
+            RoutingControlsField<ComboBox>(loader, "cboEnd").SelectedIndex = 2;
+            RoutingControlsField<ComboBox>(loader, "cboFirstWeight").SelectedIndex = 2;
+            RoutingControlsField<ComboBox>(loader, "cboOneWayColumn").SelectedIndex = 2 + 3;
+            RoutingControlsField<TextBox>(loader, "txtOneWayValue").Text = "Y";
+            var done = new ManualResetEventSlim();
+            loader.CancelVisible += visible => { if (!visible) done.Set(); };
+            loader.GetType().GetMethod("cmdBuildNetwork_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(loader, new object[] { null, EventArgs.Empty });
+            Assert.True(done.Wait(TimeSpan.FromSeconds(30)), "the build did not finish");
+
+            Assert.Equal(1, router.LinkCount);
+            var a = router.Nodes[router.LookupIndex("A")];
+            Assert.Equal(0f, a.X);
+            Assert.Equal(router.LookupIndex("B"), Assert.Single(a.Links).EndNode);
+        }
+
+        /// <summary>
         /// Depot at the origin, customers north-east (10, 5), (20, 5) and south-west (-10, -5), (-20, -5)
         /// with demand 1.5; two trucks of capacity 2; straight-line matrices.
         /// </summary>
