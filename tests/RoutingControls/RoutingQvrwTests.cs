@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BrireLix.Spatial.RoutingDB.QVRW;
+using BrireLix.Spatial.SqlServer;
+using BrireLix.Spatial.VU;
+using DevExpress.XtraBars;
 using DevExpress.Spreadsheet;
 using DevExpress.XtraSpreadsheet;
 using RoutingDBControls;
@@ -80,6 +84,32 @@ namespace BrireLix.Tests.RoutingControls
                 var table = saved.Worksheets[0].Tables[vehicles];
                 int column = Enumerable.Range(0, table.Columns.Count).Single(c => table.Columns[c].Name == used);
                 Assert.All(Enumerable.Range(0, 2), v => Assert.True(table.DataRange[v, column].Value.NumericValue > 0));
+            }
+        }
+
+        [Fact]
+        public void AssigningTheHighlightedPointToANewClusterRelabelsOnlyItsResults()
+        {
+            var p = RoutingControlsTests.RoutingControlsProblem();
+            string[] clusters = { "D", "", "E", "W", "W" };     // the first customer not yet in a cluster
+            for (int i = 0; i < clusters.Length; i++)
+                p.PointTable.Rows[i]["Cluster"] = clusters[i];
+            p.ClusterColumn = "Cluster";
+
+            using (var screen = new QvrwClusterControl())
+            {
+                screen.Problem = p;
+                typeof(QvrwClusterControl).GetField("sceneManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(screen, new SceneManager());
+                for (int i = 1; i < clusters.Length; i++)
+                    p.Results.Add(new Result { PointIndex = i, Sequence = i, Cluster = new[] { i < 3 ? "E" : "W" } });
+                p.AddGeometryColumn();
+                p.PointTable.Rows[1].GetGeometry().Highlighted = true;
+                RoutingControlsTests.RoutingControlsField<List<BarEditItem>>(screen, "variableItems").Single().EditValue = "N";
+
+                typeof(QvrwClusterControl).GetMethod("AssignSelectedToCluster", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { null, null });
+
+                Assert.Equal("N", p.PointTable.Rows[1]["Cluster"]);
+                Assert.Equal(new[] { "N", "E", "W", "W" }, p.Results.Select(r => r.Cluster[0]).ToArray());
             }
         }
     }
