@@ -535,6 +535,18 @@ namespace BrireLix.Tests.LayerLoaders
 			}
 		}
 		[Fact]
+		public void AViewFaceLyingOnTheGroundGivesItsCornersAsTheGroundPoints()
+		{
+			// The tile loaders take the view's ground outline from these points; a face on Z = 0 gave NaN points too.
+			var frustrum = new BrireLix.Spatial.Frustrum
+			{
+				FLT = new SPoint3D(10, 50, 0), FRT = new SPoint3D(20, 50, 0), FLB = new SPoint3D(10, 40, 0), FRB = new SPoint3D(20, 40, 0),
+				BLT = new SPoint3D(10, 50, -1), BRT = new SPoint3D(20, 50, -1), BLB = new SPoint3D(10, 40, -1), BRB = new SPoint3D(20, 40, -1),
+			};
+			var points = frustrum.ZeroHorzPlanePoints.Select(p => p.X + "," + p.Y).OrderBy(p => p);
+			Assert.Equal(new[] { "10,40", "10,50", "20,40", "20,50" }, points);
+		}
+		[Fact]
 		public void WmsCapabilitiesAndPreviewMapComeFromTheServerUrl()
 		{
 			using (var server = new LayerLoadersTileServer())

@@ -106,6 +106,29 @@ namespace BrireLix.Tests.TypeScript
             }
         }
 
+        [Fact]
+        public void TurnedOffUserTypeDefinitionsLeaveTheHostItemsOwn()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "ts-defs-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                // A stale app.d.ts in the project folder, with user type definitions turned off.
+                File.WriteAllText(Path.Combine(folder, "app.d.ts"), "declare const app: { Other(): void; };");
+                var hostItems = new HostItemsConfiguration();
+                hostItems.AddObject("app", new TsHostApp());
+                using var parser = TsCreateParserOrSkip(new TsLocator { ProjectDirectory = folder, LoadUserTypeDefinitions = false, AutoGenerateTypeDefinitions = true }, hostItems);
+                if (parser == null) return;
+
+                parser.ReplaceDocument(FileName, "/// <reference path=\"app.d.ts\" />\nlet n: number = app.Scale(2);\n");
+                Assert.Empty(parser.GetDiagnostics(FileName));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         public class TsHostApp
         {
             public string Title { get; set; }
