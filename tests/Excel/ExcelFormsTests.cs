@@ -44,6 +44,26 @@ namespace BrireLix.Tests.Excel
         }
 
         [Fact]
+        public void CancelledViewChangeKeepsTheViewThatIsShown()
+        {
+            var panes = new CustomTaskPaneCollection();
+            var host = TaskPaneHost.CreateTaskPaneHost("SpatialXL", new UserControl(), panes, null);
+            try
+            {
+                host.ShowWindow();
+                host.BeforeViewChanged += (TaskPaneHost.ViewType v, ref bool c) => c = true;
+                host.ShowTaskPane();
+
+                Assert.Equal(TaskPaneHost.ViewType.Window, host.CurrentViewType);
+                Assert.Contains("currentWindow=\"Window\"", host.GetXML());
+            }
+            finally
+            {
+                panes.Dispose();
+            }
+        }
+
+        [Fact]
         public void PaneLayoutSavedAsXmlRestoresViewDockAndSize()
         {
             var panes = new CustomTaskPaneCollection();

@@ -105,6 +105,18 @@ namespace BrireLix.Tests.Excel
         }
 
         [Fact]
+        public void CustomXmlPartWithACommentReadsItsElements()
+        {
+            const string ns = "urn:brirelix:test:notes";
+            var wb = new Xl.Application().Workbooks.Add();
+            wb.CustomXMLParts.Add("<configuration xmlns=\"" + ns + "\"><!-- saved by hand --><layer name=\"points\"/></configuration>");
+
+            XmlDocument doc = ExcelTools.GetCustomXMLDocument(wb, ns);
+
+            Assert.Equal("points", doc.DocumentElement["layer"].GetAttribute("name"));
+        }
+
+        [Fact]
         public void WorkbookWithoutAPartGetsOneOnceForItsNamespace()
         {
             const string ns = "urn:brirelix:test:empty";
