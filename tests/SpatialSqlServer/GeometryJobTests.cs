@@ -96,6 +96,18 @@ namespace BrireLix.Tests.SpatialSqlServer
         }
 
         [Fact]
+        public void ArcAcrossAngleZeroEndsAtItsEndAngle()
+        {
+            // Counter-clockwise from 2.5 steps below 2pi to a quarter step past zero: three steps, then the end.
+            double step = Math.PI * 2 / Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT;
+            var arc = (LineString)new Arc(new SPoint2D(0, 0), new SPoint2D(10, 0), new SPoint2D(0, 10), Math.PI * 2 - 2.5 * step, 0.25 * step).ToLineString();
+
+            Assert.Equal(4, arc.VertexCount);
+            Assert.Equal(10 * Math.Cos(0.25 * step), arc[3].X, 9);
+            Assert.Equal(10 * Math.Sin(0.25 * step), arc[3].Y, 9);
+        }
+
+        [Fact]
         public void ClockwiseArcThroughThreePointsRunsThroughItsMiddlePoint()
         {
             // Draw Circle's 3D arc through (40,50), (50,60), (60,50): clockwise, start angle 0 below end angle pi.
