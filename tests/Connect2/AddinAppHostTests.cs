@@ -49,6 +49,21 @@ namespace BrireLix.Tests.Connect2
         }
 
         [Fact]
+        public void ErrorReportListsEachDetailOnItsOwnLine()
+        {
+            // The window's unhandled-exception handler shows this report; exception data may be keyed by any object.
+            var ex = new InvalidOperationException("Bad survey");
+            ex.Data[42] = "station";
+            using (var report = new BrireLix.QubeXL.Windows.Forms.Forms.frmErrorReport { Exception = ex })
+            {
+                string[] lines = report.Controls.Find("txtError", true)[0].Text.Split(new[] { "\r\n" }, StringSplitOptions.None);
+                Assert.Contains("Message : Bad survey", lines);
+                Assert.Contains("42 : station", lines);
+                Assert.Contains("Machine name : " + Environment.MachineName, lines);
+            }
+        }
+
+        [Fact]
         public async Task AboutBoxShowsWhyTheLicenceWasRefused()
         {
             var parameters = new Parameters { LicenseType = Parameters.LicenseTypeEnum.File, Application = "MineModeller" };
