@@ -78,6 +78,27 @@ namespace BrireLix.Tests.QubeXLWorkspace
         }
 
         [Fact]
+        public void CaseInsensitiveRegexSearchKeepsItsEscapeClasses()
+        {
+            using (var workspace = new frmQubeXLWorkSpace())
+            {
+                var orders = QubeXLWorkspaceOrders(workspace.Model);
+                workspace.Show();
+                QubeXLWorkspacePump();
+
+                // Letters only: a non-digit class that must not turn into a digit class when case is ignored.
+                workspace.DoSearch(@"^\D+$", true, true);
+                using (var search = Application.OpenForms.OfType<frmSearch>().Single())
+                {
+                    var grid = (Control)typeof(frmSearch).GetField("resultsGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(search);
+                    var found = ((IEnumerable<IDependencyItem>)grid.GetType().GetProperty("DataSource").GetValue(grid)).ToList();
+                    Assert.Contains(orders, found);
+                    Assert.Contains(orders.Columns["region"], found);
+                }
+            }
+        }
+
+        [Fact]
         public void TabSeparatedRowsPastedAfterASettingsSaveGiveATableOfThreeRows()
         {
             using (var workspace = new frmQubeXLWorkSpace())
