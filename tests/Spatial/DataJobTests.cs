@@ -47,6 +47,24 @@ namespace BrireLix.Tests.Spatial
         }
 
         [Fact]
+        public void ReadsTheElementRightAfterAnUnknownOneInCompactOsm()
+        {
+            const string osm = "<osm version='0.6'><note>export</note><node id='1' lat='51.51' lon='-0.15'/>"
+                + "<meta><x/></meta><way id='10'><nd ref='1'/></way></osm>";
+            var nodes = new List<OSMImport.Node>();
+            var ways = new List<OSMImport.Way>();
+            using (var import = new OSMImport())
+            {
+                import.NodeEvent += (o, n) => nodes.Add(n);
+                import.WayEvent += (o, w) => ways.Add(w);
+                import.OpenOSM(new MemoryStream(Encoding.UTF8.GetBytes(osm)));
+                import.Process();
+            }
+            Assert.Equal("1", nodes.Single().Id);
+            Assert.Equal("10", ways.Single().Id);
+        }
+
+        [Fact]
         public void ReadsAGpxFileIntoALayerTable()
         {
             var file = TempFile("track.gpx");

@@ -24,6 +24,19 @@ namespace BrireLix.Tests.Spatial
         }
 
         [Fact]
+        public void ReloadedAndReinitializedSridPairsUseTheNewPairBothWays()
+        {
+            // Loading a pair a second time replaces it.
+            CoordinateTransformation.LoadTransformation(904326, CoordinateTransformation.LatLongWKT, 903395, CoordinateTransformation.WorldMercatorWKT);
+            CoordinateTransformation.LoadTransformation(904326, CoordinateTransformation.LatLongWKT, 903395, CoordinateTransformation.WorldMercatorWKT);
+            var ct = new CoordinateTransformation(904326, 903395);
+            ct.Initialize(903395, 904326);
+            Assert.Equal(10, ct.Transform2D(new SPoint2D(1113194.908, 0)).X, 6);
+            Assert.Equal(1113194.908, ct.InverseTransform2D(new SPoint2D(10, 0)).X, 3);
+            Assert.False(CoordinateTransformation.Isvalid("PROJCS[\"broken\""));
+        }
+
+        [Fact]
         public void TriangulatesASquareWithItsCentre()
         {
             var d = new DelaunayTriangulation<int>();

@@ -201,6 +201,23 @@ namespace BrireLix.Tests.SpatialSqlServer
         }
 
         [Fact]
+        public void LasNullValueBelongsToItsFileAndParameterDescriptionsLoseTheColon()
+        {
+            const string head = "~Version\r\nVERS. 2.0 : CWLS\r\nWRAP. NO :\r\n";
+            const string tail = "~Curve\r\nDEPT.M : DEPTH\r\nGR.API : GAMMA\r\n~ASCII\r\n10.0 -999.25\r\n";
+            File.WriteAllText(F("n1.las"), head + "~Well\r\nNULL. -999.25 : NULL\r\n" + tail);
+            File.WriteAllText(F("n2.las"), head + "~Well\r\nWELL. W2 : WELL\r\n~Parameter\r\nBHT.DEGC 35.5 : BOTTOM HOLE TEMPERATURE\r\n" + tail);
+            var las = new LogAsciiStandardFile();
+            las.Open(F("n1.las"));
+            las.Open(F("n2.las"));
+            WellTrace first = las.Traces.First(), second = las.Traces.Last();
+            Assert.True(double.IsNaN((double)first.Entries.First().Values[1]));
+            // The second file declares no NULL value, so its -999.25 is a reading.
+            Assert.Equal(-999.25, (double)second.Entries.First().Values[1], 6);
+            Assert.Equal("BOTTOM HOLE TEMPERATURE", second.Parameters.Single(q => q.Name == "BHT").Description);
+        }
+
+        [Fact]
         public void Kml()
         {
             string kml = "<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document><Placemark><name>A</name>" +

@@ -94,6 +94,18 @@ namespace BrireLix.Tests.VDraw
 		}
 
 		[Fact]
+		public void DocumentKeepsCDataAndTextAfterACommentInTheirOwnElement()
+		{
+			var document = new Document();
+			document.Load(new MemoryStream(Encoding.UTF8.GetBytes("<r><g><a><![CDATA[x<y]]></a><b><!--note-->text</b><c/></g></r>")));
+
+			Node g = document.Root.Children.Single();
+			Assert.Equal(new[] { "a", "b", "c" }, g.Children.Select(n => n.Name));
+			Assert.Equal("x<y", g.Children[0].Children.Single().Value);
+			Assert.Equal("text", g.Children[1].Children.Single().Value);
+		}
+
+		[Fact]
 		public void DcfShadesLoadAsChildLayersOneTablePerShade()
 		{
 			string Shade(string name) => "<S><O F=\"Storage\"><P F=\"DataFields\"><O T=\"DataField\"><P F=\"Name\" V=\"" + name + "\"/>" +
