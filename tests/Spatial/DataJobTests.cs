@@ -179,5 +179,60 @@ namespace BrireLix.Tests.Spatial
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void ARunScriptletRunsItsNewScriptOnceChanged()
+        {
+            var s = new Scriptlet { Name = "twice", Script = "function run(x) { return x * 2; }" };
+            Assert.Equal(42.0, s.ExecuteFunction("run", new ParameterValueList(new object[] { 21 })));
+            s.Script = "function run(x) { return x * 3; }";
+            Assert.Equal(63.0, s.ExecuteFunction("run", new ParameterValueList(new object[] { 21 })));
+        }
+
+        // Small blocks and a five-block cache: stream "b" evicts the block "a" is still writing in
+        // and grows the file past one allocation-table block; "b" is then read after seeks.
+        [Fact]
+        public void StreamFileKeepsItsDataAcrossStreamsAndSeeks()
+        {
+            var file = TempFile("streams2.bin");
+            var a = Enumerable.Range(0, 200).Select(i => (byte)(i + 1)).ToArray();
+            var b = Enumerable.Range(0, 60 * 512).Select(i => (byte)(i * 7 + 3)).ToArray();
+            try
+            {
+                var sf = new BrireLix.Spatial.StreamFile.File();
+                sf.Create(file, 512);
+                sf.CacheSize = 5;
+                sf.AddStream("a");
+                sf.Write(a, 0, 100);
+                sf.AddStream("b");
+                sf.Write(b, 0, b.Length);
+                sf.AddStream("a");
+                sf.Write(a, 100, 100);
+                sf.Close();
+
+                var rf = new BrireLix.Spatial.StreamFile.File();
+                rf.OpenRead(file);
+                Assert.True(rf.SetStream("a"));
+                var backA = new byte[a.Length];
+                Assert.Equal(a.Length, rf.Read(backA, 0, backA.Length));
+                Assert.Equal(a, backA);
+                Assert.True(rf.SetStream("b"));
+                var backB = new byte[b.Length];
+                Assert.Equal(b.Length, rf.Read(backB, 0, backB.Length));
+                Assert.Equal(b, backB);
+                rf.Seek(1000, SeekOrigin.Begin);
+                Assert.Equal(b[1000], rf.ReadByte());
+                rf.Seek(-2, SeekOrigin.End);
+                Assert.Equal(b[b.Length - 2], rf.ReadByte());
+                Assert.Equal(b[b.Length - 1], rf.ReadByte());
+                Assert.Equal(-1, rf.ReadByte());
+                Assert.Equal(b.Length, rf.Length);
+                rf.Close();
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
