@@ -81,5 +81,22 @@ namespace BrireLix.Tests.Spatial
             Assert.Equal(DataBlockType.CLODMeshContinuation, block.BlockType);
             Assert.Equal(stream.Length, stream.Position);
         }
+
+        // An edge crossing the verticals x = 2 and x = 4 in one band splits it where it crosses them, at y = 1 and y = 3.
+        [Fact]
+        public void SweepSplitsABandWhereANewEdgeCrossesItsItems()
+        {
+            var s = new BrireLix.Spatial.Sweep();
+            var t = new BrireLix.Spatial.SqlServer.Sweep();
+            foreach (var x in new[] { 0.0, 2.0, 4.0, 10.0 })
+            {
+                s.Add(x, 0, x, 4);
+                t.Add(x, 0, x, 4);
+            }
+            s.Add(1, 0, 5, 4);
+            t.Add(1, 0, 5, 4);
+            Assert.Equal(new[] { 0.0, 1.0, 3.0 }, s.Lines.Select(l => l.Lower));
+            Assert.Equal(new[] { 0.0, 1.0, 3.0 }, t.Lines.Select(l => l.Lower));
+        }
     }
 }
