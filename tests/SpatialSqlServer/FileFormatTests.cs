@@ -36,6 +36,23 @@ namespace BrireLix.Tests.SpatialSqlServer
             r.Close();
         }
 
+        // Bounds of a shapefile of 3D points, which ShapeFile itself writes, are read from the index.
+        [Fact]
+        public void ShapefileOfPointZGivesItsBounds()
+        {
+            var w = new ShapeFile();
+            w.Create(F("p.shp"));
+            w.Write(new PointZ(new SPoint3D(1, 2, 3)));
+            w.Write(new PointZ(new SPoint3D(4, 5, 6)));
+            w.Close();
+            var r = new ShapeFile();
+            r.OpenRead(F("p.shp"));
+            r.PopulateSHXBounds();
+            BoundingBox b = r.ShxEntries[r.ShxEntries.Length - 1].Bounds;
+            Assert.Equal(new[] { 4.0, 5.0, 6.0 }, new[] { b.Upper.X, b.Upper.Y, b.Upper.Z });
+            r.Close();
+        }
+
         [Fact]
         public void Dxf()
         {
