@@ -84,6 +84,26 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(new[] { 8.0, 50.0, 0.0 }, new[] { 0, 1, 2 }.Select(i => v.Bucket(i, 0, 0).SumX2[0]));
         }
 
+        // The default lags, one direction and one dip: written as XML and parsed back, the variogram keeps its buckets.
+        [Fact]
+        public void VariogramXmlParsesBackIntoTheSameBuckets()
+        {
+            var ms = new System.IO.MemoryStream();
+            var w = new System.IO.BinaryWriter(ms);
+            w.Write(0); w.Write(5); w.Write(1.0); w.Write(0.5); w.Write(5); w.Write(10.0); w.Write(5.0);
+            w.Write(1); w.Write(0.0); w.Write(360.0); w.Write(180.0);
+            w.Write(1); w.Write(-90.0); w.Write(180.0); w.Write(90.0); w.Write(0.0);
+            VariogramSpec spec = VariogramSpec.FromBinary(ms.ToArray());
+            var a = new ComputeVariogram();
+            a.Init();
+            foreach (var x in new[] { 0.0, 1.0, 3.0 })
+                a.Accumulate(spec, new LocatedVariable(new SPoint3D(x, 0, 0), x * x));
+            Variogram v = a.Terminate();
+            Variogram back = Variogram.Parse(v.ToString());
+            Assert.Equal(v.ToString(), back.ToString());
+            Assert.Equal(new[] { 2, 4, 4, 2, 0 }, Enumerable.Range(0, 5).Select(i => back.Bucket(i, 0, 0).Count));
+        }
+
         // Inside SQL Server VerifyLicense hands the stored key to Parameters.CheckLicense: the validator refuses it, and from then on
         // every geometry made (VerifyLicense(null)) throws. Own domain: the refusal holds for the rest of the process.
         [Fact]
