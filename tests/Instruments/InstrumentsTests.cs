@@ -89,6 +89,27 @@ namespace BrireLix.Tests.Instruments
         }
 
         [Fact]
+        public void IdexAndLandXmlReadDotDecimalsUnderACommaDecimalCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                AssertOneShot(Parse("Sokkia Idex", Write("obs.idex", "<IDEX_File_Version_1_2_1>\r\n<RE><IDEX_File_Version_1_2_1>\r\n<SE>\r\n<RE><SE>\r\n<DL> <RE><DL> <TA> <JP> <SN> STN1 <HI> 1.55 <RE><JP> "
+                    + "<OV> (x) PT, P01, 0, 45.3000, 90.0000, 12.345, 1.3, a, 10, b, c; <RE><OV> <RE><TA>")));
+                var set = Parse("LAND XML Parser", Write("obs.xml", "<?xml version=\"1.0\"?><LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\"><Survey><Instrument>"
+                    + "<InstSetup id=\"S1\" stn=\"STN1\" instHt=\"1.55\"><Survey rodHt=\"1.3\" slopeDist=\"12.345\" horizAngle=\"45.3000\" zenithAngle=\"90.0000\" desc=\"PT\">"
+                    + "<PointName name=\"P01@BS\">100.5 200.25 10</PointName></Survey></InstSetup></Instrument></Survey></LandXML>"));
+                AssertOneShot(set);
+                Assert.Equal(new double?[] { 100.5, 200.25, 10 }, new[] { set[0].MeasureMents[0].X, set[0].MeasureMents[0].Y, set[0].MeasureMents[0].Z });
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void GsiLinesEndedByCrLfReadTheStationAndItsPoints()
         {
             var set = Parse("Sokkia GSI", Write("obs.gsi", "*F20000+00000ST1 580000+00001550 \r\n*D20000+00000P01 310000+00012345 \r\n*D20000+00000P02 310000+00023456 \r\n"));
@@ -165,6 +186,53 @@ namespace BrireLix.Tests.Instruments
             points.Open();
             Assert.Equal(1000, points.Lookup("001").X.Value, 6);
             Assert.Equal(new[] { "03", "03", "04" }, new[] { "001", "002", "0103" }.Select(n => points.Lookup(n).FieldBookPage));
+        }
+
+        [Fact]
+        public void PointListReadsKnownPointsWithUnixLineEnds()
+        {
+            var points = new PointList { FileName = Write("points.csv", "StationName,X,Y,Z,Location,Surveyor,FieldBook,FieldBookPage\n"
+                + "S1,1000.5,2000.25,100,Decline,AB,FB1,3\nS2,1010,2000,101.5,Decline,AB,FB1,4\n") };
+            points.Open();
+            Assert.Equal(2, points.Count);
+            Assert.Equal(new[] { "3", "4" }, new[] { "S1", "S2" }.Select(n => points.Lookup(n).FieldBookPage));
+
+            // A grid cancelling an edit restores the station as it was when the edit began, however often it began.
+            var s1 = points.Lookup("S1");
+            s1.BeginEdit();
+            s1.Location = "Moved";
+            s1.BeginEdit();
+            s1.CancelEdit();
+            Assert.Equal("Decline", s1.Location);
+        }
+
+        [Fact]
+        public void CommentsAndQuotedNamesSurviveSnapshotsSettingsAndCsv()
+        {
+            var set = Parse("Topcon", Write("obs.gts", "'STN1_)1.55_+P01_*PT_,1.3_ ?12345m 0900000 0453000d_"));
+            set[0].StationName = "STN \"A\"";
+            set[0].MeasureMents[0].Comment = "checked";
+            set.SnapshotOriginal();
+            Assert.Equal("checked", set.OriginalList[0].MeasureMents[0].Comment);
+
+            // The set's CSV doubles inner quotes and writes dot decimals whatever the machine's culture.
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                string[] csv = set.MeasurementSetToCSV().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.StartsWith("\"STN \"\"A\"\"\",\"\",1.55,", csv[1]);
+                Assert.StartsWith(",,,\"P01\",\"PT\",1.3,", csv[2]);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            // Instrument settings holding markup characters come back as saved.
+            var loader = new InstrumentLoader();
+            var restored = loader.FromXml(loader.ToXml(loader.Lookup("topcon", "/dev/ttyS3,19200,Even,7,Two,None;R&D <1>")));
+            Assert.Equal("/dev/ttyS3,19200,Even,7,Two,None;R&D <1>", restored.Parameters);
         }
 
         [Fact]
