@@ -57,10 +57,6 @@ namespace BrireLix.Spatial.SqlServer
                             if (_Angle>Math.PI*2){
                                 _Angle -=Math.PI*2;
                                 _Wrapped=true;
-                                if (_Angle>_EndAngle){
-                                    _EndReached=true;
-                                    _Angle=_EndAngle;
-                                }
                             }
                         }
                     }
@@ -105,11 +101,6 @@ namespace BrireLix.Spatial.SqlServer
                             {
                                 _Angle += Math.PI*2;
                                 _Wrapped = true;
-                                if (_Angle < _EndAngle)
-                                {
-                                    _EndReached = true;
-                                    _Angle = _EndAngle;
-                                }
                             }
                         }
                     }

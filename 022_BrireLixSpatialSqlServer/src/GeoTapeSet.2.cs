@@ -164,7 +164,8 @@ namespace BrireLix.Spatial.SqlServer
                 yield return GridEntryEnum.Tape;
                 yield break;
             }
-            // Only the row before is checked.
+            // Only the row before is checked; a Plane or Point before yields nothing, so no type
+            // is allowed after them.
             switch (entries[index - 1].Type)
             {
                 case GridEntryEnum.Tape:
@@ -187,18 +188,6 @@ namespace BrireLix.Spatial.SqlServer
                     yield return GridEntryEnum.Tie;
                     yield return GridEntryEnum.Point;
                     yield return GridEntryEnum.Tape;
-                    break;
-                // After a point, its extra ties, another point, a new plane or a new tape may
-                // follow.
-                case GridEntryEnum.Point:
-                    yield return GridEntryEnum.Tie;
-                    yield return GridEntryEnum.Point;
-                    yield return GridEntryEnum.Plane;
-                    yield return GridEntryEnum.Tape;
-                    break;
-                // A plane row opens a point set, so a point follows it.
-                case GridEntryEnum.Plane:
-                    yield return GridEntryEnum.Point;
                     break;
             }
         }
