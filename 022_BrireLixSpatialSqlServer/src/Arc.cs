@@ -102,11 +102,12 @@ namespace BrireLix.Spatial.SqlServer
 		    // of the two is kept.
 		    if (IsBigAngle!=bigAngle)
 		    {
-			    // Moves the arc to the other side of the chord by turning both angles a half turn;
-			    // the center becomes p1+p4 so the old end point p4, rotated by half a turn, still
-			    // lands on p1.
-			    StartAngle = StartAngle+System.Math.PI;
-			    EndAngle = EndAngle+System.Math.PI;
+			    // Moves the arc to the other side of the chord by swapping the angles and turning both
+			    // a half turn; the center becomes p1+p4 so the old end point p4, rotated by half a
+			    // turn, still lands on p1.
+			    double oldStart = StartAngle;
+			    StartAngle = EndAngle+System.Math.PI;
+			    EndAngle = oldStart+System.Math.PI;
 			    _Center = p1+p4;
 		    }
 	    }
@@ -157,9 +158,8 @@ namespace BrireLix.Spatial.SqlServer
                         }
                         else
                         {
-                            // The start angle is the literal 3 (radians), not a value derived from
-                            // the points.
-                            _StartAngle = 3;_EndAngle = a2+2*System.Math.PI;
+                            // The arc runs from the angle of p3 up to a full turn, where p1 lies.
+                            _StartAngle = a2;_EndAngle = 2*System.Math.PI;
                         }
                     }
                 }
@@ -195,9 +195,9 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 else
                 {
-                    // When p2 lies on the negative side, the same sweep is stored as the start
-                    // angle and the end is 0.
-                    _StartAngle = length / _Vx.Length(); _EndAngle = 0;;
+                    // When p2 lies on the negative side, the sweep runs back from 0, so the start
+                    // is the negated sweep and the end is 0.
+                    StartAngle = -length / _Vx.Length(); _EndAngle = 0;;
                 }
    
             }
@@ -248,7 +248,7 @@ namespace BrireLix.Spatial.SqlServer
                         }
                         else
                         {
-                            _StartAngle = 3;_EndAngle = a2+2*System.Math.PI;
+                            _StartAngle = a2;_EndAngle = 2*System.Math.PI;
                         }
                     }
                 }
@@ -268,7 +268,7 @@ namespace BrireLix.Spatial.SqlServer
                     if (_StartAngle >= _EndAngle)
                         return _StartAngle-_EndAngle;
                     else
-                        return System.Math.PI*2-_StartAngle+_EndAngle;
+                        return System.Math.PI*2-_EndAngle+_StartAngle;
                 }
                 else
                 {
@@ -502,8 +502,7 @@ namespace BrireLix.Spatial.SqlServer
 
         public override Geometry Clone()
         {
-            // The constructor call leaves out the clockwise flag.
-            Arc a = new Arc(_Center, _Vx, _Vy, _StartAngle, _EndAngle);
+            Arc a = new Arc(_Center, _Vx, _Vy, _StartAngle, _EndAngle, _ClockWise);
             return MakeSame(a);
         }
 
@@ -645,13 +644,12 @@ namespace BrireLix.Spatial.SqlServer
             rhs = rhs.TransformCoordinates(SRID);	    
             if (rhs.GetType()==typeof(Polygon))
             {
-                // Against a polygon, the part of the arc outside it is combined with the whole arc
-                // itself.
-                return new GeometryCollection(new Geometry[]{Difference(rhs), this});
+                // Against a polygon, the part of the arc outside it is combined with the polygon.
+                return new GeometryCollection(new Geometry[]{Difference(rhs), rhs});
             }
             else if (rhs.GetType()==typeof(MultiPolygon))
             {
-                return new GeometryCollection(new Geometry[]{Difference(rhs), this});
+                return new GeometryCollection(new Geometry[]{Difference(rhs), rhs});
             }
 
             return new GeometryCollection(new Geometry[] { this, rhs });
@@ -660,7 +658,7 @@ namespace BrireLix.Spatial.SqlServer
         public override Geometry SymmetricDifference(Geometry rhs)
         {
             rhs = rhs.TransformCoordinates(SRID);
-            return Union(rhs);
+            return ToLineString().SymmetricDifference(rhs);
         }
         public override Geometry Buffer(double d)
         {
@@ -744,11 +742,10 @@ namespace BrireLix.Spatial.SqlServer
             CoordinateTransformation ct = new CoordinateTransformation(_SRID, newSrid);
             SPoint2D center = ct.Transform2D(_Center);
             // Axes are moved by transforming the points center+Vx and center+Vy and subtracting
-            // the new center; this is a local linear approximation of the projection, and the
-            // clockwise flag is not passed on.
+            // the new center; this is a local linear approximation of the projection.
             Arc a = new Arc(center, ct.Transform2D(this.Center+this.Vx)-center, 
                                     ct.Transform2D(this.Center+this.Vy)-center, 
-                                    this.StartAngle, this.EndAngle) {_SRID=newSrid};
+                                    this.StartAngle, this.EndAngle, this._ClockWise) {_SRID=newSrid};
             return a;
         }
 
@@ -772,7 +769,7 @@ namespace BrireLix.Spatial.SqlServer
             SPoint2D center = tx.Transform2D(_Center);
             Arc a = new Arc(center, tx.Transform2D(this.Center + this.Vx) - center,
                                     tx.Transform2D(this.Center + this.Vy) - center,
-                                    this.StartAngle, this.EndAngle);
+                                    this.StartAngle, this.EndAngle, this._ClockWise);
             return MakeSame(a);
         }
 
