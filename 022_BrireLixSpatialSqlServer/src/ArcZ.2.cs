@@ -57,6 +57,10 @@ namespace BrireLix.Spatial.SqlServer
                             if (_Angle>Math.PI*2){
                                 _Angle -=Math.PI*2;
                                 _Wrapped=true;
+                                if (_Angle>_EndAngle){
+                                    _EndReached=true;
+                                    _Angle=_EndAngle;
+                                }
                             }
                         }
                     }
@@ -101,6 +105,11 @@ namespace BrireLix.Spatial.SqlServer
                             {
                                 _Angle += Math.PI*2;
                                 _Wrapped = true;
+                                if (_Angle < _EndAngle)
+                                {
+                                    _EndReached = true;
+                                    _Angle = _EndAngle;
+                                }
                             }
                         }
                     }
