@@ -288,7 +288,7 @@ namespace BrireLix.Spatial.SqlServer
 		public SPoint3D Map(SPoint3D pt)
 		{
 			pt -= _Origin;  // make relative to origin
-			return new SPoint3D(pt.Dot(_XAxis) / _Xlen, pt.Dot(_YAxis) / _Ylen, pt.Dot(_ZAxis) / _Zlen);
+			return new SPoint3D(pt.Dot(_XAxis) / _Xlen, pt.Dot(_YAxis) / _Ylen, _Zlen == 0.0 ? 0.0 : pt.Dot(_ZAxis) / _Zlen);
 		}
 
 		/// <summary>
