@@ -58,11 +58,11 @@ namespace BrireLix.Spatial.SqlServer
 		}
 
 		/// <summary>
-		/// This always returns 1, whatever the sizes are.
+		/// Returns 1 only when all three sizes are zero.
 		/// </summary>
 		public override int IsEmpty()
 		{
-			return 1;
+			return IsNull ? 1 : 0;
 		}
 
 		public override int IsSimple()
