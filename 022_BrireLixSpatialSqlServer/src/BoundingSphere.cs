@@ -58,6 +58,8 @@ namespace BrireLix.Spatial.SqlServer
 
         public BoundingSphere Union(BoundingSphere rhs)
         {
+            if (IsNull) return rhs;
+            if (rhs.IsNull) return this;
             double d = _Center.DistanceTo(rhs.Center);
             // Centers closer than the tolerance would make the division by d below blow up, so the
             // larger radius about one center is used instead.
@@ -65,6 +67,8 @@ namespace BrireLix.Spatial.SqlServer
             {
                 return new BoundingSphere(_Center, Math.Max(_Radius, rhs._Radius));
             }
+            if (d + rhs._Radius <= _Radius) return this;
+            if (d + _Radius <= rhs._Radius) return rhs;
             // The result spans from the far side of one sphere to the far side of the other.
             // Example: centers 0 and 10 on one axis, radii 2 and 3, gives radius (10+2+3)/2 = 7.5
             // and center weights 9/20 and 11/20, so center 5.5.
@@ -84,14 +88,15 @@ namespace BrireLix.Spatial.SqlServer
             {
                 return new BoundingSphere(new SPoint3D(0, 0, 0), -1);
             }
-            double x = Math.Abs((_Radius * _Radius - rhs._Radius * rhs._Radius - d * d) / d / 2);
-            double r = _Radius * _Radius - x * x;
-            return new BoundingSphere(_Center + (rhs._Center - _Center) * x, r);
+            double x = (_Radius * _Radius - rhs._Radius * rhs._Radius + d * d) / d / 2;
+            double r = Math.Sqrt(_Radius * _Radius - x * x);
+            return new BoundingSphere(_Center + (rhs._Center - _Center) * (x / d), r);
         }
 
 
         public static BoundingSphere Parse(SqlString s)
         {
+            if (s.IsNull) return Null;
             StringParser p = new StringParser(s.Value);
             BoundingSphere b = new BoundingSphere();
             b.FillFromParser(p);
