@@ -102,9 +102,11 @@ namespace BrireLix.Spatial.SqlServer
             {
                 return;
             }
-            // Count is lowered even when the tag is not in the list.
-            _Count--;
-            v.Remove(tag);
+            // Count is lowered only when the tag was in the list.
+            if (v.Remove(tag))
+            {
+                _Count--;
+            }
         }
 
         public void AddEntry(string key, T indexEntry)
@@ -451,6 +453,7 @@ namespace BrireLix.Spatial.SqlServer
         public void Read(BinaryReader r)
         {
             SortedKeyIndex.Clear();
+            ValueKey = null;
             _Bounds.Read(r);
             _ActualBounds.Read(r);
             // Only the Empty flag is restored from the stream, and only when Upper.X is nonzero; a
@@ -473,6 +476,7 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 SortedKeyIndex.Add(n, items);
             }
+            _Count = ComputeCount();
         }
         public void Write(BinaryWriter w)
         {
