@@ -246,9 +246,9 @@ namespace BrireLix.Spatial.SqlServer {
             sb.Append(','); _Vx.ToStringBuilder(sb, " ");
             sb.Append(','); _Vy.ToStringBuilder(sb, " ");
             sb.Append(','); _Vz.ToStringBuilder(sb, " ");
-            // The angle is written with the current culture's ToString, so parsing it back relies
+            // The angle is written with the invariant culture's ToString, so parsing it back relies
             // on StringParser reading the same format.
-            sb.Append(','); sb.Append(_Angle.ToString());
+            sb.Append(','); sb.Append(_Angle.ToString(System.Globalization.CultureInfo.InvariantCulture));
             sb.Append(')');
         }
 
@@ -265,7 +265,9 @@ namespace BrireLix.Spatial.SqlServer {
 
         public override Geometry Clone() {
             Cap c = new Cap();
-            // Segment counts are not copied, so the clone uses the defaults of 32 and 16.
+            // Segment counts are copied before the rebuild, so the clone has the same mesh.
+            c._HorizontalSegments = _HorizontalSegments;
+            c._VerticalSegments = _VerticalSegments;
             c.Create(_Center, _Vx, _Vy, _Vz, _Angle);
             return this.MakeSame(c);
         }
