@@ -39,7 +39,7 @@ namespace BrireLix.Spatial.SqlServer {
             get {
                 // A read of Position also pulls in the next chunk when fewer than MaxLookAhead
                 // bytes remain, shifting the unread tail to the buffer start first.
-                if ((ValidBytes - Ptr) < MaxLookAhead) {
+                if (ReadChunk != null && Ptr <= ValidBytes && (ValidBytes - Ptr) < MaxLookAhead) {
                     Array.Copy(buffer, Ptr, buffer, 0, ValidBytes - Ptr);
                     ValidBytes -= Ptr;
                     Ptr = 0;
