@@ -189,10 +189,9 @@ namespace BrireLix.Spatial.SqlServer
 						}
 						throw new SpatialVUException( "Expected a vertex" );
 					}
-					// AddVertex merges points within tolerance. Text input with near-duplicate
-					// vertices can therefore shorten the list, and later indices then shift
-					// relative to the text.
-					this.AddVertex( p );
+					// Vertices are added without merging, so list positions match the simplex
+					// indices given later in the text.
+					this.AddVertexNoCheck( p );
 				}
 				while ( sp.Pass( "," ) );
 				if ( !sp.Pass( ")" ) )
@@ -299,18 +298,20 @@ namespace BrireLix.Spatial.SqlServer
 			}
 			sb.Append( ')' );
 			sb.Append( ",(" );
-			for ( int i = 0; i < this.Facets.Count; i++ )
+			for ( int i = 0; i < this.Simplexes.Count; i++ )
 			{
 				if ( i > 0 )
 				{
 					sb.Append( ',' );
 				}
-				Facet f = this.Facets[i];
-				sb.Append( this.Vertices.IndexOf( f[0] ) );
+				Simplex s = this.Simplexes[i];
+				sb.Append( this.Vertices.IndexOf( s.Vertex1 ) );
 				sb.Append( ' ' );
-				sb.Append( this.Vertices.IndexOf( f[1] ) );
+				sb.Append( this.Vertices.IndexOf( s.Vertex2 ) );
 				sb.Append( ' ' );
-				sb.Append( this.Vertices.IndexOf( f[2] ) );
+				sb.Append( this.Vertices.IndexOf( s.Vertex3 ) );
+				sb.Append( ' ' );
+				sb.Append( this.Vertices.IndexOf( s.Vertex4 ) );
 			}
 			sb.Append( ')' );
 			sb.Append( ')' );
@@ -336,12 +337,21 @@ namespace BrireLix.Spatial.SqlServer
 			// references its own Vertex objects.
 			foreach ( Vertex v in this.vertexSet )
 			{
-				res.vertexSet.Add( v.Position );
+				res.vertexSet.AddNoCheck( v.Position );
 			}
 			foreach ( Facet f in this.facetList )
 			{
 				res.AddFacet( res.vertexSet[this.vertexSet.IndexOf( f[0] )],
 						res.vertexSet[this.vertexSet.IndexOf( f[1] )], res.vertexSet[this.vertexSet.IndexOf( f[2] )] );
+			}
+			foreach ( Simplex s in this.simplexList )
+			{
+				Simplex ns = res.AddSimplex( res.vertexSet[this.vertexSet.IndexOf( s.Vertex1 )], res.vertexSet[this.vertexSet.IndexOf( s.Vertex2 )],
+						res.vertexSet[this.vertexSet.IndexOf( s.Vertex3 )], res.vertexSet[this.vertexSet.IndexOf( s.Vertex4 )] );
+				if ( ns != null )
+				{
+					ns.Marked = s.Marked;
+				}
 			}
 			return this.MakeSame( res );
 		}
@@ -572,6 +582,7 @@ namespace BrireLix.Spatial.SqlServer
 				}
 			}
 			low = low - new SPoint3D( 1, 1, 1 );
+			maxs -= new SPoint3D( 1, 1, 1 ).Dot( low );
 			maxs = 3.0 * maxs + 1.0;
 			SPoint3D bx = low + new SPoint3D( maxs, 1, 1 );
 			SPoint3D by = low + new SPoint3D( 1, maxs, 1 );
@@ -809,14 +820,18 @@ namespace BrireLix.Spatial.SqlServer
 
 		public override void TransformInPlace( AffineTransform tx )
 		{
+			BoundingBox nb = new BoundingBox();
+			nb.Empty = true;
 			foreach ( Vertex v in this.Vertices )
 			{
 				SPoint3D pt = v.Position;
 				tx.ApplyTo( ref pt );
 				v.SetPosition( pt );
+				nb.UnionWithSPoint3D( pt );
 			}
-			// Normals are cached per facet, so they must be recomputed after positions change. The
-			// vertex octree is not rebuilt here.
+			// Setting the vertex-set bounds rebuilds the octree at the new positions.
+			this.vertexSet.Bounds = nb;
+			// Normals are cached per facet, so they must be recomputed after positions change.
 			this.CalcNormals();
 			this.MakeDirty();
 		}
@@ -863,7 +878,7 @@ namespace BrireLix.Spatial.SqlServer
 		public override Geometry SymmetricDifference( Geometry rhs )
 		{
 			rhs = rhs.TransformCoordinates( this.SRID );
-			if ( !rhs.GetType().IsSubclassOf( typeof( ComplexZ ) ) )
+			if ( !( rhs is ComplexZ ) )
 			{
 				throw new SpatialVUException( "Incompatible types in symdifference between " + this.GetType().Name + " and " +
 						rhs.GetType().Name );
@@ -955,6 +970,7 @@ namespace BrireLix.Spatial.SqlServer
 			CoordinateTransformation tx = new CoordinateTransformation( this._SRID, newSrid );
 			ComplexZ ret = this.Clone() as ComplexZ;
 			ret.Vertices.ReprojectVertices( tx );
+			ret.CalcNormals();
 			ret._SRID = newSrid;
 			return ret;
 		}
@@ -966,6 +982,7 @@ namespace BrireLix.Spatial.SqlServer
 			}
 			CoordinateTransformation tx = new CoordinateTransformation( this._SRID, newSrid );
 			this.Vertices.ReprojectVertices( tx );
+			this.CalcNormals();
 			this._SRID = newSrid;
 			this.MakeDirty();
 		}
@@ -973,12 +990,14 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			ComplexZ ret = this.Clone() as ComplexZ;
 			ret.Vertices.ReprojectVertices( tx );
+			ret.CalcNormals();
 			return ret;
 		}
 
 		public override void TransformCoordinateSystemInPlace( CoordinateTransformation tx )
 		{
 			this.Vertices.ReprojectVertices( tx );
+			this.CalcNormals();
 			this.MakeDirty();
 		}
 		public partial class Facet
