@@ -39,6 +39,15 @@ namespace BrireLix.Spatial.SqlServer
         {
             // Merge walks buckets by index and assumes both partial histograms share one layout;
             // this holds only when every group saw the same from, to and numBuckets.
+            if (Group.hist.BucketCount == 0)
+            {
+                return;
+            }
+            if (hist.BucketCount == 0)
+            {
+                hist = Group.hist;
+                return;
+            }
             for (int i = 0; i < hist.Count; i++)
             {
                 hist.Bucket(i).MergeWith(Group.hist.Bucket(i));
