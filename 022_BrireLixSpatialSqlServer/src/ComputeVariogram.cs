@@ -11,7 +11,7 @@ namespace BrireLix.Spatial.SqlServer
     /// </summary>
     [Serializable]
     [SqlUserDefinedAggregate(Format.UserDefined, MaxByteSize = 8000, IsInvariantToOrder = true
-        , Name = "ComputeHistogram")]
+        , Name = "ComputeVariogram")]
     public struct ComputeVariogram : IBinarySerialize, Microsoft.SqlServer.Server.IBinarySerialize
     {
         private List<LocatedVariable> holder;
