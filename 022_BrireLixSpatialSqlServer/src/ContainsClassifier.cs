@@ -71,7 +71,8 @@ namespace BrireLix.Spatial.SqlServer
                 lookup = value;
                 // Setting Table rebuilds the index at once and throws if the table has no geometry
                 // column.
-                Setup();
+                if (lookup != null)
+                    Setup();
             }
         }
 
@@ -134,7 +135,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 // The first column whose type is a Geometry is used; later geometry columns are
                 // ignored.
-                if (dc.DataType.IsAssignableFrom(typeof(BrireLix.Spatial.SqlServer.Geometry)))
+                if (typeof(BrireLix.Spatial.SqlServer.Geometry).IsAssignableFrom(dc.DataType))
                 {
                     geomCol = dc.Ordinal;
                     break;

@@ -42,8 +42,8 @@ namespace BrireLix.Spatial
 
     public int IndexDepth { get { return _IndexDepth; } set { if (_IndexDepth != value){ _IndexDepth = value; BuildIndex();} } }
     /// <summary>
-    /// Uses the first column whose type is Geometry or a base type of it, object included, and
-    /// throws SpatialVUException if there is none. The octree spans the union of all row bounds, so
+    /// Uses the first column whose type is Geometry or a type derived from it, and throws
+    /// SpatialVUException if there is none. The octree spans the union of all row bounds, so
     /// rows added later are not indexed until Table is set again.
     /// </summary>
     private void BuildIndex()
@@ -57,7 +57,7 @@ namespace BrireLix.Spatial
       }
       foreach (DataColumn Column in _Table.Columns)
       {
-        if (Column.DataType.IsAssignableFrom(typeof(Geometry)))
+        if (typeof(Geometry).IsAssignableFrom(Column.DataType))
         {
           _GeometryColumnNumber = Column.Ordinal;
           break;
