@@ -418,6 +418,8 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public static ControlPointTransform Parse(SqlString s)
         {
+            if (s.IsNull)
+                return Null;
             StringParser sp = new StringParser((string)s);
 
             ControlPointTransform r = new ControlPointTransform();
