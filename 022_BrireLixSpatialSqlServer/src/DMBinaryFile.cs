@@ -215,7 +215,9 @@ namespace BrireLix.Spatial.SqlServer
 
             // Close writes any pending header and page of a previously open file before the new
             // one replaces it.
+            int recordLength = nextFieldOffset;
             Close();
+            nextFieldOffset = recordLength;
             // open the file
             this.fileStream = System.IO.File.Create(filename);
             fileReader = new System.IO.BinaryReader(this.fileStream);
@@ -326,7 +328,7 @@ namespace BrireLix.Spatial.SqlServer
                     SetFieldValue(fieldNumber, NullNumberValue);
                     return;
                 }
-                SetFieldValue(fieldNumber, Convert.ToSingle(value));
+                SetFieldValue(fieldNumber, Convert.ToDouble(value));
                 return;
             }
             // string fields can never be null, only empty
@@ -440,14 +442,14 @@ namespace BrireLix.Spatial.SqlServer
             {
                 var val = GetDoubleFieldValue(fieldIndex);
                 // The null marker is mapped to NullValue for the caller.
-                if (val == NullNumberValue)
+                if (val == NullNumberValue || double.IsNaN(val))
                     return nullValueObject;
                 return val;
             }
             else
             {
                 var val = GetFloatFieldValue(fieldIndex);
-                if (val == NullNumberValue)
+                if (val == NullNumberValue || float.IsNaN(val))
                     return nullValueObject;
                 return val;
             }
@@ -533,7 +535,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             Field Field = fieldList[fieldIndex];
             if (Field.Offset == -1)
-                return (float)Field.NumberDefault;
+                return Field.NumberDefault;
             // check if there's a current record
             if (currentRecord == -1)
                 throw new System.InvalidOperationException("No current record");
@@ -1347,9 +1349,7 @@ namespace BrireLix.Spatial.SqlServer
                             WriteFileString("A", 4); break;
                     }
                     // assign record numbers
-                    if (fieldList[i].FieldType == FieldTypeCode.TypeString)
-                        nField += length / 4 + 1;
-                    else nField++;
+                    nField++;
                     WriteFileInt(fieldList[i].Offset != -1 ? nField : 0); // number of the field
                     WriteFileInt(1);
                     WriteFileString("", 4);
