@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace BrireLix.Spatial.SqlServer
 {
@@ -213,18 +214,31 @@ namespace BrireLix.Spatial.SqlServer
             }
             double Val = val.Value;
             double sec = Val.GetSeconds();
+            int deg = Val.GetDegrees();
+            int min = Val.GetMinutes();
+            if (sec >= 60.0)
+            {
+                sec -= 60.0;
+                min++;
+                if (min >= 60)
+                {
+                    min -= 60;
+                    deg += Val < 0 ? -1 : 1;
+                }
+            }
             string secStr;
             // Whole seconds print as two digits. Otherwise one decimal is shown, for example 36.5.
-            // A negative value between 0 and -1 degree prints degrees as 0, so its sign is lost.
+            // A negative value between 0 and -1 degree keeps its minus sign before the 0 degrees.
             if (Math.Truncate(sec) == sec)
             {
-                secStr = sec.ToString("00");
+                secStr = sec.ToString("00", CultureInfo.InvariantCulture);
             }
             else
             {
-                secStr = sec.ToString("00.0");
+                secStr = sec.ToString("00.0", CultureInfo.InvariantCulture);
             }
-            return Val.GetDegrees().ToString() + "º" + Val.GetMinutes().ToString("00") + "'" + secStr + "''";
+            string degStr = (Val < 0 && deg == 0 ? "-" : "") + deg.ToString();
+            return degStr + "º" + min.ToString("00") + "'" + secStr + "''";
         }
 
         public static double? ReadDMS(this string st)
@@ -279,12 +293,12 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 if (splits.Length >= 3)
                 {
-                    double.TryParse(splits[2], out sec);
+                    double.TryParse(splits[2], NumberStyles.Float, CultureInfo.InvariantCulture, out sec);
                 }
 
                 // A minus sign on the degrees applies to the whole value. Example: "-12 30" gives
                 // -12.5.
-                if (deg < 0)
+                if (deg < 0 || (splits.Length >= 1 && splits[0].StartsWith("-", StringComparison.Ordinal)))
                 {
                     return -((-deg) + ((double)min) / 60.0 + sec / (60.0 * 60.0)) * south;
                 }
@@ -315,7 +329,7 @@ namespace BrireLix.Spatial.SqlServer
                         int.TryParse(splits[1].Substring(2), out sec);
                 }
 
-                if (deg < 0)
+                if (deg < 0 || splits[0].StartsWith("-", StringComparison.Ordinal))
                 {
                     return -((-deg) + ((double)min) / 60.0 + ((double)sec) / (60.0 * 60.0));
                 }
