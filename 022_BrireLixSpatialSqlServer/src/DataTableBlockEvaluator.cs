@@ -315,9 +315,9 @@ namespace BrireLix.Spatial.SqlServer
                     accumulatedDensity += sgs;
                     accumulatedVolume++;
 
-                    return new double[] { 
-                       grades[0] * sgs
-                    };
+                    double[] weighted = new double[grades.Length];
+                    weighted[0] = grades[0] * sgs;
+                    return weighted;
                 });
                 // With no blocks found the totals stay zero instead of dividing by zero.
                 if (accumulatedDensity > 0)
@@ -407,9 +407,9 @@ namespace BrireLix.Spatial.SqlServer
                      accumulatedDensity += sgs;
                      accumulatedVolume++;
 
-                     return new double[] { 
-                        grades[0] * sgs
-                     };
+                     double[] weighted = new double[grades.Length];
+                     weighted[0] = grades[0] * sgs;
+                     return weighted;
                  });
             }
             else
@@ -433,9 +433,9 @@ namespace BrireLix.Spatial.SqlServer
                     accumulatedDensity += sgs;
                     accumulatedVolume++;
 
-                    return new double[] { 
-                        grades[0] * sgs
-                    };
+                    double[] weighted = new double[grades.Length];
+                    weighted[0] = grades[0] * sgs;
+                    return weighted;
                 });
             }
             if (accumulatedDensity > 0)
