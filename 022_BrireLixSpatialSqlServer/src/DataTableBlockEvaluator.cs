@@ -206,7 +206,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             // Maps the eight corners of a world box into grid coordinates and returns an inclusive
             // index range clamped to the grid, for example grid coordinates 2.3 to 4.1 give blocks
-            // 2 to 5.
+            // 2 to 4.
             int i;
             double tx, ty, tz;
             double minx = double.MaxValue;
@@ -236,14 +236,14 @@ namespace BrireLix.Spatial.SqlServer
                     maxz = tz;
             }
 
-            // Floor on the low side and Ceiling on the high side widen the range so partly covered
-            // blocks are scanned too; this can add one block at each end.
+            // Floor picks the blocks that hold the box corners, so partly covered blocks are
+            // scanned too.
             ix = (int)Math.Floor(minx);
             iy = (int)Math.Floor(miny);
             iz = (int)Math.Floor(minz);
-            jx = (int)Math.Ceiling(maxx);
-            jy = (int)Math.Ceiling(maxy);
-            jz = (int)Math.Ceiling(maxz);
+            jx = (int)Math.Floor(maxx);
+            jy = (int)Math.Floor(maxy);
+            jz = (int)Math.Floor(maxz);
 
             // Clamping keeps every index inside 0..n-1, so a box lying wholly outside one axis
             // collapses to an edge layer rather than an empty range; callers test intersection

@@ -220,14 +220,14 @@ namespace BrireLix.Spatial.SqlServer
 					maxz = tz;
 			}
 
-			// Floor and Ceiling widen the range to partly covered blocks, and the clamps below
+			// Floor picks the blocks that hold the box corners, and the clamps below
 			// keep it inside 0..n-1.
 			ix = (int)Math.Floor(minx);
 			iy = (int)Math.Floor(miny);
 			iz = (int)Math.Floor(minz);
-			jx = (int)Math.Ceiling(maxx);
-			jy = (int)Math.Ceiling(maxy);
-			jz = (int)Math.Ceiling(maxz);
+			jx = (int)Math.Floor(maxx);
+			jy = (int)Math.Floor(maxy);
+			jz = (int)Math.Floor(maxz);
 
 			if (ix < 0)
 				ix = 0;
@@ -599,7 +599,7 @@ namespace BrireLix.Spatial.SqlServer
 
 							double[] results = evaluator(ref position, GetXInc(), GetYInc(), GetZInc(), density, values);
 							// A null result is not allowed on this path, unlike Evaluate2D.
-							for (ivar = 0; ivar < totals.Length; ivar++)
+							for (ivar = 0; ivar < totals.Length && ivar < results.Length; ivar++)
 								totals[ivar] += results[ivar];
 							// Advances one record and stops once IJK changes; the loop relies on
 							// reading IJK from the record after the last one, including past the
@@ -713,7 +713,7 @@ namespace BrireLix.Spatial.SqlServer
 							// Now have access to block position and dimensions
 							double[] results = evaluator(ref position, GetXInc(), GetYInc(), GetThickness(), density, values);
 							if (results != null)
-								for (ivar = 0; ivar < totals.Length; ivar++)
+								for (ivar = 0; ivar < totals.Length && ivar < results.Length; ivar++)
 									totals[ivar] += results[ivar];
 
 							SetRecordNumber(GetRecordNumber() + 1);
