@@ -47,12 +47,13 @@ public class DcfFileAccessor : IDisposable {
 		var path2 = new FastXml.NodeNavigator(@"O@T=""vdEntities""");
 
 		using (var zip = new ZipFile(path)) {
-			zip.AddEntry(Path.GetFileName(path), (s, stream) => {
-				documents[0].Save(stream);
-				documents[1].Save(stream);
-				documents[2].Save(stream);
-				documents[3].Save(stream);
-			});
+			using (var buffer = new MemoryStream()) {
+				documents[0].Save(buffer);
+				documents[1].Save(buffer);
+				documents[2].Save(buffer);
+				documents[3].Save(buffer);
+				zip.AddEntry(Path.GetFileName(path), buffer.ToArray());
+			}
 
 			foreach (var dataTable in _DataTables) {
 
@@ -72,10 +73,11 @@ public class DcfFileAccessor : IDisposable {
 
 				// Each table gets its own entry, named by the output file name followed by the
 				// table name.
-				zip.AddEntry(Path.GetFileName(path) + dataTable.TableName, (s, stream) => {
-					documents[0].Save(stream);
-					documents[1].Save(stream);
-				});
+				using (var buffer = new MemoryStream()) {
+					documents[0].Save(buffer);
+					documents[1].Save(buffer);
+					zip.AddEntry(Path.GetFileName(path) + dataTable.TableName, buffer.ToArray());
+				}
 			}
 
 			zip.Save();
