@@ -248,6 +248,7 @@ namespace BrireLix.Spatial.SqlServer
 			_Slope = r.ReadDouble();
 			_CrestElevation = r.ReadDouble();
 			_BaselineHeight = r.ReadDouble();
+			BuildMesh();
 			_BoundsDirty = true;
 			_CentroidDirty = true;
 		}
