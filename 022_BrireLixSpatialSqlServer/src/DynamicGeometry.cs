@@ -462,7 +462,7 @@ public partial class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapa
         {
             w.WriteGeometryTypeCode(GeometryCode);//Type code
             w.Write(_ScriptName);
-            _ScriptParameters.Write(w.Writer);
+            (_ScriptParameters ?? new ParameterValueList()).Write(w.Writer);
             if (_GeneratedGeometry != null)
             {
                 _GeneratedGeometry.WriteOGC(w);
@@ -533,7 +533,7 @@ public partial class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapa
             sb.Append(_ScriptName);
             sb.Append(',');
             
-            _ScriptParameters.ToStringBuilder(sb);
+            (_ScriptParameters ?? new ParameterValueList()).ToStringBuilder(sb);
             
             sb.Append(',');
             if (_GeneratedGeometry != null)
@@ -708,10 +708,12 @@ public partial class DynamicGeometry : Geometry, IVertexEnumerable, IVertexSnapa
         {
             XmlSerializer xser = new XmlSerializer(typeof(XmlSchema));
 
-            System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial." +
-                                                                                                "DynamicGeometry.xsd"));
-
-            XmlSchema x = (XmlSchema)xser.Deserialize(reader, null);
+            XmlSchema x;
+            using (System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial." +
+                                                                                                "DynamicGeometry.xsd")))
+            {
+                x = (XmlSchema)xser.Deserialize(reader, null);
+            }
 
             xs.XmlResolver = new System.Xml.XmlUrlResolver();
             xs.Add(x);
