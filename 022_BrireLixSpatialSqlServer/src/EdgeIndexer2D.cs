@@ -155,6 +155,7 @@ namespace BrireLix.Spatial.SqlServer {
             Vertex	v = ed.V1;
             ed.V1 = ed.V2;
             ed.V2 = v;
+            ed.V1.Edges.Add(ed);
             this._leftEdge.Add	  (ed.V1.Bounds(), ed);
             this._rightEdge.Add	  (ed.V2.Bounds(), ed);
         }
@@ -539,8 +540,8 @@ namespace BrireLix.Spatial.SqlServer {
                             }
                             ii = -1;
                             // For an overlap, the code looks for the one end of ed2 that lies
-                            // strictly inside ed1. The mapping 2 - ii turns position 1 into ed2's
-                            // V1 and position 2 into its V2.
+                            // strictly inside ed1. The mapping 3 - ii turns position 1 into ed2's
+                            // V2 and position 2 into its V1, the end away from ed1.
                             if (posB[0] == 0) {									//   We want one point inside both edges
                                 if (posB[1] != 0) {
                                     ii = posB[1];
@@ -551,7 +552,7 @@ namespace BrireLix.Spatial.SqlServer {
                             if (ii == -1) {
                                 continue;
                             }
-                            ii = 2 - ii;
+                            ii = 3 - ii;
                             if (ii == 1) {										//   Find the vertex of ed2 not in ed1
                                 testPoint = ed2.V1.Position;
                             } else {
@@ -613,11 +614,13 @@ namespace BrireLix.Spatial.SqlServer {
         }
 
         /// <summary>
-        /// The point must already be mapped. The index argument is not used, so edges of every
-        /// region are tested.
+        /// The point must already be mapped. Only edges whose Index matches index are tested.
         /// </summary>
         private Boolean		_pointOnLines(SPoint2D pt, Int32 index) {
             foreach (Edge2D edge in _pointIntersections(pt)) {
+                if (edge.Index != index) {
+                    continue;
+                }
                 if (GeometryOps.PointOnLine(pt, edge.V1.Position, edge.V2.Position)) {
                     return true;
                 }
@@ -711,7 +714,12 @@ namespace BrireLix.Spatial.SqlServer {
                     // in order. For example, points at 0.7 and 0.2 of the edge give pieces 0–0.2,
                     // 0.2–0.7 and 0.7–1.
                     _sortList(list, edge);
+                    Edge2D		other = edge.Other;
                     _removeEdge(edge);
+                    if (other != null && other.Tag == null) {
+                        other.V1.Edges.Add(other);
+                        _addEdge(other);
+                    }
                     SPoint2D		frst = edge.V1.Position;
                     for (Int32 z = 0; z < list.Count; z++) {
                         // A piece that collapses to nothing, or is refused as a duplicate, comes
@@ -797,10 +805,9 @@ namespace BrireLix.Spatial.SqlServer {
             // after the call they care about.
             _hitBoundary = false;
             SPoint3D				a = pt.Project3D();
-            // The ray runs to the right for the full mapped width, which reaches past any edge
-            // from any start point inside the unit box. Only edges carrying the given tag are
-            // counted.
-            SPoint2D				b = (pt + new SPoint2D(_bounds.Width, 0.0));
+            // The ray runs to the right at least to the far side of the unit box, which reaches
+            // past any edge from any start point. Only edges carrying the given tag are counted.
+            SPoint2D				b = (pt + new SPoint2D(Math.Max(1.0, 1.0 - pt.X), 0.0));
             BoundingBox				c = new BoundingBox(a, b.Project3D());
 
             Int32					cnt = 0;
@@ -834,9 +841,9 @@ namespace BrireLix.Spatial.SqlServer {
         public Int32 UpTraversalCount(SPoint2D pt, Int32 tag, Edge2D ignoreEdge) {
             _hitBoundary = false;
             SPoint3D				a = pt.Project3D();
-            // The query box extends upward, but the crossing test used is the same horizontal one
-            // as in the rightward version.
-            SPoint2D				b = (pt + new SPoint2D(0.0, _bounds.Height));
+            // The query box extends upward, and the crossing test swaps X and Y so the horizontal
+            // test counts crossings of the upward ray.
+            SPoint2D				b = (pt + new SPoint2D(0.0, Math.Max(1.0, 1.0 - pt.Y)));
             BoundingBox				c = new BoundingBox(a, b.Project3D());
 
             Int32					cnt = 0;
@@ -850,7 +857,7 @@ namespace BrireLix.Spatial.SqlServer {
                     continue;
                 }
                 iPt = 0.0;
-                num  = SPoint2D.HorIntersect(pt.X, pt.Y, edge2d.V1.Position.X, edge2d.V1.Position.Y, edge2d.V2.Position.X, edge2d.V2.Position.Y, ref iPt, _vertexTol);
+                num  = SPoint2D.HorIntersect(pt.Y, pt.X, edge2d.V1.Position.Y, edge2d.V1.Position.X, edge2d.V2.Position.Y, edge2d.V2.Position.X, ref iPt, _vertexTol);
                 cnt += num;
                 if (!HitBoundary && num != 0 && Math.Abs(iPt) < _vertexTol) {
                     _hitBoundary = true;
