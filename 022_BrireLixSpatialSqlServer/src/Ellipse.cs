@@ -119,7 +119,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         public override bool IsNull
-        { get { return false; } }
+        { get { return _Vx == default( SPoint2D ) && _Vy == default( SPoint2D ); } }
 
         public override void FromString( StringParser sp )
         {
@@ -267,11 +267,11 @@ namespace BrireLix.Spatial.SqlServer
             rhs = rhs.TransformCoordinates( SRID );
             if( rhs.GetType( ) == typeof( Polygon ) )
             {
-                return new GeometryCollection( new Geometry[] { this.Difference( rhs ), this } );
+                return new GeometryCollection( new Geometry[] { rhs.Difference( ToPolygon( ) ), this } );
             }
             else if( rhs.GetType( ) == typeof( MultiPolygon ) )
             {
-                return new GeometryCollection( new Geometry[] { this.Difference(rhs), this});
+                return new GeometryCollection( new Geometry[] { rhs.Difference(ToPolygon()), this});
             }
             else
             {
@@ -282,7 +282,7 @@ namespace BrireLix.Spatial.SqlServer
         public override Geometry SymmetricDifference( Geometry rhs )
         {
             rhs = rhs.TransformCoordinates( SRID );
-            return Union(rhs);
+            return new GeometryCollection( new Geometry[] { this.Difference( rhs ), rhs.Difference( ToPolygon( ) ) } );
         }
         
         public override Geometry Buffer( double d )
@@ -364,9 +364,10 @@ namespace BrireLix.Spatial.SqlServer
         {
             get
             {
-                double c = 3.141592653589793 / 2;
-                for ( double i = -3.141592653589793; i < 3.141592653589793; i += c )
+                double c = 3.141592653589793 / 32;
+                for ( double i = -3.141592653589793; i < 3.141592653589793 - c / 2; i += c )
                     yield return PointAtAngle(i);
+                yield return PointAtAngle( -3.141592653589793 );
             }
         }
 
@@ -394,6 +395,7 @@ namespace BrireLix.Spatial.SqlServer
 
             _Vx = tx.Transform2D( this.Center + this.Vx ) - c;
             _Vy = tx.Transform2D( this.Center + this.Vy ) - c;
+            _Center = c;
             _SRID = newSrid;
             this.MakeDirty( );
         }
@@ -415,6 +417,7 @@ namespace BrireLix.Spatial.SqlServer
 
             _Vx = tx.Transform2D( this.Center + this.Vx ) - c;
             _Vy = tx.Transform2D( this.Center + this.Vy ) - c;
+            _Center = c;
             this.MakeDirty( );
         }
 
