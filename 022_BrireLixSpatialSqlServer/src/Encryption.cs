@@ -53,7 +53,10 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     conn.Open( );
                     SqlCommand com = new SqlCommand( "select @@SPID", conn );
-                    return Convert.ToString( com.ExecuteScalar( ) );
+                    string spid = Convert.ToString( com.ExecuteScalar( ) );
+                    // The login time tells apart a later session that reuses the same process id.
+                    com = new SqlCommand( "select convert(varchar(30), login_time, 121) from sys.dm_exec_sessions where session_id = @@SPID", conn );
+                    return spid + "|" + Convert.ToString( com.ExecuteScalar( ) );
                 }
             }
             else
@@ -67,21 +70,32 @@ namespace BrireLix.Spatial.SqlServer
                 algorithm = "rijndael";
 
             string cid = getConnectionID();
-            _ConnectionKeys[cid] = new CipherKey(algorithm, password);
+            CipherKey key = new CipherKey(algorithm, password);
+            lock ( _ConnectionKeys )
+                _ConnectionKeys[cid] = key;
         }
 
         [Microsoft.SqlServer.Server.SqlProcedure]
         public static void ClearEncryptionKey( )
         {
-            _ConnectionKeys.Remove( getConnectionID( ) );
+            string cid = getConnectionID( );
+            lock ( _ConnectionKeys )
+                _ConnectionKeys.Remove( cid );
         }
 
         [SqlFunction(SystemDataAccess = SystemDataAccessKind.Read, DataAccess = DataAccessKind.Read)]
         public static SqlBytes Encrypt( SqlBytes data )
         {
             CipherKey d;
-            if ( _ConnectionKeys.TryGetValue( getConnectionID(), out d ) == false )
+            string cid = getConnectionID();
+            bool found;
+            lock ( _ConnectionKeys )
+                found = _ConnectionKeys.TryGetValue( cid, out d );
+            if ( found == false )
                 throw new SpatialVUException( "Encryption key has not been set for this connection" );
+
+            if ( data == null || data.IsNull )
+                return SqlBytes.Null;
 
             if(d.GetName() == "simple")
             {
@@ -90,25 +104,30 @@ namespace BrireLix.Spatial.SqlServer
                 return new SqlBytes(b);
             }
 
-            ICryptoTransform enc = d.CreateEncryptor();
-
-            MemoryStream ms = new MemoryStream();
-
-            CryptoStream os = new CryptoStream(ms, enc, CryptoStreamMode.Write);
-
-            os.Write(data.Buffer, 0, data.Buffer.GetLength(0));
-            os.FlushFinalBlock();
-            os.Flush();
-            enc.Dispose();
-            return new SqlBytes(ms.ToArray());
+            using ( ICryptoTransform enc = d.CreateEncryptor() )
+            using ( MemoryStream ms = new MemoryStream() )
+            using ( CryptoStream os = new CryptoStream(ms, enc, CryptoStreamMode.Write) )
+            {
+                os.Write(data.Buffer, 0, data.Buffer.GetLength(0));
+                os.FlushFinalBlock();
+                os.Flush();
+                return new SqlBytes(ms.ToArray());
+            }
         }
 
         [SqlFunction( SystemDataAccess = SystemDataAccessKind.Read, DataAccess = DataAccessKind.Read )]
         public static SqlBytes Decrypt( SqlBytes data )
         {
             CipherKey d;
-            if ( _ConnectionKeys.TryGetValue( getConnectionID( ), out d ) == false )
+            string cid = getConnectionID( );
+            bool found;
+            lock ( _ConnectionKeys )
+                found = _ConnectionKeys.TryGetValue( cid, out d );
+            if ( found == false )
                 throw new SpatialVUException( "Encryption key has not been set for this connection" );
+
+            if ( data == null || data.IsNull )
+                return SqlBytes.Null;
 
             if ( d.GetName() == "simple" )
             {
@@ -117,17 +136,15 @@ namespace BrireLix.Spatial.SqlServer
                 return new SqlBytes(b);
             }
 
-            ICryptoTransform dec = d.CreateDecryptor();
-
-            MemoryStream ms = new MemoryStream();
-
-            CryptoStream os = new CryptoStream(ms, dec, CryptoStreamMode.Write);
-
-            os.Write(data.Buffer, 0, data.Buffer.GetLength(0));
-            os.FlushFinalBlock();
-            os.Flush();
-            dec.Dispose();
-            return new SqlBytes(ms.ToArray());
+            using ( ICryptoTransform dec = d.CreateDecryptor() )
+            using ( MemoryStream ms = new MemoryStream() )
+            using ( CryptoStream os = new CryptoStream(ms, dec, CryptoStreamMode.Write) )
+            {
+                os.Write(data.Buffer, 0, data.Buffer.GetLength(0));
+                os.FlushFinalBlock();
+                os.Flush();
+                return new SqlBytes(ms.ToArray());
+            }
         }
 
         private static void applyKey(byte[] b, int offset, byte[] key)
