@@ -256,7 +256,7 @@ namespace BrireLix.Spatial.SqlServer
                     td = _Interval;
                     _Items.Add( newi.Clone() );
 
-                    dir = Rotate( newi.AngleDegrees );
+                    dir = Rotate( newi.TotalAngle );
                     sideV = CalcSideVector( dir );
 
                     ii = newi;
