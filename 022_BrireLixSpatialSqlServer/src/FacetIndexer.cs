@@ -40,6 +40,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			facetStore.Clear();
 			edgeStore.Clear();
+			liveVertexCount = 0;
 			facetGrid = new List<Facet>[facetGrid.GetLength(0),
 						facetGrid.GetLength(1), facetGrid.GetLength(2)];
 			vertexGrid = new List<Vertex>[vertexGrid.GetLength(0),
@@ -1106,6 +1107,7 @@ namespace BrireLix.Spatial.SqlServer
 			List<SPoint3D> rtn = new List<SPoint3D>();
 			foreach (Facet f in FacetsInBox(bounds))
 			{
+				if (f.IsLeft != isLeft) continue;
 				IntersectionPoint[] ips = f.IntersectSegment(lpt1, lpt2);
 				if (ips != null)
 				{
@@ -1122,7 +1124,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// <summary>
 		/// True when the 2D point lies on the plan projection of any facet in the grid cell at its
 		/// 3D lift. The facet side is not filtered, so isLeft has no effect. The triangle test runs
-		/// on raw vertex positions, which are in mapped space, against the unmapped pt.X and pt.Y.
+		/// on raw vertex positions, which are in mapped space, against the mapped point.
 		/// </summary>
 		public bool FacetIntersectionWithPoint(SPoint2D pt, bool isLeft)
 		{
@@ -1134,7 +1136,7 @@ namespace BrireLix.Spatial.SqlServer
 				if (GeometryOps.HookTriangle(f.Vertex1.Position,
 					f.Vertex2.Position,
 					f.Vertex3.Position,
-					pt.X, pt.Y,
+					lpt.X, lpt.Y,
 					Parameters.TheParameters.TOLERANCE2D,
 					ref b2, ref b3))
 				{
@@ -1332,8 +1334,8 @@ namespace BrireLix.Spatial.SqlServer
 		}
 
 		/// <summary>
-		/// Returns one surface per component that contains left facets. Positions are written as
-		/// stored, without UnMap.
+		/// Returns one surface per component that contains left facets. Positions are unmapped
+		/// to caller coordinates.
 		/// </summary>
 		public GeometryCollection Split()
 		{
@@ -1347,7 +1349,7 @@ namespace BrireLix.Spatial.SqlServer
 				{
 					if (!f.IsLeft) continue;
 					if (f.Component != i) continue;
-					direct.AddFacet(f.Vertex1.Position, f.Vertex2.Position, f.Vertex3.Position);
+					direct.AddFacet(UnMap(f.Vertex1.Position), UnMap(f.Vertex2.Position), UnMap(f.Vertex3.Position));
 				}
 				if (direct.Facets.Count > 0)
 				{
@@ -2188,13 +2190,13 @@ namespace BrireLix.Spatial.SqlServer
 					{
 						if (v.LeftEdges.Count == 0)
 						{
-							if (IsPointInside(v.Position, true) == 2) rightInside++;
+							if (IsPointInside(UnMap(v.Position), true) == 2) rightInside++;
 							else rightOutside++;
 						}
 					}
 					else if (v.LeftEdges.Count > 0)
 					{
-						if (IsPointInside(v.Position, false) == 2) leftInside++;
+						if (IsPointInside(UnMap(v.Position), false) == 2) leftInside++;
 						else leftOutside++;
 					}
 				}
@@ -2221,16 +2223,17 @@ namespace BrireLix.Spatial.SqlServer
 
 		/// <summary>
 		/// One point of contact gives 0 and a collinear overlap gives 1. Consecutive vertices are
-		/// paired with wrap-around, so a closed line string also tests its closing segment.
+		/// paired without wrap-around; a closed line string repeats its first point, so its
+		/// closing segment is still tested.
 		/// </summary>
 		private int LineDimension(LineStringZ line, bool isLeft)
 		{
 			int rtn = -1;
 			int n = line.VertexCount;
-			for (int i = 0; i < n; i++)
+			for (int i = 0; i + 1 < n; i++)
 			{
 				SPoint3D p1 = line[i];
-				SPoint3D p2 = line[(i + 1) % n];
+				SPoint3D p2 = line[i + 1];
 				foreach (Facet f in FacetsInBox(new BoundingBox(p1, p2)))
 				{
 					if (f.IsLeft != isLeft) continue;
@@ -3621,8 +3624,8 @@ namespace BrireLix.Spatial.SqlServer
 			}
 			#endregion
 			/// <summary>
-			/// Same orientation within tolerance and Vertex1 offset along the normal below tol. A
-			/// large negative offset also passes, since only the upper bound is checked.
+			/// Same orientation within tolerance and Vertex1 offset along the normal below tol in
+			/// magnitude.
 			/// </summary>
 			public bool Coplanar(Facet rhs)
 			{
@@ -3633,7 +3636,7 @@ namespace BrireLix.Spatial.SqlServer
 				double len = sep.Length();
 				if (len < tol) return true;
 				sep /= len;
-				if (sep.Dot(Normal) < tol) return true;
+				if (Math.Abs(sep.Dot(Normal)) < tol) return true;
 				return false;
 			}
 
@@ -4115,9 +4118,9 @@ namespace BrireLix.Spatial.SqlServer
 						onError = true;
 					}
 				}
-				// The sign is applied even when rtn is int.MaxValue. The negated value,
-				// -int.MaxValue, is not the sentinel the caller checks for.
-				if (dir.Dot(Normal) < 0) rtn = -rtn;
+				// The sign is not applied when rtn is int.MaxValue, so the caller still sees
+				// the sentinel it checks for.
+				if (dir.Dot(Normal) < 0 && rtn != int.MaxValue) rtn = -rtn;
 				return rtn;
 			}
 			#endregion
@@ -4169,6 +4172,7 @@ namespace BrireLix.Spatial.SqlServer
 				sb.Append(',');
 				sb.Append(Vertex1.Position.ToString());
 				sb.Append(")\",Edge\r\n");
+				if (CutPoints != null)
 				foreach (IntersectionSegment seg in CutPoints)
 				{
 					sb.Append("\"LineString Z(");
