@@ -42,7 +42,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
 		}
 
 		/// <summary>
-		/// The name space prefix of the attribute.
+		/// The namespace URI of the attribute.
 		/// </summary>
 		public string NameSpace
 		{

@@ -140,7 +140,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
         }
 
         /// <summary>
-        /// The namespace prefix for the name of this node.
+        /// The namespace URI of the name of this node.
         /// </summary>
         public string NameSpace
         {
@@ -187,10 +187,15 @@ namespace BrireLix.Spatial.SqlServer.FastXml
         /// <param name="xw">An existing XmlWriter</param>
         public void Write(System.Xml.XmlWriter xw)
         {
-            xw.WriteStartElement(name);
+            // The name read in holds any prefix, and ns the namespace URI.
+            int c = name.IndexOf(':');
+            xw.WriteStartElement(c < 0 ? null : name.Substring(0, c), name.Substring(c + 1), ns);
             if (this.HasAttributes())
                 foreach (Attribute attr in attributes)
-                    xw.WriteAttributeString(attr.Name, attr.Value);
+                {
+                    c = attr.Name.IndexOf(':');
+                    xw.WriteAttributeString(c < 0 ? null : attr.Name.Substring(0, c), attr.Name.Substring(c + 1), attr.NameSpace, attr.Value);
+                }
             if (this.value != null)
                 xw.WriteString(value);
             if (this.HasChildren())
