@@ -153,7 +153,7 @@ namespace BrireLix.Spatial.SqlServer.FastXml
                 if (nodeValue != "*" && nodeValue != node.Value) return false;
                 if (nodeValue == "*" && node.Value == null) return false;
             }
-            else if (attributeMatches != null)
+            if (attributeMatches != null)
             {
                 foreach (AttributeMatch attr in attributeMatches)
                 {
