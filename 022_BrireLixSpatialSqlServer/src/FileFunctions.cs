@@ -24,7 +24,7 @@ namespace BrireLix.Spatial.SqlServer
             extension = Path.GetExtension(fullPath);
         }
 
-        [SqlFunction(IsDeterministic = true)]
+        [SqlFunction(IsDeterministic = false)]
         public static SqlBytes ReadFileContentsBinary(string path)
         {
             return new SqlBytes(System.IO.File.ReadAllBytes(path));
@@ -37,7 +37,7 @@ namespace BrireLix.Spatial.SqlServer
             return true;
         }
 
-        [SqlFunction(IsDeterministic = true)]
+        [SqlFunction(IsDeterministic = false)]
         public static SqlString ReadFileContentsText(string path)
         {
             return new SqlString(System.IO.File.ReadAllText(path));
@@ -50,7 +50,7 @@ namespace BrireLix.Spatial.SqlServer
             return true;
         }
 
-        [SqlFunction(FillRowMethodName = "GetFileLinesValues", IsDeterministic = true,
+        [SqlFunction(FillRowMethodName = "GetFileLinesValues", IsDeterministic = false,
             TableDefinition = "Line nvarchar(4000)")]
         public static IEnumerable FileLines(string path)
         {
