@@ -13,9 +13,9 @@ namespace BrireLix.Spatial.SqlServer
         [Microsoft.SqlServer.Server.SqlFunction(IsDeterministic = true)]
         public static SqlGeometry GeometryFromBinary(SqlBytes blob)
         {
-            // Decodes the whole backing buffer of the blob as well-known binary before wrapping it
+            // Decodes the bytes of the blob as well-known binary before wrapping it
             // for SQL.
-            return new SqlGeometry(Geometry.FromBinary(blob.Buffer));
+            return new SqlGeometry(Geometry.FromBinary(blob.Value));
         }
 
         // **********       Obtain a SqlBoundingBox from a SqlGeometry
@@ -24,7 +24,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             // Decodes the blob as well-known binary rather than taking a SqlGeometry, so callers
             // can pass raw binary columns.
-            return (new SqlBoundingBox(Geometry.FromBinary(blob.Buffer).Bounds()));
+            return (new SqlBoundingBox(Geometry.FromBinary(blob.Value).Bounds()));
         }
 
         /// **********              SETTINGS
@@ -65,7 +65,7 @@ namespace BrireLix.Spatial.SqlServer
             Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT = val;
         }
 
-        [Microsoft.SqlServer.Server.SqlFunction(IsDeterministic = true)]
+        [Microsoft.SqlServer.Server.SqlFunction]
         public static int GetArcLineSegmentCount()
         {
             return Parameters.TheParameters.ARC_LINE_SEGMENT_COUNT;
@@ -77,7 +77,7 @@ namespace BrireLix.Spatial.SqlServer
             Parameters.TheParameters.BUFFER_ARC_LINE_SEGMENT_COUNT = val;
         }
 
-        [Microsoft.SqlServer.Server.SqlFunction(IsDeterministic = true)]
+        [Microsoft.SqlServer.Server.SqlFunction]
         public static int GetBufferArcLineSegmentCount()
         {
             return Parameters.TheParameters.BUFFER_ARC_LINE_SEGMENT_COUNT;
