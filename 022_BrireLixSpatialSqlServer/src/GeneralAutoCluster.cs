@@ -274,6 +274,7 @@ namespace BrireLix.Spatial.SqlServer
                 Cluster c = new Cluster();
                 // The run is inclusive at both ends, so it holds k - j + 1 items.
                 c.Items.AddRange(dItems.Skip(j).Take(k - j + 1));
+                c.Value = c.Items.Sum(x => x.Value);
                 dClusters.Add(c);
                 j = k + 1;                                 // take next run into new cluster
             }
@@ -389,7 +390,7 @@ namespace BrireLix.Spatial.SqlServer
                     {
                         break;
                     }
-                    total += g.Count;
+                    total += tg.Count;
                 }
                 return (total);
             }
