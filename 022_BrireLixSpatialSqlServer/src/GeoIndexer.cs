@@ -303,18 +303,21 @@ namespace BrireLix.Spatial.SqlServer
             int maxy;
             int maxz;
 
+            int miny;
+            int minz;
+
             List<GeoItem> l;
 
-            Coords(bounds, out x, out y, out z, out maxx, out maxy, out maxz);
+            Coords(bounds, out x, out miny, out minz, out maxx, out maxy, out maxz);
 
             //tricks with overruns
             long last = unchecked(++changeStamp);
 
             for (; x <= maxx; x++)
             {
-                for (y = 0; y <= maxy; y++)
+                for (y = miny; y <= maxy; y++)
                 {
-                    for (z = 0; z <= maxz; z++)
+                    for (z = minz; z <= maxz; z++)
                     {
                         l = cells[x, y, z];
 
