@@ -136,7 +136,12 @@ namespace BrireLix.Spatial.SqlServer
         public static System.Xml.XmlQualifiedName MySchema(System.Xml.Schema.XmlSchemaSet xs)
         {
             XmlSerializer S=new XmlSerializer(typeof(XmlSchema));
-            XmlSchema schema = (XmlSchema)S.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Underground.GeoReferencePoint.xsd")), null);
+            XmlSchema schema;
+            using (Stream st = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Underground.GeoReferencePoint.xsd"))
+            using (XmlTextReader xr = new XmlTextReader(st))
+            {
+                schema = (XmlSchema)S.Deserialize(xr, null);
+            }
             xs.XmlResolver = new System.Xml.XmlUrlResolver();
             xs.Add(schema);
             return new XmlQualifiedName("GeoReferencePoint");
@@ -153,6 +158,9 @@ namespace BrireLix.Spatial.SqlServer
             d.Load(reader);
 
             System.Xml.XmlElement elt = d.DocumentElement;
+            System.Xml.XmlElement inner = elt["GeoReferencePoint"];
+            if (inner != null)
+                elt = inner;
             ReadXml(elt);
         }
 
