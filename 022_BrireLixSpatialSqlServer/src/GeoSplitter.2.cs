@@ -96,8 +96,12 @@ namespace BrireLix.Spatial.SqlServer
                     yield break;
                 }
 
+                var nLeft = new List<double>(ass.GetSlices(area1)).Count;
                 foreach (var nSlice in ass.GetSlices(area1))
                 {
+                    // The last piece is the remainder left after the earlier clips.
+                    if (--nLeft == 0)
+                        break;
 
                     // The slice is scaled by area, so it is divided back by area to get a real
                     // area before the plane is searched.
@@ -121,9 +125,13 @@ namespace BrireLix.Spatial.SqlServer
                 }
 
                 var start = 0.0;
+                var nLeft = new List<double>(ass.GetSlices(len2)).Count;
                 foreach (var nSlice in ass.GetSlices(len2))
                 {
+                    if (--nLeft == 0)
+                        break;
                     yield return plinezg.SegmentAtLocation(start / len, (start / len) + (nSlice / len));
+                    start += nSlice;
                 }
                 yield return plinezg.SegmentAtLocation(start / len, plinezg.Length());
 
@@ -141,9 +149,13 @@ namespace BrireLix.Spatial.SqlServer
                 }
 
                 var start = 0.0;
+                var nLeft = new List<double>(ass.GetSlices(len2)).Count;
                 foreach (var nSlice in ass.GetSlices(len2))
                 {
+                    if (--nLeft == 0)
+                        break;
                     yield return plineg.SegmentAtLocation(start / len, (start / len) + (nSlice / len));
+                    start += nSlice;
                 }
                 yield return plineg.SegmentAtLocation(start / len, plineg.Length());
 
