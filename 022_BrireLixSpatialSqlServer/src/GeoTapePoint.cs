@@ -164,8 +164,10 @@ namespace BrireLix.Spatial.SqlServer
         public static XmlQualifiedName MySchema(XmlSchemaSet xs)
         {
             XmlSerializer sr = new XmlSerializer(typeof(XmlSchema));
-            var textReader = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Underground.GeoReferencePoint.xsd"));
-            XmlSchema Model = (XmlSchema)sr.Deserialize(textReader, null);
+            XmlSchema Model;
+            using (var stream = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Underground.GeoReferencePoint.xsd"))
+            using (var textReader = new XmlTextReader(stream))
+                Model = (XmlSchema)sr.Deserialize(textReader, null);
             xs.XmlResolver = new XmlUrlResolver();
             xs.Add(Model);
 
