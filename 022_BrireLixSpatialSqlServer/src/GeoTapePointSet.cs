@@ -66,10 +66,13 @@ namespace BrireLix.Spatial.SqlServer
         public static XmlQualifiedName MySchema(XmlSchemaSet xs)
         {
             XmlSerializer sr = new XmlSerializer(typeof(XmlSchema));
-            var textReader = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Underground.GeoTapePointSet.xsd"));
-            XmlSchema Model = (XmlSchema)sr.Deserialize(textReader, null);
-            xs.XmlResolver = new XmlUrlResolver();
-            xs.Add(Model);
+            using (Stream stream = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Underground.GeoTapePointSet.xsd"))
+            using (var textReader = new XmlTextReader(stream))
+            {
+                XmlSchema Model = (XmlSchema)sr.Deserialize(textReader, null);
+                xs.XmlResolver = new XmlUrlResolver();
+                xs.Add(Model);
+            }
 
             return new XmlQualifiedName("GeoTapePointSet");
         }
@@ -217,7 +220,8 @@ namespace BrireLix.Spatial.SqlServer
             {
                 // Every point added to the list, by any route, is tied to this set so its location
                 // can be calculated from the set's tape and plane point.
-                _Points[e.NewIndex].Set = this;
+                if (_Points[e.NewIndex].Set != this)
+                    _Points[e.NewIndex].Set = this;
             }
         }
     }
