@@ -164,8 +164,7 @@ namespace BrireLix.Spatial.SqlServer
                 yield return GridEntryEnum.Tape;
                 yield break;
             }
-            // Only the row before is checked; a Plane or Point before yields nothing, so no type
-            // is allowed after them.
+            // Only the row before is checked.
             switch (entries[index - 1].Type)
             {
                 case GridEntryEnum.Tape:
@@ -173,20 +172,28 @@ namespace BrireLix.Spatial.SqlServer
                 case GridEntryEnum.End:
                 case GridEntryEnum.LeftTie:
                 case GridEntryEnum.RightTie:
-                    // Plane is never offered here, so the grid cannot start a point set after tape
-                    // rows through this rule.
+                    // A plane may follow tape rows to start a point set.
                     yield return GridEntryEnum.End;
                     yield return GridEntryEnum.LeftTie;
                     yield return GridEntryEnum.Point;
                     yield return GridEntryEnum.RightTie;
                     yield return GridEntryEnum.Start;
                     yield return GridEntryEnum.Tape;
+                    yield return GridEntryEnum.Plane;
                     break;
-                // After a tie row only more ties, a new point or a new tape may follow, which
-                // keeps ties grouped under their point.
+                // After a plane row a point, a new plane or a new tape may follow.
+                case GridEntryEnum.Plane:
+                    yield return GridEntryEnum.Point;
+                    yield return GridEntryEnum.Plane;
+                    yield return GridEntryEnum.Tape;
+                    break;
+                // After a point or tie row only ties, a new point, a new plane or a new tape may
+                // follow, which keeps ties grouped under their point.
+                case GridEntryEnum.Point:
                 case GridEntryEnum.Tie:
                     yield return GridEntryEnum.Tie;
                     yield return GridEntryEnum.Point;
+                    yield return GridEntryEnum.Plane;
                     yield return GridEntryEnum.Tape;
                     break;
             }
