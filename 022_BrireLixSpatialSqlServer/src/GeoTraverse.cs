@@ -130,6 +130,7 @@ namespace BrireLix.Spatial.SqlServer
         public void AddSegment(SPoint3D from, SPoint3D to)
         {
             segments.Add(new TraverseSegment(from, to));
+            isNull = false;
             _BoundsDirty = true;
         }
 
@@ -281,18 +282,19 @@ namespace BrireLix.Spatial.SqlServer
             if (!s.Pass("("))
                 throw new SpatialVUException("Expected '(' after '" + GeometryType + "' in " + GeometryType + " representation");
             segments.Clear(); 
-            while (s.Pass(","))
+            bool closed = s.Pass(")");
+            while (!closed && (s.Pass(",") || segments.Count == 0))
             {
-                TraverseSegment sx = new TraverseSegment();
-                if (!sx.From.FromString(s))
+                SPoint3D from = new SPoint3D(), to = new SPoint3D();
+                if (!from.FromString(s))
                     throw new SpatialVUException("Expected a valid point in " + GeometryType + " representation");
                 if (!s.Pass(","))
                     throw new SpatialVUException("Expected comma after point in " + GeometryType + " representation");
-                if (!sx.To.FromString(s))
+                if (!to.FromString(s))
                     throw new SpatialVUException("Expected a valid point after comma in " + GeometryType + " representation");
-                segments.Add(sx);
+                segments.Add(new TraverseSegment(from, to));
             }
-            if (!s.Pass(")"))
+            if (!closed && !s.Pass(")"))
                 throw new SpatialVUException("Expected ')' ending " + GeometryType + " representation");
             isNull = false;
             this._BoundsDirty = true;
@@ -322,6 +324,7 @@ namespace BrireLix.Spatial.SqlServer
             newGeo.segments = new BindingList<TraverseSegment>();
             foreach (TraverseSegment ts in this.segments)
                 newGeo.segments.Add(new TraverseSegment(ts.From, ts.To));
+            newGeo.isNull = this.isNull;
             return MakeSame(newGeo);
         }
 
@@ -402,7 +405,7 @@ namespace BrireLix.Spatial.SqlServer
 
         public override Geometry SymmetricDifference(Geometry rhs)
         {
-            return (this.Union(rhs));
+            return (ToLineString().SymmetricDifference(rhs));
         }
 
         public override Geometry Buffer(double d)
@@ -561,6 +564,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 if ((index % 2) == 0) segments[index / 2].From = val;
                 else segments[index / 2].To = val;
+                _BoundsDirty = true;
             }
             else
                 return (false);
