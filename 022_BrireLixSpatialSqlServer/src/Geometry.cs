@@ -537,7 +537,7 @@ namespace BrireLix.Spatial.SqlServer
 			Boolean ptlchk = ( this.GetType() == typeof( Point ) || this.GetType() == typeof( MultiPoint ) );
 			Boolean polychk = ( rhs.GetType() == typeof( Polygon ) || rhs.GetType() == typeof( MultiPolygon ) );
 			Boolean linechk = ( this.GetType() == typeof( LineString ) || this.GetType() == typeof( MultiLineString ) || this.GetType() == typeof( Arc ) );
-			Boolean lineochk = ( rhs.GetType() == typeof( LineString ) || rhs.GetType() == typeof( MultiLineString ) || this.GetType() == typeof( Arc ) );
+			Boolean lineochk = ( rhs.GetType() == typeof( LineString ) || rhs.GetType() == typeof( MultiLineString ) || rhs.GetType() == typeof( Arc ) );
 
 			// Point against line, point against polygon, and line against polygon use one pattern:
 			// interiors meet, and this interior also reaches the other's exterior.
@@ -1354,7 +1354,7 @@ namespace BrireLix.Spatial.SqlServer
 									mp.Add( ply );
 								}
 							}
-						} else if ( t == typeof( MultiPoint ) ) {
+						} else if ( t == typeof( Point ) ) {
 							//make a multipoint
 							g = new MultiPoint();
 							MultiPoint mp = g as MultiPoint;
@@ -1381,7 +1381,7 @@ namespace BrireLix.Spatial.SqlServer
 									mp.Add( ply );
 								}
 							}
-						} else if ( t == typeof( MultiPointZ ) ) {
+						} else if ( t == typeof( PointZ ) ) {
 							//make a multipoint
 							g = new MultiPointZ();
 							MultiPointZ mp = g as MultiPointZ;
@@ -2097,8 +2097,11 @@ namespace BrireLix.Spatial.SqlServer
 		/// <returns>The geometry read from the blob</returns>
 		public static Geometry GeomFromWKB( byte[] blob, int SRID ) {
 			Geometry g = Geometry.FromBinary( blob );
-			// The SRID is set after reading, so it overrides any SRID carried in the buffer. This
-			// also applies when the buffer is null and the shared Null is returned.
+			// The SRID is set after reading, so it overrides any SRID carried in the buffer. A null
+			// buffer returns the shared Null, so it is copied first.
+			if ( object.ReferenceEquals( g, Geometry.Null ) ) {
+				g = g.Clone();
+			}
 			g.SRID = SRID;
 			return g;
 		}
@@ -2119,8 +2122,11 @@ namespace BrireLix.Spatial.SqlServer
 		/// <returns>The geometry read from the blob</returns>
 		public static Geometry GeomFromText( String txt, int SRID ) {
 			Geometry g = Geometry.Parse( txt );
-			// Same as GeomFromWKB: a parsed GEOMETRY() returns the shared Null, so this line
-			// changes the SRID of that shared object.
+			// A parsed GEOMETRY() returns the shared Null, so it is copied before the SRID is
+			// set and the shared object keeps its own SRID.
+			if ( object.ReferenceEquals( g, Geometry.Null ) ) {
+				g = g.Clone();
+			}
 			g.SRID = SRID;
 			return g;
 		}
