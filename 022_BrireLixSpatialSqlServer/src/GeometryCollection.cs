@@ -1472,7 +1472,7 @@ namespace BrireLix.Spatial.SqlServer
                     foreach (DataColumn dc in row.Table.Columns)
                     {
                         // Geometry-typed columns are left out of the properties. Every other value
-                        // is written as a JSON string through ToString without escaping.
+                        // is written as an escaped JSON string through ToString.
                         if (dc.DataType == typeof(Spatial.SqlServer.Geometry))
                         {
                             continue;
@@ -1487,9 +1487,9 @@ namespace BrireLix.Spatial.SqlServer
                         }
                         sb.Append(Environment.NewLine);
                         sb.Append('"');
-                        sb.Append(dc.ColumnName);
+                        sb.Append(EscapeJsonString(dc.ColumnName));
                         sb.Append("\" : \"");
-                        sb.Append(row[dc]);
+                        sb.Append(EscapeJsonString(Convert.ToString(row[dc])));
                         sb.Append('"');
                     }
                 }
@@ -1502,6 +1502,38 @@ namespace BrireLix.Spatial.SqlServer
             sb.Append(Environment.NewLine);
             sb.Append('}');
             return sb.ToString();
+        }
+        private static string EscapeJsonString(string s)
+        {
+            if (s == null)
+            {
+                return string.Empty;
+            }
+            StringBuilder e = new StringBuilder(s.Length);
+            foreach (char c in s)
+            {
+                switch (c)
+                {
+                    case '"': e.Append("\\\""); break;
+                    case '\\': e.Append("\\\\"); break;
+                    case '\n': e.Append("\\n"); break;
+                    case '\r': e.Append("\\r"); break;
+                    case '\t': e.Append("\\t"); break;
+                    case '\b': e.Append("\\b"); break;
+                    case '\f': e.Append("\\f"); break;
+                    default:
+                        if (c < 0x20)
+                        {
+                            e.Append("\\u").Append(((int)c).ToString("x4"));
+                        }
+                        else
+                        {
+                            e.Append(c);
+                        }
+                        break;
+                }
+            }
+            return e.ToString();
         }
         #endregion // GeoJSON
 
