@@ -306,7 +306,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// Despite its name, the cosine is signed. A zero vector gives 0.
+        /// Returns the absolute cosine of the angle between the vectors. A zero vector gives 0.
         /// </summary>
         public static double AbsCosBetween(SPoint3D v1, SPoint3D v2)
         {
@@ -315,7 +315,7 @@ namespace BrireLix.Spatial.SqlServer
             d2 = v2.Length();
             if (d1 == 0.0 || d2 == 0.0)
                 return 0;
-            return v1.Dot(v2) / d1 / d2;
+            return Math.Abs(v1.Dot(v2) / d1 / d2);
         }
 
         /// <summary>
@@ -1119,9 +1119,9 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public static IEnumerable<SPoint2D> PointsAbout(SPoint2D pt, double radius, int count)
         {
-            for (int i = -2; i < count; i++)
+            for (int i = -1; i < count; i++)
             {
-                if (i == -2)
+                if (i == -1)
                 {
                     yield return pt - new SPoint2D(radius, 0);
                     continue;
@@ -1472,13 +1472,13 @@ namespace BrireLix.Spatial.SqlServer
             {
                 if (filteredPoints[0] == filteredPoints[filteredPoints.Count - 1])
                 {
-                    // The ring wraps from the last vertex back to the first, and the closing
-                    // duplicate is processed as its own vertex.
-                    for (int i = 0; i < filteredPoints.Count; i++)
+                    // The ring wraps from the last vertex back to the first, skipping the
+                    // closing duplicate.
+                    for (int i = 0; i < filteredPoints.Count - 1; i++)
                     {
                         SPoint2D prev, next;
                         if (i == 0)
-                            prev = filteredPoints[filteredPoints.Count - 1];
+                            prev = filteredPoints[filteredPoints.Count - 2];
                         else
                             prev = filteredPoints[i - 1];
                         next = filteredPoints[(i + 1) % filteredPoints.Count];
@@ -2036,9 +2036,8 @@ namespace BrireLix.Spatial.SqlServer
             double fdim = Math.Max(Math.Max(Math.Abs(a), Math.Abs(b)),
                     Math.Max(Math.Abs(c), Math.Abs(d)));
             double det = (a * d) - (b * c);
-            // If all four coefficients are zero, fdim is 0 and det/fdim is NaN. The comparison is
-            // then false, so the method goes on to divide by zero.
-            if ((Math.Abs(det) / fdim) < 1e-10) return false;
+            // If all four coefficients are zero, fdim is 0 and the system is treated as singular.
+            if (fdim == 0 || (Math.Abs(det) / fdim) < 1e-10) return false;
             nx = ((d * e) - (b * f)) / det;
             ny = ((-c * e) + (a * f)) / det;
             return true;
@@ -2203,7 +2202,7 @@ namespace BrireLix.Spatial.SqlServer
         }
         /// <summary>
         /// Intersects the ring with the plane through pt normal to X, orders the crossings by Y,
-        /// and finds the first crossing above pt. pt is inside in plan only when an even number of
+        /// and finds the first crossing above pt. pt is inside in plan only when an odd number of
         /// crossings lie below it. The ring's Z is then interpolated between that pair and checked
         /// against pt.Z - depth and pt.Z + height.
         /// </summary>
@@ -2214,13 +2213,13 @@ namespace BrireLix.Spatial.SqlServer
 
             double ordinate = pt.Dot(SPoint3D.YAxis);
             int index = ints.FindIndex((spt) => spt.Dot(SPoint3D.YAxis) > ordinate);
-            // An odd index means pt is outside the ring in plan. An index of -1 or the last index
-            // means no bracketing pair exists.
-            if (index < 0 || index == ints.Count - 1 || index % 2 == 1)
+            // An even index means pt is outside the ring in plan. An index of -1 means no
+            // bracketing pair exists.
+            if (index < 1 || index % 2 == 0)
                 return false;
 
-            SPoint3D spt1 = ints[index];
-            SPoint3D spt2 = ints[index + 1];
+            SPoint3D spt1 = ints[index - 1];
+            SPoint3D spt2 = ints[index];
             double L = (spt2 - spt1).Project().Length();
             double l = (pt - spt1).Project().Length();
 
@@ -2242,11 +2241,11 @@ namespace BrireLix.Spatial.SqlServer
 
             double ordinate = pt.Dot(SPoint3D.YAxis);
             int index = ints.FindIndex((spt) => spt.Dot(SPoint3D.YAxis) > ordinate);
-            if (index < 0 || index == ints.Count - 1 || index % 2 == 1)
+            if (index < 1 || index % 2 == 0)
                 return false;
 
-            SPoint3D spt1 = ints[index];
-            SPoint3D spt2 = ints[index + 1];
+            SPoint3D spt1 = ints[index - 1];
+            SPoint3D spt2 = ints[index];
             double L = (spt2 - spt1).Project().Length();
             double l = (pt - spt1).Project().Length();
 
@@ -2631,7 +2630,7 @@ namespace BrireLix.Spatial.SqlServer
             LineStringZ first = lines[0].Clone() as LineStringZ;
             lines.RemoveAt(0);
             SPoint3D e = first.EndPoint3D().UnderlyingPoint;
-            // e is not refreshed after appending, so later matching still measures from the old
+            // e is refreshed after appending, so later matching measures from the chain's current
             // end.
             while (lines.Count > 0)
             {
@@ -2650,6 +2649,7 @@ namespace BrireLix.Spatial.SqlServer
                         for (int i = 1; i < current.LineVertices.Count; i++)
                             first.Add(current.LineVertices[i]);
                         lines.RemoveAt(index);
+                        e = first.EndPoint3D().UnderlyingPoint;
                     }
                     else
                     {
@@ -2669,6 +2669,7 @@ namespace BrireLix.Spatial.SqlServer
                         for (int i = 1; i < current.LineVertices.Count; i++)
                             first.Add(current.LineVertices[i]);
                         lines.RemoveAt(index);
+                        e = first.EndPoint3D().UnderlyingPoint;
                     }
                     else
                     {
