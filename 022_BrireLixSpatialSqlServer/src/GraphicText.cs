@@ -205,7 +205,7 @@ namespace BrireLix.Spatial.SqlServer
       }
 
     public override double Area() { return Polygon.Area(); }
-    public override SPoint3D BasePoint3D { get { return _basePoint.Project3D(); } set { _basePoint=value.Project(); } }
+    public override SPoint3D BasePoint3D { get { return _basePoint.Project3D(); } set { _basePoint=value.Project(); _polygon=null; } }
     public override Geometry Boundary() { return Polygon.Boundary(); }
     public override Geometry Buffer(double d) { return Polygon.Buffer(d); }
     public override Geometry Centroid() { return Polygon.Centroid(); }
