@@ -523,7 +523,7 @@ namespace BrireLix.Spatial.SqlServer
             if (this._SRID == newSrid) return this;
             var ct = new CoordinateTransformation(this._SRID, newSrid);
             var n = ct.Transform3D(_Loc);
-            return new GraphicTextZ(_Text, n, ct.Transform3D(_Loc + Vx3D) - n, ct.Transform3D(_Loc + Vy3D) - n, _Hor, _Vert) {_SRID = newSrid};
+            return new GraphicTextZ(_Text, n, ct.Transform3D(_Loc + Vx3D) - n, ct.Transform3D(_Loc + Vy3D) - n, _Hor, _Vert) {_SRID = newSrid, FontName = _FontName};
         }
 
         public override void TransformCoordinatesInPlace(int newSrid)
