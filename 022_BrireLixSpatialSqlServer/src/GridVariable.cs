@@ -267,7 +267,7 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="value"></param>
         public void SetRawNumberItem(int ix, int iy, int iz, double value) 
         {
-            _grid.SetValue(value, ix, iy, iz);
+            _grid.SetValue(Convert.ChangeType(value, typeof(T)), ix, iy, iz);
         }
         public void SetRawItem(int ix, int iy, int iz, object value) 
         {
@@ -595,9 +595,9 @@ namespace BrireLix.Spatial.SqlServer
         public void AggregateMin(T val, int ix, int iy, int iz)
         {
             T gridVal = _grid[ix, iy, iz] ;
-            // The cell is replaced only by a strictly smaller value. With double, no number
-            // compares below NaN, so a NaN cell stays NaN.
-            if (val.CompareTo(gridVal) < 0)
+            // The cell is replaced by a strictly smaller value, or by any value when the cell
+            // is missing.
+            if (IsMissing(gridVal) || val.CompareTo(gridVal) < 0)
             {
                 _grid[ix, iy, iz] = val;
             }
@@ -623,7 +623,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             IComparable xifVal = val as IComparable;
             T gridVal = _grid[ix, iy, iz];
-            if (xifVal.CompareTo(gridVal) < 0)
+            if (IsMissing(gridVal) || xifVal.CompareTo(gridVal) < 0)
             {
                 _grid[ix, iy, iz] = (T)xifVal;
             }
@@ -1117,7 +1117,7 @@ namespace BrireLix.Spatial.SqlServer
                         {
                             fill += diff; 
                         }
-                        else
+                        else if (!double.IsNaN(diff))
                         {
                             cut -= diff ;
                         }
@@ -1259,6 +1259,28 @@ namespace BrireLix.Spatial.SqlServer
                             if (!double.IsNaN(tv) && !double.IsNaN(bv))
                             {
                                 values.Add(tv, bv);
+                            }
+                        }
+                    }
+                }
+            }
+            else if (top.ComponentType == typeof(decimal))
+            {
+                decimal[, ,] ta = top.RawData as decimal[, ,];
+                decimal[, ,] ba = bottom.RawData as decimal[, ,];
+                decimal tv;
+                decimal bv;
+                for (int ix = 0; ix < nx; ix++)
+                {
+                    for (int iy = 0; iy < ny; iy++)
+                    {
+                        for (int iz = 0; iz < nz; iz++)
+                        {
+                            tv = ta[ix, iy, iz];
+                            bv = ba[ix, iy, iz];
+                            if (tv != decimal.MinValue && bv != decimal.MinValue)
+                            {
+                                values.Add((double)tv, (double)bv);
                             }
                         }
                     }
@@ -2963,7 +2985,7 @@ namespace BrireLix.Spatial.SqlServer
                     {
                         for (int iz = 0; iz < nz; iz++)
                         {
-                            dest[ix, iy, iz] = rr.ReadSingle();
+                            dest[ix, iy, iz] = (float)rr.ReadDouble();
                         }
                     }
                 }
@@ -2978,7 +3000,7 @@ namespace BrireLix.Spatial.SqlServer
                     {
                         for (int iz = 0; iz < nz; iz++)
                         {
-                            dest[ix, iy, iz] = rr.ReadInt64();
+                            dest[ix, iy, iz] = (long)rr.ReadDouble();
                         }
                     }
                 }
@@ -3024,6 +3046,21 @@ namespace BrireLix.Spatial.SqlServer
                         for (int iz = 0; iz < nz; iz++)
                         {
                             dest[ix, iy, iz] = rr.ReadByte();
+                        }
+                    }
+                }
+                return;
+            }
+            if (typeof(T) == typeof(decimal))
+            {
+                decimal[, ,] dest = grid as decimal[, ,];
+                for (int ix = 0; ix < nx; ix++)
+                {
+                    for (int iy = 0; iy < ny; iy++)
+                    {
+                        for (int iz = 0; iz < nz; iz++)
+                        {
+                            dest[ix, iy, iz] = rr.Reader.ReadDecimal();
                         }
                     }
                 }
@@ -3161,6 +3198,21 @@ namespace BrireLix.Spatial.SqlServer
                         for (int iz = 0; iz < nz; iz++)
                         {
                             ww.Write(dest[ix, iy, iz]);
+                        }
+                    }
+                }
+                return;
+            }
+            if (typeof(T) == typeof(decimal))
+            {
+                decimal[, ,] dest = grid as decimal[, ,];
+                for (int ix = 0; ix < nx; ix++)
+                {
+                    for (int iy = 0; iy < ny; iy++)
+                    {
+                        for (int iz = 0; iz < nz; iz++)
+                        {
+                            ww.Writer.Write(dest[ix, iy, iz]);
                         }
                     }
                 }
@@ -3322,7 +3374,7 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     sitem = new GridZ.SplitItem();
                     SplitIndex(item.Key, ref sitem.Ix, ref sitem.Iy, ref sitem.Iz);
-                    sitem.SplitData = item.Value as object[, ,]; 
+                    sitem.SplitData = item.Value;
                     yield return sitem;
                 }
             }
