@@ -88,6 +88,10 @@ namespace BrireLix.Spatial.SqlServer
 
 		public void Read(BinaryReader r)
 		{
+			if (BaseObject == null)
+			{
+				BaseObject = new VariogramBucket();
+			}
 			BaseObject.Read(r);
 		}
 
@@ -227,6 +231,10 @@ namespace BrireLix.Spatial.SqlServer
 
 		public virtual void Read(BinaryReader r)
 		{
+			if (BaseObject == null)
+			{
+				BaseObject = new VariogramSpec();
+			}
 			BaseObject.Read(r);
 		}
 
@@ -454,6 +462,10 @@ namespace BrireLix.Spatial.SqlServer
 
 		public void Read(BinaryReader r)
 		{
+			if (BaseObject == null)
+			{
+				BaseObject = new Workplace();
+			}
 			BaseObject.Read(r);
 		}
 
@@ -577,6 +589,10 @@ namespace BrireLix.Spatial.SqlServer
 
 		public void Read(BinaryReader r)
 		{
+			if (BaseObject == null)
+			{
+				BaseObject = new WorkplaceSet();
+			}
 			BaseObject.Read(r);
 		}
 
@@ -760,8 +776,13 @@ namespace BrireLix.Spatial.SqlServer
 		public static System.Xml.XmlQualifiedName MySchema(System.Xml.Schema.XmlSchemaSet xs)
 		{
 			XmlSerializer serializer = new XmlSerializer(typeof(System.Xml.Schema.XmlSchema));
-			System.Xml.Schema.XmlSchema s = (System.Xml.Schema.XmlSchema)serializer.Deserialize(new System.Xml.XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream(
-				"BrireLix.Spatial.Underground.Stope.xsd")));
+			System.Xml.Schema.XmlSchema s;
+			using (Stream stream = typeof(Geometry).Assembly.GetManifestResourceStream(
+				"BrireLix.Spatial.Underground.Stope.xsd"))
+			using (System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(stream))
+			{
+				s = (System.Xml.Schema.XmlSchema)serializer.Deserialize(reader);
+			}
 			xs.XmlResolver = new System.Xml.XmlUrlResolver();
 			xs.Add(s);
 			return new System.Xml.XmlQualifiedName("Stope");
@@ -1006,28 +1027,28 @@ namespace BrireLix.Spatial.SqlServer
 			sb.Append(accessNamePattern.Replace("\"", "\"\""));
 			sb.Append("\",");
 			sb.Append("height=");
-			sb.Append(height.ToString());
+			sb.Append(height.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("depth=");
-			sb.Append(depth.ToString());
+			sb.Append(depth.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("accesswidth=");
-			sb.Append(accessWidth.ToString());
+			sb.Append(accessWidth.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("accessheight=");
-			sb.Append(accessHeight.ToString());
+			sb.Append(accessHeight.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("accessdepth=");
-			sb.Append(accessDepth.ToString());
+			sb.Append(accessDepth.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("accesssegmentlength=");
-			sb.Append(accessSegmentLength.ToString());
+			sb.Append(accessSegmentLength.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("extraaccessdistance=");
-			sb.Append(extraAccessDistance.ToString());
+			sb.Append(extraAccessDistance.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("panelSplit=");
-			sb.Append(panelSplit.ToString());
+			sb.Append(panelSplit.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(',');
 			if( access != null)
 			{
@@ -1078,7 +1099,7 @@ namespace BrireLix.Spatial.SqlServer
 			{
 				// The comma before an item is skipped if present, so both "a=1,b=2" and "a=1b=2"
 				// are accepted, as is a leading or repeated comma.
-				sp.Pass(","); // This is optional!
+				while (sp.Pass(",")) { } // This is optional!
 				if (sp.Pass(")"))
 				{
 					break;
