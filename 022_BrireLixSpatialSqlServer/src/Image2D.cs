@@ -110,19 +110,19 @@ namespace BrireLix.Spatial.SqlServer
 		public override SPoint2D BasePoint
 		{
 			get { return _Location; }
-			set { _Location = value; MakeDirty(); }
+			set { _Location = value; _Surface3D = null; MakeDirty(); }
 		}
 
 		public override SPoint2D Vx
 		{
 			get { return _Vx; }
-			set { _Vx = value; MakeDirty(); }
+			set { _Vx = value; _Surface3D = null; MakeDirty(); }
 		}
 
 		public override SPoint2D Vy
 		{
 			get { return _Vy; }
-			set { _Vy = value; MakeDirty(); }
+			set { _Vy = value; _Surface3D = null; MakeDirty(); }
 		}
 
 		/// <summary>
@@ -325,8 +325,9 @@ namespace BrireLix.Spatial.SqlServer
 					// so after this write the bytes are cached and later writes take the plain
 					// path below.
 					ImageToBufferConverter[0](ref _Image,ref _Data, ref _ImageType, ref _Width, ref _Height);
-                    w.Write(_Data.GetLength(0));
-					w.Write(_Data);
+                    w.Write(_Data == null ? 0 : _Data.GetLength(0));
+					if(_Data != null)
+						w.Write(_Data);
 					return;
 				}
 
@@ -573,6 +574,7 @@ namespace BrireLix.Spatial.SqlServer
 			_Location = l;
 			_Vx = x-l;
 			_Vy = y-l;
+			_Surface3D = null;
 			MakeDirty();
 		}
 
@@ -607,8 +609,8 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			try
 			{
-				// The triangulated surface is built once and cached; position setters call
-				// MakeDirty, so any rebuild after a change relies on the base class.
+				// The triangulated surface is built once and cached; position changes clear
+				// the cache, so it is rebuilt here after a change.
 				if(_Surface3D == null)
 					_Surface3D = this.MakeSame(BuildTriangulatedSurface()) as TinZ;
 			}
@@ -780,6 +782,7 @@ namespace BrireLix.Spatial.SqlServer
 			_Location = l[0];
 			_Vx = l[1]-l[0];
 			_Vy = l[3]-l[0];
+			_Surface3D = null;
 			MakeDirty();
 		}
 
@@ -826,6 +829,7 @@ namespace BrireLix.Spatial.SqlServer
             _Location = l[0];
             _Vx = l[1] - l[0];
             _Vy = l[3] - l[0];
+            _Surface3D = null;
             MakeDirty();
         }
 		#endregion
@@ -969,10 +973,12 @@ namespace BrireLix.Spatial.SqlServer
 					// Moving the base point through case 0 keeps Vx and Vy, so the whole image
 					// shifts; cases 1 and 2 move only one corner relative to the current base.
 					_Vx = val.Project() - _Location;
+					_Surface3D = null;
 					MakeDirty();
 					return true;
 				case 2:
 					_Vy = val.Project() - _Location;
+					_Surface3D = null;
 					MakeDirty();
 					return true;
 				default:
@@ -1000,32 +1006,33 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public String WorldFileText()
         {
-            // Six lines in the world file order; values come straight from the side vectors, with
-            // Y components negated, and lines are separated by CR LF.
+            // Six lines in the world file order; values are the side vectors divided by the pixel
+            // counts, with Y components negated, then the upper left corner (base point plus Vy),
+            // and lines are separated by CR LF.
             StringBuilder sb = new StringBuilder();
 
             // pixel skew (rotation in y plane/2)
-            sb.Append(_Vx.X);
-            sb.Append("\r\n");
-
-            // rotation of pixels relative to y plane
-            sb.Append(_Vy.X);
-            sb.Append("\r\n");
-            
-            // Upper left corner loc
-            sb.Append(_Location.X);
+            sb.Append(_Vx.X / ImageWidth);
             sb.Append("\r\n");
 
             // pixel skew (rotation in x plane/2)
-            sb.Append(-_Vx.Y);	
+            sb.Append(-_Vx.Y / ImageWidth);
+            sb.Append("\r\n");
+            
+            // rotation of pixels relative to y plane
+            sb.Append(_Vy.X / ImageHeight);
             sb.Append("\r\n");
 
             // rotation of pixels relative to x plane
-            sb.Append(-_Vy.Y);
+            sb.Append(-_Vy.Y / ImageHeight);	
+            sb.Append("\r\n");
+
+            // Upper left corner loc
+            sb.Append(_Location.X + _Vy.X);
             sb.Append("\r\n");
 
             // upper left corner loc
-            sb.Append(_Location.Y);
+            sb.Append(_Location.Y + _Vy.Y);
             sb.Append("\r\n");
             return sb.ToString();
         }
