@@ -565,7 +565,9 @@ namespace BrireLix.Spatial.SqlServer
                 return 0;
             if (_Vy != img._Vy)
                 return 0;
-            if (!_Data.Equals(img._Data))
+            byte[] myBytes = ImageData;
+            byte[] otherBytes = img.ImageData;
+            if (myBytes is null ? otherBytes is not null : otherBytes is null || !System.Linq.Enumerable.SequenceEqual(myBytes, otherBytes))
                 return 0;
             return 1;
         }
@@ -626,6 +628,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 yield return _Location;
                 yield return _Location + _Vx;
+                yield return _Location + _Vy;
                 yield return _Location + _Vx + _Vy;
             }
         }
