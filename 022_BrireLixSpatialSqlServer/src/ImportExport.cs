@@ -32,7 +32,10 @@ namespace BrireLix.Spatial.SqlServer
             // The type string used in the DDL and in every geometry literal is the value
             // ValidateImportType returns, not the caller's raw argument.
             type = SpatialSqlHelper.ValidateImportType(connection, type);
-			StreamParser parser = new StreamParser(File.OpenText(path), 512000);
+			StreamReader fileReader = File.OpenText(path);
+			StreamParser parser = new StreamParser(fileReader, 512000);
+			try
+			{
 
             // The first line is the title sent to the client. The second line is skipped unread.
             string line = parser.PassLine();
@@ -93,7 +96,7 @@ namespace BrireLix.Spatial.SqlServer
 						currentLine.Clear();
 					}
 
-					if (useMultiStrings)
+					if (useMultiStrings && currentLine.VertexCount > 0)
 					{
 						currentLine = new LineStringZ();
 						currentLine.SRID = srid;
@@ -110,6 +113,8 @@ namespace BrireLix.Spatial.SqlServer
 						end = end.Trim();
 					if (end == "END")
 					{
+						if (useMultiStrings && currentLine.VertexCount == 0)
+							multiLine.Remove(currentLine);
 						if (useMultiStrings && multiLine.NumGeometries() > 0)
 						{
 							retVal++;
@@ -202,6 +207,11 @@ namespace BrireLix.Spatial.SqlServer
 			}
 
 			return retVal;
+			}
+			finally
+			{
+				fileReader.Close();
+			}
 		}
 
 		/// <summary>
@@ -260,7 +270,10 @@ namespace BrireLix.Spatial.SqlServer
             string dtmFile = Path.ChangeExtension(pathPrefix, "dtm");
 
             List<SPoint3D> vertices = LoadVertices(stringFile);
-            StreamParser parser = new StreamParser(File.OpenText(dtmFile), 512000);
+            StreamReader fileReader = File.OpenText(dtmFile);
+            StreamParser parser = new StreamParser(fileReader, 512000);
+            try
+            {
 
             string line = parser.PassLine();
             parser.PassLine();
@@ -369,6 +382,13 @@ namespace BrireLix.Spatial.SqlServer
 
 			}
 
+			if (currentTin.Facets.Count > 0)
+			{
+				AppendInsertStatement(tableName, commandText, objectNo, trisolationNo, currentTin, type);
+				currentTin.Clear();
+				retVal++;
+			}
+
 			if (commandText.Length > 0)
 			{
 				command.CommandText = commandText.ToString();
@@ -377,11 +397,19 @@ namespace BrireLix.Spatial.SqlServer
 			}
 
 			return retVal;
+			}
+			finally
+			{
+				fileReader.Close();
+			}
 		}
 
 		private static List<SPoint3D> LoadVertices(string name)
 		{
-			StreamParser parser = new StreamParser(File.OpenText(name), 512000);
+			StreamReader fileReader = File.OpenText(name);
+			StreamParser parser = new StreamParser(fileReader, 512000);
+			try
+			{
 
             string line = parser.PassLine();
             if (line == null)
@@ -424,6 +452,11 @@ namespace BrireLix.Spatial.SqlServer
             }
 
             return vertices;
+            }
+            finally
+            {
+                fileReader.Close();
+            }
         }
 
 		[SqlProcedure]
@@ -475,7 +508,7 @@ namespace BrireLix.Spatial.SqlServer
 
                 SqlCommand command = new SqlCommand("", connection);
 
-                string createCommand = "create table [" + tableName.Replace("]", "]]") + "] (StringNo int not null, Geometry " + type;
+                string createCommand = "create table [" + tableName.Replace("]", "]]") + "] (StringNo int identity not null, Geometry " + type;
                 // Empty entries are dropped, so "a,,b" yields two names, not three.
                 List<string> fieldNames = new List<string>(fieldNamesCommaDelimeted.Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries));
                 // When fewer names are given than the grid has fields, the missing ones are named
@@ -497,6 +530,7 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     grdFile.Geometry.SRID = srid;
                     AppendInsertStatement(tableName, commandText, grdFile, type);
+                    number++;
 
                     if (commandText.Length > 128000)
                     {
@@ -554,6 +588,8 @@ namespace BrireLix.Spatial.SqlServer
             DMBinaryFile dmFile = new DMBinaryFile();
 
 			dmFile.Open(path, true);
+			try
+			{
 			if (Microsoft.SqlServer.Server.SqlContext.IsAvailable)
 				Microsoft.SqlServer.Server.SqlContext.Pipe.Send("Importing " + dmFile.Name + " - " + dmFile.Description);
 
@@ -630,8 +666,12 @@ namespace BrireLix.Spatial.SqlServer
 
 			// The count returned is the file's record count, read before the file is closed.
 			int retVal = dmFile.RecordCount;
-            dmFile.Close();
 			return retVal;
+			}
+			finally
+			{
+				dmFile.Close();
+			}
 		}
         
 		[SqlProcedure]
@@ -650,6 +690,8 @@ namespace BrireLix.Spatial.SqlServer
 			DXFFile dxfFile = new DXFFile();
 
 			dxfFile.Open(path);
+			try
+			{
 			if (Microsoft.SqlServer.Server.SqlContext.IsAvailable)
 				Microsoft.SqlServer.Server.SqlContext.Pipe.Send("Importing " + path);
 
@@ -688,6 +730,11 @@ namespace BrireLix.Spatial.SqlServer
 
 			// The count returned is the DXF reader's record number after the last read.
 			return dxfFile.RecordNumber;
+			}
+			finally
+			{
+				dxfFile.Close();
+			}
 		}
 
         private static void AppendInsertStatement(string tableName, StringBuilder commandText, Geometry geom, string layer, string type)
@@ -714,7 +761,10 @@ namespace BrireLix.Spatial.SqlServer
         public static int ImportANDBNAFileConnection(string path, int srid, string tableName, bool append, SqlConnection connection, string type)
 		{
             type = SpatialSqlHelper.ValidateImportType(connection, type);
-            StreamParser parser = new StreamParser(File.OpenText(path), 512000);
+            StreamReader fileReader = File.OpenText(path);
+            StreamParser parser = new StreamParser(fileReader, 512000);
+            try
+            {
 
             if (tableName == "")
                 tableName = System.IO.Path.GetFileNameWithoutExtension(path);
@@ -820,6 +870,11 @@ namespace BrireLix.Spatial.SqlServer
 			}
 
 			return retVal;
+            }
+            finally
+            {
+                fileReader.Close();
+            }
 		}
 
         private static void AppendInsertStatement(string tableName, StringBuilder commandText, string primaryName, string secondaryName, Geometry geom, string type)
@@ -1236,7 +1291,8 @@ namespace BrireLix.Spatial.SqlServer
 					writer.WriteLine("0, 0.0, 0.0, 0.0");
 					retVal++;
 				}
-                writer.WriteLine("0, 0.0, 0.0, 0.0, END");
+                if (writer != null)
+                    writer.WriteLine("0, 0.0, 0.0, 0.0, END");
                 reader.Close();
 			}
 			finally
@@ -1397,8 +1453,10 @@ namespace BrireLix.Spatial.SqlServer
                     }
                 }
 
-                dtmWriter.WriteLine("END");
-                stirngWriter.WriteLine("0, 0.0, 0.0, 0.0, END");
+                if (dtmWriter != null)
+                    dtmWriter.WriteLine("END");
+                if (stirngWriter != null)
+                    stirngWriter.WriteLine("0, 0.0, 0.0, 0.0, END");
 
                 reader.Close();
             }
