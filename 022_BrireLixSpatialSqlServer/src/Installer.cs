@@ -440,10 +440,10 @@ if not exists(select * from sys.types where schema_name(schema_id) = 'ST' and na
 						// class name is still used for EXTERNAL NAME.
 						if (baseName != "" && baseName != null)
 							typename = baseName;
-						// Dictionary.Add throws on a key already present, so a second pass over
+						// The indexer replaces an entry already present, so a second pass over
 						// the same Installer with a connection, such as the installAllTypes call
-						// repeated after a 6288 failure in Upgrade, fails here for the first type.
-						typeTranslation.Add(type, "[ST].[" + typename + "]");
+						// repeated after a 6288 failure in Upgrade, keeps the same mapping.
+						typeTranslation[type] = "[ST].[" + typename + "]";
 						cmd.CommandText = cmdtmpl.Replace("?d", typename).Replace("?c", type.Name);
 
 						try
