@@ -49,11 +49,11 @@ namespace BrireLix.Spatial.SqlServer
             }
             else if (dim == 0)
             {
-                adds += 3 * max + j;
+                adds += 3 * max + 1 + j;
             }
             else if (j > 0)
             {
-                adds += 5 * max + i;
+                adds += 5 * max + 1 + i;
             }
             else
             {
