@@ -146,8 +146,8 @@ namespace BrireLix.Spatial.SqlServer
 		/// <returns>Escaped version</returns>
 		private string JsonEscapeString(string s)
 		{
-			// A null value becomes the text null here, but Field wraps it in quotes, so a null
-			// string field is written as the string "null" rather than a JSON null.
+			// A null value becomes the text null here; Field writes a null string value itself as
+			// an unquoted JSON null.
 			if (s == null) return "null";
 
 			StringBuilder sb = new StringBuilder();
@@ -211,7 +211,8 @@ namespace BrireLix.Spatial.SqlServer
 			if (m_stack.Peek().ItemCount > 0)
 				m_writer.WriteLine(",");
 			FieldName(name);
-			m_writer.Write("\"" + JsonEscapeString(value) + "\"");
+			if (value == null) m_writer.Write("null");
+			else m_writer.Write("\"" + JsonEscapeString(value) + "\"");
 			m_stack.Peek().ItemCount++;
 		}
 
@@ -248,7 +249,8 @@ namespace BrireLix.Spatial.SqlServer
 			FieldName(name);
 			// Invariant culture keeps the decimal point as "." whatever the thread culture, for
 			// example 1.5 never becomes "1,5".
-			m_writer.Write(string.Format(CultureInfo.InvariantCulture, "{0}", value));
+			if (double.IsNaN(value) || double.IsInfinity(value)) m_writer.Write("null");
+			else m_writer.Write(string.Format(CultureInfo.InvariantCulture, "{0}", value));
 			m_stack.Peek().ItemCount++;
 		}
 
