@@ -151,7 +151,7 @@ namespace BrireLix.Spatial.SqlServer
 				if (atxt.Count > 0)
 				{
 					// WorkingFolder is static, shared and changed during recursion; it is restored
-					// only after all links are read and is not restored if a read throws.
+					// after each linked file is loaded, including when loading throws.
 					var oldwf = WorkingFolder;
 					foreach (var node in atxt)
 					{
@@ -170,7 +170,15 @@ namespace BrireLix.Spatial.SqlServer
 								WorkingFolder = Path.GetDirectoryName(path);
 								// Linked files are loaded with no filter and no extra columns, so
 								// their rows carry geometry only.
-								var dt2 = LoadKmlIntoDataTable(atxt2, "");
+								DataTable dt2;
+								try
+								{
+									dt2 = LoadKmlIntoDataTable(atxt2, "");
+								}
+								finally
+								{
+									WorkingFolder = oldwf;
+								}
 								if (dt2 != null)
 								{
 									dt.BeginLoadData();
