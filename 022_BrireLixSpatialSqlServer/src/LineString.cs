@@ -833,6 +833,8 @@ namespace BrireLix.Spatial.SqlServer
 			ls = ls.CanonicalForm();	// Will work whether or not the line is closed, 
 										// and will account for different directionalities of line strings
 			LineString t = CanonicalForm();
+			if ( t.VertexCount != ls.VertexCount )
+				return 0;
 			for ( int i = 0; i < ls.VertexCount; i++ ) {
 				if ( t[ i ].DistanceTo( ls[ i ] ) > Parameters.TheParameters.TOLERANCE2D )
 					return 0;
@@ -1604,7 +1606,7 @@ namespace BrireLix.Spatial.SqlServer
 			} else {
 				int cnt = VertexCount;
 				if ( cnt == 0 )
-					res.Add( LineVertices[ 0 ] );
+					res.LineVertices.AddRange( LineVertices );
 				else {
 					while ( amount < 0 )
 						amount += cnt;
@@ -1729,6 +1731,9 @@ namespace BrireLix.Spatial.SqlServer
 				if ( close )
 					ls.CloseInPlace();
 				res.Add( ls );
+				while ( i != ind && VertexList[ i ].Dot( dir ) > value )
+					i = ( i + 1 ) % cnt;
+				istart = i;
 			}
 			while ( istart != ind );
 			return res;
@@ -1784,6 +1789,9 @@ namespace BrireLix.Spatial.SqlServer
 				SPoint2D end = InterpolateAtPlane( VertexList[ ( i + cnt - 1 ) % cnt ], VertexList[ i ], d, value );
 				lar += ( fix - last ) * ( end - last );
 				ar += Math.Abs( lar ) / 2;
+				while ( i != ind && VertexList[ i ].Dot( d ) > value )
+					i = ( i + 1 ) % cnt;
+				istart = i;
 			}
 			while ( istart != ind );
 			return ar;
