@@ -232,6 +232,8 @@ namespace BrireLix.Spatial.SqlServer
                         xx[j] = ToHexNum(hexstr[2 * j], hexstr[2 * j + 1]);
                     }
                     Read(new BinaryReader(new MemoryStream(xx)));
+                    reader.ReadEndElement();
+                    reader.ReadEndElement();
                 }
                 else
                 {
