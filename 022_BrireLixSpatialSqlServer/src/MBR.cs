@@ -59,7 +59,7 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public void Accumulate(SqlBytes value)
         {
-            bounds.UnionWithBox(Geometry.FromBinary(value.Buffer).Bounds());
+            if (!value.IsNull) bounds.UnionWithBox(Geometry.FromBinary(value.Value).Bounds());
         }
 
         public void Merge(MBRBinary Group)
