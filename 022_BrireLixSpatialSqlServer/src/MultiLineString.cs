@@ -1145,9 +1145,7 @@ namespace BrireLix.Spatial.SqlServer
 			public LineStringOrderComparer() { }
 
 			/// <summary>
-			/// Orders lines by first vertex, X then Y. Empty lines sort first. A non-empty line
-			/// compared with an empty one falls through to the point test on lb[0], which throws on
-			/// an empty list.
+			/// Orders lines by first vertex, X then Y. Empty lines sort first.
 			/// </summary>
 			public int Compare(Geometry a, Geometry b)
 			{
@@ -1160,6 +1158,8 @@ namespace BrireLix.Spatial.SqlServer
 					else
 						return -1;
 				}
+				if (lb.VertexCount==0)
+					return 1;
 
 				SPoint2D pa = la[0], pb=lb[0];
 				if (pa.X < pb.X || (pa.X == pb.X && pa.Y < pb.Y))
