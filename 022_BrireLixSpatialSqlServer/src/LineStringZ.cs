@@ -647,7 +647,7 @@ namespace BrireLix.Spatial.SqlServer
                 }
                 else
                 {
-                    return MakeSame(mp);
+                    return MakeSame(new GeometryCollection(mp, ml));
                 }
             }
             else if (rhs.GetType() == typeof(MultiLineStringZ))

@@ -572,7 +572,10 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     return MakeSame(mp);
                 }
-                return MakeSame(mp);
+                GeometryCollection gc = new GeometryCollection();
+                gc.Add(mp);
+                gc.Add(mls);
+                return MakeSame(gc);
             }
             else if (rhs.GetType() == typeof(MultiLineStringZ))
             {
@@ -640,7 +643,10 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     return MakeSame(mp);
                 }
-                return MakeSame(mp);
+                GeometryCollection gc = new GeometryCollection();
+                gc.Add(mp);
+                gc.Add(mls);
+                return MakeSame(gc);
             }
             else if (rhs.GetType() == typeof(MultiPointZ))
             {
@@ -704,6 +710,11 @@ namespace BrireLix.Spatial.SqlServer
                             {
                                 result.Add(ls);
                                 ls = new LineStringZ();
+                                ls.Add(r[j]);
+                                if (r[j] != r[j + 1])
+                                {
+                                    ls.Add(r[j + 1]);
+                                }
                             }
                         }
                     }
@@ -803,7 +814,7 @@ namespace BrireLix.Spatial.SqlServer
             MultiPointZ mp = new MultiPointZ();
             foreach (LineStringZ ls in _Objects)
             {
-                if (ls.IsClosed() == 1)
+                if (ls.IsClosed() != 1 && ls.VertexCount > 0)
                 {
                     mp.Add(new PointZ(ls[0]));
                     if (ls.VertexCount > 1)
@@ -1732,6 +1743,11 @@ namespace BrireLix.Spatial.SqlServer
                     {
                         return -1;
                     }
+                }
+
+                if (_b.VertexCount == 0)
+                {
+                    return 1;
                 }
 
                 // Only the first vertex is compared, so two different lines that start at the same
