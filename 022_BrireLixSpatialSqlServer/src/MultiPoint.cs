@@ -120,6 +120,7 @@ namespace BrireLix.Spatial.SqlServer
             // AddPoint.
             foreach (Point pt in pts)
                 _Objects.Add(pt);
+            MakeDirty();
         }
 
         /// <summary>
