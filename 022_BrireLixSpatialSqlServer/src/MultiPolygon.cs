@@ -157,6 +157,7 @@ namespace BrireLix.Spatial.SqlServer
                         GeometryOps.FilterDistance(l1.LineVertices, tolerance));
                 }
 			}
+			MakeDirty();
 		}
 
 		public override Geometry ToLineString()
@@ -854,14 +855,14 @@ namespace BrireLix.Spatial.SqlServer
                 MultiPoint r = new MultiPoint();
                 MultiPoint mp = rhs as MultiPoint;
                 for (int i = 0; i < mp.NumPoints(); i++)
-                    if (PointInside((mp.PointN(i + 1) as Point)._Point))
+                    if (!PointInside((mp.PointN(i + 1) as Point)._Point))
                         r.AddPoint(new Point((mp.PointN(i + 1) as Point)._Point));
                 return MakeSame(new GeometryCollection(Clone(), r));
             }
             if (rhs.GetType() == typeof(Point)) // untested
             {
                 Point p = rhs as Point;
-                if (PointInside(p._Point))
+                if (!PointInside(p._Point))
                     return MakeSame(new GeometryCollection(Clone(), p.Clone()));
                 return Clone();
             }
