@@ -1530,8 +1530,8 @@ namespace BrireLix.Spatial.SqlServer
             MultiPolygon mp = new MultiPolygon();
             foreach (Polygon p in _Objects)
             {
-                // Each polygon's clip result is cast to MultiLineString and its parts copied in.
-                mp._Objects.AddRange(((p.ClipPlane(dir, value)) as MultiLineString)._Objects);
+                // Each polygon's clip result is cast to MultiPolygon and its parts copied in.
+                mp._Objects.AddRange(((p.ClipPlane(dir, value)) as MultiPolygon)._Objects);
             }
             return mp;
         }

@@ -155,6 +155,7 @@ namespace BrireLix.Spatial.SqlServer
                     l.LineVertices = GeometryOps.FilterDistance(l.LineVertices, tolerance);
                 }
             }
+            MakeDirty();
         }
 
 
@@ -474,8 +475,8 @@ namespace BrireLix.Spatial.SqlServer
                 return MakeSame(new GeometryCollection(Clone(), BooleanOperation(rhs as LineStringZ, false)));
             if (rhs.GetType() == typeof(MultiLineStringZ))
                 return MakeSame(new GeometryCollection(Clone(), BooleanOperation(rhs as MultiLineStringZ, false)));
-            if (rhs.GetType() == typeof(Arc))
-                return Union((rhs as Arc).ToLineString());
+            if (rhs.GetType() == typeof(ArcZ))
+                return Union((rhs as ArcZ).ToLineString());
             if (rhs.GetType() == typeof(Polygon))
                 return BooleanOperation(rhs.Project3D() as PolygonZ, false, false);
             if (rhs.GetType() == typeof(MultiPolygon))
@@ -806,6 +807,8 @@ namespace BrireLix.Spatial.SqlServer
                     else
                         return -1;
                 }
+                if (b._ExteriorRing.VertexCount == 0)
+                    return 1;
                 var pa = a._ExteriorRing[0];
                 var pb = b._ExteriorRing[0];
                 // Polygons are ordered by the first exterior vertex, X first then Y. Z is used
@@ -947,9 +950,10 @@ namespace BrireLix.Spatial.SqlServer
         public bool DeleteEditableVertex(int index)
         {
             PolygonZ p = FindVertexOwner(ref index);
-            // Unlike the set and insert methods, this one does not call MakeDirty after a
-            // deletion.
-            return p != null && index < p.EditableVertexCount && (p as IVertexEditable).DeleteEditableVertex(index);
+            // Like the set and insert methods, this one calls MakeDirty after a deletion.
+            bool b = p != null && index < p.EditableVertexCount && (p as IVertexEditable).DeleteEditableVertex(index);
+            MakeDirty();
+            return b;
         }
 
         public bool InsertEditableVertexBefore(SPoint3D val, int index)
@@ -1002,9 +1006,9 @@ namespace BrireLix.Spatial.SqlServer
             MultiPolygonZ res = new MultiPolygonZ();
             foreach (PolygonZ p in this._Objects)
             {
-                // The lines produced by each polygon's ClipPlane result are gathered into this
+                // The polygons produced by each polygon's ClipPlane result are gathered into this
                 // collection.
-                res._Objects.AddRange((p.ClipPlane(dir, value) as MultiLineStringZ)._Objects);
+                res._Objects.AddRange((p.ClipPlane(dir, value) as MultiPolygonZ)._Objects);
             }
             return res;
         }
