@@ -104,14 +104,12 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// Restores the header flag so peeking does not count as consuming the SpatialLite header,
+        /// Reads the next type code, consuming the SpatialLite header if it is still pending,
         /// then caches the code for the next read.
         /// </summary>
         public GeometryTypeCode PeekGeometryTypeCode()
         {
-            var read = _isNull;
             GeometryTypeCode r = ReadGeometryTypeCode();
-            if (_forSpatialLite) _isNull = read;
             _unreadGeometryTypeCode = r;
             return r;
         }
@@ -185,6 +183,17 @@ namespace BrireLix.Spatial.SqlServer
             }
         }
 
+        private void FillBuffer(int count)
+        {
+            int read = 0;
+            while (read < count)
+            {
+                int n = _br.Read(_intbuff, read, count - read);
+                if (n == 0) throw new EndOfStreamException();
+                read += n;
+            }
+        }
+
         #region Accessor Members
 
         public long ReadInt64()
@@ -193,9 +202,8 @@ namespace BrireLix.Spatial.SqlServer
                 return _br.ReadInt64();
             else
             {
-                // The return value of Read is not checked; a short stream leaves old bytes in the
-                // buffer instead of throwing.
-                _br.Read(_intbuff, 0, 8);
+                // A stream that ends early throws EndOfStreamException.
+                FillBuffer(8);
                 // Reverses the 8 big-endian bytes so the little-endian BinaryReader decodes them
                 // correctly.
                 byte r = _intbuff[0];
@@ -225,7 +233,7 @@ namespace BrireLix.Spatial.SqlServer
                 return _br.ReadInt32();
             else
             {
-                _br.Read(_intbuff, 0, 4);
+                FillBuffer(4);
                 byte r = _intbuff[0];
                 _intbuff[0] = _intbuff[3];
                 _intbuff[3] = r;
@@ -245,7 +253,7 @@ namespace BrireLix.Spatial.SqlServer
                 return _br.ReadInt16();
             else
             {
-                _br.Read(_intbuff, 0, 2);
+                FillBuffer(2);
                 byte r = _intbuff[0];
                 _intbuff[0] = _intbuff[1];
                 _intbuff[1] = r;
@@ -259,7 +267,7 @@ namespace BrireLix.Spatial.SqlServer
                 return _br.ReadDouble();
             else
             {
-                _br.Read(_intbuff, 0, 8);
+                FillBuffer(8);
                 byte r = _intbuff[0];
                 _intbuff[0] = _intbuff[7];
                 _intbuff[7] = r;
@@ -288,7 +296,7 @@ namespace BrireLix.Spatial.SqlServer
                 return _br.ReadSingle();
             else
             {
-                _br.Read(_intbuff, 0, 4);
+                FillBuffer(4);
                 byte r = _intbuff[0];
                 _intbuff[0] = _intbuff[3];
                 _intbuff[3] = r;
