@@ -41,9 +41,8 @@ namespace BrireLix.Spatial.SqlServer
         public RepresentationType Representation
         {
             get { return _representation;  }
-            // Setting XDR here does not create the swap buffer, so a later XDR write fails unless
-            // the constructor already chose XDR.
-            set { _representation = value; }
+            // Setting XDR here also creates the swap buffer used by later XDR writes.
+            set { SetRepresentationType(value); }
         }
 
         void SetRepresentationType(RepresentationType representation)
@@ -61,7 +60,7 @@ namespace BrireLix.Spatial.SqlServer
             _bw.Write((byte)_representation);
             // The code is cut to 16 bits, then widened and written as four bytes.
             Int32 typecode = (Int16)code;
-            _bw.Write(typecode);
+            this.Write(typecode);
         }
 
         public void PutSRID(int srid)
