@@ -120,9 +120,10 @@ namespace BrireLix.Spatial.SqlServer
         public void Clear()
         {
             _Outliers.Clear();
-            // This resets the top node's contents and children but leaves the cached Count and
+            // This resets the top node's contents and children and the cached Count, but leaves
             // ActualBounds unchanged.
             _TopNode.Clear();
+            _Count = 0;
         }
 
 
@@ -463,10 +464,9 @@ namespace BrireLix.Spatial.SqlServer
                 items.AddRange(_Outliers.Take(max));
                 if (items.Count >= max)
                     return;
-                // The node method compares items.Count with its max argument, and here it is
-                // passed max - items.Count, so when the list already held items before the call
-                // the two limits differ.
-                _TopNode.TouchingBoundsWithMax(items, _Bounds, bounds, max - items.Count);
+                // The node method compares items.Count with its max argument, so it is passed
+                // the same total max.
+                _TopNode.TouchingBoundsWithMax(items, _Bounds, bounds, max);
             }
         }
 
@@ -486,10 +486,10 @@ namespace BrireLix.Spatial.SqlServer
                 foreach (T each in _Outliers)
                 {
                     outlierCount++;
-                    // The counter is raised before the test, so at most maxPerArea - 1 outliers
-                    // are returned; with maxPerArea 5, four are yielded and the fifth sets the
+                    // The counter is raised before the test, so at most maxPerArea outliers
+                    // are returned; with maxPerArea 5, five are yielded and a sixth sets the
                     // flag.
-                    if (outlierCount >= maxPerArea)
+                    if (outlierCount > maxPerArea)
                     {
                         maxPerAreaExceeded = true;
                         break;
@@ -518,8 +518,8 @@ namespace BrireLix.Spatial.SqlServer
             maxPerAreaExceeded = false;
             if (bounds.Intersects(_ActualBounds))
             {
-                // Unlike the iterator overload, this list version takes up to maxPerArea items per
-                // area, and reports the limit as reached when exactly maxPerArea items exist.
+                // Like the iterator overload, this list version takes up to maxPerArea items per
+                // area, but reports the limit as reached when exactly maxPerArea items exist.
                 int outlierCount = Math.Min(maxPerArea, _Outliers.Count);
                 for (int j = 0; j < outlierCount; j++)
                     items.Add(_Outliers[j]);
@@ -784,8 +784,8 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     contentCount++;
                     // Same counting as the octree-level iterator: each node yields at most
-                    // maxPerArea - 1 of its own contents.
-                    if (contentCount >= maxPerArea)
+                    // maxPerArea of its own contents.
+                    if (contentCount > maxPerArea)
                     {
                         maxPerAreaExceeded = true;
                         break;
