@@ -169,10 +169,10 @@ namespace BrireLix.Spatial.SqlServer
     }
 
     /// <summary>
-    /// Unlike the other geometry setters this does not call Regenerate, so a new value takes effect
-    /// only at the next rebuild.
+    /// Like the other geometry setters this calls Regenerate, so a new value takes effect
+    /// immediately.
     /// </summary>
-    public double TopFactor { get => _TopFactor; set => _TopFactor = value; }
+    public double TopFactor { get => _TopFactor; set { _TopFactor = value; Regenerate(); } }
 
     public override SPoint3D BasePoint3D
     {
@@ -354,8 +354,8 @@ namespace BrireLix.Spatial.SqlServer
     public override Geometry Clone()
     {
       OpenCone tz = new OpenCone();
-      // Only the defining vectors are copied; the clone uses the default 32 segments, not this
-      // cone's segment count.
+      // The defining vectors and this cone's segment count are copied.
+      tz._HorizontalSegments = _HorizontalSegments;
       tz.Create(_BasePoint, _Vx, _Vy, _Vz,_TopFactor);
       return MakeSame(tz);
     }
