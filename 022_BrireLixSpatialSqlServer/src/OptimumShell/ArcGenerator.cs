@@ -342,7 +342,7 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
         for (jj = -yExpansion; jj <= yExpansion; jj++)
           for (kk = 0; kk <= zExpansion; kk++)
           {
-            if (ix + ii < 0 || iy + jj < 0 || iz + kk < 0 || ix + ii > nx || iy + jj > ny || iz + kk > nz) continue;
+            if (ix + ii < 0 || iy + jj < 0 || iz + kk < 0 || ix + ii >= nx || iy + jj >= ny || iz + kk >= nz) continue;
             ors.Add(IJKCalcs.ComputeIndex(ix + ii, iy + jj, iz + kk, nx, ny, nz));
           }
       // The block's own index is always included even if the range checks dropped it.
@@ -414,7 +414,7 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
       _regionMap.TryGetValue(Convert.ToString(dr[regionIndex]), out regions);
       if (regions == null)
         return SlopeSettingsHandler.Instance.DefaultSlope;
-      double result = SlopeSettingsHandler.Instance.DefaultSlope;
+      double result = double.MaxValue;
       foreach (var region in regions)
       {
         // The steepest allowed value for a block is taken as the smallest slope of its region's
@@ -457,7 +457,7 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
       {
         if (y2 > y1)
         {
-          theta = theta + 0 + 90;
+          theta = 180 - theta;
         }
         if (y2 <= y1)
         {
@@ -468,7 +468,7 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
       {
         if (y2 < y1)
         {
-          theta = theta + 270;
+          theta = 360 - theta;
         }
       }
       SlopeRegion smaller = null;
@@ -494,11 +494,11 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
       double result;
       if (bigger.Slope >= smaller.Slope)
       {
-        result = smaller.Slope + (theta - smaller.Direction) / (bigger.Direction) * bigger.Slope;
+        result = smaller.Slope + (theta - smaller.Direction) / (bigger.Direction - smaller.Direction) * (bigger.Slope - smaller.Slope);
       }
       else
       {
-        result = bigger.Slope + (theta - bigger.Direction) / (smaller.Direction) * smaller.Slope;
+        result = bigger.Slope + (theta - bigger.Direction) / (smaller.Direction - bigger.Direction) * (smaller.Slope - bigger.Slope);
       }
       return result;
     }
