@@ -327,7 +327,8 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
             preBlock.AddChild(curBlock);
 
             prePart.Parent = _root;
-            _root.AddChild(prePart);
+            if (!_root.Children.Contains(prePart))
+                _root.AddChild(prePart);
 
             // The detached branch's value is added to every ancestor of preBlock, up to prePart
             // and the root.
@@ -342,19 +343,19 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
             {
                 v = v2.Parent;
                 double tb = b2;
+                v2.BranchValue = v2.BranchValue - b2;
                 if (v != _root)
                 {
                     if (v2.IsEdgeFromParentStrong())
 
                     {
-                        tb = v2.BranchValue;
+                        tb = b2 + v2.BranchValue;
                         v2.Parent = _root;
                         _root.AddChild(v2);
                         v.RemoveChild(v2);
                     }
                 }
 
-                v2.BranchValue = v2.BranchValue - b2;
                 b2 = tb;
                 // Strength is inherited, so after a change each subtree is re-marked downward.
                 _cycle(v2);
@@ -422,6 +423,7 @@ namespace BrireLix.Spatial.SqlServer.OptimumShell
             _sortedBlocks.AddRange(_blocks);
             foreach (Block b in _blocks)
             {
+                b.Children.Clear();
                 b.Parent = _root;
                 b.BranchValue = b.Value;
                 b.IsEdgeFromParentPositive = true;
