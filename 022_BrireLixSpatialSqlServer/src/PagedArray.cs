@@ -190,9 +190,15 @@ namespace BrireLix.Spatial.SqlServer
 			{
 				itemIndex = -1;
 				pageIndex = 0;
-				// Reading page zero assumes at least one page exists; an array built with length
-				// zero has none and this throws.
-				currentpage = array.pages[0];
+				// An array built with length zero has no pages; the index is then placed at the end
+				// so that enumeration yields nothing.
+				if (pageCount > 0)
+					currentpage = array.pages[0];
+				else
+				{
+					currentpage = null;
+					itemIndex = remainder - 1;
+				}
 			}
 		}
 	}
