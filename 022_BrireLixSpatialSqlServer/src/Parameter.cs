@@ -225,9 +225,9 @@ namespace BrireLix.Spatial.SqlServer
 			{
 				double? number = NumberValue;
 
-				// NaN fails both comparisons, so an unparsable number passes the range check.
+				// An unparsable number (NaN) is treated as out of range when a limit is set.
 				if (number.HasValue &&
-					((minimum.HasValue && number.Value < minimum.Value) || (maximum.HasValue && number.Value > maximum.Value)))
+					((minimum.HasValue && !(number.Value >= minimum.Value)) || (maximum.HasValue && !(number.Value <= maximum.Value))))
 					return string.Format("Out of range: {0} - {1}", minimum, maximum);
 			}
 			else if (type == ParameterType.Integer)
@@ -239,7 +239,7 @@ namespace BrireLix.Spatial.SqlServer
 					return string.Format("Out of range: {0} - {1}", minimum, maximum);
 			}
 			else if (type == ParameterType.Choice && !string.IsNullOrEmpty(stringValue) && choices.Count > 0 &&
-				choices.BinarySearch(stringValue, new CaseInsensitiveComparer()) < 0)
+				choices.FindIndex(c => new CaseInsensitiveComparer().Compare(c, stringValue) == 0) < 0)
 				return "Invalid value";
 
 			return "";
