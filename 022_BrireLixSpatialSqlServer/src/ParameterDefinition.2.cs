@@ -49,8 +49,12 @@ namespace BrireLix.Spatial.SqlServer
         public static XmlQualifiedName MySchema(XmlSchemaSet xs)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(XmlSchema));
-            XmlSchema schema = (XmlSchema)serializer.Deserialize(
-                new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ParameterDefinitionList.xsd")), null);
+            XmlSchema schema;
+            using (Stream stream = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ParameterDefinitionList.xsd"))
+            using (XmlTextReader xr = new XmlTextReader(stream))
+            {
+                schema = (XmlSchema)serializer.Deserialize(xr, null);
+            }
             xs.XmlResolver = new XmlUrlResolver();
             xs.Add(schema);
             return new XmlQualifiedName("ParameterDefinitionList");
@@ -773,7 +777,7 @@ namespace BrireLix.Spatial.SqlServer
             public ParameterSet Clone()
             {
                 ParameterSet newSet = new ParameterSet();
-                foreach (Parameter source in items.Values)
+                foreach (Parameter source in this)
                 {
                     newSet.Add(source.Clone());
                 }
@@ -901,7 +905,7 @@ namespace BrireLix.Spatial.SqlServer
         public void WriteXml(XmlWriter writer)
         {
             writer.WriteStartElement("ParameterValueList");
-            foreach (object o in this.values) {
+            foreach (object o in this.values ?? new object[0]) {
                 writer.WriteStartElement("ParameterValue");
                 if (o != null)
                 {
@@ -945,7 +949,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             w.Write((int)0); // version
             w.Write(this.Count);
-            foreach (object v in this.values)
+            foreach (object v in this.values ?? new object[0])
             {
                 Type t = null;
                 if (v != null)
