@@ -161,7 +161,10 @@ namespace BrireLix.Spatial.SqlServer
 			XmlSerializer ser = new XmlSerializer(typeof(XmlSchema));
 
 			// The schema is loaded as an embedded resource of the assembly containing Geometry.
-			XmlSchema schema = (XmlSchema)ser.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ParameterDefinition.xsd")));
+			XmlSchema schema;
+			using (Stream stream = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ParameterDefinition.xsd"))
+			using (XmlTextReader reader = new XmlTextReader(stream))
+				schema = (XmlSchema)ser.Deserialize(reader);
 			xs.XmlResolver = new XmlUrlResolver();
 			xs.Add(schema);
 			return new XmlQualifiedName("ParameterDefinition");
