@@ -130,7 +130,7 @@ namespace BrireLix.Spatial.SqlServer
                     p.matchedTo = new matchedPoint()
                     {
                         order = j,
-                        point = MatcheActual[j],
+                        point = q,
                         value = p.value,
                         matchedTo = p.matchedTo
                     };
