@@ -64,9 +64,11 @@ namespace BrireLix.Spatial.SqlServer
 
             XmlSchema schema;
 
-            schema = (XmlSchema)ss.Deserialize(
-                new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Pit.PitBenchSet.xsd")),
-                null);
+            using (Stream xsdStream = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Pit.PitBenchSet.xsd"))
+            using (XmlTextReader xsdReader = new XmlTextReader(xsdStream))
+                schema = (XmlSchema)ss.Deserialize(
+                    xsdReader,
+                    null);
 
             xs.XmlResolver = new XmlUrlResolver();
             xs.Add(schema);
