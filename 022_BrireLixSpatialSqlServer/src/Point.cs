@@ -230,6 +230,8 @@ namespace BrireLix.Spatial.SqlServer
 			rhs = rhs.TransformCoordinates(this.SRID);
 			if (!rhs.Bounds().ContainsPoint(_Point.Project3D()))
 				return this.Clone();
+			if (this.Intersects(rhs) == 0)
+				return this.Clone();
 			if (rhs.GetType() == typeof(Polygon)) return new Geometry(); 
 			else if (rhs.GetType() == typeof(MultiPolygon)) return new Geometry();
 			else if (rhs.GetType() == typeof(LineString)) return new Geometry();
