@@ -1251,7 +1251,7 @@ namespace BrireLix.Spatial.SqlServer
                 MultiPoint r = rhs as MultiPoint;
                 for (i = 0; i < r.NumPoints(); i++)
                 {
-                    if (PointInside((r.PointN(i + 1) as Point)._Point))
+                    if (!PointInside((r.PointN(i + 1) as Point)._Point))
                     {
                         mp.AddPoint(new Point((r.PointN(i + 1) as Point)._Point));
                     }
@@ -1262,7 +1262,7 @@ namespace BrireLix.Spatial.SqlServer
             if (rhs.GetType() == typeof(Point))
             {
                 Point pp = rhs as Point;
-                if (PointInside(pp._Point))
+                if (!PointInside(pp._Point))
                 {
                     return MakeSame(new GeometryCollection(Clone(), pp.Clone()));
                 }
@@ -2032,6 +2032,7 @@ namespace BrireLix.Spatial.SqlServer
                 ring.TransformCoordinatesInPlace(newSrid);
             }
             _SRID = newSrid;
+            _Surface3D = null;
             MakeDirty();
         }
 
@@ -2058,6 +2059,7 @@ namespace BrireLix.Spatial.SqlServer
                 ring.SRID = SRID;
                 ring.TransformCoordinateSystemInPlace(tx);
             }
+            _Surface3D = null;
             MakeDirty();
         }
 
@@ -2073,6 +2075,7 @@ namespace BrireLix.Spatial.SqlServer
                     if (B.VertexCount == 0) return 0;
                     return -1;
                 }
+                if (B.VertexCount == 0) return 1;
                 SPoint2D a = A[0];
                 SPoint2D b = B[0];
                 if (a.X < b.X || (a.X == b.X && a.Y < b.Y)) return -1;
@@ -2218,7 +2221,7 @@ namespace BrireLix.Spatial.SqlServer
                     {
                         _ExteriorRing[_ExteriorRing.VertexCount - 1] = _ExteriorRing[0];
                     }
-                    else if (index == _ExteriorRing.VertexCount - 1)
+                    else if (index == _ExteriorRing.VertexCount)
                     {
                         _ExteriorRing[0] = _ExteriorRing[_ExteriorRing.VertexCount - 1];
                     }
@@ -2236,7 +2239,7 @@ namespace BrireLix.Spatial.SqlServer
                     {
                         if (index == 0)
                             or[or.VertexCount - 1] = or[0];
-                        else if (index == or.VertexCount - 1)
+                        else if (index == or.VertexCount)
                             or[0] = or[or.VertexCount - 1];
                     }
                     MakeDirty();
