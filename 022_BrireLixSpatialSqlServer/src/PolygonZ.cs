@@ -937,8 +937,8 @@ namespace BrireLix.Spatial.SqlServer
                 return MakeSame(new GeometryCollection(Clone(), BooleanOperation(rhs as LineStringZ, false)));
             if (rhs.GetType() == typeof(MultiLineStringZ))
                 return MakeSame(new GeometryCollection(Clone(), BooleanOperation(rhs as MultiLineStringZ, false)));
-            if (rhs.GetType() == typeof(Arc))
-                return Union((rhs as Arc).ToLineString());
+            if (rhs.GetType() == typeof(ArcZ))
+                return Union((rhs as ArcZ).ToLineString());
             if (rhs.GetType() == typeof(Polygon))
                 return BooleanOperation(rhs.Project3D() as PolygonZ, false, false);
             if (rhs.GetType() == typeof(MultiPolygon))
@@ -1137,9 +1137,11 @@ namespace BrireLix.Spatial.SqlServer
         /// <summary>Returns true if this geometry spatially intersects the geometry_2. Think of it as the geometry instance is the yolk of an egg and the geometry_2 is the white of an egg. They share a common point.</summary>
         public override int Intersects(Geometry rhs)
         {
-            // Spatial predicates and Distance are evaluated on the boundary rings, not on the
-            // filled area.
-            return ToLineString().Intersects(rhs);
+            // Contains, Relation and Distance are evaluated on the boundary rings, not on the
+            // filled area. Intersects also tests the filled area.
+            if (ToLineString().Intersects(rhs) == 1)
+                return 1;
+            return Intersection(rhs).IsEmpty() == 0 ? 1 : 0;
         }
         /// <summary>Returns true if this geometry spatially contains the rhs geometry. Think of it as an egg with a hard boiled yolk. The yolk is contained in the egg.</summary>
         public override int Contains(Geometry rhs)
@@ -1208,6 +1210,7 @@ namespace BrireLix.Spatial.SqlServer
                 subRing.TransformCoordinatesInPlace(newSrid);
             }
             _SRID = newSrid;
+            _Surface3D = null;
             MakeDirty();
         }
         /// <summary>Transforms the target geometry between coordinate systems based on the CoordinateTransformation instance.</summary>
@@ -1246,6 +1249,7 @@ namespace BrireLix.Spatial.SqlServer
                 subRing.SRID = this.SRID;
                 subRing.TransformCoordinateSystemInPlace(tx);
             }
+            _Surface3D = null;
             MakeDirty();
         }
 
@@ -1380,7 +1384,7 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     if (index == 0)
                         _ExteriorRing[_ExteriorRing.VertexCount - 1] = _ExteriorRing[0];
-                    else if (index == _ExteriorRing.VertexCount - 1)
+                    else if (index == _ExteriorRing.VertexCount)
                         _ExteriorRing[0] = _ExteriorRing[_ExteriorRing.VertexCount - 1];
                 }
                 this._Surface3D = null;
@@ -1397,7 +1401,7 @@ namespace BrireLix.Spatial.SqlServer
                     {
                         if (index == 0)
                             subRing[subRing.VertexCount - 1] = subRing[0];
-                        else if (index == subRing.VertexCount - 1)
+                        else if (index == subRing.VertexCount)
                             subRing[0] = subRing[subRing.VertexCount - 1];
                     }
                     this._Surface3D = null;
