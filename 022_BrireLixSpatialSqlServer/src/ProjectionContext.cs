@@ -387,7 +387,8 @@ namespace BrireLix.Spatial.SqlServer
 			XmlDocument doc = new XmlDocument();
 			doc.Load(reader);
 			XmlElement elt = doc.DocumentElement;
-			ReadXml(elt);
+			XmlElement inner = elt["ProjectionContext"];
+			ReadXml(inner != null ? inner : elt);
 		}
 
 		public void ReadXml(XmlNode elt)
@@ -559,6 +560,10 @@ namespace BrireLix.Spatial.SqlServer
 
 		public static ProjectionContext Parse(SqlString s)
 		{
+			if (s.IsNull)
+			{
+				return Null;
+			}
 			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
 			// No resolver, so external entities and DTD references in the input are not fetched.
 			doc.XmlResolver = null;
