@@ -370,7 +370,7 @@ namespace BrireLix.Spatial.SqlServer
 
 		public override Geometry SymmetricDifference(Geometry rhs)
 		{
-			return Union(rhs);
+			return ToLineString().SymmetricDifference(rhs);
 		}
 
 		public override Geometry Buffer(double d)
@@ -467,9 +467,10 @@ namespace BrireLix.Spatial.SqlServer
 			Ramp rc;
 			rc = this.Clone() as Ramp;
 			rc._SRID = newSrid;
-			// End points are moved but the arcs of the clone are not rebuilt here.
+			// End points are moved and the arcs of the clone are rebuilt around them.
 			rc.rampStart = tx.Transform3D(this.rampStart);
 			rc.rampEnd = tx.Transform3D(this.rampEnd);
+			rc.RebuildArcs();
 			return rc;
 		}
 
@@ -488,6 +489,7 @@ namespace BrireLix.Spatial.SqlServer
 			Ramp rc = this.Clone() as Ramp;
 			rc.rampStart = tx.Transform3D(this.rampStart);
 			rc.rampEnd = tx.Transform3D(this.rampEnd);
+			rc.RebuildArcs();
 			return MakeSame(rc);
 		}
 
@@ -495,7 +497,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			this.rampStart = tx.Transform3D(rampStart);
 			this.rampEnd = tx.Transform3D(rampEnd);
-			MakeDirty();
+			RebuildArcs();
 		}
 		#endregion
 		#region Editor Methods
