@@ -357,10 +357,11 @@ namespace BrireLix.Spatial.SqlServer {
             MemoryStream ms = new MemoryStream();
             BinaryWriter bwms = new BinaryWriter(ms);
             byte[] buffer = new byte[32768];
-            // Moves the reader onto the RenderAttributes element itself;
+            // Moves the reader onto the RenderAttributes element, then onto its Texture child;
             // ReadElementContentAsBase64 then reads that element's content in chunks of 32768
             // bytes until it returns 0.
             reader.Read();
+            reader.ReadToDescendant("Texture");
             int bytes;
             while ((bytes = reader.ReadElementContentAsBase64(buffer, 0, buffer.Length)) > 0) {
                 bwms.Write(buffer, 0, bytes);
