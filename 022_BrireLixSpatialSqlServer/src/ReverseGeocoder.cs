@@ -484,7 +484,7 @@ namespace BrireLix.Spatial.SqlServer {
                 q.Append(" from ");
                 q.Append(_TableName);
                 // The connection must already be open; Load does not open or close it.
-                IDbCommand sqlCommand = _Connection.CreateCommand();
+                using (IDbCommand sqlCommand = _Connection.CreateCommand()) {
                 sqlCommand.CommandText = q.ToString();
                 using (IDataReader dr = sqlCommand.ExecuteReader()) {
                     // Any earlier index is replaced, so results from a previous Load are gone.
@@ -505,6 +505,7 @@ namespace BrireLix.Spatial.SqlServer {
                     if (_LoadProgress != null) {
                         _LoadProgress(n);
                     }
+                }
                 }
             }
 
