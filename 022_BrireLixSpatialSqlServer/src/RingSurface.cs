@@ -41,7 +41,7 @@ namespace BrireLix.Spatial.SqlServer
             // A plain LineString is lifted to 3D before projecting; any other non-LineStringZ
             // input is rejected.
             if (!(baseLs is LineStringZ) && baseLs is LineString lls)
-                lls.Project3D();
+                baseLs = lls.Project3D();
             else if (!(baseLs is LineStringZ))
                 throw new SpatialVUException("First parameter to AddProjections must be a LineString or LineStringZ");
 
