@@ -360,7 +360,7 @@ namespace BrireLix.Spatial.SqlServer
                         v12 = new SPoint2D(r2.X - p1.X, r2.Y - p1.Y);
                         var r12 = v12.Dot(dprev);
                         noi = 0; //no intersection
-                        if (r11 - tolerance < s1 && s1 <= r12 + tolerance)
+                        if (Math.Min(r11, r12) - tolerance < s1 && s1 <= Math.Max(r11, r12) + tolerance)
                         {
                             pos1[noi] = 1;
                             if (lr1r2 > tolerance)
@@ -377,7 +377,7 @@ namespace BrireLix.Spatial.SqlServer
                             noi++;
                         }
 
-                        if (r11 - tolerance < s2 && s2 <= r12 + tolerance)
+                        if (Math.Min(r11, r12) - tolerance < s2 && s2 <= Math.Max(r11, r12) + tolerance)
                         {
                             pos1[noi] = 2;
                             if (lr1r2 > tolerance)
@@ -398,7 +398,7 @@ namespace BrireLix.Spatial.SqlServer
                             }
                         }
 
-                        if (noi < 2 && s1 - tolerance < r11 && r11 <= s2 + tolerance)
+                        if (noi < 2 && Math.Min(s1, s2) - tolerance < r11 && r11 <= Math.Max(s1, s2) + tolerance)
                         {
                             pos2[noi] = 1;
                             if (lp1p2 > tolerance)
@@ -418,7 +418,7 @@ namespace BrireLix.Spatial.SqlServer
                             }
                         }
 
-                        if (noi < 2 && s1 - tolerance < r12 && r12 <= s2 + tolerance)
+                        if (noi < 2 && Math.Min(s1, s2) - tolerance < r12 && r12 <= Math.Max(s1, s2) + tolerance)
                         {
                             pos2[noi] = 2;
                             // Unlike the preceding branch there is no guard here against a
@@ -743,7 +743,8 @@ namespace BrireLix.Spatial.SqlServer
         {
             var sp = new StringParser(s.Value);
             var pt = new SPoint2D();
-            pt.FromString(sp);
+            if (!pt.FromString(sp))
+                return Null;
             return pt;
         }
 
