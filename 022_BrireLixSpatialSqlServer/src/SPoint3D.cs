@@ -443,10 +443,9 @@ namespace BrireLix.Spatial.SqlServer
         public static SPoint3D Parse(SqlString s)
         {
             StringParser parser = new StringParser(s.Value);
-            // The result of FromString is ignored, so text without a number yields (0,0,0) rather
-            // than Null. s.Value throws if s is SQL NULL.
+            // Text without a number yields Null. s.Value throws if s is SQL NULL.
             SPoint3D r = new SPoint3D();
-            r.FromString(parser);
+            if (!r.FromString(parser)) return Null;
             return r;
         }
         #endregion
