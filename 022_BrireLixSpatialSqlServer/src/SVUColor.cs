@@ -406,11 +406,12 @@ namespace BrireLix.Spatial.SqlServer
                 return ret;
             }
             string[] arr = st.Split(',');
-            // A three-part list leaves alpha at 0 because ret starts from zero. Parts that fail to
+            // A three-part list is read as opaque, with alpha 255. Parts that fail to
             // parse stay 0, and numbers outside 0 to 255 keep only their low byte, so 300 becomes
             // 44.
             if (arr.Length == 3)
             {
+                ret.AlphaChannel = 255;
                 if (int.TryParse(arr[0], out result)) ret.RedChannel = (byte)result;
                 if (int.TryParse(arr[1], out result)) ret.GreenChannel = (byte)result;
                 if (int.TryParse(arr[2], out result)) ret.BlueChannel = (byte)result;
@@ -890,9 +891,9 @@ namespace BrireLix.Spatial.SqlServer
         public static SVUColor Interpolate(SVUColor from, SVUColor to, double valFrom, double valTo, double value)
         {
             double rx = (value - valFrom) / (valTo - valFrom);
-            double r1x = 1.0 - rx;
             if (rx < 0.0) rx = 0;
             if (rx > 1.0) rx = 1.0;
+            double r1x = 1.0 - rx;
             return SVUColor.FromArgb
             (
                 (int)(from.AlphaChannel * r1x + to.AlphaChannel * rx),
