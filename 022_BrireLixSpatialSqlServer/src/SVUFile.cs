@@ -636,7 +636,7 @@ namespace BrireLix.Spatial.SqlServer
                     throw new SpatialVUException("File "+this.fileName+" expired on "+protection.Expiry.ToLongDateString());
                 if(!protection.VerifyMachine())
                     throw new SpatialVUException("File "+this.fileName+" is only accessible to "+protection.MachineLock);
-                while(reader.BaseStream.Position<libStart) reader.ReadByte();
+                while(reader.BaseStream.Position<libStart && reader.BaseStream.Position<reader.BaseStream.Length) reader.ReadByte();
             }
         }
         /// <summary>
@@ -698,7 +698,7 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     if(worker!=null && worker.CancellationPending && e!=null) {e.Cancel=true; return;}
                     geo=Read(ref bounds);
-                    if(geo==null) geo = Geometry.Null;
+                    if(geo==null) continue;
                     ob[0]=geo;
                     v=0;
                     for(j=0; j<fields.Count; j++)
@@ -714,8 +714,9 @@ namespace BrireLix.Spatial.SqlServer
                         dt.Rows.Add(ob);
                         row++;
                     }
-                    if(row>maxToRead) break;
+                    if(row>=maxToRead) break;
                 }
+                if(row>=maxToRead) break;
             }
             dt.RespondToEvents(true);
             dt.EndLoadData();
@@ -791,7 +792,7 @@ namespace BrireLix.Spatial.SqlServer
             AddColumns( dt );
            
             object[] ob = new object[dt.Columns.Count];
-            while(reader.BaseStream.Position<libStart)
+            while(reader.BaseStream.Position<libStart && reader.BaseStream.Position<reader.BaseStream.Length)
                 reader.BaseStream.ReadByte();
             while(true)
             {
