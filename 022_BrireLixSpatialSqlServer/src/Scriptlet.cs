@@ -56,7 +56,10 @@ namespace BrireLix.Spatial.SqlServer
 		public static XmlQualifiedName MySchema(XmlSchemaSet xs)
 		{
 			XmlSerializer xss = new XmlSerializer(typeof(XmlSchema));
-			XmlSchema s = (XmlSchema)xss.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.Scriptlet.xsd")),null);
+			XmlSchema s;
+			using (Stream rs = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.Scriptlet.xsd"))
+			using (XmlTextReader xr = new XmlTextReader(rs))
+				s = (XmlSchema)xss.Deserialize(xr,null);
 			xs.XmlResolver = new XmlUrlResolver();
 			xs.Add(s);
 			return new XmlQualifiedName("Scriptlet");

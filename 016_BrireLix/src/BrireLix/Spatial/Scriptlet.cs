@@ -58,7 +58,9 @@ namespace BrireLix.Spatial {
         public static XmlQualifiedName MySchema(XmlSchemaSet xs) {
             XmlSerializer sr = new XmlSerializer(typeof(XmlSchema));
             // Schema is loaded from an embedded resource in the assembly that holds Geometry.
-            XmlSchema s = (XmlSchema)sr.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.Scriptlet.xsd")), null);
+            XmlSchema s;
+            using (XmlTextReader xr = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.Scriptlet.xsd")))
+                s = (XmlSchema)sr.Deserialize(xr, null);
             xs.XmlResolver = new XmlUrlResolver();
             xs.Add(s);
             return new XmlQualifiedName("Scriptlet");
