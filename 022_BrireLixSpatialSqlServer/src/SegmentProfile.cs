@@ -135,7 +135,7 @@ namespace BrireLix.Spatial.SqlServer
 			               Y = res.Y,
 			               Z = res.Z,
 			               Distance = distance,
-			               Distance2D = _BasePos2d + (distance - _BasePos)/_Length*_Length2d,
+			               Distance2D = _Length == 0 ? _BasePos2d : _BasePos2d + (distance - _BasePos)/_Length*_Length2d,
 			               SlopeAngle = _SlopeAngle
 			           };
 		}
@@ -148,7 +148,7 @@ namespace BrireLix.Spatial.SqlServer
 				X = res.X,
 				Y = res.Y,
 				Z = res.Z,
-				Distance = _BasePos + (distance - _BasePos2d) / _Length2d * _Length,
+				Distance = _Length2d == 0 ? _BasePos : _BasePos + (distance - _BasePos2d) / _Length2d * _Length,
 				Distance2D = distance,
 				SlopeAngle = _SlopeAngle
 			};
