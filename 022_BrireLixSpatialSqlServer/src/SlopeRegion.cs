@@ -61,8 +61,11 @@ namespace BrireLix.Spatial.SqlServer {
             XmlSerializer s = new XmlSerializer(typeof(XmlSchema));     
             // The schema is loaded from an embedded resource in the Geometry assembly; the
             // resource name must match exactly.
-            XmlTextReader tr = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream(XsdName));
-            XmlSchema sch = (XmlSchema)s.Deserialize(tr, null);
+            XmlSchema sch;
+            using (XmlTextReader tr = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream(XsdName)))
+            {
+                sch = (XmlSchema)s.Deserialize(tr, null);
+            }
 
             xs.XmlResolver = new XmlUrlResolver();
 
@@ -113,6 +116,7 @@ namespace BrireLix.Spatial.SqlServer {
         public static SlopeRegion Parse(SqlString s)
         {
             XmlDocument xd = new XmlDocument();
+            xd.XmlResolver = null;
             xd.LoadXml(s.Value);
             SlopeRegion sr = new SlopeRegion();
             sr.ReadXml(xd.DocumentElement);
