@@ -9,6 +9,7 @@ using System.Text;
 using System.IO;
 using System.Data.SqlTypes;
 using System.Linq;
+using System.Globalization;
 
 using BrireLix.Spatial;
 
@@ -24,6 +25,7 @@ namespace BrireLix.Spatial.SqlServer
     {
 		public SlopeRegionSet()
 		{
+			_Regions.ListChanged += Regions_ListChanged;
 		}
         #region Constants
 
@@ -41,7 +43,12 @@ namespace BrireLix.Spatial.SqlServer
         public BindingList<SlopeRegion> Regions
         {
             get { return _Regions;}
-            set { _Regions = value; }
+            set
+            {
+                if (_Regions != null) _Regions.ListChanged -= Regions_ListChanged;
+                _Regions = value;
+                if (_Regions != null) _Regions.ListChanged += Regions_ListChanged;
+            }
         }
 
         /// <summary>
@@ -85,8 +92,12 @@ namespace BrireLix.Spatial.SqlServer
         public static XmlQualifiedName MySchema(XmlSchemaSet xs) 
         {
             XmlSerializer s = new XmlSerializer(typeof(XmlSchema));     
-            XmlTextReader tr = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream(XsdName));
-            XmlSchema sch = (XmlSchema)s.Deserialize(tr, null);
+            XmlSchema sch;
+            using (Stream rs = typeof(Geometry).Assembly.GetManifestResourceStream(XsdName))
+            using (XmlTextReader tr = new XmlTextReader(rs))
+            {
+                sch = (XmlSchema)s.Deserialize(tr, null);
+            }
 
             xs.XmlResolver = new XmlUrlResolver();
 
@@ -126,13 +137,13 @@ namespace BrireLix.Spatial.SqlServer
                 _Regions.Add(region);
             }
 
-            XmlNode nodeDefaultSlope = xn.SelectSingleNode(SlopeRegionSet.DefaultSlopeKey);
+            XmlNode nodeDefaultSlope = xn.SelectSingleNode(SlopeRegionSet.DefaultSlopeKey) ?? nodeRegions.SelectSingleNode(SlopeRegionSet.DefaultSlopeKey);
             
             // DefaultSlope is optional; when absent the previous value is kept rather than reset
             // to 20.
             if (nodeDefaultSlope != null)
             {
-                this.DefaultSlope = Convert.ToDouble(nodeDefaultSlope.InnerText);
+                this.DefaultSlope = XmlHelper.InnerDouble(nodeDefaultSlope, ".", this.DefaultSlope);
             }
         }
 
@@ -145,9 +156,9 @@ namespace BrireLix.Spatial.SqlServer
             {
                 region.WriteXml(xw);
             }
-            // DefaultSlope is written inside Regions, but ReadXml searches for it directly under
-            // SlopeSettings.
-            xw.WriteElementString(DefaultSlopeKey, _DefaultSlope.ToString());
+            // DefaultSlope is written inside Regions; ReadXml looks for it directly under
+            // SlopeSettings and then inside Regions.
+            xw.WriteElementString(DefaultSlopeKey, _DefaultSlope.ToString(CultureInfo.InvariantCulture));
             xw.WriteEndElement();
 
             xw.WriteEndElement();
@@ -156,6 +167,7 @@ namespace BrireLix.Spatial.SqlServer
         public static SlopeRegionSet Parse(SqlString s)
         {
             XmlDocument xd = new XmlDocument();
+            xd.XmlResolver = null;
             xd.LoadXml(s.Value);
             SlopeRegionSet srs = new SlopeRegionSet();
             srs.ReadXml(xd.DocumentElement);
@@ -218,12 +230,12 @@ namespace BrireLix.Spatial.SqlServer
             get
             {
                 // Null only when the default slope is 0 and there are no regions; the shared Null
-                // instance itself has slope 20.
+                // instance itself has slope 0.
                 return (this.DefaultSlope == 0 && this.Count == 0);
             }
         }
 
-        private static readonly SlopeRegionSet _Null = new SlopeRegionSet();
+        private static readonly SlopeRegionSet _Null = new SlopeRegionSet() { DefaultSlope = 0 };
         [Browsable(false)]
         public static SlopeRegionSet Null
         {
@@ -369,8 +381,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// This event is raised only through OnListChanged. Changes to the inner BindingList do not
-        /// raise it.
+        /// This event is raised through OnListChanged and for changes to the inner BindingList.
         /// </summary>
         public event ListChangedEventHandler ListChanged;
         internal void OnListChanged(ListChangedType type, int index)
@@ -378,6 +389,14 @@ namespace BrireLix.Spatial.SqlServer
             if(this.ListChanged != null)
             {
                 this.ListChanged(this, new ListChangedEventArgs(type, index));
+            }
+        }
+
+        private void Regions_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (this.ListChanged != null)
+            {
+                this.ListChanged(this, e);
             }
         }
 
