@@ -627,7 +627,7 @@ namespace BrireLix.Spatial.SqlServer
 				// An aggregate query with no GROUP BY always returns one row, and the sums are
 				// NULL on an empty table.
 				SqlDataReader rdr = cmd.ExecuteReader();
-				if (rdr.Read())
+				if (rdr.Read() && !rdr.IsDBNull(0))
 				{
 					SqlContext.Pipe.Send("   Records outside index area: ...................." + rdr.GetInt32(0).ToString() + "\r\n");
 					SqlContext.Pipe.Send("   Records partialy outside and below index area:. " + rdr.GetInt32(1).ToString() + "\r\n");
@@ -1225,6 +1225,7 @@ namespace BrireLix.Spatial.SqlServer
 
 				//	Drop the temp comments
 				SpatialSqlHelper.DropTableProperty(conn, table, "SVUOldIndexColumn");
+				SpatialSqlHelper.DropTableProperty(conn, table, "SVUOldDepth");
 				SpatialSqlHelper.DropTableProperty(conn, table, "SVUOldxMin");
 				SpatialSqlHelper.DropTableProperty(conn, table, "SVUOldxMax");
 				SpatialSqlHelper.DropTableProperty(conn, table, "SVUOldyMin");
@@ -1248,9 +1249,14 @@ namespace BrireLix.Spatial.SqlServer
 				conn.Open();
 				SqlGeometry.VerifyLicense(conn);
 
+				List<string> done = new List<string>();
 				foreach (object t in InternalGeometryTables(conn))
 				{
-					DownGradeGeometryTableConnection(((Pair<string>)t).Left, conn);
+					string name = ((Pair<string>)t).Left;
+					if (done.Contains(name))
+						continue;
+					done.Add(name);
+					DownGradeGeometryTableConnection(name, conn);
 				}
 			}
 		}
