@@ -4,7 +4,7 @@ using System.IO;
 using BrireLix.Spatial.SqlServer;
 /// <summary>
 /// Process-wide map from GUID-string keys to objects. Dictionary is not safe for concurrent writes,
-/// and nothing here locks it.
+/// so every access to it takes a lock on it.
 /// </summary>
 static class SpatialObjectStore{
 static readonly Dictionary<String,Object> dict=new Dictionary<string,object>();
@@ -16,98 +16,100 @@ public static void Register(out String key,out List<LocatedVariable> lvList)
 {
 key=System.Guid.NewGuid().ToString();
 lvList=new List<LocatedVariable>();
-dict[key]=lvList;
+lock(dict) dict[key]=lvList;
 }
 public static void Register(out String key,out LineString ls)
 {
 key=System.Guid.NewGuid().ToString();
 ls=new LineString();
-dict[key]=ls;
+lock(dict) dict[key]=ls;
 }
 public static void Register(out String key,out LineStringZ ls)
 {
 key=System.Guid.NewGuid().ToString();
 ls=new LineStringZ();
-dict[key]=ls;
+lock(dict) dict[key]=ls;
 }
 public static void Register(out String key,out MultiPoint mp)
 {
 key=System.Guid.NewGuid().ToString();
 mp=new MultiPoint();
-dict[key]=mp;
+lock(dict) dict[key]=mp;
 }
 public static void Register(out String key,out MultiPointZ mp)
 {
 key=System.Guid.NewGuid().ToString();
 mp=new MultiPointZ();
-dict[key]=mp;
+lock(dict) dict[key]=mp;
 }
 public static void Register(out String key,out GeometryCollection mp)
 {
 key=System.Guid.NewGuid().ToString();
 mp=new GeometryCollection();
-dict[key]=mp;
+lock(dict) dict[key]=mp;
 }
 public static void Register(out string key,out Geometry geom)  
 {
 key=System.Guid.NewGuid().ToString();
 geom=new Geometry();
-dict[key]=geom;
+lock(dict) dict[key]=geom;
 }
 /// <summary>
 /// Overwrites any entry already under key.
 /// </summary>
 public static void Store(string key,Geometry g)
 {
-dict[key]=g;
+lock(dict) dict[key]=g;
 }
 public static Object Take(String key)
 {
 // An unknown key throws KeyNotFoundException, so a key can be taken only once.
-Object ret=dict[key];
-dict.Remove(key);
+Object ret;
+lock(dict){
+ret=dict[key];
+dict.Remove(key);}
 return ret;}
 public static void ReadReference(BinaryReader binaryBuffer,out String key,out Object r)
 {
 key=binaryBuffer.ReadString();
 // A missing key throws. The typed overloads use "as", so an entry of another type yields null
 // instead.
-r=dict[key];
+lock(dict) r=dict[key];
 }
 public static void ReadReference(BinaryReader binaryBuffer,out String key,out Geometry g)
 {
 key=binaryBuffer.ReadString();
-g=dict[key] as Geometry;
+lock(dict) g=dict[key] as Geometry;
 }
 public static void ReadReference(BinaryReader binaryBuffer,out String key,out LineString ls)
 {
 key=binaryBuffer.ReadString();
-ls=dict[key] as LineString;
+lock(dict) ls=dict[key] as LineString;
 }
 public static void ReadReference(BinaryReader binaryBuffer,out String key,out LineStringZ ls)
 {
 key=binaryBuffer.ReadString();
-ls=dict[key] as LineStringZ;
+lock(dict) ls=dict[key] as LineStringZ;
 }
 public static void ReadReference(BinaryReader binaryBuffer,out String key,out MultiPoint ls)
 {
 key=binaryBuffer.ReadString();
-ls=dict[key] as MultiPoint;
+lock(dict) ls=dict[key] as MultiPoint;
 }
 public static void ReadReference(BinaryReader binaryBuffer,out String key,out MultiPointZ ls)
 {
 key=binaryBuffer.ReadString();
-ls=dict[key] as MultiPointZ;
+lock(dict) ls=dict[key] as MultiPointZ;
 }
 public static void ReadReference(BinaryReader binaryBuffer,out String key,out GeometryCollection ls)
 {
 key=binaryBuffer.ReadString();
-ls=dict[key] as GeometryCollection;
+lock(dict) ls=dict[key] as GeometryCollection;
 }
 public static void ReadReference(BinaryReader binaryBuffer,out String key,out List<LocatedVariable> ls)
 {
 key=binaryBuffer.ReadString();
-ls=dict[key] as List<LocatedVariable>;
+lock(dict) ls=dict[key] as List<LocatedVariable>;
 }
 /// <summary>
 /// Only the key is written. ReadReference can resolve it only while the entry is still in this map.
@@ -115,6 +117,6 @@ ls=dict[key] as List<LocatedVariable>;
 public static void WriteReference(BinaryWriter sb, String key, Object wk)
 {
 sb.Write(key);
-dict[key]=wk;
+lock(dict) dict[key]=wk;
 }
 }
