@@ -361,15 +361,15 @@ namespace BrireLix.Spatial.SqlServer
 
         /// <summary>
         /// Returns whether this spheroid geometry is null.  A spheroid geometry
-        /// is never null.
+        /// is null when it has no mesh.
         /// </summary>
         public override bool IsNull
         {
             get 
             {
-                // Always false, so IsEmpty always returns 0, even for a spheroid built with the
+                // True when no mesh has been built, such as for a spheroid made with the
                 // parameterless constructor.
-                return false;
+                return Vertices.Count == 0;
             }
         }
 
@@ -501,6 +501,11 @@ namespace BrireLix.Spatial.SqlServer
         public override void TransformInPlace(AffineTransform tx)
         {
             base.TransformInPlace(tx);
+            SPoint3D c = tx.Apply(_Center);
+            _Vx = tx.Apply(_Center + _Vx) - c;
+            _Vy = tx.Apply(_Center + _Vy) - c;
+            _Vz = tx.Apply(_Center + _Vz) - c;
+            _Center = c;
         }
 
         /// <summary>
