@@ -277,8 +277,10 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="r">The binary reader to read from</param>
         public void Read(System.IO.BinaryReader r)
         {
-            // Reads into the existing BaseObject, so it fails on an instance built with the
+            // Reads into the existing BaseObject, creating one first on an instance built with the
             // parameterless constructor, whose BaseObject is still null.
+            if (BaseObject == null)
+                BaseObject = new AffineTransform();
             BaseObject.Read(r);
         }
 
@@ -335,8 +337,8 @@ namespace BrireLix.Spatial.SqlServer
             get
             {
                 // A wrapper built with the parameterless constructor has a null BaseObject, so
-                // this throws instead of returning true.
-                return BaseObject.IsNull;
+                // it is reported as null.
+                return BaseObject == null || BaseObject.IsNull;
             }
         }
 
