@@ -166,8 +166,9 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="r">The binary reader to read from</param>
         public void Read(System.IO.BinaryReader r)
         {
-            // With a null BaseObject, nothing is read and the bytes stay unread in the stream.
-            BaseObject?.Read(r);
+            // With a null BaseObject, a new group is created to read into.
+            if (BaseObject == null) BaseObject = new AffineTransformGroup();
+            BaseObject.Read(r);
         }
 
         /// <summary>
@@ -231,9 +232,8 @@ namespace BrireLix.Spatial.SqlServer
         {
             get
             {
-                // Throws on a wrapper built with the parameterless constructor, while Count treats
-                // the same case as empty.
-                return BaseObject.IsNull;
+                // A wrapper built with the parameterless constructor reports null.
+                return BaseObject?.IsNull ?? true;
             }
         }
     }
