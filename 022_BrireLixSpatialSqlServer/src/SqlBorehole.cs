@@ -110,8 +110,10 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="rr">The input stream to read the object from</param>
         public void Read(System.IO.BinaryReader rr)
         {
-            // Reads into the existing BaseObject, so a wrapper built with the parameterless
-            // constructor throws here.
+            // Reads into the existing BaseObject, creating one first when the wrapper was built
+            // with the parameterless constructor.
+            if (BaseObject == null)
+                BaseObject = new Borehole();
             BaseObject.Read(rr);
         }
 
@@ -131,8 +133,8 @@ namespace BrireLix.Spatial.SqlServer
         {
             get
             {
-                // Throws when BaseObject is null instead of returning true.
-                return BaseObject.IsNull;
+                // A missing BaseObject counts as null.
+                return BaseObject == null || BaseObject.IsNull;
             }
         }
 
