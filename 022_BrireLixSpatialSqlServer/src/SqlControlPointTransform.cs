@@ -95,13 +95,12 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// The path argument is not passed on, and neither is znCol. The call forwards the literal
-        /// "Z1" as its last argument.
+        /// The path argument and all column names, including znCol, are passed on in order.
         /// </summary>
         [SqlMethod(IsMutator = true)]
         public void LoadCSV(string path, string xCol = "X", string yCol = "Y", string zCol = "Z", string xnCol = "X1", string ynCol = "Y1", string znCol = "Z1")
         {
-            BaseObject.LoadCSV(xCol, yCol, zCol, xnCol, ynCol, znCol, "Z1");
+            BaseObject.LoadCSV(path, xCol, yCol, zCol, xnCol, ynCol, znCol);
         }
 
         public static SqlControlPointTransform Parse(SqlString s)
