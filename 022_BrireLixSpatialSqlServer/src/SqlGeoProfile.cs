@@ -288,8 +288,11 @@ namespace BrireLix.Spatial.SqlServer
         public void Read(BinaryReader rr)
         {
             // SQL Server calls Read on a parameterless-constructed instance. Since BaseObject is
-            // null then, deserialisation through IBinarySerialize fails unless it is assigned
-            // beforehand.
+            // null then, a new profile is created before reading into it.
+            if (BaseObject == null)
+            {
+                BaseObject = new GeoProfile();
+            }
             BaseObject.Read(rr);
         }
 
@@ -354,6 +357,7 @@ namespace BrireLix.Spatial.SqlServer
             return BaseObject.AsText();
         }
 
+        [SqlMethod(IsMutator = true)]
         public void TransformInPlace(SqlAffineTransform tx)
         {
             // Changes the wrapped profile in place; the Transform method below returns a new

@@ -23,7 +23,8 @@ namespace BrireLix.Spatial.SqlServer
     public class SqlGeoTraverse : IBinarySerialize, INullable
     {
         /// <summary>
-        /// Every member reads this field, so it must be set before any property or method is used.
+        /// Every member reads this field, so it must be set before any property or method other
+        /// than Read is used.
         /// </summary>
         public GeoTraverse BaseObject;
 
@@ -77,7 +78,7 @@ namespace BrireLix.Spatial.SqlServer
         /// GeoTraverse owns the byte layout, and Read must consume exactly what Write produced, in
         /// the same order, or stored values will not load.
         /// </summary>
-        public void Read(System.IO.BinaryReader rr) { BaseObject.Read(rr); }
+        public void Read(System.IO.BinaryReader rr) { if (BaseObject == null) BaseObject = new GeoTraverse(); BaseObject.Read(rr); }
         public void Write(System.IO.BinaryWriter ww) { BaseObject.Write(ww); }
         #endregion
 
