@@ -125,7 +125,9 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="r">The r.</param>
         public void Read(BinaryReader r)
         {
-            // The BaseObject must already be assigned, because this method does not create it.
+            // A new GeoReferencePoint is created when BaseObject has not been set yet.
+            if (BaseObject == null)
+                BaseObject = new GeoReferencePoint();
             BaseObject.Read(r);
         }
         /// <summary>

@@ -21,8 +21,8 @@ namespace BrireLix.Spatial.SqlServer
     public class SqlGeoTape : IBinarySerialize, INullable, Microsoft.SqlServer.Server.IBinarySerialize
     {
         /// <summary>
-        /// This field stays null after the parameterless constructor, and any member throws until
-        /// it is set.
+        /// This field stays null after the parameterless constructor, and any member other than
+        /// Read throws until it is set.
         /// </summary>
         public GeoTape BaseObject;
 
@@ -697,7 +697,9 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="r">The r.</param>
         public void Read(BinaryReader r)
         {
-            // BaseObject must already be set before Read is called.
+            // A new GeoTape is created when BaseObject has not been set yet.
+            if (BaseObject == null)
+                BaseObject = new GeoTape();
             BaseObject.Read(r);
         }
         /// <summary>

@@ -148,7 +148,9 @@ namespace BrireLix.Spatial.SqlServer
         /// <param name="r">The r.</param>
         public void Read(BinaryReader r)
         {
-            // BaseObject must already be set before Read is called.
+            // A new GeoTapePointSet is created when BaseObject has not been set yet.
+            if (BaseObject == null)
+                BaseObject = new GeoTapePointSet();
             BaseObject.Read(r);
         }
         /// <summary>
