@@ -491,6 +491,7 @@ namespace BrireLix.Spatial.SqlServer
         /// to match the specified projection (SRID is the spatial reference id)
         /// </summary>
         /// <param name="newSrid">The 'to' reference id for the projection.</param>
+        [SqlMethod(IsMutator = true)]
         public void TransformCoordinatesInPlace(Int32 newSrid)
         {
             // Changes the profile's coordinates and SRID through BaseObject.

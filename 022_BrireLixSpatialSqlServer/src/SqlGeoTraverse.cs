@@ -110,6 +110,7 @@ namespace BrireLix.Spatial.SqlServer
 
             // This doesn't support changing the datum/CS/PrimeMeridian/Srid values.  For cases
             // where those need to be changed, then .TransformCoordinateSystem must be used.
+            [SqlMethod(IsMutator = true)]
             public void TransformInPlace(SqlAffineTransform tx) { BaseObject.TransformInPlace(tx.BaseObject); }
             /// <summary>
             /// Unlike TransformInPlace, this leaves the traverse unchanged and returns the result
@@ -154,6 +155,7 @@ namespace BrireLix.Spatial.SqlServer
             /// ready-made ProjNet transformation.
             /// </summary>
             public SqlGeometry TransformCoordinates(int newSrid) { return new SqlGeometry(BaseObject.TransformCoordinates(newSrid)); }
+            [SqlMethod(IsMutator = true)]
             public void TransformCoordinatesInPlace(int newSrid) { BaseObject.TransformCoordinatesInPlace(newSrid); }
 
             public SqlGeometry TransformCoordinateSystem(CoordinateTransformation tx) { return new SqlGeometry(BaseObject.TransformCoordinateSystem(tx)); }

@@ -1074,7 +1074,7 @@ namespace BrireLix.Spatial.SqlServer {
         /// Transform the geometry to a different coordinate system with a register coordinate system tranform. In place
         /// </summary>
         /// <param name="newSrid">well known SRID for coordinate system</param>
-        [SqlMethod(DataAccess = DataAccessKind.Read)]
+        [SqlMethod(DataAccess = DataAccessKind.Read, IsMutator = true)]
         public void TransformCoordinatesInPlace(int newSrid) {
             if (_InternalGeometry != null)
                 _InternalGeometry.TransformCoordinatesInPlace(newSrid);
