@@ -2100,8 +2100,11 @@ namespace BrireLix.Spatial.SqlServer {
             XmlSerializer serializer = new XmlSerializer(typeof(XmlSchema));
             // The schema is an embedded resource. A mismatched resource name gives a null stream,
             // which makes the reader constructor throw.
-            XmlTextReader reader = new XmlTextReader(typeof(SqlGeometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.SqlGeometry.xsd"));
-            XmlSchema schema = (XmlSchema)serializer.Deserialize(reader, null);
+            XmlSchema schema;
+            using (Stream stream = typeof(SqlGeometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.SqlGeometry.xsd"))
+            using (XmlTextReader reader = new XmlTextReader(stream)) {
+                schema = (XmlSchema)serializer.Deserialize(reader, null);
+            }
             // The resolver is set so that any includes or imports inside the schema can be
             // resolved when it is added.
             xs.XmlResolver = new XmlUrlResolver();
