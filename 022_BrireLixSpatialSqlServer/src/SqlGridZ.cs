@@ -15,14 +15,14 @@ namespace BrireLix.Spatial.SqlServer
 	public sealed class SqlGridZ : Microsoft.SqlServer.Server.IBinarySerialize, INullable
 	{
 		/// <summary>
-		/// Every member forwards to this wrapped object, so it must be set before any property,
-		/// method or Read is used. The parameterless constructor leaves it null.
+		/// Every member forwards to this wrapped object, so it must be set before any property
+		/// or method other than Read is used. The parameterless constructor leaves it null.
 		/// </summary>
 		public GridZ BaseObject;
 		private String _ColourVariableName = "$Colour";
 		/// <summary>
 		/// SQL Server creates the type through this parameterless constructor before calling Read.
-		/// BaseObject is still null at that point, so Read throws unless it is assigned first.
+		/// BaseObject is still null at that point, so Read creates it before reading.
 		/// </summary>
 		public SqlGridZ()
 		{
@@ -166,6 +166,8 @@ namespace BrireLix.Spatial.SqlServer
 		/// </summary>
 		public void Read(BinaryReader rr)
 		{
+			if (BaseObject == null)
+				BaseObject = new GridZ();
 			BaseObject.Read(rr);
 		}
 		public void Write(BinaryWriter ww)
