@@ -16,7 +16,7 @@ namespace BrireLix.Spatial.SqlServer
 	{
 		/// <summary>
 		/// Every member forwards here. The parameterless constructor used for deserialisation
-		/// leaves it null until Read is given an instance.
+		/// leaves it null until Read creates an instance.
 		/// </summary>
 		public Histogram BaseObject;
 		public SqlHistogram() { }
@@ -109,6 +109,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// </summary>
 		public void Read(BinaryReader r)
 		{
+			if (BaseObject == null) BaseObject = new Histogram();
 			BaseObject.Read(r);
 		}
 		public void Write(BinaryWriter w)
