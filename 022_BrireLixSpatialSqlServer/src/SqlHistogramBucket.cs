@@ -66,6 +66,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// </summary>
 		public void Read(BinaryReader r)
 		{
+			if (BaseObhect == null) BaseObhect = HistogramBucket.Null;
 			BaseObhect.Read(r);
 		}
 		public void Write(BinaryWriter w)
