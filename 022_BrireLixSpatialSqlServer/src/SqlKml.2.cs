@@ -36,9 +36,9 @@ public static partial class SqlKml
         // The four column names are passed to every row in this fixed order.
         var columns = new string[] { l_objectid, l_levelsystem, l_level, l_side };
         XmlNamespaceManager ns = null;
-        // The document is parsed only when enumeration starts, and kml.Buffer is taken whole; a
-        // null SqlChars throws here.
-        foreach (XmlNode node in Kml.GeometryNodes(new string(kml.Buffer), xpath))
+        // The document is parsed only when enumeration starts, and kml.Buffer is taken up to
+        // kml.Length; a null SqlChars throws here.
+        foreach (XmlNode node in Kml.GeometryNodes(new string(kml.Buffer, 0, (int)kml.Length), xpath))
         {
             // The namespace manager is built once from the first node's document and shared by all
             // later rows.
