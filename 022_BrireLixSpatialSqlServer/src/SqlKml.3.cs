@@ -27,7 +27,7 @@ namespace BrireLix.Spatial.SqlServer
         {
             string[] propertyNames = new[] { propertyName1, propertyName2, propertyName3, propertyName4 };
             Topological coordinateSystem = null;
-            foreach (var geoNode in Kml.GeometryNodes(new String(kmlContent.Buffer), levelOfDetail))
+            foreach (var geoNode in Kml.GeometryNodes(new String(kmlContent.Value), levelOfDetail))
             {
                 if (coordinateSystem == null)
                 {
