@@ -76,7 +76,7 @@ namespace BrireLix.Spatial.SqlServer
 
 		public void Read(BinaryReader r)
 		{
-			BaseObject.Read(r);
+			BaseObject = LocatedVariable.FromBinary(r);
 		}
 
 		public void Write(BinaryWriter w)
