@@ -49,6 +49,7 @@ namespace BrireLix.Spatial.SqlServer
 		/// </summary>
 		public void Read(System.IO.BinaryReader r)
 		{
+			if (BaseObject == null) BaseObject = new NumberList();
 			BaseObject.Read(r);
 		}
 
