@@ -192,7 +192,8 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public void Read(BinaryReader r)
         {
-            if (BaseObject != null) BaseObject.Read(r);
+            if (BaseObject == null) BaseObject = new ParameterDefinition();
+            BaseObject.Read(r);
         } // Read
 
         public void Write(BinaryWriter w)

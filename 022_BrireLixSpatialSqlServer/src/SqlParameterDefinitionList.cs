@@ -87,7 +87,8 @@ namespace BrireLix.Spatial.SqlServer
 
         public void Read(BinaryReader r)
         {
-            if (this.BaseObject != null) this.BaseObject.Read(r);
+            if (this.BaseObject == null) this.BaseObject = new ParameterDefinitionList();
+            this.BaseObject.Read(r);
         } // Read
 
         public void Write(BinaryWriter w)
