@@ -149,7 +149,10 @@ namespace BrireLix.Spatial.SqlServer
         {
             // Create schema from XSD stored as a resource
             var serializer = new XmlSerializer(typeof(XmlSchema));
-            var s = (XmlSchema)serializer.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream(@"BrireLix.Spatial.Scripting.SqlParameterDefinition.xsd")), null);
+            XmlSchema s;
+            using (var stream = typeof(Geometry).Assembly.GetManifestResourceStream(@"BrireLix.Spatial.Scripting.SqlParameterDefinition.xsd"))
+            using (var reader = new XmlTextReader(stream))
+                s = (XmlSchema)serializer.Deserialize(reader, null);
             // The resolver lets the schema set resolve imports or includes that the embedded XSD
             // makes to other schema files.
             xs.XmlResolver = new XmlUrlResolver(); // Assume we only have external references to other XSD files

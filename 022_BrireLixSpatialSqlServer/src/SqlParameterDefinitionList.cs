@@ -53,7 +53,10 @@ namespace BrireLix.Spatial.SqlServer
         {
             // Create schema from XSD stored as a resource
             var serializer = new XmlSerializer(typeof(XmlSchema));
-            var s = (XmlSchema)serializer.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream(@"BrireLix.Spatial.Scripting.SqlParameterDefinitionList.xsd")), null);
+            XmlSchema s;
+            using (var stream = typeof(Geometry).Assembly.GetManifestResourceStream(@"BrireLix.Spatial.Scripting.SqlParameterDefinitionList.xsd"))
+            using (var reader = new XmlTextReader(stream))
+                s = (XmlSchema)serializer.Deserialize(reader, null);
             xs.XmlResolver = new XmlUrlResolver(); // Assume we only have external references to other XSD files
             xs.Add(s);
             return new XmlQualifiedName("SqlParameterDefinitionList");
