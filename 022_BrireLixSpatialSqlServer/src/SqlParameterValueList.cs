@@ -49,7 +49,8 @@ namespace BrireLix.Spatial.SqlServer
 
         public void Read(BinaryReader r)
         {
-            if (this.BaseObject != null) this.BaseObject.Read(r);
+            if (this.BaseObject == null) this.BaseObject = new ParameterValueList();
+            this.BaseObject.Read(r);
         } // Read
 
         public void Write(BinaryWriter w)
