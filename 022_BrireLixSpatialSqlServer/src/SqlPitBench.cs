@@ -79,6 +79,8 @@ namespace BrireLix.Spatial.SqlServer
 
         public void Read(System.IO.BinaryReader r)
         {
+            if (this.BaseObject == null)
+                this.BaseObject = new PitBench();
             this.BaseObject.Read(r);
         }
 
