@@ -62,6 +62,8 @@ namespace BrireLix.Spatial.SqlServer
         
         public void Read(System.IO.BinaryReader r)
         {
+            if (this.BaseObject == null)
+                this.BaseObject = new PitBenchSet();
             this.BaseObject.Read(r);
         }
 
