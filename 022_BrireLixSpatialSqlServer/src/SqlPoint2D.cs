@@ -7,6 +7,7 @@ using Microsoft.SqlServer.Server;
 namespace BrireLix.Spatial.SqlServer
 {
     // 2D Point
+    [Serializable]
     [SqlUserDefinedType(Format.UserDefined, MaxByteSize = 16)]
     public class SqlPoint2D : IBinarySerialize, INullable, Microsoft.SqlServer.Server.IBinarySerialize
     {
@@ -220,10 +221,11 @@ namespace BrireLix.Spatial.SqlServer
         /// Maximize this object against the supplied object.
         /// </summary>
         /// <returns></returns>
+        [SqlMethod(IsMutator = true)]
         public void Maximize(SqlPoint2D rhs)
         {
-            // Changes this instance in place, unlike Max, which returns a new point. It lacks the
-            // IsMutator attribute that the 3D version has.
+            // Changes this instance in place, unlike Max, which returns a new point. It carries the
+            // IsMutator attribute, as the 3D version does.
             this.BaseObject.Maximize(rhs.BaseObject);
         }
 
@@ -231,6 +233,7 @@ namespace BrireLix.Spatial.SqlServer
         /// Minimize this object against the supplied object.
         /// </summary>
         /// <returns></returns>
+        [SqlMethod(IsMutator = true)]
         public void Minimize(SqlPoint2D rhs)
         {
             this.BaseObject.Minimize(rhs.BaseObject);
