@@ -128,8 +128,9 @@ namespace BrireLix.Spatial.SqlServer
 
 
         /// <summary>
-        /// Changes this instance in place, with no IsMutator attribute.
+        /// Changes this instance in place.
         /// </summary>
+        [SqlMethod(IsMutator = true)]
         public void NormalizeInPlace()
         {
             this.BaseObject.NormalizeInPlace();
@@ -146,6 +147,7 @@ namespace BrireLix.Spatial.SqlServer
         /// Scale the object by the supplied value
         /// </summary>
         /// <param name="val"></param>
+        [SqlMethod(IsMutator = true)]
         public void Scale(double val)
         {
             // Changes this instance in place.
