@@ -209,6 +209,7 @@ public class SqlProjectionContext: INullable,Microsoft.SqlServer.Server.IBinaryS
     {
         // Binary read and write delegate entirely to the wrapped object, so the stored column
         // format is whatever it writes; changing its layout breaks rows already stored.
+        BaseObject ??= new ProjectionContext();
         BaseObject.Read(r);
     }
         
