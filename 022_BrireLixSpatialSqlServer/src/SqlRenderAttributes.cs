@@ -146,6 +146,7 @@ public class        SqlRenderAttributes:IBinarySerialize,INullable,Microsoft.Sql
     {
         // The binary form is defined wholly by the wrapped attributes; changing it invalidates
         // stored rows.
+        BaseObject ??= new RenderAttributes();
         BaseObject.Read(r);
     }
 		
