@@ -30,6 +30,7 @@ public class        SqlRenderAttributesSet:IBinarySerialize,INullable,Microsoft.
     /// </summary>
     public SqlRenderAttributesSet()
     {
+        BaseObject=new RenderAttributesSet();
     }
 
     /// <summary>
@@ -48,8 +49,7 @@ public class        SqlRenderAttributesSet:IBinarySerialize,INullable,Microsoft.
     /// </summary>
     private static readonly SqlRenderAttributesSet _Null = new(RenderAttributesSet.Null);
     /// <summary>
-    /// Empty is built with the parameterless constructor, so it holds no wrapped set; members that
-    /// dereference it throw, and IsNull on it throws too.
+    /// Empty is built with the parameterless constructor, so it holds a new default wrapped set.
     /// </summary>
     private static readonly SqlRenderAttributesSet _Empty = new();
 		
