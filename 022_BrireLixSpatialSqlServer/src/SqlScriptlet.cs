@@ -79,8 +79,9 @@ public class SqlScriptlet:IBinarySerialize,INullable,Microsoft.SqlServer.Server.
     /// <param name="r"></param>
     public void Read(BinaryReader r)
     {
-        // Read does nothing without a wrapped object, but Write and IsNull throw in that case.
-        BaseObject?.Read(r);
+        // Read creates the wrapped object when none is present, as after the parameterless constructor.
+        BaseObject ??= new Scriptlet();
+        BaseObject.Read(r);
     }
 		
     /// <summary>

@@ -118,9 +118,10 @@ public class SqlScriptletList:IBinarySerialize,INullable,Microsoft.SqlServer.Ser
     /// <param name="r"></param>
     public void Read(BinaryReader r)
     {
-        // Read and Write do nothing without a wrapped list, so such an instance serializes as zero
-        // bytes.
-        BaseObject?.Read(r);
+        // Read creates the wrapped list when none is present, as after the parameterless
+        // constructor. Write does nothing without one, but such an instance reports NULL.
+        BaseObject ??= new ScriptletList();
+        BaseObject.Read(r);
     }
     
     /// <summary>
