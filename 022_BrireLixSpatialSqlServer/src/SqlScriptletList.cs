@@ -198,7 +198,7 @@ public class SqlScriptletList:IBinarySerialize,INullable,Microsoft.SqlServer.Ser
     /// <summary>
     /// 
     /// </summary>
-    public bool IsNull => BaseObject?.IsNull??false;
+    public bool IsNull => BaseObject?.IsNull??true;
 
     /// <summary>
     /// 
