@@ -90,9 +90,10 @@ public class SqlSlopeRegionSet:IBinarySerialize,INullable,Microsoft.SqlServer.Se
     /// </summary>
     /// <param name="index"></param>
     /// <param name="item"></param>
+    [SqlMethod(IsMutator=true)]
     public void Insert(int index,SqlSlopeRegion item)
     {
-        // Insert lacks the mutator attribute that Add, RemoveAt and Clear carry.
+        // Insert carries the mutator attribute, as Add, RemoveAt and Clear do.
         BaseObject.Insert(index,item.BaseObject);
     }
 		
