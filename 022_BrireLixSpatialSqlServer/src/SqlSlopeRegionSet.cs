@@ -61,6 +61,7 @@ public class SqlSlopeRegionSet:IBinarySerialize,INullable,Microsoft.SqlServer.Se
     public void Read(BinaryReader r)
     {
         // Binary form is defined by the wrapped set; changes there break stored rows.
+        BaseObject ??= new SlopeRegionSet();
         BaseObject.Read(r);
     }
 		

@@ -158,6 +158,7 @@ public class SqlVariogram:IBinarySerialize,INullable,Microsoft.SqlServer.Server.
     {
         // Read, Write and IsNull are virtual so derived types can change persistence; the default
         // forwards to the wrapped variogram, whose layout defines stored rows.
+        BaseObject ??= new Variogram();
         BaseObject.Read(r);
     }
 		
