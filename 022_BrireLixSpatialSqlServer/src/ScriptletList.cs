@@ -66,7 +66,10 @@ namespace BrireLix.Spatial.SqlServer
 				}
 			set
 			{
-				dict.Remove(list[index].Name);
+				string oldName = list[index].Name;
+				if (dict.ContainsKey(value.Name) && !dict.Comparer.Equals(oldName, value.Name))
+					throw new ArgumentException("An item with the same name has already been added.");
+				dict.Remove(oldName);
 				list[index] = value;
 				dict.Add(value.Name, value);
 			}
@@ -206,7 +209,9 @@ namespace BrireLix.Spatial.SqlServer
 		public static XmlQualifiedName MySchema(XmlSchemaSet xs)
 		{
 			XmlSerializer xss = new XmlSerializer(typeof(XmlSchema));
-			XmlSchema s = (XmlSchema)xss.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ScriptletList.xsd")), null);
+			XmlSchema s;
+			using (XmlTextReader xr = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ScriptletList.xsd")))
+				s = (XmlSchema)xss.Deserialize(xr, null);
 			xs.XmlResolver = new XmlUrlResolver();
 			xs.Add(s);
 			return new XmlQualifiedName("ScriptletList");

@@ -354,7 +354,10 @@ namespace BrireLix.Spatial {
             set {
                 // Old name is removed before adding, so replacing an item with one of the same
                 // name works.
-                this.dict.Remove(this.list[index].Name);
+                string oldName = this.list[index].Name;
+                if (this.dict.ContainsKey(value.Name) && !this.dict.Comparer.Equals(oldName, value.Name))
+                    throw new ArgumentException("An item with the same name has already been added.");
+                this.dict.Remove(oldName);
                 this.list[index] = value;
                 this.dict.Add(value.Name, value);
             }
@@ -477,7 +480,9 @@ namespace BrireLix.Spatial {
 
         public static XmlQualifiedName MySchema(XmlSchemaSet xs) {
             XmlSerializer sr = new XmlSerializer(typeof(XmlSchema));
-            XmlSchema s = (XmlSchema)sr.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ScriptletList.xsd")), null);
+            XmlSchema s;
+            using (XmlTextReader xr = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Scripting.ScriptletList.xsd")))
+                s = (XmlSchema)sr.Deserialize(xr, null);
             xs.XmlResolver = new XmlUrlResolver();
             xs.Add(s);
             return new XmlQualifiedName("ScriptletList");
