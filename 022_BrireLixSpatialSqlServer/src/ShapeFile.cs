@@ -678,8 +678,22 @@ namespace BrireLix.Spatial.SqlServer {
 				rdr.Position = pos + dataLength;
 
 				MultiPolygonZ multi = new MultiPolygonZ();
-				foreach (LineStringZ r in rings) {
-					multi.Add(new PolygonZ(r));
+				for (i = 0; i < rings.Count; ++i) {
+					LineStringZ r = rings[i];
+					if (r.AreaVector().Z < 0) {
+						// positive polygon
+						r.Reverse();
+						multi.Add(new PolygonZ(r));
+					} else {
+						if (i == 0) {
+							// positive polygon
+							multi.Add(new PolygonZ(r));
+						} else {
+							// interior ring
+							r.Reverse();
+							multi[multi.Count - 1].InteriorRings.Add(r);
+						}
+					}
 				}
 				if (numParts > 0) {
 					multi.SetBounds(box);
@@ -718,8 +732,23 @@ namespace BrireLix.Spatial.SqlServer {
 				rdr.Position = pos + dataLength;
 
 				MultiPolygon multi = new MultiPolygon();
-				foreach (LineString r in rings) {
-					multi.Add(new Polygon(r));
+				for (i = 0; i < rings.Count; ++i) {
+					ring = rings[i];
+					double area = ring.SignedArea();
+					if (area < 0) {
+						// positive polygon
+						ring.Reverse();
+						multi.Add(new Polygon(ring));
+					} else {
+						if (i == 0) {
+							// positive polygon
+							multi.Add(new Polygon(ring));
+						} else {
+							// interior ring
+							ring.Reverse();
+							multi[multi.Count - 1].InteriorRings.Add(ring);
+						}
+					}
 				}
 				if (numParts > 0) {
 					multi.SetBounds(box);
@@ -1508,6 +1537,7 @@ namespace BrireLix.Spatial.SqlServer {
 		}
 
 		public void Dispose() {
+			Close();
 			if (_reader != null) {
 				_reader.Close();
 				_reader = null;

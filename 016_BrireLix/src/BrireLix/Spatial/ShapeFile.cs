@@ -921,10 +921,28 @@ namespace BrireLix.Spatial
 
                         MultiPolygon retPoly = new MultiPolygon();
 
-                        // Unlike the plain Polygon case, every ring here becomes its own polygon;
-                        // no interior rings are built.
-                        foreach (LineString ls in rings)
-                            retPoly.Add(new Polygon(new LineString[] { ls }));
+                        for (int i = 0; i < rings.Count; i++)
+                        {
+                            LineString r = rings[i];
+
+                            // Rings are told apart as in the plain Polygon case.
+                            if (r.SignedArea() < 0)
+                            {
+                                r.Reverse();
+
+                                retPoly.Add(new Polygon(new LineString[] { r }));
+                            }
+                            else
+                            {
+                                if (i == 0) // first
+                                    retPoly.Add(new Polygon(new LineString[] { r })); // exterior
+                                else
+                                {
+                                    r.Reverse();
+                                    retPoly[retPoly.Count - 1].InteriorRings.Add(r); // interior
+                                }
+                            }
+                        }
 
                         if (polNumParts > 0)
                             retPoly.SetBounds(gBounds);
@@ -1007,8 +1025,28 @@ namespace BrireLix.Spatial
 
                         MultiPolygonZ retPoly = new MultiPolygonZ();
 
-                        foreach (LineStringZ ls in rings)
-                            retPoly.Add(new PolygonZ(new LineStringZ[] { ls }));
+                        for (int i = 0; i < rings.Count; i++)
+                        {
+                            LineStringZ r = rings[i];
+
+                            // Rings are told apart as in the plain Polygon case.
+                            if (r.AreaVector().Z < 0)
+                            {
+                                r.Reverse();
+
+                                retPoly.Add(new PolygonZ(new LineStringZ[] { r }));
+                            }
+                            else
+                            {
+                                if (i == 0) // first
+                                    retPoly.Add(new PolygonZ(new LineStringZ[] { r })); // exterior
+                                else
+                                {
+                                    r.Reverse();
+                                    retPoly[retPoly.Count - 1].InteriorRings.Add(r); // interior
+                                }
+                            }
+                        }
 
                         if (polNumParts > 0)
                             retPoly.SetBounds(gBounds);
@@ -2070,11 +2108,11 @@ namespace BrireLix.Spatial
 
         #region IDisposable Support
         /// <summary>
-        /// Unlike Close, Dispose does not rewrite headers. Disposing a writer without calling Close
-        /// first leaves the placeholder lengths and bounds in place.
+        /// Like Close, Dispose rewrites the headers of a file being written.
         /// </summary>
         public void Dispose()
         {
+            Close();
             if (rdr != null)
             {
                 rdr.Close();
