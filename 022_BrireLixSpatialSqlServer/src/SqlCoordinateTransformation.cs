@@ -45,8 +45,9 @@ namespace BrireLix.Spatial.SqlServer
         {
             // Only the forward key is checked; a reverse entry already cached is replaced below.
             Pair pair = new Pair(sridFrom, sridTo);
-            if (_ctCache.ContainsKey(pair))
-                return;
+            lock (_ctCache)
+                if (_ctCache.ContainsKey(pair))
+                    return;
 
             // The context connection exists only inside a SQL Server call, so outside the server
             // this fails fast instead of failing at Open.
@@ -109,7 +110,8 @@ namespace BrireLix.Spatial.SqlServer
             ICoordinateTransformation ctFrom = new ProjNet.CoordinateSystems.Transformations.CoordinateTransformationFactory().CreateFromCoordinateSystems(csFrom, csTo); 
 
             // Store the transformation in the dictionary
-            _ctCache[pair] = ctFrom;
+            lock (_ctCache)
+                _ctCache[pair] = ctFrom;
         }
 
 
@@ -122,8 +124,9 @@ namespace BrireLix.Spatial.SqlServer
             Pair pair = new Pair(fromSRID, toSRID);
             // Checking the key before reading the indexer avoids a KeyNotFoundException on a cold
             // cache.
-            if (_ctCache.ContainsKey(pair))
-                return _ctCache[pair];
+            lock (_ctCache)
+                if (_ctCache.ContainsKey(pair))
+                    return _ctCache[pair];
 
             // Only a server-side call can fill the cache on demand. A client-side caller must
             // first register the pair through LoadTransformation.
@@ -133,7 +136,8 @@ namespace BrireLix.Spatial.SqlServer
                 LoadKnownTransformation(fromSRID, toSRID);
                 // LoadKnownTransformation returns early only when the key already exists, and
                 // otherwise stores the key or throws, so this indexer always finds it.
-                return _ctCache[pair];
+                lock (_ctCache)
+                    return _ctCache[pair];
             }
 
             throw new SpatialVUException("SRID pair (" + fromSRID + ", " + toSRID + ") does not exist in transform cache");
