@@ -1,0 +1,46 @@
+using System;
+using System.Data.SqlTypes;
+using System.IO;
+using System.Linq;
+using BrireLix.Spatial.SqlServer;
+using Xunit;
+
+namespace BrireLix.Tests.SpatialSqlServer
+{
+    public class SqlTypeMendTests
+    {
+        // SQL Server loads a stored value as done here: the parameterless constructor, then Read
+        // over the bytes that Write stored.
+        static T Stored<T>(Microsoft.SqlServer.Server.IBinarySerialize value) where T : Microsoft.SqlServer.Server.IBinarySerialize, new()
+        {
+            var ms = new MemoryStream();
+            value.Write(new BinaryWriter(ms));
+            ms.Position = 0;
+            var loaded = new T();
+            loaded.Read(new BinaryReader(ms));
+            return loaded;
+        }
+
+        [Fact]
+        public void StoredValuesLoadBack()
+        {
+            var profile = SqlGeoProfile.Parse("GEOPROFILE(0 0 0,0 0 -1,5 8,12 20)");
+            Assert.Equal(profile.ToString(), Stored<SqlGeoProfile>(profile).ToString());
+            var histogram = SqlHistogram.Parse("((0 1 2 0.2 0.8 1 0.68)(1 2 1 1.5 1.5 1.5 2.25))");
+            Assert.Equal(histogram.ToString(), Stored<SqlHistogram>(histogram).ToString());
+            var scriptlet = SqlScriptlet.Parse("Scriptlet(name=area,script=<<<return 1;>>>)");
+            Assert.Equal(scriptlet.ToString(), Stored<SqlScriptlet>(scriptlet).ToString());
+        }
+
+        // A value set shorter than its buffer, which still holds more text after it.
+        [Fact]
+        public void KmlTableFunctionReadsTheValueOnly()
+        {
+            string kml = "<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document><Placemark><name>a</name>"
+                + "<Point><coordinates>1,2</coordinates></Point></Placemark></Document></kml>";
+            var chars = new SqlChars((kml + "<kml/>").ToCharArray());
+            chars.SetLength(kml.Length);
+            Assert.Single(SqlKml.KmlTVF("name", "system", "level", "side", chars, "").Cast<object>());
+        }
+    }
+}
