@@ -60,10 +60,10 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public Cone(double x, double y, double z, double diam, double height)
         {
-            // Axis aligned shape from a position, a diameter and a height; diam is passed as the
-            // radius vector length, so the base rim is drawn at distance diam from the centre.
-            Create(new SPoint3D(x, y, z), new SPoint3D(diam, 0.0, 0.0)
-                , new SPoint3D(0.0, diam, 0.0), new SPoint3D(0.0, 0.0, height), 1.0);
+            // Axis aligned shape from a position, a diameter and a height; half of diam is the
+            // radius vector length, so the base rim is drawn at distance diam / 2 from the centre.
+            Create(new SPoint3D(x, y, z), new SPoint3D(diam / 2.0, 0.0, 0.0)
+                , new SPoint3D(0.0, diam / 2.0, 0.0), new SPoint3D(0.0, 0.0, height), 1.0);
         }
 
         #endregion Constructors
