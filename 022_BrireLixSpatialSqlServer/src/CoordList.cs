@@ -249,9 +249,9 @@ namespace BrireLix.Spatial.SqlServer
             for (int i = 0; i < _Items.Count; i++)
             {
                 if (i > 0) sb.Append(' ');
-                // Appends each item with the current culture, not the invariant format, so the
-                // output may not parse back with Parse.
-                sb.Append(_Items[i]);
+                // Appends each item in the fixed number format, so the output parses back with
+                // Parse whatever the current culture is.
+                sb.Append(NumberFormatter.ToString(_Items[i]));
             }
             sb.Append(')');
             return sb.ToString();
