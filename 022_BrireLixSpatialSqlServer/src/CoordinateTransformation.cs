@@ -993,7 +993,7 @@ namespace BrireLix.Spatial.SqlServer
       pointCoords[1] = input.Y;
       pointCoords[2] = 0;
 
-      // Uses the reverse transform built by the constructors; Initialize does not replace it.
+      // Uses the reverse transform built by the constructors or by Initialize.
       double[] p = transformTo.MathTransform.Transform(pointCoords);
 
       return new SPoint2D(p[0], p[1]);
