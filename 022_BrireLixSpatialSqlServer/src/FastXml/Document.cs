@@ -184,9 +184,9 @@ namespace BrireLix.Spatial.SqlServer.FastXml
         /// <returns>An enurable sequence of nodes.</returns>
         public IEnumerable<MatchResult> Scan(string path)
         {
-            FileStream str = File.OpenRead(path);
-
-            return Scan(str);
+            using (FileStream str = File.OpenRead(path))
+                foreach (MatchResult result in Scan(str))
+                    yield return result;
         }
 
         /// <summary>
