@@ -338,7 +338,7 @@ namespace BrireLix.Spatial.SqlServer
                 {
                     for (k = 0; k < leftSchema.Rows.Count; k++)
                     {
-                        if ((System.Type)leftSchema.Rows[k]["DataType"] == typeof(byte[]))
+                        if ((System.Type)leftSchema.Rows[k]["DataType"] == typeof(Geometry))
                         {
                             leftGeometry = k;
                             break;
@@ -948,6 +948,10 @@ namespace BrireLix.Spatial.SqlServer
                 DataTable next = HandleIntersectionJoinWithTables(lastResult, dts[count], true, true, true, worker, workerArgs, (count - 1) * 100 / dts.Count, dts.Count);
                 lastResult.Dispose();
                 lastResult = next;
+                if (lastResult == null)
+                {
+                    break;
+                }
             }
 
             return lastResult;
