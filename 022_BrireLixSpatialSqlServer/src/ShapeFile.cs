@@ -602,25 +602,7 @@ namespace BrireLix.Spatial.SqlServer {
 				}
 				rdr.Position = pos + dataLength;
 
-				MultiPolygon multi = new MultiPolygon();
-				for (i = 0; i < rings.Count; ++i) {
-					ring = rings[i];
-					double area = ring.SignedArea();
-					if (area < 0) {
-						// positive polygon
-						ring.Reverse();
-						multi.Add(new Polygon(ring));
-					} else {
-						if (i == 0) {
-							// positive polygon
-							multi.Add(new Polygon(ring));
-						} else {
-							// interior ring
-							ring.Reverse();
-							multi[multi.Count - 1].InteriorRings.Add(ring);
-						}
-					}
-				}
+				MultiPolygon multi = MakePolygons(rings);
 
 				return multi;
 			}
@@ -731,25 +713,7 @@ namespace BrireLix.Spatial.SqlServer {
 				}
 				rdr.Position = pos + dataLength;
 
-				MultiPolygon multi = new MultiPolygon();
-				for (i = 0; i < rings.Count; ++i) {
-					ring = rings[i];
-					double area = ring.SignedArea();
-					if (area < 0) {
-						// positive polygon
-						ring.Reverse();
-						multi.Add(new Polygon(ring));
-					} else {
-						if (i == 0) {
-							// positive polygon
-							multi.Add(new Polygon(ring));
-						} else {
-							// interior ring
-							ring.Reverse();
-							multi[multi.Count - 1].InteriorRings.Add(ring);
-						}
-					}
-				}
+				MultiPolygon multi = MakePolygons(rings);
 				if (numParts > 0) {
 					multi.SetBounds(box);
 				}
@@ -1457,6 +1421,32 @@ namespace BrireLix.Spatial.SqlServer {
 			if (numParts < 0 || numPts < 0 || (long)numParts * bytesPerPart + (long)numPts * 16 > remaining) {
 				throw new Exception("Invalid part or point count in shape record");
 			}
+		}
+
+		// Builds polygons from the rings of a polygon record.
+		private static MultiPolygon MakePolygons(List<LineString> rings) {
+			int i;
+			LineString ring;
+			MultiPolygon multi = new MultiPolygon();
+			for (i = 0; i < rings.Count; ++i) {
+				ring = rings[i];
+				double area = ring.SignedArea();
+				if (area < 0) {
+					// positive polygon
+					ring.Reverse();
+					multi.Add(new Polygon(ring));
+				} else {
+					if (i == 0) {
+						// positive polygon
+						multi.Add(new Polygon(ring));
+					} else {
+						// interior ring
+						ring.Reverse();
+						multi[multi.Count - 1].InteriorRings.Add(ring);
+					}
+				}
+			}
+			return multi;
 		}
 
 		// Part start indexes must be ascending and within the point count.

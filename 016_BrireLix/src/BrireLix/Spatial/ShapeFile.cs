@@ -847,37 +847,7 @@ namespace BrireLix.Spatial
 
                         rdr.Position = dataStart + dataLength;
 
-                        MultiPolygon retPoly = new MultiPolygon();
-
-                        for (int i = 0; i < rings.Count; i++)
-                        {
-                            LineString r = rings[i];
-
-                            // A ring with negative signed area always starts a new polygon after
-                            // being reversed. A non-negative ring becomes the exterior only when
-                            // it is the first ring; any later one is reversed and attached as a
-                            // hole of the most recently added polygon.
-                            if (r.SignedArea() < 0)
-                            {
-                                r.Reverse();
-
-                                retPoly.Add(new Polygon(new LineString[] { r }));
-                            }
-                            else
-                            {
-                                if (i == 0) // first
-                                    retPoly.Add(new Polygon(new LineString[] { r })); // exterior
-                                else
-                                {
-                                    r.Reverse();
-                                    // This relies on at least one polygon already existing. Either
-                                    // ring 0 or an earlier negative-area ring will have added one.
-                                    retPoly[retPoly.Count - 1].InteriorRings.Add(r); // interior
-                                }
-                            }
-                        }
-
-                        return retPoly;
+                        return MakePolygons(rings);
                     }
                 case ShapeType.PolygonM:
                     {
@@ -919,30 +889,7 @@ namespace BrireLix.Spatial
                         // Ignoring M Data
                         rdr.Position = dataStart + dataLength;
 
-                        MultiPolygon retPoly = new MultiPolygon();
-
-                        for (int i = 0; i < rings.Count; i++)
-                        {
-                            LineString r = rings[i];
-
-                            // Rings are told apart as in the plain Polygon case.
-                            if (r.SignedArea() < 0)
-                            {
-                                r.Reverse();
-
-                                retPoly.Add(new Polygon(new LineString[] { r }));
-                            }
-                            else
-                            {
-                                if (i == 0) // first
-                                    retPoly.Add(new Polygon(new LineString[] { r })); // exterior
-                                else
-                                {
-                                    r.Reverse();
-                                    retPoly[retPoly.Count - 1].InteriorRings.Add(r); // interior
-                                }
-                            }
-                        }
+                        MultiPolygon retPoly = MakePolygons(rings);
 
                         if (polNumParts > 0)
                             retPoly.SetBounds(gBounds);
@@ -2104,6 +2051,44 @@ namespace BrireLix.Spatial
                 t.Bounds = BoundsFromShapeBlob(rdr);
                 shxFile[i] = t;
             }
+        }
+
+        /// <summary>
+        /// Builds polygons from the rings of a polygon record.
+        /// </summary>
+        private static MultiPolygon MakePolygons(List<LineString> rings)
+        {
+            MultiPolygon retPoly = new MultiPolygon();
+
+            for (int i = 0; i < rings.Count; i++)
+            {
+                LineString r = rings[i];
+
+                // A ring with negative signed area always starts a new polygon after
+                // being reversed. A non-negative ring becomes the exterior only when
+                // it is the first ring; any later one is reversed and attached as a
+                // hole of the most recently added polygon.
+                if (r.SignedArea() < 0)
+                {
+                    r.Reverse();
+
+                    retPoly.Add(new Polygon(new LineString[] { r }));
+                }
+                else
+                {
+                    if (i == 0) // first
+                        retPoly.Add(new Polygon(new LineString[] { r })); // exterior
+                    else
+                    {
+                        r.Reverse();
+                        // This relies on at least one polygon already existing. Either
+                        // ring 0 or an earlier negative-area ring will have added one.
+                        retPoly[retPoly.Count - 1].InteriorRings.Add(r); // interior
+                    }
+                }
+            }
+
+            return retPoly;
         }
 
         #region IDisposable Support
