@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 
@@ -245,10 +246,10 @@ namespace BrireLix.Spatial.SqlServer
 
                         GeometryCollection l = new GeometryCollection();
                         WriteShape(geometry, l);
-                        // String number n starts at 1 for each feature and goes up for each part.
-                        // A feature of 3 parts writes strings 1, 2 and 3, each closed by a zero
-                        // line.
-                        int n = 1;
+                        // String number n starts at 1 for each feature and goes up for each part,
+                        // each part closed by a zero line. In MultiStrings mode all parts of a
+                        // feature share the number record number + 1, so each feature has its own.
+                        int n = datatype == DataTypeEnum.MultiStrings ? recordNo + 1 : 1;
                         foreach (Geometry part in l)
                         {
 
@@ -262,11 +263,11 @@ namespace BrireLix.Spatial.SqlServer
                                     outFile.Write(", ");
                                     // The format stores Y before X, so the order here is Y, X, Z.
                                     // Read relies on the same order.
-                                    outFile.Write(point.Y.ToString());
+                                    outFile.Write(point.Y.ToString(CultureInfo.InvariantCulture));
                                     outFile.Write(", ");
-                                    outFile.Write(point.X.ToString());
+                                    outFile.Write(point.X.ToString(CultureInfo.InvariantCulture));
                                     outFile.Write(", ");
-                                    outFile.Write(point.Z.ToString());
+                                    outFile.Write(point.Z.ToString(CultureInfo.InvariantCulture));
                                     // Descriptions go only on the first vertex of each part. Read
                                     // takes them from the first vertex of the first line.
                                     if (j == 0)
@@ -288,9 +289,9 @@ namespace BrireLix.Spatial.SqlServer
                                 {
                                     outFile.Write(n.ToString());
                                     outFile.Write(", ");
-                                    outFile.Write(point.Y.ToString());
+                                    outFile.Write(point.Y.ToString(CultureInfo.InvariantCulture));
                                     outFile.Write(", ");
-                                    outFile.Write(point.X.ToString());
+                                    outFile.Write(point.X.ToString(CultureInfo.InvariantCulture));
                                     // Parts without Z are written with a Z of 0.00.
                                     outFile.Write(", 0.00");// no Z coordinate available
                                     if (k == 0)
@@ -308,7 +309,7 @@ namespace BrireLix.Spatial.SqlServer
                             // A zero-numbered line ends the string. Read uses it to close the
                             // current line.
                             outFile.WriteLine("0, 0.0, 0.0, 0.0");//Mark the end of this string
-                            n++;
+                            if (datatype != DataTypeEnum.MultiStrings) n++;
                         }
 
 
@@ -334,11 +335,11 @@ namespace BrireLix.Spatial.SqlServer
                         {
                             outFile.Write("1");
                             outFile.Write(", ");
-                            outFile.Write(vertex.Position.Y.ToString());
+                            outFile.Write(vertex.Position.Y.ToString(CultureInfo.InvariantCulture));
                             outFile.Write(", ");
-                            outFile.Write(vertex.Position.X.ToString());
+                            outFile.Write(vertex.Position.X.ToString(CultureInfo.InvariantCulture));
                             outFile.Write(", ");
-                            outFile.Write(vertex.Position.Z.ToString());
+                            outFile.Write(vertex.Position.Z.ToString(CultureInfo.InvariantCulture));
                             foreach (string strdesc in descriptions)
                             {
                                 outFile.Write(", ");
@@ -377,7 +378,6 @@ namespace BrireLix.Spatial.SqlServer
                             trisoFile.WriteLine();
                             i++;
                         }
-                        recordNo++;
 
                         break;
                     }
