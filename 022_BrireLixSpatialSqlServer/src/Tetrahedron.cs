@@ -26,12 +26,12 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         /// <summary>
-        /// Empty is true if the geometry is null
+        /// Empty is true if the geometry has no vertices
         /// </summary>
         /// <returns></returns>
         public override int IsEmpty()
         {
-            return this.IsNull ? 1 : 0;
+            return Vertices.Count == 0 ? 1 : 0;
         }
 
         /// <summary>
@@ -223,8 +223,7 @@ namespace BrireLix.Spatial.SqlServer
         #region SqlFacets
 
         /// <summary>
-        /// IsNull is never true, so IsEmpty always returns 0, even for an instance with no
-        /// vertices.
+        /// IsNull is never true; IsEmpty reports an instance with no vertices as empty.
         /// </summary>
         public override bool IsNull
         {
@@ -398,9 +397,8 @@ namespace BrireLix.Spatial.SqlServer
 
         public override Geometry ConvexHull()
         {
-            // A tetrahedron is its own convex hull, so the same instance is returned rather than a
-            // copy.
-            return this;
+            // A tetrahedron is its own convex hull, so a copy of this instance is returned.
+            return this.Clone();
         }
 
         public override int Equals(Geometry rhs)
