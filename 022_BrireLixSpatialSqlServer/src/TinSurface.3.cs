@@ -254,6 +254,8 @@ namespace BrireLix.Spatial.SqlServer
             Facet fc;
             int fLen;
             BoundingBox ibx = new BoundingBox() { Empty = true };
+            if (pts == null)
+                return new TinZ();
             foreach (SPoint2D pt in pts)
                 ibx.UnionWithSPoint3D(pt.Project3D());
             TinZ rc = new TinZ();
@@ -266,7 +268,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 List<Vertex> tVertices = new List<Vertex>();
                 foreach (SPoint2D pt in pts)
-                    tVertices.Add(new Vertex(pt.Project3D()));
+                    tVertices.Add(rc.AddVertex(pt.Project3D()));
                 if (tVertices[0] == tVertices[1] || tVertices[1] == tVertices[2] || tVertices[2] == tVertices[0])
                     return rc;
                 fc = rc.AddFacet(tVertices[0], tVertices[1], tVertices[2]);
