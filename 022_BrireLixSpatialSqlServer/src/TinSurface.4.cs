@@ -416,9 +416,9 @@ namespace BrireLix.Spatial.SqlServer
 
             // When both planes lie wholly on the same side of the bounds along the normal, no part
             // of the surface falls between them and Null is returned.
-            if (((upper > dotNormalFrom && lower > dotNormalFrom) ||
-                 (upper < dotNormalFrom && lower < dotNormalFrom)) &&
-                ((upper > dotNormalTo && lower > dotNormalTo) || (upper < dotNormalTo && lower < dotNormalTo)))
+            if (((upper > dotNormalFrom && lower > dotNormalFrom) &&
+                 (upper > dotNormalTo && lower > dotNormalTo)) ||
+                ((upper < dotNormalFrom && lower < dotNormalFrom) && (upper < dotNormalTo && lower < dotNormalTo)))
             {
                 return Null;
             }
@@ -1102,6 +1102,11 @@ namespace BrireLix.Spatial.SqlServer
                             {
                                 retVal.Add(newLine);
                                 newLine = new LineStringZ();
+                                newLine.Add(list[j]);
+                                if (list[j] != list[j + 1])
+                                {
+                                    newLine.Add(list[j + 1]);
+                                }
                             }
                         }
                     }
@@ -1151,6 +1156,11 @@ namespace BrireLix.Spatial.SqlServer
                                 {
                                     retVal.Add(newLine);
                                     newLine = new LineStringZ();
+                                    newLine.Add(list[j]);
+                                    if (list[j] != list[j + 1])
+                                    {
+                                        newLine.Add(list[j + 1]);
+                                    }
                                 }
                             }
                         }
