@@ -105,7 +105,7 @@ namespace BrireLix.Spatial.SqlServer
 				return 0;
 			rhs = rhs.TransformCoordinates(SRID);
 			TinZ rt = rhs as TinZ;
-			if (rt.Edges.Count != Edges.Count)
+			if (rt.Edges.Count != Edges.Count || rt.Vertices.Count != Vertices.Count)
 				return 0;
 			// Both sides are compared in canonical form, so two surfaces that hold the same
 			// vertices and edges in a different order can still match index by index.
@@ -383,6 +383,7 @@ namespace BrireLix.Spatial.SqlServer
 		}
 		public override int Contains(Geometry rhs)
 		{
+			rhs = rhs.TransformCoordinates(SRID);
 			// The bounding box must fully contain the other shape's box before any per-vertex test
 			// is run.
 			BoundingBox b4 = Bounds();
@@ -781,6 +782,7 @@ namespace BrireLix.Spatial.SqlServer
 		public bool SetEditableVertex(SPoint3D val, int index)
 		{
 			Vertices[index].Position = val;
+			MakeDirty();
 			return true;
 		}
 		/// <summary>
