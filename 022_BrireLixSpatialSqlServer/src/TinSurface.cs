@@ -524,9 +524,9 @@ namespace BrireLix.Spatial.SqlServer
                 for (int i = 0; i < numFaces; i++)
                 {
                     TryAddFacet(
-                    AddVertexNoCheck(vtces[sv]),
-                    AddVertexNoCheck(vtces[sv + 1]),
-                    AddVertexNoCheck(vtces[sv + 2]));
+                    AddVertex(vtces[sv]),
+                    AddVertex(vtces[sv + 1]),
+                    AddVertex(vtces[sv + 2]));
                     sv += 3;
                 }
 
