@@ -241,7 +241,7 @@ namespace BrireLix.Spatial.SqlServer
 		public void Generate(DataTable dt, SPoint3D direction, bool beforeAfter, bool links, DataTable rc, Func<DataRow, bool> selector = null)
 		{
 			// For all features, compute relationship with their nearest neighbours
-			if (dt.PrimaryKey.Length != 1)
+			if (dt != null && dt.PrimaryKey.Length != 1)
 			{
 				throw new SpatialVUException("Table " + dt.TableName + " does not have a single primary key for topology generation");
 			}
@@ -290,7 +290,7 @@ namespace BrireLix.Spatial.SqlServer
 
                 // Neighbours are identified by the same single key column as the row being
                 // processed.
-                object ID = dr0[dt.PrimaryKey[0]];
+                object ID = dr0[dr0.Table.PrimaryKey[0]];
 
                 foreach (LinkedItem lv in GetRelated(g0, beforeAfter, links).Items)
                 {
@@ -301,7 +301,7 @@ namespace BrireLix.Spatial.SqlServer
                         throw new SpatialVUException("Geometry does not have associated data row in topology generation");
                     }
 
-                    object PID = dr1[dt.PrimaryKey[0]];
+                    object PID = dr1[dr1.Table.PrimaryKey[0]];
 
                     if (dt != null)
                     {
@@ -317,7 +317,7 @@ namespace BrireLix.Spatial.SqlServer
 						{
 							if (lv.Relation != Relation.Linked)
 							{
-								rc.Rows[row][2] = lv.Relation;
+								rc.DefaultView[row].Row[2] = lv.Relation;
 							}
 						}
 						else
@@ -346,7 +346,7 @@ namespace BrireLix.Spatial.SqlServer
 
                 if (bb.Contains(p.X, p.Y) && this.Project(v) > zm)
                 {
-                    zm = v.Z;
+                    zm = this.Project(v);
                 }
             }
 
