@@ -1670,7 +1670,7 @@ namespace BrireLix.Spatial.SqlServer
             lowerHull.Reverse();
             // The last upper point and the first lower point can be the same point; it is dropped
             // once so the list holds no repeat.
-            if ((upperHull.Count > 0 && lowerHull.Count > 0) || lowerHull[0] == upperHull[upperHull.Count - 1])
+            if (upperHull.Count > 0 && lowerHull.Count > 0 && lowerHull[0] == upperHull[upperHull.Count - 1])
             {
                 upperHull.RemoveAt(upperHull.Count - 1);
             }
