@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Globalization;
 using System.Data.SqlTypes;
 
 
@@ -331,7 +332,7 @@ namespace BrireLix.Spatial.SqlServer
 
 		/// <summary>
 		/// The field order must stay the same as in WriteOGC. Fields are set directly, so no setter
-		/// rebuild runs here. Only the bounds and centroid are marked dirty.
+		/// rebuild runs here. The surface is rebuilt once after all fields are read.
 		/// </summary>
 		public override void ReadOGC(OGCBinaryReader r)
 		{
@@ -344,6 +345,7 @@ namespace BrireLix.Spatial.SqlServer
 			_LeftSlopes.Read(r);
 			_RightSlopes.Read(r);
 			_CrestWidths.Read(r);
+			CreateTinZ();
 			_BoundsDirty = true;
 			_CentroidDirty = true;
 		}
@@ -434,6 +436,7 @@ namespace BrireLix.Spatial.SqlServer
 			//. Make sure we end at the right place
 			if (!(sp.Pass(")")))
 				throw new SpatialVUException("Expected ')' at end of " + GeometryType + " representation");
+			CreateTinZ();
 		}
 
 		/// <summary>
@@ -447,11 +450,11 @@ namespace BrireLix.Spatial.SqlServer
 			sb.Append(GeometryType + '(');
 			_BaseCentreLine.ToStringBuilder(sb);
 			sb.Append(',');
-			sb.Append(_MinimumHeight);
+			sb.Append(_MinimumHeight.ToString(CultureInfo.InvariantCulture));
 			sb.Append(',');
-			sb.Append(_CrestElevation);
+			sb.Append(_CrestElevation.ToString(CultureInfo.InvariantCulture));
 			sb.Append(',');
-			sb.Append(_CentreLineHeight);
+			sb.Append(_CentreLineHeight.ToString(CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append('(');
 			_LeftSlopes.ToStringBuilder(sb);
@@ -702,8 +705,9 @@ namespace BrireLix.Spatial.SqlServer
 			// The base line needs the wall's SRID as its source before it can be reprojected.
 			this.BaseCentreLine.SRID = this.SRID;
 			this.BaseCentreLine.TransformCoordinatesInPlace(newSrid);
-			// The base line is reprojected in place without going through the setter, so only the
-			// cached values are marked dirty here.
+			// The base line is reprojected in place without going through the setter, so the
+			// surface is rebuilt and the cached values are marked dirty here.
+			CreateTinZ();
 			MakeDirty();
 		}
 
@@ -718,6 +722,7 @@ namespace BrireLix.Spatial.SqlServer
 		public override void TransformCoordinateSystemInPlace(CoordinateTransformation tx)
 		{
 			this.BaseCentreLine.TransformCoordinateSystemInPlace(tx);
+			CreateTinZ();
 			MakeDirty();
 		}
 	}
