@@ -965,7 +965,8 @@ namespace BrireLix.Spatial.SqlServer
 
 		/// <summary>
 		/// Each requested property column is typed from the variable of the same name. If no
-		/// variable has that name, the lookup throws. Those property values repeat on every row.
+		/// variable has that name, the column is typed as string. Those property values repeat on
+		/// every row.
 		/// </summary>
 		public DataTable ToDataTable(params string[] propertyColumns)
 		{
@@ -973,7 +974,8 @@ namespace BrireLix.Spatial.SqlServer
 			foreach (var r in propertyColumns)
 			{
 				Type dataType = typeof(string);
-				switch (this.variables[r].ValueType)
+				var ndx = VariableIndex(r);
+				switch (ndx == -1 ? TraceValueType.String : this.variables[ndx].ValueType)
 				{
 					case TraceValueType.Number:
 						dataType = typeof(double);
@@ -994,7 +996,8 @@ namespace BrireLix.Spatial.SqlServer
 
 			foreach (var v in variables)
 			{
-				dt.Columns.Add(v.Name, typeof(double));
+				dt.Columns.Add(v.Name, v.ValueType == TraceValueType.Number ? typeof(double) :
+					v.ValueType == TraceValueType.DateTime ? typeof(DateTime) : typeof(object));
 			}
 			int i;
 			// Column order is the requested properties, then Depth, Length, Density and Recovery,
@@ -1013,8 +1016,8 @@ namespace BrireLix.Spatial.SqlServer
 				for (i = 0; i < VariableCount; i++)
 				{
 					var val = e.Values[i];
-					// NaN numbers become DBNull. Every variable column is typed double, so
-					// DateTime or string values may not fit the column.
+					// NaN numbers become DBNull. Each variable column is typed from the
+					// variable's value type.
 					if (Variables[i].ValueType == TraceValueType.Number &&
 						 Double.IsNaN(Convert.ToDouble(val)))
 						items[i + propertyColumns.Length + 4] = DBNull.Value;
@@ -1201,8 +1204,7 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			if (elt.Name != "WellTrace")
 				throw new SpatialVUException("Invalid Well Trace XML node");
-			// Properties, entries and variables are cleared, but the parameters are not, so
-			// repeated reads append duplicate parameters.
+			// Properties, entries, variables and parameters are cleared before reading.
 			properties.Clear();
 			foreach (XmlElement p in elt.SelectNodes("properties/property"))
 			{
@@ -1222,6 +1224,7 @@ namespace BrireLix.Spatial.SqlServer
 				variable.Units = XmlHelper.Attribute(v, "Units");
 				variable.Description = XmlHelper.Attribute(v, "Description");
 			}
+			parameters.Clear();
 			foreach (XmlElement v in elt.SelectNodes("parameters/parameter"))
 			{
 				var parameter = new Parameter(this);
