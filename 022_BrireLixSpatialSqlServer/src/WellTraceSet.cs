@@ -141,7 +141,7 @@ namespace BrireLix.Spatial.SqlServer
 				foreach (var v in t.Variables)
 				{
 					if (!dt.Columns.Contains(v.Name))
-						dt.Columns.Add(v.Name, typeof(double));
+						dt.Columns.Add(v.Name, v.ValueType == WellTrace.TraceValueType.Number ? typeof(double) : typeof(object));
 				}
 			}
 			foreach (var t in this.wellTraces.Values)
