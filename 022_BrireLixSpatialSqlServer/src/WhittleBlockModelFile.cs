@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlTypes;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -222,6 +223,7 @@ namespace BrireLix.Spatial.SqlServer
 				SkipComment(sp, true);
 				if (!sp.PassInt(ref lineNumber) || lineNumber != 2)
 					throw new SpatialVUException("Expected line type 2 in Whittle parameter file");
+				sp.Pass(",", false);
 				if(!sp.PassInt(ref nx))
 					throw new SpatialVUException("Expected X count in Whittle parameter file");
 				sp.Pass(",", false);
@@ -360,13 +362,13 @@ namespace BrireLix.Spatial.SqlServer
 			table.Columns.Add(table.MakeColumname("NX"), typeof(double), nx.ToString());
 			table.Columns.Add(table.MakeColumname("NY"), typeof(double), ny.ToString());
 			table.Columns.Add(table.MakeColumname("NZ"), typeof(double), nz.ToString());
-			table.Columns.Add(table.MakeColumname("XInc"), typeof(double), xInc.ToString());
-			table.Columns.Add(table.MakeColumname("YInc"), typeof(double), yInc.ToString());
-			table.Columns.Add(table.MakeColumname("ZInc"), typeof(double), zInc.ToString());
+			table.Columns.Add(table.MakeColumname("XInc"), typeof(double), xInc.ToString(CultureInfo.InvariantCulture));
+			table.Columns.Add(table.MakeColumname("YInc"), typeof(double), yInc.ToString(CultureInfo.InvariantCulture));
+			table.Columns.Add(table.MakeColumname("ZInc"), typeof(double), zInc.ToString(CultureInfo.InvariantCulture));
 
-			table.Columns.Add(table.MakeColumname("XMOrigen"), typeof(double), xOrigen.ToString());
-			table.Columns.Add(table.MakeColumname("YMOrigen"), typeof(double), yOrigen.ToString());
-			table.Columns.Add(table.MakeColumname("ZMOrigen"), typeof(double), zOrigen.ToString());
+			table.Columns.Add(table.MakeColumname("XMOrigen"), typeof(double), xOrigen.ToString(CultureInfo.InvariantCulture));
+			table.Columns.Add(table.MakeColumname("YMOrigen"), typeof(double), yOrigen.ToString(CultureInfo.InvariantCulture));
+			table.Columns.Add(table.MakeColumname("ZMOrigen"), typeof(double), zOrigen.ToString(CultureInfo.InvariantCulture));
 
 			return table;
         }
