@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data.SqlTypes;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
@@ -360,22 +361,22 @@ namespace BrireLix.Spatial.SqlServer
 		{
 			sb.Append("Workplace(");
 			sb.Append("width=");
-			sb.Append(this.width.ToString());
+			sb.Append(this.width.ToString(CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("panelLengths=");
-			sb.Append(this.panelLengths.ToString());
+			sb.Append(this.panelLengths.ToString(CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("startoffset=");
-			sb.Append(this.startOffset.ToString());
+			sb.Append(this.startOffset.ToString(CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("height=");
-			sb.Append(this.height.ToString());
+			sb.Append(this.height.ToString(CultureInfo.InvariantCulture));
 			sb.Append(',');
 			sb.Append("splitScript=");
 			this.splitScript.ToStringBuilder(sb);
 			sb.Append(',');
 			sb.Append("depth=");
-			sb.Append(this.depth.ToString());
+			sb.Append(this.depth.ToString(CultureInfo.InvariantCulture));
 			if (this.leftBoundary != null)
 			{
 				sb.Append(',');
@@ -394,6 +395,8 @@ namespace BrireLix.Spatial.SqlServer
 
 		public static Workplace Parse(SqlString s)
 		{
+			if (s.IsNull)
+				return Null;
 			return FromStringParser(new StringParser(s.Value));
 		}
 
@@ -470,10 +473,12 @@ namespace BrireLix.Spatial.SqlServer
 
             // The outline runs along the right boundary, then back along the reversed left
             // boundary, and is closed, giving one ring.
-            if (rightBoundary != null)
-                line.LineVertices.AddRange(((LineStringZ)rightBoundary).LineVertices);
-            if (leftBoundary != null)
-                line.LineVertices.AddRange(Enumerable.Reverse(((LineStringZ)leftBoundary).LineVertices));
+            LineStringZ rightLine = ParseLine(rightBoundary);
+            LineStringZ leftLine = ParseLine(leftBoundary);
+            if (rightLine != null)
+                line.LineVertices.AddRange(rightLine.LineVertices);
+            if (leftLine != null)
+                line.LineVertices.AddRange(Enumerable.Reverse(leftLine.LineVertices));
 
             line.CloseInPlace();
             this.boundary = ring;
