@@ -87,8 +87,12 @@ namespace BrireLix.Spatial.SqlServer
 
             // The resource name must match the embedded resource exactly, including its namespace
             // prefix. The lookup goes through the assembly that holds Geometry.
-            Stream s = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Pit.WorkplaceSet.xsd");
-            XmlSchema newschema = (XmlSchema)xser.Deserialize(new XmlTextReader(s));
+            XmlSchema newschema;
+            using (Stream s = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Pit.WorkplaceSet.xsd"))
+            using (XmlTextReader xr = new XmlTextReader(s))
+            {
+                newschema = (XmlSchema)xser.Deserialize(xr);
+            }
 
 			xs.XmlResolver = new XmlUrlResolver();
 			xs.Add(newschema);
