@@ -126,6 +126,7 @@ namespace BrireLix.Spatial.SqlServer
             {
                 xw.WriteStartElement("Column");
                 xw.WriteAttributeString("Name", cte.Name);
+                xw.WriteAttributeString("IsNumeric", XmlConvert.ToString(cte.IsNumeric));
                 xw.WriteString(cte.Query);
                 xw.WriteEndElement();
             }
@@ -167,7 +168,7 @@ namespace BrireLix.Spatial.SqlServer
             columns.Clear();
             foreach (XmlNode cte in xn.SelectNodes("Column"))
             {
-                columns.Add(new ColumnEntry() { Name = XmlHelper.Attribute(cte, "Name", ""), Query = cte.InnerText });
+                columns.Add(new ColumnEntry() { Name = XmlHelper.Attribute(cte, "Name", ""), Query = cte.InnerText, IsNumeric = XmlHelper.Attribute(cte, "IsNumeric", "false") == "true" });
             }
         }
 
