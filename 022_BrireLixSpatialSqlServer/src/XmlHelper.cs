@@ -472,12 +472,15 @@ namespace BrireLix.Spatial.SqlServer {
                 return SVUColor.Black;
             SVUColor color;
             try {
-                // A leading digit selects the numeric forms; anything else is treated as a colour
-                // name.
-                if(Char.IsDigit(str[0])) {
+                // A leading digit or minus sign selects the numeric forms; anything else is
+                // treated as a colour name.
+                if(Char.IsDigit(str[0]) || str[0] == '-') {
                     if(str.IndexOf(',') == -1) {
                         int clrn;
-                        if(!int.TryParse(str, out clrn)) {
+                        uint uclrn;
+                        if(uint.TryParse(str, out uclrn)) {
+                            clrn = unchecked((int)uclrn);
+                        } else if(!int.TryParse(str, out clrn)) {
                             throw new SpatialVUException("Invalid colour number or name in color string");
                         }
                         color = SVUColor.FromArgb(clrn);

@@ -43,14 +43,17 @@ namespace BrireLix.Spatial.VU
 
             try
             {
-                // A leading digit means either a packed ARGB int or a comma list. Any other text
-                // is treated as a colour name.
-                if (char.IsDigit(str[0]))
+                // A leading digit or minus sign means either a packed ARGB int or a comma list.
+                // Any other text is treated as a colour name.
+                if (char.IsDigit(str[0]) || str[0] == '-')
                 {
                     if (str.IndexOf(',') == -1)
                     {
                         int val;
-                        if (!int.TryParse(str, out val))
+                        uint uval;
+                        if (uint.TryParse(str, out uval))
+                            val = unchecked((int)uval);
+                        else if (!int.TryParse(str, out val))
                             throw new SpatialVUException("Invalid color");
                         ret = Color.FromArgb(val);
                     }
