@@ -78,14 +78,14 @@ namespace BrireLix.Instruments.InstrumentIQLink
                 StringBuilder buff = new StringBuilder();
                 byte[] read = new byte[10000];
 
-                // This read blocks for the first chunk. After it, only bytes already buffered are
-                // taken, so the loop stops as soon as Available is zero.
+                // Reads block until data arrives; the loop stops when the companion closes the
+                // connection, so a reply split across segments is taken whole.
                 int n = stream.Read(read, 0, read.Length);
                 buff.Append(Encoding.ASCII.GetString(read, 0, n));
 
-                while (client.Available > 0) 
+                while (n > 0) 
                 {
-                    n = stream.Read(read, 0, Math.Min(read.Length, client.Available));
+                    n = stream.Read(read, 0, read.Length);
                     buff.Append(Encoding.ASCII.GetString(read, 0, n));
                 }
                 client.Close();

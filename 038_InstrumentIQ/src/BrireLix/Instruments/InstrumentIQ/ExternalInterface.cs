@@ -75,11 +75,11 @@ namespace BrireLix.Instruments.InstrumentIQ
             stringBuilder.Append(Encoding.ASCII.GetString(readBuffer, 0, numberOfBytesRead));
 
             // If we have more data to send (that did not all fit in the buffer, keep going and appending until we get it all.
-            while (client.Available > 0)
+            while (numberOfBytesRead > 0)
             {
-                // Reading at most Available bytes keeps each Read from blocking waiting for more
-                // data.
-                numberOfBytesRead = networkStream.Read(readBuffer, 0, Math.Min(readBuffer.Length, client.Available));
+                // Each Read blocks until more data arrives; the server closes the connection after
+                // its reply, which ends the loop.
+                numberOfBytesRead = networkStream.Read(readBuffer, 0, readBuffer.Length);
                 stringBuilder.Append(Encoding.ASCII.GetString(readBuffer, 0, numberOfBytesRead));
             }
 
