@@ -312,10 +312,12 @@ namespace BrireLix.Survey.MineModellerDAL
 
         public string[] GetCreateScript()
         {
-            StreamReader sr = new StreamReader(GetType().Assembly.GetManifestResourceStream("BrireLix.Survey.MineModellerDAL.Resources.Metadata.sql"));
-            // The script is split on '*', so no statement in it may contain that character. Empty
-            // pieces are dropped.
-            return sr.ReadToEnd().Split(new string[] { "*" }, StringSplitOptions.RemoveEmptyEntries);
+            using (StreamReader sr = new StreamReader(GetType().Assembly.GetManifestResourceStream("BrireLix.Survey.MineModellerDAL.Resources.Metadata.sql")))
+            {
+                // The script is split on '*', so no statement in it may contain that character. Empty
+                // pieces are dropped.
+                return sr.ReadToEnd().Split(new string[] { "*" }, StringSplitOptions.RemoveEmptyEntries);
+            }
         }
 
         public bool CreateTables()
@@ -366,10 +368,10 @@ namespace BrireLix.Survey.MineModellerDAL
                     OracleCommand comm = new OracleCommand("select count(*) from tabs where table_name in ('PEG','PEGGROUP','PEGJOB','PEGTYPE','POINT','POINTGROUP','POINTIMPORT','SETTINGS','SURFACE','TEMPLATE','WORKPLACE')", conn);
 
                     int result = Convert.ToInt32(comm.ExecuteScalar());
-                    // The list names eleven tables but the count is compared with 13, so the
-                    // comparison depends on what the database holds. Any exception, including a
+                    // The list names eleven tables and the count must match all of them. Any
+                    // exception, including a
                     // failed connection, comes back as its message instead of being thrown.
-                    if (result != 13)
+                    if (result != 11)
                         return "Error selecting tables'";
 
                     // Null means the database passed the check. A non-null string is the reason it
@@ -571,11 +573,11 @@ namespace BrireLix.Survey.MineModellerDAL
             if (extraCol == string.Empty && autoIncColumn != null)
             {
                 extraCol = autoIncColumn.ColumnName;
-                // This column is listed in the insert but the name of its value is never added to
-                // Parameters, so the statement supplies it. Example: INSERT INTO "PEG"
-                // ("NAME","PEGID") VALUES (:NAME,:zz_internal_output_id) Returning PegID into
+                // This column is listed in the insert with DEFAULT as its value, so the database
+                // supplies it. Example: INSERT INTO "PEG"
+                // ("NAME","PEGID") VALUES (:NAME,DEFAULT) Returning PegID into
                 // :PEGID.
-                extraVal = ":zz_internal_output_id";
+                extraVal = "DEFAULT";
             }
 
             if (extraCol != string.Empty)

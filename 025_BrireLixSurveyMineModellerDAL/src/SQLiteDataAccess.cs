@@ -492,7 +492,8 @@ namespace BrireLix.Survey.MineModellerDAL
         {
             // The embedded script is split on every occurrence of GO. Empty pieces are dropped so
             // no blank command is executed.
-            return new StreamReader(this.GetType().Assembly.GetManifestResourceStream("BrireLix.Survey.MineModellerDAL." + "CREATE.SQL")).ReadToEnd().Split(new string[] { "GO" }, StringSplitOptions.RemoveEmptyEntries);
+            using (StreamReader sr = new StreamReader(this.GetType().Assembly.GetManifestResourceStream("BrireLix.Survey.MineModellerDAL." + "CREATE.SQL")))
+                return sr.ReadToEnd().Split(new string[] { "GO" }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         public bool CreateTables()
