@@ -121,7 +121,8 @@ namespace BrireLix.Survey.MineModellerDAL
         protected virtual Geometry ConvertToGeo(object obj)
         {
             // CONVERT to/from OraceTypes and Geometry.
-            return (obj as OracleGeometryDecoder.OracleGeometry).GetGeometry();
+            OracleGeometryDecoder.OracleGeometry oracleGeometry = obj as OracleGeometryDecoder.OracleGeometry;
+            return oracleGeometry == null ? null : oracleGeometry.GetGeometry();
         }
 
         protected virtual bool IsGeo(Type type)
@@ -262,7 +263,7 @@ namespace BrireLix.Survey.MineModellerDAL
 
             // Check datatable for existing row. OVERWRITE.
             cnt = 0;
-            foreach (DataRow row in table.Rows)
+            foreach (DataRow row in table.Select())
             {
                 int u = GetIDInInt(row);
                 if (graphicdictionary.ContainsKey(u))
