@@ -285,8 +285,9 @@ namespace BrireLix.Survey.MineModellerDAL {
         /// pieces, so trailing separators do not produce empty commands.
         /// </summary>
         public string[] GetCreateScript() {
-            System.IO.StreamReader sr = new System.IO.StreamReader(this.GetType().Assembly.GetManifestResourceStream(bo(-611508570)));
-            return sr.ReadToEnd().Split(new string[] { bo(-611510814) }, StringSplitOptions.RemoveEmptyEntries);
+            using (System.IO.StreamReader sr = new System.IO.StreamReader(this.GetType().Assembly.GetManifestResourceStream(bo(-611508570)))) {
+                return sr.ReadToEnd().Split(new string[] { bo(-611510814) }, StringSplitOptions.RemoveEmptyEntries);
+            }
         }
 
         /// <summary>
