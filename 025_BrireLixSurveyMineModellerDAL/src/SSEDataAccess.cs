@@ -264,8 +264,9 @@ namespace BrireLix.Survey.MineModellerDAL {
 
 
         public string[] GetCreateScript() {
-            System.IO.StreamReader sr = new System.IO.StreamReader(this.GetType().Assembly.GetManifestResourceStream(bo(-611508570)));
-            return sr.ReadToEnd().Split(new string[] { bo(-611510814) }, StringSplitOptions.RemoveEmptyEntries);
+            using (System.IO.StreamReader sr = new System.IO.StreamReader(this.GetType().Assembly.GetManifestResourceStream(bo(-611508570)))) {
+                return sr.ReadToEnd().Split(new string[] { bo(-611510814) }, StringSplitOptions.RemoveEmptyEntries);
+            }
         }
 
         /// <summary>
