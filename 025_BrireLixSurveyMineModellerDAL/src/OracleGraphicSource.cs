@@ -345,8 +345,8 @@ namespace BrireLix.Survey.MineModellerDAL
                             if (da.UpdateCommand != null) da.UpdateCommand.Connection = connection;
                             da.DeleteCommand = OracleDataAccess.BuildDeleteCmd(dt);
                             da.DeleteCommand.Connection = connection;
-                            // A failing row does not stop the others. Its error stays on the row
-                            // and is not copied to LastError.
+                            // A failing row does not stop the others. The first row error is
+                            // copied to LastError after the update.
                             da.ContinueUpdateOnError = true;
                             // The table holds Geometry objects, so each geometry parameter, found
                             // by a colon plus the column name, is given the database form from
@@ -380,6 +380,11 @@ namespace BrireLix.Survey.MineModellerDAL
                         finally
                         {
                             da.Dispose();
+                        }
+                        if (dt.HasErrors)
+                        {
+                            lastError = dt.GetErrors()[0].RowError;
+                            return;
                         }
 
                         {

@@ -199,6 +199,8 @@ namespace BrireLix.Survey.MineModellerDAL
 			int progress = 0;
 			foreach (DataRow dr in dataTable.Rows)
 			{
+				// skip deleted rows, whose values can no longer be read
+				if (dr.RowState == DataRowState.Deleted) continue;
 				// get the ID 
 				int id = GetID(dr);
 				// test if this exists in the dictonary
@@ -279,17 +281,18 @@ namespace BrireLix.Survey.MineModellerDAL
 							// With this set, a failing row does not abort the batch; the remaining
 							// rows are still sent.
 							da.ContinueUpdateOnError = true;
-							// When a row has already failed, its geometry columns are cleared so
-							// the retried values carry no shape.
+							// Geometry parameter values are converted to server geometries before
+							// each row is sent.
 							da.RowUpdating += delegate(object sender, SqlRowUpdatingEventArgs e)
 							{
-								if (e.Status == UpdateStatus.ErrorsOccurred)
+								if (e.Status != UpdateStatus.ErrorsOccurred && e.Command != null)
 								{
-									if (geoColumns.Count == 1)
-										e.Row[geoColumns[0]] = DBNull.Value;
-									else
-										foreach (DataColumn dc in geoColumns)
-											e.Row[dc] = DBNull.Value;
+									foreach (SqlParameter p in e.Command.Parameters)
+									{
+										Geometry geo = p.Value as Geometry;
+										if (geo != null)
+											p.Value = this.ConvertFromGeo(geo);
+									}
 								}
 							};
 							int prog = 0;
@@ -307,6 +310,11 @@ namespace BrireLix.Survey.MineModellerDAL
 								if (dataRows != null && dataRows.Length > 0)
 									da.Update(dataRows);
 							}
+						}
+						if (dataTable.HasErrors)
+						{
+							_lastError = dataTable.GetErrors()[0].RowError;
+							return;
 						}
 						// copy the current table
 						DataTable newData = this.ReadTableAsGeo(cnn);
