@@ -66,8 +66,9 @@ namespace BrireLix.Survey.MineModellerDAL
 			fd.Title = "Select an MDB Database";
 			fd.Filter = "SQLite Database Files (*.sqlite)|*.sqlite";
 			fd.FileName = txtFileName.Text.Replace("[.]", dir);
-			if (fd.ShowDialog(this) == DialogResult.OK)
-				txtFileName.Text = fd.FileName.Replace(dir, "[.]");
+			if (fd.ShowDialog(this) != DialogResult.OK)
+				return;
+			txtFileName.Text = fd.FileName.Replace(dir, "[.]");
 
 			// create a new sqlite database file
 			if (this._sqliteDataAccess != null)
