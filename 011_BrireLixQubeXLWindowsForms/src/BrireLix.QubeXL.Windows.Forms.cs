@@ -207,7 +207,7 @@ internal sealed class LicenseDialog : Form
 			break;
 		}
 		this.parameters.LicenseType = this.GetLicenseType();
-		this.parameters.Username = this.usernameTextEdit.Text;
+		this.parameters.Username = this.GetUsername();
 		this.parameters.SavePassword = this.savePasswordCheckEdit.Checked;
 		this.parameters.ServerUrl = this.GetServerUrl();
 		this.parameters.LicenseKey = this.GetLicenseKey();

@@ -227,8 +227,7 @@ internal sealed class LicenseDialog : Form
         // are saved as well.
         _Parameters.LicenseType = GetLicenseType();
 
-        // The stored username is not trimmed, unlike the value GetUsername returns.
-        _Parameters.Username = _UsernameTextEdit.Text;
+        _Parameters.Username = GetUsername();
         _Parameters.SavePassword = _SavePasswordCheckEdit.Checked;
 
         _Parameters.ServerUrl = GetServerUrl();

@@ -181,7 +181,7 @@ namespace BrireLix.Spatial.Controls.About
             // Every field is copied whichever tab is selected, so values typed on the other tabs
             // also end up in Parameters.
             this.parameters.LicenseType = LicenseType;
-            this.parameters.Username = txtUsername.Text;
+            this.parameters.Username = UserName;
             this.parameters.SavePassword = SavePassword;
             this.parameters.ServerUrl = LicenseServerURL;
             this.parameters.LicenseKey = LicenseKey;
