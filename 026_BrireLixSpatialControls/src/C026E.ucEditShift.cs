@@ -38,8 +38,8 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
                 xform = value;
                 if (xform == null) return;
                 _shouldApplyChanges = false;
-                for (int i = 0; i < 3; i++) nudOff[i].Value = (decimal)xform.Offset[i];
-                _shouldApplyChanges = true;
+                try { for (int i = 0; i < 3; i++) nudOff[i].Value = (decimal)xform.Offset[i]; }
+                finally { _shouldApplyChanges = true; }
             }
         }
 

@@ -83,6 +83,8 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
                 // Without this, each of the nine assignments would fire numValueChanged and write
                 // back rows that mix new entries with the previous transform's values.
                 processChanges = false;
+                try
+                {
                 this.numXX.Value = (decimal)_Xform.Rows[0].X;
                 this.numXY.Value = (decimal)_Xform.Rows[0].Y;
                 this.numXZ.Value = (decimal)_Xform.Rows[0].Z;
@@ -92,7 +94,11 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
                 this.numZX.Value = (decimal)_Xform.Rows[2].X;
                 this.numZY.Value = (decimal)_Xform.Rows[2].Y;
                 this.numZZ.Value = (decimal)_Xform.Rows[2].Z;
+                }
+                finally
+                {
                 processChanges = true;
+                }
             }
         }
 

@@ -74,6 +74,8 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
 				// Each Value assignment raises ValueChanged; without this flag, the first
 				// assignment would write a half-loaded matrix back into the transform.
 				_shouldApplyChanges = false;
+				try
+				{
 				// The NumericUpDown range is ±1e9, so a larger component makes the Value setter
 				// throw ArgumentOutOfRangeException.
 				nudR00.Value = (decimal)xform.Rows[0].X;
@@ -89,7 +91,11 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
 				nudOffX.Value = (decimal)xform.Offset[0];
 				nudOffY.Value = (decimal)xform.Offset[1];
 				nudOffZ.Value = (decimal)xform.Offset[2];
+				}
+				finally
+				{
 				_shouldApplyChanges = true;
+				}
 			} 
 		}
 
@@ -425,7 +431,7 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
 			// lblOffX
 			// 
 			this.lblOffX.AutoSize = true;
-			this.lblOffX.Location = new System.Drawing.Point(179, 64);
+			this.lblOffX.Location = new System.Drawing.Point(179, 12);
 			this.lblOffX.Name = "lblOffX";
 			this.lblOffX.Size = new System.Drawing.Size(41, 13);
 			this.lblOffX.TabIndex = 54;
@@ -500,7 +506,7 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
 			// lblOffZ
 			// 
 			this.lblOffZ.AutoSize = true;
-			this.lblOffZ.Location = new System.Drawing.Point(179, 12);
+			this.lblOffZ.Location = new System.Drawing.Point(179, 64);
 			this.lblOffZ.Name = "lblOffZ";
 			this.lblOffZ.Size = new System.Drawing.Size(41, 13);
 			this.lblOffZ.TabIndex = 50;

@@ -45,10 +45,16 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
 					// This stops the three Value assignments below from writing partial values
 					// back through ValChanged.
 					_shouldApplyChanges = false;
+					try
+					{
 					nudScaleX.Value = (decimal)xform.Rows[0][0];
 					nudScaleY.Value = (decimal)xform.Rows[1][1];
 					nudScaleZ.Value = (decimal)xform.Rows[2][2];
+					}
+					finally
+					{
 					_shouldApplyChanges = true;
+					}
 				}
 			} 
 		}
