@@ -69,7 +69,7 @@ namespace BrireLix.Spatial.Controls.AffineTransformEditors
 		/// </summary>
 		private void ValChanged(object sender, EventArgs e)
 		{
-			if (_shouldApplyChanges) xform.AssignFrom(AffineTransform.RotateAboutAxisDegrees(cmbAxis.SelectedIndex,(double)nudAngle.Value));
+			if (_shouldApplyChanges && xform != null) xform.AssignFrom(AffineTransform.RotateAboutAxisDegrees(cmbAxis.SelectedIndex,(double)nudAngle.Value));
 		}
 
 		#region Component Designer generated code
