@@ -41,14 +41,14 @@ namespace BrireLix.Spatial.Controls
         /// </summary>
         private static Dictionary<string, bool> _validTypes = new Dictionary<string, bool>()
         {
-            {"string", true},
-            {  "byte", true },
-            {  "char", true },
-            {  "short", true },
-            {  "ushort", true },
-            {  "int", true },
-            {   "long", false },
-            {  "ulong", false }
+            {"String", true},
+            {  "Byte", true },
+            {  "Char", true },
+            {  "Int16", true },
+            {  "UInt16", true },
+            {  "Int32", true },
+            {   "Int64", false },
+            {  "UInt64", false }
         };
 
         public AggregateLayersForm()
@@ -188,13 +188,13 @@ namespace BrireLix.Spatial.Controls
         private void UI_Locked()
         {
             _controlsForLock.ForEach(c => c.Enabled = false);
-            _controlsForCancel.ForEach(c => c.Enabled = true);
+            _controlsForCancel.ForEach(c => { c.Enabled = true; c.Visible = true; });
             Application.DoEvents();
         }
         private void UI_Default()
         {
             _controlsForLock.ForEach(c => c.Enabled = true);
-            _controlsForCancel.ForEach(c => c.Enabled = false);
+            _controlsForCancel.ForEach(c => { c.Enabled = false; c.Visible = false; });
             Application.DoEvents();
         }
         /// <summary>
@@ -576,7 +576,7 @@ namespace BrireLix.Spatial.Controls
             this._miAdd.Name = "_miAdd";
             this._miAdd.Size = new System.Drawing.Size(196, 38);
             this._miAdd.Text = "Add Same Field";
-            this._miAdd.Click += new System.EventHandler(this._miDelete_Click);
+            this._miAdd.Click += new System.EventHandler(this._miAdd_Click);
             // 
             // _miUp 
             // 
@@ -600,7 +600,7 @@ namespace BrireLix.Spatial.Controls
             this._miClear.Name = "_miClear";
             this._miClear.Size = new System.Drawing.Size(196, 38);
             this._miClear.Text = "Clear Fields";
-            this._miClear.Click += new System.EventHandler(this._miAdd_Click);
+            this._miClear.Click += new System.EventHandler(this._miClear_Click);
             // 
             // _miStop 
             // 
@@ -608,7 +608,7 @@ namespace BrireLix.Spatial.Controls
             this._miStop.Name = "_miStop";
             this._miStop.Size = new System.Drawing.Size(196, 38);
             this._miStop.Text = "Stop Processing";
-            this._miStop.Click += new System.EventHandler(this._miClear_Click);
+            this._miStop.Click += new System.EventHandler(this._miStop_Click);
             // 
             // _gvAggFields 
             // 
