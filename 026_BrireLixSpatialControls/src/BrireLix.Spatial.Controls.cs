@@ -237,6 +237,7 @@ sealed class SqliteLayerLoaderSaveUI : win.UserControl, ILayerLoaderSaveUI
     ILayerLoader _layerLoader;
     string _connectionStringName;
     bool _reloadTables;
+    bool _settingConnectionString;
 
     public SqliteLayerLoaderSaveUI(ILayerLoader layerLoader)
     {
@@ -305,6 +306,7 @@ sealed class SqliteLayerLoaderSaveUI : win.UserControl, ILayerLoaderSaveUI
             // path.
             connectionString = connectionString.Replace(StringTable.alp(-136165840), string.Empty);
             connectionString = connectionString.Replace(StringTable.alp(-136165832), string.Empty);
+            _settingConnectionString = true;
             foreach (string part in connectionString.Split(StringTable.alp(-136163727).ToCharArray(), sys.StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] pair = part.Split(StringTable.alp(-136156096).ToCharArray(), sys.StringSplitOptions.RemoveEmptyEntries);
@@ -321,6 +323,7 @@ sealed class SqliteLayerLoaderSaveUI : win.UserControl, ILayerLoaderSaveUI
                     }
                 }
             }
+            _settingConnectionString = false;
         }
     }
 
@@ -334,7 +337,7 @@ sealed class SqliteLayerLoaderSaveUI : win.UserControl, ILayerLoaderSaveUI
         tbxTable.Items.Clear();
         // The flag is cleared before the query runs, so a failed open or read is not retried on
         // each drop-down. The list is rebuilt only after the file box changes again.
-        SqliteConnection connection = new SqliteConnection(ConnectionString);
+        SqliteConnection connection = new SqliteConnection(_connectionStringName != null ? _layerLoader.Layer.LookupConnectionString(_connectionStringName) : ConnectionString);
         // Any failure leaves the table list empty or partly filled. The table box text stays
         // editable, so a name can still be typed.
         try
@@ -375,6 +378,10 @@ sealed class SqliteLayerLoaderSaveUI : win.UserControl, ILayerLoaderSaveUI
 
     void tbxConnectionString_TextChanged(object sender, sys.EventArgs e)
     {
+        if (!_settingConnectionString)
+        {
+            _connectionStringName = null;
+        }
         // Each edit of the path is pushed straight to the loader, so a later Save is not needed
         // for the value to reach it.
         _layerLoader.UISaveConnectionString = ConnectionString;
@@ -384,13 +391,15 @@ sealed class SqliteLayerLoaderSaveUI : win.UserControl, ILayerLoaderSaveUI
 
     void btnBrowseConnectionString_Click(object sender, sys.EventArgs e)
     {
-        win.SaveFileDialog dialog = new win.SaveFileDialog();
-        dialog.Title = StringTable.alp(-136175935);
-        dialog.FileName = tbxConnectionString.Text;
-        dialog.Filter = StringTable.alp(-136175889);
-        if (dialog.ShowDialog(this) == win.DialogResult.OK)
+        using (win.SaveFileDialog dialog = new win.SaveFileDialog())
         {
-            tbxConnectionString.Text = dialog.FileName;
+            dialog.Title = StringTable.alp(-136175935);
+            dialog.FileName = tbxConnectionString.Text;
+            dialog.Filter = StringTable.alp(-136175889);
+            if (dialog.ShowDialog(this) == win.DialogResult.OK)
+            {
+                tbxConnectionString.Text = dialog.FileName;
+            }
         }
     }
 
