@@ -166,9 +166,11 @@ namespace BrireLix.Spatial.Commands
     {
       try
       {
-        if (TipForm != null && _tipForm.Visible)
+        if (_tipForm != null)
         {
-          TipForm.Hide();
+          if (_tipForm.Visible) _tipForm.Hide();
+          _tipForm.Dispose();
+          _tipForm = null;
         }
 
         if (_timer != null)
