@@ -106,8 +106,11 @@ namespace BrireLix.Spatial.Commands
       if (Manager?.ActiveScene.IsDisposed ?? true)
         return;
       // A tip is only considered while the cursor is over the active scene's screen area.
-      if (!Manager.ActiveScene.RectangleToScreen(Manager.ActiveScene.Bounds).Contains(location))
+      if (!Manager.ActiveScene.RectangleToScreen(Manager.ActiveScene.ClientRectangle).Contains(location))
+      {
+        if (TipForm.Visible && !TipForm.Bounds.Contains(location)) TipForm.Hide();
         return;
+      }
 
       var hooks = new HookList();
       Manager.ActiveScene.Hook(hooks);
@@ -177,6 +180,8 @@ namespace BrireLix.Spatial.Commands
         {
           _timer.Stop();
           _timer.Enabled = false;
+          _timer.Tick -= MouseHoverTimerTick;
+          _timer.Dispose();
           _timer = null;
         }
       }

@@ -86,7 +86,7 @@ namespace BrireLix.Spatial.Commands
 			{
 				// Bounds are converted to screen coordinates because MousePosition is in screen
 				// coordinates.
-				if (Manager.ActiveScene.RectangleToScreen(Manager.ActiveScene.Bounds).Contains(point))
+				if (Manager.ActiveScene.RectangleToScreen(Manager.ActiveScene.ClientRectangle).Contains(point))
 				{
                     var hl = new HookList();
                     Manager.ActiveScene.Hook(hl);
@@ -124,6 +124,7 @@ namespace BrireLix.Spatial.Commands
 					// Reached when no hooked record has a tip, so leaving a feature hides the tip.
 					if (tipForm.Visible) tipForm.Hide();
 				}
+				else if (tipForm.Visible && !tipForm.Bounds.Contains(point)) tipForm.Hide();
 			}
 		}
 
@@ -140,14 +141,18 @@ namespace BrireLix.Spatial.Commands
 			try
 			{
 
-				if(tipForm != null)
+				if(_tipForm != null)
 				{
-					if (_tipForm.Visible) tipForm.Hide();
+					if (_tipForm.Visible) _tipForm.Hide();
+					_tipForm.Dispose();
+					_tipForm = null;
 				}
 				if (tmrTip != null)
 				{
 					tmrTip.Stop();
 					tmrTip.Enabled = false;
+					tmrTip.Tick -= tmrTip_Tick;
+					tmrTip.Dispose();
 					tmrTip = null;
 				}
 			}
