@@ -280,7 +280,10 @@ namespace BrireLix.Spatial.Controls.Charts
             using (var gfx = Graphics.FromImage(b))
             {
                 _Provider.Render(gfx, new Rectangle(1, 1, b.Width - 2, b.Height - 2), null);
+                var old = pbPreview.Image;
                 pbPreview.Image = b;
+                if (old != null)
+                    old.Dispose();
             }
         }
 
