@@ -37,6 +37,7 @@ namespace BrireLix.Spatial.Controls.Charts
 
                 this.Enabled = true;
                 PopulateFields();
+                refreshChart();
             }
         }
 
@@ -74,7 +75,9 @@ namespace BrireLix.Spatial.Controls.Charts
             using (var gr = Graphics.FromImage(bm))
             {
                 _CurrentDisplay.Render(gr, new Rectangle(1, 1, bm.Width - 2, bm.Height - 2), null);
+                var oldImage = pictureBox1.Image;
                 pictureBox1.Image = bm;
+                oldImage?.Dispose();
             }
         }
 
@@ -103,9 +106,9 @@ namespace BrireLix.Spatial.Controls.Charts
 
         private void ResultView1_MasterRowGetChildList(object sender, DevExpress.XtraGrid.Views.Grid.MasterRowGetChildListEventArgs e)
         {
-            // The detail grid shows the child items of the master row's item, looked up by row
-            // handle in the same Items list bound to the grid.
-            e.ChildList = _CurrentDisplay.Items[e.RowHandle].Items;
+            // The detail grid shows the child items of the master row's item, looked up by the
+            // row's data source index in the same Items list bound to the grid.
+            e.ChildList = _CurrentDisplay.Items[ResultView1.GetDataSourceRowIndex(e.RowHandle)].Items;
         }
 
         private void ViewChildren_MasterRowGetLevelDefaultView(object sender, DevExpress.XtraGrid.Views.Grid.MasterRowGetLevelDefaultViewEventArgs e)
