@@ -87,7 +87,9 @@ namespace BrireLix.Spatial.Controls.Charts
             {
                 _Provider.Render(g, new Rectangle(1, 1, img.Width - 2, img.Height - 2), null);
                 // Only the Graphics is disposed; the bitmap stays alive as the preview image.
+                Image old = pbPreview.Image;
                 pbPreview.Image = img;
+                old?.Dispose();
             }
         }
 
@@ -122,7 +124,7 @@ namespace BrireLix.Spatial.Controls.Charts
         private void gvChart_MasterRowGetChildList(object sender, MasterRowGetChildListEventArgs e)
         {
             //get one of the graph items
-            e.ChildList = _Provider.Items[e.RowHandle].Items;
+            e.ChildList = _Provider.Items[gvChart.GetDataSourceRowIndex(e.RowHandle)].Items;
         }
 
         private void gvChart_MasterRowGetLevelDefaultView(object sender, MasterRowGetLevelDefaultViewEventArgs e)
