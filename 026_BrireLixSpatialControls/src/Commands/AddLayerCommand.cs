@@ -46,6 +46,7 @@ namespace BrireLix.Spatial.Controls.Commands
                             Manager.CurrentLayer.ParentSet.Insert(Index + 1, frm.Layer, true);
                             Manager.RefreshScenes();
                         }
+                        frm.Dispose();
                     }
                     else
                     {
@@ -57,6 +58,7 @@ namespace BrireLix.Spatial.Controls.Commands
                             Manager.LayerSet.Add(frm.Layer, false, true);
                             Manager.RefreshScenes();
                         }
+                        frm.Dispose();
                     }
                 }
                 else
@@ -73,6 +75,7 @@ namespace BrireLix.Spatial.Controls.Commands
                             Manager.CurrentLayer.Children.Add(frm.Layer, false, true);
                             Manager.RefreshScenes();
                         }
+                        frm.Dispose();
                     }
                     else
                     {
@@ -84,6 +87,7 @@ namespace BrireLix.Spatial.Controls.Commands
                             Manager.LayerSet.Add(frm.Layer, false, true);
                             Manager.RefreshScenes();
                         }
+                        frm.Dispose();
                     }
                 }
             }

@@ -634,6 +634,7 @@ namespace BrireLix.Spatial.Controls.Commands
                         }
                     }
                 }
+                dlg.Dispose();
             }
             finally
             {
