@@ -335,13 +335,15 @@ namespace BrireLix.Spatial.Controls.Commands
         {
             try
             {
-                Forms.frmSyncOffline f = new Forms.frmSyncOffline
+                using (Forms.frmSyncOffline f = new Forms.frmSyncOffline
                 {
                     LayerSet = Manager.LayerSet
-                };
-                // Modal dialog on the layer set. An exception from it shows a message, and
-                // FireOnEnded is skipped.
-                f.ShowDialog();
+                })
+                {
+                    // Modal dialog on the layer set. An exception from it shows a message, and
+                    // FireOnEnded is skipped.
+                    f.ShowDialog();
+                }
                 FireOnEnded();
             }
             catch (System.Exception e)
@@ -595,7 +597,8 @@ namespace BrireLix.Spatial.Controls.Commands
             System.Drawing.PointF a = scene.WorldCoordsToScreenF(Start);
             System.Drawing.PointF b = scene.WorldCoordsToScreenF(End);
 
-            graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3), a, b);
+            using (System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3))
+                graphics.DrawLine(pen, a, b);
         }
     }
 
@@ -1036,11 +1039,12 @@ namespace BrireLix.Spatial.Controls.Commands
                     return;
                 }
 
-                Forms.frmRelations f = new Forms.frmRelations();
-
-                f.Relations = Manager.CurrentLayer.Relations;
-                // Modal dialog, so FireOnEnded runs only after the user closes it.
-                f.ShowDialog();
+                using (Forms.frmRelations f = new Forms.frmRelations())
+                {
+                    f.Relations = Manager.CurrentLayer.Relations;
+                    // Modal dialog, so FireOnEnded runs only after the user closes it.
+                    f.ShowDialog();
+                }
 
                 FireOnEnded();
             }
@@ -1157,7 +1161,8 @@ namespace BrireLix.Spatial.Controls.Commands
             System.Drawing.PointF a = scene.WorldCoordsToScreenF(Start);
             System.Drawing.PointF b = scene.WorldCoordsToScreenF(End);
 
-            graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3), a, b);
+            using (System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3))
+                graphics.DrawLine(pen, a, b);
         }
     }
 
