@@ -92,7 +92,7 @@ namespace BrireLix.Spatial.Controls.Commands {
                         NewGeom = new Geometry();
                     }
                     else {
-                        Geometry[] GeomArr = highlighted.Select(x => x).ToArray();
+                        Geometry[] GeomArr = highlighted.Select(x => (Geometry)x.Clone()).ToArray();
                         // A single highlighted geometry is added as it stands; several are wrapped
                         // in one GeometryCollection.
                         NewGeom = GeomArr.Length == 1 ? GeomArr[0] : new GeometryCollection(GeomArr);
