@@ -58,12 +58,13 @@ namespace BrireLix.Spatial.Controls.Commands
         try
         {
             List<Geometry> lines = new List<Geometry>();            
+            // Undo rows are recorded before replacement, from the original polygons.
+            Manager.SetUndoRows(UndoItem.State.Before, geos.Cast<Geometry>().ToList(), "Convert Selected Polygons To Line Strings");
             
             Layer lyr = null;
-            // The layer comes from the first geometry only and is reused for the rest.
+            // The layer comes from each geometry in turn.
             foreach (var orgGeos in geos)
             {
-              if (lyr == null)
               {
                 var dr = orgGeos.Tag as DataRow;
                 lyr = Layer.FromObject(dr);
@@ -87,9 +88,6 @@ namespace BrireLix.Spatial.Controls.Commands
                   lines.Add(line);
               }
             }            
-            // Here undo rows are recorded after replacement and from the new line strings, not
-            // from the original polygons.
-            Manager.SetUndoRows(UndoItem.State.Before, lines, "Convert Selected Polygons To Line Strings");
             Manager.RefreshScenes();   
         
             

@@ -1122,12 +1122,13 @@ namespace BrireLix.Spatial.Controls.Commands
                 var geomsToReplace = new List<Geometry>();
                 BrireLix.Spatial.VU.Layer layerToReplace = null;
 
+                // The undo rows capture the original polygons before any replacement.
+                Manager.SetUndoRows(UndoItem.State.Modified, geoms, "ConvertPolygonToLineString");
+
                 foreach (Geometry geom in geoms)
                 {
-                    // As in the opposite conversion, the first layer found from a geometry's
-                    // DataRow is reused for all later geometries.
-                    if (layerToReplace == null)
-                        layerToReplace = BrireLix.Spatial.VU.Layer.FromObject(geom.Tag as System.Data.DataRow);
+                    // The layer is found from each geometry's DataRow.
+                    layerToReplace = BrireLix.Spatial.VU.Layer.FromObject(geom.Tag as System.Data.DataRow);
 
                     Geometry bo = geom.BaseObject();
                     Geometry newGeom = null;
@@ -1151,8 +1152,6 @@ namespace BrireLix.Spatial.Controls.Commands
                             row.SetModified();
                     }
 
-                    // Each replaced result is collected in geomsToReplace, which the undo call
-                    // after the loop receives.
                     if (layerToReplace != null && newGeom != null)
                     {
                         layerToReplace.ReplaceGeometry(geom, newGeom);
@@ -1160,10 +1159,6 @@ namespace BrireLix.Spatial.Controls.Commands
                     }
                 }
 
-                // SetUndoRows runs after every replacement and receives the new line geometries
-                // collected in the loop, with this literal label. If the loop throws, this line is
-                // skipped along with the refresh.
-                Manager.SetUndoRows(UndoItem.State.Modified, geomsToReplace, "ConvertPolygonToLineString");
                 Manager.RefreshScenes();
             }
             catch (Exception ex)
