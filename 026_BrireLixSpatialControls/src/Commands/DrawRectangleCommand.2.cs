@@ -228,11 +228,17 @@ namespace BrireLix.Spatial.Controls.Commands {
         }
 
         protected override void OnStartup() {
+            if (this.mFillBrush == null)
+                this.mFillBrush = new SolidBrush(Color.FromArgb(128, Color.White));
             this.SetPrompt();
             this.UseDynamics();
         }
 
         protected override void OnCleanup() {
+            if (this.mFillBrush != null) {
+                this.mFillBrush.Dispose();
+                this.mFillBrush = null;
+            }
             base.OnCleanup();
         }
 

@@ -201,12 +201,16 @@ namespace BrireLix.Spatial.Controls.Commands
 		/// </summary>
 		protected override void OnStartup()
 		{
+			if (br == null)
+				br = new SolidBrush(Color.FromArgb(128, Color.White));
 			SetPrompt();
 			UseDynamics();
 		}
 		protected override void OnCleanup()
 		{
 			base.OnCleanup();
+			br?.Dispose();
+			br = null;
 		}
 		protected override void DrawDynamics(SpatialVUScene scene, Graphics g)
 		{
