@@ -29,9 +29,9 @@ namespace BrireLix.Spatial.Controls.Commands {
 
         protected override void OnStartup() {
 
-            // FireOnEnded here does not return, so the window is still shown when the layer lookup
+            // FireOnEnded here does not return, so the command returns itself when the layer lookup
             // fails.
-            if (GetNewObjectLayer(DefaultExcavationLayerName) == null) FireOnEnded();
+            if (GetNewObjectLayer(DefaultExcavationLayerName) == null) { FireOnEnded(); return; }
 
             frmExcavationInstructions frm = null;
             foreach (Form f in Application.OpenForms) {
