@@ -26,6 +26,7 @@ namespace BrireLix.Spatial.Controls.Commands {
             frmExtrapolateSurvey frm = new frmExtrapolateSurvey();
             frm.Manager = this.Manager;
             frm.ShowDialog(this.Manager.ActiveScene);
+            frm.Dispose();
 
             this.FireOnEnded();
         }
