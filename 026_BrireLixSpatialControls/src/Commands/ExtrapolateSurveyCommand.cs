@@ -16,7 +16,8 @@ namespace BrireLix.Spatial.Controls.Commands
 		}
 		protected override void OnStartup()
 		{
-			new frmExtrapolateSurvey() { Manager = Manager }.ShowDialog(Manager.ActiveScene);
+			using (var form = new frmExtrapolateSurvey() { Manager = Manager })
+				form.ShowDialog(Manager.ActiveScene);
 			FireOnEnded();
 		}
 	}
