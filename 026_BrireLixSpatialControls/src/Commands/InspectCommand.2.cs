@@ -52,8 +52,8 @@ namespace BrireLix.Spatial.Controls.Commands
         /// </summary>
         private void Manager_DrawDynamics(SpatialVUScene scene, Graphics g) {
             if (scene == Manager.ActiveScene) {
-                g.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(128, Color.White)), this.mSelectionRectangle);
-                g.DrawRectangle(new Pen(Color.Black, 1), this.mSelectionRectangle);
+                using (var brush = new SolidBrush(System.Drawing.Color.FromArgb(128, Color.White))) g.FillRectangle(brush, this.mSelectionRectangle);
+                using (var pen = new Pen(Color.Black, 1)) g.DrawRectangle(pen, this.mSelectionRectangle);
             }
         }
         #endregion
@@ -113,13 +113,13 @@ namespace BrireLix.Spatial.Controls.Commands
 
                     // A plain click gets a square of twice the hook resolution around the click
                     // point.
-                    if (this.mSelectionRectangle.IsEmpty) {
+                    if (this.mSelectionRectangle.Width == 0 && this.mSelectionRectangle.Height == 0) {
                         int pixelSize = this.Manager.HookResolution;
                         this.mSelectionRectangle = new Rectangle((int)mSelectionStartScreenX - pixelSize, (int)mSelectionStartScreenY - pixelSize, 2 * pixelSize, 2 * pixelSize);
                     }
                     // Hooks at the rectangle centre with a radius equal to the mean of width and
-                    // height; a negative drag shrinks or inverts this.
-                    if (this.Manager.ActiveScene.Hook(hooks, (this.mSelectionRectangle.Left + this.mSelectionRectangle.Right) / 2, (this.mSelectionRectangle.Top + this.mSelectionRectangle.Bottom) / 2, (this.mSelectionRectangle.Width + this.mSelectionRectangle.Height) / 2)) {
+                    // height, taken as absolute values so the drag direction does not matter.
+                    if (this.Manager.ActiveScene.Hook(hooks, (this.mSelectionRectangle.Left + this.mSelectionRectangle.Right) / 2, (this.mSelectionRectangle.Top + this.mSelectionRectangle.Bottom) / 2, (Math.Abs(this.mSelectionRectangle.Width) + Math.Abs(this.mSelectionRectangle.Height)) / 2)) {
                         foreach (HookDescriptor hook in hooks) {
                             geometries.Add(hook.Geometry);
                         }

@@ -120,7 +120,7 @@ namespace BrireLix.Spatial.Controls.Commands
 
                     HookList hl = new HookList();
                     List<Geometry> gl = new List<Geometry>();
-                    if (zoomRect.IsEmpty)
+                    if (zoomRect.Width == 0 && zoomRect.Height == 0)
                     {
                         int res = Manager.HookResolution;
                         // A plain click becomes a square around the click point: with
