@@ -52,8 +52,11 @@ namespace BrireLix.Spatial.Controls.Commands
         /// </summary>
         private void Manager_DrawDynamics(SpatialVUScene scene, Graphics g) {
             if (scene == Manager.ActiveScene) {
-                using (var brush = new SolidBrush(System.Drawing.Color.FromArgb(128, Color.White))) g.FillRectangle(brush, this.mSelectionRectangle);
-                using (var pen = new Pen(Color.Black, 1)) g.DrawRectangle(pen, this.mSelectionRectangle);
+                // An upward or leftward drag has a negative size, so it is drawn normalised.
+                Rectangle r = Rectangle.FromLTRB(Math.Min(this.mSelectionRectangle.Left, this.mSelectionRectangle.Right), Math.Min(this.mSelectionRectangle.Top, this.mSelectionRectangle.Bottom),
+                    Math.Max(this.mSelectionRectangle.Left, this.mSelectionRectangle.Right), Math.Max(this.mSelectionRectangle.Top, this.mSelectionRectangle.Bottom));
+                using (var brush = new SolidBrush(System.Drawing.Color.FromArgb(128, Color.White))) g.FillRectangle(brush, r);
+                using (var pen = new Pen(Color.Black, 1)) g.DrawRectangle(pen, r);
             }
         }
         #endregion

@@ -84,12 +84,13 @@ namespace BrireLix.Spatial.Controls.Commands
             {
                 if (zoomRect != Rectangle.Empty)
                 {
-                    // Redraws only when the size actually changes, which avoids refreshes for
+                    // Redraws only when the rectangle actually changes, which avoids refreshes for
                     // repeated moves to the same pixel.
-                    if (zoomRect.Height != e.Y - zoomRect.Y || zoomRect.Width != e.X - zoomRect.X)
+                    Rectangle r = Rectangle.FromLTRB(Math.Min((int)lastx, e.X), Math.Min((int)lasty, e.Y),
+                        Math.Max((int)lastx, e.X), Math.Max((int)lasty, e.Y));
+                    if (r != zoomRect)
                     {
-                        zoomRect.Height = e.Y - zoomRect.Y;
-                        zoomRect.Width = e.X - zoomRect.X;
+                        zoomRect = r;
                         Manager.RefreshDynamics();
                     }
                 }
