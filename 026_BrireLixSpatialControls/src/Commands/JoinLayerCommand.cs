@@ -21,9 +21,10 @@ public class JoinLayerCommand : BrireLix.Spatial.VU.Commands.CommandHandlerBase 
     /// Modal join dialog; the command ends only after the dialog is closed.
     /// </summary>
     protected override void OnStartup() {
-        frmJoin frm = new frmJoin();
-        frm.Manager = this.Manager;
-        frm.ShowDialog(this.Manager.ActiveScene);
+        using (frmJoin frm = new frmJoin()) {
+            frm.Manager = this.Manager;
+            frm.ShowDialog(this.Manager.ActiveScene);
+        }
 
         this.FireOnEnded();
     }

@@ -113,9 +113,11 @@ namespace BrireLix.Spatial.Controls.Commands
 
         protected override void OnStartup()
         {
-            frmJoin frm = new frmJoin();
-            frm.Manager = Manager;
-            frm.ShowDialog(Manager.ActiveScene);
+            using (frmJoin frm = new frmJoin())
+            {
+                frm.Manager = Manager;
+                frm.ShowDialog(Manager.ActiveScene);
+            }
 
             FireOnEnded();
         }
