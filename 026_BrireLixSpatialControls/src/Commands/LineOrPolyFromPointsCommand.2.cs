@@ -113,8 +113,8 @@ namespace BrireLix.Spatial.Controls.Commands
 
             try
             {
-                // If even one PointZ is present, the whole set goes through the 3D path, so every
-                // point must then cast to PointZ.
+                // If even one PointZ is present, the whole set goes through the 3D path, and only
+                // points that cast to PointZ are used there.
                 bool is2D = true;
 
                 //Check if any of the geoemtries are pointZ
@@ -167,6 +167,11 @@ namespace BrireLix.Spatial.Controls.Commands
 
                     foreach (var item in filteredPoints)
                     {
+                        var pointZ = item.BaseObject() as Primitives.PointZ;
+
+                        if (pointZ == null)
+                            continue;
+
                         var val = GetValue(item);
 
                         if (!matchDictionary.TryGetValue(val, out var geom))
@@ -175,7 +180,7 @@ namespace BrireLix.Spatial.Controls.Commands
                             matchDictionary[val] = geom;
                         }
 
-                        (geom as MultiPointZ).AddPoint(item.BaseObject() as Primitives.PointZ);
+                        (geom as MultiPointZ).AddPoint(pointZ);
                     }
 
                     resultsList = new List<Pair<string, Geometry>>();

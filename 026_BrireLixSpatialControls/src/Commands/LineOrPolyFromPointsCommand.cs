@@ -168,6 +168,8 @@ namespace BrireLix.Spatial.Controls.Commands
                     Dictionary<string, MultiPointZ> multiPointsZ = new Dictionary<string, MultiPointZ>(new CaseInsensitiveComparer());
                     foreach (var lg in Points)
                     {
+                        PointZ pz = lg.BaseObject() as PointZ;
+                        if (pz == null) continue;
                         string gr = GetGroup(lg);
                         MultiPointZ mp;
                         if (!multiPointsZ.TryGetValue(gr, out mp))
@@ -175,7 +177,7 @@ namespace BrireLix.Spatial.Controls.Commands
                             mp = new MultiPointZ();
                             multiPointsZ[gr] = mp;
                         }
-                        mp.AddPoint(lg.BaseObject() as PointZ);
+                        mp.AddPoint(pz);
                     }
 
                     foreach (var kv in multiPointsZ)
