@@ -34,20 +34,22 @@ namespace BrireLix.Spatial.Controls.Commands
         {
             try
             {
-                // The window is modal; if creating or showing it throws, FireOnEnded is not
-                // reached.
+                // The window is modal; if creating or showing it throws, FireOnEnded is raised
+                // from the handler below.
                 var frm = new frmLoadOffline
                 {
                     Manager = Manager
                 };
 
                 frm.ShowDialog();
+                frm.Dispose();
 
                 FireOnEnded();
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Failed to run SQL Queries Window\r\n" + ex.Message);
+                FireOnEnded();
             }
         }
     }

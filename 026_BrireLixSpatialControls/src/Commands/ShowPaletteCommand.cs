@@ -669,12 +669,14 @@ namespace BrireLix.Spatial.Controls.Commands
                 frm.Manager = this.Manager;
 
                 frm.ShowDialog();
+                frm.Dispose();
 
                 FireOnEnded();
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Unable to load offline: " + ex.Message);
+                FireOnEnded();
             }
         }
 
