@@ -107,12 +107,14 @@ namespace BrireLix.Spatial.Controls.Commands
         /// </summary>
         protected override void OnCleanup()
         {
-            // The form is only hidden, not closed, so its FormClosed handler does not fire
+            // The FormClosed handler is detached before the form is released, so it does not fire
             // FireOnEnded again during cleanup.
             if (_moveGeomsForm != null)
             {
+                _moveGeomsForm.FormClosed -= ShowForm;
                 if (_moveGeomsForm.Visible)
                     _moveGeomsForm.Hide();
+                _moveGeomsForm.Dispose();
             }
 
             _moveGeomsForm = null;
