@@ -91,10 +91,12 @@ namespace BrireLix.Spatial.Controls.Commands
             {
                 if (frmPP.Visible)
                 {
-                    // Cleanup only hides the window, so its FormClosed handler, which ends the
-                    // command, doesn't fire here.
+                    // Cleanup detaches the FormClosed handler, which ends the command, so it
+                    // doesn't fire here.
                     frmPP.Hide();
                 }
+                frmPP.FormClosed -= frmPP_FormClosed;
+                frmPP.Dispose();
             }
             frmPP = null;
         }
