@@ -48,7 +48,7 @@ namespace BrireLix.Spatial.Controls.Commands.Scene_Commands
                 frm.ShowDialog();
 
                 // Success is reported only on OK; a cancelled dialog ends quietly. An exception
-                // skips FireOnEnded.
+                // is reported and ends the command too.
                 if (frm.DialogResult == DialogResult.OK)
                 {
                     MessageBox.Show("Scene Published",
@@ -56,12 +56,14 @@ namespace BrireLix.Spatial.Controls.Commands.Scene_Commands
                                                     "Publish Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                 }
+                frm.Dispose();
 
                 FireOnEnded();
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Failed to publish Scene\r\n" + ex.Message);
+                FireOnEnded();
             }
         }
     }

@@ -28,22 +28,25 @@ namespace BrireLix.Spatial.Controls.Commands.Scene_Commands
         {
             try
             {
-                Forms.PublishSpatialForm ps = new Forms.PublishSpatialForm(_Publisher)
+                using (Forms.PublishSpatialForm ps = new Forms.PublishSpatialForm(_Publisher)
                 {
                     Scene = Manager.ActiveScene
-                };
-                ps.ShowDialog();
+                })
+                {
+                    ps.ShowDialog();
 
-                // The dialog's result decides whether a message appears; any other result ends the
-                // command silently.
-                if (ps.DialogResult == DialogResult.OK)
-                    MessageBox.Show("Scene saved to Geoscope file. ", "Scene saved",
-                        MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    // The dialog's result decides whether a message appears; any other result ends the
+                    // command silently.
+                    if (ps.DialogResult == DialogResult.OK)
+                        MessageBox.Show("Scene saved to Geoscope file. ", "Scene saved",
+                            MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
                 FireOnEnded();
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Unable to publish: " + ex.Message);
+                FireOnEnded();
             }
 
         }
