@@ -38,6 +38,7 @@ namespace BrireLix.Spatial.Controls.Commands
             };
 
             frm.ShowDialog(Manager.ActiveScene);
+            frm.Dispose();
 
             FireOnEnded();
 

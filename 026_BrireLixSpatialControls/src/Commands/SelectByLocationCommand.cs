@@ -15,6 +15,7 @@ namespace BrireLix.Spatial.Controls.Commands
         {
             frmSelectByLocation frm = new frmSelectByLocation() { Mananger = Manager };
             frm.ShowDialog(Manager.ActiveScene);
+            frm.Dispose();
             FireOnEnded();
         }
     }
