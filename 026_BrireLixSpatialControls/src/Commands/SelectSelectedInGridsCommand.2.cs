@@ -44,9 +44,12 @@ namespace BrireLix.Spatial.Controls.Commands
                 int entryToOpen = 0;
 
                 // Nothing is highlighted, or the chooser is cancelled: the method returns from
-                // inside the using block, so FireOnEnded is skipped on these paths.
+                // inside the using block, so FireOnEnded is called before returning on these paths.
                 if (entries.Count == 0)
+                {
+                    FireOnEnded();
                     return;
+                }
                 else if (entries.Count > 1)
                 {
                     var form =  new frmChooseSource
@@ -55,7 +58,10 @@ namespace BrireLix.Spatial.Controls.Commands
                     };
 
                     if (form.ShowDialog() != DialogResult.OK)
+                    {
+                        FireOnEnded();
                         return;
+                    }
 
                     // SelectedIndex indexes into entries, so the list order passed to the chooser
                     // must stay the same.
