@@ -59,6 +59,7 @@ namespace BrireLix.Spatial.Controls.Commands
 
                     if (form.ShowDialog() != DialogResult.OK)
                     {
+                        form.Dispose();
                         FireOnEnded();
                         return;
                     }
@@ -66,6 +67,7 @@ namespace BrireLix.Spatial.Controls.Commands
                     // SelectedIndex indexes into entries, so the list order passed to the chooser
                     // must stay the same.
                     entryToOpen = form.SelectedIndex;
+                    form.Dispose();
                 }
 
                 var entry = entries[entryToOpen];

@@ -45,16 +45,21 @@ namespace BrireLix.Spatial.Controls.Commands
 
                 int index = 0;
                 // With no highlighted layer there is nothing to select, so no window is opened.
-                if (relevantLayers.Count == 0) return;
+                if (relevantLayers.Count == 0) { FireOnEnded(); return; }
                 // index stays 0 when exactly one layer qualifies; with several, the user's choice
                 // in frmChooseSource decides, and any result other than OK cancels.
                 if (relevantLayers.Count > 1)
                 {
-                    frmChooseSource frm = new frmChooseSource();
-                    frm.Entries = relevantLayers;
-                    if (frm.ShowDialog() != DialogResult.OK)
-                        return;
-                    index = frm.SelectedIndex;
+                    using (frmChooseSource frm = new frmChooseSource())
+                    {
+                        frm.Entries = relevantLayers;
+                        if (frm.ShowDialog() != DialogResult.OK)
+                        {
+                            FireOnEnded();
+                            return;
+                        }
+                        index = frm.SelectedIndex;
+                    }
                 }
                 Layer lyr = relevantLayers[index];
                 frmGrid form = null;
