@@ -36,6 +36,7 @@ namespace BrireLix.Spatial.Controls.Commands
             }
             else
                 frm.Activate();
+            FireOnEnded();
         }
     }
 }
