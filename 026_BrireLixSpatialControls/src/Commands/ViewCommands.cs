@@ -272,7 +272,8 @@ namespace BrireLix.Spatial.Controls.Commands
             var pt1 = scene.WorldCoordsToScreenF(startPos);
             var pt2 = scene.WorldCoordsToScreenF(endPos);
 
-            g.DrawLine(new System.Drawing.Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3), pt1, pt2);
+            using (var pen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3))
+                g.DrawLine(pen, pt1, pt2);
 
         }
     }
@@ -353,7 +354,8 @@ namespace BrireLix.Spatial.Controls.Commands
             var pt1 = scene.WorldCoordsToScreenF(startPos);
             var pt2 = scene.WorldCoordsToScreenF(endPos);
 
-            g.DrawLine(new System.Drawing.Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3), pt1, pt2);
+            using (var pen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3))
+                g.DrawLine(pen, pt1, pt2);
 
         }
     }
