@@ -20,11 +20,12 @@ namespace BrireLix.Spatial.Controls.Commands
                 if (Manager.CurrentLayer==null||!Manager.CurrentLayer.IsTopLevel)
                 {
                     System.Windows.Forms.MessageBox.Show("Relations are only available for top level layers");
+                    FireOnEnded();
                     return;
                 }
              
-                frmRelations frm = new frmRelations() { Relations = Manager.CurrentLayer.Relations };
-                frm.ShowDialog();
+                using (frmRelations frm = new frmRelations() { Relations = Manager.CurrentLayer.Relations })
+                    frm.ShowDialog();
                 // This is reached only after the dialog closes, so the command ends once the user
                 // is done with it.
                 FireOnEnded();
