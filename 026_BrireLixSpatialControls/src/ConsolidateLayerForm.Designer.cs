@@ -165,13 +165,15 @@ namespace BrireLix.Spatial.Controls
                 }
 
                 // Pop up the properties dialog to allow layer customization
-                var layerDlg = new frmLayerProperties();
-                layerDlg.Layer = layer;
-                layerDlg.Text = fromLayer.Description + " - Consolidation";
-                if (layerDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                using (var layerDlg = new frmLayerProperties())
                 {
-                    fromLayer.ParentSet.Add(layerDlg.Layer, false, true);
-                    Manager.RefreshScenes();        // Reload the scene, as this cannot happen automatically after change
+                    layerDlg.Layer = layer;
+                    layerDlg.Text = fromLayer.Description + " - Consolidation";
+                    if (layerDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                    {
+                        fromLayer.ParentSet.Add(layerDlg.Layer, false, true);
+                        Manager.RefreshScenes();        // Reload the scene, as this cannot happen automatically after change
+                    }
                 }
                 StatusMsg("Created layer " + layer.Description);
             }
