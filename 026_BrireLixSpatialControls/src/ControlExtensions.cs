@@ -41,8 +41,8 @@ namespace BrireLix.Spatial.Controls
 
 		public static void SelectAllOnFocus(this NumericUpDown ctl)
 		{
-			// Selects only the first 20 characters of the text.
-			ctl.Enter += (s, e) => ctl.Select(0, 20);
+			// Selects the whole text.
+			ctl.Enter += (s, e) => ctl.Select(0, ctl.Text.Length);
 		}
 
 		public static void SelectAllOnFocus(this TextBox ctl)
