@@ -246,6 +246,7 @@ internal sealed class DBaseLayerLoaderPanel : UserControl, ILayerLoaderUI
                 textBoxSpatialColumns.Text += column;
             }
         }
+        dialog.Dispose();
     }
 
     #endregion
