@@ -158,6 +158,7 @@ internal sealed class DbfLayerEditor : UserControl, ILayerLoaderUI
 				txtColumns.Text += lColumn;
 			}
 		}
+		lChooseColumns.Dispose();
 	}
 
 	private string GetFileName()
