@@ -151,9 +151,9 @@ internal sealed class DwgFileLoaderPanel : System.Windows.Forms.UserControl, ILa
 		}
 		set 
 		{
-			// Empty entries are dropped, so an empty value clears the file name and falls back to
-			// Vectors.
-			string[] values = value.Split('\n'.ToString().ToCharArray(),StringSplitOptions.RemoveEmptyEntries);
+			// Empty entries are kept, so an empty file name leaves the mode on the second line; an
+			// empty value clears the file name and falls back to Vectors.
+			string[] values = value.Split('\n'.ToString().ToCharArray(),StringSplitOptions.None);
 			if( values.Length > 0 )
 				textBox2.Text = values[0];
 			else

@@ -137,8 +137,9 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
             get { return txtPath.Text + (LoadType == DGNFileLayerLoader.LoadTypeEnum.Flat ? "" : ("|" + LoadType.ToString())); }
             set
             {
-                // Empty parts are dropped, so "a.dgn|" reads as the path alone with single layer.
-                string[] cmds = value.Split("|".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                // Empty parts are kept, so "|ByLayer" keeps an empty path with its load type, and
+                // "a.dgn|" reads as the path alone with single layer.
+                string[] cmds = value.Split("|".ToCharArray(), StringSplitOptions.None);
                 if(cmds.Length > 0)
                 {
                     txtPath.Text = cmds[0];
