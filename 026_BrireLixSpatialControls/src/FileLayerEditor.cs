@@ -102,7 +102,7 @@ internal sealed partial class FileLayerEditor : System.Windows.Forms.UserControl
 
     void txtPath_Browse(object sender, EventArgs e)
     {
-        FileBrowseHandler.BrowseFile("GEOJSON files|*.json", "Specify File", _loader.Layer, txtCommand, txtConnectionString);
+        FileBrowseHandler.BrowseFile("Specify File", "GEOJSON files|*.geojson;*.json", _loader.Layer, txtCommand, txtConnectionString);
     }
 
     /// <summary>
