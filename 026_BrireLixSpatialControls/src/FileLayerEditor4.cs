@@ -113,7 +113,7 @@ internal sealed class FileLayerEditor4 : UserControl, ILayerLoaderUI
 
     private void OnBrowseMarkerCommandText(object sender, EventArgs e)
     {
-        FileBrowseHandler.BrowseFile("Marker Files (*.ksm)|*.ksm;All Files (*.*)|*.*", "Style Files (*.sty)|*.sty|All Files (*.*)|*.*|", this.m_LayerLoader.Layer, this.txtMarker, this.txtConnectionString);
+        FileBrowseHandler.BrowseFile("Marker Files (*.ksm)|*.ksm;All Files (*.*)|*.*", "Style Files (*.sty)|*.sty|All Files (*.*)|*.*", this.m_LayerLoader.Layer, this.txtMarker, this.txtConnectionString);
     }
 
     public bool EditCommandText
