@@ -115,11 +115,19 @@ internal class FileLayerLoaderPanel : UserControl, ILayerLoaderUI
 
   private void btnBrowseFolder_Click(object sender, EventArgs e)
   {
+    if (m_csvloader == null)
+    {
+      return;
+    }
     FileBrowseHandler.BrowseFolder("Select a working Folder where *.csv files are located", m_csvloader.Layer, txtConnectionString);
   }
 
   private void btnCSVBrowse_Click(object sender, EventArgs e)
   {
+    if (m_csvloader == null)
+    {
+      return;
+    }
     FileBrowseHandler.BrowseFile("Select a Comma Delimited file, *.csv", "Comma delimited file (*.csv) | *.csv", m_csvloader.Layer, txtCSVConnectionString, txtConnectionString);
   }
 
