@@ -285,7 +285,7 @@ internal sealed class FileLayerLoaderUI : UserControl, ILayerLoaderUI
                 }
 
                 // The dimension item is matched case-insensitively. If nothing matches, the
-                // previous selection is kept.
+                // previous selection is kept, or the first item is selected when there is none.
                 for (var i = 0; i < this.comboBoxDimension.Items.Count; i++)
                 {
                     if (string.Compare(this.comboBoxDimension.Items[i].ToString(), v, true) == 0)
@@ -294,6 +294,11 @@ internal sealed class FileLayerLoaderUI : UserControl, ILayerLoaderUI
 
                         return;
                     }
+                }
+
+                if (this.comboBoxDimension.SelectedIndex < 0)
+                {
+                    this.comboBoxDimension.SelectedIndex = 0;
                 }
             }
             else
