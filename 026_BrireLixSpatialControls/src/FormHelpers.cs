@@ -20,9 +20,9 @@ namespace BrireLix.Spatial.Controls
             y -= frm.Height;
             if (y < 0)
                 y = 0;
-            if ((x + frm.Width) > Screen.FromControl(frm).WorkingArea.Width)
+            if ((x + frm.Width) > Screen.FromControl(frm).WorkingArea.Right)
             {
-                x = (Screen.FromControl(frm).WorkingArea.Width - frm.Width);
+                x = (Screen.FromControl(frm).WorkingArea.Right - frm.Width);
             }
             frm.SetDesktopLocation(x, y);
         }
