@@ -114,6 +114,7 @@ namespace BrireLix.Spatial.Controls.Forms.Data
                     MessageBox.Show(StringTable.alp(-136132570) + ex.Message);
                 }
             }
+            connectionForm.Dispose();
         }
 
         private void browserDataToolStripMenuItem_Click(object sender, EventArgs e)
