@@ -17,6 +17,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
         private SceneManager _sceneManager;
         private bool _tesselationActive;
         private Layer _tesselationResults;
+        private BaseTesselator _runningTesselator;
         private bool _boundaryCollectionActive;
         private System.ComponentModel.IContainer components;
         private ComboBox comboBoxTesselators;
@@ -252,6 +253,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 
                 // Clear any cancel request left from a previous stop, or the new run would see it.
                 tesselator.Cancel = false;
+                _runningTesselator = tesselator;
                 // Let the progress panel paint before the work starts.
                 System.Windows.Forms.Application.DoEvents();
 
@@ -335,6 +337,9 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
                 // stored.
                 if (newRow != null && newRow.Table.Columns.Contains("NodeInfo2"))
                     newRow["NodeInfo2"] = resultInfo;
+
+                if (newRow != null && newRow.Table.Columns.Contains("Tessellator"))
+                    newRow["Tessellator"] = tessNumber.ToString();
 
                 addedGeoms.Add(geom);
             }
@@ -452,7 +457,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
         private void btnStopTesselation_Click(object sender, EventArgs e)
         {
             // Cancel only sets a flag; the tesselator is expected to check it and stop.
-            var tesselator = this.comboBoxTesselators.SelectedItem as BaseTesselator;
+            var tesselator = _runningTesselator;
             if (tesselator != null)
                 tesselator.Cancel = true;
         }
@@ -463,7 +468,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
         /// </summary>
         private void timer1_Tick(object sender, EventArgs e)
         {
-            var tesselator = comboBoxTesselators.SelectedItem as BaseTesselator;
+            var tesselator = _runningTesselator;
             if (tesselator != null)
             {
                 progressBar1.Value = tesselator.PercentageProgress();

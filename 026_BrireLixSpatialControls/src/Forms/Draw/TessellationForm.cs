@@ -43,6 +43,11 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 		/// </summary>
 		private Layer _TesselationLayer;
 		/// <summary>
+		/// The tessellator of the latest run; Cancel and the progress timer act on it, whatever the
+		/// combo box shows now.
+		/// </summary>
+		private BaseTesselator _RunningTesselator;
+		/// <summary>
 		/// True from a Draw boundary click until the next double-click; AddBoundary ignores
 		/// double-clicks while it is false.
 		/// </summary>
@@ -265,6 +270,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
                 // The flag is reset because a Cancel from an earlier run would otherwise stop this
                 // one.
                 tesselator.Cancel = false;
+                _RunningTesselator = tesselator;
 				// Lets the progress panel paint before the layer is set up.
 				Application.DoEvents();
                 // A new layer is made for every run, so earlier results stay as separate layers.
@@ -492,7 +498,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
         /// </summary>
         private void CancelButton_Click(object sender, EventArgs e)
         {
-            var tesselator = TessellatorShapeComboBox.SelectedItem as BaseTesselator;
+            var tesselator = _RunningTesselator;
             if (tesselator != null)
             {
                 tesselator.Cancel = true;
@@ -505,7 +511,7 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
         /// </summary>
         private void tmrProgress_Tick(object sender, EventArgs e)
         {
-			var tesselator = TessellatorShapeComboBox.SelectedItem as BaseTesselator;
+			var tesselator = _RunningTesselator;
 			if (tesselator != null)
 			{
 				TessellationProgressBar.Value =  tesselator.PercentageProgress();
