@@ -209,10 +209,13 @@ namespace BrireLix.Spatial.Controls.Forms.Geometries
 			if (scene.Bounds.Contains((int)pointF.X, (int)pointF.Y))
 			{
 				RectangleF rect = new RectangleF(pointF.X - 10f, pointF.Y - 10f, 10f, 10f);
-				g.FillEllipse(new SolidBrush(c), rect);
-				pointF = scene.WorldCoordsToScreenF(entry.WorldPoint);
-				rect = new RectangleF(pointF.X - 10f, pointF.Y - 10f, 10f, 10f);
-				g.FillEllipse(new SolidBrush(c), rect);
+				using (SolidBrush brush = new SolidBrush(c))
+				{
+					g.FillEllipse(brush, rect);
+					pointF = scene.WorldCoordsToScreenF(entry.WorldPoint);
+					rect = new RectangleF(pointF.X - 10f, pointF.Y - 10f, 10f, 10f);
+					g.FillEllipse(brush, rect);
+				}
 			}
 		}
 
@@ -280,7 +283,7 @@ namespace BrireLix.Spatial.Controls.Forms.Geometries
 			{
 				imageFileLayerLoader.UpdateImageData(_geometry);
 			}
-			layer.UpdateBounds(e, _geometry);
+			layer?.UpdateBounds(e, _geometry);
 			_manager.RefreshScenes();
 		}
 
