@@ -54,7 +54,8 @@ namespace BrireLix.Spatial.Controls.Forms
 
 		private void FileLocationButtonEdit_ButtonClick(object sender, ButtonPressedEventArgs e)
 		{
-            SaveFileDialog dlg = new SaveFileDialog();
+            using (SaveFileDialog dlg = new SaveFileDialog())
+            {
             dlg.Title = _Publisher.Title;
             dlg.Filter = _Publisher.Filter;
             dlg.DefaultExt = _Publisher.DefaultExt;
@@ -63,6 +64,7 @@ namespace BrireLix.Spatial.Controls.Forms
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
                 ((Control)FileLocationButtonEdit).Text = dlg.FileName;
+            }
             }
 		}
 
