@@ -171,6 +171,7 @@ namespace BrireLix.Spatial.Controls.Forms
 			Draw2Lines = Settings.Default.LastRectDraw2Lines;
 			Draw3Lines = Settings.Default.LastRectDraw3Lines;
 			numLeftOffset.SelectAllOnFocus(); numRightOffset.SelectAllOnFocus(); numLength.SelectAllOnFocus(); 
+			UpdateLengthEnabled();
 		}
 
 		/// <summary>
@@ -187,6 +188,13 @@ namespace BrireLix.Spatial.Controls.Forms
 			Settings.Default.LastRectDraw2Lines = Draw2Lines;
 			Settings.Default.LastRectDraw3Lines = Draw3Lines;
 			Settings.Default.Save();
+			if (drawCommand != null)
+			{
+				drawCommand.OnEnded -= drawCommand_OnEnded;
+				drawCommand.LengthChanged -= drawCommand_LengthChanged;
+				Manager.CurrentCommand = null;
+				drawCommand = null;
+			}
 		}
 
 		/// <summary>

@@ -55,6 +55,7 @@ namespace BrireLix.Spatial.Controls.Forms
             numLeft.SelectAllOnFocus();
             numRight.SelectAllOnFocus();
             numLength.SelectAllOnFocus();
+            UpdateUI();
         }
 
         public SceneManager Manager
