@@ -129,6 +129,8 @@ namespace BrireLix.Spatial.Controls.Forms
             Spatial.Controls.Properties.Settings.Default.LastRectDraw2Lines = Draw2Lines;
             Spatial.Controls.Properties.Settings.Default.LastRectDraw3Lines = Draw3Lines;
             Spatial.Controls.Properties.Settings.Default.Save();
+            // Unchecking Draw ends any drawing still in progress before the form goes away.
+            chkDraw.Checked = false;
         }
 
 
