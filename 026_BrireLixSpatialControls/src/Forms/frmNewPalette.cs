@@ -15,9 +15,10 @@ namespace BrireLix.Spatial.Controls.Forms {
 		public frmNewPalette() {
 			InitializeComponent();
 			// The combo box is visible in the designer, but its visibility follows this check box.
-			// Setting Checked to false hides it only if that changes the value and raises
-			// CheckedChanged.
+			// Setting Checked to false does not raise CheckedChanged when it is already false,
+			// so the combo box visibility is set here as well.
 			ckCopyFrom.Checked = false;
+			cboPalette.Visible = ckCopyFrom.Checked;
 		}
 
 		protected override void Dispose(bool disposing) {
@@ -46,13 +47,16 @@ namespace BrireLix.Spatial.Controls.Forms {
 			set { cboPalette.SelectedItem = value; }
 		}
 
+		bool editMode;
+
 		public bool EditMode {
-			// Edit mode is read back from the check box's visibility, so nothing else may show or
-			// hide it.
-			get { return !ckCopyFrom.Visible; }
+			// Edit mode is kept in its own field, because a control's visibility reads false
+			// until the form is shown.
+			get { return editMode; }
 			set {
+				editMode = value;
 				ckCopyFrom.Visible = !value;
-				cboPalette.Visible = !value;
+				cboPalette.Visible = !value && ckCopyFrom.Checked;
 				this.Text = value ? "Edit Template Name" : "Create a new Colour Template";
 			}
 		}
