@@ -201,7 +201,7 @@ namespace BrireLix.Spatial.Controls.Forms {
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="DevExpress.XtraBars.ItemClickEventArgs"/> instance containing the event data.</param>
         private void barButtonItemChooseColumns_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) {
-            var dlg = new frmChooseColumns();
+            using (var dlg = new frmChooseColumns()) {
             var dscv = new DataSourceComputedValue(Layer);
             var fields = dscv.FieldNames(true, true, true, false);
 
@@ -235,6 +235,7 @@ namespace BrireLix.Spatial.Controls.Forms {
                     // does not leave it open.
                     splshMain.CloseWaitForm();
                 }
+            }
             }
         }
 
