@@ -192,7 +192,8 @@ namespace BrireLix.Spatial.Controls.Forms
 
         private void barBtnAddField_ItemClick(object sender, ItemClickEventArgs e)
         {
-            var dlg = new frmChooseColumns();
+            using (var dlg = new frmChooseColumns())
+            {
 
             var src             = new DataSourceComputedValue(Layer);
             // Only the first item of each field tuple is offered. The pseudo-column "<Count>" is
@@ -240,6 +241,7 @@ namespace BrireLix.Spatial.Controls.Forms
                     splshMain.CloseWaitForm();
                 }
             }
+            }
         }
 
         private void frmPivot_Load(object sender, EventArgs e)
@@ -262,11 +264,13 @@ namespace BrireLix.Spatial.Controls.Forms
 
         private void barBtnManageFields_ItemClick(object sender, ItemClickEventArgs e)
         {
-            var dlg = new frmManagePivotFields(); 
-            dlg.Fields = ctlPivot.Fields;
-            // The dialog works on the pivot's Fields directly. Nothing is read back after it
-            // closes.
-            dlg.ShowDialog();
+            using (var dlg = new frmManagePivotFields())
+            {
+                dlg.Fields = ctlPivot.Fields;
+                // The dialog works on the pivot's Fields directly. Nothing is read back after it
+                // closes.
+                dlg.ShowDialog();
+            }
         }
 
         /// <summary>
