@@ -177,6 +177,11 @@ namespace BrireLix.Spatial.Controls
             {
                 SetStatus("Error in drape: " + ex.Message);
             }
+            finally
+            {
+                if (currentTask == null)
+                    Enable(true);
+            }
         }
 
         private void RunViewplane()

@@ -215,6 +215,7 @@ namespace BrireLix.Spatial.Controls
             catch (Exception ex)
             {
                 StatusText("Failed: " + ex.Message);
+                Enable(true);
             }
 
         }
