@@ -201,6 +201,11 @@ internal sealed partial class ImageFileLayerLoaderControl : UserControl, ILayerL
     /// </summary>
     private void SelectFolder_Click(object sender, EventArgs e)
     {
+        if (loader == null)
+        {
+            return;
+        }
+
         FileBrowseHandler.BrowseFolder("Select Folder", loader.Layer, tbConnectionString);
     }
 
@@ -209,6 +214,11 @@ internal sealed partial class ImageFileLayerLoaderControl : UserControl, ILayerL
     /// </summary>
     private void buSelectFile_Click(object sender, EventArgs e)
     {
+        if (loader == null)
+        {
+            return;
+        }
+
         // The filter is built from ImageFileLayerLoader.ImageFilePatterns, so the dialog follows
         // that list.
         FileBrowseHandler.BrowseFile("Select the image file",
@@ -318,8 +328,8 @@ internal sealed partial class ImageFileLayerLoaderControl : UserControl, ILayerL
                 // The grid is cleared first so a failed read does not leave the old rows showing.
                 this.gridInfoTable.DataSource = null;
 
-                // ToArray takes a snapshot, so row handles in the grid index straight into
-                // previewData.
+                // ToArray takes a snapshot, so data source indices from the grid index straight
+                // into previewData.
                 this.previewData = ImageFileLayerLoader.InfoRecord.FromPath(pathName).ToArray();
 
                 this.gridInfoTable.DataSource = this.previewData;
@@ -338,9 +348,9 @@ internal sealed partial class ImageFileLayerLoaderControl : UserControl, ILayerL
     {
         if (e.MenuType == GridMenuType.Row && this.previewData != null)
         {
-            // Indexes by row handle, which matches the array only while the grid is unsorted and
-            // unfiltered.
-            var row = this.previewData[e.HitInfo.RowHandle];
+            // Maps the row handle to its data source index, so sorting and filtering do not
+            // change the record.
+            var row = this.previewData[this.gridInfoView.GetDataSourceRowIndex(e.HitInfo.RowHandle)];
 
             DXMenuItem mi = new DXMenuItem("Browse to this layer");
             mi.Tag = row.Path;
