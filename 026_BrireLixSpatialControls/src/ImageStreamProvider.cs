@@ -45,9 +45,10 @@ namespace BrireLix.Spatial.Controls
             // The same Image can be shared by several calls, so saving is serialised on it.
             lock (img)
             {
-                // The stream is returned still open and positioned at its end; the caller owns it.
+                // The stream is returned still open and positioned at its start; the caller owns it.
                 MemoryStream content = new MemoryStream();
                 img.Save(content, ImageFormat.Png);
+                content.Position = 0;
                 return content;
             }
         }
