@@ -156,8 +156,8 @@ internal sealed class JsLayerEditor : UserControl, ILayerLoaderUI
             // Save connection name if we found one.
             if (aConnStr != null)
             {
-                // Only a value that names a known connection is kept; a literal connection string
-                // resolves to null, so the getter then returns an empty string.
+                // A value that names a known connection is kept as that name; a literal connection
+                // string resolves to null and is kept as given.
                 _ConnNameOrConnString = aValue;
 
                 aConnStr = aConnStr.RemoveUnNeededWhiteSpace();
@@ -166,7 +166,7 @@ internal sealed class JsLayerEditor : UserControl, ILayerLoaderUI
             {
                 // Got connection string from user.
 
-                _ConnNameOrConnString = null;
+                _ConnNameOrConnString = aValue;
 
                 aConnStr = aValue;
             }
