@@ -339,6 +339,7 @@ internal sealed partial class LayerCommandEditor : UserControl, ILayerLoaderUI
             form.ColumnSpecs = layerLoader.Layer.ColumnSpecs;
 
             form.ShowDialog(this);
+            form.Dispose();
         }
         finally
         {
