@@ -72,7 +72,7 @@ partial class LayerCommandTextEditor
         // lblKey
         // 
         this.lblKey.AutoSize = true;
-        this.lblKey.Location = new System.Drawing.Point(5, 33);
+        this.lblKey.Location = new System.Drawing.Point(5, 59);
         this.lblKey.Name = "lblKey";
         this.lblKey.Size = new System.Drawing.Size(58, 13);
         this.lblKey.TabIndex = 10;
@@ -96,7 +96,7 @@ partial class LayerCommandTextEditor
         // lblSchema
         // 
         this.lblSchema.AutoSize = true;
-        this.lblSchema.Location = new System.Drawing.Point(5, 59);
+        this.lblSchema.Location = new System.Drawing.Point(5, 33);
         this.lblSchema.Name = "lblSchema";
         this.lblSchema.Size = new System.Drawing.Size(56, 13);
         this.lblSchema.TabIndex = 13;
