@@ -131,9 +131,10 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
         private void cmdGeoColumns_Click(object sender, EventArgs e)
         {
+            frmGeoColumnSpecs gcspecs = null;
             try
             {
-                frmGeoColumnSpecs gcspecs = new frmGeoColumnSpecs();
+                gcspecs = new frmGeoColumnSpecs();
                 // Offers as candidate columns only the names that FieldNames(true, false, false,
                 // false) returns, taking Item1 of each tuple.
                 gcspecs.SetAllowedColumns(new DataSourceComputedValue(_Loader.Layer).FieldNames(true, false, false, false).Select(c => c.Item1).ToList());
@@ -147,6 +148,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 // The finally resets the cursor whether building or showing the dialog succeeds or
                 // throws.
                 Cursor.Current = Cursors.Default;
+                if (gcspecs != null)
+                    gcspecs.Dispose();
             }
         }
 
