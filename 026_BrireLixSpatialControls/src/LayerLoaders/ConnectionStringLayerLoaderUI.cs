@@ -121,7 +121,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 string connectionString = StringUtils.RemoveUnNeededWhiteSpace(value);
                 // A non-null lookup result means the value is a named entry; the box then shows
                 // the resolved text and editing is locked by SetConnectionStringState.
-                string newConnectionString = this.agsLayerLoader.Layer.LookupConnectionString(connectionString);
+                string newConnectionString = (this.agsLayerLoader == null) ? null : this.agsLayerLoader.Layer.LookupConnectionString(connectionString);
                 if (newConnectionString != null)
                 {
                     this.m_connState = connectionString;
