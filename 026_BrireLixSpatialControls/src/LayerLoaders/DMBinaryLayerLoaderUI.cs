@@ -121,6 +121,10 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
             //Mark those that are selected
             HeaderColumns = this.txtHeaders.Text.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            for (i = 0; i < HeaderColumns.Length; i++)
+            {
+                HeaderColumns[i] = HeaderColumns[i].Trim();
+            }
             frm.SelectedColumns = new List<string>(HeaderColumns);
 
             //Show UI
@@ -181,7 +185,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
             set
             {
                 string connectionString = StringUtils.RemoveUnNeededWhiteSpace(value);
-                string newConnectionString = this.agsLayerLoader.Layer.LookupConnectionString(connectionString);
+                string newConnectionString = (this.agsLayerLoader == null) ? null : this.agsLayerLoader.Layer.LookupConnectionString(connectionString);
                 if (newConnectionString != null)
                 {
                     this.m_connState = connectionString;
