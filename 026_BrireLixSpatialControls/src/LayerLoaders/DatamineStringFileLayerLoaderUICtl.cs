@@ -176,6 +176,9 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
 		private void cmdBrowseFolder_Click(object sender, EventArgs e)
 		{
+			if (_Loader == null)
+				return;
+
 			FileBrowseHandler.BrowseFolder("Browse for base Datamine string file folder", _Loader.Layer, txtBaseFolder);
 		}
 
