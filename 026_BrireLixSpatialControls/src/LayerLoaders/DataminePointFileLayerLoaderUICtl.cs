@@ -40,6 +40,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 				if (_Loader == null)
 				{
 					this.txtPath.Text = "";
+					this.txtColumns.Text = "";
 
 					ConnectionString = "";
 				}
@@ -189,6 +190,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 					txtColumns.Text += column;
 				}
 			}
+
+			dlg.Dispose();
 		}
 
 		private string GetFullFilePath()

@@ -39,6 +39,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 				if (_Loader == null)
 				{
 					this.txtPath.Text = "";
+					this.txtColumns.Text = "";
 
 					ConnectionString = "";
 				}
@@ -105,6 +106,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 					txtColumns.Text += column;
 				}
 			}
+
+			dlg.Dispose();
 		}
 
 		public bool Save()
