@@ -94,8 +94,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         public bool Save()
         {
             this.loader.Layer.CommandText = this.txtCommandText.Text;
-            // Save writes the combo text, not the stored key.
-            this.loader.Layer.ConnectionString = this.cboConnections.Text;
+            // Save writes the stored key when one was matched, else the combo text.
+            this.loader.Layer.ConnectionString = this.ConnectionString;
             return true;
         }
 
