@@ -222,10 +222,13 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 			}
 			set
 			{
-				// Split treats space and comma as separate separators, not the phrase " , ", so a
-				// file name with a space or comma is cut at that character. For example "a.dgn ,
+				// The text after the last comma is the load type and the text before it is the
+				// file name, which keeps any spaces. For example "a.dgn ,
 				// SlopeDistance" gives ["a.dgn", "SlopeDistance"].
-				string [] parameters = value.Split( " , ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
+				int comma = value.LastIndexOf( ',' );
+				string [] parameters = comma < 0
+					? new string [] { value.Trim() }
+					: new string [] { value.Substring( 0, comma ).Trim(), value.Substring( comma + 1 ).Trim() };
 				if ( parameters.Length == 0)
 				{
 					_shapefileControl.Text = string.Empty;
@@ -233,8 +236,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 				}
 				else
 				{
-					// Only the first piece is kept as the file name; pieces after the second are
-					// ignored.
+					// The first piece is the file name.
 					_shapefileControl.Text = parameters[ 0 ];
 					if ( parameters.Length > 1 )
 					{
