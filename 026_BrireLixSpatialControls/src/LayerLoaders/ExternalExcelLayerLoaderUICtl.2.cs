@@ -53,10 +53,10 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         public ExternalExcelLayerLoaderUICtl(VU.ILayerLoader loader)
         {
             InitializeComponent();
-            Loader = loader;
-            // Read after Loader is set, so the first ConnectionString assignment still uses the
-            // checkbox's designer state.
+            // Read before Loader is set, so a workbook loaded while the connection string is set
+            // is loaded before the layer's own sheet and range are applied.
             this.autoQueryCheck.Checked = Settings.Default.AutoQueryExcel;
+            Loader = loader;
         }
 
         public ILayerLoader Loader
@@ -159,16 +159,18 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
         private void browseButton_Click(object sender, EventArgs e)
         {
-            OpenFileDialog g = new OpenFileDialog();
-            g.Title = "Select workbook file";
-            g.FileName = this.loader.Layer.ExpandPath(this.filePathText.Text);
-            g.Filter = "Excel files|*.xls;*.xlsx;*.xlsm";
-            if (g.ShowDialog(this) == DialogResult.OK)
+            using (OpenFileDialog g = new OpenFileDialog())
             {
-                // The chosen file is stored in the layer's contracted path form and expanded again
-                // when browsing.
-                this.filePathText.Text = this.loader.Layer.ContractPath(g.FileName);
-                this.refreshButton_Click(null, null);
+                g.Title = "Select workbook file";
+                g.FileName = this.loader.Layer.ExpandPath(this.filePathText.Text);
+                g.Filter = "Excel files|*.xls;*.xlsx;*.xlsm";
+                if (g.ShowDialog(this) == DialogResult.OK)
+                {
+                    // The chosen file is stored in the layer's contracted path form and expanded again
+                    // when browsing.
+                    this.filePathText.Text = this.loader.Layer.ContractPath(g.FileName);
+                    this.refreshButton_Click(null, null);
+                }
             }
         }
 
@@ -220,14 +222,16 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         {
             try
             {
-                frmGeoColumnSpecs specDialog = new frmGeoColumnSpecs();
-                // The current entries are saved into the layer first so the column list reflects
-                // the chosen sheet and range.
-                this.Save();
-                specDialog.SetAllowedColumns(new DataSourceComputedValue(this.loader.Layer).FieldNames(true, false, false, false));
-                specDialog.SetLayers(this.loader.Layer.Engine.LayerSet);
-                specDialog.ColumnSpecs = this.loader.Layer.ColumnSpecs;
-                specDialog.ShowDialog(this);
+                using (frmGeoColumnSpecs specDialog = new frmGeoColumnSpecs())
+                {
+                    // The current entries are saved into the layer first so the column list reflects
+                    // the chosen sheet and range.
+                    this.Save();
+                    specDialog.SetAllowedColumns(new DataSourceComputedValue(this.loader.Layer).FieldNames(true, false, false, false));
+                    specDialog.SetLayers(this.loader.Layer.Engine.LayerSet);
+                    specDialog.ColumnSpecs = this.loader.Layer.ColumnSpecs;
+                    specDialog.ShowDialog(this);
+                }
             }
             finally
             {
@@ -290,6 +294,10 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                this.book?.Dispose();
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
