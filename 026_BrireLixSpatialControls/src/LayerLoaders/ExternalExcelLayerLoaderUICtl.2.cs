@@ -289,6 +289,9 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
         private void filePathText_TextChanged(object sender, EventArgs e)
         {
+            // While the user types, only an existing file is loaded.
+            if (this.filePathText.Focused && this.loader != null && !System.IO.File.Exists(this.loader.Layer.ExpandPath(this.filePathText.Text)))
+                return;
             this.refreshButton_Click(null, null);
         }
 

@@ -75,11 +75,10 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         public ExternalExcelLayerLoaderUICtl(BrireLix.Spatial.VU.ILayerLoader loader)
         {
             InitializeComponent();
-            // Loader is set while the query box still has its designer default of unchecked, so no
-            // workbook is opened here. Restoring a saved preference of true afterwards fires the
-            // check box handler, which then loads it.
-            Loader = loader;
+            // The saved query preference is restored before Loader is set, so any workbook loaded
+            // while the connection string is set is loaded before the stored range is applied.
             chkQueryWokbook.Checked = Spatial.Controls.Properties.Settings.Default.AutoQueryExcel;
+            Loader = loader;
         }
 
         public bool EditCommandText { set { } }
@@ -126,7 +125,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 // See if this string is a connection in the list.
                 // If so, set the connection name field otherwise
                 // set the connection string
-                var inLayer = _Loader.Layer.LookupConnectionString(conn_Candidate);
+                var inLayer = _Loader == null ? null : _Loader.Layer.LookupConnectionString(conn_Candidate);
                 if (inLayer != null)
                 {
                     connectionName = conn_Candidate;
@@ -177,7 +176,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
             // the chosen file goes back through ContractPath, so the text box keeps the layer's
             // form of the path.
             dlg.FileName = _Loader.Layer.ExpandPath(txtWorkbookFile.Text);
-            dlg.Filter = "Excel workbooks (*.xls;*.xlsx;*.xlsxm)|*.xls;*.xlsx;*.xlsxm|All Files (*.*)|*.*";
+            dlg.Filter = "Excel workbooks (*.xls;*.xlsx;*.xlsm)|*.xls;*.xlsx;*.xlsm|All Files (*.*)|*.*";
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
                 txtWorkbookFile.Text = _Loader.Layer.ContractPath(dlg.FileName);
@@ -187,9 +186,9 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 
         private void LoadWorkbook()
         {
-            // Returns without opening anything when querying is off or the expanded path is blank,
-            // so typing in the path box with querying off never touches files.
-            if (!chkQueryWokbook.Checked)
+            // Returns without opening anything when querying is off, there is no loader, or the
+            // expanded path is blank, so typing in the path box with querying off never touches files.
+            if (!chkQueryWokbook.Checked || _Loader == null)
                 return;
             var wsPath = _Loader.Layer.ExpandPath(txtWorkbookFile.Text);
             if (String.IsNullOrWhiteSpace(wsPath))
@@ -247,6 +246,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 dlg.SetLayers(_Loader.Layer.Engine.LayerSet);
                 dlg.ColumnSpecs = _Loader.Layer.ColumnSpecs;
                 dlg.ShowDialog(this);
+                dlg.Dispose();
             }
             finally
             {
@@ -314,7 +314,9 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         private void txtWorkbookFile_TextChanged(object sender, EventArgs e)
         {
             // Fires on every text change; the enabled and path checks inside LoadWorkbook keep it
-            // from reopening files needlessly.
+            // from reopening files needlessly. While the user types, only an existing file is loaded.
+            if (txtWorkbookFile.Focused && _Loader != null && !System.IO.File.Exists(_Loader.Layer.ExpandPath(txtWorkbookFile.Text)))
+                return;
             LoadWorkbook();
         }
 
@@ -324,6 +326,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
             {
                 components.Dispose();
             }
+            if (disposing)
+                wb.Dispose();
             base.Dispose(disposing);
         }
 
