@@ -15,13 +15,15 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
     {
         public static void BrowseFolder(string description, Layer layer, TextBox control)
         {
-            FolderBrowserDialog cd = new FolderBrowserDialog();
-            cd.Description = description;
-            cd.SelectedPath = layer.ExpandPath(control.Text.Trim());
-            // Cancelling leaves the text box unchanged.
-            if (cd.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog cd = new FolderBrowserDialog())
             {
-                control.Text = layer.ContractPath(cd.SelectedPath);
+                cd.Description = description;
+                cd.SelectedPath = layer.ExpandPath(control.Text.Trim());
+                // Cancelling leaves the text box unchanged.
+                if (cd.ShowDialog() == DialogResult.OK)
+                {
+                    control.Text = layer.ContractPath(cd.SelectedPath);
+                }
             }
         }
 
@@ -30,25 +32,29 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         /// </summary>
         public static void BrowseFile(string description, string filter, Layer layer, TextBox control, TextBox baseControl)
         {
-            OpenFileDialog od = new OpenFileDialog();
-            od.Title = description;
-            od.FileName = layer.GetFullFilePath(baseControl.Text.Trim(), control.Text.Trim());
-            od.Filter = filter;
-            if (od.ShowDialog() == DialogResult.OK)
+            using (OpenFileDialog od = new OpenFileDialog())
             {
-                control.Text = layer.GetPartialPath(baseControl.Text.Trim(), od.FileName);
+                od.Title = description;
+                od.FileName = layer.GetFullFilePath(baseControl.Text.Trim(), control.Text.Trim());
+                od.Filter = filter;
+                if (od.ShowDialog() == DialogResult.OK)
+                {
+                    control.Text = layer.GetPartialPath(baseControl.Text.Trim(), od.FileName);
+                }
             }
         }
 
         public static void BrowseFile(string description, string filter, Layer layer, TextBox control)
         {
-            OpenFileDialog od = new OpenFileDialog();
-            od.Title = description;
-            od.FileName = layer.ExpandPath(control.Text.Trim());
-            od.Filter = filter;
-            if (od.ShowDialog() == DialogResult.OK)
+            using (OpenFileDialog od = new OpenFileDialog())
             {
-                control.Text = layer.ContractPath(od.FileName);
+                od.Title = description;
+                od.FileName = layer.ExpandPath(control.Text.Trim());
+                od.Filter = filter;
+                if (od.ShowDialog() == DialogResult.OK)
+                {
+                    control.Text = layer.ContractPath(od.FileName);
+                }
             }
         }
     }
