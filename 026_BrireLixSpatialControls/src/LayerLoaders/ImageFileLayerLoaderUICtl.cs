@@ -128,7 +128,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 string s = StringUtils.RemoveUnNeededWhiteSpace(value);
                 // If the text is a known connection name, the name is kept and the resolved string
                 // is shown. Otherwise the text is used as a plain folder.
-                string cs = _Loader.Layer.LookupConnectionString(s);
+                string cs = _Loader == null ? null : _Loader.Layer.LookupConnectionString(s);
                 if (cs != null)
                 {
                     connectionName = s;
