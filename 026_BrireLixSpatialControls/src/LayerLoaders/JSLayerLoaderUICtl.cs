@@ -88,7 +88,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
             {
                 string sCS = value.RemoveUnNeededWhiteSpace();
 
-                string conn = this._Loader.Layer.LookupConnectionString(sCS);
+                string conn = this._Loader == null ? null : this._Loader.Layer.LookupConnectionString(sCS);
                 if(conn != null) 
                 {
                     connectionName = sCS;
