@@ -79,7 +79,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 string s = StringUtils.RemoveUnNeededWhiteSpace(value);
                 // If the text is a known connection name, the name is kept and its resolved string
                 // is shown. Otherwise the text is treated as a plain folder.
-                string cs = _Loader.Layer.LookupConnectionString(s);
+                string cs = _Loader == null ? null : _Loader.Layer.LookupConnectionString(s);
                 if (cs != null)
                 {
                     connectionName = s;
