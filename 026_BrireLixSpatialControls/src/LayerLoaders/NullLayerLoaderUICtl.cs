@@ -364,6 +364,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 _Loader.Layer.ConnectionString = cn;
                 frm.ColumnSpecs = _Loader.Layer.ColumnSpecs;
                 frm.ShowDialog(this);
+                frm.Dispose();
             }
             finally
             {
