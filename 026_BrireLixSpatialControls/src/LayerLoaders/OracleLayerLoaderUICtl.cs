@@ -191,15 +191,17 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 {
                     connStr = _Loader.Layer.SubstitutedText(ConnectionString);
                 }
-                frmQueryBuilder frm = new frmQueryBuilder(connStr, "Oracle");
-                frm.SQL = txtCommand.Text;
-
-                // The cursor is reset before the modal dialog opens, so the wait cursor does not
-                // stay up while it is shown.
-                Cursor.Current = Cursors.Default;
-                if (frm.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+                using (frmQueryBuilder frm = new frmQueryBuilder(connStr, "Oracle"))
                 {
-                    txtCommand.Text = frm.SQL;
+                    frm.SQL = txtCommand.Text;
+
+                    // The cursor is reset before the modal dialog opens, so the wait cursor does not
+                    // stay up while it is shown.
+                    Cursor.Current = Cursors.Default;
+                    if (frm.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+                    {
+                        txtCommand.Text = frm.SQL;
+                    }
                 }
             }
             catch(Exception ex)
@@ -217,26 +219,37 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                var frm = new frmGeoColumnSpecs();
+                using (var frm = new frmGeoColumnSpecs())
+                {
+                    var conn = _Loader.Layer.ConnectionString;
+                    var comm = _Loader.Layer.CommandText;
+                    // The layer is pointed at the unsaved editor text just long enough to read its
+                    // field names. Both values are restored before the dialog opens, so the layer
+                    // still holds its saved settings.
+                    _Loader.Layer.CommandText = this.CommandText ;
+                    _Loader.Layer.ConnectionString = ConnectionString;
+                    try
+                    {
+                        frm.SetAllowedColumns(
+                            new DataSourceComputedValue(_Loader.Layer)
+                                .FieldNames(true, false, false, false)
+                                .Select(c => c.Item1).ToList());
 
-                var conn = _Loader.Layer.ConnectionString;
-                var comm = _Loader.Layer.CommandText;
-                // The layer is pointed at the unsaved editor text just long enough to read its
-                // field names. Both values are restored before the dialog opens, so the layer
-                // still holds its saved settings.
-                _Loader.Layer.CommandText = this.CommandText ;
-                _Loader.Layer.ConnectionString = ConnectionString;
-                frm.SetAllowedColumns(
-                    new DataSourceComputedValue(_Loader.Layer)
-                        .FieldNames(true, false, false, false)
-                        .Select(c => c.Item1).ToList());
+                        frm.SetLayers(_Loader.Layer.Engine.LayerSet);
+                    }
+                    finally
+                    {
+                        _Loader.Layer.CommandText = comm;
+                        _Loader.Layer.ConnectionString = conn;
+                    }
+                    frm.ColumnSpecs = _Loader.Layer.ColumnSpecs;
 
-                frm.SetLayers(_Loader.Layer.Engine.LayerSet);
-                _Loader.Layer.CommandText = comm;
-                _Loader.Layer.ConnectionString = conn;
-                frm.ColumnSpecs = _Loader.Layer.ColumnSpecs;
-
-                frm.ShowDialog(this);
+                    frm.ShowDialog(this);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Unable to read columns: " + ex.Message);
             }
             finally
             {
