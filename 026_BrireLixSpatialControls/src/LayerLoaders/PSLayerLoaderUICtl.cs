@@ -97,7 +97,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 // and the box shows the resolved value but is locked; otherwise the value itself
                 // goes in the box.
                 string connStr = value.RemoveUnNeededWhiteSpace();
-                string connectionVal = _Loader.Layer.LookupConnectionString(connStr);
+                string connectionVal = _Loader == null ? null : _Loader.Layer.LookupConnectionString(connStr);
                 
                 if (connectionVal !=null)
                 {
