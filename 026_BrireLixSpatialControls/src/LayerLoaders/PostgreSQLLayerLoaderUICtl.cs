@@ -169,14 +169,16 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 					conn = ConnectionString;
 				}
 							
-				frmQueryBuilder qb = new frmQueryBuilder(conn, "PostgreSQL");
-				qb.SQL = this.txtCommand.Text;
-				// Restore the cursor before the modal dialog so the wait cursor is not shown while
-				// the user edits.
-				Cursor.Current = Cursors.Default;
-				if(qb.ShowDialog(this) == DialogResult.OK) 
+				using (frmQueryBuilder qb = new frmQueryBuilder(conn, "PostgreSQL"))
 				{
-					this.txtCommand.Text = qb.SQL;
+					qb.SQL = this.txtCommand.Text;
+					// Restore the cursor before the modal dialog so the wait cursor is not shown while
+					// the user edits.
+					Cursor.Current = Cursors.Default;
+					if(qb.ShowDialog(this) == DialogResult.OK) 
+					{
+						this.txtCommand.Text = qb.SQL;
+					}
 				}
 			}
 			catch(Exception ex) 
@@ -196,21 +198,33 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 			{
 				Cursor.Current = Cursors.WaitCursor;
 
-                frmGeoColumnSpecs dlgSpecs = new frmGeoColumnSpecs();
+                using (frmGeoColumnSpecs dlgSpecs = new frmGeoColumnSpecs())
+                {
 				// The editor's unsaved command and connection are put into the layer only while
 				// field names are read, so the allowed columns match what is on screen. The saved
 				// values are restored before the dialog opens.
 				string s1=this._Loader.Layer.ConnectionString;
 				string s = this._Loader.Layer.CommandText;
+                try
+                {
                 this._Loader.Layer.CommandText = this.txtCommand.Text;
 				this._Loader.Layer.ConnectionString=ConnectionString;
                 dlgSpecs.SetAllowedColumns((from c in new DataSourceComputedValue(this._Loader.Layer).FieldNames(true, false, false, false) select c.Item1).ToList());
 				
                 dlgSpecs.SetLayers(this._Loader.Layer.Engine.LayerSet);
+                }
+                finally
+                {
                 this._Loader.Layer.CommandText = s;
 				this._Loader.Layer.ConnectionString=s1;
+                }
                 dlgSpecs.ColumnSpecs = this._Loader.Layer.ColumnSpecs;
                 dlgSpecs.ShowDialog(this);
+                }
+			}
+			catch(Exception ex) 
+			{
+				MessageBox.Show("Unable to read columns: " + ex.Message);
 			}
 			finally
 			{			
