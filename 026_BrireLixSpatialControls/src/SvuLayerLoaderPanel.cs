@@ -242,6 +242,7 @@ internal sealed class SvuLayerLoaderPanel : UserControl, ILayerLoaderUI
                 textBoxSpatialColumns.Text += column;
             }
         }
+        dialog.Dispose();
     }
 
     private void buttonProtection_Click(object sender, EventArgs e)
@@ -261,6 +262,7 @@ internal sealed class SvuLayerLoaderPanel : UserControl, ILayerLoaderUI
             form.SetLayers(_layerLoader.Layer.Engine.LayerSet);
             form.ColumnSpecs = _layerLoader.Layer.ColumnSpecs;
             form.ShowDialog(this);
+            form.Dispose();
         }
         finally
         {

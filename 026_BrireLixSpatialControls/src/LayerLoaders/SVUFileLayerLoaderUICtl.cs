@@ -191,6 +191,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                     txtColumns.Text += selectedCol;
                 }
             }
+            form.Dispose();
 		}
         /// <summary>
         /// Hides or shows the path and column editors together; the base folder fields stay
@@ -261,6 +262,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 frm.SetLayers(_Loader.Layer.Engine.LayerSet);
                 frm.ColumnSpecs = _Loader.Layer.ColumnSpecs;
                 frm.ShowDialog(this);
+                frm.Dispose();
             }
             finally
             {
