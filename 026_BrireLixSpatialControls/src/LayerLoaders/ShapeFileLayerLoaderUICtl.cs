@@ -32,7 +32,9 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
                 {
                     this.txtPath.Text = "";
                     this.txtColumns.Text = "";
-                    this.ConnectionString = "";
+                    this.connectionName = null;
+                    this.txtBaseFolder.Text = "";
+                    EnableControls();
                     return;
                 }
                 
