@@ -90,7 +90,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 			{
 				// A non-null lookup result means the value is the name of a stored connection. Any
 				// other value is parsed as a literal connection string.
-				string constr = _Loader.Layer.LookupConnectionString(value);
+				string constr = _Loader?.Layer.LookupConnectionString(value);
 				if (constr != null)
 					connectionName = value;
 				else
@@ -136,7 +136,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 						else if (string.Compare(wd[0].Trim(), "password", true) == 0)
 							txtPassword.Text = wd[1];
 						else if (string.Compare(wd[0].Trim(), "integrated security", true) == 0)
-							chkIntegrated.Checked = string.Compare(wd[1].Trim(), "true", true) == 0;
+							chkIntegrated.Checked = string.Compare(wd[1].Trim(), "true", true) == 0 || string.Compare(wd[1].Trim(), "sspi", true) == 0;
 						else if (string.Compare(wd[0].Trim(), "trustservercertificate", true) == 0)
 							chkTrustServerCertificate.Checked = string.Compare(wd[1].Trim(), "true", true) == 0;
 					}
@@ -148,7 +148,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 		private void chkIntegrated_CheckedChanged(object sender, EventArgs e)
 		{
 			EnableControls();
-			_Loader.UISaveConnectionString = UISaveConnectionString;
+			if (_Loader != null)
+				_Loader.UISaveConnectionString = UISaveConnectionString;
 		}
 
 		private void EnableControls()
@@ -173,7 +174,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 				try
 				{
 					Cursor.Current = Cursors.WaitCursor;
-					var svr = new Microsoft.SqlServer.Management.Smo.Server(cbServer.Text);
+					var svr = chkIntegrated.Checked ? new Microsoft.SqlServer.Management.Smo.Server(cbServer.Text) : new Microsoft.SqlServer.Management.Smo.Server(new Microsoft.SqlServer.Management.Common.ServerConnection(cbServer.Text, txtUsername.Text, txtPassword.Text));
 					foreach (Microsoft.SqlServer.Management.Smo.Database db in svr.Databases)
 						cbDatabase.Items.Add(db.Name);
 				}
@@ -198,7 +199,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 				try
 				{
 					Cursor.Current = Cursors.WaitCursor;
-					var svr = new Microsoft.SqlServer.Management.Smo.Server(cbServer.Text);
+					var svr = chkIntegrated.Checked ? new Microsoft.SqlServer.Management.Smo.Server(cbServer.Text) : new Microsoft.SqlServer.Management.Smo.Server(new Microsoft.SqlServer.Management.Common.ServerConnection(cbServer.Text, txtUsername.Text, txtPassword.Text));
 					var db = svr.Databases[cbDatabase.Text];
 					if (db != null)
 					{
@@ -226,7 +227,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 			databaseChanged = true;
 			// Every edit is pushed to the loader at once, so the loader stays current even if Save
 			// is never called.
-			_Loader.UISaveConnectionString = UISaveConnectionString;
+			if (_Loader != null)
+				_Loader.UISaveConnectionString = UISaveConnectionString;
 		}
 
 		private void cbDatabase_TextChanged(object sender, EventArgs e)
@@ -300,6 +302,11 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 		}
 
 		private void txtUsername_TextChanged(object sender, EventArgs e)
+		{
+			_Loader.UISaveConnectionString = UISaveConnectionString;
+		}
+
+		private void chkTrustServerCertificate_CheckedChanged(object sender, EventArgs e)
 		{
 			_Loader.UISaveConnectionString = UISaveConnectionString;
 		}
@@ -554,6 +561,7 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
 			chkTrustServerCertificate.TabIndex = 1;
 			chkTrustServerCertificate.Text = "Trust server certificate";
 			chkTrustServerCertificate.UseVisualStyleBackColor = true;
+			chkTrustServerCertificate.CheckedChanged += chkTrustServerCertificate_CheckedChanged;
 			// 
 			// SqlLayerLoaderSaveUICtl
 			// 
