@@ -121,14 +121,16 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
         {
           connString = _Loader.Layer.SubstitutedText(ConnectionString);
         }
-        frmQueryBuilder frm = new frmQueryBuilder(connString, "SqlServer");
-        frm.SQL = txtCommand.Text;
-
-        // The wait cursor is reset before the modal dialog so it is not shown over the designer.
-        Cursor.Current = Cursors.Default;
-        if (frm.ShowDialog(this) == DialogResult.OK)
+        using (frmQueryBuilder frm = new frmQueryBuilder(connString, "SqlServer"))
         {
-          txtCommand.Text = frm.SQL;
+          frm.SQL = txtCommand.Text;
+
+          // The wait cursor is reset before the modal dialog so it is not shown over the designer.
+          Cursor.Current = Cursors.Default;
+          if (frm.ShowDialog(this) == DialogResult.OK)
+          {
+            txtCommand.Text = frm.SQL;
+          }
         }
       }
       catch (Exception ex)
@@ -147,25 +149,37 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
       {
 
         Cursor.Current = Cursors.WaitCursor;
-        frmGeoColumnSpecs frm = new frmGeoColumnSpecs();
-        var oldConnStr = _Loader.Layer.ConnectionString;
-        var oldCommandText = _Loader.Layer.CommandText;
-        // The unsaved query and connection are applied to the layer briefly, so the field list
-        // matches what is in the editor.
-        _Loader.Layer.CommandText = txtCommand.Text;
-        _Loader.Layer.ConnectionString = ConnectionString;
+        using (frmGeoColumnSpecs frm = new frmGeoColumnSpecs())
+        {
+          var oldConnStr = _Loader.Layer.ConnectionString;
+          var oldCommandText = _Loader.Layer.CommandText;
+          try
+          {
+            // The unsaved query and connection are applied to the layer briefly, so the field list
+            // matches what is in the editor.
+            _Loader.Layer.CommandText = txtCommand.Text;
+            _Loader.Layer.ConnectionString = ConnectionString;
 
-        frm.SetAllowedColumns(new DataSourceComputedValue(_Loader.Layer).FieldNames(true, false, false, false).Select(i => i.Item1).ToList());
+            frm.SetAllowedColumns(new DataSourceComputedValue(_Loader.Layer).FieldNames(true, false, false, false).Select(i => i.Item1).ToList());
 
-        frm.SetLayers(_Loader.Layer.Engine.LayerSet);
+            frm.SetLayers(_Loader.Layer.Engine.LayerSet);
+          }
+          finally
+          {
  
-        // The saved values are put back before the dialog opens, so the layer only changes on
-        // Save.
-        _Loader.Layer.CommandText = oldCommandText;
-        _Loader.Layer.ConnectionString = oldConnStr;
-        frm.ColumnSpecs = _Loader.Layer.ColumnSpecs;
+            // The saved values are put back before the dialog opens, so the layer only changes on
+            // Save.
+            _Loader.Layer.CommandText = oldCommandText;
+            _Loader.Layer.ConnectionString = oldConnStr;
+          }
+          frm.ColumnSpecs = _Loader.Layer.ColumnSpecs;
 
-        frm.ShowDialog(this);
+          frm.ShowDialog(this);
+        }
+      }
+      catch (Exception ex)
+      {
+        MessageBox.Show("Unable to read columns: " + ex.Message);
       }
       finally
       {
