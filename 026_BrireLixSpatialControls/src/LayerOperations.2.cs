@@ -59,6 +59,7 @@ namespace BrireLix.Spatial.Controls
         /// other worker and clears this field.
         /// </summary>
         private BackgroundWorker mThread;
+        private bool mProcessAgain;
         /// <summary>
         /// Table results are written here by the worker and read by f_Complete on completion; a
         /// null value means nothing is offered to the user.
@@ -686,6 +687,8 @@ namespace BrireLix.Spatial.Controls
                         iCount++;
 
                         var vals = (g.Tag as DataRow).ItemArray;
+                        if (vals[ourGeomColumn] != DBNull.Value)
+                            vals[ourGeomColumn] = (vals[ourGeomColumn] as Geometry).Clone(); // Let Jint Geom manipulate
                         var row = ret.Rows.Add(vals);
                         SetOperationExecutionContext(row);
                     }
@@ -734,6 +737,7 @@ namespace BrireLix.Spatial.Controls
                 mManager.LayerSet.Add(params_dlg.Layer, false, true);
                 mManager.RefreshScenes();
             }
+            params_dlg.Dispose();
         }
 
         /// <summary>
@@ -762,6 +766,7 @@ namespace BrireLix.Spatial.Controls
                 mManager.LayerSet.Add(params_dlg.Layer, false, true);
                 mManager.RefreshScenes();
             }
+            params_dlg.Dispose();
         }
 
         /// <summary>
@@ -795,6 +800,7 @@ namespace BrireLix.Spatial.Controls
                 mManager.LayerSet.Add(params_dlg.Layer, false, true);
                 mManager.RefreshScenes();
             }
+            params_dlg.Dispose();
         }
 
         /// <summary>
@@ -870,12 +876,18 @@ namespace BrireLix.Spatial.Controls
         #region Background Worker and stuffs
 
         /// <summary>
-        /// Starts the operation selected by mOperationType on a new worker. Any previous worker is
-        /// only asked to cancel, and its later completion is ignored because mThread no longer
-        /// points to it.
+        /// Starts the operation selected by mOperationType on a new worker. While a previous
+        /// worker is still busy, it is asked to cancel and this run starts from its completion,
+        /// which is ignored.
         /// </summary>
         public void Process()
         {
+            if (Busy)
+            {
+                mProcessAgain = true;
+                Cancel();
+                return;
+            }
             Cancel();
 
             // Clears results from the previous run so that f_Complete never offers stale output.
@@ -931,6 +943,12 @@ namespace BrireLix.Spatial.Controls
             // produces a result.
             if (mThread != sender) return;
             mThread = null; // Remove the now complete thread from reference
+            if (mProcessAgain)
+            {
+                mProcessAgain = false;
+                Process();
+                return;
+            }
             mEventHandlerBackgroundWorkerComplete?.Invoke(this, e);
         }
 
@@ -1055,8 +1073,8 @@ namespace BrireLix.Spatial.Controls
 
             // Number of contour steps; from 0 to 10 by 3 gives ceil(3.33) = 4.
             var count = (int)Math.Ceiling((to - from) / by);
-            // Zero happens when From equals To.
-            if (count == 0)
+            // Zero or less happens when From is not below To.
+            if (count <= 0)
             {
                 ProcessError("Contour Interval to large or Contour From too close to Contour To");
                 Cancel();
@@ -1425,6 +1443,7 @@ namespace BrireLix.Spatial.Controls
 
         private void CancelBackgroundThread()
         {
+            mProcessAgain = false;
             Cancel();
             // Hides the progress form at once; the worker may still finish its current step before
             // it stops.

@@ -787,6 +787,7 @@ namespace BrireLix.Spatial.Controls
                 // it.
                 _Manager.RefreshScenes();
             }
+            frm.Dispose();
         }
 
         /// <summary>
@@ -818,6 +819,7 @@ namespace BrireLix.Spatial.Controls
 
                 _Manager.RefreshScenes();
             }
+            frm.Dispose();
         }
 
         /// <summary>
@@ -855,6 +857,7 @@ namespace BrireLix.Spatial.Controls
 
                 _Manager.RefreshScenes();
             }
+            frm.Dispose();
         }
         #endregion
 

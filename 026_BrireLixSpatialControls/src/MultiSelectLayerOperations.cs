@@ -247,6 +247,7 @@ namespace BrireLix.Spatial.Controls
                     _Manager.LayerSet.Add(frmPK.Layer, false, true);
                     _Manager.RefreshScenes();
                 }
+                frmPK.Dispose();
             }));
 
 
