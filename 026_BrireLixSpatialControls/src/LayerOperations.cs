@@ -734,6 +734,10 @@ namespace BrireLix.Spatial.Controls
                         row++;
                         object[] items = (geom.Tag as DataRow).ItemArray;
 
+                        Geometry newGeom = geom.Clone();
+                        newGeom.Highlighted = false;
+                        items[geomColIndex] = newGeom;
+
                         // The script runs on each selected row right after it is added, in
                         // selection order.
                         var dr = dt.Rows.Add(items);
@@ -940,9 +944,10 @@ namespace BrireLix.Spatial.Controls
             _frmBackGroundWorker.Show();
             _frmBackGroundWorker.Start();
 
-            // Cancel only requests cancellation and hides the progress form; results still pass
-            // through the completion handler.
+            // Cancel drops a run still waiting for an earlier one, only requests cancellation and
+            // hides the progress form; results still pass through the completion handler.
             _frmBackGroundWorker.CancelClicked = () => { 
+                _ProcessAgain = false;
                 Cancel();
                 _frmBackGroundWorker.Visible = false; 
             };
@@ -956,14 +961,22 @@ namespace BrireLix.Spatial.Controls
         #endregion
 
         BackgroundWorker _Worker = null;
+        bool _ProcessAgain = false;
         string _NewLayerDescription = "";
         /// <summary>
-        /// Requests cancellation of any worker already running, clears the shared results, and
-        /// starts a fresh worker that supports progress and cancellation. The previous worker is
-        /// replaced at once, and its completion is ignored because it no longer matches _Worker.
+        /// While an earlier worker is still running, requests its cancellation and starts again
+        /// from its completion, which is ignored; otherwise clears the shared results and starts a
+        /// fresh worker that supports progress and cancellation.
         /// </summary>
         public void Process()
         {
+            if (Busy)
+            {
+                _ProcessAgain = true;
+                Cancel();
+                return;
+            }
+
             Cancel();
 
             _Error = null;
@@ -1082,6 +1095,13 @@ namespace BrireLix.Spatial.Controls
                 return;
 
              _Worker = null;
+
+            if (_ProcessAgain)
+            {
+                _ProcessAgain = false;
+                Process();
+                return;
+            }
 
             if (BackGroundWorkerCompleted != null)
             {
@@ -1258,7 +1278,7 @@ namespace BrireLix.Spatial.Controls
             // From and To gives 0, which is rejected next.
             int length = (int)Math.Ceiling((contourTo - contourFrom) / contourInterval); // n.b. integer truncation of double
 
-            if (length == 0)
+            if (length <= 0)
             {
                 SetError("No contours to generate in range");
                 Cancel();

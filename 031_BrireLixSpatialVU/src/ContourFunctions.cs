@@ -30,7 +30,7 @@ namespace BrireLix.Spatial.VU
 	     
 			// Get a count of intervals, check correctness
 			int count = (int)Math.Ceiling((end - start) / interval);
-			if (count == 0)
+			if (count <= 0)
 			{
 				throw new SpatialVUException("No contours could be calculated");
 			}
