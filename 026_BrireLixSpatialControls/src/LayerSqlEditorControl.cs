@@ -135,14 +135,14 @@ internal sealed class LayerSqlEditorControl : UserControl, BrireLix.Spatial.Cont
 					break;
 			}
 
+			// The path is passed through the layer's ContractPath before it is stored.
+			// GetLayerLoader() must be non-null here or this throws.
+			ConnStr.Append(GetLayerLoader().Layer.ContractPath(txtServerInstance.Text) + ";");
+
 			// Credentials are written only when a password is given, or a user other than "sa" is
 			// given; a blank password with user "sa" writes none.
 			if (txtPassword.Text.Trim() != string.Empty || (txtUser.Text.Trim().ToLower() != "sa" && txtUser.Text.Trim() != string.Empty))
 				ConnStr.Append(";UID=" + txtUser.Text.Trim() + ";pwd=" + txtPassword.Text.Trim() + ";");
-
-			// The path is passed through the layer's ContractPath before it is stored.
-			// GetLayerLoader() must be non-null here or this throws.
-			ConnStr.Append(";ADDR=" + GetLayerLoader().Layer.ContractPath(txtServerInstance.Text) + ";");
 			ConnStr.Append("Persist Security Info=False;Connect Timeout=300");
 
 			return ConnStr.ToString();
@@ -202,14 +202,16 @@ internal sealed class LayerSqlEditorControl : UserControl, BrireLix.Spatial.Cont
 				ConnectionString = this.ConnectionString;
 			ConnectionString = (this.GetLayerLoader() as BrireLix.Spatial.LayerLoaders.MsAccessLayerLoader).ReplaceLocalref(ConnectionString);
 
-			frmQueryBuilder QueryDlg = new frmQueryBuilder(ConnectionString, "SQLOLEDB");
-			QueryDlg.SQL = sqlEditor.Text;
-			// Reset before the modal dialog so the wait cursor does not stay up while the user
-			// works in it.
-			Cursor.Current = Cursors.Default;
-			if (QueryDlg.ShowDialog(this) == DialogResult.OK)
+			using (frmQueryBuilder QueryDlg = new frmQueryBuilder(ConnectionString, "SQLOLEDB"))
 			{
-				sqlEditor.Text = QueryDlg.SQL;
+				QueryDlg.SQL = sqlEditor.Text;
+				// Reset before the modal dialog so the wait cursor does not stay up while the user
+				// works in it.
+				Cursor.Current = Cursors.Default;
+				if (QueryDlg.ShowDialog(this) == DialogResult.OK)
+				{
+					sqlEditor.Text = QueryDlg.SQL;
+				}
 			}
 		}
 		catch (System.Exception ex)
@@ -226,19 +228,27 @@ internal sealed class LayerSqlEditorControl : UserControl, BrireLix.Spatial.Cont
 	{
 		try
 		{
-			frmGeoColumnSpecs dlg = new frmGeoColumnSpecs();
-			string k = _ThisHandler.Layer.ConnectionString;
-			string c = _ThisHandler.Layer.CommandText;
-			// The layer is given the unsaved text and connection only long enough to list its
-			// fields, then both are put back so Save remains the only lasting write.
-			_ThisHandler.Layer.CommandText = sqlEditor.Text;
-			_ThisHandler.Layer.ConnectionString = ConnectionString;
-			dlg.SetAllowedColumns((new BrireLix.Spatial.VU.DataSourceComputedValue(_ThisHandler.Layer)).FieldNames(true, false, false, false));
-			dlg.SetLayers(_ThisHandler.Layer.Engine.LayerSet);
-			_ThisHandler.Layer.CommandText = c;
-			_ThisHandler.Layer.ConnectionString = k;
-			dlg.ColumnSpecs = _ThisHandler.Layer.ColumnSpecs;
-			dlg.ShowDialog(this);
+			using (frmGeoColumnSpecs dlg = new frmGeoColumnSpecs())
+			{
+				string k = _ThisHandler.Layer.ConnectionString;
+				string c = _ThisHandler.Layer.CommandText;
+				// The layer is given the unsaved text and connection only long enough to list its
+				// fields, then both are put back so Save remains the only lasting write.
+				try
+				{
+					_ThisHandler.Layer.CommandText = sqlEditor.Text;
+					_ThisHandler.Layer.ConnectionString = ConnectionString;
+					dlg.SetAllowedColumns((new BrireLix.Spatial.VU.DataSourceComputedValue(_ThisHandler.Layer)).FieldNames(true, false, false, false));
+					dlg.SetLayers(_ThisHandler.Layer.Engine.LayerSet);
+				}
+				finally
+				{
+					_ThisHandler.Layer.CommandText = c;
+					_ThisHandler.Layer.ConnectionString = k;
+				}
+				dlg.ColumnSpecs = _ThisHandler.Layer.ColumnSpecs;
+				dlg.ShowDialog(this);
+			}
 		}
 		finally
 		{
