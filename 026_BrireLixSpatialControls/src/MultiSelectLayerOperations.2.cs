@@ -27,6 +27,7 @@ namespace BrireLix.Spatial.Controls
         private double m_Distance;
 
         private BackgroundWorker m_Bgw;
+        private readonly object m_ResultLock = new object();
         private DataTable m_rst;
         private string m_Description = string.Empty;
         public MultiSelectLayerOperations() { }
@@ -241,11 +242,14 @@ namespace BrireLix.Spatial.Controls
 
             // Clears the previous result, description and error, so OnFinished cannot act on a
             // stale result.
-            m_Error = null;
-            m_rst = null;
-            m_Description = string.Empty;
-            m_ElapsedMilliseconds = 0;
-            m_Bgw = new BackgroundWorker();
+            lock (m_ResultLock)
+            {
+                m_Error = null;
+                m_rst = null;
+                m_Description = string.Empty;
+                m_ElapsedMilliseconds = 0;
+                m_Bgw = new BackgroundWorker();
+            }
             m_Bgw.WorkerSupportsCancellation = true;
             m_Bgw.WorkerReportsProgress = true;
             m_Bgw.DoWork -= new DoWorkEventHandler(m_BackgroundWorker_DoWork);
@@ -320,6 +324,9 @@ namespace BrireLix.Spatial.Controls
         private void m_BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             var wk = sender as BackgroundWorker;
+            DataTable rst = null;
+            string description = string.Empty;
+            Exception error = null;
             try
             {
                 if (m_opType == OperationType.IntersectionJoin)
@@ -327,15 +334,15 @@ namespace BrireLix.Spatial.Controls
 
                     // The trailing 0 and 1 are passed unchanged to the join procedure, along with
                     // the worker and its event args for progress and cancellation.
-                    m_rst = JoinProcedures.HandleIntersectionJoinWithTables(m_Layers[0].Data as DataTable, m_Layers[1].Data as DataTable,
+                    rst = JoinProcedures.HandleIntersectionJoinWithTables(m_Layers[0].Data as DataTable, m_Layers[1].Data as DataTable,
                         m_IncInter, m_IncRemainders, m_IncTopRemainders, wk, e, 0, 1);
-                    m_Description = "Intersection Join";
+                    description = "Intersection Join";
                 }
                 else if (m_opType == OperationType.Distance)
                 {
-                    m_rst = JoinProcedures.HandleDistanceJoinWithTables(m_Layers[0].Data as DataTable, m_Layers[1].Data as DataTable,
+                    rst = JoinProcedures.HandleDistanceJoinWithTables(m_Layers[0].Data as DataTable, m_Layers[1].Data as DataTable,
                         m_IncInter, m_IncRemainders, m_IncTopRemainders, m_Distance, wk, e);
-                    m_Description = "Distance Join";
+                    description = "Distance Join";
                 }
                 else if (m_opType == OperationType.MultiIntersection)
                 {
@@ -343,14 +350,24 @@ namespace BrireLix.Spatial.Controls
                     // This is a direct cast, so it relies on MultiIntersection having already
                     // checked that every Data is a DataTable.
                     var tables = m_Layers.ConvertAll(s => (DataTable)s.Data).ToArray();
-                    m_rst = JoinProcedures.HandleIntersectionJoinWithMultipleTables(tables, wk, e);
-                    m_Description = "Multi Intersection";
+                    rst = JoinProcedures.HandleIntersectionJoinWithMultipleTables(tables, wk, e);
+                    description = "Multi Intersection";
                 }
                
             }
             catch (Exception ex)
             {
-                m_Error = ex;
+                error = ex;
+            }
+            lock (m_ResultLock)
+            {
+                if (wk == m_Bgw)
+                {
+                    m_rst = rst;
+                    m_Description = description;
+                    if (error != null)
+                        m_Error = error;
+                }
             }
         }
 
