@@ -287,13 +287,16 @@ namespace BrireLix.Spatial.Controls
         /// </summary>
         public void StartLoad()
         {
-            this.Cancel();
-            _Error = null;
-            _DataTable = null;
-            _NewLayerDescription = "";
-            _ElapsedMilliseconds = 0;
+            lock (_ResultLock)
+            {
+                this.Cancel();
+                _Error = null;
+                _DataTable = null;
+                _NewLayerDescription = "";
+                _ElapsedMilliseconds = 0;
 
-            _Worker = new BackgroundWorker();
+                _Worker = new BackgroundWorker();
+            }
             _Worker.WorkerSupportsCancellation = true;
             _Worker.WorkerReportsProgress = true;
             // Removing before adding keeps one subscription per handler. The worker is new each
@@ -384,21 +387,24 @@ namespace BrireLix.Spatial.Controls
         {
 
             BackgroundWorker worker = sender as BackgroundWorker;
+            DataTable table = null;
+            String description = "";
+            Exception error = null;
 
 
             try
             {
                 if (_Operation == OperationType.IntersectionJoin)
                 {
-                    _DataTable = JoinProcedures.HandleIntersectionJoinWithTables(_Layers[0].Data as DataTable, _Layers[1].Data as DataTable,
+                    table = JoinProcedures.HandleIntersectionJoinWithTables(_Layers[0].Data as DataTable, _Layers[1].Data as DataTable,
                         _IncludeIntersections, _IncludeBottomRemainders, _IncludeTopRemainders, worker, e, 0, 1);
-                    _NewLayerDescription = "Intersection Layer";
+                    description = "Intersection Layer";
                 }
                 else if (_Operation == OperationType.Distance)
                 {
-                    _DataTable = JoinProcedures.HandleDistanceJoinWithTables(_Layers[0].Data as DataTable, _Layers[1].Data as DataTable,
+                    table = JoinProcedures.HandleDistanceJoinWithTables(_Layers[0].Data as DataTable, _Layers[1].Data as DataTable,
                         _IncludeIntersections, _IncludeBottomRemainders, _IncludeTopRemainders,_JoinDistance, worker, e);
-                    _NewLayerDescription = "Distance Join Layer";
+                    description = "Distance Join Layer";
                 }
                 else if (_Operation == OperationType.MultiIntersection)
                 {
@@ -407,18 +413,29 @@ namespace BrireLix.Spatial.Controls
                     DataTable[] tbls = _Layers.ConvertAll<DataTable>(delegate(Layer l)
                     {
                         return l.Data as DataTable; }).ToArray();
-                    _DataTable = JoinProcedures.HandleIntersectionJoinWithMultipleTables(tbls, worker, e);                    
-                    _NewLayerDescription = "Multi Intersection Layer";
+                    table = JoinProcedures.HandleIntersectionJoinWithMultipleTables(tbls, worker, e);                    
+                    description = "Multi Intersection Layer";
                 }
             }
             catch (Exception ex)
             {
-                _Error = ex;
+                error = ex;
+            }
+
+            lock (_ResultLock)
+            {
+                if (worker == _Worker)
+                {
+                    _DataTable = table;
+                    _NewLayerDescription = description;
+                    _Error = error;
+                }
             }
 
         }
 
         private DataTable _DataTable;
+        private readonly object _ResultLock = new object();
         /// <summary>
         /// False before the first run and after every completion, because worker_RunWorkerCompleted
         /// sets _Worker to null.
