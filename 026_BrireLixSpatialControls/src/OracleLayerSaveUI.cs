@@ -150,16 +150,17 @@ internal sealed class OracleLayerSaveUI : UserControl, ILayerLoaderSaveUI
                 v = value;
             }
 
-            // The keys are removed before splitting, so a segment such as "Data Source=srv"
-            // becomes just "srv". It then has no '=', so it is skipped by the Length == 2 test
+            // The catalog key is removed before splitting, so a segment such as "Initial Catalog=db"
+            // becomes just "db". It then has no '=', so it is skipped by the Length == 2 test
             // below.
-            v = v.Replace("Data Source=", string.Empty);
             v = v.Replace("Initial Catalog=", string.Empty);
 
             var r = v.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             // Setting Text and Checked here raises TextChanged and CheckedChanged. Those handlers
             // write back to layerLoader, and they throw while layerLoader is null.
             this.comboBoxServer.Text = string.Empty;
+            this.textBoxUserId.Text = string.Empty;
+            this.textBoxPassword.Text = string.Empty;
             this.checkBoxAppUser.Checked = false;
             foreach (var s in r)
             {
@@ -174,15 +175,18 @@ internal sealed class OracleLayerSaveUI : UserControl, ILayerLoaderSaveUI
                     }
                     else if (string.Compare(w[0].Trim(), "Initial Catalog", true) == 0)
                     {
-                        // The user id box is only overwritten by a matching key, so text from a
-                        // previous value can remain.
+                        // The user id box is cleared above and only set again by a matching key.
                         this.textBoxUserId.Text = w[1];
                     }
                     else if (string.Compare(w[0].Trim(), "Database", true) == 0)
                     {
                         this.textBoxUserId.Text = w[1];
                     }
-                    else if (string.Compare(w[0].Trim(), "User", true) == 0)
+                    else if (string.Compare(w[0].Trim(), "User Id", true) == 0 || string.Compare(w[0].Trim(), "User", true) == 0)
+                    {
+                        this.textBoxUserId.Text = w[1];
+                    }
+                    else if (string.Compare(w[0].Trim(), "Password", true) == 0)
                     {
                         this.textBoxPassword.Text = w[1];
                     }
