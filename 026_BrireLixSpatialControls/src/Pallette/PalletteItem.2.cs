@@ -97,7 +97,7 @@ namespace BrireLix.Spatial.Controls.Pallette
                 m_Image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                 // GetBuffer returns the whole internal buffer, which can be longer than ms.Length.
                 byte[] bytes = ms.GetBuffer();
-                xw.WriteBase64(bytes, 0, bytes.Length);
+                xw.WriteBase64(bytes, 0, (int)ms.Length);
                 xw.WriteEndElement();
             }
             xw.WriteEndElement();
