@@ -110,10 +110,10 @@ namespace BrireLix.Spatial.Controls
             return CreateColorListBox();
         }
         /// <summary>
-        /// Always the default look and feel, so the builder's assignments copy the application-wide
+        /// The owning editor's look and feel, so the builder's assignments copy the editor's
         /// style.
         /// </summary>
-        public UserLookAndFeel LookAndFeel { get { return UserLookAndFeel.Default; } }
+        public UserLookAndFeel LookAndFeel { get { return OwnerEdit.LookAndFeel; } }
         #endregion
         /// <summary>
         /// Concrete tab control returned by CreateTabControl; it adds nothing to the base.

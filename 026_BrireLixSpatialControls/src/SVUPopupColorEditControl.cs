@@ -340,9 +340,9 @@ namespace BrireLix.Spatial.Controls
         SVUColorListBox IPopupSVUColorEdit.CreateColorListBox() { return CreateColorListBox(); }
 
         /// <summary>
-        /// The popup always uses the default look and feel, which each page copies when it is
+        /// The popup uses the owning editor's look and feel, which each page copies when it is
         /// created.
         /// </summary>
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get { return DevExpress.LookAndFeel.UserLookAndFeel.Default; } }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get { return OwnerEdit.LookAndFeel; } }
     }
 }
