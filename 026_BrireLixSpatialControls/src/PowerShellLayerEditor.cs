@@ -26,6 +26,7 @@ internal sealed partial class PowerShellLayerEditor : UserControl, ILayerLoaderU
         this.InitializeComponent();
 
 		this.SetLoader(layerLoader);
+		this.Disposed += this.PowerShellLayerEditor_Disposed;
     }
 
 	#region ILayerLoaderUI Members
@@ -105,18 +106,29 @@ internal sealed partial class PowerShellLayerEditor : UserControl, ILayerLoaderU
 		this.btnOpen.Enabled = (this.connectionString == null);
 	}
 
+	private void PowerShellLayerEditor_Disposed(object sender, EventArgs e)
+	{
+		if (this.rsShell != null)
+		{
+			this.rsShell.Dispose();
+			this.rsShell = null;
+		}
+	}
+
 	private void btnOpen_Click(object sender, EventArgs e)
 	{
-        OpenFileDialog open = new OpenFileDialog();
-        open.Title = Resources.PSLOpenShell;
-        // ExpandPath and ContractPath pair up so the stored value keeps its contracted form while
-        // the dialog sees a full path.
-        open.FileName = this.layerLoader.Layer.ExpandPath(this.txtConnectionString.Text);
-        open.Filter = Resources.PowerShellConnection;
-        
-        if (open.ShowDialog(this) == DialogResult.OK)
+        using (OpenFileDialog open = new OpenFileDialog())
         {
-            this.txtConnectionString.Text = this.layerLoader.Layer.ContractPath(open.FileName);
+            open.Title = Resources.PSLOpenShell;
+            // ExpandPath and ContractPath pair up so the stored value keeps its contracted form while
+            // the dialog sees a full path.
+            open.FileName = this.layerLoader.Layer.ExpandPath(this.txtConnectionString.Text);
+            open.Filter = Resources.PowerShellConnection;
+            
+            if (open.ShowDialog(this) == DialogResult.OK)
+            {
+                this.txtConnectionString.Text = this.layerLoader.Layer.ContractPath(open.FileName);
+            }
         }
     }
 
