@@ -131,11 +131,13 @@ internal class QueryLayerLoaderPanel : UserControl, ILayerLoaderUI
     {
       // The dialog edits the layer's geometry column specs, offering the data source's field names
       // and the engine's layer set.
-      var columnSpecsForm = new frmGeoColumnSpecs();
-      columnSpecsForm.SetAllowedColumns(new DataSourceComputedValue(m_shpLoader.Layer).FieldNames(true, false, false, false));
-      columnSpecsForm.SetLayers(m_shpLoader.Layer.Engine.LayerSet);
-      columnSpecsForm.ColumnSpecs = m_shpLoader.Layer.ColumnSpecs;
-      columnSpecsForm.ShowDialog(this);
+      using (var columnSpecsForm = new frmGeoColumnSpecs())
+      {
+        columnSpecsForm.SetAllowedColumns(new DataSourceComputedValue(m_shpLoader.Layer).FieldNames(true, false, false, false));
+        columnSpecsForm.SetLayers(m_shpLoader.Layer.Engine.LayerSet);
+        columnSpecsForm.ColumnSpecs = m_shpLoader.Layer.ColumnSpecs;
+        columnSpecsForm.ShowDialog(this);
+      }
     }
     finally
     {

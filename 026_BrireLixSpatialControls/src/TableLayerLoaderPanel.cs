@@ -154,11 +154,13 @@ internal class TableLayerLoaderPanel : UserControl, ILayerLoaderUI
     {
       // The dialog edits the layer's ColumnSpecs for geometry columns, offering the field names
       // from the layer's data source and the engine's layer set.
-      var columnSpecsForm = new frmGeoColumnSpecs();
-      columnSpecsForm.SetAllowedColumns(new DataSourceComputedValue(m_Loader.Layer).FieldNames(true, false, false, false));
-      columnSpecsForm.SetLayers(m_Loader.Layer.Engine.LayerSet);
-      columnSpecsForm.ColumnSpecs = m_Loader.Layer.ColumnSpecs;
-      columnSpecsForm.ShowDialog(this);
+      using (var columnSpecsForm = new frmGeoColumnSpecs())
+      {
+        columnSpecsForm.SetAllowedColumns(new DataSourceComputedValue(m_Loader.Layer).FieldNames(true, false, false, false));
+        columnSpecsForm.SetLayers(m_Loader.Layer.Engine.LayerSet);
+        columnSpecsForm.ColumnSpecs = m_Loader.Layer.ColumnSpecs;
+        columnSpecsForm.ShowDialog(this);
+      }
     }
     finally
     {
