@@ -91,9 +91,10 @@ namespace BrireLix.Spatial.Controls
             using (var graphicsHelper = new BitmapGraphicsHelper(ceVi.ColorBoxRect.Width, ceVi.ColorBoxRect.Height))
             {
                 SVUColor editValue = ConvertToColor(info.EditValue);
-                graphicsHelper.Graphics.FillRectangle(
-                    new SolidBrush(Color.FromArgb(editValue.ToArgb())),
-                    graphicsHelper.Graphics.ClipBounds);
+                using (var brush = new SolidBrush(Color.FromArgb(editValue.ToArgb())))
+                    graphicsHelper.Graphics.FillRectangle(
+                        brush,
+                        graphicsHelper.Graphics.ClipBounds);
                 return ConvertImage(AddImageToPrintCache(key, graphicsHelper.MemSafeBitmap, info.PS));
             }
         }
@@ -376,7 +377,7 @@ namespace BrireLix.Spatial.Controls
                 fPicSizeMode = source.ColorAlignment;
                 fHighlightedItemStyle = source.fHighlightedItemStyle;
                 fColorText = source.ColorText;
-                fCustomColors = source.CustomColors;
+                fCustomColors = (SVUColor[])source.CustomColors.Clone();
                 fStoreColorAsInteger = source.StoreColorAsInteger;
                 fShowColorDialog = source.ShowColorDialog;
                 fShowCustomColors = source.ShowCustomColors;
