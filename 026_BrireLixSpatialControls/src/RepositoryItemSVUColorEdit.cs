@@ -106,7 +106,8 @@ namespace BrireLix.Spatial.Controls {
 				Colors color = ConvertToColor(info.EditValue);
 				// A cache miss fills the whole color box area with the color's ARGB value, and the
 				// bitmap is added to the print cache before it is returned.
-				bgh.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(color.ToArgb())), bgh.Graphics.ClipBounds);				
+				using(SolidBrush brush = new SolidBrush(System.Drawing.Color.FromArgb(color.ToArgb())))
+					bgh.Graphics.FillRectangle(brush, bgh.Graphics.ClipBounds);
 				return FromDX(AddImageToPrintCache(mk, bgh.MemSafeBitmap, info.PS));
 			}
 		}
@@ -301,7 +302,7 @@ namespace BrireLix.Spatial.Controls {
 				this.colorAlignment = source.ColorAlignment;
 				this.highlightedItemStyle = source.highlightedItemStyle;
 				this.colorText = source.ColorText;
-				this.customColors = source.CustomColors;
+				this.customColors = (SVUColor[])source.CustomColors.Clone();
 				this.storeColorAsInteger = source.StoreColorAsInteger;
 				this.showColorDialog = source.ShowColorDialog;
 				this.showCustomColors = source.ShowCustomColors;
