@@ -25,8 +25,8 @@ namespace BrireLix.Spatial.Controls
             for (int i = 0; i < fCellsCount; i++)
             {
                 Rectangle cellRect = vi.GetCellRect(i);
-                info.Graphics.FillRectangle(
-                    new SolidBrush(Color.FromArgb(vi.GetCellColor(i).ToArgb())), cellRect);
+                using (SolidBrush cellBrush = new SolidBrush(Color.FromArgb(vi.GetCellColor(i).ToArgb())))
+                    info.Graphics.FillRectangle(cellBrush, cellRect);
                 // The border is drawn after the fill so it lies on top of the colour.
                 vi.CellBorderPainter.DrawObject(new DevExpress.Utils.Drawing.BorderObjectInfoArgs(
                     info.Cache, cellRect, null, ObjectState.Pressed));
