@@ -24,7 +24,7 @@ namespace BrireLix.Spatial.Controls
             vi.PaintAppearance.DrawBackground(info.Cache, vi.ClientRect);
             for(int i = 0; i < cellsCount; i++) {
                 Rectangle cellRect = vi.GetCellRect(i);
-                info.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(vi.GetCellColor(i).ToArgb())), cellRect);
+                using(SolidBrush cellBrush = new SolidBrush(System.Drawing.Color.FromArgb(vi.GetCellColor(i).ToArgb()))) info.Graphics.FillRectangle(cellBrush, cellRect);
                 vi.CellBorderPainter.DrawObject(new BorderObjectInfoArgs(info.Cache, cellRect, null, ObjectState.Pressed));
                 // Inflated by 2 pixels so the focus outline sits in the 3 pixel gap around the
                 // cell rather than over its colour.
