@@ -95,7 +95,9 @@ namespace BrireLix.Spatial.Controls.Saving
                     dlg.TargetFields = BrireLix.Spatial.VU.Saving.Targets[fIndex - 1].MandatoryFields;
 
                     dlg.Text = "Save Data Options: " + BrireLix.Spatial.VU.Saving.Targets[fIndex - 1].Description;
-                    if (dlg.ShowDialog() == DialogResult.OK)
+                    var dlgResult = dlg.ShowDialog();
+                    dlg.Dispose();
+                    if (dlgResult == DialogResult.OK)
                     {
                        
                         if (BrireLix.Spatial.VU.Saving.Targets[fIndex - 1].Handler == null)
