@@ -104,6 +104,7 @@ namespace BrireLix.Spatial.Controls.Saving
                         {
                             System.Windows.Forms.MessageBox.Show("Missing Save Target, contact send supplier",
                                 "Save Failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                            sfd.Dispose();
                             return;
                         }
                         else
@@ -138,6 +139,7 @@ namespace BrireLix.Spatial.Controls.Saving
                 }
                 else System.Windows.Forms.MessageBox.Show("Selected file format not currently supported");
             }
+            sfd.Dispose();
         }
 
 

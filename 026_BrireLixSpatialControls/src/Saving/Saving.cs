@@ -96,7 +96,9 @@ namespace BrireLix.Spatial.Controls.Saving
                     BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1].MandatoryFields.DataSource = ds;
                     frmSave.TargetFields = BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1].MandatoryFields;
                     frmSave.Text = "Save as " + BrireLix.Spatial.VU.Saving.SaveTargets.Targets[filterIndex - 1].Description;
-                    if (frmSave.ShowDialog() == DialogResult.OK)
+                    DialogResult saveResult = frmSave.ShowDialog();
+                    frmSave.Dispose();
+                    if (saveResult == DialogResult.OK)
                     {
                         // A target may be registered without a handler; that case is reported and
                         // returns before the last format is remembered.
@@ -104,6 +106,7 @@ namespace BrireLix.Spatial.Controls.Saving
                         {
                             MessageBox.Show("This option is not supported", "Unable to save",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            saveFileDialog.Dispose();
                             return;
                         }
                         else
@@ -141,6 +144,7 @@ namespace BrireLix.Spatial.Controls.Saving
                     MessageBox.Show("Unknown file type");
                 }
             }
+            saveFileDialog.Dispose();
         }
     }
 }
