@@ -51,7 +51,7 @@ namespace BrireLix.Spatial.Controls
                 if (hScrollBar != null)
                     hScrollBar.SetBounds(0, parent.Height - hScrollBar.Height, parent.Width, hScrollBar.Height);
                 if (sceneControl != null)
-                    sceneControl.SetBounds(3, titlebar == null ? 0 : titlebar.Height, Math.Max(parent.Width - (vScrollBar == null ? 0 : vScrollBar.Width), 1), Math.Max(parent.Height - (titlebar == null ? 0 : titlebar.Height) - (hScrollBar == null ? 0 : hScrollBar.Height), 1));
+                    sceneControl.SetBounds(3, titlebar == null ? 0 : titlebar.Height, Math.Max(parent.Width - 3 - (vScrollBar == null ? 0 : vScrollBar.Width), 1), Math.Max(parent.Height - (titlebar == null ? 0 : titlebar.Height) - (hScrollBar == null ? 0 : hScrollBar.Height), 1));
             }
         }
 

@@ -56,7 +56,7 @@ namespace BrireLix.Spatial.Controls
         /// Lays out the title bar across the top at its own height, the horizontal bar along the
         /// bottom, the vertical bar on the right between them, and the scene in the rest. Example:
         /// a 400x300 container with a 20-high title, a 17-wide vertical bar and a 17-high
-        /// horizontal bar puts the scene at (3,20), sized 383x263.
+        /// horizontal bar puts the scene at (3,20), sized 380x263.
         /// </summary>
         private static void SizeScene(Control ctl)
         {
@@ -72,7 +72,7 @@ namespace BrireLix.Spatial.Controls
                 hsc?.SetBounds(0, ctl.Height - hsc.Height, ctl.Width, hsc.Height);
                 // Math.Max keeps the scene at least 1x1 even when the container is smaller than
                 // its bars.
-                scene?.SetBounds(3, ucTitle == null ? 0 : ucTitle.Height, Math.Max(ctl.Width - (vsc == null ? 0 : vsc.Width), 1), Math.Max(ctl.Height - (ucTitle == null ? 0 : ucTitle.Height) - (hsc == null ? 0 : hsc.Height), 1));
+                scene?.SetBounds(3, ucTitle == null ? 0 : ucTitle.Height, Math.Max(ctl.Width - 3 - (vsc == null ? 0 : vsc.Width), 1), Math.Max(ctl.Height - (ucTitle == null ? 0 : ucTitle.Height) - (hsc == null ? 0 : hsc.Height), 1));
 
             }
 
