@@ -137,8 +137,10 @@ namespace BrireLix.Spatial.Controls
             if (!System.IO.File.Exists(includeFile))
             {
                 System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(includeFile));
-                System.IO.File.WriteAllText(includeFile,
-                    new System.IO.StreamReader(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("BrireLix.Spatial.Controls.editorInc.ts")).ReadToEnd());
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("BrireLix.Spatial.Controls.editorInc.ts")))
+                {
+                    System.IO.File.WriteAllText(includeFile, reader.ReadToEnd());
+                }
             }
 
             parser.Repository.RegisterCodeFiles(new string[] { includeFile });
@@ -217,16 +219,20 @@ namespace BrireLix.Spatial.Controls
             tb.KeyList.Add(Keys.P | Keys.Control,
                 new KeyEvent(() =>
                 {
-                    frmScriptEditor f = new frmScriptEditor(tb);
-                    f.Inserts = inserts;
-                    f.ShowDialog();
+                    using (frmScriptEditor f = new frmScriptEditor(tb))
+                    {
+                        f.Inserts = inserts;
+                        f.ShowDialog();
+                    }
                 }));
 
             cms.Items.Add("Pop out", Resources.Forward_16x16, (s, e) =>
             {
-                frmScriptEditor f = new frmScriptEditor(tb);
-                f.Inserts = inserts;
-                f.ShowDialog();
+                using (frmScriptEditor f = new frmScriptEditor(tb))
+                {
+                    f.Inserts = inserts;
+                    f.ShowDialog();
+                }
             });
 
             cms.Items.Add("-");
