@@ -95,7 +95,8 @@ namespace BrireLix.Spatial.Controls
         // The application data folder may not exist yet on a fresh profile, so it is created
         // before the file is written.
         Directory.CreateDirectory(Path.GetDirectoryName(tempPath));
-        File.WriteAllText(tempPath, new StreamReader(typeof(FormHelpers).Assembly.GetManifestResourceStream("BrireLix.Spatial.Controls.spatialviewer.unlocked.d.ts")).ReadToEnd());
+        using (var reader = new StreamReader(typeof(FormHelpers).Assembly.GetManifestResourceStream("BrireLix.Spatial.Controls.spatialviewer.unlocked.d.ts")))
+          File.WriteAllText(tempPath, reader.ReadToEnd());
       }
       parser.Repository.RegisterCodeFiles(tempPath);
     }
