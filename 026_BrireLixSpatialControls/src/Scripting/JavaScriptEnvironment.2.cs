@@ -301,15 +301,15 @@ namespace BrireLix.Spatial.Controls.Scripting
       {
         sb.Append(e.Message);
         sb.Append(Environment.NewLine);
-        // The inner exceptions of an AggregateException are expanded recursively, in addition to
-        // following its InnerException chain. As a result, the first inner exception can appear
-        // twice in the output.
+        // The inner exceptions of an AggregateException are expanded recursively, instead of
+        // following its InnerException chain, which only leads to the first of them.
         if (e is AggregateException ag)
         {
           foreach (var inner in ag.InnerExceptions)
           {
             sb.Append(ConVertToString(inner));
           }
+          break;
         }
       }
       return sb.ToString();
