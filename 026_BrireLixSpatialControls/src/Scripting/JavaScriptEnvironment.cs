@@ -240,6 +240,7 @@ namespace BrireLix.Spatial.Controls.Scripting
                     {
                         sb.Append(FullMessage(e));
                     }
+                    break;
                 }
             }
             return sb.ToString();
