@@ -105,6 +105,10 @@ namespace BrireLix.Spatial.Controls.Scripting
                 {
                     this.barStaticItemInfo.Caption = "Last Error: " + item.LastException.Message;
                 }
+                else
+                {
+                    this.barStaticItemInfo.Caption = string.Empty;
+                }
             }
         }
 
@@ -177,7 +181,11 @@ namespace BrireLix.Spatial.Controls.Scripting
 
             foreach (int i in rows)
             {
-                items.Add(gridViewScripts.GetRow(i) as ScriptItem);
+                ScriptItem rowItem = gridViewScripts.GetRow(i) as ScriptItem;
+                if (rowItem != null)
+                {
+                    items.Add(rowItem);
+                }
             }
 
             if (items.Count > 0)

@@ -173,7 +173,7 @@ namespace BrireLix.Spatial.Controls.Scripting
         {
             var idxSel = gvScripts.GetSelectedRows();
             List<ScriptItem> items = new List<ScriptItem>();
-            foreach (var idx in idxSel) items.Add(gvScripts.GetRow(idx) as ScriptItem);
+            foreach (var idx in idxSel) if (gvScripts.GetRow(idx) is ScriptItem row) items.Add(row);
 
             // Any answer but Yes, including Cancel, stops the delete, and with no selected rows
             // the prompt is skipped and nothing is removed.
