@@ -227,9 +227,11 @@ namespace BrireLix.Spatial.Controls.Scripting
                     MessageBox.Show("This is only compatible with Java script");
                     return;
                 }
-                frmHandlers frm = new frmHandlers();
-                frm.Env = jsEnv;
-                frm.ShowDialog(this);
+                using (frmHandlers frm = new frmHandlers())
+                {
+                    frm.Env = jsEnv;
+                    frm.ShowDialog(this);
+                }
             }
         }
 

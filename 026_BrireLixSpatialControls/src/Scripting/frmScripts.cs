@@ -121,6 +121,7 @@ namespace BrireLix.Spatial.Controls.Scripting
                 // focused.
                 ftScript.Text = script.Script;
                 if (script.LastException != null) barStsMsg.Caption = "Last Error: " + script.LastException.Message;
+                else barStsMsg.Caption = string.Empty;
             }
         }
 
@@ -206,7 +207,7 @@ namespace BrireLix.Spatial.Controls.Scripting
                     MessageBox.Show("No events created yet for this script");
                     return;
                 }
-                new frmHandlers() { Env = env }.ShowDialog(this);
+                using (var frm = new frmHandlers() { Env = env }) frm.ShowDialog(this);
             }
         }
 
