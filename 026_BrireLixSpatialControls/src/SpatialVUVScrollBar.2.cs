@@ -117,9 +117,9 @@ namespace BrireLix.Spatial.Controls
                 if (spatialViewControl == null)
                     return 0;
 
-                // Position is taken along the view's X vector, the same axis as the horizontal
-                // bar, while the span below uses the world height.
-                double currentPos = spatialViewControl.Center.Dot(spatialViewControl.ViewXVector);
+                // Position is taken along the view's Y vector, matching the world height used
+                // by the span below.
+                double currentPos = spatialViewControl.Center.Dot(spatialViewControl.ViewYVector);
                 // Scrollable span: the world range less one screen height, scaled by the view
                 // scale. A non-positive span is forced to 1 to avoid dividing by zero.
                 double diff = (maximumD - minimumD - spatialViewControl.WorldHeight) * spatialViewControl.ViewScale;
