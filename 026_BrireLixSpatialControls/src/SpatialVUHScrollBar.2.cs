@@ -120,6 +120,7 @@ namespace BrireLix.Spatial.Controls
 
                 // Position along the view's X axis, in world units.
                 double currentPos = spatialViewControl.Center.Dot(spatialViewControl.ViewXVector);
+                valueD = currentPos;
                 // Scrollable span: the world range less one screen width, scaled by the view
                 // scale. A non-positive span is forced to 1 to avoid dividing by zero or flipping
                 // direction.

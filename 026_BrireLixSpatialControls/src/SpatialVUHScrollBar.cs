@@ -112,6 +112,7 @@ namespace BrireLix.Spatial.Controls
             if (newValue > base.Maximum)
                 newValue = base.Maximum - 1;
 
+            _Value = viewCenter;
             return newValue;
         }
 

@@ -120,6 +120,7 @@ namespace BrireLix.Spatial.Controls
                 // Position is taken along the view's Y vector, matching the world height used
                 // by the span below.
                 double currentPos = spatialViewControl.Center.Dot(spatialViewControl.ViewYVector);
+                valueD = currentPos;
                 // Scrollable span: the world range less one screen height, scaled by the view
                 // scale. A non-positive span is forced to 1 to avoid dividing by zero.
                 double diff = (maximumD - minimumD - spatialViewControl.WorldHeight) * spatialViewControl.ViewScale;

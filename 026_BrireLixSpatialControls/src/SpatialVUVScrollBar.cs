@@ -100,7 +100,7 @@ namespace BrireLix.Spatial.Controls
         {
             if (_View == null) return 0;
 
-            double viewCenter = _View.Center.Dot(_View.ViewXVector);
+            double viewCenter = _View.Center.Dot(_View.ViewYVector);
             double fullSize = (_Maximum - _Minimum - _View.WorldHeight) * _View.ViewScale;
             // A world range no larger than the view height would give a zero or negative divisor.
             if (fullSize <= 0) fullSize = 1;
@@ -111,6 +111,7 @@ namespace BrireLix.Spatial.Controls
             if (newValue > base.Maximum)
                 newValue = base.Maximum - 1;
 
+            _Value = viewCenter;
             return newValue;
         }
 
