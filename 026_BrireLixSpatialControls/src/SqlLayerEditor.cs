@@ -62,7 +62,7 @@ internal sealed partial class SqlLayerEditor : UserControl, ILayerLoaderUI
             // Whitespace is normalised before lookup, so the stored name kept in
             // _baseConnectionString is the normalised form.
             string connectionStringBefore = StringUtils.RemoveUnNeededWhiteSpace(value);
-            string cs = _layerLoader.Layer.LookupConnectionString(connectionStringBefore);
+            string cs = _layerLoader != null ? _layerLoader.Layer.LookupConnectionString(connectionStringBefore) : null;
             if (cs != null)
             {
                 _baseConnectionString = connectionStringBefore;
