@@ -131,7 +131,8 @@ internal sealed class SqlLayerEditor2 : UserControl, ILayerLoaderUI
 	{
 		try
 		{
-			frmGeoColumnSpecs frmColumnSpecs = new frmGeoColumnSpecs();
+			using (frmGeoColumnSpecs frmColumnSpecs = new frmGeoColumnSpecs())
+			{
 
 			// Only the first category of field names is offered as allowed columns, going by the
 			// boolean flags.
@@ -141,6 +142,7 @@ internal sealed class SqlLayerEditor2 : UserControl, ILayerLoaderUI
 			frmColumnSpecs.SetLayers(GetLoader().Layer.Engine.LayerSet);
 			frmColumnSpecs.ColumnSpecs = GetLoader().Layer.ColumnSpecs;
 			frmColumnSpecs.ShowDialog(this);
+			}
 		}
 		finally
 		{
