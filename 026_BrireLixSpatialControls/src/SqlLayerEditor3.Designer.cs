@@ -116,7 +116,6 @@ partial class SqlLayerEditor3
         this.txtFileTablePath.Location = new System.Drawing.Point(629, 7);
         this.txtFileTablePath.Margin = new System.Windows.Forms.Padding(8, 7, 8, 7);
         this.txtFileTablePath.Name = "txtFileTablePath";
-        this.txtFileTablePath.PasswordChar = '*';
         this.txtFileTablePath.Size = new System.Drawing.Size(283, 38);
         this.txtFileTablePath.TabIndex = 3;
         this.toolTip.SetToolTip(this.txtFileTablePath, "Specify the path to the data-source folder.");
