@@ -73,7 +73,7 @@ internal sealed partial class SqlLayerEditor3 : System.Windows.Forms.UserControl
             if (_connString != null) return _connString;
             // In standard mode a fixed suffix replaces the geometry and path entries. When a named
             // connection is active, the name is returned and the fields are ignored.
-            return "TABLE=" + cmbTable.Text + (chkStandard.Checked ? StringTable.alp(-136156908) : "FIELDGEOM=" + txtGeometryColumnName.Text + ";FILEPATH=" + txtFileTablePath.Text);
+            return "TABLE=" + cmbTable.Text + (chkStandard.Checked ? StringTable.alp(-136156908) : ";FIELDGEOM=" + txtGeometryColumnName.Text + ";FILEPATH=" + txtFileTablePath.Text);
         }
         set
         {
@@ -172,13 +172,15 @@ internal sealed partial class SqlLayerEditor3 : System.Windows.Forms.UserControl
             Cursor.Current = Cursors.WaitCursor;
             string cnxt = _loader.Layer.LookupConnectionString(ConnectionString);
             if (cnxt == null) cnxt = _loader.Layer.SubstitutedText(ConnectionString);
-            frmQueryBuilder frm = new frmQueryBuilder(cnxt, "SPATIAL_DB");
-            frm.SQL =edtCommandText.Text;
-            // The cursor is reset before the modal dialog opens, so the wait cursor does not stay
-            // up while the user works in it. The SQL is replaced only when the dialog returns OK.
-            Cursor.Current = Cursors.Default;
-            if (frm.ShowDialog(this) == DialogResult.OK)
-                edtCommandText.Text = frm.SQL;
+            using (frmQueryBuilder frm = new frmQueryBuilder(cnxt, "SPATIAL_DB"))
+            {
+                frm.SQL =edtCommandText.Text;
+                // The cursor is reset before the modal dialog opens, so the wait cursor does not stay
+                // up while the user works in it. The SQL is replaced only when the dialog returns OK.
+                Cursor.Current = Cursors.Default;
+                if (frm.ShowDialog(this) == DialogResult.OK)
+                    edtCommandText.Text = frm.SQL;
+            }
 
         }
         catch (System.Exception ex)
@@ -198,23 +200,36 @@ internal sealed partial class SqlLayerEditor3 : System.Windows.Forms.UserControl
         try
         {
             Cursor.Current = Cursors.WaitCursor;
-            frmGeoColumnSpecs frm = new frmGeoColumnSpecs();
-            string olds = _loader.Layer.ConnectionString;
-            string oldc = _loader.Layer.CommandText;
-            // The unsaved editor values are written into the layer for a short time, so
-            // DataSourceComputedValue reads the columns of what is on screen. The saved values are
-            // put back before the dialog opens.
-            _loader.Layer.CommandText = edtCommandText.Text;
-            _loader.Layer.ConnectionString = ConnectionString;
-            DataSourceComputedValue dscv = new DataSourceComputedValue(_loader.Layer);
-            
-            frm.SetAllowedColumns(dscv.FieldNames(true,false,false,false));
-            frm.SetLayers(_loader.Layer.Engine.LayerSet);
-            _loader.Layer.CommandText = oldc;
-            _loader.Layer.ConnectionString = olds;
-            // Column specs are read after the restore, so the dialog edits the layer's own specs.
-            frm.ColumnSpecs = _loader.Layer.ColumnSpecs;
-            frm.ShowDialog(this);
+            using (frmGeoColumnSpecs frm = new frmGeoColumnSpecs())
+            {
+                string olds = _loader.Layer.ConnectionString;
+                string oldc = _loader.Layer.CommandText;
+                // The unsaved editor values are written into the layer for a short time, so
+                // DataSourceComputedValue reads the columns of what is on screen. The saved values are
+                // put back before the dialog opens.
+                _loader.Layer.CommandText = edtCommandText.Text;
+                _loader.Layer.ConnectionString = ConnectionString;
+                try
+                {
+                    DataSourceComputedValue dscv = new DataSourceComputedValue(_loader.Layer);
+
+                    frm.SetAllowedColumns(dscv.FieldNames(true,false,false,false));
+                    frm.SetLayers(_loader.Layer.Engine.LayerSet);
+                }
+                finally
+                {
+                    _loader.Layer.CommandText = oldc;
+                    _loader.Layer.ConnectionString = olds;
+                }
+                // Column specs are read after the restore, so the dialog edits the layer's own specs.
+                frm.ColumnSpecs = _loader.Layer.ColumnSpecs;
+                frm.ShowDialog(this);
+            }
+        }
+        catch (System.Exception ex)
+        {
+            MessageBox.Show("Geometry failed  " + ex.Message);
+            return;
         }
         finally 
         {
