@@ -101,10 +101,10 @@ internal sealed partial class SqlLayerEditor4 : UserControl, ILayerLoaderUI
                 if (names.Length == 2 && string.Compare(names[0].Trim(), "DATABASE", true) == 0)
                 {
                     DatabaseName.Text = names[1];
-                    // A leading "{Layer." is removed, 7 characters, so "{Layer.Path}\a.db" shows
-                    // as "Path}\a.db".
+                    // A leading "{Layer." placeholder is expanded through the layer, so
+                    // "{Layer.Path}\a.db" shows as the full path.
                     if (DatabaseName.Text.StartsWith("{Layer.", StringComparison.CurrentCultureIgnoreCase))
-                        DatabaseName.Text = DatabaseName.Text.Substring(7);
+                        DatabaseName.Text = layerLoader != null ? layerLoader.Layer.ExpandPath(DatabaseName.Text) : DatabaseName.Text;
                 }
 
             }
@@ -124,13 +124,15 @@ internal sealed partial class SqlLayerEditor4 : UserControl, ILayerLoaderUI
             if (cs == null)
                 cs = layerLoader.Layer.SubstitutedText(ConnectionString);
 
-            frmQueryBuilder frmQueryBuilder = new frmQueryBuilder(cs, "Query Builder");
-            frmQueryBuilder.SQL = textEditor.Text;
-            Cursor.Current = Cursors.Default;
-
-            if (frmQueryBuilder.ShowDialog(this) == DialogResult.OK)
+            using (frmQueryBuilder frmQueryBuilder = new frmQueryBuilder(cs, "Query Builder"))
             {
-                textEditor.Text = frmQueryBuilder.SQL;
+                frmQueryBuilder.SQL = textEditor.Text;
+                Cursor.Current = Cursors.Default;
+
+                if (frmQueryBuilder.ShowDialog(this) == DialogResult.OK)
+                {
+                    textEditor.Text = frmQueryBuilder.SQL;
+                }
             }
         }
         catch(Exception err)
@@ -149,27 +151,39 @@ internal sealed partial class SqlLayerEditor4 : UserControl, ILayerLoaderUI
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            frmGeoColumnSpecs colspecsDialog = new frmGeoColumnSpecs();
+            using (frmGeoColumnSpecs colspecsDialog = new frmGeoColumnSpecs())
+            {
 
             // The layer is changed for a moment so the field list reflects the unsaved editor
             // text. It is put back before the dialog opens, so Cancel leaves the layer as it was.
-            // An exception thrown between the two steps would skip the restore.
+            // The restore also runs when an exception is thrown between the two steps.
             string connectionString_save = layerLoader.Layer.ConnectionString;
             string commandText_save = layerLoader.Layer.CommandText;
 
             // Set command text to ensure the DataSourceComputedValue evaluates using the most current command text values
-            layerLoader.Layer.CommandText = textEditor.Text;
-            layerLoader.Layer.ConnectionString = ConnectionString;
-            colspecsDialog.SetAllowedColumns(new DataSourceComputedValue(layerLoader.Layer).FieldNames(true, false, false, false));
-            colspecsDialog.SetLayers(layerLoader.Layer.Engine.LayerSet);
-            // Return command text to original vales
-            layerLoader.Layer.CommandText = commandText_save;
-            layerLoader.Layer.ConnectionString = connectionString_save;
+            try
+            {
+                layerLoader.Layer.CommandText = textEditor.Text;
+                layerLoader.Layer.ConnectionString = ConnectionString;
+                colspecsDialog.SetAllowedColumns(new DataSourceComputedValue(layerLoader.Layer).FieldNames(true, false, false, false));
+                colspecsDialog.SetLayers(layerLoader.Layer.Engine.LayerSet);
+            }
+            finally
+            {
+                // Return command text to original vales
+                layerLoader.Layer.CommandText = commandText_save;
+                layerLoader.Layer.ConnectionString = connectionString_save;
+            }
 
             // This assigns the layer's ColumnSpecs object itself, and Save later reads its
             // dimension from that object.
             colspecsDialog.ColumnSpecs = layerLoader.Layer.ColumnSpecs;
             colspecsDialog.ShowDialog(this);
+            }
+        }
+        catch(Exception err)
+        {
+            MessageBox.Show("Execute has encountered an error: " + err.Message);
         }
         finally
         {
