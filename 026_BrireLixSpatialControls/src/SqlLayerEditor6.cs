@@ -71,7 +71,7 @@ internal sealed class SqlLayerEditor6 : UserControl, ILayerLoaderUI
             // Brackets are removed before parsing, so bracketed values such as "[db]" arrive as
             // plain "db".
             string connection = value.Replace(@"[", string.Empty).Replace(@"]", string.Empty);
-            string[] connections = connection.Split(@";=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            string[] connections = connection.Split(@";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             if (connection.Trim() == string.Empty)
             {
                 // An empty string resets to a trusted connection to localhost and leaves the other
@@ -119,15 +119,17 @@ internal sealed class SqlLayerEditor6 : UserControl, ILayerLoaderUI
             string useConnectionString = m_LayerLoader.Layer.LookupConnectionString(this.ConnectionString);
             if (useConnectionString == null) useConnectionString = this.ConnectionString;
 
-            frmQueryBuilder sqlwizard = new frmQueryBuilder(useConnectionString , "Vector");
-            sqlwizard.SQL = this.syntaxEdit1.Text;
-            // The wait cursor is cleared before the modal dialog, so it does not stay up while the
-            // user works in it.
-            Cursor.Current = Cursors.Default;
-            if (sqlwizard.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+            using (frmQueryBuilder sqlwizard = new frmQueryBuilder(useConnectionString , "Vector"))
             {
-                // The editor text is replaced only on OK, so Cancel keeps the current SQL.
-                this.syntaxEdit1.Text = sqlwizard.SQL;
+                sqlwizard.SQL = this.syntaxEdit1.Text;
+                // The wait cursor is cleared before the modal dialog, so it does not stay up while the
+                // user works in it.
+                Cursor.Current = Cursors.Default;
+                if (sqlwizard.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+                {
+                    // The editor text is replaced only on OK, so Cancel keeps the current SQL.
+                    this.syntaxEdit1.Text = sqlwizard.SQL;
+                }
             }
         }
         catch (Exception loc)
@@ -146,28 +148,39 @@ internal sealed class SqlLayerEditor6 : UserControl, ILayerLoaderUI
         try
         {
             Cursor.Current = Cursors.WaitCursor;
-            frmGeoColumnSpecs editor = new frmGeoColumnSpecs();
-            // The layer's saved values are kept so the edited, unsaved SQL and connection can be
-            // applied only long enough to read field names.
-            string sConn = m_LayerLoader.Layer.ConnectionString;
-            string sCommand = m_LayerLoader.Layer.CommandText;
-            m_LayerLoader.Layer.CommandText = this.syntaxEdit1.Text;
-            m_LayerLoader.Layer.ConnectionString = this.ConnectionString;
-            // Field names are read while the layer holds the editor's current SQL and connection,
-            // so they match what is being edited.
-            editor.SetAllowedColumns(new DataSourceComputedValue(m_LayerLoader.Layer).FieldNames(true, false, false, false));
-            editor.SetLayers(m_LayerLoader.Layer.Engine.LayerSet);
-            // The layer's stored text is restored before the dialog opens, so this dialog never
-            // saves the unsaved edits.
-            m_LayerLoader.Layer.CommandText = sCommand;
-            m_LayerLoader.Layer.ConnectionString = sConn;
-            // The editor gets the layer's own ColumnSpecs object, which Save later reads to work
-            // out the dimension.
-            editor.ColumnSpecs = m_LayerLoader.Layer.ColumnSpecs;
-            editor.ShowDialog(this);
+            using (frmGeoColumnSpecs editor = new frmGeoColumnSpecs())
+            {
+                // The layer's saved values are kept so the edited, unsaved SQL and connection can be
+                // applied only long enough to read field names.
+                string sConn = m_LayerLoader.Layer.ConnectionString;
+                string sCommand = m_LayerLoader.Layer.CommandText;
+                try
+                {
+                    m_LayerLoader.Layer.CommandText = this.syntaxEdit1.Text;
+                    m_LayerLoader.Layer.ConnectionString = this.ConnectionString;
+                    // Field names are read while the layer holds the editor's current SQL and connection,
+                    // so they match what is being edited.
+                    editor.SetAllowedColumns(new DataSourceComputedValue(m_LayerLoader.Layer).FieldNames(true, false, false, false));
+                    editor.SetLayers(m_LayerLoader.Layer.Engine.LayerSet);
+                }
+                finally
+                {
+                    // The layer's stored text is restored before the dialog opens, so this dialog never
+                    // saves the unsaved edits.
+                    m_LayerLoader.Layer.CommandText = sCommand;
+                    m_LayerLoader.Layer.ConnectionString = sConn;
+                }
+                // The editor gets the layer's own ColumnSpecs object, which Save later reads to work
+                // out the dimension.
+                editor.ColumnSpecs = m_LayerLoader.Layer.ColumnSpecs;
+                editor.ShowDialog(this);
+            }
 
         }
-
+        catch (Exception loc)
+        {
+            MessageBox.Show("Unable to browse for column specifications :" + loc.Message);
+        }
         finally
         {
             Cursor.Current = Cursors.Default;
