@@ -24,8 +24,8 @@ internal sealed partial class SqlLayerSaveEditor : ILayerLoaderSaveUI
     }
 
     /// <summary>
-    /// With a null loader the ConnectionString setter still reads _layerLoader.Layer, so the null
-    /// path depends on that lookup not being reached with a null loader.
+    /// With a null loader the ConnectionString setter skips the stored-name lookup and the change
+    /// handlers skip writing back, so the null path only clears the boxes.
     /// </summary>
     public void SetLayerLoader(ILayerLoader layerLoader)
     {
@@ -84,7 +84,7 @@ internal sealed partial class SqlLayerSaveEditor : ILayerLoaderSaveUI
             string[] split;
             // A non-null lookup means value is a stored connection name; the name is kept and its
             // resolved string only fills the boxes.
-            string connectionString = _layerLoader.Layer.LookupConnectionString(value);
+            string connectionString = _layerLoader != null ? _layerLoader.Layer.LookupConnectionString(value) : null;
             if (connectionString != null)
             {
                 _baseConnectionString = value;
@@ -95,11 +95,14 @@ internal sealed partial class SqlLayerSaveEditor : ILayerLoaderSaveUI
                 connectionString = value;
             }
 
-            // Stripping the "data source" key turns "Data Source=srv1" into "=srv1", which splits
-            // into one part and is skipped, so only "server=" fills the server box.
-            connectionString = connectionString.Replace("data source", string.Empty);
-            connectionString = connectionString.Replace("Data Source", string.Empty);
+            // Renaming the "data source" key turns "Data Source=srv1" into "server=srv1", so either
+            // key fills the server box.
+            connectionString = connectionString.Replace("data source", "server");
+            connectionString = connectionString.Replace("Data Source", "server");
             string[] args = connectionString.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            tbDatabases.Text = string.Empty;
+            tbUserId.Text = string.Empty;
+            tbPassword.Text = string.Empty;
             // Windows login is checked only for an empty string; otherwise it stays off unless an
             // "integrated security=sspi" pair turns it on.
             if (connectionString.Trim() == string.Empty)
@@ -134,7 +137,7 @@ internal sealed partial class SqlLayerSaveEditor : ILayerLoaderSaveUI
                     }
                     else if (string.Compare(split[0].Trim(), "database name", true) == 0)
                     {
-                        tbUserId.Text = split[1];
+                        tbDatabases.Text = split[1];
                     }
                     else if (string.Compare(split[0].Trim(), "password", true) == 0)
                     {
@@ -157,7 +160,8 @@ internal sealed partial class SqlLayerSaveEditor : ILayerLoaderSaveUI
     private void cbUseWindowsIdentification_CheckedChanged(object sender, EventArgs e)
     {
         Enable();
-        _layerLoader.UISaveConnectionString = ConnectionString;
+        if (_layerLoader != null)
+            _layerLoader.UISaveConnectionString = ConnectionString;
     }
 
     /// <summary>
@@ -240,13 +244,15 @@ internal sealed partial class SqlLayerSaveEditor : ILayerLoaderSaveUI
     {
         _fillDatabases = true;
         _fillTables = true;
-        _layerLoader.UISaveConnectionString = ConnectionString;
+        if (_layerLoader != null)
+            _layerLoader.UISaveConnectionString = ConnectionString;
     }
 
     private void tbDatabases_TextChanged(object sender, EventArgs e)
     {
         _fillTables = true;
-        _layerLoader.UISaveConnectionString = ConnectionString;
+        if (_layerLoader != null)
+            _layerLoader.UISaveConnectionString = ConnectionString;
     }
 
     private void btnTestConnection_Click(object sender, EventArgs e)
@@ -330,12 +336,14 @@ internal sealed partial class SqlLayerSaveEditor : ILayerLoaderSaveUI
 
     private void tbUserId_TextChanged(object sender, EventArgs e)
     {
-        _layerLoader.UISaveConnectionString = ConnectionString;
+        if (_layerLoader != null)
+            _layerLoader.UISaveConnectionString = ConnectionString;
     }
 
     private void tbPassword_TextChanged(object sender, EventArgs e)
     {
-        _layerLoader.UISaveConnectionString = ConnectionString;
+        if (_layerLoader != null)
+            _layerLoader.UISaveConnectionString = ConnectionString;
     }
 
     #endregion
