@@ -907,7 +907,7 @@ namespace BrireLix.Spatial.SqlServer
                     return -1;
                 }
 
-                if(CompareSweepItem(0, ref search) <= 0)
+                if(CompareSweepItem(0, ref search) < 0)
                 {
                     return 0;
                 }

@@ -808,7 +808,7 @@ namespace BrireLix.Spatial
                 // Check the last item first
                 if (this.Contains(c - 1, uvalue) >= 0)
                     return -1;
-                if (this.Contains(0, uvalue) <= 0)
+                if (this.Contains(0, uvalue) < 0)
                     return 0;
                 // This is definitely before the end and after the beginning
                 int left = 0, right = c - 1;
