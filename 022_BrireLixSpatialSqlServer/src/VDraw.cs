@@ -84,7 +84,13 @@ namespace BrireLix.Spatial.SqlServer
                 currentNode = dn.Node;
                 // Each result is read for a vertex list, and its Layer value travels in Tag until
                 // LoadIntoDataTable copies it into a column.
-                Geometry g = new NodeNavigator("P@F=\"VertexList\"/P@F=\"_Item\"?@V").Value(dn.Node,null);
+                string text = new NodeNavigator("P@F=\"VertexList\"/P@F=\"_Item\"?@V").Value(dn.Node,null);
+                // Layer entries have no vertex list and give no geometry.
+                if (text == null)
+                {
+                    continue;
+                }
+                Geometry g = text;
                 g.Tag = new NodeNavigator("P@F=\"Layer\"?@V").Value(dn.Node);
                 yield return g;
             }
@@ -206,7 +212,8 @@ namespace BrireLix.Spatial.SqlServer
 
             // Each shaded part of the file yields its own table, and every field with an index
             // array adds one string column named by its running number.
-            foreach (DocumentShade ds in d.ScanShade(GetVdclStream(fileName)))
+            using (Stream stream = GetVdclStream(fileName))
+            foreach (DocumentShade ds in d.ScanShade(stream))
             {
                 DataTable dt = new DataTable();
                 dt.Columns.Add(new DataColumn("_Index", typeof(int)));
@@ -224,14 +231,19 @@ namespace BrireLix.Spatial.SqlServer
                         int len = valueNode.Child.ContentBits.Length;
 
                         dt.Columns.Add(new DataColumn(num.ToString(), typeof(string)));
-                        // Each indexed field adds a row, and SetField writes value i of field num
-                        // into row i, so rows must already exist up to that index.
+                        // Each indexed field adds a row, more are added as needed, and SetField
+                        // writes value i of field num into row i of that field's column, which
+                        // follows the _Index column.
                         dt.Rows.Add();
                         int i = -1;
 
                         foreach (Node vn in fieldValueNavigator.NavigateMulti(valueNode))
                         {
-                            dt.SetField(++i,num,vn.GetAttribute("V"));
+                            if (++i >= dt.Rows.Count)
+                            {
+                                dt.Rows.Add();
+                            }
+                            dt.SetField(i,num + 1,vn.GetAttribute("V"));
 
                         }
                         num++;
