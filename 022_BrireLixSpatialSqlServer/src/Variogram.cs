@@ -399,9 +399,8 @@ namespace BrireLix.Spatial.SqlServer
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
             Write(bw);
-            // GetBuffer returns the whole internal buffer, which can be longer than what was
-            // written.
-            return ms.GetBuffer();
+            // ToArray returns only the bytes that were written.
+            return ms.ToArray();
         }
 
         public static Variogram FromBinary(byte[] buffer)
@@ -502,8 +501,12 @@ namespace BrireLix.Spatial.SqlServer
         public static XmlQualifiedName MySchema(XmlSchemaSet xs)
         {
             System.Xml.Serialization.XmlSerializer sch = new System.Xml.Serialization.XmlSerializer(typeof(System.Xml.Schema.XmlSchema));
-            System.IO.Stream str = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Variogram.xsd");
-            XmlSchema s = (XmlSchema)sch.Deserialize(new XmlTextReader(str), null);
+            XmlSchema s;
+            using (System.IO.Stream str = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Variogram.xsd"))
+            using (XmlTextReader xr = new XmlTextReader(str))
+            {
+                s = (XmlSchema)sch.Deserialize(xr, null);
+            }
             xs.XmlResolver = new XmlUrlResolver();
 
             xs.Add(s);

@@ -401,9 +401,8 @@ namespace BrireLix.Spatial
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
             Write(bw);
-            // GetBuffer returns the whole internal buffer, which can be longer than the written
-            // data. Readers rely on the fixed field order, not the array length.
-            return ms.GetBuffer();
+            // ToArray returns only the bytes that were written.
+            return ms.ToArray();
         }
 
         public static Variogram FromBinary(byte[] buffer)
@@ -486,9 +485,10 @@ namespace BrireLix.Spatial
         public static XmlQualifiedName MySchema(XmlSchemaSet xs)
         {
             XmlSerializer xmm = new XmlSerializer(typeof(XmlSchema));
-            XmlTextReader xtr = new XmlTextReader(typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Variogram.xsd"));
-
-            XmlSchema xsa = (XmlSchema)xmm.Deserialize(xtr);
+            XmlSchema xsa;
+            using (Stream str = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Variogram.xsd"))
+            using (XmlTextReader xtr = new XmlTextReader(str))
+                xsa = (XmlSchema)xmm.Deserialize(xtr);
             xs.XmlResolver = new XmlUrlResolver();
             xs.Add(xsa);
 
