@@ -163,9 +163,8 @@ public class VariogramBucket : IBinarySerialize, IXmlSerializable, INullable
         using (var w = new BinaryWriter(ms))
         {
             Write(w);
-            // GetBuffer returns the whole internal buffer, which can be longer than the written
-            // data, so trailing zero bytes may follow.
-            return ms.GetBuffer();
+            // ToArray copies only the written data, without the unused tail of the internal buffer.
+            return ms.ToArray();
         }
     }
 
@@ -192,8 +191,12 @@ public class VariogramBucket : IBinarySerialize, IXmlSerializable, INullable
     public static XmlQualifiedName MySchema(XmlSchemaSet xs)
     {
         XmlSerializer s = new XmlSerializer(typeof(XmlSchema));
-        XmlSchema schema = (XmlSchema)s.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.
-                                                                      GetManifestResourceStream("BrireLix.Spatial.VariogramBucket.xsd")));
+        XmlSchema schema;
+        using (Stream stream = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.VariogramBucket.xsd"))
+        using (XmlTextReader xr = new XmlTextReader(stream))
+        {
+            schema = (XmlSchema)s.Deserialize(xr);
+        }
         xs.XmlResolver = new XmlUrlResolver(); xs.Add(schema);
         return new XmlQualifiedName("variogramBucket");
     }
