@@ -279,8 +279,8 @@ namespace BrireLix.Spatial.SqlServer
             using (var w = new BinaryWriter(ms))
             {
                 Write(w);
-                // GetBuffer can return unused trailing bytes beyond the written data.
-                return ms.GetBuffer();
+                // ToArray returns only the written data.
+                return ms.ToArray();
             }
         }
 
@@ -299,7 +299,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         [Browsable(false)]
-        public virtual bool IsNull { get { return false; } }
+        public virtual bool IsNull { get { return ReferenceEquals(this, _Null); } }
 
         public virtual void ToStringBuilder(StringBuilder sb)
         {
@@ -354,8 +354,12 @@ namespace BrireLix.Spatial.SqlServer
         public static XmlQualifiedName MySchema(XmlSchemaSet xs)
         {
             XmlSerializer s = new XmlSerializer(typeof(XmlSchema));
-            XmlSchema schema = (XmlSchema)s.Deserialize(new XmlTextReader(typeof(Geometry).Assembly.
-                                                                      GetManifestResourceStream("BrireLix.Spatial.Variogram.xsd")));
+            XmlSchema schema;
+            using (Stream stream = typeof(Geometry).Assembly.GetManifestResourceStream("BrireLix.Spatial.Variogram.xsd"))
+            using (XmlTextReader xr = new XmlTextReader(stream))
+            {
+                schema = (XmlSchema)s.Deserialize(xr);
+            }
             xs.XmlResolver = new XmlUrlResolver(); xs.Add(schema);
             return new XmlQualifiedName("variogram");
         }
@@ -395,12 +399,14 @@ namespace BrireLix.Spatial.SqlServer
 
         public void WriteXml(XmlWriter writer)
         {
-            // The attribute names lagInterval, lagTolerance and numLags differ from the names
-            // ReadXml looks for, and the second-lag settings are not written at all.
+            // The attribute names match the names ReadXml looks for.
             writer.WriteStartElement("variogramSpec");
-            writer.WriteAttributeString("lagInterval", NumberFormatter.ToString(_FirstLagInterval));
-            writer.WriteAttributeString("lagTolerance", NumberFormatter.ToString(_FirstLagTolerance));
-            writer.WriteAttributeString("numLags", NumberFormatter.ToString((double)_NumFirstLags));
+            writer.WriteAttributeString("firstLagInterval", NumberFormatter.ToString(_FirstLagInterval));
+            writer.WriteAttributeString("firstLagTolerance", NumberFormatter.ToString(_FirstLagTolerance));
+            writer.WriteAttributeString("numFirstLags", NumberFormatter.ToString((double)_NumFirstLags));
+            writer.WriteAttributeString("secondLagInterval", NumberFormatter.ToString(_SecondLagInterval));
+            writer.WriteAttributeString("secondLagTolerance", NumberFormatter.ToString(_SecondLagTolerance));
+            writer.WriteAttributeString("numSecondLags", NumberFormatter.ToString((double)_NumSecondLags));
             writer.WriteAttributeString("startDirection", NumberFormatter.ToString(_StartDirection));
             writer.WriteAttributeString("directionInterval", NumberFormatter.ToString(_DirectionInterval));
             writer.WriteAttributeString("directionTolerance", NumberFormatter.ToString(_DirectionTolerance));
