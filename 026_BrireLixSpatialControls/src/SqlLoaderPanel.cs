@@ -99,7 +99,7 @@ internal sealed class SqlLoaderPanel : UserControl, ILayerLoaderUI
 	private void CreateSnippets()
 	{
 		ScriptEditHelpers.AddSnippet(syntaxSQLCommand, "geometry", "'GEOMETRY::STPointFromText(''POINT(''+CAST(XVal as VARCHAR)+'' ''+CAST(YVal as VARCHAR)+'') '', ???)'");
-		ScriptEditHelpers.AddSnippet(syntaxSQLCommand, "geography", "'GEOMETRY::STPointFromText(''POINT(''+CAST(XVal as VARCHAR)+'' ''+CAST(YVal as VARCHAR)+'') '', ???)'");
+		ScriptEditHelpers.AddSnippet(syntaxSQLCommand, "geography", "'GEOGRAPHY::STPointFromText(''POINT(''+CAST(XVal as VARCHAR)+'' ''+CAST(YVal as VARCHAR)+'') '', ???)'");
 		ScriptEditHelpers.AddSnippet(syntaxSQLCommand, "string concats", " '???'+'???'+'???'");
 		ScriptEditHelpers.AddSnippet(syntaxSQLCommand, "table create", "CREATE TABLE identity_test (  id INTEGER IDENTITY(1, 1) PRIMARY KEY,  name NVARCHAR(20))");
 	}
@@ -175,14 +175,16 @@ internal sealed class SqlLoaderPanel : UserControl, ILayerLoaderUI
 			string cs = layerLoader.Layer.LookupConnectionString(ConnectionString);
 			if (cs == null)
 				cs = layerLoader.Layer.SubstitutedText(ConnectionString);
-			frmQueryBuilder fqb = new frmQueryBuilder(cs, "MS SQL Server");
-			fqb.SQL = syntaxSQLCommand.Text;
-			// The wait cursor is cleared before the modal dialog so it does not stay up while the
-			// user works.
-			Cursor.Current = Cursors.Default;
-			if (fqb.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+			using (frmQueryBuilder fqb = new frmQueryBuilder(cs, "MS SQL Server"))
 			{
-				syntaxSQLCommand.Text = fqb.SQL;
+				fqb.SQL = syntaxSQLCommand.Text;
+				// The wait cursor is cleared before the modal dialog so it does not stay up while the
+				// user works.
+				Cursor.Current = Cursors.Default;
+				if (fqb.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+				{
+					syntaxSQLCommand.Text = fqb.SQL;
+				}
 			}
 		}
 		catch (Exception ex)
@@ -199,26 +201,37 @@ internal sealed class SqlLoaderPanel : UserControl, ILayerLoaderUI
 		try
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			frmGeoColumnSpecs dlg = new frmGeoColumnSpecs();
-			// horrifc but justifiable (I do hope)
-			string oldConn = layerLoader.Layer.ConnectionString;
-			string oldCommand = layerLoader.Layer.CommandText;
-			// The layer briefly takes the unsaved query and connection so the field list reflects
-			// what is being edited. Both are put back before the dialog opens. An exception in
-			// between skips the restore and leaves the edited values on the layer.
-			this.layerLoader.Layer.CommandText = this.syntaxSQLCommand.Text;
-			this.layerLoader.Layer.ConnectionString = this.ConnectionString;
+			using (frmGeoColumnSpecs dlg = new frmGeoColumnSpecs())
+			{
+				// horrifc but justifiable (I do hope)
+				string oldConn = layerLoader.Layer.ConnectionString;
+				string oldCommand = layerLoader.Layer.CommandText;
+				// The layer briefly takes the unsaved query and connection so the field list reflects
+				// what is being edited. Both are put back before the dialog opens, also when an
+				// exception occurs in between.
+				try
+				{
+					this.layerLoader.Layer.CommandText = this.syntaxSQLCommand.Text;
+					this.layerLoader.Layer.ConnectionString = this.ConnectionString;
 
-			DS.DataSourceComputedValue dscv = new DS.DataSourceComputedValue(layerLoader.Layer);
-			dlg.SetAllowedColumns(dscv.FieldNames(true, false, false, false));
-			dlg.SetLayers(layerLoader.Layer.Engine.LayerSet);
+					DS.DataSourceComputedValue dscv = new DS.DataSourceComputedValue(layerLoader.Layer);
+					dlg.SetAllowedColumns(dscv.FieldNames(true, false, false, false));
+					dlg.SetLayers(layerLoader.Layer.Engine.LayerSet);
+				}
+				finally
+				{
+					this.layerLoader.Layer.CommandText = oldCommand;
+					this.layerLoader.Layer.ConnectionString = oldConn;
+				}
 
-			this.layerLoader.Layer.CommandText = oldCommand;
-			this.layerLoader.Layer.ConnectionString = oldConn;
+				dlg.ColumnSpecs = layerLoader.Layer.ColumnSpecs;
+				dlg.ShowDialog(this);
+			}
 
-			dlg.ColumnSpecs = layerLoader.Layer.ColumnSpecs;
-			dlg.ShowDialog(this);
-
+		}
+		catch (Exception ex)
+		{
+			MessageBox.Show("Error : " + ex.Message);
 		}
 		finally
 		{
