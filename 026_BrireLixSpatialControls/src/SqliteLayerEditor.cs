@@ -203,9 +203,10 @@ internal sealed class SqliteLayerEditor : System.Windows.Forms.UserControl, ILay
 			{
 				lConnection.Open();
 				SqliteCommand lCommand = new SqliteCommand("Select name from sqlite_master where type=\'table\' or type=\'view\' order by name", lConnection);
-				// Items are appended without clearing, so repeated connection changes add to what
+				// The list is cleared first, so repeated connection changes do not add to what
 				// is already listed.
 				SqliteDataReader lReader = lCommand.ExecuteReader();
+				cmbCommandText.Items.Clear();
 
 				while (lReader.Read())
 				{
