@@ -140,15 +140,17 @@ internal sealed class TextLayerLoaderEditor : UserControl, ILayerLoaderUI
     {
         try
         {
-            var frm = new frmGeoColumnSpecs();
-            // Limits the dialog to the layer's field names; the flag pattern passed is (true,
-            // false, false, false).
-            frm.SetAllowedColumns(new DataSourceComputedValue(_layerLoader.Layer).FieldNames(true, false, false, false));
-            frm.SetLayers(_layerLoader.Layer.Engine.LayerSet);
-            // The dialog gets the layer's ColumnSpecs object; nothing is read back after it
-            // closes.
-            frm.ColumnSpecs = _layerLoader.Layer.ColumnSpecs;
-            frm.ShowDialog(this);
+            using (var frm = new frmGeoColumnSpecs())
+            {
+                // Limits the dialog to the layer's field names; the flag pattern passed is (true,
+                // false, false, false).
+                frm.SetAllowedColumns(new DataSourceComputedValue(_layerLoader.Layer).FieldNames(true, false, false, false));
+                frm.SetLayers(_layerLoader.Layer.Engine.LayerSet);
+                // The dialog gets the layer's ColumnSpecs object; nothing is read back after it
+                // closes.
+                frm.ColumnSpecs = _layerLoader.Layer.ColumnSpecs;
+                frm.ShowDialog(this);
+            }
         }
         finally
         {
