@@ -61,11 +61,11 @@ namespace BrireLix.Spatial.Controls
                 it.Click += (s, a) => { txtExpression.Selection.SelectedText = " " + it.Caption + " = "; };
                 foreach (DataColumn c in _Table.Columns)
                 {
-                    it = new DXMenuItem("Row['" + c.ColumnName + "']");
-                    it.Click += (s, e) => { txtExpression.Selection.SelectedText = " " + it.Caption + " "; };
-                    rowmenu.Items.Add(it);
-                    it = new DXMenuItem("Row['" + c.ColumnName + "']");
-                    it.Click += (s, a) => { txtExpression.Selection.SelectedText = " " + it.Caption + " "; };
+                    var ci = new DXMenuItem("Row['" + c.ColumnName + "']");
+                    ci.Click += (s, e) => { txtExpression.Selection.SelectedText = " " + ci.Caption + " "; };
+                    rowmenu.Items.Add(ci);
+                    var cs = new DXMenuItem("Row['" + c.ColumnName + "']");
+                    cs.Click += (s, a) => { txtExpression.Selection.SelectedText = " " + cs.Caption + " "; };
                 }
             }
 
