@@ -224,6 +224,10 @@ namespace BrireLix.Spatial.Controls.UserControls
             {
                 MessageBox.Show(StringTable.alp(-136181414) + ex.Message);
             }
+            finally
+            {
+                ofd.Dispose();
+            }
         }
 
         void contextSave_Click(object sender, EventArgs e)
@@ -255,6 +259,10 @@ namespace BrireLix.Spatial.Controls.UserControls
             catch (Exception ex)
             {
                 MessageBox.Show(StringTable.alp(-136181414) + ex.Message);
+            }
+            finally
+            {
+                sfd.Dispose();
             }
         }
 

@@ -314,6 +314,10 @@ namespace BrireLix.Spatial.Controls.UserControls
                 // the message, and the filter row is not updated.
                 MessageBox.Show("Load failed: " + ex.Message);
             }
+            finally
+            {
+                dlg.Dispose();
+            }
         }
 
         private void saveToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -343,6 +347,10 @@ namespace BrireLix.Spatial.Controls.UserControls
             catch (Exception ex)
             {
                 MessageBox.Show("Save failed: " + ex.Message);
+            }
+            finally
+            {
+                dlg.Dispose();
             }
         }
 
