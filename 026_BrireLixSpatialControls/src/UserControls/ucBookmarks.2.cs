@@ -156,7 +156,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 
             // Focuses the new row and opens its Name editor so the user can name the bookmark at
             // once.
-            viewBookmarks.FocusedRowHandle = bookMarks.IndexOf(lbNew);
+            viewBookmarks.FocusedRowHandle = viewBookmarks.GetRowHandle(bookMarks.IndexOf(lbNew));
             viewBookmarks.FocusedColumn = colName;
             viewBookmarks.ShowEditor();
         }

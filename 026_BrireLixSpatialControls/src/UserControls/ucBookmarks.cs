@@ -245,9 +245,9 @@ namespace BrireLix.Spatial.Controls.UserControls
             LocationBookmark bookmark = _Manager.FocusedScene.GetViewState();
             _BookMarks.Add(bookmark);
             UpdateSearchVisibility();
-            // Uses the list index as the row handle, then focuses the Name cell and opens its
+            // Maps the list index to its row handle, then focuses the Name cell and opens its
             // editor so the user can type a name at once.
-            gvMain.FocusedRowHandle = _BookMarks.IndexOf(bookmark);
+            gvMain.FocusedRowHandle = gvMain.GetRowHandle(_BookMarks.IndexOf(bookmark));
             gvMain.FocusedColumn = gcName;
             gvMain.ShowEditor();
         }
