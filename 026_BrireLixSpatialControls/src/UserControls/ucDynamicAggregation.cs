@@ -63,6 +63,8 @@ namespace BrireLix.Spatial.Controls.UserControls
                     }
 
                     // Start the numbers crunching
+                    if (agg.Layer == null)
+                        continue;
                     foreach (Geometry g in agg.Layer.AllGeometriesInBounds(bounds))
                         if (g.Visible && filter(g))
                         {
@@ -188,7 +190,8 @@ namespace BrireLix.Spatial.Controls.UserControls
         /// </summary>
         private void gvColumns_ShowingEditor(object sender, CancelEventArgs e)
         {
-            DataTable T = ((sender as GridView).SourceRow as LayerAggregation).Layer.Data as DataTable;
+            Layer layer = ((sender as GridView).SourceRow as LayerAggregation).Layer;
+            DataTable T = layer != null ? layer.Data as DataTable : null;
             if (T != null)
             {
                 repLookupColumn.DataSource =
