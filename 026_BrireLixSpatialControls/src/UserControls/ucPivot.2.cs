@@ -17,7 +17,7 @@ namespace BrireLix.Spatial.Controls.UserControls
             if (this.dataTable == null)
                 yield break;
             Point point = this.pivotGrid.Cells.FocusedCell;
-            DevExpress.XtraPivotGrid.PivotDrillDownDataSource drillDownDataSource = this.pivotGrid.CreateDrillDownDataSource(point.X, point.Y);
+            using (DevExpress.XtraPivotGrid.PivotDrillDownDataSource drillDownDataSource = this.pivotGrid.CreateDrillDownDataSource(point.X, point.Y))
             foreach (DevExpress.XtraPivotGrid.PivotDrillDownDataRow row in drillDownDataSource)
             {
                 // ListSourceRowIndex indexes the bound list, so this assumes dataTable.Rows is in
@@ -41,7 +41,7 @@ namespace BrireLix.Spatial.Controls.UserControls
             {
                 if (focus.X == point.X && focus.Y == point.Y)
                     focused = true;
-                DevExpress.XtraPivotGrid.PivotDrillDownDataSource drillDownDataSource = this.pivotGrid.CreateDrillDownDataSource(point.X, point.Y);
+                using (DevExpress.XtraPivotGrid.PivotDrillDownDataSource drillDownDataSource = this.pivotGrid.CreateDrillDownDataSource(point.X, point.Y))
                 {
                     foreach (DevExpress.XtraPivotGrid.PivotDrillDownDataRow row in drillDownDataSource)
                     {
@@ -57,7 +57,7 @@ namespace BrireLix.Spatial.Controls.UserControls
            // twice.
            if (!focused)
             {
-                DevExpress.XtraPivotGrid.PivotDrillDownDataSource drillDownDataSource = this.pivotGrid.CreateDrillDownDataSource(focus.X, focus.Y);
+                using (DevExpress.XtraPivotGrid.PivotDrillDownDataSource drillDownDataSource = this.pivotGrid.CreateDrillDownDataSource(focus.X, focus.Y))
                 {
                     foreach (DevExpress.XtraPivotGrid.PivotDrillDownDataRow row in drillDownDataSource)
                     {

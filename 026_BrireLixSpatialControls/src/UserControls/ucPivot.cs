@@ -104,13 +104,13 @@ namespace BrireLix.Spatial.Controls.UserControls
                 // second time below.
                 if (fcell.X == p.X && fcell.Y == p.Y)
                     included = true;
-                PivotDrillDownDataSource pds = this.pvMain.CreateDrillDownDataSource(p.X, p.Y);
+                using (PivotDrillDownDataSource pds = this.pvMain.CreateDrillDownDataSource(p.X, p.Y))
                 foreach (PivotDrillDownDataRow row in pds)
                     yield return layerData.Rows[row.ListSourceRowIndex];
             }
             if (!included)
             {
-                PivotDrillDownDataSource pds = this.pvMain.CreateDrillDownDataSource(fcell.X, fcell.Y);
+                using (PivotDrillDownDataSource pds = this.pvMain.CreateDrillDownDataSource(fcell.X, fcell.Y))
                 foreach (PivotDrillDownDataRow row in pds)
                     yield return layerData.Rows[row.ListSourceRowIndex];
             }
@@ -127,7 +127,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 
             Point p = this.pvMain.Cells.FocusedCell;
 
-            PivotDrillDownDataSource pds = this.pvMain.CreateDrillDownDataSource(p.X, p.Y);
+            using (PivotDrillDownDataSource pds = this.pvMain.CreateDrillDownDataSource(p.X, p.Y))
             foreach (PivotDrillDownDataRow row in pds)
                 yield return layerData.Rows[row.ListSourceRowIndex];
         }
