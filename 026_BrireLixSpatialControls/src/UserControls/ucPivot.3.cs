@@ -129,12 +129,12 @@ namespace BrireLix.Spatial.Controls.UserControls
 
 			// The formula itself is stored as the unbound field name; ComputeCustomFieldData and
 			// SaveLayoutToString both rely on this to recompute and persist it.
-			var pf = new PivotGridField {Caption = name, Area = PivotArea.FilterArea, UnboundFieldName = formula};
+			var pf = new PivotGridField {Caption = name, Area = PivotArea.FilterArea, UnboundFieldName = formula, UnboundType = isCount ? UnboundColumnType.Integer : UnboundColumnType.Object};
 
-			// Count fields get seven decimals and computed fields none.
+			// Count fields get no decimals and computed fields seven.
 			if (isCount)
-				ApplyFormat(pf, "F7");
-			else ApplyFormat(pf, "F0");
+				ApplyFormat(pf, "F0");
+			else ApplyFormat(pf, "F7");
 			pivotGrid.Fields.Add(pf);
 		}
 
@@ -151,8 +151,8 @@ namespace BrireLix.Spatial.Controls.UserControls
 			field.GrandTotalCellFormat.FormatString = f;
 			field.CellFormat.FormatType = type;
 			field.CellFormat.FormatString = f;
-			field.TotalCellFormat.FormatType = type;
-			field.TotalCellFormat.FormatString = f;
+			field.TotalValueFormat.FormatType = type;
+			field.TotalValueFormat.FormatString = f;
 			field.GrandTotalCellFormat.FormatType = type;
 			field.GrandTotalCellFormat.FormatString = f;
 		}

@@ -180,8 +180,8 @@ namespace BrireLix.Spatial.Controls.UserControls
             fld.CellFormat.FormatType = type;
             fld.CellFormat.FormatString = format;
 
-            fld.TotalCellFormat.FormatType = type;
-            fld.TotalCellFormat.FormatString = format;
+            fld.TotalValueFormat.FormatType = type;
+            fld.TotalValueFormat.FormatString = format;
             fld.GrandTotalCellFormat.FormatType = type;
             fld.GrandTotalCellFormat.FormatString = format;
         }
