@@ -53,6 +53,7 @@ namespace BrireLix.Spatial.Controls.UserControls
             catch (Exception ex)
             {
                 MessageBox.Show("Scan failed: " + ex.Message);
+                cmdNext.Enabled = false;
             }
         }
 
