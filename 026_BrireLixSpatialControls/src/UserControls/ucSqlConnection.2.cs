@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
+using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 
  
@@ -72,10 +73,9 @@ namespace BrireLix.Spatial.Controls.UserControls
             }
             set
             {
-                // Semicolons and double quotes are stripped before parsing, so they cannot survive
-                // into any field.
-                string newVal = value.Replace(@";", string.Empty).Replace(@"""", string.Empty);
-                string[] Arr = newVal.Split("=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                // Double quotes are stripped before parsing, so they cannot survive into any field.
+                string newVal = value.Replace(@"""", string.Empty);
+                string[] Arr = newVal.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
                 // An empty or all-blank value selects the local server with Windows
                 // authentication. Any other value starts from the local server with sign-in
@@ -93,7 +93,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 
                 foreach (string str in Arr)
                 {
-                    string[] tStr = str.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                    string[] tStr = str.Split("=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     if (tStr.Length == 2)
                     {
                         if (string.Compare(tStr[0].Trim(), @"SERVER", true) == 0)
@@ -106,13 +106,17 @@ namespace BrireLix.Spatial.Controls.UserControls
                         }
                         else if (string.Compare(tStr[0].Trim(), @"INITIAL CATALOG", true) == 0)
                         {
-                            txtUsername.Text = tStr[1];
+                            cboDatabase.Text = tStr[1];
                         }
                         else if (string.Compare(tStr[0].Trim(), @"DB", true) == 0)
                         {
-                            txtUsername.Text = tStr[1];
+                            cboDatabase.Text = tStr[1];
                         }
                         else if (string.Compare(tStr[0].Trim(), @"USER ID", true) == 0)
+                        {
+                            txtUsername.Text = tStr[1];
+                        }
+                        else if (string.Compare(tStr[0].Trim(), @"PASSWORD", true) == 0)
                         {
                             txtPassword.Text = tStr[1];
                         }
@@ -265,7 +269,9 @@ namespace BrireLix.Spatial.Controls.UserControls
                 {
                     Cursor.Current = Cursors.WaitCursor;
 
-                    Server Srv = new Server(cboServer.Text);
+                    Server Srv = chkNative.Checked
+                        ? new Server(cboServer.Text)
+                        : new Server(new ServerConnection(cboServer.Text, txtUsername.Text, txtPassword.Text));
 
                     foreach (Database db in Srv.Databases)
                     {

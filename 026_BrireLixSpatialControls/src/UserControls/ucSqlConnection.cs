@@ -13,6 +13,7 @@ using System.Data;
 using System.Windows.Forms;
 using Microsoft.Data.SqlClient;
 
+using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 
 
@@ -232,9 +233,8 @@ namespace BrireLix.Spatial.Controls.UserControls
                 try
                 {
                     Cursor.Current = Cursors.WaitCursor;
-                    // Only the server text is passed here; the credential and certificate fields
-                    // are not used for this lookup.
-                    Server server = new Server(cbServer.Text);
+                    // Without integrated login the lookup signs in with the entered user and password.
+                    Server server = chkIntegrated.Checked ? new Server(cbServer.Text) : new Server(new ServerConnection(cbServer.Text, txtUsername.Text, txtPassword.Text));
                     foreach (Database d in server.Databases)
                     {
                         cbDatabase.Items.Add(d.Name);
