@@ -82,8 +82,8 @@ namespace BrireLix.Spatial.Controls.UserControls
             }
             set
             {
-                // Semicolons and double quotes are removed before splitting on '='.
-                string[] Arr = value.Replace(@";", string.Empty).Replace(@"""", string.Empty).Split("=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                // Double quotes are removed before splitting into pieces on ';'.
+                string[] Arr = value.Replace(@"""", string.Empty).Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
                 foreach (var str in Arr)
                 {
