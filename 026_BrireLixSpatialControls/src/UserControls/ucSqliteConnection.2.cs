@@ -48,6 +48,7 @@ namespace BrireLix.Spatial.Controls.UserControls
                     ConnectionChanged(this, new EventArgs());
                 }
             }
+            Dlg.Dispose();
         }
 
         /// <summary>

@@ -25,18 +25,20 @@ namespace BrireLix.Spatial.Controls.UserControls
 
         private void cmdBrowseFile_Click(object sender, EventArgs e)
         {
-            System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog();
-            // File existence is not checked, so the name of a new database can be chosen.
-            dlg.CheckFileExists = false;
-            dlg.Title = "Browse for Sqlite database file";
-            dlg.FileName = txtPath.Text;
-            dlg.Filter = "Sqlite Files (*.db)|*.db|All Files (*.*)|*.*";
-            if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+            using (System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog())
             {
-                txtPath.Text = dlg.FileName;
-                if (ConnectionChanged != null)
+                // File existence is not checked, so the name of a new database can be chosen.
+                dlg.CheckFileExists = false;
+                dlg.Title = "Browse for Sqlite database file";
+                dlg.FileName = txtPath.Text;
+                dlg.Filter = "Sqlite Files (*.db)|*.db|All Files (*.*)|*.*";
+                if (dlg.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
                 {
-                    ConnectionChanged.Invoke(this, new EventArgs());
+                    txtPath.Text = dlg.FileName;
+                    if (ConnectionChanged != null)
+                    {
+                        ConnectionChanged.Invoke(this, new EventArgs());
+                    }
                 }
             }
         }
