@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using BrireLix.Spatial;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraGrid;
@@ -233,6 +234,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 				}
 
 				gcView.DataSource = GetDataSource();
+				barCount.Caption = string.Format("Vertex Count = {0}", VertexEditable.EditableVertexCount);
 				sceneManager?.RefreshScenes();
 			}
 		}
@@ -309,6 +311,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 			VertexEditable.InsertEditableVertexBefore(newPoint, row);
 
 			gcView.DataSource = GetDataSource();
+			barCount.Caption = string.Format("Vertex Count = {0}", VertexEditable.EditableVertexCount);
 			sceneManager?.RefreshScenes();
 		}
 
@@ -365,6 +368,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 			VertexEditable.InsertEditableVertexAfter(newPoint, row);
 
 			gcView.DataSource = GetDataSource();
+			barCount.Caption = string.Format("Vertex Count = {0}", VertexEditable.EditableVertexCount);
 			sceneManager?.RefreshScenes();
 		}
 
@@ -415,10 +419,10 @@ namespace BrireLix.Spatial.Controls.UserControls
 			sceneManager.RefreshScenes();
 		}
 
-		private void gvView_ValidateRow(object sender, DevExpress.XtraGrid.Views.Base.ValidateRowEventArgs e)
+		private void gvView_ValidatingEditor(object sender, BaseContainerValidateEditorEventArgs e)
 		{
-			// The snapshot is taken while the row is being validated, before the edit is
-			// committed, so undo restores the earlier coordinate.
+			// The snapshot is taken while the edited cell is validated, before its value is
+			// written to the vertex, so undo restores the earlier coordinate.
 			SceneManager.SetUndoRow(UndoItem.State.Modified, geometry, "Change Coord");
 		}
 
@@ -433,6 +437,12 @@ namespace BrireLix.Spatial.Controls.UserControls
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				mainFont.Dispose();
+				boldFont.Dispose();
+				textBrush.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -506,7 +516,7 @@ namespace BrireLix.Spatial.Controls.UserControls
 			this.gvView.OptionsView.EnableAppearanceOddRow = true;
 			this.gvView.OptionsView.ShowGroupPanel = false;
 			this.gvView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.gvView_FocusedRowChanged);
-			this.gvView.ValidateRow += new DevExpress.XtraGrid.Views.Base.ValidateRowEventHandler(this.gvView_ValidateRow);
+			this.gvView.ValidatingEditor += new BaseContainerValidateEditorEventHandler(this.gvView_ValidatingEditor);
 			this.gvView.RowUpdated += new DevExpress.XtraGrid.Views.Base.RowObjectEventHandler(this.gvView_RowUpdated);
 			// 
 			// gcIndexFromLeft

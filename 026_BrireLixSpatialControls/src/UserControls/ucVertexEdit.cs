@@ -256,6 +256,7 @@ namespace BrireLix.Spatial.Controls.UserControls
                 edit.DeleteEditableVertex(i);
             }
             gdMain.DataSource = GetDataSource();
+            bsiRecordsCount.Caption = $"Count : {edit.EditableVertexCount}";
             sceneManager?.RefreshScenes();
         }
 
@@ -314,6 +315,7 @@ namespace BrireLix.Spatial.Controls.UserControls
             SceneManager.SetUndoRow(BrireLix.Spatial.VU.UndoItem.State.Change, _Geometry, "Insert Vtx Before");
             edit.InsertEditableVertexBefore(newPoint, vertical);
             gdMain.DataSource = GetDataSource();
+            bsiRecordsCount.Caption = $"Count : {edit.EditableVertexCount}";
             sceneManager?.RefreshScenes();
         }
 
@@ -359,6 +361,7 @@ namespace BrireLix.Spatial.Controls.UserControls
             SceneManager.SetUndoRow(BrireLix.Spatial.VU.UndoItem.State.Change, _Geometry, "Insert Vtx After");
             edit.InsertEditableVertexAfter(newPoint, vertical);
             gdMain.DataSource = GetDataSource();
+            bsiRecordsCount.Caption = $"Count : {edit.EditableVertexCount}";
             sceneManager?.RefreshScenes();
         }
 
@@ -409,8 +412,12 @@ namespace BrireLix.Spatial.Controls.UserControls
 
         private void GvMain_ValidateRow(object sender, DevExpress.XtraGrid.Views.Base.ValidateRowEventArgs e)
         {
-            // Records an undo entry whenever a row is validated. e.Valid is never changed, so
-            // validation always passes.
+            // e.Valid is never changed, so validation always passes.
+        }
+
+        private void GvMain_ValidatingEditor(object sender, DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs e)
+        {
+            // Records an undo entry before the edited cell value is written to the vertex.
             SceneManager.SetUndoRow(BrireLix.Spatial.VU.UndoItem.State.Change, _Geometry, "Edit vertex");
         }
 
@@ -419,6 +426,12 @@ namespace BrireLix.Spatial.Controls.UserControls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                VtxFont.Dispose();
+                VtxSelFont.Dispose();
+                VtxBrush.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -498,6 +511,7 @@ namespace BrireLix.Spatial.Controls.UserControls
             this.gvMain.OptionsView.ShowGroupPanel = false;
             this.gvMain.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.GvMain_FocusedRowChanged);
             this.gvMain.ValidateRow += new DevExpress.XtraGrid.Views.Base.ValidateRowEventHandler(this.GvMain_ValidateRow);
+            this.gvMain.ValidatingEditor += new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.GvMain_ValidatingEditor);
             this.gvMain.RowUpdated += new DevExpress.XtraGrid.Views.Base.RowObjectEventHandler(this.GvMain_RowUpdated);
             // 
             // gcIndex
