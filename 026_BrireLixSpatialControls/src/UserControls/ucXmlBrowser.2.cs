@@ -145,10 +145,13 @@ namespace BrireLix.Spatial.Controls.UserControls
 		/// </summary>
 		private void OnEditColumnsClick(object sender, global::System.EventArgs e)
 		{
-			new frmXmlNavigatorColumns
+			using (frmXmlNavigatorColumns form = new frmXmlNavigatorColumns
 			{
 				Columns = this.navigators
-			}.ShowDialog(this);
+			})
+			{
+				form.ShowDialog(this);
+			}
 			this.RebuildColumns();
 		}
 
