@@ -129,9 +129,11 @@ namespace BrireLix.Spatial.Controls.UserControls
 
         private void manageColumns_Click(object sender, EventArgs args)
         {
-            frmXmlNavigatorColumns frm = new frmXmlNavigatorColumns();
-            frm.Columns = _Columns;
-            frm.ShowDialog(this);
+            using (frmXmlNavigatorColumns frm = new frmXmlNavigatorColumns())
+            {
+                frm.Columns = _Columns;
+                frm.ShowDialog(this);
+            }
             // The columns are rebuilt after the modal dialog closes, whichever way it was closed.
             UpdateColumns();
         }
