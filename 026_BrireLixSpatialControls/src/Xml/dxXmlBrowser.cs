@@ -106,19 +106,21 @@ namespace BrireLix.Spatial.Controls.Xml
 
 		private void OpenXmlFile()
 		{
-			global::System.Windows.Forms.OpenFileDialog openFileDialog = new global::System.Windows.Forms.OpenFileDialog();
-			openFileDialog.Title = StringTable.alp(-136065987);
-			openFileDialog.DefaultExt = StringTable.alp(-136068186);
-			openFileDialog.Filter = StringTable.alp(-136065975);
-			if (openFileDialog.ShowDialog(this) == global::System.Windows.Forms.DialogResult.OK)
+			using (global::System.Windows.Forms.OpenFileDialog openFileDialog = new global::System.Windows.Forms.OpenFileDialog())
 			{
-				// The child is shown before the file is opened, so the tab exists while loading
-				// runs; a cancelled dialog opens nothing.
-				frmXmlBrowser frmXmlBrowser = new frmXmlBrowser();
-				frmXmlBrowser.Text = global::System.IO.Path.GetFileName(openFileDialog.FileName);
-				frmXmlBrowser.MdiParent = this;
-				frmXmlBrowser.Show();
-				frmXmlBrowser.OpenFile(openFileDialog.FileName);
+				openFileDialog.Title = StringTable.alp(-136065987);
+				openFileDialog.DefaultExt = StringTable.alp(-136068186);
+				openFileDialog.Filter = StringTable.alp(-136065975);
+				if (openFileDialog.ShowDialog(this) == global::System.Windows.Forms.DialogResult.OK)
+				{
+					// The child is shown before the file is opened, so the tab exists while loading
+					// runs; a cancelled dialog opens nothing.
+					frmXmlBrowser frmXmlBrowser = new frmXmlBrowser();
+					frmXmlBrowser.Text = global::System.IO.Path.GetFileName(openFileDialog.FileName);
+					frmXmlBrowser.MdiParent = this;
+					frmXmlBrowser.Show();
+					frmXmlBrowser.OpenFile(openFileDialog.FileName);
+				}
 			}
 		}
 
