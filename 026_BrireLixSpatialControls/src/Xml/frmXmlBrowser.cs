@@ -60,13 +60,14 @@ namespace BrireLix.Spatial.Controls.Xml
             ucXmlBrowser1.Enabled = false;
             toolStripStatusLabel1.Text = "Loading file...";
             toolStripProgressBar1.Visible = true;
-            doc = new Document();
-            doc.LoadProgress += doc_LoadProgress;
+            Document d = new Document();
+            doc = d;
+            d.LoadProgress += (fn, pct) => doc_LoadProgress(fn, pct) && doc == d;
             BackgroundWorker b = new BackgroundWorker() { WorkerSupportsCancellation = true };
             b.DoWork += b_DoWork;
             b.RunWorkerCompleted += b_RunWorkerCompleted;
             timer1.Enabled = true;
-            b.RunWorkerAsync(fileName);
+            b.RunWorkerAsync(new object[] { fileName, d });
         }
 
         /// <summary>
@@ -81,7 +82,7 @@ namespace BrireLix.Spatial.Controls.Xml
         void b_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // After close the controls may be gone, so nothing is touched.
-            if (isClosed)
+            if (isClosed || e.Result != doc)
             {
                 return;
             }
@@ -98,29 +99,38 @@ namespace BrireLix.Spatial.Controls.Xml
 
         void b_DoWork(object sender, DoWorkEventArgs e)
         {
-            string f = e.Argument.ToString();
-            DO(f);
+            object[] a = (object[])e.Argument;
+            Document d = (Document)a[1];
+            e.Result = d;
+            DO(a[0].ToString(), d);
         }
 
         /// <summary>
         /// Runs on the worker thread; any failure is kept in cx for the completed handler instead
         /// of escaping the worker.
         /// </summary>
-        private void DO(string f)
+        private void DO(string f, Document d)
         {
             try
             {
-                using (str = System.IO.File.OpenRead(f))
+                using (System.IO.Stream s = System.IO.File.OpenRead(f))
                 {
-                    // Total length, used by the timer as the 100% mark.
-                    sx = str.Length;
-                    doc.Load(str);
-                    str.Close();
+                    if (d == doc)
+                    {
+                        str = s;
+                        // Total length, used by the timer as the 100% mark.
+                        sx = s.Length;
+                    }
+                    d.Load(s);
+                    s.Close();
                 }
             }
             catch (Exception ex)
             {
-                cx = ex;
+                if (d == doc)
+                {
+                    cx = ex;
+                }
             }
         }
 
