@@ -140,9 +140,8 @@ sealed class XyzCoordinatesPanel : UserControl, ILayerLoaderUI
 	/// </summary>
 	public Boolean EditCommandText
 		{
-		// Only the first file's controls are hidden; the second file's box and button stay
-		// visible.
-		set { this.m_txtFirstFile.Visible = value; this.m_btnBrowseSingleFile.Visible = value; this.m_lblFilename.Visible = value; }
+		// Both files' boxes, buttons and labels are shown or hidden together.
+		set { this.m_txtFirstFile.Visible = value; this.m_btnBrowseSingleFile.Visible = value; this.m_lblFilename.Visible = value; this.m_txtSecondFile.Visible = value; this.m_btnBrowseSecondFile.Visible = value; this.m_lblSecondFile.Visible = value; }
 		}
 	//---------------------------------------------------------------------
 	/// <summary> 
