@@ -177,6 +177,10 @@ namespace BrireLix.Spatial.Controls
             if (drw != null)
             {
                 drw.RadiusLocked = chkLockRadius.Checked;
+                if (chkLockRadius.Checked)
+                {
+                    drw.Radius = getRadius();
+                }
             }
         }
 
@@ -205,7 +209,7 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// A locked radius only picks up the typed value when the box loses focus.
+        /// A locked radius picks up the typed value when the box loses focus.
         /// </summary>
         private void txtCircleRadius_Leave(object sender, EventArgs e)
         {

@@ -190,6 +190,10 @@ namespace BrireLix.Spatial.Controls
             if (null != cmd)
             {
                 cmd.RadiusLocked = chkLockRadius.Checked;
+                if (chkLockRadius.Checked)
+                {
+                    cmd.Radius = GetEnteredRadius();
+                }
             }
         }
 
