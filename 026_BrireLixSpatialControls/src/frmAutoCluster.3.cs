@@ -1071,12 +1071,11 @@ namespace BrireLix.Spatial.Controls
                 System.Windows.Forms.MessageBox.Show(StringTable.alp(-136055704));
                 clusterComboBox.Focus();
             }
-            else if (aggregateColumn == null)
+            else if (aggregateColumn == null && aggregationModeComboBox.SelectedIndex != 1)
             {
                 System.Windows.Forms.MessageBox.Show(StringTable.alp(-136055660));
-                // The focus goes to the cluster list even though the message concerns the
-                // aggregate field.
-                clusterComboBox.Focus();
+                // The focus goes to the aggregate list, the field the message concerns.
+                aggregateComboBox.Focus();
             }
             else
             {
@@ -1174,7 +1173,7 @@ namespace BrireLix.Spatial.Controls
                 AutoCluster<DataRow> autoCluster = new AutoCluster<DataRow>();
                 foreach (DataRow item in list)
                 {
-                    object obj2 = item[orderColumn];
+                    object obj2 = countEntries ? 0 : item[orderColumn];
                     if (obj2 == global::System.DBNull.Value)
                     {
                         obj2 = 0;
@@ -1192,19 +1191,23 @@ namespace BrireLix.Spatial.Controls
                 autoCluster.RootNode.Renumber(ref num);
                 layerData.BeginLoadData();
                 // Change events are suppressed while the cluster column is rewritten;
-                // RespondToEvents(true) and EndLoadData must run afterwards, and an exception in
-                // between leaves them off because there is no finally here.
+                // RespondToEvents(true) and EndLoadData run afterwards in the finally block.
                 layerData.RespondToEvents(false);
-                foreach (AutoCluster<DataRow>.Node leafNode in autoCluster.RootNode.LeafNodes)
+                try
                 {
-                    foreach (AutoCluster<DataRow>.Item item2 in leafNode.Items)
+                    foreach (AutoCluster<DataRow>.Node leafNode in autoCluster.RootNode.LeafNodes)
                     {
-                        item2.Tag[outputColumn] = leafNode.Number;
+                        foreach (AutoCluster<DataRow>.Item item2 in leafNode.Items)
+                        {
+                            item2.Tag[outputColumn] = leafNode.Number;
+                        }
                     }
                 }
-
-                layerData.RespondToEvents(true);
-                layerData.EndLoadData();
+                finally
+                {
+                    layerData.RespondToEvents(true);
+                    layerData.EndLoadData();
+                }
             }
             else
             {
@@ -1224,7 +1227,7 @@ namespace BrireLix.Spatial.Controls
                 };
                 foreach (DataRow item3 in list)
                 {
-                    object obj3 = item3[orderColumn];
+                    object obj3 = countEntries ? 0 : item3[orderColumn];
                     if (obj3 == global::System.DBNull.Value)
                     {
                         obj3 = 0;
@@ -1239,16 +1242,22 @@ namespace BrireLix.Spatial.Controls
                 linearAutoCluster.Process(limit);
                 layerData.BeginLoadData();
                 layerData.RespondToEvents(false);
-                foreach (LinearAutoCluster<DataRow>.Node node in linearAutoCluster.Nodes)
+                try
                 {
-                    foreach (LinearAutoCluster<DataRow>.Item item4 in node.Items)
+                    foreach (LinearAutoCluster<DataRow>.Node node in linearAutoCluster.Nodes)
                     {
-                        item4.Tag[outputColumn] = node.Number;
+                        foreach (LinearAutoCluster<DataRow>.Item item4 in node.Items)
+                        {
+                            item4.Tag[outputColumn] = node.Number;
+                        }
                     }
                 }
+                finally
+                {
+                    layerData.RespondToEvents(true);
+                    layerData.EndLoadData();
+                }
 
-                layerData.RespondToEvents(true);
-                layerData.EndLoadData();
                 num = linearAutoCluster.RootNode.Number;
             }
 
@@ -1279,24 +1288,29 @@ namespace BrireLix.Spatial.Controls
                 bool flag2 = onlyVisibleCheckBox.Checked;
                 layerData.BeginLoadData();
                 layerData.RespondToEvents(false);
-                foreach (DataRow row in layerData.Rows)
+                try
                 {
-                    if (row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached)
+                    foreach (DataRow row in layerData.Rows)
                     {
-                        continue;
-                    }
+                        if (row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached)
+                        {
+                            continue;
+                        }
 
-                    Geometry geometry = row.GetGeometry();
-                    // Clearing uses the same highlighted and visible filters as clustering, so
-                    // only the features a run would touch are reset.
-                    if (geometry != null && (!flag || geometry.Highlighted) && (!flag2 || geometry.Visible))
-                    {
-                        row[clusterColumn] = global::System.DBNull.Value;
+                        Geometry geometry = row.GetGeometry();
+                        // Clearing uses the same highlighted and visible filters as clustering, so
+                        // only the features a run would touch are reset.
+                        if (geometry != null && (!flag || geometry.Highlighted) && (!flag2 || geometry.Visible))
+                        {
+                            row[clusterColumn] = global::System.DBNull.Value;
+                        }
                     }
                 }
-
-                layerData.RespondToEvents(true);
-                layerData.EndLoadData();
+                finally
+                {
+                    layerData.RespondToEvents(true);
+                    layerData.EndLoadData();
+                }
             }
             catch (System.Exception ex)
             {

@@ -427,7 +427,7 @@ namespace BrireLix.Spatial.Controls
 			if (aggColl == null)
 			{
 				MessageBox.Show("Please select an aggregation field");
-				cbField.Focus();
+				cbAggregationField.Focus();
 				return;
 			}
 
@@ -602,26 +602,31 @@ namespace BrireLix.Spatial.Controls
 				bool doVis = chkVisible.Checked;
 				_Data.BeginLoadData();
 				_Data.RespondToEvents(false);
-				foreach (DataRow dr in _Data.Rows)
+				try
 				{
-					if (dr.RowState != DataRowState.Deleted && dr.RowState != DataRowState.Detached)
+					foreach (DataRow dr in _Data.Rows)
 					{
-						Geometry geo = dr.GetGeometry();
-						if (geo != null)
+						if (dr.RowState != DataRowState.Deleted && dr.RowState != DataRowState.Detached)
 						{
-							if (!(doSel && !geo.Highlighted))
+							Geometry geo = dr.GetGeometry();
+							if (geo != null)
 							{
-								if (!(doVis && !geo.Visible))
+								if (!(doSel && !geo.Highlighted))
 								{
-									dr[clusterCol] = System.DBNull.Value;
+									if (!(doVis && !geo.Visible))
+									{
+										dr[clusterCol] = System.DBNull.Value;
+									}
 								}
 							}
 						}
 					}
 				}
-
-				_Data.RespondToEvents(true);
-				_Data.EndLoadData();
+				finally
+				{
+					_Data.RespondToEvents(true);
+					_Data.EndLoadData();
+				}
 			}
 			catch (Exception ex)
 			{
