@@ -424,7 +424,7 @@ namespace BrireLix.Spatial.Controls
 				return;
 			}
 
-			if (aggColl == null)
+			if (aggColl == null && cbAggregation.SelectedIndex != 1)
 			{
 				MessageBox.Show("Please select an aggregation field");
 				cbAggregationField.Focus();
@@ -514,7 +514,7 @@ namespace BrireLix.Spatial.Controls
 				AutoCluster<DataRow> ac = new AutoCluster<DataRow>();
 				foreach (DataRow r in rows)
 				{
-					var h = r[aggColl];
+					var h = isCount ? (object)1 : r[aggColl];
 					if (h == System.DBNull.Value)
 						h = 0;
 					ac.RootNode.Add(r, r.GetGeometry().Centroid().UnderlyingPoint.Project(), isCount ? 1 : Convert.ToDouble(h));
@@ -525,18 +525,23 @@ namespace BrireLix.Spatial.Controls
 				// Change events are suspended during the bulk write and restored afterwards.
 				_Data.BeginLoadData();
 				_Data.RespondToEvents(false);
-				foreach (AutoCluster<DataRow>.Node node in ac.RootNode.LeafNodes)
+				try
 				{
-					foreach (AutoCluster<DataRow>.Item item in node.Items)
+					foreach (AutoCluster<DataRow>.Node node in ac.RootNode.LeafNodes)
 					{
-						// Tag is the DataRow that was added, so this writes the leaf node's number
-						// into the row.
-						item.Tag[clusterCol] = node.Number;
+						foreach (AutoCluster<DataRow>.Item item in node.Items)
+						{
+							// Tag is the DataRow that was added, so this writes the leaf node's number
+							// into the row.
+							item.Tag[clusterCol] = node.Number;
+						}
 					}
 				}
-
-				_Data.RespondToEvents(true);
-				_Data.EndLoadData();
+				finally
+				{
+					_Data.RespondToEvents(true);
+					_Data.EndLoadData();
+				}
 			}
 			else
 			{
@@ -554,7 +559,7 @@ namespace BrireLix.Spatial.Controls
 
 				foreach (DataRow r in rows)
 				{
-					var h = r[aggColl];
+					var h = isCount ? (object)1 : r[aggColl];
 					if (h == System.DBNull.Value)
 						h = 0;
 					lac.RootNode.Add(r, calcAngle(r.GetGeometry().Centroid().UnderlyingPoint.Project()), isCount ? 1 : Convert.ToDouble(h));
@@ -565,16 +570,21 @@ namespace BrireLix.Spatial.Controls
 				lac.Process(aggLimit);
 				_Data.BeginLoadData();
 				_Data.RespondToEvents(false);
-				foreach (LinearAutoCluster<DataRow>.Node node in lac.Nodes)
+				try
 				{
-					foreach (LinearAutoCluster<DataRow>.Item item in node.Items)
+					foreach (LinearAutoCluster<DataRow>.Node node in lac.Nodes)
 					{
-						item.Tag[clusterCol] = node.Number;
+						foreach (LinearAutoCluster<DataRow>.Item item in node.Items)
+						{
+							item.Tag[clusterCol] = node.Number;
+						}
 					}
 				}
-
-				_Data.RespondToEvents(true);
-				_Data.EndLoadData();
+				finally
+				{
+					_Data.RespondToEvents(true);
+					_Data.EndLoadData();
+				}
 				start = lac.RootNode.Number;
 			}
 
