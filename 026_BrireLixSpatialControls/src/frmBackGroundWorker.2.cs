@@ -103,6 +103,10 @@ namespace BrireLix.Spatial.Controls
         /// </summary>
         private void frmBackGroundWorker_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+            }
             this.Cancel();
         }
 
