@@ -98,6 +98,10 @@ namespace BrireLix.Spatial.Controls
 
         private void frmBackGroundWorker_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+            }
             CancelOperation();
         }
 
