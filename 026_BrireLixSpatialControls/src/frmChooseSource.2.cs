@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace BrireLix.Spatial.Controls
 {
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class frmChooseSource : System.Windows.Forms.Form
+    public partial class frmChooseSource : System.Windows.Forms.Form
     {
 		private List<Layer> _entries;
 		private System.ComponentModel.IContainer components;
