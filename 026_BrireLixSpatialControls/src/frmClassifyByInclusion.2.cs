@@ -212,7 +212,7 @@ namespace BrireLix.Spatial.Controls
                             geometries: geometries,
                             targetTable: data,
                             token: cancellationSource.Token);
-                    }, cancellationSource.Token);
+                    }, CancellationToken.None);
 
             }
             else
@@ -270,7 +270,7 @@ namespace BrireLix.Spatial.Controls
                 classifier.Table = classifierTable;
 
                 // Events on the classifier table are switched off for the loop and switched back
-                // on after it, but on an exception the switch back is skipped.
+                // on in the finally block, even on an exception.
                 DataSetExtensions.RespondToEvents(classifierTable, false);
 
                 // This method runs on a worker thread, so every control change goes through
@@ -342,8 +342,6 @@ namespace BrireLix.Spatial.Controls
                         }
                     }
                 }
-                DataSetExtensions.RespondToEvents(classifierTable, true);
-
                 this.BeginInvoke(new Action(() =>
                 {
                     this.lblLayer.Text = "Done";
@@ -359,6 +357,8 @@ namespace BrireLix.Spatial.Controls
             }
             finally
             {
+                DataSetExtensions.RespondToEvents(classifierTable, true);
+
                 // Clearing classifyTask and leaving busy mode happen on the UI thread, so
                 // Classify_Click sees the task as finished only after the form has been
                 // re-enabled.
