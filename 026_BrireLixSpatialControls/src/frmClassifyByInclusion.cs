@@ -287,9 +287,9 @@ namespace BrireLix.Spatial.Controls
                 SetBusy(true);
                 tokenSource = new CancellationTokenSource();
 
-                // The token goes both to StartNew, which skips the work if it is already
-                // cancelled, and to Process, which checks it once per feature.
-                task = taskFactory.StartNew(() => Process(classDt, cols, geosToClass, dtToClass, tokenSource.Token), tokenSource.Token);
+                // The token goes to Process, which checks it once per feature.
+                var token = tokenSource.Token;
+                task = taskFactory.StartNew(() => Process(classDt, cols, geosToClass, dtToClass, token));
 
             }
             else
@@ -391,6 +391,7 @@ namespace BrireLix.Spatial.Controls
             }
             catch (Exception ex)
             {
+                classDt.RespondToEvents(true);
                 this.BeginInvoke(new Action(() =>
                 {
                     if (ex is AggregateException)
