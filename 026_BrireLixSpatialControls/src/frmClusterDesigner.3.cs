@@ -289,7 +289,7 @@ namespace BrireLix.Spatial.Controls
             foreach (DataRow _Row in clusterTable.Rows)
             {
                 // Check if the data row is not null.
-                if (_Row != null)
+                if (_Row != null && _Row.RowState != System.Data.DataRowState.Deleted)
                 {
                     // Every row of the cluster column is set to DBNull, which removes all rows
                     // from their named clusters.
@@ -365,6 +365,7 @@ namespace BrireLix.Spatial.Controls
                 // Setup the user interface with the new column.
                 LoadClusterFields(_ColumnName);
             }
+            frmNCN.Dispose();
         }
 
         /// <summary>
@@ -602,7 +603,10 @@ namespace BrireLix.Spatial.Controls
                     if ((_MatchingTheme = _ColumnThemeMapper.MapItem(_GridObject.ToString())) != null)
                     {
                         // Setup the color as a brush.
-                        e.Graphics.FillRectangle(new SolidBrush(_MatchingTheme.Color), e.Bounds);
+                        using (SolidBrush _Brush = new SolidBrush(_MatchingTheme.Color))
+                        {
+                            e.Graphics.FillRectangle(_Brush, e.Bounds);
+                        }
 
                         // Mark the indicator as drawn.
                         e.Handled = true;
@@ -1191,7 +1195,8 @@ namespace BrireLix.Spatial.Controls
                 Manager.FireLayerColumnDataChanged(currentLayer, new string[] { ClusterColumn.ColumnName });
             }
 
-            // Hide rather than close.
+            // Hide rather than close when the user closes the form.
+            if (e.CloseReason != CloseReason.UserClosing) return;
             this.Visible = false;
             // Cancelling the close keeps the form instance, with its layer and settings, for reuse
             // when it is shown again.

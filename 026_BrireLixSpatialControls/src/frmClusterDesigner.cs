@@ -1057,8 +1057,8 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// Closing only hides the form and cancels the close, so the form and its state stay alive
-        /// to be shown again; the manager is first told that the cluster column may have changed.
+        /// A user's close only hides the form and cancels the close, so the form and its state stay
+        /// alive to be shown again; the manager is first told that the cluster column may have changed.
         /// </summary>
         private void frmClusterDesigner_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -1066,6 +1066,7 @@ namespace BrireLix.Spatial.Controls
             {
                 Manager.FireLayerColumnDataChanged(_Layer, new string[] { ClusterColumn.ColumnName });
             }
+            if (e.CloseReason != CloseReason.UserClosing) return;
             Hide();
             e.Cancel = true;
         }

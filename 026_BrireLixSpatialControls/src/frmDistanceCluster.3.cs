@@ -159,9 +159,9 @@ namespace BrireLix.Spatial.Controls {
 
         private void OnFormClosing( object sender, System.Windows.Forms.FormClosingEventArgs e ) {
             Visible = false ;
-            // Cancels closing and only hides the window, so this instance and its choices are
-            // reused. The chosen field is still saved on every close.
-            e.Cancel = true ;  // never close it, just set it hidden and shown
+            // Cancels a user's close and only hides the window, so this instance and its choices
+            // are reused. The chosen field is still saved on every close.
+            e.Cancel = e.CloseReason == CloseReason.UserClosing ;
             // No ValueMember is set, so SelectedValue is the DataColumn itself, and its ToString
             // text is what gets stored.
             if ( clusterComboBox.SelectedValue != null ) {

@@ -228,13 +228,13 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// Cancelling the close and hiding the form keeps the instance and its choices for the next
-        /// time it is shown.
+        /// Cancelling a user's close and hiding the form keeps the instance and its choices for the
+        /// next time it is shown.
         /// </summary>
         private void frmDistanceCluster_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.Visible = false;
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             if (cbField.SelectedValue != null)
             {
                 BrireLix.Spatial.Controls.Properties.Settings.Default.LastAutoClusterField

@@ -69,9 +69,9 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 
         private void TessellationForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            // Closing only hides the form, so the Manager subscriptions, the tesselator's
+            // A user's close only hides the form, so the Manager subscriptions, the tesselator's
             // boundaries and the field values survive until it is shown again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
 

@@ -66,9 +66,9 @@ namespace BrireLix.Spatial.Controls.Forms.Draw
 
 		private void TessellationForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// Closing only hides the form, so drawn boundaries and the manager subscriptions
+			// A user's close only hides the form, so drawn boundaries and the manager subscriptions
 			// survive until it is shown again.
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			this.Visible = false;
 		}
 
