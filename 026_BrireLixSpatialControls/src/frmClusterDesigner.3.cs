@@ -582,13 +582,13 @@ namespace BrireLix.Spatial.Controls
                 if (_ColumnThemeMapper != null)
                 {
                     // To get the label, check if the object is a group row, in which case
-                    // get the group caption, otherwise propose the simple 'GetRow()'.
+                    // get the group caption, otherwise the row's cluster value.
                     object _GridObject = dataView.GetGroupRowValue(e.RowHandle);
-                    // A group row yields its group value. A data row yields null here, so the row
-                    // object is used instead.
-                    if (_GridObject == null)
+                    // A group row yields its group value. A data row yields null here, so its
+                    // cluster value is used instead.
+                    if (_GridObject == null && ClusterColumn != null)
                     {
-                        _GridObject = dataView.GetRow(e.RowHandle);
+                        _GridObject = dataView.GetDataRow(e.RowHandle)?[ClusterColumn];
                     }
                     if (_GridObject == null)
                     {
@@ -1107,7 +1107,7 @@ namespace BrireLix.Spatial.Controls
                 return;
 
             // The current cluster value
-            string _ClusterValue = (string)_Row[ClusterColumn];
+            string _ClusterValue = Convert.ToString(_Row[ClusterColumn]);
 
             // Check there is a label mapper.
             if (currentLayer.StringColourMapper == null)

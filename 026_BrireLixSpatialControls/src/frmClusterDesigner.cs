@@ -369,7 +369,7 @@ namespace BrireLix.Spatial.Controls
             _Data.BeginLoadData();
             foreach (DataRow dr in _Data.Rows)
             {
-                if (dr != null) dr[ClusterColumn] = DBNull.Value;
+                if (dr != null && dr.RowState != DataRowState.Deleted) dr[ClusterColumn] = DBNull.Value;
             }
             _Data.EndLoadData();
 
@@ -404,15 +404,17 @@ namespace BrireLix.Spatial.Controls
             if (_Layer == null) return;
             var dt = _Layer.Data as DataTable;
             if (dt == null) return;
-            var frm = new frmNewColumnName();
-            frm.UsedColumns = ColumnNames(dt);
-            frm.Text = "New Cluster Column";
-            if (frm.ShowDialog() == DialogResult.OK)
+            using (var frm = new frmNewColumnName())
             {
-                string newField = frm.ColumnName;
-                // The new column is empty in every row, so no feature starts in a cluster.
-                dt.Columns.Add(newField, typeof(string));
-                SetFieldOptions(newField);
+                frm.UsedColumns = ColumnNames(dt);
+                frm.Text = "New Cluster Column";
+                if (frm.ShowDialog() == DialogResult.OK)
+                {
+                    string newField = frm.ColumnName;
+                    // The new column is empty in every row, so no feature starts in a cluster.
+                    dt.Columns.Add(newField, typeof(string));
+                    SetFieldOptions(newField);
+                }
             }
         }
 
@@ -608,12 +610,13 @@ namespace BrireLix.Spatial.Controls
                 if (td != null)
                 {
                     // A group row gives its group value, which is the cluster name on the outer
-                    // level; otherwise the row object itself is tried, and null becomes an empty
+                    // level; otherwise the data row's cluster value is tried, and null becomes an empty
                     // string so that ToString can be called.
                     object rowvalue = ClusterDisplayGridView.GetGroupRowValue(e.RowHandle);
                     if (rowvalue == null)
                     {
-                        rowvalue = ClusterDisplayGridView.GetRow(e.RowHandle);
+                        DataRow dataRow = ClusterDisplayGridView.GetDataRow(e.RowHandle);
+                        if (dataRow != null && ClusterColumn != null) rowvalue = dataRow[ClusterColumn];
                     }
                     if (rowvalue == null)
                     {
@@ -623,7 +626,10 @@ namespace BrireLix.Spatial.Controls
                     if (td.TryGetValue(rowvalue.ToString(), out lti))
                     {
 
-                        e.Graphics.FillRectangle(new SolidBrush(lti.Color), e.Bounds);
+                        using (var brush = new SolidBrush(lti.Color))
+                        {
+                            e.Graphics.FillRectangle(brush, e.Bounds);
+                        }
                         e.Handled = true;
                     }
                 }
@@ -996,7 +1002,7 @@ namespace BrireLix.Spatial.Controls
             {
                 return;
             }
-            string val = (string)dr[ClusterColumn];
+            string val = Convert.ToString(dr[ClusterColumn]);
 
             if (_Layer.StringColourMapper == null)
             {
