@@ -251,7 +251,10 @@ namespace BrireLix.Spatial.Controls
 					build.SetPixel(i, j, HslSphere(i - 128, j - 128, lightness));
 				}
 			}
+			Image old = picColor.Image;
 			picColor.Image = build;
+			if (old != null)
+				old.Dispose();
 		}
 
 		private void tbLightness_ValueChanged(object sender, System.EventArgs e)
@@ -613,7 +616,7 @@ namespace BrireLix.Spatial.Controls
 				// Every page is offered as a copy source, including the two built-in ones.
 				foreach (XtraTabPage t in tabControl1.TabPages)
 				{
-					lst.Add(GetColourList(t).Colors);
+					lst.Add(CtrlToClrSet(t));
 				}
 				dlg.CopyColours = lst;
 				if (dlg.ShowDialog(this) == DialogResult.OK)
@@ -628,6 +631,7 @@ namespace BrireLix.Spatial.Controls
 					CreateColourTab(newPalette, string.Empty);
 				}
 			}
+			dlg.Dispose();
 		}
 
 		private void btEditTab_Click(object sender, System.EventArgs e)
@@ -641,7 +645,7 @@ namespace BrireLix.Spatial.Controls
 				c.Name = dlg.PaletteName;
 				tabControl1.SelectedTabPage.Text = c.Name;
 			}
-
+			dlg.Dispose();
 		}
 
 		private void tabControl1_DragOver(object sender, DragEventArgs e)

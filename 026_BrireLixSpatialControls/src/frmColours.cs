@@ -590,6 +590,7 @@ namespace BrireLix.Spatial.Controls {
                 cols.Name = frm.PaletteName;
                 AddPalette(cols, "");
             }
+            frm.Dispose();
         }
 
         private void renameToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -603,6 +604,7 @@ namespace BrireLix.Spatial.Controls {
                 col.Name = frm.PaletteName;
                 xtraTabPalettes.SelectedTabPage.Text = col.Name;
             }
+            frm.Dispose();
         }
 
         private void xtraTabPalettes_DragOver(object sender, DragEventArgs e) {
