@@ -225,7 +225,9 @@ namespace BrireLix.Spatial.Controls {
             }
             // pbColours stretches this image, so the mouse handlers scale control coordinates back
             // by 256 over the control size.
+            Image old = pbColours.Image;
             pbColours.Image = b;
+            old?.Dispose();
         }
 
         private void tbLuminosity_EditValueChanged(object sender, EventArgs e) {
@@ -761,7 +763,10 @@ namespace BrireLix.Spatial.Controls {
                 ctlColourListBold.Colors = ColorSet.BoldColours();
                 // The defaults come from an embedded resource in the serialised form that
                 // RestorePalettes reads.
-                string ser = (new StreamReader(this.GetType().Assembly.GetManifestResourceStream("BrireLix.Spatial.Controls.Forms.DefaultColourSets.xml"))).ReadToEnd();
+                string ser;
+                using(StreamReader sr = new StreamReader(this.GetType().Assembly.GetManifestResourceStream("BrireLix.Spatial.Controls.Forms.DefaultColourSets.xml"))) {
+                    ser = sr.ReadToEnd();
+                }
                 // Removes all user palettes before adding the defaults, so unsaved palettes are
                 // lost. The replacement is written to settings on the next close.
                 RestorePalettes(ser);
