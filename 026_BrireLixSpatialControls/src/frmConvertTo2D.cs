@@ -33,18 +33,20 @@ namespace BrireLix.Spatial.Controls
                 // One undo entry covers the whole selection and is taken before any geometry
                 // changes.
                 Manager.SetUndoRows(UndoItem.State.Modified, lst, "Convert 2D");
+                int converted = 0;
                 foreach (var geo in lst)
                 {
                     var geo2 = geo.Project2D();
-                    // A geometry with no layer is skipped, yet still counted in the status below,
-                    // which reports lst.Count.
+                    // A geometry with no layer is skipped and is not counted in the status below,
+                    // which reports only the replaced items.
                     Layer layer = Layer.FromObject(geo);
                     if (layer != null)
                     {
                         layer.ReplaceGeometry(geo, geo2);
+                        converted++;
                     }
                 }
-                this.lblStatus.Text = string.Format("{0} items converted", lst.Count);
+                this.lblStatus.Text = string.Format("{0} items converted", converted);
                 Manager.RefreshScenes();
             }
             catch (Exception ex)
