@@ -216,8 +216,8 @@ namespace BrireLix.Spatial.Controls
 			var dT = Layer.Data as DataTable;
 			if (dT == null) return;
 
-			frmNewColumnName format = new frmNewColumnName();
-
+			using (frmNewColumnName format = new frmNewColumnName())
+			{
 			// Add used column names to form
 			format.UsedColumns = ColumnNames(dT);
 			format.Text = "New ID Column";
@@ -228,6 +228,7 @@ namespace BrireLix.Spatial.Controls
 				// the checklist is not rebuilt and does not list it.
 				dT.Columns.Add(newColumnName, typeof(Int32));
 				SetFieldOptions(newColumnName);
+			}
 			}
 		}
 	}
