@@ -80,6 +80,8 @@ namespace BrireLix.Spatial.Controls
             tempLayer.Loader = l;
 			// Only one settings control is hosted at a time, because SaveCurrent reads it as
 			// Controls[0].
+			for(int i = pnlSettingsHost.Controls.Count - 1; i >= 0; i--)
+				pnlSettingsHost.Controls[i].Dispose();
 			pnlSettingsHost.Controls.Clear();	
 
 			Control ctl = LayerLoaderUIMaps.GetUI(l) as Control;
