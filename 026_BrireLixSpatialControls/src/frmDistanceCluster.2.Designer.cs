@@ -11,15 +11,16 @@ namespace BrireLix.Spatial.Controls {
 
         private void InitializeComponent() {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmDistanceCluster));
+            this.components = new System.ComponentModel.Container();
             this.layerLabel = new System.Windows.Forms.Label();
-            this.toolTip = new System.Windows.Forms.ToolTip();
+            this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.addColumnButton = new DevExpress.XtraEditors.SimpleButton();
             this.categoryComboBox = new System.Windows.Forms.ComboBox();
             this.clusterLabel = new System.Windows.Forms.Label();
             this.clusterComboBox = new System.Windows.Forms.ComboBox();
-            this.clusterContextMenu = new System.Windows.Forms.ContextMenuStrip();
+            this.clusterContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.clusterMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.categoryContextMenu = new System.Windows.Forms.ContextMenuStrip();
+            this.categoryContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.selectAllItem = new System.Windows.Forms.ToolStripMenuItem();
             this.clearSelectionItem = new System.Windows.Forms.ToolStripMenuItem();
             this.zoomItem = new System.Windows.Forms.ToolStripMenuItem();

@@ -16,15 +16,16 @@ namespace BrireLix.Spatial.Controls
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmDistanceCluster));
+            this.components = new System.ComponentModel.Container();
             this.label1 = new System.Windows.Forms.Label();
-            this.ttMain = new System.Windows.Forms.ToolTip();
+            this.ttMain = new System.Windows.Forms.ToolTip(this.components);
             this.btnAddClusterField = new DevExpress.XtraEditors.SimpleButton();
             this.cbClusterCategory = new System.Windows.Forms.ComboBox();
             this.label2 = new System.Windows.Forms.Label();
             this.cbField = new System.Windows.Forms.ComboBox();
-            this.ctxFieldGrid = new System.Windows.Forms.ContextMenuStrip();
+            this.ctxFieldGrid = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.ctxClusterDisplay = new System.Windows.Forms.ContextMenuStrip();
+            this.ctxClusterDisplay = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.changeClusterToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.btnRemoveFromCluster = new System.Windows.Forms.ToolStripMenuItem();
             this.clearClustersToolStripItem = new System.Windows.Forms.ToolStripMenuItem();
