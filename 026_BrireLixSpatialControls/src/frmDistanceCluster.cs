@@ -76,7 +76,7 @@ namespace BrireLix.Spatial.Controls
             get
             {
                 DataColumn dc = cbClusterCategory.SelectedItem as DataColumn;
-                if(dc.Table==null)
+                if(dc == null || dc.Table==null)
                 {
                     // this would be a <none>
                     return null;
@@ -380,13 +380,13 @@ namespace BrireLix.Spatial.Controls
                 if (doVis)
                 {
                     // quick escape (I think this is necessary, but I am meh)
-                    if (!dr.GetGeometry().Visible) continue;
+                    if (dr.GetGeometry() == null || !dr.GetGeometry().Visible) continue;
                 }
 
                 if (doSel)
                 {
                     // quick escape (I think this is necessary, but I am meh)
-                    if (!dr.GetGeometry().Highlighted) continue;
+                    if (dr.GetGeometry() == null || !dr.GetGeometry().Highlighted) continue;
                 }
 
                 // Rows whose category value does not equal the current category are skipped; the
