@@ -69,6 +69,7 @@ namespace BrireLix.Spatial.Controls
         }
         private Task currentTask = null;
         private CancellationTokenSource cts1;
+        private bool closePending;
         private TaskFactory factory1 = new TaskFactory();
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraEditors.SimpleButton btnOk;
@@ -155,7 +156,7 @@ namespace BrireLix.Spatial.Controls
                         return;
                     }
                     cts1 = new CancellationTokenSource();
-                    currentTask = factory1.StartNew(() => CacluateDrape(targetTinZ, drapes, cts1.Token), cts1.Token);
+                    currentTask = factory1.StartNew(() => CacluateDrape(targetTinZ, drapes, cts1.Token));
                 }
                 else
                 {
@@ -170,7 +171,7 @@ namespace BrireLix.Spatial.Controls
                     Manager.SetUndoRows(UndoItem.State.Before, target, "Drape Changed");
 
                     cts1 = new CancellationTokenSource();
-                    currentTask = factory1.StartNew(() => CalculateDrapedLayer(targetTinZ, target, cts1.Token), cts1.Token);
+                    currentTask = factory1.StartNew(() => CalculateDrapedLayer(targetTinZ, target, cts1.Token));
                 }
             }
             catch (Exception ex)
@@ -207,8 +208,9 @@ namespace BrireLix.Spatial.Controls
                 return;
             }
             Manager.SetUndoRows(UndoItem.State.Before, target, "Drape Changed");
+            Enable(false);
             cts1 = new CancellationTokenSource();
-            currentTask = factory1.StartNew(() => CalculateDrapedLayerViewplane(tX, target, cts1.Token), cts1.Token);
+            currentTask = factory1.StartNew(() => CalculateDrapedLayerViewplane(tX, target, cts1.Token));
         }
 
         private void CalculateDrapedLayer(TinZ targetTin, List<Geometry> geometries, CancellationToken ct)
@@ -222,7 +224,10 @@ namespace BrireLix.Spatial.Controls
                 Parallel.For(0, geometries.Count, (i, loopState) =>
                 {
                     if (ct.IsCancellationRequested || loopState.ShouldExitCurrentIteration)
+                    {
                         loopState.Stop();
+                        return;
+                    }
                     // The owning layer is taken from the geometry's Tag. Several targets can share
                     // a layer, so replacement is locked per layer.
                     Layer layer = Layer.FromObject(geometries[i].Tag);
@@ -252,9 +257,7 @@ namespace BrireLix.Spatial.Controls
             finally
             {
                 currentTask = null;
-                BeginInvoke(new Action(() =>
-                    Enable(true)
-                    ));
+                BeginInvoke(new Action(() => { Enable(true); if (closePending) Close(); }));
             }
         }
 
@@ -270,7 +273,10 @@ namespace BrireLix.Spatial.Controls
                 Parallel.For(0, target.Count, (i, loopState) =>
                 {
                     if (ct.IsCancellationRequested || loopState.ShouldExitCurrentIteration)
+                    {
                         loopState.Stop();
+                        return;
+                    }
                     Geometry drape = targetTin.Drape(target[i], Manager.ActiveScene.ViewZVector);
                     lock (newGeometries)
                     {
@@ -304,7 +310,7 @@ namespace BrireLix.Spatial.Controls
             finally
             {
                 currentTask = null;
-                BeginInvoke(new Action(() => Enable(true)));
+                BeginInvoke(new Action(() => { Enable(true); if (closePending) Close(); }));
             }
         }
 
@@ -353,6 +359,7 @@ namespace BrireLix.Spatial.Controls
             if (currentTask != null && cts1 != null)
             {
                 cts1.Cancel();
+                closePending = e.Cancel = e.CloseReason == CloseReason.UserClosing;
                 Enable(true);
             }
         }
@@ -514,7 +521,10 @@ namespace BrireLix.Spatial.Controls
                 Parallel.For(0, geometries.Count, (i, loopState) =>
                 {
                     if (ct.IsCancellationRequested || loopState.ShouldExitCurrentIteration)
+                    {
                         loopState.Stop();
+                        return;
+                    }
                     Layer layer = Layer.FromObject(geometries[i].Tag);
                     // In viewplane mode each geometry drapes itself through the transform built in
                     // RunViewplane, and no surface is involved.
@@ -538,9 +548,7 @@ namespace BrireLix.Spatial.Controls
             finally
             {
                 currentTask = null;
-                BeginInvoke(new Action(() =>
-                    Enable(true)
-                    ));
+                BeginInvoke(new Action(() => { Enable(true); if (closePending) Close(); }));
             }
         }
     }

@@ -108,6 +108,7 @@ namespace BrireLix.Spatial.Controls
         private long processCount = 0;
         private TaskFactory taskFactory = new TaskFactory();
         private CancellationTokenSource tokenSource;
+        private bool closePending = false;
 
         /// <summary>
         /// Starts from a box flagged empty and unions each listed surface's bounds into it; with no
@@ -189,7 +190,7 @@ namespace BrireLix.Spatial.Controls
                     task = taskFactory.StartNew(() =>
                     {
                         ProcessDrapeToLayer(baseTin, lst, tokenSource.Token);
-                    }, tokenSource.Token);
+                    });
                 }
                 else
                 {
@@ -209,7 +210,7 @@ namespace BrireLix.Spatial.Controls
                     task = taskFactory.StartNew(() =>
                     {
                         ProcessDrapeInPlace(baseTin, lst, tokenSource.Token);
-                    }, tokenSource.Token);
+                    });
                 }
             }
             catch (Exception ex)
@@ -243,13 +244,14 @@ namespace BrireLix.Spatial.Controls
                 return;
             }
 
+            Enable(false);
             // As in DoDrapeSurface, undo is recorded before the worker replaces anything.
             Manager.SetUndoRows(UndoItem.State.Modified, lst, "Drape");
             tokenSource = new CancellationTokenSource();
             task = taskFactory.StartNew(() =>
             {
                 ProcessDrapeToViewPlane(af, lst, tokenSource.Token);
-            }, tokenSource.Token);
+            });
         }
 
         /// <summary>
@@ -269,6 +271,7 @@ namespace BrireLix.Spatial.Controls
                     if (token.IsCancellationRequested || pls.ShouldExitCurrentIteration)
                     {
                         pls.Stop();
+                        return;
                     }
                     var layer = Layer.FromObject(lst[i].Tag);
                     var draped = lst[i].Transform(af);
@@ -316,6 +319,8 @@ namespace BrireLix.Spatial.Controls
                 this.BeginInvoke(new Action(() =>
                 {
                     Enable(true);
+                    if (closePending)
+                        Close();
                 }));
             }
         }
@@ -334,6 +339,7 @@ namespace BrireLix.Spatial.Controls
                     if (token.IsCancellationRequested || pls.ShouldExitCurrentIteration)
                     {
                         pls.Stop();
+                        return;
                     }
                     var layer = Layer.FromObject(lst[i].Tag);
                     var draped = baseTin.Drape(lst[i], Manager.ActiveScene.ViewZVector);
@@ -372,6 +378,8 @@ namespace BrireLix.Spatial.Controls
                 this.BeginInvoke(new Action(() =>
                 {
                     Enable(true);
+                    if (closePending)
+                        Close();
                 }));
             }
         }
@@ -392,6 +400,7 @@ namespace BrireLix.Spatial.Controls
                     if (token.IsCancellationRequested || pls.ShouldExitCurrentIteration)
                     {
                         pls.Stop();
+                        return;
                     }
                     var geo = baseTin.Drape(lst[i], Manager.ActiveScene.ViewZVector);
                     lock (Manager.NewObjectlayer)
@@ -433,6 +442,8 @@ namespace BrireLix.Spatial.Controls
                 this.BeginInvoke(new Action(() =>
                 {
                     Enable(true);
+                    if (closePending)
+                        Close();
                 }));
             }
         }
@@ -479,13 +490,15 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// Closing mid-run cancels the token and restores the controls.
+        /// Closing mid-run cancels the token and restores the controls; a user's close is deferred
+        /// until the worker has finished.
         /// </summary>
         private void frmDrape_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (task != null && tokenSource != null)
             {
                 tokenSource.Cancel();
+                closePending = e.Cancel = e.CloseReason == CloseReason.UserClosing;
                 Enable(true);
             }
         }
