@@ -153,8 +153,8 @@ namespace BrireLix.Spatial.Controls
             this.repDistEdit.AutoHeight = false;
             this.repDistEdit.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.repDistEdit.DisplayFormat.FormatString = "d";
-            this.repDistEdit.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
+            this.repDistEdit.DisplayFormat.FormatString = "0.00";
+            this.repDistEdit.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.repDistEdit.MaxValue = new decimal(new int[] {
             1000,
             0,
