@@ -391,7 +391,7 @@ namespace BrireLix.Spatial.Controls
                 // Selected rows are view handles, so each one is converted with
                 // GetDataSourceRowIndex before it indexes Items. Rebuild runs once after all
                 // removals.
-                foreach (ExcavationInstruction.InstructionItem item in handles.Select(i => instruction.Items[gvInstructions.GetDataSourceRowIndex(i)]))
+                foreach (ExcavationInstruction.InstructionItem item in handles.Select(i => instruction.Items[gvInstructions.GetDataSourceRowIndex(i)]).ToList())
                     instruction.Items.Remove(item);
                 Rebuild();
             }
