@@ -218,7 +218,7 @@ namespace BrireLix.Spatial.Controls
                 // Unbinds the grid so it does not show the previous run's means while the new run
                 // is in progress.
                 UpdateMeansGrid(true);
-                task = taskFactory.StartNew(() => Process(surveyTable, surveyKey, extrapolateTable, extrapolationKey, valueColumns, segmentColumns, chkCalculateOnly.Checked, tokenSource.Token), tokenSource.Token);
+                task = taskFactory.StartNew(() => Process(surveyTable, surveyKey, extrapolateTable, extrapolationKey, valueColumns, segmentColumns, chkCalculateOnly.Checked, tokenSource.Token), CancellationToken.None);
             }
             else
             {
@@ -234,6 +234,8 @@ namespace BrireLix.Spatial.Controls
         /// Holds the last successful result; if a run throws, it keeps the previous value.
         /// </summary>
         IDictionary<string, DataSetExtensions.SegmentData> means;
+        string[] meansValueColumns;
+        string[] meansSegmentColumns;
         Task task;
         /// <summary>
         /// Written by the worker and read by the timer once per tick.
@@ -257,6 +259,8 @@ namespace BrireLix.Spatial.Controls
                     progressPercentage = isp;
                     return !cancellationToken.IsCancellationRequested;
                 });
+                meansValueColumns = valueCols;
+                meansSegmentColumns = segCols;
                 // Whatever Extrapolate returned after a cancel is still assigned to means; this
                 // step only tells the user.
                 BeginInvoke((Action)(() =>
@@ -299,7 +303,7 @@ namespace BrireLix.Spatial.Controls
 
         /// <summary>
         /// Only the layer choosers are disabled. The key and column lists stay editable, and the
-        /// grid built at the end reads their checks as they are then.
+        /// grid built at the end uses the columns of the run that produced the means.
         /// </summary>
         private void SetBusy(bool isBusy)
         {
@@ -405,7 +409,7 @@ namespace BrireLix.Spatial.Controls
                 return;
             }
 
-            var segmentColumns = SegmentationColumns;
+            var segmentColumns = meansSegmentColumns ?? SegmentationColumns;
 
             // Bound by field name to the Count member of SegmentData.
             grdvAverages.Columns.Add(new DevExpress.XtraGrid.Columns.GridColumn() { Caption = "Count", FieldName = "Count", Visible = true });
@@ -415,7 +419,7 @@ namespace BrireLix.Spatial.Controls
                 grdvAverages.Columns.Add(new DevExpress.XtraGrid.Columns.GridColumn() { Caption = seg, FieldName = seg, UnboundType = DevExpress.Data.UnboundColumnType.String, Tag = "Seg", Visible = true });
             }
 
-            var valueColumns = ValueColumns;
+            var valueColumns = meansValueColumns ?? ValueColumns;
             foreach (var vc in valueColumns)
             {
                 grdvAverages.Columns.Add(new DevExpress.XtraGrid.Columns.GridColumn() { Caption = vc, FieldName = vc, UnboundType = DevExpress.Data.UnboundColumnType.Decimal, Tag = "Val", Visible = true });
