@@ -172,7 +172,7 @@ namespace BrireLix.Spatial.Controls {
             System.EventArgs e) {
             System.IO.MemoryStream f = new System.IO.MemoryStream();
             this.vGridControlEx1.ExportToText(f, new DevExpress.XtraPrinting.TextExportOptions(("|"), System.Text.Encoding.Unicode, DevExpress.XtraPrinting.TextExportMode.Text));
-            Clipboard.SetText((System.Text.Encoding.Unicode.GetString(f.GetBuffer())));
+            Clipboard.SetText((System.Text.Encoding.Unicode.GetString(f.GetBuffer(), 0, (int)f.Length)));
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace BrireLix.Spatial.Controls {
                 this.barToggleSwitchItem2.Checked = geo.Highlighted;
 
                 this.barToggleSwitchItem1.Enabled = true;
-                this.barToggleSwitchItem2.Enabled = true;
+                this.barToggleSwitchItem2.Enabled = (this.layer == null) || this.layer.Selectable;
             } else {
                 this.barToggleSwitchItem1.Checked = false;
                 this.barToggleSwitchItem2.Checked = false;

@@ -142,7 +142,7 @@ namespace BrireLix.Spatial.Controls
 			stream.Position = 0;
 
 			// The decoding must use the same Unicode encoding passed to the export options.
-			Clipboard.SetText(Encoding.Unicode.GetString(stream.GetBuffer()));
+			Clipboard.SetText(Encoding.Unicode.GetString(stream.GetBuffer(), 0, (int)stream.Length));
 		}
 
 		/// <summary>

@@ -110,7 +110,7 @@ namespace BrireLix.Spatial.Controls
             this.vgStats.ExportToText(stream, exportOptions);
 
             stream.Position = 0;
-            var text = System.Text.Encoding.Unicode.GetString(stream.GetBuffer());
+            var text = System.Text.Encoding.Unicode.GetString(stream.GetBuffer(), 0, (int)stream.Length);
             System.Windows.Forms.Clipboard.SetText(text);
 
         }
