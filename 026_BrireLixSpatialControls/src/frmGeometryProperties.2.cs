@@ -264,9 +264,7 @@ namespace BrireLix.Spatial.Controls {
                 AddRow(("Is Valid"), geo.IsValid(), DevExpress.Utils.FormatType.None, string.Empty);
                 AddRow(("Is Closed"), geo.IsClosed(), DevExpress.Utils.FormatType.None, string.Empty);
 
-                if (this.layer != null) {
-                    this.textEditDescription.Text = this.layer.Description;
-                }
+                this.textEditDescription.Text = (this.layer != null) ? this.layer.Description : string.Empty;
 
                 DataRow r = geo.Tag as DataRow;
                 if (r != null) {
@@ -337,6 +335,7 @@ namespace BrireLix.Spatial.Controls {
                 // is current.
                 this.xtraUserControlEditRecord1.Layer = null;
                 this.xtraUserControlEditRecord1.CurrentRecordIndex = -1;
+                this.textEditDescription.Text = string.Empty;
             }
 
             this.vGridControlEx1.EndDataUpdate();

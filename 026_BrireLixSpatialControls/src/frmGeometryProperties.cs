@@ -128,7 +128,7 @@ namespace BrireLix.Spatial.Controls
             menu.Items.Add("Copy to clipboard", BrireLix.Spatial.Controls.Properties.Resources.Copy, (s, e) => {
                 var stm = new MemoryStream();
                 vgMeasurements.ExportToText(stm, new DevExpress.XtraPrinting.TextExportOptions("\t", Encoding.Unicode, DevExpress.XtraPrinting.TextExportMode.Text));
-                Clipboard.SetText(Encoding.Unicode.GetString(stm.GetBuffer()));
+                Clipboard.SetText(Encoding.Unicode.GetString(stm.GetBuffer(), 0, (int)stm.Length));
             });
             vgMeasurements.ContextMenuStrip = menu;
 
@@ -316,6 +316,10 @@ namespace BrireLix.Spatial.Controls
                     {
                         txtLayer.Text = layer.Description;
                     }
+                    else
+                    {
+                        txtLayer.Text = "";
+                    }
 
                     // For a DataRow the record editor gets the row's position from a search with
                     // IndexOf; for an IRow it uses the row's own Index.
@@ -378,7 +382,7 @@ namespace BrireLix.Spatial.Controls
                     barChkHighlighted.Checked = obj.Highlighted;
 
                     barChkVisible.Enabled = true;
-                    barChkHighlighted.Enabled = true;
+                    barChkHighlighted.Enabled = layer?.Selectable ?? true;
                 }
                 else
                 {
@@ -392,6 +396,7 @@ namespace BrireLix.Spatial.Controls
 
                     ctlEdit.Layer = null;
                     ctlEdit.CurrentRecordIndex = -1;
+                    txtLayer.Text = "";
 
                 }
                 vgMeasurements.EndDataUpdate();
