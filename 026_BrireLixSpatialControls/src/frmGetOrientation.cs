@@ -139,7 +139,7 @@ namespace BrireLix.Spatial.Controls {
                     // The boxes are filled from the scene as soon as a manager is set, without
                     // waiting for the first change event.
                     this.applyFromScene();
-                    mgr.FocusedScene.GetViewState(context);
+                    if (mgr.FocusedScene != null) mgr.FocusedScene.GetViewState(context);
                 }
             }
         }
