@@ -264,7 +264,8 @@ namespace BrireLix.Spatial.Controls
         {
             if (CreateSheet == null) return;
 
-            var fpd = new frmPivotData();
+            using (var fpd = new frmPivotData())
+            {
             fpd.DataTable = this.Data as DataTable;
             if (fpd.ShowDialog(this) == DialogResult.OK)
             {
@@ -279,6 +280,7 @@ namespace BrireLix.Spatial.Controls
                 {
                     MessageBox.Show("Can't save to worksheet: " + ex.Message);
                 }    
+            }
             }
         }
         #endregion

@@ -493,6 +493,7 @@ namespace BrireLix.Spatial.Controls
                 }
 
             }
+            frm.Dispose();
         }
 
         #endregion
