@@ -433,9 +433,9 @@ namespace BrireLix.Spatial.Controls
                     // changes it. They are kept in dataUIs and reattached in Process's cleanup.
                     dataUIs = DataUIManager.DetachData(dtToLink);
                 }
-                // The token is passed both to StartNew and into Process, where the progress
+                // The token is passed into Process, where the progress
                 // callback polls it.
-                task = taskFactory.StartNew(() => Process(dtToLink, chkJoinSelected.Checked, linkToDt, chkUseSelected.Checked, cols, linkCols,chkCreateLayer.Checked, tokenSource.Token), tokenSource.Token);
+                task = taskFactory.StartNew(() => Process(dtToLink, chkJoinSelected.Checked, linkToDt, chkUseSelected.Checked, cols, linkCols,chkCreateLayer.Checked, tokenSource.Token));
 
             }
             else
@@ -464,8 +464,8 @@ namespace BrireLix.Spatial.Controls
                 if (selected)
                 {
                     // With "Join selected only" ticked, a row passes if it has no geometry or its
-                    // geometry is highlighted. With it unticked, checker stays null, and the same
-                    // checker is passed for both tables.
+                    // geometry is highlighted. With it unticked, checker stays null. The source
+                    // table uses linkChecker, set the same way from linkedSelected.
                     checker=(d =>
                     {
                         var geom = d.GetGeometry();
@@ -475,12 +475,13 @@ namespace BrireLix.Spatial.Controls
                     }
                     );
                 }
+                Func<DataRow, bool> linkChecker = linkedSelected ? (Func<DataRow, bool>)(d => { var geom = d.GetGeometry(); return geom == null || geom.Highlighted; }) : null;
                 DataTable ndt = null;
                 // Join returns a new table, whereas JoinTo changes dt itself. The arrays pair up
                 // by index: linking target "ID" to source "CODE" gives LinkName "ID" and Name
                 // "CODE" at the same position.
                 if (createLayer)
-                    ndt=dt.Join(linkDt, linkCols.Select(c => c.LinkName).ToArray(), linkCols.Select(c => c.Name).ToArray(), cols.Select(c => c.Name).ToArray(), cols.Select(c => c.NewName).ToArray(), checker, checker,
+                    ndt=dt.Join(linkDt, linkCols.Select(c => c.LinkName).ToArray(), linkCols.Select(c => c.Name).ToArray(), cols.Select(c => c.Name).ToArray(), cols.Select(c => c.NewName).ToArray(), checker, linkChecker,
                         (perc=>
                         {
                             // The callback returns false once cancellation has been requested.
@@ -488,7 +489,7 @@ namespace BrireLix.Spatial.Controls
                             return !cancellationToken.IsCancellationRequested;
                         }));
                 else
-                    dt.JoinTo(linkDt, linkCols.Select(c => c.LinkName).ToArray(), linkCols.Select(c => c.Name).ToArray(), cols.Select(c => c.Name).ToArray(), cols.Select(c => c.NewName).ToArray(), checker, checker,
+                    dt.JoinTo(linkDt, linkCols.Select(c => c.LinkName).ToArray(), linkCols.Select(c => c.Name).ToArray(), cols.Select(c => c.Name).ToArray(), cols.Select(c => c.NewName).ToArray(), checker, linkChecker,
                         (perc => {
                             this.progressPercentage = perc;
                             return !cancellationToken.IsCancellationRequested;
@@ -529,6 +530,7 @@ namespace BrireLix.Spatial.Controls
                             _Manager.LayerSet.Add(diag.Layer, false, true);
                             _Manager.RefreshScenes();
                         }
+                        diag.Dispose();
                     }
                     else
                     {

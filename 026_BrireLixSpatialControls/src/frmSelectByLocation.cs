@@ -317,7 +317,7 @@ namespace BrireLix.Spatial.Controls
                 SetRunState(true);
 
                 cancellationSource = new CancellationTokenSource();
-                selectionTask = taskFactory.StartNew(() => ComputeSelection(input, comparisons, option, cancellationSource.Token), cancellationSource.Token);
+                selectionTask = taskFactory.StartNew(() => ComputeSelection(input, comparisons, option, cancellationSource.Token));
             }
             else
             {
