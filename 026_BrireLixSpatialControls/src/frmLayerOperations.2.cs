@@ -23,6 +23,7 @@ namespace BrireLix.Spatial.Controls
 		List<Layer> aggregatingNodes;
 		OperationType operationType = OperationType.Buffer;
 		bool populatingWKT;
+		bool validWKT;
 		ContourParameters mContourPars;
 		GridDataParameters gridDataPars = new GridDataParameters();
 		BoundingBox rangeBoundingBox;
@@ -398,6 +399,11 @@ namespace BrireLix.Spatial.Controls
 					MessageBox.Show(@"No clip polygon specified");
 					return;
 				}
+				if (!validWKT)
+				{
+					MessageBox.Show(@"Invalid clip WKT", @"Invalid");
+					return;
+				}
 			}
 			else if (operationType == OperationType.IntersectionJoin)
 			{
@@ -502,8 +508,8 @@ namespace BrireLix.Spatial.Controls
 			Geometry geom = null;
 			try
 			{
-				// A parse failure is handled the same way as a null result: the message is shown
-				// and geomWKT stays unchanged.
+				// A parse failure is handled the same way as a null result: geomWKT keeps its
+				// value and OK reports the text as invalid.
 				geom = Geometry.FromWKT(txtClipWKT.Text);
 			}
 			catch
@@ -511,9 +517,9 @@ namespace BrireLix.Spatial.Controls
 				geom = null;
 			}
 
+			validWKT = geom != null;
 			if (geom == null)
 			{
-				MessageBox.Show(@"Invalid clip WKT", @"Invalid");
 				return;
 			}
 			geomWKT = geom;
@@ -531,6 +537,7 @@ namespace BrireLix.Spatial.Controls
 			populatingWKT = true;
 			txtClipWKT.Text = geomWKT.ToString();
 			populatingWKT = false;
+			validWKT = true;
 		}
 
 		/// <summary>
@@ -953,6 +960,7 @@ namespace BrireLix.Spatial.Controls
 			nudSearchRadius.Value = (decimal)gridDataPars.SearchRadius;
 			nudExponent.Value = (decimal)gridDataPars.Exponent;
 			nudMinToConsider.Value = (decimal)gridDataPars.MinToConsider;
+			nudMaxToConsider.Value = (decimal)gridDataPars.MaxToConsider;
 			cboSmoothingMethod.SelectedIndex = gridDataPars.SmoothingMethod;
 		}
 		#endregion Grid Data
