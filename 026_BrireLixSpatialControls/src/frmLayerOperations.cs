@@ -42,6 +42,10 @@ namespace BrireLix.Spatial.Controls
         /// </summary>
         private bool _AutoGeoTextSet;
         /// <summary>
+        /// True while the clip text holds a geometry: parsed WKT or the stored geometry's text.
+        /// </summary>
+        private bool _ClipGeoTextValid;
+        /// <summary>
         /// One shared instance that ContourPars refills in place; because the type is a struct,
         /// each read of the property hands out a copy.
         /// </summary>
@@ -515,11 +519,15 @@ namespace BrireLix.Spatial.Controls
                     }
                     break;
                 case OperationType.Clip:
-                    // Only the text length is checked; the geometry used is the one last parsed or
-                    // supplied in _ClipGeometry.
+                    // The text must be present and hold a geometry; that geometry is _ClipGeometry.
                     if (txtClipGeo.Text.Length == 0)
                     {
                         MessageBox.Show(@"Please enter a geometry to clip with");
+                        return;
+                    }
+                    if (!_ClipGeoTextValid)
+                    {
+                        MessageBox.Show(@"The entered information was not in the correct WKT format", @"Error");
                         return;
                     }
                     break;
@@ -615,7 +623,7 @@ namespace BrireLix.Spatial.Controls
 
         /// <summary>
         /// Runs on every change of the text. A parse that throws and one that returns null are
-        /// treated alike: a message is shown and _ClipGeometry keeps its previous value.
+        /// treated alike: _ClipGeometry keeps its previous value and OK reports the format.
         /// </summary>
         private void txtClipGeo_TextChanged(object sender, EventArgs e)
         {
@@ -630,9 +638,9 @@ namespace BrireLix.Spatial.Controls
             {
                 geo = null;
             }
+            _ClipGeoTextValid = geo != null;
             if (geo == null)
             {
-                MessageBox.Show(@"The entered information was not in the correct WKT format", @"Error");
                 return;
             }
             else
@@ -649,6 +657,7 @@ namespace BrireLix.Spatial.Controls
             _AutoGeoTextSet = true;
             txtClipGeo.Text = _ClipGeometry.ToString();
             _AutoGeoTextSet = false;
+            _ClipGeoTextValid = true;
         }
 
         private void clearGeometryToolStripMenuItem_Click(object sender, EventArgs e)
@@ -744,6 +753,11 @@ namespace BrireLix.Spatial.Controls
             double from = Double.MaxValue;
             double to = Double.MinValue;
             dscv.GetNumericRange(ref from, ref to, out var totalCount);
+            if (from > to)
+            {
+                MessageBox.Show(@"No numeric values found for the contour variable");
+                return;
+            }
 
             numContourFrom.Value = (decimal)from;
             numContourTo.Value = (decimal)to;
@@ -821,6 +835,7 @@ namespace BrireLix.Spatial.Controls
                     numSearchRadius.Value = Convert.ToDecimal(gridDataPars.SearchRadius);
                     numExponent.Value = Convert.ToDecimal(gridDataPars.Exponent);
                     numMinimumToConsider.Value = Convert.ToDecimal(gridDataPars.MinToConsider);
+                    numMaximumToConsider.Value = Convert.ToDecimal(gridDataPars.MaxToConsider);
                     cbGridDataSmoothingMethod.SelectedIndex = gridDataPars.SmoothingMethod;
                 });
             }
