@@ -135,7 +135,10 @@ namespace BrireLix.Spatial.Controls
                     var row = geometry.Tag as BrireLix.Spatial.Tabular.IRow;
                     if (row == null)
                         continue;
-                    yield return Convert.ToDouble((object)row.Item[column.Name]);
+                    object value = row.Item[column.Name];
+                    if (value == null)
+                        continue;
+                    yield return Convert.ToDouble(value);
                 }
             }
             else if (this.currentLayer.Display)
@@ -147,12 +150,15 @@ namespace BrireLix.Spatial.Controls
                     var row = geometry.Tag as BrireLix.Spatial.Tabular.IRow;
                     if (row == null)
                         continue;
-                    yield return Convert.ToDouble((object)row.Item[column.Name]);
+                    object value = row.Item[column.Name];
+                    if (value == null)
+                        continue;
+                    yield return Convert.ToDouble(value);
                 }
             }
             else
             {
-                // Only this branch skips nulls for row sets.
+                // Null values are skipped for row sets, as in the branches above.
                 foreach (BrireLix.Spatial.Tabular.IRow row in rowSet)
                 {
                     object value = row.Item[column.Name];
