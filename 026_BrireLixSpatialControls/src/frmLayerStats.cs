@@ -180,19 +180,24 @@ namespace BrireLix.Spatial.Controls {
                             foreach (Geometry g in _Layer.HighlightedGeometries()) {
                                 if (!visible || g.Visible) {
                                     var irow = g.Tag as IRow;
-                                    if (irow != null) yield return Convert.ToDouble(irow.Item[col.Name]);
+                                    if (irow != null) {
+                                        object o = irow.Item[col.Name];
+                                        if (o != null && o != DBNull.Value) yield return Convert.ToDouble(o);
+                                    }
                                 }
                             }
                         } else if (_Layer.Display) {
                             foreach (Geometry g in _Layer.AllGeometries) {
                                 if (!visible || g.Visible) {
                                     var irow = g.Tag as IRow;
-                                    if (irow != null) yield return Convert.ToDouble(irow.Item[col.Name]);
+                                    if (irow != null) {
+                                        object o = irow.Item[col.Name];
+                                        if (o != null && o != DBNull.Value) yield return Convert.ToDouble(o);
+                                    }
                                 }
                             }
                         } else {
-                            // Only this path skips null values; the geometry paths above convert
-                            // every value they read.
+                            // Null values are skipped here as in the geometry paths above.
                             foreach (IRow r in row) {
                                 object o = r.Item[col.Name];
                                 if (o != null) yield return Convert.ToDouble(o);
@@ -293,7 +298,7 @@ namespace BrireLix.Spatial.Controls {
         public string GetViewKey() {
             // The key combines layer key, column name and bucket count, so two windows on the same
             // layer and column with different bucket counts get different keys.
-            var pl = new PropertyList(Layer?.Key, CurrentCol(), NumberOfBuckets().ToString());
+            var pl = new PropertyList(Layer?.Key, cbVariable.SelectedItem?.ToString(), NumberOfBuckets().ToString());
             return "Stats:" + pl.ToString();
         }
 
