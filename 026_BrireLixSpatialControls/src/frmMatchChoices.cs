@@ -259,7 +259,7 @@ namespace BrireLix.Spatial.Controls
       Controls.Add (gridControl1);
       Controls.Add (ribbonControl1);
       Icon = ((System.Drawing.Icon)(resources.GetObject ("$this.Icon")));
-      // Needed for the PreviewKeyDown handler to see keys meant for child controls.
+      // Needed for the form's KeyDown handler to see keys meant for child controls.
       KeyPreview = true;
       Margin = new System.Windows.Forms.Padding (5, 5, 5, 5);
       MinimizeBox = false;
@@ -269,7 +269,7 @@ namespace BrireLix.Spatial.Controls
       StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
       StatusBar = ribbonStatusBar1;
       Text = "Possible matches";
-      PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler (frmMatchChoices_PreviewKeyDown);
+      KeyDown += (s, e) => frmMatchChoices_PreviewKeyDown (s, new PreviewKeyDownEventArgs (e.KeyData));
       ((System.ComponentModel.ISupportInitialize)(gridControl1)).EndInit ();
       ((System.ComponentModel.ISupportInitialize)(gridView1)).EndInit ();
       ((System.ComponentModel.ISupportInitialize)(ribbonControl1)).EndInit ();
