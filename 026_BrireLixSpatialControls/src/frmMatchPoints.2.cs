@@ -36,6 +36,7 @@ namespace BrireLix.Spatial.Controls
         private DataTable dtBase;
         private Octree<DataRow> odtBase;
         private Dictionary<DataRow, DataRow> matches = new Dictionary<DataRow, DataRow>();
+        private Dictionary<DataRow, DataRow> runMatches = new Dictionary<DataRow, DataRow>();
         private Task matchTask;
         private long iPointsComplete = 0;
         private long iPointsTotal = 1;
@@ -306,7 +307,7 @@ namespace BrireLix.Spatial.Controls
             // Every result row maps back to its reference row. Highlighting, transfer, choosing a
             // match and saving all depend on this, so any code that replaces result rows must
             // rebuild the dictionary.
-            matches[dr] = baseRow;
+            runMatches[dr] = baseRow;
         }
 
         /// <summary>
@@ -392,7 +393,7 @@ namespace BrireLix.Spatial.Controls
                 cancellationTokenSource = new CancellationTokenSource();
                 // The token source is created before the task starts, so DoMatchParallel reads the
                 // current one.
-                matchTask = factory.StartNew(new Action(DoMatchParallel), cancellationTokenSource.Token);
+                matchTask = factory.StartNew(new Action(DoMatchParallel));
             }
             else
             {
@@ -465,7 +466,7 @@ namespace BrireLix.Spatial.Controls
                 // odtBase always indexes dtInput, despite its name. ShowSettings searches the same
                 // index later, so it must stay built over the input table after a run.
                 odtBase = dtInput.BuildSpatialIndex(false);
-                matches.Clear();
+                runMatches = new Dictionary<DataRow, DataRow>();
                 iPointsComplete = 0;
                 // iPointsTotal counts all reference rows, even when only highlighted ones are
                 // matched. With "Only Highlighted" on, the bar still reaches 100 because every row
@@ -518,7 +519,7 @@ namespace BrireLix.Spatial.Controls
                 }
                 // The finished table replaces the grid's data source only on full completion, so a
                 // cancelled run leaves the previous results in place.
-                this.BeginInvoke(new Action(delegate() { grdMatcher.DataSource = matchesTab; }));
+                this.BeginInvoke(new Action(delegate() { matches = runMatches; grdMatcher.DataSource = matchesTab; }));
             }
             catch (Exception e)
             {
@@ -836,8 +837,14 @@ namespace BrireLix.Spatial.Controls
             choices.Add("Distance (m)");
             choices.Add("Near Points");
             DataTable dtInput = grdMatcher.DataSource as DataTable;
+            if (dtInput == null || this.dtInput == null)
+            {
+                MessageBox.Show("You must have run a match first");
+                return;
+            }
             dt = BaseTable();
-            choices.AddRange(dtInput.Columns.Cast<DataColumn>().Skip(3 + dt.Columns.Count).Select(a => a.ColumnName));
+            if (dt == null) return;
+            choices.AddRange(dtInput.Columns.Cast<DataColumn>().Skip(dtInput.Columns.Count - this.dtInput.Columns.Count).Select(a => a.ColumnName));
             choose.PossibleColumns = choices;
             if (choose.ShowDialog() == DialogResult.OK)
             {
@@ -2271,6 +2278,7 @@ namespace BrireLix.Spatial.Controls
                 // {main, street} share 2 words. The score is 100 * 2 / 3 * 1 = 66.67; with
                 // weighting 2 it becomes 133.33. Scores from several items are added together, so
                 // totals can exceed 100.
+                if (baseWords.Count == 0) return 0d;
                 return 100d * iCommon / baseWords.Count * Weighting;
             }
 
@@ -2406,7 +2414,7 @@ namespace BrireLix.Spatial.Controls
                 InMatchColumns = XmlHelper.Attribute(elt, "inMatchColumns", string.Empty);
                 BaseMatchColumns = XmlHelper.Attribute(elt, "baseMatchColumns", string.Empty);
                 // A missing attribute gives no separators. Text then splits into no words, and the
-                // item scores 0 or not a number.
+                // item scores 0.
                 Separators = XmlHelper.Attribute(elt, "separators", string.Empty);
                 Weighting = XmlHelper.AttributeDouble(elt, "weighting", 1d);
                 IgnoreWords = XmlHelper.InnerText(elt, "ignoreWords", string.Empty);

@@ -792,7 +792,7 @@ namespace BrireLix.Spatial.Controls
                 tokenSource = new CancellationTokenSource();
                 // Process runs on a pool task and reports back only through BeginInvoke; the token
                 // lets the same button cancel it.
-                task = taskFactory.StartNew(() => Process(GetRadius(), barChkSelectedOnly.Checked, tokenSource.Token),tokenSource.Token);
+                task = taskFactory.StartNew(() => Process(GetRadius(), barChkSelectedOnly.Checked, tokenSource.Token));
             } else
             {
                 // Cancelling is cooperative: Process checks the token between candidates and stops
