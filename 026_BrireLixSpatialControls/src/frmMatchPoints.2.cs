@@ -1129,12 +1129,13 @@ namespace BrireLix.Spatial.Controls
                 waitFormManager.ShowWaitForm();
                 waitFormManager.SetWaitFormDescription("Clearing Sort");
                 frmIgnoreWords frm = new frmIgnoreWords();
-                dtInput = InputTable();
-                dtBase = BaseTable();
-                if (dtBase == null && dtInput == null) throw new Exception("You must specify the match parameters before sorting words..");
-                // dtInput goes in as the first argument, which GetCounts reads with
+                // Locals, so the tables the results were built from stay in dtInput and dtBase.
+                DataTable inputDt = InputTable();
+                DataTable baseDt = BaseTable();
+                if (baseDt == null && inputDt == null) throw new Exception("You must specify the match parameters before sorting words..");
+                // The input table goes in as the first argument, which GetCounts reads with
                 // baseMatchColumns. This matches how Match pairs the columns during a run.
-                Dictionary<string, WordOccurrence> occurrences = mi.GetCounts(dtInput, dtBase);
+                Dictionary<string, WordOccurrence> occurrences = mi.GetCounts(inputDt, baseDt);
                 foreach (string s in mi.IgnoreList)
                 {
                     WordOccurrence word;

@@ -179,6 +179,10 @@ namespace BrireLix.Spatial.Controls
                 // The overlap is measured against the reference row's word count. Example:
                 // reference words {main, st, cafe} and input words {main, cafe, bar} give count 2,
                 // so 100*2/3*1.0 = 66.7; with Weighting 0.5 the result is 33.3.
+                if (baseSet.Count == 0)
+                {
+                    return 0;
+                }
                 return 100.0 * count / baseSet.Count * Weighting;
             }
 
@@ -664,8 +668,8 @@ namespace BrireLix.Spatial.Controls
         {
             // Fills a result row by position. Without a match, Score and Distance stay DBNull and
             // the reference columns stay empty, but Count still records how many candidates were
-            // found. Every row is registered in inputRowsMap so later actions can find the input
-            // row behind it.
+            // found. Every row is registered in pendingRowsMap, which becomes inputRowsMap when the
+            // run completes, so later actions can find the input row behind it.
             DataRow dr = dt.NewRow();
 
             if (matchDr != null)
@@ -690,7 +694,7 @@ namespace BrireLix.Spatial.Controls
             dt.Rows.Add(dr);
             // The key is the result DataRow instance, so replacing the result table means
             // rebuilding the map.
-            inputRowsMap[dr] = inDr;
+            pendingRowsMap[dr] = inDr;
         }
 
         void UpdateJoinedRow(DataRow resRow, DataRow newMatch)
@@ -903,6 +907,10 @@ namespace BrireLix.Spatial.Controls
         /// Maps each result row to the input row it came from.
         /// </summary>
         Dictionary<DataRow, DataRow> inputRowsMap = new Dictionary<DataRow, DataRow>();
+        /// <summary>
+        /// Map built by the running match; it replaces inputRowsMap only when the run completes.
+        /// </summary>
+        Dictionary<DataRow, DataRow> pendingRowsMap = new Dictionary<DataRow, DataRow>();
         CancellationTokenSource tokenSource;
 
         /// <summary>
@@ -919,7 +927,8 @@ namespace BrireLix.Spatial.Controls
                 // Rebuilt on every run so the index reflects the reference table chosen for this
                 // run.
                 index = currentBaseDataTable.BuildSpatialIndex(false);
-                inputRowsMap.Clear();
+                Dictionary<DataRow, DataRow> newMap = new Dictionary<DataRow, DataRow>();
+                pendingRowsMap = newMap;
                 processCount = 0;
                 // Counts all input rows, including those skipped in selected-only mode.
                 // processCount advances for every row, so progress still reaches 100%.
@@ -982,6 +991,7 @@ namespace BrireLix.Spatial.Controls
                     }
                     else
                     {
+                        inputRowsMap = newMap;
                         gdResults.DataSource = resDt;
                         tabMain.SelectedTabPageIndex = 1;
                     }
@@ -1338,12 +1348,18 @@ namespace BrireLix.Spatial.Controls
             possible.Add("Count");
 
             DataTable dtr = gdResults.DataSource as DataTable;
+            if (dtr == null || currentBaseDataTable == null)
+            {
+                MessageBox.Show("No results generated yet");
+                return;
+            }
             DataTable dtan = InputTable();
+            if (dtan == null) return;
 
             // Offers Score, Distance, Count and the reference-side columns, skipping the input
-            // block that starts at 3. This relies on the input layer still having the column count
-            // it had when the results were built.
-            possible.AddRange(dtr.Columns.Cast<DataColumn>().Skip(3 + dtan.Columns.Count).Select(c => c.ColumnName));
+            // block that starts at 3. This relies on the reference table still having the column
+            // count it had when the results were built.
+            possible.AddRange(dtr.Columns.Cast<DataColumn>().Skip(dtr.Columns.Count - currentBaseDataTable.Columns.Count).Select(c => c.ColumnName));
 
             cols.PossibleColumns = possible;
 
@@ -1459,10 +1475,13 @@ namespace BrireLix.Spatial.Controls
             // space-separated and in result-table order. Example: three results from input rows 4,
             // 0 and 7 give "4 0 7 ". The indices stay valid only if the input layer's rows are not
             // reordered or removed before a restore.
-            foreach (DataRow dr in dt.Rows)
+            if (dt != null)
             {
-                xw.WriteString(dtin.Rows.IndexOf(inputRowsMap[dr]).ToString());
-                xw.WriteString(" ");
+                foreach (DataRow dr in dt.Rows)
+                {
+                    xw.WriteString(dtin.Rows.IndexOf(inputRowsMap[dr]).ToString());
+                    xw.WriteString(" ");
+                }
             }
             xw.WriteEndElement();
 
@@ -1728,17 +1747,17 @@ namespace BrireLix.Spatial.Controls
                 splshMain.ShowWaitForm();
                 splshMain.SetWaitFormDescription("Computing...");
                 Forms.frmIgnoreWords _form = new Forms.frmIgnoreWords();
-                // Reloads both tables into the shared fields, which the result actions also read.
-                currentBaseDataTable = GetMatchDataTable();
-                currentInputDataTable = InputTable();
+                // Reloads both tables into locals, leaving the shared fields the result actions read.
+                DataTable baseDt = GetMatchDataTable();
+                DataTable inputDt = InputTable();
                 // Counting goes ahead with only one of the two tables; only both missing is an
                 // error.
-                if (currentInputDataTable == null && currentBaseDataTable == null)
+                if (inputDt == null && baseDt == null)
                 {
                     throw new Exception("No input layer or base data setup");
                 }
 
-                Dictionary<string, WordOccurrence> counts = mi.GetCounts(currentBaseDataTable, currentInputDataTable);
+                Dictionary<string, WordOccurrence> counts = mi.GetCounts(baseDt, inputDt);
                 foreach (string s in mi.IgnoreList)
                 {
                     if (counts.TryGetValue(s, out WordOccurrence wc))
