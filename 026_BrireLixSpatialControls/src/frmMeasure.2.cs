@@ -66,12 +66,15 @@ namespace BrireLix.Spatial.Controls
                 this.sceneManager.TrackingLineStringActive = false;
                 this.sceneManager.EnableContextMenu(true);
                 this.sceneManager.DrawDynamics -= new SceneManager.DrawDynamicsDelegate(this.Manager_DrawDynamics);
+                this.sceneManager.MouseDoubleClick -= new EventHandler<MouseEventArgs>(this.Manager_MouseDoubleClick);
+                this.sceneManager.MouseClick -= new EventHandler<MouseEventArgs>(this.Manager_MouseClick);
+                this.sceneManager.DrawRefreshLineString -= new SceneManager.DrawRefreshDelegate(this.Manager_DrawRefreshLineString);
             }
         }
 
         /// <summary>
         /// Stops tracking before any new points arrive: it keeps a reference to the traced line so
-        /// the overlay can still draw it, focuses the last segment and unhooks the scene handlers.
+        /// the overlay can still draw it, focuses the last segment and unhooks the scene input handlers.
         /// </summary>
         private void StopTracking()
         {
@@ -85,7 +88,6 @@ namespace BrireLix.Spatial.Controls
             this.sceneManager.EnableContextMenu(true);
             if (this.measureItems.Count > 0)
                 this.gridView.FocusedRowHandle = this.measureItems.Count - 1;
-            this.sceneManager.DrawDynamics -= new SceneManager.DrawDynamicsDelegate(this.Manager_DrawDynamics);
         }
 
         public SceneManager Manager
@@ -99,7 +101,10 @@ namespace BrireLix.Spatial.Controls
             set
             {
                 if (this.sceneManager != null)
+                {
                     this.StopTracking();
+                    this.sceneManager.DrawDynamics -= new SceneManager.DrawDynamicsDelegate(this.Manager_DrawDynamics);
+                }
                 this.sceneManager = value;
                 this.StartTracking();
             }
@@ -127,6 +132,7 @@ namespace BrireLix.Spatial.Controls
             this.sceneManager.TrackedLineString.VertexList.Clear();
             this.sceneManager.EditPen = new Pen(Color.Gray, 3f);
             this.sceneManager.EnableContextMenu(false);
+            this.sceneManager.DrawDynamics -= new SceneManager.DrawDynamicsDelegate(this.Manager_DrawDynamics);
             this.sceneManager.DrawDynamics += new SceneManager.DrawDynamicsDelegate(this.Manager_DrawDynamics);
         }
 
@@ -432,7 +438,7 @@ namespace BrireLix.Spatial.Controls
             this.colDY.VisibleIndex = 4;
             this.colDY.Width = 37;
             this.colDZ.Caption = "DZ";
-            this.colDZ.DisplayFormat.FormatString = "{0:P1}";
+            this.colDZ.DisplayFormat.FormatString = "{0:N3}";
             this.colDZ.DisplayFormat.FormatType = FormatType.Numeric;
             this.colDZ.FieldName = "DZ";
             this.colDZ.MinWidth = 10;
@@ -445,7 +451,7 @@ namespace BrireLix.Spatial.Controls
             this.colDZ.VisibleIndex = 5;
             this.colDZ.Width = 37;
             this.colLength.Caption = "Length";
-            this.colLength.DisplayFormat.FormatString = "{0:P1}";
+            this.colLength.DisplayFormat.FormatString = "{0:N3}";
             this.colLength.DisplayFormat.FormatType = FormatType.Numeric;
             this.colLength.FieldName = "Length";
             this.colLength.MinWidth = 10;
