@@ -149,13 +149,15 @@ namespace BrireLix.Spatial.Controls
                 Point[] points = scene.WorldCoordsToScreen((IList<SPoint3D>)this.trackedLine.VertexList);
                 if (points.Length > 1)
                 {
-                    graphics.DrawLines(new Pen(Color.FromArgb(128, this.lineColor), 3f), points);
+                    using (Pen linePen = new Pen(Color.FromArgb(128, this.lineColor), 3f))
+                        graphics.DrawLines(linePen, points);
                     // Grid row handles are used as list indexes; sorting is turned off in the
                     // designer, so row order matches measureItems.
                     for (int index = 0; index < this.measureItems.Count; ++index)
                     {
                         if (this.gridView.IsRowSelected(index))
-                            graphics.DrawLine(new Pen(Color.FromArgb(128, this.lineColor), 5f), scene.WorldCoordsToScreenF(this.measureItems[index].LastPoint), scene.WorldCoordsToScreenF(this.measureItems[index].Point));
+                            using (Pen segmentPen = new Pen(Color.FromArgb(128, this.lineColor), 5f))
+                                graphics.DrawLine(segmentPen, scene.WorldCoordsToScreenF(this.measureItems[index].LastPoint), scene.WorldCoordsToScreenF(this.measureItems[index].Point));
                     }
                 }
             }

@@ -201,6 +201,9 @@ namespace BrireLix.Spatial.Controls
         {
             if (_Manager != null)
             {
+                _Manager.MouseDoubleClick -= _Manager_MouseDoubleClick;
+                _Manager.MouseClick -= _Manager_MouseClick;
+                _Manager.DrawRefreshLineString -= _Manager_DrawRefreshLineString;
                 _Manager.TrackingLineStringActive = false;
                 _Manager.EnableContextMenu(true);
                 Manager.DrawDynamics -= DrawDynamics;
@@ -223,7 +226,6 @@ namespace BrireLix.Spatial.Controls
             {
                 gvMain.FocusedRowHandle = items.Count - 1;
             }
-            Manager.DrawDynamics -= DrawDynamics;
         }
 
         public SceneManager Manager
@@ -236,6 +238,7 @@ namespace BrireLix.Spatial.Controls
                 if (_Manager != null)
                 {
                     EndMeasuring();
+                    _Manager.DrawDynamics -= DrawDynamics;
                 }
                 _Manager = value;
                 StartMeasuring();
@@ -267,6 +270,7 @@ namespace BrireLix.Spatial.Controls
                 _Manager.EditPen = new Pen(System.Drawing.Color.Gray, 3.0f);
                 // The manager's menu is turned off so right clicks reach _Manager_MouseClick.
                 _Manager.EnableContextMenu(false);
+                Manager.DrawDynamics -= DrawDynamics;
                 Manager.DrawDynamics += DrawDynamics;
             }
         }
@@ -288,7 +292,10 @@ namespace BrireLix.Spatial.Controls
                 // A single screen point cannot form a line, so nothing is drawn.
                 if (pt.Length > 1)
                 {
-                    g.DrawLines(new Pen(Color.FromArgb(128, lineColour), 3.0f), pt);
+                    using (Pen linePen = new Pen(Color.FromArgb(128, lineColour), 3.0f))
+                    {
+                        g.DrawLines(linePen, pt);
+                    }
 
                     // The loop index is used as a row handle; sorting is disabled and there is no
                     // group panel, so row order matches the list.
@@ -296,7 +303,10 @@ namespace BrireLix.Spatial.Controls
                     {
                         if (gvMain.IsRowSelected(i))
                         {
-                            g.DrawLine(new Pen(Color.FromArgb(128, lineColour), 5.0f), scene.WorldCoordsToScreenF(items[i].LastPoint), scene.WorldCoordsToScreenF(items[i].Point));
+                            using (Pen segPen = new Pen(Color.FromArgb(128, lineColour), 5.0f))
+                            {
+                                g.DrawLine(segPen, scene.WorldCoordsToScreenF(items[i].LastPoint), scene.WorldCoordsToScreenF(items[i].Point));
+                            }
                         }
 
                     }
