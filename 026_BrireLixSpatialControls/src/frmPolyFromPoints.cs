@@ -140,9 +140,8 @@ namespace BrireLix.Spatial.Controls
 
         private void trackEdgeLimit_EditValueChanged(object e, EventArgs g)
         {
-            // The slider has no effect until a TIN has been built. histogram and polygons are set
-            // in the same successful build as tin.
-            if (this.tin != null)
+            // The slider has no effect until a build has produced the TIN, histogram and polygons.
+            if (this.tin != null && this.histogram != null && this.polygons != null)
             {
                 double edgeLimit = this.histogram.Minimum + (this.histogram.Maximum - this.histogram.Minimum) * (double)this.trackEdgeLimit.Value / 100.0;
                 // The old bounds are captured before Clear(), so the layer can be given the old
