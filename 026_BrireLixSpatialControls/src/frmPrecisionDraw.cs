@@ -232,9 +232,9 @@ namespace BrireLix.Spatial.Controls
 					if (baseWorldLocation2.HasValue)
 					{
 						SPoint3D val = e - baseWorldLocation2.Value;
-						// This tab shows AzimuthDegrees, but SnapRelativePolar rebuilds the point
-						// from BearingDegrees; both are kept as they stand.
-						SetValueIfUnlocked(numRelPolarBearing, val.AzimuthDegrees());
+						// This tab shows BearingDegrees, the same angle SnapRelativePolar uses to
+						// rebuild the point.
+						SetValueIfUnlocked(numRelPolarBearing, val.BearingDegrees());
 						SetValueIfUnlocked(numRelPolarDip, val.DipDegrees());
 						SetValueIfUnlocked(numRelPolarDistance, val.Length());
 					}
