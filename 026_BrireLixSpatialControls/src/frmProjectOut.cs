@@ -107,7 +107,7 @@ namespace BrireLix.Spatial.Controls
                     // ready.
                     StringBuilder sb = new StringBuilder();
                     foreach (Geometry line in theRingSurface.Objects)
-                        sb.Append(line.ToString());
+                        sb.AppendLine(line.ToString());
 
                     Clipboard.SetText(sb.ToString());
                 }
@@ -242,14 +242,20 @@ namespace BrireLix.Spatial.Controls
             {
                 if (MessageBox.Show("Are you sure?", "Delete Selected", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                 {
-                    // Removing from the highest index down keeps the lower indices still pending
-                    // pointing at the same rows; ascending order would shift them after each
-                    // removal.
+                    // Every selected handle is resolved to its entry before anything is removed,
+                    // so removals cannot shift which rows the handles refer to.
                     rows.Sort();
                     rows.Reverse();
+                    List<ProjectEntry> selected = new List<ProjectEntry>();
                     foreach (int i in rows)
                     {
-                        entries.RemoveAt(i);
+                        ProjectEntry pe = gvProject.GetRow(i) as ProjectEntry;
+                        if (pe != null)
+                            selected.Add(pe);
+                    }
+                    foreach (ProjectEntry pe in selected)
+                    {
+                        entries.Remove(pe);
                     }
                 }
             }
@@ -540,6 +546,7 @@ namespace BrireLix.Spatial.Controls
             {
                 // Raises ItemAdded at the insert position.
                 items.Insert(index, item);
+                item.List = this;
                 FireListChanged(ListChangedType.ItemAdded, index);
             }
 
