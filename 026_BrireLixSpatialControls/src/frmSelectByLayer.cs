@@ -133,8 +133,10 @@ namespace BrireLix.Spatial.Controls
 
 		private void frmSelectByLayer_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// Closing is cancelled and the form hidden, so the same instance and its layer choices
+			// A close by the user is cancelled and the form hidden, so the same instance and its layer choices
 			// can be shown again.
+			if ( e.CloseReason != CloseReason.UserClosing )
+				return;
 			e.Cancel = true;
 			this.Hide();
 		}
