@@ -361,9 +361,9 @@ namespace BrireLix.Spatial.Controls
 
         private void _timStartMotion_Tick(object sender, EventArgs e)
         {
+            // The delay timer only starts the repeats; the repeat timer moves from here on.
+            _timStartMotion.Enabled = false;
             MoveXYZ();
-            // The delay timer stays enabled and keeps moving too. Both timers tick together until
-            // MouseUp stops them.
             _timStartRepeating.Enabled = true;
         }
 

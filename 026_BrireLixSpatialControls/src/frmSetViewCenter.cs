@@ -338,6 +338,7 @@ namespace BrireLix.Spatial.Controls
 		/// </summary>
 		private void tmrDelay_Tick( object sender, System.EventArgs e )
 		{
+			tmrDelay.Enabled = false;
 			Step();
 			tmrStep.Enabled = true;
 		}
