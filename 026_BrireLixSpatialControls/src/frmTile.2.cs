@@ -276,7 +276,7 @@ namespace BrireLix.Spatial.Controls
         var sid = 0;
         // One command is reused for every tile. Only the parameter values change, and they are set
         // by index in the same order as the Add calls.
-        using (var cmd = new SqlCommand("INSERT INTO " + QuoteIdentifier(txtLayerName.Text) + " VALUES (@features, @zoomLevel, @nx, @ny, @quadkey)",
+        using (var cmd = new SqlCommand("INSERT INTO " + QuoteIdentifier(txtLayerName.Text) + " VALUES (geometry::STGeomFromWKB(@features, @srid), @zoomLevel, @nx, @ny, @quadkey)",
                  connection))
         {
           cmd.Parameters.Add("@features", SqlDbType.Image);
@@ -284,6 +284,7 @@ namespace BrireLix.Spatial.Controls
           cmd.Parameters.Add("@nx", SqlDbType.Int);
           cmd.Parameters.Add("@ny", SqlDbType.Int);
           cmd.Parameters.Add("@quadkey", SqlDbType.VarChar);
+          cmd.Parameters.AddWithValue("@srid", _multiTiler.Srid);
           _scene.UpdateLocked = true;
           _startTime = DateTime.Now;
           foreach (var tile in _multiTiler.GenerateTiles(imageSize, viewScale, ckTilesLatLong.Checked))
@@ -335,6 +336,7 @@ namespace BrireLix.Spatial.Controls
         ShowStatus("Connecting to target database...");
         connection.Open();
         var layerName = txtLayerName.Text;
+        ExecuteSqliteStatement(connection, "CREATE TABLE IF NOT EXISTS LAYER_OPTIONS(LAYER_NAME varchar(100), OPTIONS_TEXT text)");
 
         if (ckOverwrite.Checked)
         {
@@ -579,6 +581,7 @@ namespace BrireLix.Spatial.Controls
         lblXRange.Text = "Xrange = " + Math.Round(nudXMax.Value - nudXMin.Value, 3);
         lblYRange.Text = "Yrange = " + Math.Round(nudYMax.Value - nudYMin.Value, 3);
         cmbScale.Text = _scene.ViewScale.ToString();
+        _scene.Engine.DrawDynamics -= Engine_DrawDynamics;
         _scene.Engine.DrawDynamics += Engine_DrawDynamics;
         updateScale();
       }
