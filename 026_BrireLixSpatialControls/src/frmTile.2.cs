@@ -1638,7 +1638,7 @@ namespace BrireLix.Spatial.Controls
             // nudYCaptureCount
             // 
             this.nudYCaptureCount.Increment = new decimal(new int[] {
-            32,
+            1,
             0,
             0,
             0});

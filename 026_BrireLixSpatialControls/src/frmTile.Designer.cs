@@ -789,7 +789,7 @@ namespace BrireLix.Spatial.Controls
             // numYCount
             // 
             this.numYCount.Increment = new decimal(new int[] {
-            32,
+            1,
             0,
             0,
             0});
