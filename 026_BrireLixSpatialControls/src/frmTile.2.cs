@@ -604,16 +604,16 @@ namespace BrireLix.Spatial.Controls
       c.Add(new SPoint2D(_multiTiler.XMax, _multiTiler.YMax));
       c.Add(new SPoint2D(_multiTiler.XMin, _multiTiler.YMax));
       c.Add(new SPoint2D(_multiTiler.XMin, _multiTiler.YMin));
-      g.DrawLines(new Pen(Color.FromArgb(128, Color.Red), 3),
-                  _scene.WorldCoordsToScreen(c));
+      using (var redPen = new Pen(Color.FromArgb(128, Color.Red), 3))
+        g.DrawLines(redPen, _scene.WorldCoordsToScreen(c));
       c.Clear();
       c.Add(new SPoint2D(_multiTiler.XMin, _multiTiler.YMin));
       c.Add(new SPoint2D(_multiTiler.XMin + _multiTiler.TileAreaWidth, _multiTiler.YMin));
       c.Add(new SPoint2D(_multiTiler.XMin + _multiTiler.TileAreaWidth, _multiTiler.YMin + _multiTiler.TileAreaHeight));
       c.Add(new SPoint2D(_multiTiler.XMin, _multiTiler.YMin + _multiTiler.TileAreaHeight));
       c.Add(new SPoint2D(_multiTiler.XMin, _multiTiler.YMin));
-      g.DrawLines(new Pen(Color.FromArgb(128, Color.Blue), 5),
-                  _scene.WorldCoordsToScreen(c));
+      using (var bluePen = new Pen(Color.FromArgb(128, Color.Blue), 5))
+        g.DrawLines(bluePen, _scene.WorldCoordsToScreen(c));
       // The grid lines are skipped when either axis has 50 or more tiles, which keeps repaints
       // cheap.
       if (_multiTiler.NumXTiles < 50 && _multiTiler.NumYTiles < 50)
@@ -629,8 +629,8 @@ namespace BrireLix.Spatial.Controls
           // DrawLines needs at least two points, so a line is drawn only when the screen
           // conversion returns two.
           if (_scene.WorldCoordsToScreen(c).Length >= 2)
-            g.DrawLines(new Pen(Color.Gray, 1),
-                        _scene.WorldCoordsToScreen(c));
+            using (var grayPen = new Pen(Color.Gray, 1))
+              g.DrawLines(grayPen, _scene.WorldCoordsToScreen(c));
         }
         for (var i = 0; i <= _multiTiler.NumYTiles; i++)
         {
@@ -639,8 +639,8 @@ namespace BrireLix.Spatial.Controls
           c.Add(new SPoint2D(_multiTiler.XMin + _multiTiler.TileAreaWidth,
                             _multiTiler.YMin + (i*_multiTiler.WorldTileHeight)));
           if (_scene.WorldCoordsToScreen(c).Length >= 2)
-            g.DrawLines(new Pen(Color.Gray, 1),
-                        _scene.WorldCoordsToScreen(c));
+            using (var grayPen = new Pen(Color.Gray, 1))
+              g.DrawLines(grayPen, _scene.WorldCoordsToScreen(c));
         }
       }
     }
@@ -785,6 +785,7 @@ namespace BrireLix.Spatial.Controls
           nudYOverlap.Value = (decimal) _multiTiler.YOverlapPixels;
           ckTransparent.Checked = _multiTiler.Transparent;
           cmbImageFormat.SelectedItem = _multiTiler.ImageType;
+          UpdateUI();
         }
         catch (Exception xx)
         {
@@ -828,7 +829,7 @@ namespace BrireLix.Spatial.Controls
     {
       if (_canCancel)
         e.Cancel = true;
-      if (_scene != null)
+      else if (_scene != null)
         _scene.Engine.DrawDynamics -= Engine_DrawDynamics;
     }
 

@@ -634,7 +634,7 @@ namespace BrireLix.Spatial.Controls
             points.Add(new SPoint2D(tiler.XMin, tiler.YMax));
             points.Add(new SPoint2D(tiler.XMin, tiler.YMin));
 
-            g.DrawLines(new Pen(Color.FromArgb(128, Color.Red), 3), Scene.WorldCoordsToScreen(points));
+            using (Pen redPen = new Pen(Color.FromArgb(128, Color.Red), 3)) g.DrawLines(redPen, Scene.WorldCoordsToScreen(points));
 
             points.Clear();
 
@@ -644,7 +644,7 @@ namespace BrireLix.Spatial.Controls
             points.Add(new SPoint2D(tiler.XMin, tiler.YMin + tiler.TileAreaHeight));
             points.Add(new SPoint2D(tiler.XMin, tiler.YMin));
 
-            g.DrawLines(new Pen(Color.FromArgb(128, Color.Blue), 5), Scene.WorldCoordsToScreen(points));
+            using (Pen bluePen = new Pen(Color.FromArgb(128, Color.Blue), 5)) g.DrawLines(bluePen, Scene.WorldCoordsToScreen(points));
 
             // The grid is drawn only below 50 tiles each way, which caps the drawing cost; the
             // loops use <=, so 4 tiles across give 5 vertical lines.
@@ -659,7 +659,7 @@ namespace BrireLix.Spatial.Controls
                     // Lines are drawn only when the conversion returns at least two screen points,
                     // since DrawLines needs two.
                     if (Scene.WorldCoordsToScreen(points).Length >= 2) 
-                        g.DrawLines(new Pen(Color.Gray, 1), Scene.WorldCoordsToScreen(points));
+                        using (Pen grayPen = new Pen(Color.Gray, 1)) g.DrawLines(grayPen, Scene.WorldCoordsToScreen(points));
                 }
 
                 for (int j = 0; j <= tiler.NumYTiles; j++)
@@ -668,7 +668,7 @@ namespace BrireLix.Spatial.Controls
                     points.Add(new SPoint2D(tiler.XMin, tiler.YMin + j * tiler.WorldTileHeight));
                     points.Add(new SPoint2D(tiler.XMin + tiler.TileAreaWidth, tiler.YMin + j * tiler.WorldTileHeight));
                     if (Scene.WorldCoordsToScreen(points).Length >= 2) 
-                        g.DrawLines(new Pen(Color.Gray, 1), Scene.WorldCoordsToScreen(points));
+                        using (Pen grayPen = new Pen(Color.Gray, 1)) g.DrawLines(grayPen, Scene.WorldCoordsToScreen(points));
                 }
             }
         }
@@ -845,6 +845,7 @@ namespace BrireLix.Spatial.Controls
 
                     chkTransparent.Checked = tiler.Transparent;
                     cbImageType.SelectedItem = tiler.ImageType;
+                    SetCount();
 
                 }
 
@@ -898,7 +899,7 @@ namespace BrireLix.Spatial.Controls
         /// </summary>
         private void frmTile_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (_BusyTiling) e.Cancel = true;
+            if (_BusyTiling) { e.Cancel = true; return; }
             if (Scene != null) Scene.Engine.DrawDynamics -= DrawDynamics;            
 
         }
