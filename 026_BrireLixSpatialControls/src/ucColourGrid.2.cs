@@ -108,19 +108,19 @@ namespace BrireLix.Spatial.Controls
             }
             else if (e.Column == colHue)
             {
-               IRgb rgb = new Hsb(Convert.ToDouble(e.Value), colSrc.GetSaturation(), colSrc.GetBrightness()).ToRgb();
+               IRgb rgb = new Hsl { H = Convert.ToDouble(e.Value), S = colSrc.GetSaturation() * 100, L = colSrc.GetBrightness() * 100 }.ToRgb();
 
                _colors[idx] = Color.FromArgb(colSrc.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
             }
             else if (e.Column == colSaturation)
             {
-               IRgb rgb = new Hsb(colSrc.GetHue(), Convert.ToDouble(e.Value), colSrc.GetBrightness()).ToRgb();
+               IRgb rgb = new Hsl { H = colSrc.GetHue(), S = Convert.ToDouble(e.Value) * 100, L = colSrc.GetBrightness() * 100 }.ToRgb();
 
                _colors[idx] = Color.FromArgb(colSrc.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
             }
             else if (e.Column == colLightness)
             {
-               IRgb rgb = new Hsb(colSrc.GetHue(), colSrc.GetSaturation(), Convert.ToDouble(e.Value)).ToRgb();
+               IRgb rgb = new Hsl { H = colSrc.GetHue(), S = colSrc.GetSaturation() * 100, L = Convert.ToDouble(e.Value) * 100 }.ToRgb();
 
                _colors[idx] = Color.FromArgb(colSrc.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
             }
@@ -133,16 +133,19 @@ namespace BrireLix.Spatial.Controls
          {
             if (e.RowHandle >= 0)
             {
-               Color c = _colors[e.RowHandle];
+               Color c = _colors[gridView1.GetDataSourceRowIndex(e.RowHandle)];
 
-               e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
+               e.Graphics.FillRectangle(System.Drawing.Brushes.White, e.Bounds);
 
                Rectangle rect = e.Bounds;
 
                rect.Inflate(-3, -3);
 
-               e.Graphics.FillRectangle(new SolidBrush(c), rect);
-               e.Graphics.DrawRectangle(new Pen(System.Drawing.Color.Black), rect);
+               using (SolidBrush brush = new SolidBrush(c))
+               {
+                  e.Graphics.FillRectangle(brush, rect);
+               }
+               e.Graphics.DrawRectangle(System.Drawing.Pens.Black, rect);
                e.Handled = true;
             }
          }
@@ -185,12 +188,17 @@ namespace BrireLix.Spatial.Controls
             if (!rgnDrag.Contains(new System.Drawing.Point(e.X, e.Y)))
             {
                // Begin a drag
-               grColours.DoDragDrop(_colors[_dragIndex.RowHandle], DragDropEffects.All);
+               grColours.DoDragDrop(_colors[view.GetDataSourceRowIndex(_dragIndex.RowHandle)], DragDropEffects.All);
 
                // Reset the drag index
                _dragIndex = null;
             }
          }
+      }
+
+      private void grdColours_MouseUp(object sender, MouseEventArgs e)
+      {
+         _dragIndex = null;
       }
 
       private void grdColours_DragOver(object sender, DragEventArgs e)
@@ -211,16 +219,16 @@ namespace BrireLix.Spatial.Controls
             DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo hitInfo = view.CalcHitInfo(grdTo.PointToClient(new System.Drawing.Point(e.X, e.Y)));
 
             // Drop the colour
-            if (hitInfo.InRow)
+            if (hitInfo.InRow && hitInfo.RowHandle != DevExpress.XtraGrid.GridControl.NewItemRowHandle)
             {
                if (_dragIndex is null) // If dragging a colour in
                {
-                  _colors.Insert(hitInfo.RowHandle, ColorSet.GetColour(e.Data));
+                  _colors.Insert(view.GetDataSourceRowIndex(hitInfo.RowHandle), ColorSet.GetColour(e.Data));
                }
                else // Dragging colour around in the list
                {
-                  int from = _dragIndex.RowHandle;
-                  int to = hitInfo.RowHandle;
+                  int from = view.GetDataSourceRowIndex(_dragIndex.RowHandle);
+                  int to = view.GetDataSourceRowIndex(hitInfo.RowHandle);
 
                   _colors.RemoveAt(from);
 
@@ -315,6 +323,7 @@ namespace BrireLix.Spatial.Controls
          this.gridView1.CustomUnboundColumnData += new DevExpress.XtraGrid.Views.Base.CustomColumnDataEventHandler(this.ColComboBox_CustomUnboundColumnData);
          this.gridView1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.grdColours_MouseDown);
          this.gridView1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.grdColours_MouseMove);
+         this.gridView1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.grdColours_MouseUp);
          // 
          // colSwatch
          // 
@@ -408,7 +417,7 @@ namespace BrireLix.Spatial.Controls
          this.colSaturation.ColumnEdit = this.repositoryItemTextEdit3;
          this.colSaturation.FieldName = "Saturation";
          this.colSaturation.Name = "colSaturation";
-         this.colSaturation.UnboundType = DevExpress.Data.UnboundColumnType.Integer;
+         this.colSaturation.UnboundType = DevExpress.Data.UnboundColumnType.Decimal;
          // 
          // repositoryItemTextEdit3
          // 
@@ -419,7 +428,7 @@ namespace BrireLix.Spatial.Controls
          this.repositoryItemTextEdit3.DisplayFormat.FormatString = "p0";
          this.repositoryItemTextEdit3.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
          this.repositoryItemTextEdit3.MaxValue = new decimal(new int[] {
-            100,
+            1,
             0,
             0,
             0});
@@ -431,7 +440,7 @@ namespace BrireLix.Spatial.Controls
          this.colLightness.ColumnEdit = this.repositoryItemTextEdit4;
          this.colLightness.FieldName = "Lightness";
          this.colLightness.Name = "Lightness";
-         this.colLightness.UnboundType = DevExpress.Data.UnboundColumnType.Integer;
+         this.colLightness.UnboundType = DevExpress.Data.UnboundColumnType.Decimal;
          // 
          // repositoryItemTextEdit4
          // 
@@ -441,7 +450,7 @@ namespace BrireLix.Spatial.Controls
          this.repositoryItemTextEdit4.DisplayFormat.FormatString = "p0";
          this.repositoryItemTextEdit4.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
          this.repositoryItemTextEdit4.MaxValue = new decimal(new int[] {
-            100,
+            1,
             0,
             0,
             0});
