@@ -47,8 +47,8 @@ namespace BrireLix.Spatial.Controls
 
       public int ActiveIndex
       {
-         get => gridView1.FocusedRowHandle;
-         set => gridView1.FocusedRowHandle = value;
+         get => gridView1.GetDataSourceRowIndex(gridView1.FocusedRowHandle);
+         set => gridView1.FocusedRowHandle = gridView1.GetRowHandle(value);
       }
 
       private void ColComboBox_CustomUnboundColumnData(object sender, DevExpress.XtraGrid.Views.Base.CustomColumnDataEventArgs e)

@@ -68,13 +68,13 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// Maps straight onto the grid's focused row handle, so a negative value means no data row
-        /// is focused.
+        /// The focused row's index in the set, which callers index the set with; a negative value
+        /// means no data row is focused.
         /// </summary>
         public int ActiveIndex
         {
-            get => gvMain.FocusedRowHandle;
-            set => gvMain.FocusedRowHandle = value;
+            get => gvMain.GetDataSourceRowIndex(gvMain.FocusedRowHandle);
+            set => gvMain.FocusedRowHandle = gvMain.GetRowHandle(value);
         }
 
         /// <summary>
@@ -118,23 +118,29 @@ namespace BrireLix.Spatial.Controls
                 {
                     // Only hue changes; saturation and brightness are taken from the stored
                     // colour, and ColorMine converts the result back to RGB.
-                    var hsv = new Hsb(Convert.ToDouble(e.Value), (double)eValue.GetSaturation(), (double)eValue.GetBrightness());
+                    var hsv = HslToHsb(Convert.ToDouble(e.Value), eValue.GetSaturation(), eValue.GetBrightness());
                     var rgb = hsv.ToRgb();
                     _Colors[rowIndex] = Color.FromArgb(eValue.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
                 }
                 else if (e.Column == gcSaturation)
                 {
-                    var hsv = new Hsb((double)eValue.GetHue(), Convert.ToDouble(e.Value), (double)eValue.GetBrightness());
+                    var hsv = HslToHsb(eValue.GetHue(), Convert.ToDouble(e.Value), eValue.GetBrightness());
                     var rgb = hsv.ToRgb();
                     _Colors[rowIndex] = Color.FromArgb(eValue.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
                 }
                 else if (e.Column == gcValue)
                 {
-                    var hsv = new Hsb((double)eValue.GetHue(), (double)eValue.GetSaturation(), Convert.ToDouble(e.Value));
+                    var hsv = HslToHsb(eValue.GetHue(), eValue.GetSaturation(), Convert.ToDouble(e.Value));
                     var rgb = hsv.ToRgb();
                     _Colors[rowIndex] = Color.FromArgb(eValue.A, (int)rgb.R, (int)rgb.G, (int)rgb.B);
                 }
             }
+        }
+
+        private static Hsb HslToHsb(double h, double s, double l)
+        {
+            double b = l + s * Math.Min(l, 1 - l);
+            return new Hsb(h, b == 0 ? 0 : 2 * (1 - l / b), b);
         }
 
         /// <summary>
@@ -145,14 +151,15 @@ namespace BrireLix.Spatial.Controls
         {
             if (e.Column == gcColour && e.RowHandle >= 0)
             {
-                Color col = _Colors[e.RowHandle];
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                Color col = _Colors[gvMain.GetDataSourceRowIndex(e.RowHandle)];
+                e.Graphics.FillRectangle(Brushes.White, e.Bounds);
                 Rectangle rect = e.Bounds;
                 // Shrinking by 3 pixels on each side leaves a white margin around the swatch. For
                 // example, a 60×20 cell gives a 54×14 swatch.
                 rect.Inflate(-3, -3);
-                e.Graphics.FillRectangle(new SolidBrush(col), rect);
-                e.Graphics.DrawRectangle(new Pen(Color.Black), rect);
+                using (SolidBrush brush = new SolidBrush(col))
+                    e.Graphics.FillRectangle(brush, rect);
+                e.Graphics.DrawRectangle(Pens.Black, rect);
                 // Setting Handled stops the grid from drawing its own content over the swatch.
                 e.Handled = true;
             }
@@ -190,7 +197,7 @@ namespace BrireLix.Spatial.Controls
                 {
                     // Carries the Color value itself, so any drop target that accepts colours can
                     // take it.
-                    view.GridControl.DoDragDrop(_Colors[gridHitInfo.RowHandle], DragDropEffects.All);
+                    view.GridControl.DoDragDrop(_Colors[view.GetDataSourceRowIndex(gridHitInfo.RowHandle)], DragDropEffects.All);
                     // Runs only after the drag ends, because DoDragDrop blocks until the drop
                     // completes.
                     gridHitInfo = null;
@@ -198,6 +205,8 @@ namespace BrireLix.Spatial.Controls
             }
         }
 
+        // A press that ends without a drag leaves no drag source behind for a later drop.
+        private void gvMain_MouseUp(object sender, MouseEventArgs e) => gridHitInfo = null;
 
         private void gdMain_DragOver(object sender, DragEventArgs e)
         {
@@ -210,18 +219,18 @@ namespace BrireLix.Spatial.Controls
             GridControl control = sender as GridControl;
             GridView gvControl = control.MainView as GridView;
             GridHitInfo downHitInfo = gvControl.CalcHitInfo(control.PointToClient(new Point(e.X, e.Y)));
-            // Drops below the last row or on headers are ignored.
-            if (!downHitInfo.InRow) return;
+            // Drops below the last row, on headers or on the new-item row are ignored.
+            if (!downHitInfo.InRow || downHitInfo.RowHandle == GridControl.NewItemRowHandle) return;
             // No drag source was recorded, so the colour came from outside this grid and is
             // inserted before the target row.
             if (gridHitInfo == null)
             {
-                _Colors.Insert(downHitInfo.RowHandle, VU.Colours.ColorSet.GetColour(e.Data));
+                _Colors.Insert(gvControl.GetDataSourceRowIndex(downHitInfo.RowHandle), VU.Colours.ColorSet.GetColour(e.Data));
             }
             else
             {
-                var record1 = gridHitInfo.RowHandle;
-                var record2 = downHitInfo.RowHandle;
+                var record1 = gvControl.GetDataSourceRowIndex(gridHitInfo.RowHandle);
+                var record2 = gvControl.GetDataSourceRowIndex(downHitInfo.RowHandle);
                 _Colors.RemoveAt(record1);
                 // Adjust target index because we removed a source item:
                 if (record1 < record2) record2--;
@@ -314,6 +323,7 @@ namespace BrireLix.Spatial.Controls
             this.gvMain.CustomUnboundColumnData += new DevExpress.XtraGrid.Views.Base.CustomColumnDataEventHandler(this.gvMain_CustomUnboundColumnData);
             this.gvMain.MouseDown += new System.Windows.Forms.MouseEventHandler(this.gvMain_MouseDown);
             this.gvMain.MouseMove += new System.Windows.Forms.MouseEventHandler(this.gvMain_MouseMove);
+            this.gvMain.MouseUp += new System.Windows.Forms.MouseEventHandler(this.gvMain_MouseUp);
             // 
             // gcColour
             // 
@@ -397,7 +407,7 @@ namespace BrireLix.Spatial.Controls
             this.gcSaturation.ColumnEdit = this.repositoryItemSat;
             this.gcSaturation.FieldName = "Saturation";
             this.gcSaturation.Name = "gcSaturation";
-            this.gcSaturation.UnboundType = DevExpress.Data.UnboundColumnType.Integer;
+            this.gcSaturation.UnboundType = DevExpress.Data.UnboundColumnType.Decimal;
             // 
             // repositoryItemSat
             // 
@@ -406,7 +416,7 @@ namespace BrireLix.Spatial.Controls
             this.repositoryItemSat.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.repositoryItemSat.DisplayFormat.FormatString = "0.000";
             this.repositoryItemSat.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.repositoryItemSat.MaxValue = new decimal(new int[] {100, 0, 0, 0});
+            this.repositoryItemSat.MaxValue = new decimal(new int[] {1, 0, 0, 0});
             this.repositoryItemSat.Name = "repositoryItemSat";
             // 
             // gcValue
@@ -415,7 +425,7 @@ namespace BrireLix.Spatial.Controls
             this.gcValue.ColumnEdit = this.repositoryItemValue;
             this.gcValue.FieldName = "Value";
             this.gcValue.Name = "gcValue";
-            this.gcValue.UnboundType = DevExpress.Data.UnboundColumnType.Integer;
+            this.gcValue.UnboundType = DevExpress.Data.UnboundColumnType.Decimal;
             // 
             // repositoryItemValue
             // 
@@ -423,7 +433,7 @@ namespace BrireLix.Spatial.Controls
             this.repositoryItemValue.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.repositoryItemValue.DisplayFormat.FormatString = "0.000";
             this.repositoryItemValue.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.repositoryItemValue.MaxValue = new decimal(new int[] {100, 0, 0, 0});
+            this.repositoryItemValue.MaxValue = new decimal(new int[] {1, 0, 0, 0});
             this.repositoryItemValue.Name = "repositoryItemValue";
             // 
             // ucColourGrid
