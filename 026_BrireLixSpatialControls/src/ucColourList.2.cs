@@ -101,6 +101,8 @@ namespace BrireLix.Spatial.Controls
          int col = (point.X - _padding) / (_cellWidth + _padding);
          int off = (point.X - _padding) % (_cellWidth + _padding);
 
+         if (strict && col >= ItemsRow()) { return -1; }
+
          if (strict && off > _cellWidth) { return -1; }
 
          int row = (point.Y - _padding) / (_cellHeight + _padding);
@@ -119,12 +121,15 @@ namespace BrireLix.Spatial.Controls
             {
                Rectangle rect = SwatchPosition(i);
 
-               e.Graphics.FillRectangle(new SolidBrush(_colors[i]), rect);
-               e.Graphics.DrawRectangle(new Pen(Color.Black), rect);
+               using SolidBrush brush = new SolidBrush(_colors[i]);
+               using Pen pen = new Pen(Color.Black);
+               e.Graphics.FillRectangle(brush, rect);
+               e.Graphics.DrawRectangle(pen, rect);
 
                if (_activeIndex == i)
                {
-                  e.Graphics.DrawRectangle(new Pen(Color.Black, 4F), rect);
+                  using Pen activePen = new Pen(Color.Black, 4F);
+                  e.Graphics.DrawRectangle(activePen, rect);
                }
             }
          }
@@ -157,12 +162,16 @@ namespace BrireLix.Spatial.Controls
 
          ActiveIndex = iIndex;
 
-         if (iIndex >= 0 && iIndex < _colors.Count)
+         if (_colors is not null && iIndex >= 0 && iIndex < _colors.Count)
          {
             _dragItem = _colors[iIndex];
             _dragPosition = e.Location;
             _dragIndex = iIndex;
             _dragging = false;
+         }
+         else
+         {
+            _dragPosition = Point.Empty;
          }
       }
 
@@ -198,7 +207,7 @@ namespace BrireLix.Spatial.Controls
 
       private void SwatchDropped(DragEventArgs e, Color c)
       {
-         int index = SwatchIndex(PointToClient(new Point(e.X, e.Y)), true);
+         int index = SwatchIndex(PointToClient(new Point(e.X, e.Y)), false);
 
          index = Math.Max(0, index);
          index = Math.Min(index, _colors.Count);
