@@ -207,6 +207,8 @@ namespace BrireLix.Spatial.Controls
 
       private void SwatchDropped(DragEventArgs e, Color c)
       {
+         if (_colors is null) { return; }
+
          int index = SwatchIndex(PointToClient(new Point(e.X, e.Y)), false);
 
          index = Math.Max(0, index);

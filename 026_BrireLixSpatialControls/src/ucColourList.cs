@@ -120,6 +120,7 @@ namespace BrireLix.Spatial.Controls
             }
 
             int col = (pt.X - padding) / (cellWidth + padding);
+            if (precise && col >= GetCols()) return -1;
             int p = (pt.X - padding) % (cellWidth + padding);
             if (precise && p > cellWidth) return -1;
             int row = (pt.Y - padding) / (cellHeight + padding);
@@ -138,9 +139,13 @@ namespace BrireLix.Spatial.Controls
                 for (int i = 0; i < _Colors.Count; i++)
                 {
                     Rectangle rect = CellRect(i);
-                    e.Graphics.FillRectangle(new SolidBrush(_Colors[i]), rect);
-                    e.Graphics.DrawRectangle(new Pen(Color.Black), rect);
-                    if (activeIndex == i) e.Graphics.DrawRectangle(new Pen(Color.Black, 4), rect);
+                    using (SolidBrush brush = new SolidBrush(_Colors[i]))
+                        e.Graphics.FillRectangle(brush, rect);
+                    using (Pen pen = new Pen(Color.Black))
+                        e.Graphics.DrawRectangle(pen, rect);
+                    if (activeIndex == i)
+                        using (Pen thick = new Pen(Color.Black, 4))
+                            e.Graphics.DrawRectangle(thick, rect);
                 }
         }
 
@@ -171,6 +176,7 @@ namespace BrireLix.Spatial.Controls
             int d = HitIndex(e.Location, true);
             // Setting this repaints, and a press in a gap clears the highlight with -1.
             ActiveIndex = d;
+            dragPoint = new Point();
             if (_Colors != null && d >= 0 && d < _Colors.Count)
             {
                 dragColor = _Colors[d];
@@ -213,9 +219,10 @@ namespace BrireLix.Spatial.Controls
 
         private void DropColour(DragEventArgs e, Color col)
         {
-            // A drop in a gap or padding gives -1, which is clamped to 0. An index past the end is
+            if (_Colors == null) return;
+            // A drop in a gap or padding counts for the cell it follows. An index past the end is
             // clamped to Count, which appends.
-            int index = HitIndex(PointToClient(new Point(e.X, e.Y)));
+            int index = HitIndex(PointToClient(new Point(e.X, e.Y)), false);
 
             index = Math.Max(0, index);
             index = Math.Min(index, _Colors.Count);
