@@ -91,7 +91,7 @@ namespace BrireLix.Spatial.Controls
 			if (f!=null && !f.TargetEditable)
 			{
 				// Rows with a target that cannot be edited are shown in bold.
-				e.Appearance.Font	= new System.Drawing.Font(e.Appearance.Font,System.Drawing.FontStyle.Bold);
+				e.Appearance.FontStyleDelta	= System.Drawing.FontStyle.Bold;
 			}
 		}
 
