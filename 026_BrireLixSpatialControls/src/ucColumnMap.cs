@@ -32,11 +32,16 @@ namespace BrireLix.Spatial.Controls
         /// non-null list is assigned and is read when a source cell changes.
         /// </summary>
         Dictionary<string, Type> possibleExpressionAndTypes;
+        /// <summary>
+        /// Bold font shared by all rows whose target is not editable.
+        /// </summary>
+        private Font _boldFont;
 
 
         public ucColumnMap()
         {
             InitializeComponent();
+            this.Disposed += (s, e) => _boldFont?.Dispose();
         }
 
         public FieldList TargetFields
@@ -133,7 +138,11 @@ namespace BrireLix.Spatial.Controls
             var field = gvColumns.GetRow(e.RowHandle) as Field;
             if (field != null && !field.TargetEditable)
             {
-                e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
+                if (_boldFont == null)
+                {
+                    _boldFont = new Font(e.Appearance.Font, FontStyle.Bold);
+                }
+                e.Appearance.Font = _boldFont;
             }
         }
 
