@@ -213,12 +213,21 @@ namespace BrireLix.Spatial.Controls
                     AutoIncrementSeed = dc.AutoIncrementSeed;
                     AutoIncrementStep = dc.AutoIncrementStep;
 
+                    // Start from blank properties and look-up controls; stored properties below
+                    // replace them when present.
+                    columnProperties = new ColumnProperties();
+                    CheckBoxVisible.Checked = columnProperties.Visible;
+                    gridControl1.DataSource = columnProperties.LookupList;
+                    ComboBoxLookupLayer.SelectedIndex = -1;
+                    ComboboxDisplayFormat.Text = columnProperties.Format;
+                    CheckBoxLookup.Checked = false;
+
                     Layer layer = Layer.FromObject(table);
                     if (layer != null)
                     {
                         ColumnProperties colProps = layer.ColumnProperties[dc.ColumnName];
-                        // For a layer column without stored properties, columnProperties keeps
-                        // whatever it held before and the look-up controls are not reset.
+                        // For a layer column without stored properties, the blank properties set
+                        // above are kept.
                         if (colProps != null)
                         {
                             // Create local copy of the colProp and put in the bound control.
