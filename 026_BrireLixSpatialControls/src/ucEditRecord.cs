@@ -155,6 +155,8 @@ namespace BrireLix.Spatial.Controls
                 else
                 {                    
 
+                    this.gridControlLibraries.DataSource = null;
+
                     IRowSet lRowSet = value as IRowSet;
                     if (lRowSet != null)
                     {
@@ -663,7 +665,10 @@ namespace BrireLix.Spatial.Controls
                 foreach (Control c in p.Controls)
                     c.DataBindings.Clear();               // Detach from control...
 
+                Control[] lOldControls = p.Controls.Cast<Control>().ToArray();
                 p.Controls.Clear();
+                foreach (Control c in lOldControls)
+                    c.Dispose();
                 p.RowStyles.Clear();
                 p.ColumnStyles.Clear();
 
@@ -717,7 +722,7 @@ namespace BrireLix.Spatial.Controls
                                 // as the grid cell.
                                 DevExpress.XtraEditors.BaseEdit lEditor = lCol.RealColumnEdit.CreateEditor();       // Make a new editor control...
                                 lEditor.Properties.Assign(lCol.RealColumnEdit);
-                                lEditor.DataBindings.Add("Text", gridControlLibraries.DataSource, lColumnProperties.ColumnName);              // Bind to underlying record...
+                                lEditor.DataBindings.Add("EditValue", gridControlLibraries.DataSource, lColumnProperties.ColumnName);              // Bind to underlying record...
                                 
                                 if (lTable != null)
                                 {
@@ -836,9 +841,9 @@ namespace BrireLix.Spatial.Controls
             if (gridControlLibraries.DataSource != null)
             {
                 
-                // Relies on the current item being a DataRowView, as it is for a DataTable source.
+                // Only a current item that is a DataRowView, as for a DataTable source, is checked for being new.
                 DataRowView lDataRow = panel.BindingContext[gridControlLibraries.DataSource].Current as DataRowView;
-                if (lDataRow.IsNew)
+                if (lDataRow != null && lDataRow.IsNew)
                 {
 
                     // Save new row...
@@ -911,7 +916,7 @@ namespace BrireLix.Spatial.Controls
 
             // Detail views are set up as they are created, so their columns get the same lookups
             // and formats as the main view.
-            DataTable lDataTable = (e.View.DataSource as System.Data.DataView).Table;
+            DataTable lDataTable = (e.View.DataSource as System.Data.DataView)?.Table;
 
             // View has been registered...
             if (lDataTable != null)
@@ -930,8 +935,16 @@ namespace BrireLix.Spatial.Controls
             if (lRow != null)
             {
                 // Runs the layer's row-change script before the grid accepts the row; a script
-                // error is not caught here.
-                UpdateRow(lRow);
+                // error marks the row invalid with its message.
+                try
+                {
+                    UpdateRow(lRow);
+                }
+                catch (Exception ex)
+                {
+                    e.Valid = false;
+                    e.ErrorText = ex.Message;
+                }
             }
         }
 
@@ -943,7 +956,7 @@ namespace BrireLix.Spatial.Controls
         private void UpdateRow(DataRow row)
         {
             Layer lLayer = Layer.FromObject(row);
-            if(!string.IsNullOrWhiteSpace(lLayer.RowChangedScript))
+            if(!string.IsNullOrWhiteSpace(lLayer?.RowChangedScript))
             {
                 // The script engine is created once and reused; "row" and "engine" are rebound on
                 // each call, so no earlier row stays reachable.
