@@ -114,6 +114,10 @@ namespace BrireLix.Spatial.Controls
                         SetupEditorProps(dc.Name, gvMain);
                     }
                 }
+                else
+                {
+                    gdMain.DataSource = null;
+                }
 
                 gdMain.EndUpdate();
             }
@@ -585,7 +589,10 @@ namespace BrireLix.Spatial.Controls
                 foreach (Control c in tp.Controls)
                     c.DataBindings.Clear();
 
+                var oldControls = tp.Controls.Cast<Control>().ToList();
                 tp.Controls.Clear();
+                foreach (Control c in oldControls)
+                    c.Dispose();
                 tp.RowStyles.Clear();
                 tp.ColumnStyles.Clear();
 
@@ -786,7 +793,17 @@ namespace BrireLix.Spatial.Controls
         {
             var dr = e.Row as DataRow;
             if (dr != null)
-                Validate(dr);
+            {
+                try
+                {
+                    Validate(dr);
+                }
+                catch (Exception ex)
+                {
+                    e.Valid = false;
+                    e.ErrorText = ex.Message;
+                }
+            }
         }
 
         private void Validate(DataRow dr)
