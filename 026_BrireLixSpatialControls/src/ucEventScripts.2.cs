@@ -53,9 +53,9 @@ namespace BrireLix.Spatial.Controls
             get { return _javascriptEditor; }
             set
             {
-                // The incoming editor is saved before it is attached, so any text it still holds
-                // is flushed first.
-                if (value != null) value.Save();
+                // The outgoing editor is saved before the new one is attached, so any text it still
+                // holds is flushed first.
+                if (_javascriptEditor != null) _javascriptEditor.Save();
                 _javascriptEditor = value;
             
                 if (_javascriptEditor != null)
