@@ -382,7 +382,6 @@ namespace BrireLix.Spatial.Controls
                 this.WellPosXColumn_combo.Text = this.columnSpecs.PointXColumn;
                 this.WellPosYColumn_combo.Text = this.columnSpecs.PointYColumn;
                 this.WellPosZColumn_combo.Text = this.columnSpecs.PointZColumn;
-                this.DAT_LinkedObjectID_column.Text = this.columnSpecs.LinkedObjectIDColumn;
                 this.DAT_ObjectID_column.Text = this.columnSpecs.ObjectIDColumn;
                 // Index 0 is "Degrees" and index 1 is "Radians", matching the item order of that
                 // combo.
@@ -401,6 +400,7 @@ namespace BrireLix.Spatial.Controls
                 // Selecting a layer raises SelectedIndexChanged, which refills that layer's
                 // linked-object ID combo.
                 this.SetLayersComboItemSelection(DAT_DatumLayer_combo, columnSpecs.LinkedLayer);
+                this.DAT_LinkedObjectID_column.Text = this.columnSpecs.LinkedObjectIDColumn;
                 this.ProxyObject_Depthfrom_combobox.Text = this.columnSpecs.DepthColumn;
                 this.ProxyObject_DepthTo_combobox.Text = this.columnSpecs.DepthToColumn;
                 // Index 0 is "Specified" and index 1 is "Calculated by distance". The same mapping
@@ -917,8 +917,8 @@ namespace BrireLix.Spatial.Controls
             this.ColumnSpecType.Items.AddRange(new object[]
             {
                 "<None>",
-                "Spherical Data",
                 "XYZ",
+                "Deviation HDD",
                 "Triangle XYZ",
                 "Triangle XYZ with colour",
                 "Object Vertex List",
