@@ -121,10 +121,10 @@ namespace BrireLix.Spatial.Controls
             // The previous list is replaced rather than cleared. A list handed in through Items is
             // left untouched, and the grid stops showing it.
             _geometries = new List<Geometry>();
-            // With no manager the list is already empty but the grid is not rebound, so it keeps
-            // showing the old rows.
+            // With no manager the list stays empty and the grid is rebound to it.
             if (_manager == null)
             {
+                _UpdateGrid();
                 return;
             }
 
@@ -156,10 +156,13 @@ namespace BrireLix.Spatial.Controls
             // The source is set to null and then back, so the grid rebinds even when the same list
             // instance was edited in place.
             gridControl1.DataSource = null;
-            // Clearing the columns also drops the designer-made "Name" column. The geometry, layer
-            // and measure columns come back through _onLoad on DataSourceChanged, but "Name" is
-            // not re-added, since AutoPopulateColumns is off.
+            // Clearing the columns also drops the designer-made "Name" column, so it is added again
+            // here. The geometry, layer and measure columns come back through _onLoad on
+            // DataSourceChanged.
             _gridView.Columns.Clear();
+            _nameColumn = _gridView.Columns.AddField("Name");
+            _nameColumn.Caption = "Name";
+            _nameColumn.VisibleIndex = 0;
             gridControl1.DataSource = _geometries;
         }
 
@@ -425,8 +428,10 @@ namespace BrireLix.Spatial.Controls
             var g = _gridView.GetFocusedRow() as Geometry;
             if (g != null)
             {
-                var frm = new frmGeometryProperties(g, Manager);
-                frm.ShowDialog(this);
+                using (var frm = new frmGeometryProperties(g, Manager))
+                {
+                    frm.ShowDialog(this);
+                }
             }
         }
 
@@ -445,9 +450,9 @@ namespace BrireLix.Spatial.Controls
 
         private void _RemoveFromCollectionToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // _GetSelectedGeometries yields all the rows before the grid is rebound, so removing
-            // from the list here never touches the grid's rows mid-loop.
-            foreach (var geom in _GetSelectedGeometries())
+            // The selected rows are copied into a list before any is removed, so removing from
+            // the list here never shifts the rows still to be resolved.
+            foreach (var geom in new List<Geometry>(_GetSelectedGeometries()))
             {
                 _geometries.Remove(geom);
             }
