@@ -722,8 +722,9 @@ namespace BrireLix.Spatial.Controls
         DataRow row = gridView1.GetDataRow(rows[i]);
         // Grid row handles are turned into table row indexes here, because CreateClipboartText
         // addresses the rows through table.Rows.
-        rows[i] = row.Table.Rows.IndexOf(row);
+        rows[i] = row == null ? -1 : row.Table.Rows.IndexOf(row);
       }
+      rows = rows.Where(r => r >= 0).ToArray();
       var form = new frmChooseColumns();
       IList<string> cols = new List<string>();
       foreach (DataColumn c in dt.Columns)
@@ -943,14 +944,16 @@ namespace BrireLix.Spatial.Controls
       // Select all visible rows
       if (layer.Display)
       {
-        // Row i is passed to GetGeometry as a handle, so for a displayed layer the selection
+        // Each visible row's handle is passed to GetGeometry, so for a displayed layer the selection
         // follows each geometry's highlight state.
         for (int i = 0; i < gridView1.RowCount; i++)
         {
-          if (GetGeometry(i).Highlighted)
-            gridView1.SelectRow(i);
+          int handle = gridView1.GetVisibleRowHandle(i);
+          Geometry geom = GetGeometry(handle);
+          if (geom != null && geom.Highlighted)
+            gridView1.SelectRow(handle);
           else 
-            gridView1.UnselectRow(i);
+            gridView1.UnselectRow(handle);
         }
       }
     }
@@ -1181,6 +1184,7 @@ namespace BrireLix.Spatial.Controls
           // success or Cancel.
           while (form.ShowDialog(this) == DialogResult.OK)
           {
+            var oldProperties = layer.ColumnProperties[column.ColumnName];
             try
             {
               // The stored properties are removed under the old name and stored again at the end
@@ -1254,6 +1258,12 @@ namespace BrireLix.Spatial.Controls
             }
             catch (Exception ex)
             {
+              // Unless new ones were stored, the old properties go back under the current name.
+              if (!layer.ColumnProperties.ContainsColumn(column.ColumnName))
+              {
+                oldProperties.ColumnName = column.ColumnName;
+                layer.ColumnProperties[column.ColumnName] = oldProperties;
+              }
               MessageBox.Show("Cannot edit the column: " + ex.Message);
               continue;
             }
@@ -1353,11 +1363,13 @@ namespace BrireLix.Spatial.Controls
           {
             // On failure, the data column and the grid column are removed again, so a retry can
             // use the same name.
-            if (dt.Columns.Contains(column.ColumnName))
-                  dt.Columns.Remove(column.ColumnName);
-            var added = gridView1.Columns.Cast<GridColumn>().FirstOrDefault(c => c.FieldName == form.ColumnName);
-            if (added != null)
-              gridView1.Columns.Remove(added);
+            if (column.Table == dt)
+            {
+              dt.Columns.Remove(column);
+              var added = gridView1.Columns.Cast<GridColumn>().FirstOrDefault(c => c.FieldName == form.ColumnName);
+              if (added != null)
+                gridView1.Columns.Remove(added);
+            }
             MessageBox.Show("Cannot create the column: " + ex.Message);
             continue;
           }
@@ -1727,7 +1739,7 @@ namespace BrireLix.Spatial.Controls
         if (owner != null)
         {
           ColumnProperties p = owner.ColumnProperties[fieldName];
-          GridColumn serverColumn = gridView.Columns.ColumnByFieldName(p.ColumnName);
+          GridColumn serverColumn = p == null ? null : gridView.Columns.ColumnByFieldName(p.ColumnName);
           DataColumn dataColumn = table.Columns[fieldName];
           if (p != null && serverColumn != null)
           {
@@ -2055,6 +2067,7 @@ namespace BrireLix.Spatial.Controls
         }
         catch (JavaScriptException js)
         {
+          e.Cancel = true;
           MessageBox.Show("Cannot edit the row due to script constraints.\r" + js.ToString());
         }
       }
@@ -2097,6 +2110,11 @@ namespace BrireLix.Spatial.Controls
         }
         catch (JavaScriptException js)
         {
+          foreach (Control c in e.EditForm.Controls)
+          {
+            if (c is Button == false)
+              c.Enabled = false;
+          }
           MessageBox.Show("Cannot edit the row due to script constraints.\r" + js.ToString());
         }
       }

@@ -1360,6 +1360,7 @@ namespace BrireLix.Spatial.Controls
 
                     while (ec.ShowDialog(this) == DialogResult.OK)
                     {
+                        var oldProperties = _Layer.ColumnProperties[col.ColumnName];
                         try
                         {
                             // The old properties entry is removed before a possible rename, and
@@ -1449,6 +1450,13 @@ namespace BrireLix.Spatial.Controls
                         }
                         catch (Exception ex)
                         {
+                            // Unless new ones were stored, the old properties go back under the
+                            // column's current name.
+                            if (!_Layer.ColumnProperties.ContainsColumn(col.ColumnName))
+                            {
+                                oldProperties.ColumnName = col.ColumnName;
+                                _Layer.ColumnProperties[col.ColumnName] = oldProperties;
+                            }
                             MessageBox.Show("Setting new column properties failed: " + ex.Message);
                             continue;
                         }
