@@ -658,6 +658,7 @@ namespace BrireLix.Spatial.Controls
             return;
           pos = new SPoint3D();
           int[] selected = gridView1.GetSelectedRows();
+          int count = 0;
           lock (dt)
           {
             foreach (int sel in selected)
@@ -667,12 +668,12 @@ namespace BrireLix.Spatial.Controls
               {
                 Geometry cent = geom.Centroid();
                 pos += new SPoint3D(cent.X, cent.Y, cent.Z);
+                ++count;
               }
             }
-            // The sum of centroids is divided by the number of selected rows, including any that
-            // had no geometry.
-            if (selected.GetLength(0) > 0)
-              pos /= selected.GetLength(0);
+            // The sum of centroids is divided by the number of selected rows that have a geometry.
+            if (count > 0)
+              pos /= count;
           }
           // The centre is moved back half the view depth along the view's Z vector. This puts the
           // averaged point midway through the visible depth.
@@ -1345,10 +1346,9 @@ namespace BrireLix.Spatial.Controls
             column.AutoIncrementSeed = form.AutoIncrementSeed;
             column.AutoIncrementStep = form.AutoIncrementStep;
 
-            layer.ColumnProperties[form.ColumnName] = form.ColumnProperties;
-
             {
               dt.Columns.Add(column);
+              layer.ColumnProperties[form.ColumnName] = form.ColumnProperties;
               int index = 0;
               // The new column goes just after the clicked column, or first when no column was
               // clicked.
@@ -2015,8 +2015,8 @@ namespace BrireLix.Spatial.Controls
       GridColumn col = gridView4.GetFocusedRow() as GridColumn;
       foreach (GridColumn c in gridView1.Columns)
       {
-        // Only the column focused in the flyout keeps the marker image.
-        if (c != col && c.Image != null)
+        // Only the column focused in the open flyout keeps the marker image.
+        if ((c != col || !flyout_layerProperties.Visible) && c.Image != null)
           c.Image = null;
       }
       // The grid scrolls to the focused column only while the flyout is open and that column is

@@ -698,7 +698,7 @@ namespace BrireLix.Spatial.Controls
         {
             flyColumns.HidePopup();
             // With the flyout hidden, MarkFocusedColumn clears the header images of every column
-            // except the flyout's focused one and adds none.
+            // and adds none.
             MarkFocusedColumn();
         }
 
@@ -717,7 +717,7 @@ namespace BrireLix.Spatial.Controls
         /// Moves the focused scene's center to the mean centroid of the selected rows' shapes, then
         /// steps back half the view depth along the view Z vector. Example: centroids (0,0,0) and
         /// (10,20,0) with two rows selected give (5,10,0) before that offset; the divisor is the
-        /// number of selected rows.
+        /// number of selected rows that have a shape.
         /// </summary>
         public void PanSelected()
         {
@@ -730,6 +730,7 @@ namespace BrireLix.Spatial.Controls
                     if (dt == null) return;
                     var indexes = gvMain.GetSelectedRows();
                     SPoint3D pt = new SPoint3D();
+                    int count = 0;
                     lock (dt)
                     {
                         foreach (int index in indexes)
@@ -739,11 +740,13 @@ namespace BrireLix.Spatial.Controls
                             {
                                 var center = gm.Centroid();
                                 pt += new SPoint3D(center.X, center.Y, center.Z);
+                                ++count;
                             }
                         }
-                        // With no rows selected the sum stays zero and the division is skipped.
-                        if (indexes.GetLength(0) > 0)
-                            pt /= indexes.GetLength(0);
+                        // With no selected row having a shape the sum stays zero and the division
+                        // is skipped.
+                        if (count > 0)
+                            pt /= count;
                     }
                     pt -= _Manager.FocusedScene.ViewZVector * _Manager.FocusedScene.ViewDepth / 2;
                     _Manager.FocusedScene.Center = pt;
@@ -787,13 +790,16 @@ namespace BrireLix.Spatial.Controls
             var dt = gdMain.DataSource as DataTable;
             if (dt == null) return;
             var indexes = gvMain.GetSelectedRows();
-            // Row handles are replaced in place by the rows' positions in the DataTable, so
-            // GetTableDataAsText can index dt.Rows directly.
+            // Row handles are replaced by the rows' positions in the DataTable, so
+            // GetTableDataAsText can index dt.Rows directly; handles without a data row are dropped.
+            var rowIndexes = new List<int>();
             for (int i = 0; i < indexes.Length; ++i)
             {
                 DataRow dr = gvMain.GetDataRow(indexes[i]);
-                indexes[i] = dr.Table.Rows.IndexOf(dr);
+                if (dr != null)
+                    rowIndexes.Add(dr.Table.Rows.IndexOf(dr));
             }
+            indexes = rowIndexes.ToArray();
 
             //Ask user what columns to copy
             frmChooseColumns cc = new frmChooseColumns();
@@ -1045,13 +1051,15 @@ namespace BrireLix.Spatial.Controls
                 //Set selection from highlighted
                 for (int i = 0; i < gvMain.RowCount; ++i)
                 {
-                    if (getGeometry(i).Highlighted)
+                    int handle = gvMain.GetVisibleRowHandle(i);
+                    var gm = getGeometry(handle);
+                    if (gm != null && gm.Highlighted)
                     {
-                        gvMain.SelectRow(i);
+                        gvMain.SelectRow(handle);
                     }
                     else
                     {
-                        gvMain.UnselectRow(i);
+                        gvMain.UnselectRow(handle);
                     }
                 }
             }
@@ -1166,7 +1174,7 @@ namespace BrireLix.Spatial.Controls
                 get => script;
                 set
                 {
-                    if (script != value && exception != null)
+                    if (script != value)
                     {
                         try
                         {
@@ -1546,8 +1554,8 @@ namespace BrireLix.Spatial.Controls
                         col.AutoIncrement = ec.AutoIncrement;
                         col.AutoIncrementSeed = ec.AutoIncrementSeed;
                         col.AutoIncrementStep = ec.AutoIncrementStep;
-                        _Layer.ColumnProperties[ec.ColumnName] = ec.ColumnProperties;
                         dt.Columns.Add(col);
+                        _Layer.ColumnProperties[ec.ColumnName] = ec.ColumnProperties;
 
 
                         int nextIndex = 0;
@@ -1568,11 +1576,11 @@ namespace BrireLix.Spatial.Controls
                     {
                         // The rollback removes whatever was added, so a retry with the same name
                         // does not clash with a leftover column.
-                        if (dt.Columns.Contains(col.ColumnName))
-                            dt.Columns.Remove(col.ColumnName);
+                        if (col.Table == dt)
+                            dt.Columns.Remove(col);
                         foreach (GridColumn item in gvMain.Columns)
                         {
-                            if (item.FieldName == ec.ColumnName)
+                            if (item.FieldName == ec.ColumnName && !dt.Columns.Contains(ec.ColumnName))
                             {
                                 gvMain.Columns.Remove(item);
                                 break;
@@ -2026,7 +2034,7 @@ namespace BrireLix.Spatial.Controls
                 if (ly != null)
                 {
                     ColumnProperties cp = ly.ColumnProperties[fieldName];
-                    var col = gv.Columns.ColumnByFieldName(cp.ColumnName);
+                    var col = cp == null ? null : gv.Columns.ColumnByFieldName(cp.ColumnName);
                     var dtCol = dt.Columns[fieldName];
 
                     if (cp != null && col != null)
@@ -2349,16 +2357,16 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// The flyout's focused row is a GridColumn of the main grid. Every other column loses its
-        /// header image, and while the flyout is open the focused column, if visible, is scrolled
-        /// into view and given the bullet image.
+        /// The flyout's focused row is a GridColumn of the main grid. Every other column, and every
+        /// column once the flyout is closed, loses its header image, and while the flyout is open
+        /// the focused column, if visible, is scrolled into view and given the bullet image.
         /// </summary>
         private void MarkFocusedColumn()
         {
             GridColumn gc = gvColumns.GetFocusedRow() as GridColumn;
             foreach (GridColumn gcit in gvMain.Columns)
             {
-                if (gcit != gc)
+                if (gcit != gc || !flyColumns.Visible)
                 {
                     if (gcit.Image != null)
                     {
