@@ -120,6 +120,7 @@ namespace BrireLix.Spatial.Controls
 			ofrmLayerProjections.Layer = mLayer;
 			ofrmLayerProjections.Text = "Select a layer projection for this " + mLayer.Description;
 			ofrmLayerProjections.ShowDialog(this);
+			ofrmLayerProjections.Dispose();
 		}// btnBrowse_Click
 
 		/// <summary>
