@@ -583,7 +583,7 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// Adds one new instance of each public class in the assembly that implements one of the
+        /// Adds one new instance of each public non-abstract class in the assembly that implements one of the
         /// two interfaces. Every matching type needs a public parameterless constructor, because
         /// Activator.CreateInstance otherwise throws. That exception reaches the caller and stops
         /// the scan of the remaining types.
@@ -594,11 +594,11 @@ namespace BrireLix.Spatial.Controls
             {
                 // A class that implements both ILayerLoader and IChartProvider goes into the
                 // loader list only, because the chart check is an else-branch.
-                if (typeof(ILayerLoader).IsAssignableFrom(t) && t.IsClass)
+                if (typeof(ILayerLoader).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract)
                 {
                     loaderComboBox.Items.Add(Activator.CreateInstance(t));
                 }
-                else if (typeof(IChartProvider).IsAssignableFrom(t) && t.IsClass)
+                else if (typeof(IChartProvider).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract)
                 {
                     chartTypeCombo.Items.Add(Activator.CreateInstance(t));
                 }
