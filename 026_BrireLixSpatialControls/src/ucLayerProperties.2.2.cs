@@ -642,6 +642,7 @@ namespace BrireLix.Spatial.Controls
 
                 splashLabelFour.Text = _fd.Font.ToString();
             }
+            _fd.Dispose();
         }
 
         public void CancelChanges()
@@ -811,11 +812,11 @@ namespace BrireLix.Spatial.Controls
 
             if (_hasChanged)
             {
-                // The prompt appears only when the layer has dirty data and a real loader. Any
+                // The prompt appears only when the layer has dirty data and no NullLayerLoader. Any
                 // answer other than Yes aborts the save, after the scripts and load filter above
                 // are already written.
                 if (currentLayer.DataDirty)
-                    if (currentLayer.Loader.GetType() != typeof(NullLayerLoader))
+                    if (currentLayer.Loader?.GetType() != typeof(NullLayerLoader))
                     {
                         if (MessageBox.Show("You have modified tabular properties which change the way the layer is drawn, and replace the layers existing data. Continue?",
                             string.Empty, MessageBoxButtons.YesNoCancel) !=

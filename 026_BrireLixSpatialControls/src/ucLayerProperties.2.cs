@@ -672,6 +672,7 @@ namespace BrireLix.Spatial.Controls
                 lblFontExample.Font = FDL.Font;
                 lblFontDesc.Text = FDL.Font.ToString();
             }
+            FDL.Dispose();
         }
         /// <summary>
         /// Puts back only the loader recorded when Layer was assigned; any other setting already
