@@ -827,11 +827,11 @@ namespace BrireLix.Spatial.Controls
 
             if (reloadDataRequired)
             {
-                // Dirty data under a real loader needs a Yes to continue, and No or Cancel returns
-                // before anything is written. A NullLayerLoader skips the question.
+                // Dirty data needs a Yes to continue, and No or Cancel returns before anything is
+                // written. A NullLayerLoader skips the question.
                 if (_Layer.DataDirty)
                 {
-                    if (_Layer.Loader.GetType() != typeof(NullLayerLoader))
+                    if (_Layer.Loader?.GetType() != typeof(NullLayerLoader))
                     {
                         if (MessageBox.Show("There are unsaved changes to the data in this layer. If you proceed they will be lost. Are you sure you want to continue saving the layer settings?",
                             "",MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
