@@ -195,13 +195,14 @@ namespace BrireLix.Spatial.Controls
             SizeF sz = g.MeasureString(txt, generalLabelThree.Font);
             float x = (w - sz.Width) / 2f;
             float y = (h - sz.Height) / 2f;
-            SolidBrush halo = new SolidBrush(this.colorPickThree.Color);
+            using SolidBrush halo = new SolidBrush(this.colorPickThree.Color);
             DrawPreviewBackground(g, sz, x, y, halo, (int)dataScaleSpin.Value);
             // A zero halo width takes the plain DrawString path, because a zero-width pen would
             // still draw a hairline outline.
             if (splashSpin.Value == 0)
             {
-                g.DrawString(txt, generalLabelThree.Font, new SolidBrush( generalLabelThree.ForeColor), x, y);
+                using (SolidBrush textBrush = new SolidBrush( generalLabelThree.ForeColor))
+                    g.DrawString(txt, generalLabelThree.Font, textBrush, x, y);
             }
             else
             {
@@ -227,12 +228,14 @@ namespace BrireLix.Spatial.Controls
         {
             // The box grows by the padding on each side plus a small fixed margin. For a text 100
             // wide with padding 4, the box is 100 + 3 + 8 = 111 wide.
-            g.FillRectangle(new SolidBrush(colorPickFour.Color), x - 2 - buffer, y - 2 - buffer, sz.Width + 3 + buffer*2, sz.Height + 3 + buffer*2);
+            using (SolidBrush back = new SolidBrush(colorPickFour.Color))
+                g.FillRectangle(back, x - 2 - buffer, y - 2 - buffer, sz.Width + 3 + buffer*2, sz.Height + 3 + buffer*2);
             
             // The border is drawn only for a positive width, so a width of 0 gives a fill with no
             // outline.
             if( dataSizeSpin.Value > 0)
-                g.DrawRectangle(new Pen(halo, Convert.ToSingle(dataSizeSpin.Value)), x - 2 - buffer, y - 2 - buffer, sz.Width + 3 + buffer*2, sz.Height + 3 + buffer*2);
+                using (Pen border = new Pen(halo, Convert.ToSingle(dataSizeSpin.Value)))
+                    g.DrawRectangle(border, x - 2 - buffer, y - 2 - buffer, sz.Width + 3 + buffer*2, sz.Height + 3 + buffer*2);
         }
 
         private void RefreshPreviewPanel(object sender, EventArgs e)
@@ -333,7 +336,7 @@ namespace BrireLix.Spatial.Controls
             if (e.RowIndex >= 0 && e.ColumnIndex >= 1)
             {
                 string path = chartDataGrid.Rows[e.RowIndex].Cells[2].Value == null ? String.Empty : chartDataGrid.Rows[e.RowIndex].Cells[2].Value.ToString();
-                frmImageProps fip = new frmImageProps();
+                using frmImageProps fip = new frmImageProps();
                 fip.Path = path;
                 if (fip.ShowDialog(this) == DialogResult.OK)
                 {
@@ -538,8 +541,8 @@ namespace BrireLix.Spatial.Controls
             // first copy the old contents
             for (int i = 0; i < chartDataGrid.Rows.Count - 1; i++)
             {
-                var fieldValue = chartDataGrid.Rows[i].Cells[0].Value.ToString();
-                if (!lc.ContainsKey(fieldValue)) lc.Add(fieldValue, chartDataGrid.Rows[i].Tag as LayerThemeItem);
+                var fieldValue = (chartDataGrid.Rows[i].Cells[0].Value ?? string.Empty).ToString();
+                if (!lc.ContainsKey(fieldValue)) lc.Add(fieldValue, chartDataGrid.Rows[i].Tag as LayerThemeItem ?? new LayerThemeItem(currentLayer));
             }
 
             foreach (object dr in dcv.GetValues())
@@ -811,7 +814,7 @@ namespace BrireLix.Spatial.Controls
             // without adding a theme.
             for(;;)
             {
-                var dialog = new frmThemeName();
+                using var dialog = new frmThemeName();
                 if (dialog.ShowDialog(this) != DialogResult.OK) return;
 
                 themeName = dialog.ThemeName;

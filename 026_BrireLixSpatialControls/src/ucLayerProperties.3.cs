@@ -550,7 +550,7 @@ ld.GetType())
 			}
 			string pathStr = path.ToString();
 
-			frmImageProps f = new frmImageProps();
+			using frmImageProps f = new frmImageProps();
 			f.Path = pathStr;
 			if (f.ShowDialog(this) == DialogResult.OK)
 			{
