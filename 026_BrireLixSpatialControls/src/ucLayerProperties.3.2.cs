@@ -621,7 +621,8 @@ namespace BrireLix.Spatial.Controls
                     return;
                 foreach (DataGridViewRow dr in drc)
                 {
-                    chartDataGrid.Rows.Remove(dr);
+                    if (!dr.IsNewRow)
+                        chartDataGrid.Rows.Remove(dr);
                 }
             }
         }

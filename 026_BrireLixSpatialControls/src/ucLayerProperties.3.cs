@@ -806,12 +806,12 @@ ld.GetType())
 			// first add already mapped values
 			for (int i = 0; i < dgImageMap.Rows.Count - 1; i++)
 			{
-				// Existing keys go in first, with the row's Tag as their value. In the final loop
-				// only keys whose value is null get a new row.
+				// Existing keys go in first, with the row's Tag, or a placeholder item, as their
+				// value. In the final loop only keys whose value is null get a new row.
 				string str = dgImageMap.Rows[i].Cells[0].Value?.ToString() ?? "";
 				if (!uniqueVals.ContainsKey(str))
 				{
-					uniqueVals.Add(str, dgImageMap.Rows[i].Tag as LayerThemeItem);
+					uniqueVals.Add(str, dgImageMap.Rows[i].Tag as LayerThemeItem ?? new LayerThemeItem(_Layer));
 				}
 			}
 
@@ -907,7 +907,10 @@ ld.GetType())
 					// satisfy the collection first
 					foreach (DataGridViewRow row in sel)
 					{
-						dgImageMap.Rows.Remove(row);
+						if (!row.IsNewRow)
+						{
+							dgImageMap.Rows.Remove(row);
+						}
 					}
 				}
 			}
@@ -939,17 +942,21 @@ ld.GetType())
 
 			float rectStartLocationX = (w - txtSf.Width) / 2;
 			float rectStartLocationY = (h - txtSf.Height) / 2;
-			var sb = new SolidBrush(cpTextBorderColour.Color);
-
-			DrawBorder(g, txtSf, rectStartLocationX, rectStartLocationY, sb, (int)numPadding.Value);
+			using (var sb = new SolidBrush(cpTextBorderColour.Color))
+			{
+				DrawBorder(g, txtSf, rectStartLocationX, rectStartLocationY, sb, (int)numPadding.Value);
+			}
 
 
 			// With no halo, the text is drawn directly. Otherwise the text becomes a path that is
 			// stroked with the halo pen and then filled, so the halo outlines each glyph.
 			if (numHaloWidth.Value == 0)
 			{
-				g.DrawString(text, lblFontExample.Font, new SolidBrush(lblFontExample.ForeColor), rectStartLocationX,
-					rectStartLocationY);
+				using (var textBrush = new SolidBrush(lblFontExample.ForeColor))
+				{
+					g.DrawString(text, lblFontExample.Font, textBrush, rectStartLocationX,
+						rectStartLocationY);
+				}
 			}
 			else
 			{
@@ -991,18 +998,24 @@ ld.GetType())
 		private void DrawBorder(Graphics g, SizeF txtSf, float rectStartLocationX, float rectStartLocationY,
 			SolidBrush sb, int borderPadding)
 		{
-			g.FillRectangle(new SolidBrush(cpTextBackColour.Color),
-				rectStartLocationX - 2F - borderPadding,
-				rectStartLocationY - 2F - borderPadding,
-				txtSf.Width + 3F + (borderPadding * 2),
-				txtSf.Height + 3F + (borderPadding * 2));
-			if (numBW.Value > 0)
+			using (var backBrush = new SolidBrush(cpTextBackColour.Color))
 			{
-				g.DrawRectangle(new Pen(sb, Convert.ToSingle(numBW.Value)),
+				g.FillRectangle(backBrush,
 					rectStartLocationX - 2F - borderPadding,
 					rectStartLocationY - 2F - borderPadding,
 					txtSf.Width + 3F + (borderPadding * 2),
 					txtSf.Height + 3F + (borderPadding * 2));
+			}
+			if (numBW.Value > 0)
+			{
+				using (var borderPen = new Pen(sb, Convert.ToSingle(numBW.Value)))
+				{
+					g.DrawRectangle(borderPen,
+						rectStartLocationX - 2F - borderPadding,
+						rectStartLocationY - 2F - borderPadding,
+						txtSf.Width + 3F + (borderPadding * 2),
+						txtSf.Height + 3F + (borderPadding * 2));
+				}
 			}
 		}
 
