@@ -101,6 +101,7 @@ namespace BrireLix.Spatial.Controls
                 // The wait cursor is reset here so it clears even when the dialog or the field
                 // building fails.
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
+                frm.Dispose();
             }
            
         }
@@ -420,13 +421,14 @@ namespace BrireLix.Spatial.Controls
             if (count != 0)
             {
                 // The swatch width is worked out as in the other legends. Each brush here is
-                // created per swatch and is not disposed.
+                // created per swatch and disposed after use.
                 int item_width = thumbnail_width / count;
                 using (Graphics g = Graphics.FromImage(bm))
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        g.FillRectangle(new SolidBrush(colours[i].Color), (i * item_width), 0, item_width, bm.Height);
+                        using (SolidBrush brush = new SolidBrush(colours[i].Color))
+                            g.FillRectangle(brush, (i * item_width), 0, item_width, bm.Height);
                     }
                 }
             }
@@ -456,7 +458,8 @@ namespace BrireLix.Spatial.Controls
                         {
                             // Font symbols are drawn as one character in black at the font's own
                             // size, so they are not fitted to the item width the way images are.
-                            g.DrawString(new string(theme.ImageWrapper.Ch, 1), theme.ImageWrapper.Font, new SolidBrush(Color.Black), i * item_width, 0);
+                            using (SolidBrush brush = new SolidBrush(Color.Black))
+                                g.DrawString(new string(theme.ImageWrapper.Ch, 1), theme.ImageWrapper.Font, brush, i * item_width, 0);
                         }
                         else
                         {
@@ -512,8 +515,10 @@ namespace BrireLix.Spatial.Controls
                 // The line legend fills the left half and the composed text legend the right half.
                 // Each half is rendered at its own width and drawn unscaled, so 200 pixels gives
                 // two 100-pixel panels.
-                g.DrawImageUnscaled(RenderLineLegend(lp, thumbnail_width / 2, thumbnail_height), new Point(0, 0));
-                g.DrawImageUnscaled(RenderComposedLegend(lp, thumbnail_width / 2, thumbnail_height), new Point(thumbnail_width / 2, 0));
+                using (Bitmap left = RenderLineLegend(lp, thumbnail_width / 2, thumbnail_height))
+                    g.DrawImageUnscaled(left, new Point(0, 0));
+                using (Bitmap right = RenderComposedLegend(lp, thumbnail_width / 2, thumbnail_height))
+                    g.DrawImageUnscaled(right, new Point(thumbnail_width / 2, 0));
             }
             return bm;
         }

@@ -326,6 +326,7 @@ namespace BrireLix.Spatial.Controls
                 // The wait cursor is restored in finally, so it is reset even when building the
                 // table or showing the dialog fails.
                 Cursor.Current = Cursors.Default;
+                f.Dispose();
             }
         }
         #endregion
