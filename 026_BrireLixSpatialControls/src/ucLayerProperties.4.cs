@@ -186,9 +186,11 @@ namespace BrireLix.Spatial.Controls
                 frmThemeName f = new frmThemeName();
                 if (f.ShowDialog(this) != DialogResult.OK)
                 {
+                    f.Dispose();
                     return;
                 }
                 nm = f.ThemeName;
+                f.Dispose();
                 if (_Layer.Themes.ContainsKey(nm))
                 {
                     MessageBox.Show("The theme name '" + nm + "' is already in use");
@@ -714,7 +716,10 @@ namespace BrireLix.Spatial.Controls
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        ig.FillRectangle(new SolidBrush(hm[i].Color), i * each, 0, each, ret.Height);
+                        using (SolidBrush b = new SolidBrush(hm[i].Color))
+                        {
+                            ig.FillRectangle(b, i * each, 0, each, ret.Height);
+                        }
                     }
                 }
             }
@@ -746,7 +751,7 @@ namespace BrireLix.Spatial.Controls
                     {
                         if (itm.ImageWrapper.IsFont())
                         {
-                            ig.DrawString(new string(itm.ImageWrapper.Ch, 1), itm.ImageWrapper.Font, new SolidBrush(Color.Black), i * each, 0);
+                            ig.DrawString(new string(itm.ImageWrapper.Ch, 1), itm.ImageWrapper.Font, Brushes.Black, i * each, 0);
                         }
                         else
                         {
@@ -817,8 +822,14 @@ namespace BrireLix.Spatial.Controls
             Bitmap ret = new Bitmap(width, height);
             using (Graphics ig = Graphics.FromImage(ret))
             {
-                ig.DrawImageUnscaled(GetGeometrySwathe(lp, width / 2, height), new Point(0, 0));
-                ig.DrawImageUnscaled(GetTextSwathe(lp, width / 2, height), new Point(width / 2, 0));
+                using (Bitmap geo = GetGeometrySwathe(lp, width / 2, height))
+                {
+                    ig.DrawImageUnscaled(geo, new Point(0, 0));
+                }
+                using (Bitmap txt = GetTextSwathe(lp, width / 2, height))
+                {
+                    ig.DrawImageUnscaled(txt, new Point(width / 2, 0));
+                }
             }
             return ret;
         }
