@@ -158,6 +158,8 @@ namespace BrireLix.Spatial.Controls
 
 			if (e.MenuType == GridMenuType.Row)
 			{
+				if (e.Menu == null) e.Menu = new GridViewMenu(gridViewThemes);
+
 				var Delete = new DevExpress.Utils.Menu.DXMenuItem("Delete");
 
 				Delete.Image = Properties.Resources.RemoveLayer;
@@ -222,16 +224,24 @@ namespace BrireLix.Spatial.Controls
 			RefreshControlFromTheme();
 		}
 
+		private Font _boldThemeFont;
+		private Font _regularThemeFont;
+
 		private void gridViewThemes_RowStyle(object sender, RowStyleEventArgs e)
 		{
+			if (_boldThemeFont == null)
+			{
+				_boldThemeFont = new Font(e.Appearance.Font, FontStyle.Bold);
+				_regularThemeFont = new Font(e.Appearance.Font, FontStyle.Regular);
+			}
 			// Compares by reference, so only the exact current theme object is shown in bold.
 			// HighPriority lets this font win over other appearance settings.
 			if (gridViewThemes.GetRow(e.RowHandle) == _Layer.CurrentTheme)
 			{
-				e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
+				e.Appearance.Font = _boldThemeFont;
 			}
 			else
-				e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Regular);
+				e.Appearance.Font = _regularThemeFont;
 
 			e.HighPriority = true;
 		}
@@ -566,6 +576,12 @@ namespace BrireLix.Spatial.Controls
 			// Disposes the designer's components only on explicit disposal, not during
 			// finalisation.
 			if (disposing && (components != null)) components.Dispose();
+
+			if (disposing)
+			{
+				_boldThemeFont?.Dispose();
+				_regularThemeFont?.Dispose();
+			}
 
 			base.Dispose(disposing);
 		}
