@@ -126,8 +126,8 @@ namespace BrireLix.Spatial.Controls
                 CheckFileExists = true,
                 CheckPathExists = true,
                 Filter = "All supported images|" +
-                System.Linq.Enumerable.Aggregate(BrireLix.Spatial.LayerLoaders.ImageFileLayerLoader.ImageFilePatterns, (current, pattern) => current + ";*." + pattern)
-                + "|" + System.Linq.Enumerable.Aggregate(BrireLix.Spatial.LayerLoaders.ImageFileLayerLoader.ImageFilePatterns, (current, pattern) => current + "|*." + pattern)
+                string.Join(";", BrireLix.Spatial.LayerLoaders.ImageFileLayerLoader.ImageFilePatterns)
+                + "|" + string.Join("|", System.Linq.Enumerable.Select(BrireLix.Spatial.LayerLoaders.ImageFileLayerLoader.ImageFilePatterns, pattern => pattern + "|" + pattern))
             };
             if (dialog.ShowDialog() == DialogResult.OK)
             {
