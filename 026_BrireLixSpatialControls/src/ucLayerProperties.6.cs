@@ -1046,7 +1046,7 @@ namespace BrireLix.Spatial.Controls
             this.gcNumberValue.FieldName = "NumberMapped";
             this.gcNumberValue.MinWidth = 10;
             this.gcNumberValue.Name = "gcNumberValue";
-            this.gcNumberValue.UnboundType = DevExpress.Data.UnboundColumnType.Boolean;
+            this.gcNumberValue.UnboundType = DevExpress.Data.UnboundColumnType.Bound;
             this.gcNumberValue.Visible = true;
             this.gcNumberValue.VisibleIndex = 0;
             this.gcNumberValue.Width = 36;
