@@ -451,9 +451,6 @@ namespace BrireLix.Spatial.Controls
             {
                 try
                 {
-                    // Loading this preset also clears the layer's heat-map colours, as well as
-                    // replacing the image map.
-                    owner.Layer.HeatMapColours.Clear();
                     XmlDocument document = new XmlDocument();
                     document.LoadXml(item.Xml);
                     var nodes = document.DocumentElement.SelectNodes("Map");
@@ -624,8 +621,6 @@ namespace BrireLix.Spatial.Controls
             {
                 try
                 {
-                    // Loading this style also clears the layer's list of heat-map colours.
-                    this.owner.Layer.HeatMapColours.Clear();
                     XmlDocument document = new XmlDocument();
                     document.LoadXml(item.Xml);
                     XmlElement root = document.DocumentElement;

@@ -21,9 +21,6 @@ namespace BrireLix.Spatial.Controls {
 			/// </summary>
 			public bool SetValues(PalletteItem e) {
 				try {
-					// Heat map colours are cleared before parsing, so a preset that then fails to
-					// load still leaves them empty.
-					owner.Layer.HeatMapColours.Clear();
 					System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
 					xmlDocument.LoadXml(e.Xml);
 					XmlElement documentElement = xmlDocument.DocumentElement;

@@ -427,7 +427,6 @@ namespace BrireLix.Spatial.Controls
             {
                 try
                 {
-                    lp.Layer.HeatMapColours.Clear();
                     var xd = new XmlDocument();
                     xd.LoadXml(item.Xml);
                     var nl = xd.DocumentElement.SelectNodes("entry");
@@ -517,7 +516,6 @@ namespace BrireLix.Spatial.Controls
             {
                 try
                 {
-                    lp.Layer.HeatMapColours.Clear();
                     var xd = new XmlDocument();
                     xd.LoadXml(item.Xml);
                     var xn = xd.DocumentElement;
@@ -621,7 +619,6 @@ namespace BrireLix.Spatial.Controls
             {
                 try
                 {
-                    lp.Layer.HeatMapColours.Clear();
                     var xd = new XmlDocument();
                     xd.LoadXml(item.Xml);
                     var xn = xd.DocumentElement;
