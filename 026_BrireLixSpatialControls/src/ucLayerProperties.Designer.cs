@@ -657,7 +657,7 @@ namespace BrireLix.Spatial.Controls
             this.groupBox1.Controls.Add(this.numDimension);
             this.groupBox1.Location = new System.Drawing.Point(10, 181);
             this.groupBox1.Name = "groupBox1";
-            this.groupBox1.Size = new System.Drawing.Size(257, 50);
+            this.groupBox1.Size = new System.Drawing.Size(367, 50);
             this.groupBox1.TabIndex = 20;
             this.groupBox1.TabStop = false;
             this.groupBox1.Text = "Mnemonic Display";
