@@ -652,7 +652,7 @@ namespace BrireLix.Spatial.Controls
         /// Scans only the public types returned by GetExportedTypes and adds a new instance of each
         /// match, created through its public parameterless constructor; the combo displays each
         /// instance through ToString. Interfaces and value types fail the IsClass test and are
-        /// ignored. A class that Activator cannot create, such as an abstract one or one without a
+        /// ignored, as are abstract classes. A class that Activator cannot create, such as one without a
         /// public parameterless constructor, throws out of the loop, leaving earlier entries in
         /// place and letting the caller's catch decide what happens next.
         /// </summary>
@@ -662,9 +662,9 @@ namespace BrireLix.Spatial.Controls
             {
                 // ILayerLoader is tested first, so a class that implements both interfaces appears
                 // only in the loader combo and never among chart types.
-                if (typeof(ILayerLoader).IsAssignableFrom(t) && t.IsClass)
+                if (typeof(ILayerLoader).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract)
                     cbLoader.Items.Add(System.Activator.CreateInstance(t));
-                else if (typeof(IChartProvider).IsAssignableFrom(t) && t.IsClass)
+                else if (typeof(IChartProvider).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract)
                     cbChartType.Items.Add(System.Activator.CreateInstance(t));
             }
         }
