@@ -386,21 +386,41 @@ namespace BrireLix.Spatial.Controls
         {
             set
             {
+                if (_Layers != null)
+                {
+                    _Layers.Engine.HighlightedChanged -= Engine_HighlightedChanged;
+                    _Layers.Engine.FilteredChanged -= Engine_FilteredChanged;
+                    _Layers.VisibilityStackChanged -= Layers_VisibilityStackChanged;
+                }
+
                 _Layers = value;
 
                 this.RefreshDataSource();
 
                 if (_Layers != null)
                 {
-                    Layers.Engine.HighlightedChanged += (s, e) => this.RefreshDataSource();
+                    Layers.Engine.HighlightedChanged += Engine_HighlightedChanged;
                     Layers.Engine.FilteredChanged += Engine_FilteredChanged;
-                    Layers.VisibilityStackChanged += (s, e) => LayerVisibilityStackChanged?.Invoke(this, EventArgs.Empty);
+                    Layers.VisibilityStackChanged += Layers_VisibilityStackChanged;
                 }
             }
             get
             {
                 return _Layers;
             }
+        }
+
+        private void Engine_HighlightedChanged(object sender, EventArgs e)
+        {
+            DoInvoke(() =>
+            {
+                this.RefreshDataSource();
+            });
+        }
+
+        private void Layers_VisibilityStackChanged(object sender, EventArgs e)
+        {
+            LayerVisibilityStackChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -849,33 +869,37 @@ namespace BrireLix.Spatial.Controls
 
                 if (SelectedLayer != null)
                 {
-                    frmLayerProperties frm = new frmLayerProperties();
-                    frm.Layer = new pt.VU.Layer(_Manager);
-                    frm.Text = "New Layer";
-                    Defaults.SetLayerThemeDefaults(frm.Layer);
-
-                    if (frm.ShowDialog(this) == DialogResult.OK)
+                    using (frmLayerProperties frm = new frmLayerProperties())
                     {
-                        SelectedLayer.Children.Add(frm.Layer, false, true);
-                        _Manager.RefreshScenes();
-                        this.RefreshData();
-                        ExpandLayer(SelectedLayer);
-                        ExpandLayer(frm.Layer);
-                        SelectedLayer = frm.Layer;
+                        frm.Layer = new pt.VU.Layer(_Manager);
+                        frm.Text = "New Layer";
+                        Defaults.SetLayerThemeDefaults(frm.Layer);
+
+                        if (frm.ShowDialog(this) == DialogResult.OK)
+                        {
+                            SelectedLayer.Children.Add(frm.Layer, false, true);
+                            _Manager.RefreshScenes();
+                            this.RefreshData();
+                            ExpandLayer(SelectedLayer);
+                            ExpandLayer(frm.Layer);
+                            SelectedLayer = frm.Layer;
+                        }
                     }
                 }
                 else
                 {
-                    frmLayerProperties frm = new frmLayerProperties();
-                    frm.Layer = new pt.VU.Layer(_Manager);
-                    frm.Text = "New Layer";
-                    if (frm.ShowDialog(this) == DialogResult.OK)
+                    using (frmLayerProperties frm = new frmLayerProperties())
                     {
-                        _Manager.LayerSet.Add(frm.Layer, false, true);
-                        _Manager.RefreshScenes();
-                        this.RefreshData();
-                        ExpandLayer(frm.Layer);
-                        SelectedLayer = frm.Layer;
+                        frm.Layer = new pt.VU.Layer(_Manager);
+                        frm.Text = "New Layer";
+                        if (frm.ShowDialog(this) == DialogResult.OK)
+                        {
+                            _Manager.LayerSet.Add(frm.Layer, false, true);
+                            _Manager.RefreshScenes();
+                            this.RefreshData();
+                            ExpandLayer(frm.Layer);
+                            SelectedLayer = frm.Layer;
+                        }
                     }
                 }
             }
@@ -921,42 +945,46 @@ namespace BrireLix.Spatial.Controls
 
                 if (SelectedLayer != null)
                 {
-                    frmLayerProperties frm = new frmLayerProperties();
-                    frm.Layer = new pt.VU.Layer(_Manager);
-                    frm.Text = "New Layer";
-                    // While the dialog is open, the new layer borrows the selected layer's
-                    // associated path. It is cleared on OK, so a later "Save layer file" sees no
-                    // path and goes to Save As.
-                    frm.Layer.Path = SelectedLayer.AssociatedPath();
-                    Defaults.SetLayerThemeDefaults(frm.Layer);
-
-                    if (frm.ShowDialog(this) == DialogResult.OK)
+                    using (frmLayerProperties frm = new frmLayerProperties())
                     {
-                        frm.Layer.Path = "";
-                        int idx = SelectedLayer.ParentSet.IndexOf(SelectedLayer);
-                        // Inserts directly after the selected layer in its own parent set: a layer
-                        // at index 2 puts the new one at index 3.
-                        SelectedLayer.ParentSet.Insert(idx + 1, frm.Layer, true);
-                        _Manager.RefreshScenes();
-                        ExpandLayer(frm.Layer);
-                        SelectedLayer = frm.Layer;
-                        if (!hasGrfx)
-                            _Manager.FocusedScene.ZoomFit();
+                        frm.Layer = new pt.VU.Layer(_Manager);
+                        frm.Text = "New Layer";
+                        // While the dialog is open, the new layer borrows the selected layer's
+                        // associated path. It is cleared on OK, so a later "Save layer file" sees no
+                        // path and goes to Save As.
+                        frm.Layer.Path = SelectedLayer.AssociatedPath();
+                        Defaults.SetLayerThemeDefaults(frm.Layer);
+
+                        if (frm.ShowDialog(this) == DialogResult.OK)
+                        {
+                            frm.Layer.Path = "";
+                            int idx = SelectedLayer.ParentSet.IndexOf(SelectedLayer);
+                            // Inserts directly after the selected layer in its own parent set: a layer
+                            // at index 2 puts the new one at index 3.
+                            SelectedLayer.ParentSet.Insert(idx + 1, frm.Layer, true);
+                            _Manager.RefreshScenes();
+                            ExpandLayer(frm.Layer);
+                            SelectedLayer = frm.Layer;
+                            if (!hasGrfx)
+                                _Manager.FocusedScene.ZoomFit();
+                        }
                     }
                 }
                 else
                 {
-                    frmLayerProperties frm = new frmLayerProperties();
-                    frm.Layer = new pt.VU.Layer(_Manager);
-                    frm.Text = "New Layer";
-                    if (frm.ShowDialog(this) == DialogResult.OK)
+                    using (frmLayerProperties frm = new frmLayerProperties())
                     {
-                        _Manager.LayerSet.Add(frm.Layer, false, true);
-                        _Manager.RefreshScenes();
-                        ExpandLayer(frm.Layer);
-                        SelectedLayer = frm.Layer;
-                        if (!hasGrfx)
-                            _Manager.FocusedScene.ZoomFit();
+                        frm.Layer = new pt.VU.Layer(_Manager);
+                        frm.Text = "New Layer";
+                        if (frm.ShowDialog(this) == DialogResult.OK)
+                        {
+                            _Manager.LayerSet.Add(frm.Layer, false, true);
+                            _Manager.RefreshScenes();
+                            ExpandLayer(frm.Layer);
+                            SelectedLayer = frm.Layer;
+                            if (!hasGrfx)
+                                _Manager.FocusedScene.ZoomFit();
+                        }
                     }
                 }
             }
@@ -1011,18 +1039,20 @@ namespace BrireLix.Spatial.Controls
                 {
                     Cursor.Current = Cursors.WaitCursor;
 
-                    frmLayerProperties frm = new frmLayerProperties();
-                    frm.Layer = SelectedLayer;
-                    frm.Text += " - " + SelectedLayer.Description;
-
-                    if (frm.ShowDialog(this) == DialogResult.OK)
+                    using (frmLayerProperties frm = new frmLayerProperties())
                     {
-                        pt.VU.Filtering.Manager.UpdateLayerVisibility(SelectedLayer);
-                        Manager.RefreshScenes();
+                        frm.Layer = SelectedLayer;
+                        frm.Text += " - " + SelectedLayer.Description;
 
-                        UpdateLayer(SelectedLayer);
-                        SetAllChecks();
-                        ExpandLayer(SelectedLayer);
+                        if (frm.ShowDialog(this) == DialogResult.OK)
+                        {
+                            pt.VU.Filtering.Manager.UpdateLayerVisibility(SelectedLayer);
+                            Manager.RefreshScenes();
+
+                            UpdateLayer(SelectedLayer);
+                            SetAllChecks();
+                            ExpandLayer(SelectedLayer);
+                        }
                     }
                 }
                 catch (Exception ex)
