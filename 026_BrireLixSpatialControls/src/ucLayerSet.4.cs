@@ -890,9 +890,9 @@ namespace BrireLix.Spatial.Controls
                     CsvFile csv = new CsvFile();
                     try
                     {
-                        // The clipboard text is encoded as ASCII, so any character outside ASCII
-                        // reaches the parser as '?'.
-                        csv.Open(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(Clipboard.GetText())), 512000);
+                        // The clipboard text is encoded as UTF-8, so characters outside ASCII
+                        // reach the parser intact.
+                        csv.Open(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(Clipboard.GetText())), 512000);
                         // The parser's table supplies only the schema. Rows are pulled by Read
                         // until it returns null and copied into the clone. Load mode suspends
                         // notifications and constraint checks during the copy, and AcceptChanges
@@ -1170,7 +1170,7 @@ namespace BrireLix.Spatial.Controls
                         copy.Rows.Add(row.ItemArray);
                     }
                 }
-                copy.EndInit();
+                copy.EndLoadData();
                 copy.AcceptChanges();
 
                 // Only the columns left selected in the chooser are passed to GetTableDataAsText.
