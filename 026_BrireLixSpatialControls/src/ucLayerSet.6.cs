@@ -457,6 +457,7 @@ namespace BrireLix.Spatial.Controls
             this.tlcMinScale.Caption = "Minimum Scale";
             this.tlcMinScale.FieldName = "Minimum Scale";
             this.tlcMinScale.Format.FormatString = "0.";
+            this.tlcMinScale.Format.FormatType = DevExpress.Utils.FormatType.Custom;
             this.tlcMinScale.MinWidth = 29;
             this.tlcMinScale.Name = "tlcMinScale";
             this.tlcMinScale.OptionsColumn.AllowSort = false;
