@@ -187,6 +187,9 @@ namespace BrireLix.Spatial.Controls
 		{
 			if (disposing)
 			{
+				timer.Stop();
+				timer.Dispose();
+				MainScene = null;
 				if (components != null)
 				{
 					components.Dispose();
