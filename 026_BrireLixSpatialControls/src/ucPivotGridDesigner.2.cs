@@ -112,10 +112,10 @@ namespace BrireLix.Spatial.Controls
             areaNames = new List<string>();
             // The list order must match the PivotArea values, because the list index is cast to
             // the area.
-            areaNames.Add("Filter");
-            areaNames.Add("Row");
-            areaNames.Add("Column");
-            areaNames.Add("Data");
+            areaNames.Add(((PivotArea)0).ToString());
+            areaNames.Add(((PivotArea)1).ToString());
+            areaNames.Add(((PivotArea)2).ToString());
+            areaNames.Add(((PivotArea)3).ToString());
 
             // Field changes are batched so the grid lays out once, at EndUpdate.
             ultPivotGridControl1.BeginUpdate();
