@@ -42,6 +42,7 @@ namespace BrireLix.Spatial.Controls
                 try
                 {
                     ultPivotGridControl1.OLAPConnectionString = _connectionString;
+                    ultPivotGridControl1.Enabled = true;
                 }
                 catch (OLAPConnectionException)
                 {

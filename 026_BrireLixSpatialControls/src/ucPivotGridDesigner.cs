@@ -39,6 +39,7 @@ namespace BrireLix.Spatial.Controls
                 try
                 {
 					pivotControl.OLAPConnectionString = _ConnectionString;
+                    pivotControl.Enabled = true;
 				}
                 catch (OLAPConnectionException)
                 {
