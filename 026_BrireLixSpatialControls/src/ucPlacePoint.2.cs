@@ -26,6 +26,7 @@ namespace BrireLix.Spatial.Controls
             txtCoordinates.MouseWheel += new MouseEventHandler(txtCoordinates_MouseWheel);
             txtFrom.MouseWheel += new MouseEventHandler(txtFrom_MouseWheel);
             txtTo.MouseWheel += new MouseEventHandler(txtTo_MouseWheel);
+            txtDistance.KeyPress += new KeyPressEventHandler(txtDistance_KeyPress);
         }
 
         #region Mouse Wheel Events
@@ -174,7 +175,7 @@ namespace BrireLix.Spatial.Controls
         /// </summary>
         private void pickFromCheckbox_CheckedChanged(object sender, EventArgs e)
         {
-            if (chkPickTo.Checked)
+            if (chkPickBase.Checked && chkPickTo.Checked)
                 chkPickTo.Checked = false;
 
             if (chkPickBase.Checked)
@@ -185,7 +186,7 @@ namespace BrireLix.Spatial.Controls
 
         private void pickToCheckbox_CheckedChanged(object sender, EventArgs e)
         {
-            if (chkPickBase.Checked)
+            if (chkPickTo.Checked && chkPickBase.Checked)
                 chkPickBase.Checked = false;
 
             if (chkPickTo.Checked)
@@ -489,8 +490,8 @@ namespace BrireLix.Spatial.Controls
             }
             else if (chkPickTo.Checked)
             {
-                Coordinates = _runningManager.MouseWorldLocation();
                 chkPickTo.Checked = false;
+                Coordinates = _runningManager.MouseWorldLocation();
             }
         }
 
@@ -509,7 +510,8 @@ namespace BrireLix.Spatial.Controls
         {
             try
             {
-                Coordinates = SPoint3D.Parse(txtCoordinates.Text);
+                if (txtCoordinates.Text != ToString(_Coordinates))
+                    Coordinates = SPoint3D.Parse(txtCoordinates.Text);
             }
             catch (Exception)
             {

@@ -33,6 +33,7 @@ namespace BrireLix.Spatial.Controls
             txtCoordinates.MouseWheel += new MouseEventHandler(txtCoordinates_MouseWheel);
             txtBase.MouseWheel += new MouseEventHandler(txtBase_MouseWheel);
             txtDirection.MouseWheel += new MouseEventHandler(txtDirection_MouseWheel);
+            txtDistance.KeyPress += new KeyPressEventHandler(ucPlacePoint_KeyPress);
         }
 
         /// <summary>
@@ -425,7 +426,8 @@ namespace BrireLix.Spatial.Controls
         {
             try
             {
-                Coordinates = SPoint3D.Parse(txtCoordinates.Text);
+                if (txtCoordinates.Text != FormatPosition(_Coordinates))
+                    Coordinates = SPoint3D.Parse(txtCoordinates.Text);
             }
             catch (Exception)
             {
