@@ -151,7 +151,7 @@ namespace BrireLix.Spatial.Controls
         /// </summary>
         private void chkPickCoordinates_CheckedChanged(object sender, EventArgs e)
         {
-            if (chkPickBase.Checked)
+            if (chkPickCoordinates.Checked && chkPickBase.Checked)
                 chkPickBase.Checked = false;
             if (chkPickCoordinates.Checked)
                 txtCoordinates.Enabled = false;
@@ -161,7 +161,7 @@ namespace BrireLix.Spatial.Controls
 
         private void chkPickBase_CheckedChanged(object sender, EventArgs e)
         {
-            if (chkPickCoordinates.Checked)
+            if (chkPickBase.Checked && chkPickCoordinates.Checked)
                 chkPickCoordinates.Checked = false;
             if (chkPickBase.Checked)
                 txtBase.Enabled = false;
@@ -400,13 +400,13 @@ namespace BrireLix.Spatial.Controls
         {
             if (chkPickBase.Checked == true)
             {
-                BasePoint = _Manager.MouseWorldLocation();
                 chkPickBase.Checked = false;
+                BasePoint = _Manager.MouseWorldLocation();
             }
             else if (chkPickCoordinates.Checked == true)
             {
-                Coordinates = _Manager.MouseWorldLocation();
                 chkPickCoordinates.Checked = false;
+                Coordinates = _Manager.MouseWorldLocation();
             }
         }
 
