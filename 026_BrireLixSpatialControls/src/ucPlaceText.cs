@@ -72,7 +72,12 @@ namespace BrireLix.Spatial.Controls
 
     private void FManager_OnViewChanged(SpatialVUScene e)
     {
-      UpdateElement();
+      // A 3D label stores no angle, so reloading would reset the rotation to 0; it is turned to the
+      // new view with the panel's rotation instead.
+      if (FWall is GraphicTextZ)
+        UpdateElement();
+      else
+        FManager_OnViewChanged();
     }
 
     public Geometry Element 
@@ -214,6 +219,10 @@ namespace BrireLix.Spatial.Controls
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing && FManager != null)
+      {
+        FManager.OnViewChanged -= FManager_OnViewChanged;
+      }
       if (disposing && (components != null))
       {
         components.Dispose();
@@ -472,8 +481,14 @@ namespace BrireLix.Spatial.Controls
         {
             // The preview uses the chosen family at a fixed 10 pt size; the label itself stores
             // only the name.
-            var font = new Font(cbFonts.SelectedItem.ToString(), 10);
-            edText.Font = font;
+            if (cbFonts.SelectedItem != null)
+            {
+                var font = new Font(cbFonts.SelectedItem.ToString(), 10);
+                var oldFont = edText.Font;
+                edText.Font = font;
+                if (!ReferenceEquals(oldFont, Font))
+                    oldFont.Dispose();
+            }
         
             UpdateElement();
         }
