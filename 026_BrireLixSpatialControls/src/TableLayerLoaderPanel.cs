@@ -115,7 +115,6 @@ internal class TableLayerLoaderPanel : UserControl, ILayerLoaderUI
     {
       lblTablename.Visible = value;
       cbTablename.Visible = value;
-      cbTableService.Visible = value;
     }
   }
 
@@ -133,7 +132,7 @@ internal class TableLayerLoaderPanel : UserControl, ILayerLoaderUI
   {
     // Rebuilt on every open, so services registered since the last open appear.
     cbTableService.Items.Clear();
-    cbTableService.Items.AddRange(((IEnumerable)(GetLayerLoader().Layer?.Engine.ServiceProviders(typeof(ITableService)))).Cast<ITableService>().Select(x => x.ServiceName).ToArray());
+    cbTableService.Items.AddRange(((IEnumerable)(GetLayerLoader()?.Layer?.Engine.ServiceProviders(typeof(ITableService))) ?? new object[0]).Cast<ITableService>().Select(x => x.ServiceName).ToArray());
   }
 
   private void cbTablename_DropDown(object sender, EventArgs e)
@@ -141,7 +140,7 @@ internal class TableLayerLoaderPanel : UserControl, ILayerLoaderUI
     cbTablename.Items.Clear();
     // The table list follows the service text at the moment the list opens. If no service matches
     // that name exactly, the list stays empty.
-    var tableService = ((IEnumerable)(GetLayerLoader().Layer?.Engine.ServiceProviders(typeof(ITableService)))).Cast<ITableService>().FirstOrDefault(x => x.ServiceName == cbTableService.Text);
+    var tableService = ((IEnumerable)(GetLayerLoader()?.Layer?.Engine.ServiceProviders(typeof(ITableService))) ?? new object[0]).Cast<ITableService>().FirstOrDefault(x => x.ServiceName == cbTableService.Text);
     if (tableService == null)
       return;
 
