@@ -261,6 +261,13 @@ namespace BrireLix.Spatial.Controls
             {
                 foreach (var st in Settings.Default.StandardProjectionWKTs)
                     projItems.Add(new ProjItem(st, true));
+            }
+            catch
+            {
+            }
+
+            try
+            {
                 foreach (var kv in CoordinateTransformation.GetdefaultSpatialReferenceSystemsDictionary())
                     projItems.Add(new ProjItem(kv.Value) {SRID = kv.Key});
             }
