@@ -1124,7 +1124,7 @@ namespace BrireLix.Spatial.Controls
             this.nudTooltipDelay.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.nudTooltipDelay.Properties.MaxValue = new decimal(new int[] { 10000, 0, 0, 0 });
-            this.nudTooltipDelay.Properties.MinValue = new decimal(new int[] { 10000, 0, 0, 0 });
+            this.nudTooltipDelay.Properties.MinValue = new decimal(new int[] { 1, 0, 0, 0 });
             this.tablePanelTooltips.SetRow(this.nudTooltipDelay, 0);
             this.nudTooltipDelay.Size = new System.Drawing.Size(76, 20);
             this.nudTooltipDelay.TabIndex = 2;
