@@ -318,7 +318,7 @@ namespace BrireLix.Spatial.Controls
             Legend = scene.Legend;
             // This is a static value on the loader class, not a per-scene setting. Saving any
             // scene changes it for every scene.
-            MaxStaticLoadShapeFileSize = BrireLix.Spatial.LayerLoaders.ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes;
+            MaxStaticLoadShapeFileSize = (int)(BrireLix.Spatial.LayerLoaders.ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes / (1000 * 1000));
         }
 
         public void SaveToScene(SpatialVUScene scene)
@@ -356,7 +356,7 @@ namespace BrireLix.Spatial.Controls
             // This reverses the division in LoadFromScene; for example, 5 is stored as 5000.
             scene.DrawTimeLimit = DrawTimeLimit * 1000d;
             scene.Legend.Alignment = LegendAlignment;
-            BrireLix.Spatial.LayerLoaders.ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes = MaxStaticLoadShapeFileSize;
+            BrireLix.Spatial.LayerLoaders.ShapeFileLayerLoader.ShapeFileMaxStaticLoadSizeBytes = MaxStaticLoadShapeFileSize * 1000 * 1000;
         }
 
         public int SelectedTabIndex
