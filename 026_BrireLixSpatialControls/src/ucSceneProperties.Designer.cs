@@ -1311,7 +1311,7 @@ namespace BrireLix.Spatial.Controls
             0,
             0});
             this.spinTipShowDelay.Properties.MinValue = new decimal(new int[] {
-            10000,
+            1,
             0,
             0,
             0});

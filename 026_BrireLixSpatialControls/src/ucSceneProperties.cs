@@ -107,8 +107,7 @@ namespace BrireLix.Spatial.Controls
 
         /// <summary>
         /// Convert.ToInt32 rounds to the nearest integer (ties to even), while the other int
-        /// properties truncate with a cast. The spin's minimum and maximum are both 10000, so any
-        /// value set here is stored as 10000.
+        /// properties truncate with a cast. The spin keeps the value within 1 to 10000.
         /// </summary>
         public int ToolTipDelayMs
         {
