@@ -472,9 +472,10 @@ namespace BrireLix.Spatial.Controls
             DevExpress.Utils.SuperToolTip superTip = new DevExpress.Utils.SuperToolTip();
             DevExpress.Utils.ToolTipTitleItem item = new DevExpress.Utils.ToolTipTitleItem();
             DevExpress.Utils.ToolTipItem item2 = new DevExpress.Utils.ToolTipItem();
-            this.toolTip = new System.Windows.Forms.ToolTip();
-            this.wireframeImages = new DevExpress.Utils.ImageCollection();
-            this.barManager = new DevExpress.XtraBars.BarManager();
+            this.components = new System.ComponentModel.Container();
+            this.toolTip = new System.Windows.Forms.ToolTip(this.components);
+            this.wireframeImages = new DevExpress.Utils.ImageCollection(this.components);
+            this.barManager = new DevExpress.XtraBars.BarManager(this.components);
             this.toolBar = new DevExpress.XtraBars.Bar();
             this.btnPanZoom = new DevExpress.XtraBars.BarCheckItem();
             this.btnZoomOut = new DevExpress.XtraBars.BarCheckItem();
@@ -494,7 +495,7 @@ namespace BrireLix.Spatial.Controls
             this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
             this.barButtonItem1 = new DevExpress.XtraBars.BarButtonItem();
-            this.popupGlobalBookmarks = new DevExpress.XtraBars.PopupMenu();
+            this.popupGlobalBookmarks = new DevExpress.XtraBars.PopupMenu(this.components);
             this.btnMarqueeZoomIn = new DevExpress.XtraBars.BarCheckItem();
             ((System.ComponentModel.ISupportInitialize)this.wireframeImages).BeginInit();
             ((System.ComponentModel.ISupportInitialize)this.barManager).BeginInit();

@@ -19,9 +19,10 @@ namespace BrireLix.Spatial.Controls
             DevExpress.Utils.SuperToolTip superToolTip1 = new DevExpress.Utils.SuperToolTip();
             DevExpress.Utils.ToolTipTitleItem toolTipTitleItem1 = new DevExpress.Utils.ToolTipTitleItem();
             DevExpress.Utils.ToolTipItem toolTipItem1 = new DevExpress.Utils.ToolTipItem();
-            this.ttMain = new System.Windows.Forms.ToolTip();
-            this.imgWireframe = new DevExpress.Utils.ImageCollection();
-            this.barManager = new DevExpress.XtraBars.BarManager();
+            this.components = new System.ComponentModel.Container();
+            this.ttMain = new System.Windows.Forms.ToolTip(this.components);
+            this.imgWireframe = new DevExpress.Utils.ImageCollection(this.components);
+            this.barManager = new DevExpress.XtraBars.BarManager(this.components);
             this.barMain = new DevExpress.XtraBars.Bar();
             this.barCheckSelect = new DevExpress.XtraBars.BarCheckItem();
             this.barCheckZoomIn = new DevExpress.XtraBars.BarCheckItem();
@@ -41,7 +42,7 @@ namespace BrireLix.Spatial.Controls
             this.barDockControlLeft = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
             this.barButtonMaximize = new DevExpress.XtraBars.BarButtonItem();
-            this.popupBookMarks = new DevExpress.XtraBars.PopupMenu();
+            this.popupBookMarks = new DevExpress.XtraBars.PopupMenu(this.components);
             this.barChkPan = new DevExpress.XtraBars.BarCheckItem();
             ((System.ComponentModel.ISupportInitialize)(this.imgWireframe)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.barManager)).BeginInit();
