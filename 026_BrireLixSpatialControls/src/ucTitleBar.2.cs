@@ -18,6 +18,7 @@ namespace BrireLix.Spatial.Controls
     public class ucTitleBar : UserControl
     {
         private SpatialVUScene scene;
+        private bool settingWireframeMode;
         private IContainer components;
         private System.Windows.Forms.ToolTip toolTip;
         private DevExpress.Utils.ImageCollection wireframeImages;
@@ -108,8 +109,7 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// Setting EditValue raises EditValueChanged, which writes the mode back to the scene and
-        /// refocuses it, so this sync has that side effect.
+        /// Setting EditValue raises EditValueChanged, which ignores changes made here.
         /// </summary>
         private void UpdateWireframeMode()
         {
@@ -117,7 +117,15 @@ namespace BrireLix.Spatial.Controls
             {
                 // The edit value is the numeric draw mode as text, which the change handler reads
                 // back with Convert.ToInt32; for example, mode 2 gives "2".
-                this.editWireframeMode.EditValue = string.Format("{0}", (int)this.scene.WireframeDrawMode);
+                this.settingWireframeMode = true;
+                try
+                {
+                    this.editWireframeMode.EditValue = string.Format("{0}", (int)this.scene.WireframeDrawMode);
+                }
+                finally
+                {
+                    this.settingWireframeMode = false;
+                }
             }
         }
 
@@ -426,6 +434,8 @@ namespace BrireLix.Spatial.Controls
 
         private void editWireframeMode_EditValueChanged(object sender, EventArgs e)
         {
+            if (this.settingWireframeMode)
+                return;
             this.scene.Engine.FocusedScene = this.scene;
             // The edit value is turned into an int and cast to the draw mode; the combo item
             // values 0 to 2 must match the enum values.

@@ -21,6 +21,8 @@ namespace BrireLix.Spatial.Controls
         /// </summary>
         private VU.SpatialVUScene _Scene;
 
+        private bool _settingWireFrameDisplay;
+
         public ucTitleBar()
         {
             InitializeComponent();
@@ -79,9 +81,19 @@ namespace BrireLix.Spatial.Controls
         {
             // The combo's item values are the strings "0", "1" and "2", so the enum is formatted
             // as its integer text to match one of them. Setting EditValue raises
-            // barEditWireFrame_EditValueChanged, which writes the same mode back to the scene.
+            // barEditWireFrame_EditValueChanged, which ignores changes made here.
             if (_Scene != null)
-                barEditWireFrame.EditValue = string.Format("{0}", (int)_Scene.WireframeDrawMode);
+            {
+                _settingWireFrameDisplay = true;
+                try
+                {
+                    barEditWireFrame.EditValue = string.Format("{0}", (int)_Scene.WireframeDrawMode);
+                }
+                finally
+                {
+                    _settingWireFrameDisplay = false;
+                }
+            }
         }
 
         private void _Scene_OnViewChanged(VU.SpatialVUScene sender)
@@ -376,6 +388,9 @@ namespace BrireLix.Spatial.Controls
 
         private void barEditWireFrame_EditValueChanged(object sender, EventArgs e)
         {
+            if (_settingWireFrameDisplay)
+                return;
+
             _Scene.Engine.FocusedScene = _Scene;
 
             // EditValue holds one of the item value strings "0" to "2", which is converted to int
