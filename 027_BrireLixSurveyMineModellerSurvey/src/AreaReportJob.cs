@@ -145,6 +145,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
           m_Geo = null;
         else
           m_Geo = Geometry.FromWKT(areaString);
+        UpdateWorkings();
       }
 
       /// <summary>
@@ -236,7 +237,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
       m_ReducedPerimeters.Clear();
       foreach (MeasureItem mi in m_Perimeters)
       {
-        m_ReducedPerimeters.Add(mi.Geometry.Project2D());
+        if (mi.Geometry != null)
+          m_ReducedPerimeters.Add(mi.Geometry.Project2D());
       }
     }
 
