@@ -150,7 +150,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         {
             get
             {
-                return this.Mean + this.ObservervedAzimuth;
+                return this.ObservervedAzimuth - this.Mean;
             }
         }
 

@@ -230,7 +230,7 @@ namespace BrireLix.Tests.MineModeller
 
             Assert.Equal(15, job.Items[1].MeanLeft.Value, 9);
             Assert.Equal(15, job.Items[1].MeanRight.Value, 9);
-            Assert.Equal(16, job.MeanGyroAngleToReference.Value, 9);
+            Assert.Equal(-14, job.MeanGyroAngleToReference.Value, 9);
 
             Assert.Equal(15, RoundTrip(job).Mean.Value, 9);
         }
