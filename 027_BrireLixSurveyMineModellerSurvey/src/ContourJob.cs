@@ -261,7 +261,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             // Truncation takes the vertex at or before the start distance so the label begins on a
             // real vertex.
             start_index = (int)Math.Truncate(ls.IndexAtDistanceAlong(dist));
-            end_index = (int)ls.IndexAtDistanceAlong(dist + width);
+            end_index = Math.Min((int)Math.Ceiling(ls.IndexAtDistanceAlong(dist + width)), ls.VertexCount - 1);
 
             SPoint3D tx_end_point = tx.Apply(ls[end_index]);
             SPoint3D tx_start_point = tx.Apply(ls[start_index]);
