@@ -190,13 +190,16 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             BoundingBox bb = BoundingBox.Null;
             foreach (CutAndFillItem cafi in ons)
             {
-                // Each surface is cast to Geometry and its Bounds are read with no null check. An
-                // item whose Surface is null, as ReadXML leaves it for empty text, makes this
-                // throw.
+                // Each surface is cast to Geometry and its Bounds are read. An item whose Surface
+                // is null, as ReadXML leaves it for empty text, is reported as a missing surface.
+                if (cafi.Surface == null)
+                    throw new Exception("Missing surfaces for calculation");
                 bb.UnionWithBox((cafi.Surface as Geometry).Bounds());
             }
             foreach (CutAndFillItem cafi in onb)
             {
+                if (cafi.Surface == null)
+                    throw new Exception("Missing surfaces for calculation");
                 bb.UnionWithBox((cafi.Surface as Geometry).Bounds());
             }
 
@@ -219,9 +222,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             // units.
             int numRows = (int)(boundsBox.Width() / this.cs);
             int numCols = (int)(boundsBox.Height() / this.cs);
-            // The product is computed in int, so very large counts can overflow before the
+            // The product is computed in long, so very large counts do not overflow before the
             // comparison is made. 10,000 by 10,000 cells equals the limit and is still accepted.
-            if ((numRows * numCols) > 100000000)
+            if (((long)numRows * numCols) > 100000000)
                 throw new Exception("Too Fine a CAF Cell width");
             // The surface lists are checked only after the grid size has been computed. A job with
             // no surfaces therefore reports its missing surfaces here and not at the grid size
@@ -358,9 +361,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 string sf = perimeter_xn.InnerText.Trim();
                 if (sf != string.Empty)
                 {
-                    // Only a LineStringZ is kept on load. Any other geometry set through Perimeter
-                    // is written out but comes back as null.
-                    lnstr = Geometry.FromWKT(sf) as LineStringZ;
+                    // The perimeter geometry is read back as it was written.
+                    lnstr = Geometry.FromWKT(sf);
                 }
                 else
                 {
@@ -540,7 +542,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             public bool SupportsSearching
             {
-                get { throw new NotSupportedException(); }
+                get { return false; }
             }
 
             public bool SupportsSorting

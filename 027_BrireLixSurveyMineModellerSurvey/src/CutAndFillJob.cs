@@ -392,7 +392,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // A 10,000 by 10,000 grid is exactly the limit and still passes; one more column or
             // row is rejected.
-            if(cols*rows>100000000)
+            if((long)cols*rows>100000000)
             {
                 throw new Exception("Too many cells, more than 100 million");
             }
