@@ -217,11 +217,10 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             if (cs <= 0.0)
                 throw new Exception("CellSize cannot be zero or negative.");
             // numRows is taken from the X extent and numCols from the Y extent, matching the X
-            // step and Y step vectors passed to GridZ below. Truncation drops any partial cell at
-            // the upper edge, so a 105 wide extent with CellSize 10 gives 10 rows covering 100
-            // units.
-            int numRows = (int)(boundsBox.Width() / this.cs);
-            int numCols = (int)(boundsBox.Height() / this.cs);
+            // step and Y step vectors passed to GridZ below. Counts are rounded up, so a 105 wide
+            // extent with CellSize 10 gives 11 rows covering the whole extent.
+            int numRows = (int)Math.Ceiling(boundsBox.Width() / this.cs);
+            int numCols = (int)Math.Ceiling(boundsBox.Height() / this.cs);
             // The product is computed in long, so very large counts do not overflow before the
             // comparison is made. 10,000 by 10,000 cells equals the limit and is still accepted.
             if (((long)numRows * numCols) > 100000000)

@@ -351,19 +351,25 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         #endregion
 
         /// <summary>
-        /// Starts from BoundingBox.Null and unions every new and base surface; each item's Surface
-        /// is dereferenced here, so every item must carry a surface.
+        /// Starts from BoundingBox.Null and unions every new and base surface; items without a
+        /// surface are skipped.
         /// </summary>
         public BoundingBox Bounds()
         {
             BoundingBox result = BoundingBox.Null;
             foreach(CutAndFillItem item in newSurfaces)
             {
-                result.UnionWithBox(item.Surface.Bounds());
+                if (item.Surface != null)
+                {
+                    result.UnionWithBox(item.Surface.Bounds());
+                }
             }
             foreach (CutAndFillItem item in baseSurfaces)
             {
-                result.UnionWithBox(item.Surface.Bounds());
+                if (item.Surface != null)
+                {
+                    result.UnionWithBox(item.Surface.Bounds());
+                }
             }
             return result;
         }
@@ -384,11 +390,11 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 throw new Exception("Invalid cell size");
             }
 
-            // Counts are truncated, e.g. bounds 250 wide and 95 high with cell size 10 give 25
-            // columns and 9 rows, so the cells from the lower corner span 250 by 90 and the last 5
-            // units of height are left without cells.
-            int cols = (int)(bb.Width() / cellSize);
-            int rows = (int)(bb.Height() / cellSize);
+            // Counts are rounded up, e.g. bounds 250 wide and 95 high with cell size 10 give 25
+            // columns and 10 rows, so the cells from the lower corner span 250 by 100 and cover
+            // the whole bounds.
+            int cols = (int)Math.Ceiling(bb.Width() / cellSize);
+            int rows = (int)Math.Ceiling(bb.Height() / cellSize);
 
             // A 10,000 by 10,000 grid is exactly the limit and still passes; one more column or
             // row is rejected.
@@ -427,12 +433,14 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             foreach(CutAndFillItem item in newSurfaces)
             {
                 // add the new surfaces
-                grid.AddSurfaceSide(GridProperties.NewValue, item.Surface, true);
+                if (item.Surface != null)
+                    grid.AddSurfaceSide(GridProperties.NewValue, item.Surface, true);
             }
             foreach (CutAndFillItem item in baseSurfaces)
             {
                 // add the base surfaces
-                grid.AddSurfaceSide(GridProperties.OldValue, item.Surface, true);
+                if (item.Surface != null)
+                    grid.AddSurfaceSide(GridProperties.OldValue, item.Surface, true);
             }
 
             // optionally clear outside perimeter
