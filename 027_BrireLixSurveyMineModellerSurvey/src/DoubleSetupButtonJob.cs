@@ -452,7 +452,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
             // The delta is taken between the wrapped values, but the half-delta is added back to
             // the raw angle1. The result is then wrapped again.
-            double? delta = GetPositiveAngle(angle2) - GetPositiveAngle(angle1);
+            double? delta = GetNonReflexAngle(GetPositiveAngle(angle2) - GetPositiveAngle(angle1));
             double two = 2;
 
             double? avg = delta == null ? null : delta / two;
@@ -1880,7 +1880,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                     return 0;
                 }
 
-                return Math.Atan(dz.Value / hd.Value);
+                return Math.Atan(dz.Value / hd.Value) * 180 / Math.PI;
             }
         }
 
