@@ -221,11 +221,11 @@ Peg _fs= new Peg();
       {
         // The computed distance to each peg must match both its direct and its transit
         // measurement. Each tolerance is scaled by the measured distance.
-        JoinJob jj = new JoinJob(){ StartPoint = new SPoint3D(_fs.SX, _fs.SY, _fs.Z), EndPoint = new SPoint3D(_peg1.X, _peg1.Y, _peg1.Z) };
+        JoinJob jj = new JoinJob(){ StartPoint = new SPoint3D(_fs.X, _fs.Y, _fs.Z), EndPoint = new SPoint3D(_peg1.SX, _peg1.SY, _peg1.Z) };
         double p1d =  jj.SD;
-        jj.EndPoint = new SPoint3D(_peg2.X, _peg2.Y, _peg2.Z);
+        jj.EndPoint = new SPoint3D(_peg2.SX, _peg2.SY, _peg2.Z);
         double p2d = jj.SD;
-        jj.EndPoint = new SPoint3D(_peg3.X, _peg3.Y, _peg3.Z);
+        jj.EndPoint = new SPoint3D(_peg3.SX, _peg3.SY, _peg3.Z);
         double p3d =  jj.SD;
 
         result = _tolerances.DistanceWithinTolerance(p1d - _distancePeg1Direct, _distancePeg1Direct) &&
