@@ -321,8 +321,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
     {
       get
       {
-        // HA, BearingSouth, SD, HD and VD do not call EnsureUpdate. After ReadXML, read VA or a
-        // vector property first, or these values stay stale. A value set here is overwritten at
+        // HA, BearingSouth, SD, HD and VD do not call EnsureUpdate. ReadXML recomputes them
+        // after loading, so they are current. A value set here is overwritten at
         // the next recompute.
         return _ha;
       }
@@ -414,6 +414,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
       //recalculate!
       _startSet = true;
+      EnsureUpdate();
     }
 
     public override void WriteXML(XmlWriter xw)
