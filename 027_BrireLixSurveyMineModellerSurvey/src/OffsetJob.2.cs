@@ -181,9 +181,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
 
 
-        public static DoubleSetupButtonJob FromXml(XmlDocument doc)
+        public static OffsetJob FromXml(XmlDocument doc)
         {
-            DoubleSetupButtonJob job = new DoubleSetupButtonJob();
+            OffsetJob job = new OffsetJob();
             job.ReadXML(doc.DocumentElement);
             return job;
         }
