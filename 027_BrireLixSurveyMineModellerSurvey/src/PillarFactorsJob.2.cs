@@ -399,9 +399,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 				// Blast Damage Adjustment
 				if (bdd > 0)
 				{
-					// Only the Salamon factor is scaled up for blast damage. With width 10 and bdd
-					// 1 it is multiplied by 1.2^2.46.
-					_SalamonSafety *= System.Math.Pow(1 + 2 * bdd / _Perimeter4_by_Area, 2.46);
+					// Only the Salamon factor is scaled down for blast damage. With width 10 and bdd
+					// 1 it is multiplied by 0.8^2.46.
+					_SalamonSafety *= System.Math.Pow(1 - 2 * bdd / _Perimeter4_by_Area, 2.46);
 				}
 
 

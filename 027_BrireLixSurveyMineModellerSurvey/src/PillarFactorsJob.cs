@@ -341,11 +341,11 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 mSquatSafety = squatWS / W;
                 mVanDerMerweSafety = vdmWS / W;
 
-                // Only the Salamon factor is scaled for blast damage: with w 10 and bdd 0.5 it is
-                // multiplied by 1.1^2.46 ≈ 1.264, while a bdd of zero or less leaves it unchanged.
+                // Only the Salamon factor is scaled down for blast damage: with w 10 and bdd 0.5 it
+                // is multiplied by 0.9^2.46 ≈ 0.772, while a bdd of zero or less leaves it unchanged.
                 if (bdd > 0)
                 {
-                    mSalamonSafety *= Math.Pow(1.0 + 2.0 * bdd / w, 2.46);
+                    mSalamonSafety *= Math.Pow(1.0 - 2.0 * bdd / w, 2.46);
                 }
 
                 mOverMinedArea = 0.0;
