@@ -1120,7 +1120,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                     return null;
                 }
 
-                double stn = backSightPeg.Location.Z;
+                double stn = setupPeg.Location.Z;
 
                 double? elv = this.BackCheckElevationBacksight;
 

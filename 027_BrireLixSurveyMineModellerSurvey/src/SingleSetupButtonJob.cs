@@ -824,7 +824,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         }
         
         /// <summary>
-        /// Stored backsight Z minus the setup elevation worked back from the backsight. A result
+        /// Stored setup Z minus the setup elevation worked back from the backsight. A result
         /// near zero means the two height routes agree.
         /// </summary>
         [TemplateFiller(Decimals=3, RenderType=RenderType.Number)]
@@ -836,7 +836,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 {
                     return null;
                 }
-                double backsightElevation = this.backsightPeg.Location.Z;
+                double backsightElevation = this.setupPeg.Location.Z;
                 double? backCheckBacksightElevation = this.BackCheckElevationBacksight;
                 if ((backCheckBacksightElevation == null))
                 {
@@ -997,9 +997,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             {
                 return one;
             }
-            // Both inputs are wrapped into 0 to 360 before the difference is taken. Only the final
-            // result is wrapped again.
-            double? res = (this.ClampPlus360(two) - this.ClampPlus360(one));
+            // Both inputs are wrapped into 0 to 360 before the difference is taken. The difference
+            // is wrapped to ±180, and the final result is wrapped again.
+            double? res = this.ClampPlusMinus180((this.ClampPlus360(two) - this.ClampPlus360(one)));
             double div = 2;
             double? firstAngle = null;
             if ((res != null))
@@ -1345,8 +1345,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         }
         
         /// <summary>
-        /// Arc tangent of rise over corrected HD. Math.Atan returns radians, while the render type
-        /// is Angle. A zero HD returns 0.
+        /// Arc tangent of rise over corrected HD, converted from radians to degrees for the Angle
+        /// render type. A zero HD returns 0.
         /// </summary>
         [TemplateFiller(RenderType=RenderType.Angle)]
         public double? GradeDegrees
@@ -1366,7 +1366,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 {
                     return 0;
                 }
-                return Math.Atan(((double)(delta.Value / hd.Value)));
+                return (Math.Atan(((double)(delta.Value / hd.Value))) * 180 / Math.PI);
             }
         }
         
