@@ -130,7 +130,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             xw.WriteStartElement(SurveyJob.XmlNodeName);
             xw.WriteAttributeString("Surveyor", m_Surveyor);
             xw.WriteAttributeString("Approved", m_Approved);
-            xw.WriteAttributeString("DateCreated", this.m_DateCreated.ToString("u"));
+            xw.WriteAttributeString("DateCreated", this.m_DateCreated.ToUniversalTime().ToString("u"));
             // A null JobID writes an empty attribute, which reads back as null.
             xw.WriteAttributeString("JobID", m_JobID.ToString());
 
