@@ -151,9 +151,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
             if (m_FieldPage != null)
                 xw.WriteAttributeString("FieldBookPage", m_FieldPage);
 
-            // New comments are appended only when existing comments are non-null; with null
-            // m_Comments any new comments are not written at all.
-            if (m_Comments != null)
+            // New comments are appended to the existing comments, and written even when those
+            // are null.
+            if (m_Comments != null || !string.IsNullOrWhiteSpace(m_NewComments))
             {
                 var _comments = m_Comments;
                 // Each save that has new comments adds a timestamped block after the saved text,

@@ -194,9 +194,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 xw.WriteAttributeString("FieldBook", fieldBook);
             if (fieldBookPage != null)
                 xw.WriteAttributeString("FieldBookPage", fieldBookPage);
-            // New comments are written only when SurveyorComments is non-null; the field itself is
+            // New comments are written even when SurveyorComments is null; the field itself is
             // never changed here.
-            if (surveyorComments != null)
+            if (surveyorComments != null || !string.IsNullOrWhiteSpace(surveyorNewComments))
             {
                 var com = surveyorComments;
                 if (!string.IsNullOrWhiteSpace(surveyorNewComments))
