@@ -431,7 +431,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 // location.
                 if (indx < m_job.Legs.Count - 1 && indx >= 0)
                     return m_job.Legs[indx + 1].Peg.Location - this.Peg.Location;
-                else if (indx == m_job.Legs.Count - 1)
+                else if (indx >= 0 && indx == m_job.Legs.Count - 1)
                 {
                     var la = m_job.Legs[indx];
                     var loc = la.m_setup.NewPegLocation;

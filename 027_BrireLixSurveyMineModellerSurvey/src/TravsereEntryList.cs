@@ -294,7 +294,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
                 if (_i < m_Job.Legs.Count - 1 && _i >= 0)
                     return m_Job.Legs[_i + 1].Peg.Location - this.Peg.Location;
-                else if (_i == m_Job.Legs.Count -1)
+                else if (_i >= 0 && _i == m_Job.Legs.Count -1)
                 {
                     var _te = m_Job.Legs[_i];
                     var _np = _te.m_SetupJob.NewPegLocation;
