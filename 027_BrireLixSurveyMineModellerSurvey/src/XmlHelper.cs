@@ -321,7 +321,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         {
             // Tries three parses in turn and stops at the first success. On total failure the
             // result is 0 and false is returned, and a null string fails all three.
-            if (float.TryParse(s, out result))
+            if (float.TryParse(s, NumberStyles.Float, CultureInfo.CurrentCulture, out result))
             {
                 return true;
             }
@@ -349,7 +349,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         {
             // The current culture is tried first, so the two fallbacks are reached only when that
             // parse fails.
-            if (double.TryParse(str, out result))
+            if (double.TryParse(str, NumberStyles.Float, CultureInfo.CurrentCulture, out result))
             {
                 return true;
             }
