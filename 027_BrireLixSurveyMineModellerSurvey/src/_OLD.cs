@@ -704,7 +704,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
 
         public static bool TryParseFloat(string s, out float result)
         {
-            if (float.TryParse(s, out result))
+            if (float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out result))
                 return true;
 
             if (float.TryParse(s, System.Globalization.NumberStyles.Float, new System.Globalization.NumberFormatInfo() { NumberDecimalSeparator = "." }, out result))
@@ -723,7 +723,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         public static bool TryParseDouble(string str, out double result)
         {
 
-            if (double.TryParse(str, out result))
+            if (double.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out result))
                 return true;
 
             if (double.TryParse(str, System.Globalization.NumberStyles.Float, new System.Globalization.NumberFormatInfo() { NumberDecimalSeparator = "." }, out result))
