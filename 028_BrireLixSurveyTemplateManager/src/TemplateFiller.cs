@@ -6,6 +6,7 @@ using System.Text;
 using System.IO;
 using System.Reflection;
 using System.Data;
+using System.Globalization;
 
 using Syncfusion.DocIO;
 using Syncfusion.DocIO.DLS;
@@ -110,7 +111,7 @@ namespace BrireLix.Survey.TemplateManager
         // Helper method for figuring out the contained type for an IEnumerable
         private static bool TryGetIEnumerable(Type type, out Type containedType)
         {
-            foreach (var interfaceType in type.GetInterfaces())
+            foreach (var interfaceType in new[] { type }.Concat(type.GetInterfaces()))
             {
                 if (interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition() == typeof(IEnumerable<>))
                 {
@@ -247,7 +248,7 @@ namespace BrireLix.Survey.TemplateManager
                     {
                         // Dates are always month/day/year, whatever the culture. A DateTime is
                         // never null, so the check always passes.
-                        strVal = Convert.ToDateTime(val).ToString("MM/dd/yyyy");
+                        strVal = Convert.ToDateTime(val).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                     }
                 }
                 else if (prop.PropertyType == typeof(bool))
@@ -405,24 +406,32 @@ namespace BrireLix.Survey.TemplateManager
         public PdfDocument GetPdfDocument(object provider)
         {
             DocToPDFConverter converter = new DocToPDFConverter();
-            return converter.ConvertToPDF(GetDocument(provider));
+            WordDocument doc = GetDocument(provider);
+            PdfDocument pdf = converter.ConvertToPDF(doc);
+            doc.Close();
+            return pdf;
         }
 
         public string GetRtfText(object provider)
         {
             // The stream is rewound after saving so that the reader starts at the beginning.
-            MemoryStream stream = new MemoryStream();
-            WordDocument doc = GetDocument(provider);
-            doc.Save(stream, FormatType.Rtf);
+            using (MemoryStream stream = new MemoryStream())
+            {
+                WordDocument doc = GetDocument(provider);
+                doc.Save(stream, FormatType.Rtf);
+                doc.Close();
 
-            stream.Position = 0;
+                stream.Position = 0;
 
-            StreamReader reader = new StreamReader(stream);
-            string txt = reader.ReadToEnd();
-            // Swaps every occurrence of this font name anywhere in the RTF text, including plain
-            // body text that happens to contain it.
-            txt = txt.Replace(@"Courier New", @"Arial Narrow");
-            return txt;
+                using (StreamReader reader = new StreamReader(stream))
+                {
+                    string txt = reader.ReadToEnd();
+                    // Swaps every occurrence of this font name anywhere in the RTF text, including plain
+                    // body text that happens to contain it.
+                    txt = txt.Replace(@"Courier New", @"Arial Narrow");
+                    return txt;
+                }
+            }
         }
     }
 

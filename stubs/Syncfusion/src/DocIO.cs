@@ -92,6 +92,8 @@ namespace Syncfusion.DocIO.DLS
             return b.ToString();
         }
 
+        public void Close() { Doc.Dispose(); }
+
         public void Dispose() { Doc.Dispose(); }
     }
 
