@@ -206,14 +206,14 @@ namespace BrireLix.Spatial.SqlServer.Aggregation
                                         destRow[destColIndex] = ((Convert.ToDouble(destRow[destColIndex]) * (overlaps - 1)) + Convert.ToDouble(sourceRow[sourceColIndex]) * wt) / overlaps;
                                     break;
                                 case AggregationEnum.Maximum:
-                                    // The weighted value decides the comparison, but the
-                                    // unweighted source value is what gets stored.
+                                    // The weighted value decides the comparison and is what
+                                    // gets stored.
                                     if (destRow[destColIndex] == DBNull.Value || destRow[destColIndex] == null || Convert.ToDouble(destRow[destColIndex]) < (Convert.ToDouble(sourceRow[sourceColIndex])*wt) )
-                                        destRow[destColIndex] = sourceRow[sourceColIndex];
+                                        destRow[destColIndex] = Convert.ToDouble(sourceRow[sourceColIndex]) * wt;
                                     break;
                                 case AggregationEnum.Minimum:
                                     if (destRow[destColIndex] == DBNull.Value || destRow[destColIndex] == null || Convert.ToDouble(destRow[destColIndex]) > (Convert.ToDouble(sourceRow[sourceColIndex])*wt))
-                                        destRow[destColIndex] = sourceRow[sourceColIndex];
+                                        destRow[destColIndex] = Convert.ToDouble(sourceRow[sourceColIndex]) * wt;
                                     break;
                             }
                         }
@@ -239,9 +239,9 @@ namespace BrireLix.Spatial.SqlServer.Aggregation
                                 break;
                             case AggregationEnum.Distinct:
                                 vstring = sourceRow[sourceColIndex].ToString();
-                                // A substring test, so a value already contained in a longer
-                                // stored entry counts as present and is not added.
-                                if(String.IsNullOrWhiteSpace(vstring) == false && destRow[destColIndex].ToString().Contains(vstring) == false)
+                                // Whole entries are compared, so a value contained in a longer
+                                // stored entry is still added.
+                                if(String.IsNullOrWhiteSpace(vstring) == false && destRow[destColIndex].ToString().Split(';').Contains(vstring) == false)
                                 {
                                     if (!string.IsNullOrWhiteSpace(destRow[destColIndex].ToString()))
                                         vstring = destRow[destColIndex].ToString() + ";" + vstring;

@@ -73,10 +73,12 @@ namespace BrireLix.Spatial.VU.Aggregation
             DataTable sourceData = sourceLayerRef.Data as DataTable;
             if ((targetData == null) || (sourceData == null)) return;
 
-            // Load mode and event suppression are turned off again only at the end; a cancel or an
-            // exception leaves them on.
+            // Load mode and event suppression are turned off again in the finally block, also after
+            // a cancel or an exception.
             targetData.BeginLoadData();
             targetData.RespondToEvents(false);
+            try
+            {
 
             cancelRequested = false;
 
@@ -188,6 +190,7 @@ namespace BrireLix.Spatial.VU.Aggregation
 
                 int sourceCount = 0;
                 double totalWeighting = 0;
+                int[] averageCounts = new int[aggregationList.Count];
 
                 DataRow targetRow = weightingObject.Tag as DataRow;
 
@@ -198,7 +201,7 @@ namespace BrireLix.Spatial.VU.Aggregation
                     if (inter.IsNull == false)
                     {
                         // Cancel is checked only when an intersection is found; the early return
-                        // skips re-enabling events on the target table.
+                        // still re-enables events on the target table.
                         if (cancelRequested) return;
 
                         SourceRow = sourceGeometry.Tag as DataRow;
@@ -280,26 +283,26 @@ namespace BrireLix.Spatial.VU.Aggregation
                                         break;
 
                                     case AggregationEnum.Average:
-                                        // Running mean over sourceCount, which counts every
-                                        // intersecting source and not only those with a value for
+                                        // Running mean over the sources that have a value for
                                         // this field; for example a previous mean of 4 over 1
                                         // source plus a new 10 gives (4*1 + 10)/2 = 7.
-                                        targetRow[tc] = targetRow[tc] == DBNull.Value || targetRow[tc] == null ? dv * value : (Convert.ToDouble(targetRow[tc]) * (sourceCount - 1) + dv * value) / sourceCount;
+                                        averageCounts[i]++;
+                                        targetRow[tc] = targetRow[tc] == DBNull.Value || targetRow[tc] == null ? dv * value : (Convert.ToDouble(targetRow[tc]) * (averageCounts[i] - 1) + dv * value) / averageCounts[i];
                                         break;
 
                                     case AggregationEnum.Maximum:
-                                        // The comparison uses the weighted value, but the
-                                        // unweighted source value is what gets stored.
+                                        // The comparison uses the weighted value, and the
+                                        // weighted value is what gets stored.
                                         if (targetRow[tc] == DBNull.Value || targetRow[tc] == null || Convert.ToDouble(targetRow[tc]) < dv * value)
                                         {
-                                            targetRow[tc] = SourceRow[sc];
+                                            targetRow[tc] = dv * value;
                                         }
                                         break;
 
                                     case AggregationEnum.Minimum:
                                         if (targetRow[tc] == DBNull.Value || targetRow[tc] == null || Convert.ToDouble(targetRow[tc]) > dv * value)
                                         {
-                                            targetRow[tc] = SourceRow[sc];
+                                            targetRow[tc] = dv * value;
                                         }
                                         break;
 
@@ -398,7 +401,7 @@ namespace BrireLix.Spatial.VU.Aggregation
                                         // Only concatelate the values for a feature if it does not exist already in the Distinct list
 
                                         if (!String.IsNullOrWhiteSpace(v)
-                                            && !targetRow[tc].ToString().Contains(v))
+                                            && !targetRow[tc].ToString().Split(new[] { Properties.Resources.LayerAggregator_Comma }, StringSplitOptions.None).Contains(v))
                                         {
                                             if (!String.IsNullOrWhiteSpace(targetRow[tc].ToString()))
                                             {
@@ -414,10 +417,14 @@ namespace BrireLix.Spatial.VU.Aggregation
                 }
             }
 
+            }
+            finally
+            {
             // Enable recalculation events
 
             targetData.RespondToEvents(true);
             targetData.EndLoadData();
+            }
         }
 
         /// <summary>
