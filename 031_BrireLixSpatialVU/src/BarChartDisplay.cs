@@ -144,10 +144,10 @@ namespace BrireLix.Spatial.VU
                     // Compute the percentage of the max value
 
                     int height = cd.ScaleToHeight(v, netHeight);
-                    // Bars are drawn relative to (0,0), not rect.X and rect.Y, and the top offset
+                    // Bars are drawn relative to rect.X and rect.Y, and the top offset
                     // equals rect.Y + rect.Height - height - bottom margin, so the bars stand on
                     // the bottom margin.
-                    Rectangle r = new Rectangle(_sidemargin + (i * (barWidthNet + _itemSpace)), _topMargin + rect.Height - height - _bottomMargin, barWidthNet, height);
+                    Rectangle r = new Rectangle(rect.X + _sidemargin + (i * (barWidthNet + _itemSpace)), rect.Y + rect.Height - height - _bottomMargin, barWidthNet, height);
                     g.FillRectangle(cd.Brush, r);
                     g.DrawRectangle(cd.Pen, r);
                 }
@@ -177,9 +177,8 @@ namespace BrireLix.Spatial.VU
                     // Compute the percentage of the max value
 
                     int height = cd.ScaleToHeight(v, netHeight);
-                    // Unlike the Graphics overload, this one offsets by the rectangle position and
-                    // draws one pixel shorter.
-                    Rectangle r = new Rectangle(rect.X + _sidemargin + (i * (barWidthNet + _itemSpace)), rect.Y + _topMargin + rect.Height - height - _bottomMargin, barWidthNet, height-1);
+                    // Unlike the Graphics overload, this one draws one pixel shorter.
+                    Rectangle r = new Rectangle(rect.X + _sidemargin + (i * (barWidthNet + _itemSpace)), rect.Y + rect.Height - height - _bottomMargin, barWidthNet, height-1);
                     ivr.FillRectangle(cd.Brush, r);
                     ivr.DrawRectangle(cd.Pen, r);
                 }
@@ -274,7 +273,7 @@ namespace BrireLix.Spatial.VU
             xn2 = xn.SelectSingleNode(Strings.VU_ChartDisplayBarSpacer);
             _itemSpace = XmlHelper.AttributeInt(xn2, "Width", 0);
 
-            XmlNodeList xn3 = xn.SelectNodes(Strings.VU_Item);
+            XmlNodeList xn3 = xn.SelectNodes(Strings.VU_Item + " | " + Strings.VU_Items + "/" + Strings.VU_Item);
             // Items are replaced, and each Add raises ListChanged, which rebuilds the legend every
             // time.
             _items.Clear();
