@@ -314,7 +314,7 @@ namespace BrireLix.Spatial.VU
 		    double bottomRightLat, bottomRightLng;
 		    // The corner one tile size further on can lie past the map edge. PixelXYToLatLong
 		    // clamps it, so the last row or column reports a slightly smaller width and height.
-		    PixelXYToLatLong(px + 256, py + 256, z, out bottomRightLat, out bottomRightLng);
+		    PixelXYToLatLong((int)Math.Min((long)px + 256, int.MaxValue), (int)Math.Min((long)py + 256, int.MaxValue), z, out bottomRightLat, out bottomRightLng);
 
 		    widthDegrees = bottomRightLng - lng;
 		    heightDegrees = lat - bottomRightLat;
@@ -345,7 +345,7 @@ namespace BrireLix.Spatial.VU
             PixelXYToLatLong(px, py, z, out north, out west);
 
             // get the lat and long the opposite width and height of this cell in pixels
-            PixelXYToLatLong(px + 256, py + 256, z, out south, out east);
+            PixelXYToLatLong((int)Math.Min((long)px + 256, int.MaxValue), (int)Math.Min((long)py + 256, int.MaxValue), z, out south, out east);
         }
 
         /// <summary>
