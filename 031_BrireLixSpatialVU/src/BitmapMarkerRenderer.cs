@@ -73,8 +73,11 @@ namespace BrireLix.Spatial.VU
             }
             else
             {
-                // A new brush is created on every draw and is not disposed here.
-                g.FillRectangle(new SolidBrush(fFillColour), rect);
+                // A new brush is created on every draw and disposed after use.
+                using (SolidBrush brush = new SolidBrush(fFillColour))
+                {
+                    g.FillRectangle(brush, rect);
+                }
             }
         }
 
