@@ -215,6 +215,10 @@ namespace BrireLix.Spatial
                 {
                     val = DBNull.Value;
                 }
+                else if ( val is GenericFixed fx )
+                {
+                    val = fx.Value;
+                }
                 this.dataRow[i] = val;
             }
         }
