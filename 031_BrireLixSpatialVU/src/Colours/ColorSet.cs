@@ -347,8 +347,8 @@ namespace BrireLix.Spatial.VU.Colours
                 TranslateLab(color, out int lBin, out int aBin, out int bBin);
                 // The search reaches tol bins in every direction, although a and b bins are 8
                 // units wide. A delta of 5 searches 5 bins, or 40 a units each way. A delta below
-                // 1 searches only the colour's own bin.
-                var tol = (int)delta;
+                // 1 still searches the neighbouring bins.
+                var tol = (int)Math.Ceiling(delta);
 
                 var x1 = Math.Max(lBin - tol, 0);
                 var x2 = Math.Min(lBin + tol, 24);
