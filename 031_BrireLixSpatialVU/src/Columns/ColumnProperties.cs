@@ -221,6 +221,7 @@ namespace BrireLix.Spatial.VU.Columns
             // The key is copied rather than the layer, so this instance resolves its own layer
             // lazily.
             fLookupLayerKey = props.LookupLayerKey;
+            fLookupLayer = null;
             // The list is copied, but the LookupItem objects inside it are shared with the source.
             fLookupList = new LookupItemList(props.LookupList);
             fValueColumnName = props.ValueColumnName;
