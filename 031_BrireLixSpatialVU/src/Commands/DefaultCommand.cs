@@ -68,6 +68,7 @@ namespace BrireLix.Spatial.VU.Commands {
             g.FillRectangle(brush, 0, 0, Manager.ActiveScene.Width, deltaY);
           else
             g.FillRectangle(brush, 0, Manager.ActiveScene.Height + deltaY - 1, Manager.ActiveScene.Width, -deltaY);
+          brush.Dispose();
           g.DrawImage(img, deltaX, deltaY, img.Width, img.Height);
         }
       }
