@@ -7,9 +7,15 @@ namespace BrireLix.Spatial.VU.Commands
     /// </summary>
     public class GeneralPolyTrackCommand : DrawCommandBase
     {
+        private readonly bool _fill;
+        private readonly string _prompt;
+        private readonly LineStringZ _initial;
         public GeneralPolyTrackCommand(SceneManager mgr, bool fill, string prompt, LineStringZ initial = null)
             : base()
         {
+            _fill = fill;
+            _prompt = prompt;
+            _initial = initial;
             Manager = mgr;
             Manager.TrackedLineString = initial ?? new LineStringZ();
 
@@ -26,16 +32,15 @@ namespace BrireLix.Spatial.VU.Commands
         }
 
         /// <summary>
-        /// Startup replaces the constructor's initial line and fill flag with an empty, filled
-        /// track and a fixed prompt.
+        /// Startup applies the constructor's initial line, fill flag and prompt to the track.
         /// </summary>
         protected override void OnStartup()
         {
-            Manager.TrackedLineString = new LineStringZ();
-
+            // Activating tracking starts an empty line, so the initial line is set after it.
             Manager.TrackingLineStringActive = true;
-            Manager.FillTrackLineString = true;
-            Manager.Prompt("Click mouse to lay loop marker tick for start.  Left-double click at end point.");
+            Manager.TrackedLineString = _initial ?? new LineStringZ();
+            Manager.FillTrackLineString = _fill;
+            Manager.Prompt(_prompt);
         }
 
         protected override void OnCleanup()
