@@ -30,7 +30,7 @@ namespace BrireLix.Spatial.VU.Commands
                 {
 
                     var geos = Manager.HighlightedGeometries();
-                    if (geos.Count == 0)
+                    if (geos.Count < 2)
                     {
                         MessageBox.Show("Need to have multiple objects highligted to perform intersect");
                         FireOnEnded();
