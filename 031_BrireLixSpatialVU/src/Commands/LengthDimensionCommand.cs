@@ -230,7 +230,8 @@ namespace BrireLix.Spatial.VU.Commands
 
                     PointF[] pt3 = new PointF[3];
 
-                    g.DrawLine(new Pen(Color.Black, 2), scrPt1, scrPt2);
+                    using (var pen = new Pen(Color.Black, 2))
+                        g.DrawLine(pen, scrPt1, scrPt2);
                     RectangleF sRect = new RectangleF(scrPt1, new SizeF(fLineLen, fLineLen));
                     pt3[0] = scrPt1;
                     pt3[1] = scrPt2;
@@ -250,7 +251,7 @@ namespace BrireLix.Spatial.VU.Commands
                             {
                                 // The rotation is prepended to the current transform so existing
                                 // scene transforms still apply.
-                                matrix.Multiply(g.Transform, MatrixOrder.Prepend);
+                                matrix.Multiply(randMatrix, MatrixOrder.Prepend);
                                 g.Transform = matrix;
 
                                 var textSize = g.MeasureString(dimString, Font);
