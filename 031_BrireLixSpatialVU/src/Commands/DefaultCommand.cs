@@ -67,7 +67,7 @@ namespace BrireLix.Spatial.VU.Commands {
           if (deltaY > 0)
             g.FillRectangle(brush, 0, 0, Manager.ActiveScene.Width, deltaY);
           else
-            g.FillRectangle(brush, 0, Manager.ActiveScene.Height + deltaY - 1, Manager.ActiveScene.Width, -deltaY);
+            g.FillRectangle(brush, 0, Manager.ActiveScene.Height + deltaY, Manager.ActiveScene.Width, -deltaY);
           brush.Dispose();
           g.DrawImage(img, deltaX, deltaY, img.Width, img.Height);
         }

@@ -97,9 +97,10 @@ namespace BrireLix.Spatial.VU.Commands
                     }
                     else
                     {
-                        g.FillRectangle(backColor, 0, Manager.ActiveScene.Height + deltaY - 1, Manager.ActiveScene.Width, -deltaY);
+                        g.FillRectangle(backColor, 0, Manager.ActiveScene.Height + deltaY, Manager.ActiveScene.Width, -deltaY);
                     }
                     g.DrawImage(_snapshot, deltaX, deltaY, _snapshot.Width, _snapshot.Height);
+                    backColor.Dispose();
                 }
             }
         }
