@@ -31,6 +31,8 @@ namespace BrireLix.Spatial.VU.Commands
                     // _geometries stays empty.
                     if (_geometries.Count() == 0)
                     {
+                        FireOnEnded();
+                        Manager.CurrentCommand = null;
                         MessageBox.Show(Strings.NoGeometriesInClipboard_aspx);
                         return;
                     }
