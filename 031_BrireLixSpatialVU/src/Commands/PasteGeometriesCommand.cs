@@ -22,8 +22,8 @@ namespace BrireLix.Spatial.VU.Commands
 				if (geometries.Count == 0)
 				{ 
 					MessageBox.Show(Strings.NoGeometriesInClipboard_aspx);
-					// The early return skips FireOnEnded, so an empty clipboard does not end the
-					// command here.
+					// An empty clipboard ends the command here.
+					FireOnEnded();
 					return;
 				}
                 AddNewGeometries(geometries, Strings.PastedText_aspx + geometries.Count.ToString() + Strings.PasteGeometriesText2_aspx);
