@@ -110,7 +110,7 @@ namespace BrireLix.Spatial.VU.Commands
                                     {
                                         n++;
                                         // Every 1000 geometries the UI is pumped so Escape can
-                                        // cancel; that break leaves only the inner loop.
+                                        // cancel; the checks after each loop end the whole pass.
                                         if ((n % 1000) == 0)
                                         {
                                             Application.DoEvents();
@@ -167,12 +167,20 @@ namespace BrireLix.Spatial.VU.Commands
                             }
                         }
                     }
+                    if (Manager == null || Manager.EscapeKeyCancelRequested)
+                    {
+                        break;
+                    }
+                }
+
+                if (Manager == null || Manager.EscapeKeyCancelRequested)
+                {
+                    return;
                 }
 
                 if (geometriesToProcess.Count == 0)
                 {
                     MessageBox.Show(Strings.NoGeometriesFound_aspx);
-                    FireOnEnded();
                     return;
                 }
 
