@@ -35,8 +35,8 @@ namespace BrireLix.Spatial.VU.Commands
         }
 
         /// <summary>
-        /// Draws the box in screen space from the two world corners; the width or height is
-        /// negative when dragged up or left.
+        /// Draws the box in screen space from the two world corners; the corners are ordered so
+        /// the width and height are never negative.
         /// </summary>
         private void _CommandHandlerBase_DrawDynamics(SpatialVUScene onScene, Graphics graphics)
         {
@@ -44,9 +44,12 @@ namespace BrireLix.Spatial.VU.Commands
             {
                 var p1 = onScene.WorldCoordsToScreenF(_initialLocation);
                 var p2 = onScene.WorldCoordsToScreenF(_finalLocation);
-                var rect = new RectangleF(p1, new SizeF(p2.X - p1.X, p2.Y - p1.Y));
+                var rect = RectangleF.FromLTRB(System.Math.Min(p1.X, p2.X), System.Math.Min(p1.Y, p2.Y), System.Math.Max(p1.X, p2.X), System.Math.Max(p1.Y, p2.Y));
                 graphics.FillRectangle(_selectBoxBrush, rect);
-                graphics.DrawRectangle(new Pen(Color.Black, 2), rect.Left, rect.Top, rect.Width, rect.Height);
+                using (var pen = new Pen(Color.Black, 2))
+                {
+                    graphics.DrawRectangle(pen, rect.Left, rect.Top, rect.Width, rect.Height);
+                }
             }
         }
 
@@ -73,6 +76,7 @@ namespace BrireLix.Spatial.VU.Commands
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 _initialLocation = Manager.MouseWorldLocation();
+                _finalLocation = _initialLocation;
             }
         }
 
@@ -145,6 +149,7 @@ namespace BrireLix.Spatial.VU.Commands
                 }
                 Manager.RefreshScenes();
             }
+            FireOnEnded();
         }
     }
 }
