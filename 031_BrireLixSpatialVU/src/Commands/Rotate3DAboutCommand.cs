@@ -157,6 +157,7 @@ namespace BrireLix.Spatial.VU.Commands
                 Manager.AllowSaveState = true;
                 Manager.ActiveScene.SetViewState(Manager.ActiveScene.GetViewState());
                 _handlingMouseDrag = false;
+                Manager.ActiveScene.SnapType = _initialSnapType;
                 Manager.Cursor = _savedCursor;
             }
         }
