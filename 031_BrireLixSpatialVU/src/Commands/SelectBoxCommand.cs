@@ -92,6 +92,10 @@ namespace BrireLix.Spatial.VU.Commands
                 {
                     foreach (var scene in manager.SceneList)
                     {
+                        if (manager.EscapeKeyCancelRequested)
+                        {
+                            break;
+                        }
                         if (layer.ActuallyVisible(scene.SceneSettings) && layer.Selectable)
                         {
                             var geometries = layer.DisplayedGeometries[scene.SceneSettings];
