@@ -119,7 +119,8 @@ namespace BrireLix.Spatial.VU.Commands
         /// </summary>
         private void GetCircleDiameter(out string units, out double units_in_crs)
         {
-            var projection_data = Manager.ProjectionData;
+            // A scene with no projection has data without units, which the distance routine cannot use.
+            var projection_data = Manager.ProjectionData?.Units != null ? Manager.ProjectionData : null;
 
             units = "m";
 
@@ -144,19 +145,26 @@ namespace BrireLix.Spatial.VU.Commands
                 // With a 500 interval, 1,260 rounds to 1,000 and 1,260.7 rounds to 1,500; a drag
                 // shorter than half an interval rounds to 0.
                 double proposedSnap = Math.Round(units_in_crs / SnapInterval) * SnapInterval;
-                // Each probe scales the drag vector by x and writes endP, so endP is left at the
-                // last probe; the next line resets it to the final scale.
-                double what = GoalSeek((x) =>
+                if (proposedSnap > 0)
                 {
-                    endP = startP + (diff * x);
+                    // Each probe scales the drag vector by x and writes endP, so endP is left at the
+                    // last probe; the next line resets it to the final scale.
+                    double what = GoalSeek((x) =>
+                    {
+                        endP = startP + (diff * x);
 
-                    var dist = (endP - startP).Length();
-                    if (projection_data != null)
-                        dist = projection_data.DistVincenty(startP.X, startP.Y, endP.X, endP.Y);
-                    return dist;
-                }, 1, proposedSnap, 0.1, 0.01);
-                endP = startP + (diff * what);
-                units_in_crs = (projection_data != null ? projection_data.DistVincenty(startP.X, startP.Y, endP.X, endP.Y) : (endP - startP).Length());
+                        var dist = (endP - startP).Length();
+                        if (projection_data != null)
+                        {
+                            var vdist = projection_data.DistVincenty(startP.X, startP.Y, endP.X, endP.Y);
+                            if (!double.IsNaN(vdist))
+                                dist = vdist;
+                        }
+                        return dist;
+                    }, 1, proposedSnap, 0.1, 0.01);
+                    endP = startP + (diff * what);
+                    units_in_crs = (projection_data != null ? projection_data.DistVincenty(startP.X, startP.Y, endP.X, endP.Y) : (endP - startP).Length());
+                }
             }
         }
 
@@ -255,12 +263,14 @@ namespace BrireLix.Spatial.VU.Commands
                 {
                     Manager.Cursor = Cursors.WaitCursor;
                     endP = Manager.MouseWorldLocation();
+                    string units;
+                    double units_in_crs;
+                    GetCircleDiameter(out units, out units_in_crs);
                     var d = (endP - startP).Length();
                     // A click with no drag ends the command without changing the selection.
                     if (d == 0)
                     {
                         Manager.RefreshScenes();
-                        FireOnEnded();
                         return;
                     }
 
