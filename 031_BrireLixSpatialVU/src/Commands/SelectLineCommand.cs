@@ -61,7 +61,8 @@ namespace BrireLix.Spatial.VU.Commands
                 var eg = drawer.WorldCoordsToScreenF(endP);
                 if (drawer.NotOverFlow(bg) && drawer.NotOverFlow(eg))
                 {
-                    graphicsSpace.DrawLine(new Pen(Color.Black, 2), bg, eg);
+                    using (var pen = new Pen(Color.Black, 2))
+                        graphicsSpace.DrawLine(pen, bg, eg);
                 }
             }
         }
@@ -98,7 +99,6 @@ namespace BrireLix.Spatial.VU.Commands
                 if (d.Length() == 0)
                 {
                     Manager.RefreshScenes();
-                    FireOnEnded();
                     return;
                 }
 
