@@ -73,11 +73,12 @@ namespace BrireLix.Spatial.VU.Commands
             SPoint3D viewX = Manager.ActiveScene.ViewXVector;
             SPoint3D viewY = Manager.ActiveScene.ViewYVector;
                         
+            bool redraw = false;
             try
             {
                 // Loop through the geometries we are going to split
                 // We could have picked multiple targets to split
-                foreach (var target in cutters)
+                foreach (var target in cutters.ToList())
                 {
                     // Determine the search buffer, we will use this to make sure our line being drawn is "long" enough
                     Geometry cutterProjection2D = target.Project(viewX, viewY);
@@ -128,6 +129,7 @@ namespace BrireLix.Spatial.VU.Commands
                         
                         Manager.Cursor = Cursors.WaitCursor;
                         target.Highlighted = false;
+                        cutters.Remove(target);
 
                         // The vertices are copied so that closing the ring leaves the drawn line
                         // unchanged.
@@ -188,18 +190,18 @@ namespace BrireLix.Spatial.VU.Commands
                         // Ignore our target, the cutter did no intersect it.
                         MessageBox.Show("cmd_the_selected_line_is_not_valid_and_did_not_intersect_the_selected_target", "cmd_error", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         Manager.RefreshScenes();
-                        // A bad line restarts drawing, but the loop carries on to the next target
-                        // and the command still ends below.
+                        // A bad line restarts drawing, and the command stays active so the
+                        // remaining targets can be split with a new line.
                         AskForLineString();
+                        redraw = true;
                     }
 
                     // Remove the original target when splitting in place
-                    if (SplitInPlace)
+                    if (SplitInPlace && projectionIsFine && !chordEnd.IsNull && !returnEnd.IsNull && !testChord.IsNull && !testReturnChord.IsNull)
                     {
                         target.GetLayer().DeleteGeometry(target);
-                        // This records every target in the list as deleted each time one target is
-                        // removed.
-                        Manager.SetUndoRows(UndoItem.State.Deleted, cutters, Name);
+                        // This records the removed target as deleted.
+                        Manager.SetUndoRows(UndoItem.State.Deleted, new List<Geometry> { target }, Name);
                     }
 
                     Manager.RefreshScenes();
@@ -209,7 +211,10 @@ namespace BrireLix.Spatial.VU.Commands
             {
                 MessageBox.Show("cmd_error_splitting" + ex.Message);
             }
-            FireOnEnded();
+            if (!redraw)
+                FireOnEnded();
+            else
+                Manager.Cursor = prevCursor;
         }
 
         /// <summary>
