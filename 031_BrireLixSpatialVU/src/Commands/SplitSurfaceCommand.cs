@@ -118,9 +118,8 @@ namespace BrireLix.Spatial.VU.Commands
                     if (SplitInPlace)
                     {
                         target.GetLayer().DeleteGeometry(target);
-                        // This records the whole cutter list as deleted for each target that is
-                        // removed.
-                        Manager.SetUndoRows(UndoItem.State.Deleted, cutters, Name);
+                        // This records the removed target as deleted.
+                        Manager.SetUndoRows(UndoItem.State.Deleted, new List<Geometry> { target }, Name);
                     }
                 }
 
