@@ -22,8 +22,12 @@ namespace BrireLix.Spatial.VU.Commands
         {
             if (g != null && scene == Manager.ActiveScene)
             {
-                g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(128, System.Drawing.Color.White)), rect);
-                g.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black, 1), rect);
+                using (var brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(128, System.Drawing.Color.White)))
+                using (var pen = new System.Drawing.Pen(System.Drawing.Color.Black, 1))
+                {
+                    g.FillRectangle(brush, rect);
+                    g.DrawRectangle(pen, rect);
+                }
             }
         }
 
@@ -85,7 +89,7 @@ namespace BrireLix.Spatial.VU.Commands
                 var c = Manager.ActiveScene.Center;
                 // A click zooms in only while ViewScale is above 1, which is the same floor as the
                 // wheel zoom.
-                if (Manager.ActiveScene.ViewScale > 1)
+                if (e.Button == MouseButtons.Left && Manager.ActiveScene.ViewScale > 1)
                 {
                     Manager.ActiveScene.SetViewScalePosition(Manager.ActiveScene.ViewScale / 1.4,
                         t + ((c - t) / 1.4));
