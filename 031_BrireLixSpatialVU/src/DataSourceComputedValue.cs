@@ -234,6 +234,10 @@ namespace BrireLix.Spatial.VU
 		public bool Compile()
 		{
 			errorLineNumber = 0;
+			bandCount = 0;
+			dataRowWrapper = null;
+			gridWrapper = null;
+			tableRowWrapper = null;
 			errorMessage = string.Empty;
 			dataAvailable = false;
 
