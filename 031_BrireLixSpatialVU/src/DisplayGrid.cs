@@ -142,7 +142,7 @@ namespace BrireLix.Spatial.VU
                 }
                 else
                 {
-                    this.pen = new Pen(Helpers.AttributeColor(xnl, "Colour", Color.FromArgb(255, 128, 128, 128)), XmlHelper.AttributeInt(xnl, "Width", 1));
+                    this.pen = new Pen(Helpers.AttributeColor(xnl, "Colour", Color.FromArgb(255, 128, 128, 128)), XmlHelper.AttributeSingle(xnl, "Width", 1));
                 }
             }
 
@@ -285,7 +285,7 @@ namespace BrireLix.Spatial.VU
             }
             else
             {
-                subintervalPen = new Pen(Helpers.AttributeColor(xnp, "Colour", Color.FromArgb(255, 128, 128, 128)), XmlHelper.AttributeInt(xnp, "Width", 1));
+                subintervalPen = new Pen(Helpers.AttributeColor(xnp, "Colour", Color.FromArgb(255, 128, 128, 128)), XmlHelper.AttributeSingle(xnp, "Width", 1));
             }
 
             XmlNodeList xnl = xn.SelectNodes(DisplayGrid.XmlNodeName+"Axis");
