@@ -28,9 +28,15 @@ namespace BrireLix.Spatial.VU
 		public void Draw(System.Drawing.Graphics g, System.Drawing.Rectangle rect, Marker marker)
 		{
 			rect.Inflate(-1, -1);
-			g.FillEllipse(new SolidBrush(this.formfillcol), rect);
+			using (SolidBrush brush = new SolidBrush(this.formfillcol))
+			{
+				g.FillEllipse(brush, rect);
+			}
 			// A border width of zero still gives a GDI+ pen, which draws lines one pixel wide.
-			g.DrawEllipse(new Pen(this.formbordercol, this.formborderwidth), rect);
+			using (Pen pen = new Pen(this.formbordercol, this.formborderwidth))
+			{
+				g.DrawEllipse(pen, rect);
+			}
 		}
 
 		public bool HitTest(System.Drawing.Point pt, Marker marker)
