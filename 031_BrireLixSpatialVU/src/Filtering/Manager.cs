@@ -137,7 +137,7 @@ namespace BrireLix.Spatial.VU.Filtering
                         foreach (DataRelation dr in dt.ChildRelations)
                         {
                             Layer l = Layer.FromObject(dr.ChildTable);
-                            if (l != null)
+                            if (l != null && dr.ChildTable != dt)
                             {
                                 UpdateLayerVisibility(l);
                             }
