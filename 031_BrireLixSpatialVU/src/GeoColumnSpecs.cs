@@ -231,7 +231,8 @@ namespace BrireLix.Spatial.VU
 
 			if (geoType == GeoTypeEnum.Point ||
 				geoType == GeoTypeEnum.TriangulatedSurfacePoints ||
-				geoType == GeoTypeEnum.LineString)
+				geoType == GeoTypeEnum.LineString ||
+				geoType == GeoTypeEnum.Polygon)
 			{
 				xw.WriteAttributeString("x", this.pointXColumn);
 				xw.WriteAttributeString("y", this.pointYColumn);
@@ -705,16 +706,23 @@ namespace BrireLix.Spatial.VU
 
 				case GeoTypeEnum.TriangleLineString:
 
-					if (!VerifyColumn("first line point X component", dt, ref this.linesIX1Index, this.linesXColumn)) return false;
-					if (!VerifyColumn("first line point Y component", dt, ref this.linesIY1Index, this.linesYColumn)) return false;
-					if (!VerifyColumn("first line point Z component", dt, ref this.linesIZ1Index, this.linesZColumn))
+					if (!VerifyColumn("triangle first point X component", dt, ref this.tri1IXIndex, this.tri1XColumn)) return false;
+					if (!VerifyColumn("triangle first point Y component", dt, ref this.tri1IYIndex, this.tri1YColumn)) return false;
+					if (!VerifyColumn("triangle first point Z component", dt, ref this.tri1IZIndex, this.tri1ZColumn))
 					{
 						SetError(null);
 					}
 
-					if (!VerifyColumn("second line point X component", dt, ref this.linesIX2Index, this.lines2XColumn)) return false;
-					if (!VerifyColumn("second line point Y component", dt, ref this.linesIY2Index, this.lines2YColumn)) return false;
-					if (!VerifyColumn("second line point Z component", dt, ref this.linesIZ2Index, this.lines2ZColumn))
+					if (!VerifyColumn("triangle second X component", dt, ref this.tri2IXIndex, this.tri2XColumn)) return false;
+					if (!VerifyColumn("triangle second Y component", dt, ref this.tri2IYIndex, this.tri2YColumn)) return false;
+					if (!VerifyColumn("triangle second Z component", dt, ref this.tri2IZIndex, this.tri2ZColumn))
+					{
+						SetError(null);
+					}
+
+					if (!VerifyColumn("triangle third X component", dt, ref this.tri3IXIndex, this.tri3XColumn)) return false;
+					if (!VerifyColumn("triangle third Y component", dt, ref this.tri3IYIndex, this.tri3YColumn)) return false;
+					if (!VerifyColumn("triangle third Z component", dt, ref this.tri3IZIndex, this.tri3ZColumn))
 					{
 						SetError(null);
 					}
@@ -1266,16 +1274,23 @@ namespace BrireLix.Spatial.VU
 
 				case GeoTypeEnum.TriangleLineString:
 
-					if (!VerifyColumn("first line point X component", table, ref this.linesIX1Index, this.linesXColumn)) return false;
-					if (!VerifyColumn("first line point Y component", table, ref this.linesIY1Index, this.linesYColumn)) return false;
-					if (!VerifyColumn("first line point Z component", table, ref this.linesIZ1Index, this.linesZColumn))
+					if (!VerifyColumn("triangle first point X component", table, ref this.tri1IXIndex, this.tri1XColumn)) return false;
+					if (!VerifyColumn("triangle first point Y component", table, ref this.tri1IYIndex, this.tri1YColumn)) return false;
+					if (!VerifyColumn("triangle first point Z component", table, ref this.tri1IZIndex, this.tri1ZColumn))
 					{
 						SetError(null);
 					}
 
-					if (!VerifyColumn("second line point X component", table, ref this.linesIX2Index, this.lines2XColumn)) return false;
-					if (!VerifyColumn("second line point Y component", table, ref this.linesIY2Index, this.lines2YColumn)) return false;
-					if (!VerifyColumn("second line point Z component", table, ref this.linesIZ2Index, this.lines2ZColumn))
+					if (!VerifyColumn("triangle second X component", table, ref this.tri2IXIndex, this.tri2XColumn)) return false;
+					if (!VerifyColumn("triangle second Y component", table, ref this.tri2IYIndex, this.tri2YColumn)) return false;
+					if (!VerifyColumn("triangle second Z component", table, ref this.tri2IZIndex, this.tri2ZColumn))
+					{
+						SetError(null);
+					}
+
+					if (!VerifyColumn("triangle third X component", table, ref this.tri3IXIndex, this.tri3XColumn)) return false;
+					if (!VerifyColumn("triangle third Y component", table, ref this.tri3IYIndex, this.tri3YColumn)) return false;
+					if (!VerifyColumn("triangle third Z component", table, ref this.tri3IZIndex, this.tri3ZColumn))
 					{
 						SetError(null);
 					}
@@ -1293,6 +1308,15 @@ namespace BrireLix.Spatial.VU
 					if (table.Columns[wktColumnIndex].Type != typeof(string))
 					{
 						SetError("Could not locate the column '" + customColumn + "' - column must contain strings of WKT format");
+						return false;
+					}
+					break;
+
+				case GeoTypeEnum.GeoDatabase:
+					this.wktColumnIndex = this.VerifyColumnExists(StripQuotes(customColumn), ref table);
+					if (wktColumnIndex == -1)
+					{
+						SetError("Error generating points from column '" + customColumn + "' - column names are case-sensitive");
 						return false;
 					}
 					break;
@@ -1960,7 +1984,7 @@ namespace BrireLix.Spatial.VU
 			{
 				o3 = 0;
 			}
-			else if (o1 == System.DBNull.Value ||
+			if (o1 == System.DBNull.Value ||
 				o1 == string.Empty ||
 				o2 == System.DBNull.Value ||
 				o2 == string.Empty ||
@@ -2682,7 +2706,7 @@ namespace BrireLix.Spatial.VU
 			{
 				o3 = 0;
 			}
-			else if (o1 == System.DBNull.Value ||
+			if (o1 == System.DBNull.Value ||
 				o1 == string.Empty ||
 				o2 == System.DBNull.Value ||
 				o2 == string.Empty ||
