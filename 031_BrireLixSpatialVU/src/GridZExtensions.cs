@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 using System.Data.OleDb;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -46,9 +47,9 @@ namespace BrireLix.Spatial.VU
             if (image == null)
                 throw new SpatialVUException("No image available");
             image.Save(fileName);
-            // The reference point is moved by one grid row vector per column count, and by half a
+            // The reference point is moved by one grid row vector per row count, and by half a
             // cell in x and in y, so it lands on a cell centre and not on a corner.
-            SaveLocationData(fileName, grid.BasePoint3D + grid.Vy3D * grid.NX + (grid.Vx3D / 2) - grid.Vy3D / 2, grid.Vx3D, grid.Vy3D);
+            SaveLocationData(fileName, grid.BasePoint3D + grid.Vy3D * grid.NY + (grid.Vx3D / 2) - grid.Vy3D / 2, grid.Vx3D, grid.Vy3D);
         }
         /// <summary>
         /// GUI function to save an image representation as an actual file
@@ -105,11 +106,14 @@ namespace BrireLix.Spatial.VU
         public static void SaveLocationData(string imagePath, SPoint3D p, SPoint3D vx, SPoint3D vy)
         {
             var infoFilePath = InfoFile(imagePath);
-            // When every Z is zero a six-value file is written, with the Y terms negated to suit
+            // When every Z is zero and the extension is listed, a six-value file is written, with the Y terms negated to suit
             // image rows that increase downwards. Otherwise the full 3D points go to a ".wxp" file
             // beside the image.
             if (p.Z == 0 && vx.Z == 0 && vy.Z == 0)
-                File.WriteAllText(infoFilePath, vx.X.ToString() + ", " + (-vx.Y).ToString() + ", " + vy.X.ToString() + ", " + (-vy.Y).ToString() + ", " + p.X.ToString() + ", " + p.Y.ToString());
+            {
+                if (infoFilePath != null)
+                    File.WriteAllText(infoFilePath, vx.X.ToString(CultureInfo.InvariantCulture) + ", " + (-vx.Y).ToString(CultureInfo.InvariantCulture) + ", " + vy.X.ToString(CultureInfo.InvariantCulture) + ", " + (-vy.Y).ToString(CultureInfo.InvariantCulture) + ", " + p.X.ToString(CultureInfo.InvariantCulture) + ", " + p.Y.ToString(CultureInfo.InvariantCulture));
+            }
             else
             {
                 infoFilePath = imagePath + ".wxp";
