@@ -33,7 +33,8 @@ namespace BrireLix.Spatial.VU
         public static Color ColorFromString(string str)
         {
             // Strips the "Color [(Argb, ...)]" and "(System, ...)" wrappers left by
-            // Color.ToString, keeping the text inside them. "Color [" itself is not removed.
+            // Color.ToString, keeping the text inside them. "Color [" itself is removed too.
+            str = str.Replace("Color [", string.Empty);
             str = str.Replace("(Argb, ", string.Empty);
             str = str.Replace("(System, ", string.Empty);
             str = str.Replace(")", string.Empty);
