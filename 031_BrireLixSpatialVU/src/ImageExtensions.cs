@@ -31,19 +31,20 @@ namespace BrireLix.Spatial.VU
                     {
                         format = ImageHelper.GetImageFormat(image as System.Drawing.Image);
                     }
-                    var bm = new Bitmap(image as System.Drawing.Image);
-                    bm.Save(memStream, System.Drawing.Imaging.ImageFormat.Png);
-                    // GetBuffer returns the stream's whole internal buffer, which can be longer
-                    // than the PNG that was written.
-                    data = memStream.GetBuffer();
+                    using (var bm = new Bitmap(image as System.Drawing.Image))
+                    {
+                        bm.Save(memStream, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    // ToArray copies only the bytes of the PNG that was written.
+                    data = memStream.ToArray();
                 }
             }
             else if (data != null)
             {
-                using (var memStream = new System.IO.MemoryStream(data))
+                var memStream = new System.IO.MemoryStream(data);
                 {
                     // Image.FromStream expects its stream to stay open for the image's lifetime,
-                    // but this stream is disposed as soon as the block ends.
+                    // so this stream is left open for the image to use.
                     image = System.Drawing.Image.FromStream(memStream);
                     format = ImageHelper.GetImageFormat(image as System.Drawing.Image);
                     width = (image as System.Drawing.Image).Width;
