@@ -97,7 +97,7 @@ namespace BrireLix.Spatial.VU
                 height = image.Height - top;
             // A new Bitmap in an indexed source PixelFormat cannot be drawn on with
             // Graphics.FromImage.
-            var img = new Bitmap(width, height, image.PixelFormat);
+            var img = new Bitmap(width, height, (image.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0 ? System.Drawing.Imaging.PixelFormat.Format32bppArgb : image.PixelFormat);
             img.SetResolution(image.HorizontalResolution, image.VerticalResolution);
             var g = Graphics.FromImage(img);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
@@ -137,14 +137,15 @@ namespace BrireLix.Spatial.VU
                 var imageAttributes = new System.Drawing.Imaging.ImageAttributes();
                 // The alpha value is applied as a gamma setting.
                 imageAttributes.SetGamma(alpha);
-                // A key is applied only when either key colour has nonzero alpha, but the key
-                // range used is keyFrom to keyFrom.
+                // A key is applied only when either key colour has nonzero alpha, and the key
+                // range used is keyFrom to keyTo.
                 if (keyFrom.A != 0 || keyTo.A != 0)
                 {
-                    imageAttributes.SetColorKey(keyFrom, keyFrom);
+                    imageAttributes.SetColorKey(keyFrom, keyTo);
                 }
                 var r = new System.Drawing.Rectangle(left, top, w, h);
                 g.DrawImage(srcImage, r, 0, 0, w, h, System.Drawing.GraphicsUnit.Pixel, imageAttributes);
+                imageAttributes.Dispose();
                 
                 return ret;
             }
