@@ -380,6 +380,7 @@ public class ImageWrapper : ICloneable, IXmlPersistable, IDisposable
         Size s = TextRenderer.MeasureText(g, chs, mFont);
 
         g.Dispose();
+        img.Dispose();
 
         img = new(s.Width, s.Height);
         img.SetResolution(128, 128);
@@ -524,7 +525,8 @@ public class ImageWrapper : ICloneable, IXmlPersistable, IDisposable
         Bitmap img = new(width, height);
 
         Graphics g = Graphics.FromImage(img);
-        g.FillRectangle(new SolidBrush(clr), 0, height, width, height);
+        using SolidBrush brush = new(clr);
+        g.FillRectangle(brush, 0, 0, width, height);
         g.Dispose();
         mImage = img;
         mSvg = null;        // only works with raster at this time
@@ -533,8 +535,8 @@ public class ImageWrapper : ICloneable, IXmlPersistable, IDisposable
     {
         Bitmap img = new(width, height);
         Graphics g = Graphics.FromImage(img);
-        Brush br = new LinearGradientBrush(new Rectangle(0, height, width, height), clrFrom, clrTo, 0f);
-        g.FillRectangle(br, 0, height, width, height);
+        using Brush br = new LinearGradientBrush(new Rectangle(0, 0, width, height), clrFrom, clrTo, 0f);
+        g.FillRectangle(br, 0, 0, width, height);
         g.Dispose();
         mImage = img;
         mSvg = null;       // only works with raster at this time
@@ -563,7 +565,7 @@ public class ImageWrapper : ICloneable, IXmlPersistable, IDisposable
     {
         // The Image getter is used here so the clone starts with a loaded image. The Path setter
         // then reparses and may load it again.
-        return new ImageWrapper(Image, Path)
+        return new ImageWrapper((Image)Image?.Clone(), Path)
         {
             Proportion = mProportion
         };
@@ -573,6 +575,9 @@ public class ImageWrapper : ICloneable, IXmlPersistable, IDisposable
     {
         mPath = XmlHelper.Attribute(xn, "Path", string.Empty);
         mImage = null;
+        mFont = null;
+        mCh = '\0';
+        FlushScaledImages();
         mProportion = XmlHelper.AttributeSingle(xn, "Proportion", 1f);
         if (!IsFont())
         {
@@ -626,10 +631,10 @@ public class ImageWrapper : ICloneable, IXmlPersistable, IDisposable
                     MemoryStream ms = new();
                     mImage.Save(ms, mImage.RawFormat);
                     // GetBuffer returns the whole internal buffer, which can be longer than the
-                    // data written. The full buffer length is written here.
+                    // data written. Only the written length is used here.
                     byte[] buf = ms.GetBuffer();
 
-                    xw.WriteBase64(buf, 0, buf.Length);
+                    xw.WriteBase64(buf, 0, (int)ms.Length);
                 }
             }
         }
@@ -654,6 +659,16 @@ public class ImageWrapper : ICloneable, IXmlPersistable, IDisposable
                 }
             }
             mScaledImages = null;
+            if (mFonts != null)
+            {
+                foreach (var f in mFonts)
+                {
+                    f?.Dispose();
+                }
+            }
+            mFonts = null;
+            mFont?.Dispose();
+            mFont = null;
             mDisposed = true;
         }
     }
