@@ -126,7 +126,7 @@ namespace BrireLix.Spatial.VU
 									oGeographicColumnTypes.Add(false);
 								}
 							}
-							else if (colType.FullName == "System.Data.SqlTypes.SqlBinary")
+							else if (colType.FullName == "Microsoft.SqlServer.Types.SqlGeometry")
 							{
 								oSqlTypesColumnIndexes.Add(i);
 							}
@@ -333,6 +333,8 @@ namespace BrireLix.Spatial.VU
 							}
 						}
 
+						bool bCancelled = false;
+						SpatialVUException rowError = null;
 						for (int row = 0; row < table.Rows.Count; row++)
 						{
 							DataRow dr = table.Rows[row];
@@ -646,7 +648,8 @@ namespace BrireLix.Spatial.VU
 
 									if (loader != null && loader.IsCancellationPending)
 									{
-										return;
+										bCancelled = true;
+										break;
 									}
 
 									// Commit the changes
@@ -663,7 +666,8 @@ namespace BrireLix.Spatial.VU
 								}
 								catch (System.Exception ex)
 								{
-									throw new SpatialVUException("Geometry.FromBinary() error in row " + table.Rows.IndexOf(dr).ToString() + ", Reason:" + ex.Message, ex);
+									rowError = new SpatialVUException("Geometry.FromBinary() error in row " + table.Rows.IndexOf(dr).ToString() + ", Reason:" + ex.Message, ex);
+									break;
 								}
 							}
 						}
@@ -708,6 +712,16 @@ namespace BrireLix.Spatial.VU
 						table.RespondToEvents(true);
 
 						table.EndLoadData();
+
+						if (rowError != null)
+						{
+							throw rowError;
+						}
+
+						if (bCancelled)
+						{
+							return;
+						}
 					}
 				}  // end if data loading
 			}
