@@ -172,9 +172,8 @@ namespace BrireLix.Spatial.VU
 								}
 								else
 								{
-									// A -1 mapping means the companion already existed. When the
-									// row loop meets it, the loop breaks, so this column and every
-									// later column of the same kind are left unconverted.
+									// A -1 mapping means the companion already existed. The row
+									// loop skips it, so this column is left unconverted.
 									oBinaryColumnMappings.Add(-1);
 								}
 							}
@@ -351,9 +350,9 @@ namespace BrireLix.Spatial.VU
 								{
 									for (int i = 0; i < oBinaryColumnIndexes.Count; i++)
 									{
-										if (oBinaryColumnMappings[i] == -1)
+										if (i >= oBinaryColumnMappings.Count || oBinaryColumnMappings[i] == -1)
 										{
-											break;
+											continue;
 										}
 
 										Geometry geo;

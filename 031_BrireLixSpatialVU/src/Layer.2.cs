@@ -56,6 +56,7 @@ namespace BrireLix.Spatial.VU {
           lock (h) {
             h.BeginLoadData();
             h.RespondToEvents(false);
+            try {
             // k holds existing Geometry-typed columns and m holds binary columns, with l flagging
             // each one's decoding. o, p and t hold SQL Server, Oracle and library SqlGeometry
             // columns. n, q, r and s run parallel to m, o, p and t and hold each companion
@@ -250,8 +251,8 @@ namespace BrireLix.Spatial.VU {
               if (ah != DataRowState.Deleted && ah != DataRowState.Detached) {
                 try {
                   for (int j = 0; j < m.Count; j++) {
-                    if (n[j] == -1) {
-                      break;
+                    if (j >= n.Count || n[j] == -1) {
+                      continue;
                     }
                     Geometry ai;
                     // l[j] picks the decoder chosen when the column's first row was probed.
@@ -291,7 +292,7 @@ namespace BrireLix.Spatial.VU {
                   }
                   #region One_Thousand_Types_Of_Spatial
                   for (int j = 0; j < o.Count; j++) {
-                    if (o[j] == -1) {
+                    if (q[j] == -1) {
                       break;
                     }
                     Microsoft.SqlServer.Types.SqlGeometry aga = dr[o[j]] as Microsoft.SqlServer.Types.SqlGeometry;
@@ -326,7 +327,7 @@ namespace BrireLix.Spatial.VU {
                     }
                   }
                   for (int j = 0; j < p.Count; j++) {
-                    if (p[j] == -1) {
+                    if (r[j] == -1) {
                       break;
                     }
                     BrireLix.Spatial.VU.OracleGeometryDecoder.OracleGeometry agc =
@@ -360,7 +361,7 @@ namespace BrireLix.Spatial.VU {
                     }
                   }
                   for (int j = 0; j < t.Count; j++) {
-                    if (t[j] == -1) {
+                    if (s[j] == -1) {
                       break;
                     }
                     BrireLix.Spatial.SqlServer.SqlGeometry agd = dr[t[j]] as BrireLix.Spatial.SqlServer.SqlGeometry;
@@ -398,7 +399,7 @@ namespace BrireLix.Spatial.VU {
                   // table-to-scene reprojection ah4 when one exists, which also applies when
                   // CoordinateTransformation is null.
                   for (int j = 0; j < k.Count; j++) {
-                    if (j != x) {
+                    if (k[j] != x) {
                       Geometry agf = dr[k[j]] as Geometry;
                       if (agf == null) {
                         agf = new Geometry();
@@ -504,8 +505,10 @@ namespace BrireLix.Spatial.VU {
             if (p.Count > 0 || o.Count > 0 || m.Count > 0) {
               h.AcceptChanges();
             }
-            h.RespondToEvents(true);
-            h.EndLoadData();
+            } finally {
+              h.RespondToEvents(true);
+              h.EndLoadData();
+            }
           }
         }
       } else {
@@ -602,7 +605,7 @@ namespace BrireLix.Spatial.VU {
                     for (int i = 0; i < aj.Count; i++) {
                       // Existing rowset geometries: a null cell becomes an empty Geometry written
                       // back, and already-tagged geometries skip both transforms.
-                      if (i != al) {
+                      if (aj[i] != al) {
                         Geometry ao = an.Item[aj[i]] as Geometry;
                         if (ao == null) {
                           ao = new Geometry();
