@@ -595,9 +595,11 @@ namespace BrireLix.Spatial.VU
                             {
                                 // The border is drawn as a larger filled circle first, so the
                                 // inner fill drawn next leaves only a ring of border colour.
-                                g.FillEllipse(new System.Drawing.SolidBrush(BorderColor), new System.Drawing.Rectangle(left + (width - w) / 2, top + (height - w) / 2, w, w));
+                                using (var borderBrush = new System.Drawing.SolidBrush(BorderColor))
+                                    g.FillEllipse(borderBrush, new System.Drawing.Rectangle(left + (width - w) / 2, top + (height - w) / 2, w, w));
                             }
-                            g.FillEllipse(new System.Drawing.SolidBrush(DefaultColour.Color()), new System.Drawing.Rectangle(left + (width - wi) / 2, top + (height - wi) / 2, wi, wi));
+                            using (var fillBrush = new System.Drawing.SolidBrush(DefaultColour.Color()))
+                                g.FillEllipse(fillBrush, new System.Drawing.Rectangle(left + (width - wi) / 2, top + (height - wi) / 2, wi, wi));
                         }
                         break;
                     case GeoDataDimension.Line:
@@ -614,12 +616,14 @@ namespace BrireLix.Spatial.VU
                             // The border pen is wider than the line by a border width on each
                             // side, and the line is drawn over it, so the border shows as edges on
                             // both sides.
-                            System.Drawing.Pen bpen = new System.Drawing.Pen(BorderColor, (float)(BorderWidth * 2.0 + LineWidth));
-                            SetPenStyle(bpen, BorderPattern, BorderDashLength, BorderDashSpaceLength);
-                            g.DrawLines(bpen, points);
+                            using (System.Drawing.Pen bpen = new System.Drawing.Pen(BorderColor, (float)(BorderWidth * 2.0 + LineWidth)))
+                            {
+                                SetPenStyle(bpen, BorderPattern, BorderDashLength, BorderDashSpaceLength);
+                                g.DrawLines(bpen, points);
+                            }
                         }
-                        System.Drawing.Pen pen = new System.Drawing.Pen(DefaultColour.Color(), (float)LineWidth);
-                        g.DrawLines(pen, points);
+                        using (System.Drawing.Pen pen = new System.Drawing.Pen(DefaultColour.Color(), (float)LineWidth))
+                            g.DrawLines(pen, points);
                         if (ImageGap > 0.0 && DefaultImage != null && !DefaultImage.IsEmpty)
                         {
                             var image = DefaultImage;
@@ -1275,13 +1279,20 @@ namespace BrireLix.Spatial.VU
                     else
                     {
                         // Other data types are probed through an int indexer by reflection;
-                        // element 0 is read, so an empty collection of this kind can throw from
-                        // inside the lock, and that exception leaves the Data setter after the
-                        // lock is released in ExecuteWhenLocked's finally.
+                        // element 0 is read, and an indexer that throws, as for an empty
+                        // collection of this kind, gives Unknown like an empty list.
                         var meth = data.GetType().GetMethod("get_Item", new Type[] { typeof(int) });
                         if (meth != null)
                         {
-                            var ff = meth.Invoke(data, new object[] { 0 });
+                            object ff = null;
+                            try
+                            {
+                                ff = meth.Invoke(data, new object[] { 0 });
+                            }
+                            catch (System.Reflection.TargetInvocationException)
+                            {
+                                Dimension = GeoDataDimension.Unknown;
+                            }
                             if (ff is BrireLix.Spatial.FeatureBase)
                             {
                                 if ((ff as BrireLix.Spatial.FeatureBase).Geometry is Geometry dgf)
