@@ -341,9 +341,8 @@ namespace BrireLix.Spatial.VU
             set
             {
                 // Keys must be unique within the parent set. The check runs before the rename, so
-                // a clash leaves the key unchanged; setting a key to its own value also throws if
-                // the layer is already in the set under that key.
-                if (parentSet != null && parentSet.ContainsKey(value))
+                // a clash leaves the key unchanged; setting a key to its own value does not throw.
+                if (parentSet != null && value != key && parentSet.ContainsKey(value))
                 {
                     throw new SpatialVUException("A Layer with this key already exists");
                 }
@@ -448,6 +447,7 @@ namespace BrireLix.Spatial.VU
                 thumbNail.Dispose();
 
             thumbNail = bmp;
+            lastThumbNail?.Dispose();
             lastThumbNail = bmp.Clone() as System.Drawing.Image;
         }
 
@@ -688,12 +688,13 @@ namespace BrireLix.Spatial.VU
                                             // transform so the rotation happens in image space
                                             // before any existing scaling or offset; the saved
                                             // transform is put back afterwards.
-                                            matrix.Multiply(g.Transform,
+                                            matrix.Multiply(saved,
                                                 System.Drawing.Drawing2D.MatrixOrder.Prepend);
                                             g.Transform = matrix;
                                             g.DrawImageUnscaled(image.Image, (int)ii.Position.X, (int)ii.Position.Y);
                                             g.ResetTransform();
                                             g.Transform = saved;
+                                            saved.Dispose();
                                         }
                                     }
                                     catch
@@ -714,22 +715,27 @@ namespace BrireLix.Spatial.VU
                             new System.Drawing.Point( left + 1, top + 1 ) };
                         if (UseImageAsFill && DefaultImage != null && !DefaultImage.IsEmpty)
                         {
-                            g.FillPolygon(new System.Drawing.TextureBrush(DefaultImage.Image), corners);
+                            using (var textureBrush = new System.Drawing.TextureBrush(DefaultImage.Image))
+                                g.FillPolygon(textureBrush, corners);
                         }
                         else
                         {
-                            g.FillPolygon(new System.Drawing.SolidBrush(DefaultColour.Color()), corners);
+                            using (var fillBrush = new System.Drawing.SolidBrush(DefaultColour.Color()))
+                                g.FillPolygon(fillBrush, corners);
                         }
                         if (BorderWidth > 0)
                         {
-                            var bpen = new System.Drawing.Pen(BorderColor, (float)BorderWidth);
-                            g.DrawLines(bpen, corners);
+                            using (var bpen = new System.Drawing.Pen(BorderColor, (float)BorderWidth))
+                                g.DrawLines(bpen, corners);
                         }
                         break;
                     case GeoDataDimension.Volume:
                         // A volume is drawn as three filled faces of a box: front, right side and
                         // top, each outlined in dark grey, with fractions of the cell of 1/10 to
                         // 9/10 across and 1/8 to 7/8 down.
+                        using (var faceBrush = new System.Drawing.SolidBrush(DefaultColour.Color()))
+                        using (var edgePen = new System.Drawing.Pen(System.Drawing.Color.DarkGray))
+                        {
                         System.Drawing.PointF[] offsetPoints = {
                             new System.Drawing.PointF(left + width / 10f, top + height * 7f / 8f ),
                             new System.Drawing.PointF(left + width * 7f / 10f, top + height * 7f / 8f ),
@@ -737,8 +743,8 @@ namespace BrireLix.Spatial.VU
                             new System.Drawing.PointF(left + width / 10f, top + height * 3f / 8f ),
                             new System.Drawing.PointF(left + width / 10f, top + height * 7f / 8f )};
 
-                        g.FillPolygon(new System.Drawing.SolidBrush(DefaultColour.Color()), offsetPoints);
-                        g.DrawLines(new System.Drawing.Pen(System.Drawing.Color.DarkGray), offsetPoints);
+                        g.FillPolygon(faceBrush, offsetPoints);
+                        g.DrawLines(edgePen, offsetPoints);
 
                         offsetPoints = new System.Drawing.PointF[]{
                             new System.Drawing.PointF(left + width * 7f / 10f, top + height * 7f / 8f ),
@@ -746,8 +752,8 @@ namespace BrireLix.Spatial.VU
                             new System.Drawing.PointF(left + width * 9f / 10f, top + height / 8f ),
                             new System.Drawing.PointF(left + width * 7f / 10f, top + height * 3f / 8f ),
                             new System.Drawing.PointF(left + width * 7f / 10f, top + height * 7f / 8f )};
-                        g.FillPolygon(new System.Drawing.SolidBrush(DefaultColour.Color()), offsetPoints);
-                        g.DrawLines(new System.Drawing.Pen(System.Drawing.Color.DarkGray), offsetPoints);
+                        g.FillPolygon(faceBrush, offsetPoints);
+                        g.DrawLines(edgePen, offsetPoints);
 
                         offsetPoints = new System.Drawing.PointF[]{
                             new System.Drawing.PointF(left + width * 7f / 10f, top + height * 3f / 8f ),
@@ -755,8 +761,9 @@ namespace BrireLix.Spatial.VU
                             new System.Drawing.PointF(left + width * 3f / 10f, top + height / 8f ),
                             new System.Drawing.PointF(left + width / 10f, top + height * 3f / 8f ),
                             new System.Drawing.PointF(left + width * 7f / 10f, top + height * 3f / 8f )};
-                        g.FillPolygon(new System.Drawing.SolidBrush(DefaultColour.Color()), offsetPoints);
-                        g.DrawLines(new System.Drawing.Pen(System.Drawing.Color.DarkGray), offsetPoints);
+                        g.FillPolygon(faceBrush, offsetPoints);
+                        g.DrawLines(edgePen, offsetPoints);
+                        }
                         break;
                     default:
                         // Unknown dimensions reuse the last generated thumbnail, when there is

@@ -418,7 +418,7 @@ namespace BrireLix.Spatial.VU
 			set
 			{
 				//	Can't set key to one that already exists
-				if (parentSet!=null && parentSet.ContainsKey(value))
+				if (parentSet!=null && value!=key && parentSet.ContainsKey(value))
 					throw new SpatialVUException("Cannot change key to existing one");
 				if (parentSet!=null)
 					parentSet.Rename(key, value);
@@ -493,6 +493,7 @@ namespace BrireLix.Spatial.VU
 			thumbNail = b;
 			// A separate clone is kept, so the default branch of GenerateThumbnail can still
 			// redraw it if thumbNail is disposed.
+			lastThumbNail?.Dispose();
 			lastThumbNail = b.Clone() as Image;
 		}
 
@@ -625,8 +626,10 @@ namespace BrireLix.Spatial.VU
                         int bw = (int)BorderWidth;
                         int i = j - 2 * bw;
                         if (bw>0)
-	                        g.FillEllipse(new SolidBrush(BorderColor), new Rectangle(left+(width-j)/2, top+(height-j)/2, j, j));
-                        g.FillEllipse(new SolidBrush(DefaultColour.Color()), new Rectangle(left+(width-i)/2, top+(height-i)/2, i, i));
+	                        using (var bb0 = new SolidBrush(BorderColor))
+	                            g.FillEllipse(bb0, new Rectangle(left+(width-j)/2, top+(height-j)/2, j, j));
+                        using (var fb0 = new SolidBrush(DefaultColour.Color()))
+                            g.FillEllipse(fb0, new Rectangle(left+(width-i)/2, top+(height-i)/2, i, i));
                     }
 					break;
 				case 1:		//	Line
@@ -640,12 +643,14 @@ namespace BrireLix.Spatial.VU
 					{
 						// The border pen is wider by twice BorderWidth and is drawn first, so the
 						// main stroke covers its middle and leaves a border on each side.
-						var bp=new Pen(BorderColor, ((float)BorderWidth)*2f+(float)LineWidth);
-						SetPenStyle(bp, BorderPattern, BorderDashLength, BorderDashSpaceLength);
-						g.DrawLines(bp, pt);
+						using (var bp=new Pen(BorderColor, ((float)BorderWidth)*2f+(float)LineWidth))
+						{
+							SetPenStyle(bp, BorderPattern, BorderDashLength, BorderDashSpaceLength);
+							g.DrawLines(bp, pt);
+						}
 					}
-					Pen p=new Pen(DefaultColour.Color(), (float)LineWidth);
-					g.DrawLines(p, pt);
+					using (Pen p=new Pen(DefaultColour.Color(), (float)LineWidth))
+						g.DrawLines(p, pt);
 
 					// Repeated copies of the default image are placed along the same three-point
 					// line, each one turned by its own direction vectors.
@@ -698,11 +703,12 @@ namespace BrireLix.Spatial.VU
                                     using (var m = new System.Drawing.Drawing2D.Matrix(target, pp))
                                     {
                                     	var gm=g.Transform;
-										m.Multiply(g.Transform, System.Drawing.Drawing2D.MatrixOrder.Prepend);
+										m.Multiply(gm, System.Drawing.Drawing2D.MatrixOrder.Prepend);
 		                                g.Transform = m;
                                     	g.DrawImageUnscaled(i.Image, (int)li.Position.X, (int)li.Position.Y);
 		                                g.ResetTransform();
         			                    g.Transform=gm;
+        			                    gm.Dispose();
                                      }
                                 }
                                 catch {}
@@ -722,45 +728,51 @@ namespace BrireLix.Spatial.VU
 					// the image instead of a solid colour.
 					if (UseImageAsFill && !DefaultImage.IsEmpty)
 					{
-						g.FillPolygon(new TextureBrush(DefaultImage.Image), pp1);
+						using (var tb2=new TextureBrush(DefaultImage.Image))
+							g.FillPolygon(tb2, pp1);
 					}
 					else
 					{
-						g.FillPolygon(new SolidBrush(DefaultColour.Color()), pp1);
+						using (var sb2=new SolidBrush(DefaultColour.Color()))
+							g.FillPolygon(sb2, pp1);
 					}
 					if (BorderWidth>0.0)
 					{
-						var bp=new Pen(BorderColor, (float)BorderWidth);
-						g.DrawLines(bp, pp1);
+						using (var bp=new Pen(BorderColor, (float)BorderWidth))
+							g.DrawLines(bp, pp1);
 					}
 					break;
 				case 3:		//	Volume
                     // Three faces (front, right side and top) form a box in an oblique view; all
                     // are filled in the default colour and edged in dark grey.
+                    using (var vb=new SolidBrush(DefaultColour.Color()))
+                    using (var vp=new Pen(Color.DarkGray))
+                    {
                     var pp2=new PointF[] {
 						new PointF(left+width/10f, top+height*7/8f),
 						new PointF(left+width*7/10f, top+height*7/8f),
 						new PointF(left+width*7/10f, top+height*3/8f),
 						new PointF(left+width/10f, top+height*3/8f),
 						new PointF(left+width/10f, top+height*7/8f)};
-					g.FillPolygon(new SolidBrush(DefaultColour.Color()), pp2);
-					g.DrawLines(new Pen(Color.DarkGray), pp2);
+					g.FillPolygon(vb, pp2);
+					g.DrawLines(vp, pp2);
 					pp2=new PointF[] {
 						new PointF(left+width*7/10f, top+height*7/8f),
 						new PointF(left+width*9/10f, top+height*5/8f),
 						new PointF(left+width*9/10f, top+height/8f),
 						new PointF(left+width*7/10f, top+height*3/8f),
 						new PointF(left+width*7/10f, top+height*7/8f)};
-					g.FillPolygon(new SolidBrush(DefaultColour.Color()), pp2);
-					g.DrawLines(new Pen(Color.DarkGray), pp2);
+					g.FillPolygon(vb, pp2);
+					g.DrawLines(vp, pp2);
 					pp2=new PointF[] {
 						new PointF(left+width*7/10f, top+height*3/8f),
 						new PointF(left+width*9/10f, top+height/8f),
 						new PointF(left+width*3/10f, top+height/8f),
 						new PointF(left+width/10f, top+height*3/8f),
 						new PointF(left+width*7/10f, top+height*3/8f)};
-					g.FillPolygon(new SolidBrush(DefaultColour.Color()), pp2);
-					g.DrawLines(new Pen(Color.DarkGray), pp2);
+					g.FillPolygon(vb, pp2);
+					g.DrawLines(vp, pp2);
+                    }
 					break;
 				default:
 					// For an unknown Dimension, the last default image is reused if there is one;
@@ -880,16 +892,8 @@ namespace BrireLix.Spatial.VU
                             Math.Sin(vy * Math.PI / 180) * ly2);
 						Y = (float)(-Math.Sin(vx * Math.PI / 180) * ly1 *
                             Math.Cos(vy * Math.PI / 180) * ly2);
-						ii.Vx = new PointF((float)(Math.Cos(vx * Math.PI / 180)), (float)Math.Sin(vx * Math.PI / 180))
-						{
-                            X = (float)X, 
-                            Y = (float)Y
-                        };
-						ii.Vy = new PointF((float)Math.Sin(vy * Math.PI / 180), (float)(Math.Cos(vy * Math.PI / 180)))
-						{
-                            X = (float)X,
-                            Y = (float)Y
-                        };
+						ii.Vx = new PointF((float)(Math.Cos(vx * Math.PI / 180)), (float)Math.Sin(vx * Math.PI / 180));
+						ii.Vy = new PointF((float)Math.Sin(vy * Math.PI / 180), (float)(Math.Cos(vy * Math.PI / 180)));
 					}
 				}
 				// Walks the polyline while the end is still at least one gap away and there is a
@@ -937,27 +941,19 @@ namespace BrireLix.Spatial.VU
                             Math.Sin(vy * Math.PI / 180) * ly2);
 						Y = (float)(-Math.Sin(vx * Math.PI / 180) * ly1 *
                             Math.Cos(vy * Math.PI / 180) * ly2);
-						ii.Vx = new PointF((float)(Math.Cos(vx * Math.PI / 180)), (float)Math.Sin(vx * Math.PI / 180))
-						{
-                             X = (float)X, 
-                             Y = (float)Y
-                        };
-						ii.Vy = new PointF((float)Math.Sin(vy * Math.PI / 180), (float)(Math.Cos(vy * Math.PI / 180)))
-						{
-							X = (float)X,
-							Y = (float)Y
-                        };
+						ii.Vx = new PointF((float)(Math.Cos(vx * Math.PI / 180)), (float)Math.Sin(vx * Math.PI / 180));
+						ii.Vy = new PointF((float)Math.Sin(vy * Math.PI / 180), (float)(Math.Cos(vy * Math.PI / 180)));
                     }
 
                     yield return ii;
 					gap = gf;
 				}
-				// After each pass the image is replaced by ImageForPoints(sf) and the half-size
-				// offsets are recomputed before the walk starts again from pa[0].
+				// After the pass the image is replaced by ImageForPoints(sf) and the half-size
+				// offsets are recomputed; the walk runs once.
 				di = new ImageWrapper(this.ImageForPoints(sf));
 				l1 = di.Image.Width / (dpi * def.CENTIMETRES_PER_INCH);
 				l2 = di.Image.Height / (dpi * def.CENTIMETRES_PER_INCH);
-			} while (true);
+			} while (false);
 		}
 		#endregion Presentation
 
