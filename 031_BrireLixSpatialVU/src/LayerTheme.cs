@@ -895,7 +895,7 @@ namespace BrireLix.Spatial.VU
 				_HorizontalPlacement = XmlHelper.HorizontalPlacementFromString(XmlHelper.Attribute(placementNode, "Horizontal", "Center"));
 			}
 
-			XmlNode placementNodeText = xn.SelectSingleNode("PlacementText");
+			XmlNode placementNodeText = xn.SelectSingleNode("PlacementText|TextPlacement");
 			if (placementNodeText != null)
 			{
 				_TextVerticalPlacement = XmlHelper.VerticalPlacementFromString(XmlHelper.Attribute(placementNodeText, "Vertical", "Center"));
@@ -1114,7 +1114,7 @@ namespace BrireLix.Spatial.VU
 			}
 			// "PlacementText" is read a second time through the properties. Any value outside
 			// top/bottom or left/right falls back to Center.
-			XmlNode textPlacement = xn.SelectSingleNode("PlacementText");
+			XmlNode textPlacement = xn.SelectSingleNode("PlacementText|TextPlacement");
 			if (textPlacement != null)
 			{
 				switch (XmlHelper.Attribute(textPlacement, "Vertical", "Center").ToLower())
@@ -1309,8 +1309,8 @@ namespace BrireLix.Spatial.VU
             xw.WriteString(XmlHelper.ColorToString(DefaultColour));
             xw.WriteEndElement();
 
-            // The selected colour is written unless it is Magenta.
-            if ((int)SelectedColour != (int)SVUColor.Magenta)
+            // The selected colour is written unless it is Purple.
+            if ((int)SelectedColour != (int)SVUColor.Purple)
             {
                 xw.WriteStartElement("SelectedColour");
                 xw.WriteString(XmlHelper.ColorToString(SelectedColour));
@@ -1320,9 +1320,9 @@ namespace BrireLix.Spatial.VU
 
         private void WriteFontSettings(XmlWriter xw)
         {
-            // The Font element is skipped only when the font is the family and size above, bold
-            // and not underlined. In every other case it is written together with its colour.
-            if ((Font.Name != "Microsoft Sans Serif") || (Font.Size != 8.0f) || (!Font.Bold) || (Font.Underline))
+            // The Font element is skipped only when the font is the family and size above, regular
+            // in style and black. In every other case it is written together with its colour.
+            if ((Font.Name != "Microsoft Sans Serif") || (Font.Size != 8.0f) || (Font.Style != FontStyle.Regular) || (FontColour != Color.Black))
             {
                 xw.WriteStartElement("Font");
                 xw.WriteAttributeString("FamilyName", Font.Name);
@@ -1349,7 +1349,7 @@ namespace BrireLix.Spatial.VU
             if (_ImageGap != 0)
             {
                 xw.WriteStartElement("ImageGap");
-                xw.WriteString(_ImageGap.ToString());
+                xw.WriteString(NumberFormatter.ToString(_ImageGap));
                 xw.WriteEndElement();
             }
             if (AlignImageAlongObject)
@@ -1393,7 +1393,7 @@ namespace BrireLix.Spatial.VU
 				xw.WriteString(NumberFormatter.ToString(MinimumThemeScale));
 				xw.WriteEndElement();
 			}
-			if (MaximumThemeScale != 0)
+			if (MaximumThemeScale != 600000000)
 			{
 				xw.WriteStartElement("MaximumThemeScale");
 				xw.WriteString(NumberFormatter.ToString(MaximumThemeScale));
@@ -1413,9 +1413,8 @@ namespace BrireLix.Spatial.VU
 				xw.WriteString(NumberFormatter.ToString(MaximumScale));
 				xw.WriteEndElement();
 			}
-			// The text scale is written only when it differs from both the colour scale and its
-			// default of 0.
-			if (MinimumScaleText != MinimumScale && MinimumScaleText != 0)
+			// The text scale is written only when it differs from its default of 0.
+			if (MinimumScaleText != 0)
 			{
 				xw.WriteStartElement("MinimumScaleText");
 				xw.WriteString(NumberFormatter.ToString(MinimumScaleText));
@@ -1423,7 +1422,7 @@ namespace BrireLix.Spatial.VU
 			}
 			// The same rule as above applies to the maximum text scale, with 600000000 as the
 			// default.
-			if (MaximumScaleText != MaximumScale && MaximumScaleText != 600000000)
+			if (MaximumScaleText != 600000000)
 			{
 				xw.WriteStartElement("MaximumScaleText");
 				xw.WriteString(NumberFormatter.ToString(MaximumScaleText));
@@ -1622,18 +1621,18 @@ namespace BrireLix.Spatial.VU
 			// Thickness and image-size settings are always written, even when their columns are
 			// empty.
 			xw.WriteStartElement("ThicknessColumn");
-			xw.WriteAttributeString("Min", _MinThickness.ToString());
-			xw.WriteAttributeString("Max", _MaxThickness.ToString());
-			xw.WriteAttributeString("MinValue", _ThicknessMinValue.ToString());
-			xw.WriteAttributeString("MaxValue", _ThicknessMaxValue.ToString());
+			xw.WriteAttributeString("Min", NumberFormatter.ToString(_MinThickness));
+			xw.WriteAttributeString("Max", NumberFormatter.ToString(_MaxThickness));
+			xw.WriteAttributeString("MinValue", NumberFormatter.ToString(_ThicknessMinValue));
+			xw.WriteAttributeString("MaxValue", NumberFormatter.ToString(_ThicknessMaxValue));
 			xw.WriteString(_ThickNessColumn);
 			xw.WriteEndElement();
 
 			xw.WriteStartElement("ImageSizeColumn");
-			xw.WriteAttributeString("From", _ImageScaleFrom.ToString());
-			xw.WriteAttributeString("To", _ImageScaleTo.ToString());
-			xw.WriteAttributeString("MinValue", _ImageScaleMinValue.ToString());
-			xw.WriteAttributeString("MaxValue", _ImageScaleMaxValue.ToString());
+			xw.WriteAttributeString("From", NumberFormatter.ToString(_ImageScaleFrom));
+			xw.WriteAttributeString("To", NumberFormatter.ToString(_ImageScaleTo));
+			xw.WriteAttributeString("MinValue", NumberFormatter.ToString(_ImageScaleMinValue));
+			xw.WriteAttributeString("MaxValue", NumberFormatter.ToString(_ImageScaleMaxValue));
 			xw.WriteString(_ImageSizeColumn);
 			xw.WriteEndElement();
 			_ColumnSpecs.WriteXML(xw,true);
@@ -1692,7 +1691,7 @@ namespace BrireLix.Spatial.VU
 		/// <summary>
 		/// The clone is a new theme on the same layer with "_clone" appended to the name.
 		/// Reference-type members are shared with the source: render attributes, images, the image
-		/// map, both colour mappers, text placements and the chart provider. Edits through either
+		/// map, both colour mappers, text placements, the drape set and the chart provider. Edits through either
 		/// theme therefore show in both. Heat map colours are copied as new items, and column specs
 		/// are copied by a string round trip.
 		/// </summary>
@@ -1762,6 +1761,14 @@ namespace BrireLix.Spatial.VU
 			node._HeatMapColumn = this._HeatMapColumn;
 			node._HeatMapXCells = this._HeatMapXCells;
 			node._HeatMapYCells = this._HeatMapYCells;
+			node._ThickNessColumn = this._ThickNessColumn;
+			node._MinThickness = this._MinThickness;
+			node._MaxThickness = this._MaxThickness;
+			node._ThicknessMinValue = this._ThicknessMinValue;
+			node._ThicknessMaxValue = this._ThicknessMaxValue;
+			node._NumberColourMapperFormatString = this._NumberColourMapperFormatString;
+			node.FillSelected = this.FillSelected;
+			node.drapeSet = this.drapeSet;
 			// The clone's Init already filled the default heat map stops. They are removed so only
 			// the source's stops remain.
 			node._HeatMapColours.Clear();
