@@ -60,7 +60,7 @@ public class LayerThemeItem
    public void MakeThumbnailFromColour(Color clr, int width, int height) {
       Bitmap bmp = new Bitmap(width, height);
       Graphics g = Graphics.FromImage(bmp);
-      g.FillRectangle(new SolidBrush(clr), 0, 0, width, height);
+      using (SolidBrush solid = new SolidBrush(clr)) g.FillRectangle(solid, 0, 0, width, height);
       g.Dispose();
       _thumbnail = bmp;
    }
@@ -71,6 +71,7 @@ public class LayerThemeItem
       // the x extent of the rectangle sets the blend.
       Brush brush = new LinearGradientBrush(new Rectangle(0, height, width, height), clrFrom, clrTo, 0f);
       g.FillRectangle(brush, 0, 0, width, height);
+      brush.Dispose();
       g.Dispose();
       _thumbnail = bmp;
    }
@@ -166,11 +167,12 @@ public class LayerThemeSet : System.ComponentModel.BindingList<LayerTheme>, IXml
                base.Remove(t);
                base.Insert(i, value);
             }
+            _gd.Remove(key);
          } else {
             Add(value);
          }
-         // Stores the value under the key given here, which may differ from value.Name.
-         _gd[key] = value;
+         // Stores the value under its own Name, which may differ from the key given here.
+         _gd[value.Name] = value;
       }
    }
    public void WriteXML(System.Xml.XmlWriter xw, bool serializeData = true) {
@@ -226,9 +228,8 @@ public class LayerThemeSet : System.ComponentModel.BindingList<LayerTheme>, IXml
    }
 
    public LayerTheme Add(string key) {
-      // The key argument is ignored and every theme is created with an empty name, so a second
-      // call fails while one unnamed theme still exists.
-      LayerTheme i = new LayerTheme(_associatedLayer, string.Empty, this);
+      // The theme is created with the given key as its name.
+      LayerTheme i = new LayerTheme(_associatedLayer, key, this);
       this.Add(i);
       return i;
    }
@@ -292,6 +293,8 @@ public class LayerThemeSet : System.ComponentModel.BindingList<LayerTheme>, IXml
       set {
          // Drops the old theme's key before the new one is added, so putting an item back under
          // its own name does not throw.
+         if (_gd.TryGetValue(value.Name, out LayerTheme other) && other != this[index])
+            throw new SpatialVUException("Item [" + value.Name + "] already exists in list");
          _gd.Remove(this[index].Name);
          base[index] = value;
          _gd.Add(value.Name, value);
