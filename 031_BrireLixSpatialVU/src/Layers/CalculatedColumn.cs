@@ -151,13 +151,13 @@ public class CalculatedColumn
             // Cast truncates toward zero: 2.9 becomes 2 and -2.9 becomes -2.
             return (int)(res.AsNumber());
          case ColumnTypeEnum.DateTime:
-            return res.AsDate();
+            return res.AsDate().ToDateTime();
          case ColumnTypeEnum.TimeSpan:
-            // TimeSpan columns return the script result as a date object, the same as DateTime.
-            return res.AsDate();
+            // TimeSpan columns return the script result converted to its .NET value.
+            return (TimeSpan)res.ToObject();
       }
-      // Object, and any type not listed, returns the result as a script object.
-      return res.AsObject();
+      // Object, and any type not listed, returns the result converted to its .NET value.
+      return res.ToObject();
    }
    /// <summary>
    /// Same steps as the DataRow overload but wraps a tabular row; keep the two in step.
@@ -181,11 +181,11 @@ public class CalculatedColumn
          case ColumnTypeEnum.Integer:
             return (int)(res.AsNumber());
          case ColumnTypeEnum.DateTime:
-            return res.AsDate();
+            return res.AsDate().ToDateTime();
          case ColumnTypeEnum.TimeSpan:
-            return res.AsDate();
+            return (TimeSpan)res.ToObject();
       }
-      return res.AsObject();
+      return res.ToObject();
    }
 }
 public class CalculatedColumnList : BindingList<CalculatedColumn>, IXmlPersistable
