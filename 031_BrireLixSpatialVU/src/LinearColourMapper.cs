@@ -43,7 +43,7 @@ public class LinearColourMapper : INumberColourMapper, IEnumerable<LayerThemeIte
 			{
 				continue;
 			}
-			if (i == 0)
+			if (i == 0 || !items.Key(i - 1).HasValue)
 			{
 				return items.Values[i].Colour;
 			}
@@ -198,12 +198,13 @@ public class LinearColourMapper : INumberColourMapper, IEnumerable<LayerThemeIte
 		{
 			LayerThemeItem layerThemeItem2 = items[items.Key(index + 1)];
 			Rectangle rect = new Rectangle(left, top, width, height);
-			LinearGradientBrush brush = new LinearGradientBrush(rect, layerThemeItem.Colour.Color(), layerThemeItem2.Colour.Color(), 0f);
+			using LinearGradientBrush brush = new LinearGradientBrush(rect, layerThemeItem.Colour.Color(), layerThemeItem2.Colour.Color(), 0f);
 			g.FillRectangle(brush, rect);
 		}
 		else
 		{
-			g.FillRectangle(new SolidBrush(layerThemeItem.Colour.Color()), new Rectangle(left, top, width, height));
+			using SolidBrush solidBrush = new SolidBrush(layerThemeItem.Colour.Color());
+			g.FillRectangle(solidBrush, new Rectangle(left, top, width, height));
 		}
 	}
 
