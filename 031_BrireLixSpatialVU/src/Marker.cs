@@ -192,13 +192,17 @@ namespace BrireLix.Spatial.VU
                 if (saveBackground)
                 {
                     // When the old bounds lie off the client area nothing is on screen to restore,
-                    // so the location and bounds are just updated.
+                    // so the location and bounds are updated and a visible marker is drawn anew.
                     if (!sceneData.RenderProps.Control.ClientRectangle.IntersectsWith(bounds))
                     {
                         screenLocation.X = (Int32)oldPosition.X;
                         screenLocation.Y = (Int32)oldPosition.Y;
-                        bounds = new Rectangle(
-                            screenLocation.X - width / 2, screenLocation.Y - height / 2, width, height);
+                        bounds = GetCurrentBounds();
+                        if (isVisible)
+                        {
+                            CaptureBackground();
+                            ReDraw();
+                        }
                         return;
                     }
 
@@ -235,7 +239,7 @@ namespace BrireLix.Spatial.VU
                 }
                 screenLocation = new Point(
                     (Int32)oldPosition.X, (Int32)oldPosition.Y);
-                bounds = new Rectangle(screenLocation.X - width / 2, screenLocation.Y - height / 2, width, height);
+                bounds = GetCurrentBounds();
                 sceneData.RenderProps.Control.Invalidate(bounds);
             }
         }
@@ -270,10 +274,8 @@ namespace BrireLix.Spatial.VU
             if (!isVisible)
             {
                 change();
-                // Bounds here are always centred, whatever the placement settings; GetBounds is
-                // the method that applies placement.
-                bounds = new Rectangle(
-                    screenLocation.X - width / 2, screenLocation.Y - height / 2, width, height); ;
+                // Bounds here follow the placement settings through GetCurrentBounds.
+                bounds = GetCurrentBounds();
                 return;
             }
             if (saveBackground)
@@ -281,11 +283,11 @@ namespace BrireLix.Spatial.VU
                 Graphics g = sceneData.RenderProps.Control.CreateGraphics();
                 DrawBackground(g);
                 change();
-                bounds = new Rectangle(
-                    screenLocation.X - width / 2, screenLocation.Y - height / 2, width, height);
+                bounds = GetCurrentBounds();
                 // If the new bounds are off the client area nothing is captured or drawn.
                 if (!sceneData.RenderProps.Control.ClientRectangle.IntersectsWith(bounds))
                 {
+                    g.Dispose();
                     return;
                 }
                 CaptureBackground();
@@ -296,9 +298,9 @@ namespace BrireLix.Spatial.VU
                 g.Dispose();
                 return;
             }
+            sceneData.RenderProps.Control.Invalidate(bounds);
             change();
-            bounds = new Rectangle(
-                    screenLocation.X - width / 2, screenLocation.Y - height / 2, width, height);
+            bounds = GetCurrentBounds();
             sceneData.RenderProps.Control.Invalidate(bounds);
         }
 
@@ -367,6 +369,7 @@ namespace BrireLix.Spatial.VU
                     Rectangle bgRemove = GetCurrentBounds();
                     Rectangle bgCreate = GetBounds(value);
                     screenLocation = value;
+                    bounds = bgCreate;
                     sceneData.RenderProps.Control.Invalidate(
                         Rectangle.Union(bgRemove, bgCreate));
                 }
@@ -410,6 +413,7 @@ namespace BrireLix.Spatial.VU
             screenLocation = location;
             g.DrawImageUnscaled(bg, bgUpdate);
             g.Dispose();
+            bg.Dispose();
         }
 
         public Rectangle Rectangle
@@ -841,12 +845,12 @@ namespace BrireLix.Spatial.VU
         }
 
         /// <summary>
-        /// Subtraction can overflow for priorities far apart, for example int.MaxValue and -1, and
-        /// give the wrong sign.
+        /// Priorities are compared directly, so values far apart, for example int.MaxValue and -1,
+        /// still give the right sign.
         /// </summary>
         public Int32 CompareTo(Marker other)
         {
-            return (priority - other.priority);
+            return (priority.CompareTo(other.priority));
         }
     }
 }
