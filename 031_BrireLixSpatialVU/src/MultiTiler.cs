@@ -309,8 +309,9 @@ namespace BrireLix.Spatial.VU
             // Saved because setting CurrentZoomLevel rescales the Tiler. Restoring it keeps the
             // caller's level.
             int cz = CurrentZoomLevel;
+            double cs = mTiler.Scale;
 
-            int numTiles = 0;
+            long numTiles = 0;
 
             for (int i = levelFrom; i <= levelTo; i++)
             {
@@ -320,6 +321,11 @@ namespace BrireLix.Spatial.VU
             }
 
             CurrentZoomLevel = cz ;
+            if (cz <= 0)
+            {
+                mCurrentZoomLevel = cz;
+                mTiler.Scale = cs;
+            }
 
             return numTiles ;
         }
@@ -383,6 +389,7 @@ namespace BrireLix.Spatial.VU
 
             // Restored after the loop because each level changes the Tiler scale.
             int yz = mCurrentZoomLevel;
+            double ys = mTiler.Scale;
 
             for (int i = levelFrom; i <= levelTo; i++)
             {
@@ -404,6 +411,11 @@ namespace BrireLix.Spatial.VU
             }
 
             CurrentZoomLevel = yz;
+            if (yz <= 0)
+            {
+                mCurrentZoomLevel = yz;
+                mTiler.Scale = ys;
+            }
         }
 
 		/// <summary>
