@@ -119,7 +119,12 @@ namespace BrireLix.Spatial.VU
             string layerName = sr.ReadLine();
             bool displayedOnly = sr.ReadLine() == "Displayed Only";
 
-            mCode = sr.ReadToEnd();
+            string code = sr.ReadToEnd();
+            if (code != mCode)
+            {
+                mCode = code;
+                mProgram = null;
+            }
 
             Layer mSelectedLayer = this.Layer.Engine.LayerSet.Lookup(layerName);
             if (mSelectedLayer == null)
