@@ -139,10 +139,13 @@ namespace BrireLix.Spatial.VU
 
         protected override void RemoveItem(int index)
         {
-            var v = this[index].NumberMapped;
+            var removed = base[index];
+            var v = removed.NumberMapped;
             if (v == null)
                 v = double.MinValue;
-            mMap.Remove(v.Value);
+            LayerThemeItem mapped;
+            if (mMap.TryGetValue(v.Value, out mapped) && ReferenceEquals(mapped, removed))
+                mMap.Remove(v.Value);
             base.RemoveItem(index);
         }
 
@@ -161,9 +164,9 @@ namespace BrireLix.Spatial.VU
             var k = new List<LayerThemeItem>(this);
 
             if (descending)
-                k.Sort((a, b) => CompareNumbers(a.NumberMapped, b.NumberMapped));
-            else
                 k.Sort((a, b) => CompareNumbers(b.NumberMapped, a.NumberMapped));
+            else
+                k.Sort((a, b) => CompareNumbers(a.NumberMapped, b.NumberMapped));
 
             this.Clear();
             foreach (var item in k)
