@@ -287,11 +287,10 @@ namespace BrireLix.Spatial.VU.OracleGeometryDecoder
                 if (SDO_Point != null)
                 {
                     asText.Append("MDSYS.SDO_POINT_TYPE(");
-                    string sdoPointAsText = string.Format("{0},{1},{2},{3}",
+                    string sdoPointAsText = string.Format("{0},{1},{2}",
                                                           SDO_Point.X,
                                                           SDO_Point.Y,
-                                                          SDO_Point.Z == null ? null : "NULL",
-                                                          SDO_Point.Z);
+                                                          SDO_Point.Z == null ? (object)"NULL" : SDO_Point.Z);
                     asText.Append(sdoPointAsText.Trim());
                     asText.Append(')');
                 }
@@ -433,19 +432,28 @@ namespace BrireLix.Spatial.VU.OracleGeometryDecoder
                             // Interpretation 1 is a single point. A larger value n is a cluster of
                             // n points whose ordinates start at i * Dimension.
                             if (currentGeoItem.GetInterpretation() == 1)
-                                return new Point(currentGeoItem.GetPoint2D(0));
+                            {
+                                Point pt = new Point(currentGeoItem.GetPoint2D(0));
+                                pt.SRID = GetSridAsInt();
+                                return pt;
+                            }
 
                             MultiPoint mp = new MultiPoint();
                             for (int i = 0; i < currentGeoItem.GetInterpretation(); ++i)
                             {
                                 mp.Add(new Point(currentGeoItem.GetPoint2D(i * Dimension)));
                             }
+                            mp.SRID = GetSridAsInt();
                             return mp;
                         }
                         else
                         {
                             if (currentGeoItem.GetInterpretation() == 1)
-                                return new PointZ(currentGeoItem.GetPoint3D(0));
+                            {
+                                PointZ pt = new PointZ(currentGeoItem.GetPoint3D(0));
+                                pt.SRID = GetSridAsInt();
+                                return pt;
+                            }
 
                             MultiPointZ mp = new MultiPointZ();
                             for (int i = 0; i < currentGeoItem.GetInterpretation(); ++i)
@@ -651,8 +659,8 @@ namespace BrireLix.Spatial.VU.OracleGeometryDecoder
                         return interior;
                     }
 
-                // For surfaces and solids, interpretation gives the number of polygon elements
-                // that follow, and they become one TinZ.
+                // For surfaces, and solids not followed by a surface element, interpretation gives
+                // the number of polygon elements that follow, and they become one TinZ.
                 case SDOETYPE.SURFACE_EXTERIOR:
                     {
                         geomItemIdx++;
@@ -670,9 +678,14 @@ namespace BrireLix.Spatial.VU.OracleGeometryDecoder
                 case SDOETYPE.SOLID:
                     {
                         geomItemIdx++;
+                        if (geomItemIdx < geoItemsArray.Count && geoItemsArray[geomItemIdx].GetElemType() == SDOETYPE.SURFACE_EXTERIOR)
+                            return GetGeometry(geoItemsArray, ref geomItemIdx);
                         TinZ tin = GetGeometry(geoItemsArray, ref geomItemIdx, currentGeoItem);
                         return tin;
                     }
+                default:
+                    geomItemIdx++;
+                    break;
             }
 
             return Geometry.Null;
@@ -766,8 +779,8 @@ namespace BrireLix.Spatial.VU.OracleGeometryDecoder
                 }
             }
             // Two corner points sit at ordinate 0 and at ordinate Dimension. For example, 2D
-            // ordinates (0,0,10,5) give corners (0,0) and (10,5). In 3D the box is projected to 2D
-            // before its envelope ring is taken.
+            // ordinates (0,0,10,5) give corners (0,0) and (10,5). In 3D the ring is built in the
+            // axis-aligned plane through both corners.
             if (currentGeoItem.GetInterpretation() == 3)
             {
                 // Lone, single rectangle stored as bounding boxx
@@ -780,8 +793,12 @@ namespace BrireLix.Spatial.VU.OracleGeometryDecoder
                 }
                 else
                 {
-                    BoundingBox bb = new BoundingBox(currentGeoItem.GetPoint3D(0), currentGeoItem.GetPoint3D(Dimension));
-                    Geometry pl = bb.Project().Envelope().ExteriorRing();
+                    double x0 = currentGeoItem.GetOrdinate(0), y0 = currentGeoItem.GetOrdinate(1), z0 = currentGeoItem.GetOrdinate(2);
+                    double x1 = currentGeoItem.GetOrdinate(Dimension), y1 = currentGeoItem.GetOrdinate(Dimension + 1), z1 = currentGeoItem.GetOrdinate(Dimension + 2);
+                    SPoint3D corner1 = x0 != x1 ? new SPoint3D(x1, y0, z0) : new SPoint3D(x0, y1, z0);
+                    SPoint3D corner3 = x0 != x1 ? new SPoint3D(x0, y1, z1) : new SPoint3D(x0, y0, z1);
+                    var points = new SPoint3D[] { new SPoint3D(x0, y0, z0), corner1, new SPoint3D(x1, y1, z1), corner3, new SPoint3D(x0, y0, z0) };
+                    Geometry pl = new LineStringZ(points);
                     pl.SRID = GetSridAsInt();
                     return pl;
                 }
