@@ -178,6 +178,7 @@ namespace BrireLix.Spatial.VU
 			{
 				m_onSaveState(this, key);
 			}
+			key.Close();
 		}
 
 		private void OnParentLoad(object sender, EventArgs e)
@@ -200,6 +201,7 @@ namespace BrireLix.Spatial.VU
 				if (!ShouldRestore(new Rectangle(left, top, width, height)))
 				{
 					// it's not visible, don't restore the position
+					key.Close();
 					return;
 				}
 
@@ -214,6 +216,7 @@ namespace BrireLix.Spatial.VU
 				{
 					m_onLoadState(this, key);
 				}
+				key.Close();
 			}
 		}
 
