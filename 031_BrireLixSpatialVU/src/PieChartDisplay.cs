@@ -236,7 +236,7 @@ namespace BrireLix.Spatial.VU
                 {
                     if (!double.IsNaN(values[index]))
                     {
-                        sweep = (float)((values[index] / total) * 360);
+                        sweep = total == 0 ? 0 : (float)((values[index] / total) * 360);
                         gp = new System.Drawing.Drawing2D.GraphicsPath();
                         gp.AddArc(lastRect, start, sweep);
                         // When the hole collapses below 2 pixels, the slice is closed at the
@@ -251,6 +251,7 @@ namespace BrireLix.Spatial.VU
                         }
                         g.FillPath(sd.Brush, gp);
                         g.DrawPath(sd.Pen, gp);
+                        gp.Dispose();
                         start += sweep;
                     }
                     index++;
@@ -301,7 +302,7 @@ namespace BrireLix.Spatial.VU
                     {
                         if (!double.IsNaN(values[index]))
                         {
-                            sweep = (float)((values[index] / total) * 360);
+                            sweep = total == 0 ? 0 : (float)((values[index] / total) * 360);
 
                             ivr.FillDonut(sd.Brush, lastRect, inside, start, sweep);
                             ivr.DrawDonut(sd.Pen, lastRect, inside, start, sweep);
