@@ -18,16 +18,16 @@ namespace BrireLix.Spatial.VU {
 		}
 
 		protected PropertyBag(SerializationInfo serializationInfo,
-			StreamingContext streamingContext) {
+			StreamingContext streamingContext) : base(serializationInfo, streamingContext) {
 		}
 
 		/// <summary>
-		/// MD5 of the ASCII bytes of the serialized text; used only as a change fingerprint for
+		/// MD5 of the UTF-8 bytes of the serialized text; used only as a change fingerprint for
 		/// IsModified.
 		/// </summary>
 		private byte[] dis(string a) {
 			System.Security.Cryptography.MD5 md5hash = new System.Security.Cryptography.MD5CryptoServiceProvider();
-			return md5hash.ComputeHash(ASCIIEncoding.ASCII.GetBytes(a));
+			return md5hash.ComputeHash(Encoding.UTF8.GetBytes(a));
 		}
 
 		byte[] baseHash;

@@ -56,7 +56,7 @@ namespace BrireLix.Schedule.Core
         /// <returns></returns>
         byte[] ComputeHash(string i)
         {
-            return (new System.Security.Cryptography.MD5CryptoServiceProvider()).ComputeHash(Encoding.ASCII.GetBytes(i));
+            return (new System.Security.Cryptography.MD5CryptoServiceProvider()).ComputeHash(Encoding.UTF8.GetBytes(i));
         }
 
         /// <summary>
