@@ -81,12 +81,12 @@ namespace BrireLix.Spatial.VU {
 
 		/// <summary>
 		/// Recomputes cells from the item's current Bounds(); if the bounds changed since Add, the
-		/// entry may not be found. Removes from the first matching cell only, leaving the entry in
-		/// other cells it overlapped.
+		/// entry may not be found. Removes the entry from every cell it overlapped.
 		/// </summary>
 		private IndexEntry removeloc(T i) {
 			int ix, iy;
 			List<IndexEntry> cell;
+			IndexEntry found = null;
 
 			int ixmin, ixmax, iymin, iymax;
 			Coords(i.Bounds(), out ixmin, out iymin, out ixmax, out iymax);
@@ -95,16 +95,16 @@ namespace BrireLix.Spatial.VU {
 					cell = cells[ix, iy];
 					if (cell != null) {
 						for (int j = 0; j < cell.Count; j++) {
-							if (cell[j].GetItem().Equals(i)) {
-								IndexEntry l = cell[j];
+							if (found == null ? cell[j].GetItem().Equals(i) : cell[j] == found) {
+								found = cell[j];
 								cell.RemoveAt(j);
-								return l;
+								break;
 							}
 						}
 					}
 				}
 			}
-			return null;
+			return found;
 		}
 
 		public void Add(T tg) {
