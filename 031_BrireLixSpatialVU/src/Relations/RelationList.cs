@@ -44,10 +44,11 @@ namespace BrireLix.Spatial.VU.Relations {
 		}
 
 		/// <summary>
-		/// Insert and the setter differ: Insert does not set the container, so such a relation
-		/// cannot resolve its layers.
+		/// Insert and the setter both set the container, so such a relation can resolve its
+		/// layers.
 		/// </summary>
 		public void Insert(int index, Relation item) {
+			item.SetContainer(this);
 			_list.Insert(index, item);
 		}
 
