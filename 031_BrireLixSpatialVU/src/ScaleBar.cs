@@ -130,7 +130,8 @@ public class ScaleBar
         rct2.Inflate((int)BorderPen.Width * 2, (int)BorderPen.Width * 2);
 
         // Draw background
-        vr.FillRectangle(new SolidBrush(_backgroundColour), rct2);
+        using (var backgroundBrush = new SolidBrush(_backgroundColour))
+            vr.FillRectangle(backgroundBrush, rct2);
         vr.DrawRectangle(_borderPen, rct2);
         vr.DrawString(txt, _font, _textColour, 0, 2, Color.Transparent, Color.Transparent, new PointF(rct.Left, rct.Top), 0, Color.Empty);
         var xx = (float)rct.Left + sz.Width + 10;
