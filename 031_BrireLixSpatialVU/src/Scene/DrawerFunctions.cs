@@ -46,9 +46,10 @@ public class DrawerFunctions
             foreach (var col in columns)
             {
                 // A row whose value in a geometry column is not a Geometry gives null here, and
-                // Bounds() is then called on it.
+                // is skipped.
                 var geo = row.ItemArray[col] as Geometry;
-                bb.UnionWithBox(geo.Bounds());
+                if (geo != null)
+                    bb.UnionWithBox(geo.Bounds());
             }
         }
         return bb;
@@ -99,12 +100,12 @@ public class DrawerFunctions
         {
             for (var r = 0; r < pg.RingCount; r++)
             {
-                // One extra index closes each ring: with i % vN the last index is vN - 1, the ring
-                // vertex count.
+                // One extra index closes each ring: with i % (vN - 1) the last index wraps to the
+                // first vertex.
                 var vN = pg.RingVertexCount(r) + 1;
                 for (int i = 0; i < vN; i++)
                 {
-                    yield return sceneData.RenderProps.WorldCoordsToScreen(pg[r, i % vN]);
+                    yield return sceneData.RenderProps.WorldCoordsToScreen(pg[r, i % (vN - 1)]);
                 }
             }
             yield break;
@@ -118,7 +119,7 @@ public class DrawerFunctions
                 var vN = ppg.RingVertexCount(r) + 1;
                 for (int i = 0; i < vN; i++)
                 {
-                    yield return sceneData.RenderProps.WorldCoordsToScreen(ppg[r, i % vN]);
+                    yield return sceneData.RenderProps.WorldCoordsToScreen(ppg[r, i % (vN - 1)]);
                 }
             }
             yield break;
