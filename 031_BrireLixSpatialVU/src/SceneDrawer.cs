@@ -478,7 +478,7 @@ internal sealed partial class SceneDrawer
 		if ( sceneSettings.Engine.LayerSet.ClientLogo != null )
 		{
 			System.Drawing.Image logo = sceneSettings.Engine.LayerSet.ClientLogo;
-			paintViewRenderer.DrawImageUnscaled( logo, width - logo.Width * ( int )( sceneSettings.RenderProps.UPIX / logo.HorizontalResolution ) - 16, height - logo.Height * ( int )( sceneSettings.RenderProps.UPIY / logo.VerticalResolution ) - 16 - ( int )bottomMargin );
+			paintViewRenderer.DrawImageUnscaled( logo, width - ( int )( logo.Width * ( sceneSettings.RenderProps.UPIX / logo.HorizontalResolution ) ) - 16, height - ( int )( logo.Height * ( sceneSettings.RenderProps.UPIY / logo.VerticalResolution ) ) - 16 - ( int )bottomMargin );
 		}
 
 		if ( snapshot != null )
@@ -542,6 +542,8 @@ internal sealed partial class SceneDrawer
 				var size0 = g.MeasureString( text, fnt );
 
 				g.DrawString( text, fnt, brush, ( width - size0.Width )/2, height/2 );
+				fnt.Dispose();
+				brush.Dispose();
 
 				text = Resources.SIDGRE_1127_THE_MAXIMUM_SETTING_FOR_THE;
 				fnt = new System.Drawing.Font( Resources.SIDGRE_2265_TAHOMA, 12, FontStyle.Regular );
@@ -549,6 +551,8 @@ internal sealed partial class SceneDrawer
 				var size1 = g.MeasureString( text, fnt );
 
 				g.DrawString( text, fnt, brush, ( width - size1.Width )/2, height/2+size0.Height );
+				fnt.Dispose();
+				brush.Dispose();
 			}
 			finally
 			{
@@ -1111,7 +1115,7 @@ internal sealed partial class SceneDrawer
 
 		double ArrowLength = 5.0; // arrow length in millimetres
 
-		Font fnt = new System.Drawing.Font( Resources.SIDGRE_2265_TAHOMA, 8, FontStyle.Regular );
+		Font fnt = tahoma8;
 
 		System.Drawing.PointF origin = new System.Drawing.PointF( sceneSettings.RenderProps.DrawingOriginX + ToPixelsX( 12 ), ( sceneSettings.RenderProps.DrawingOriginY + viewHeight - ToPixelsY( 12 ) ) );
 
@@ -1727,7 +1731,7 @@ internal sealed partial class SceneDrawer
 						if ( wireframeDrawMode == WireframeDrawModeEnum.None || wireframeDrawMode == WireframeDrawModeEnum.ViewPlaneSection )
 						{
 							viewRenderer.RenderAttributes = borderAttrib;
-							viewRenderer.Draw( ( shape as BrireLix.Spatial.TinZ ).Boundary() ); // Independent Border around the surface draw as a regular Rendered object
+							viewRenderer.Draw( ( shape.BaseObject() as BrireLix.Spatial.TinZ ).Boundary() ); // Independent Border around the surface draw as a regular Rendered object
 						}
 						break;
 				}
@@ -2923,6 +2927,7 @@ internal sealed partial class SceneDrawer
 						var pts = renderProps.WorldCoordsToScreen( p.OuterRing.VertexList );
 						if ( pts.Length <= 2 )
 						{
+							gp.Dispose();
 							break;
 						}
 
@@ -2938,6 +2943,7 @@ internal sealed partial class SceneDrawer
 
 						graphics.FillPath( sceneSettings.Engine.EditBrush, gp );
 						graphics.DrawPath( sceneSettings.Engine.EditPen, gp );
+						gp.Dispose();
 					}
 				}
 				break;
@@ -2967,6 +2973,7 @@ internal sealed partial class SceneDrawer
 						System.Drawing.Point[] pts = renderProps.WorldCoordsToScreen( p.OuterRing.VertexList );
 						if ( pts.Length <= 2 )
 						{
+							gp.Dispose();
 							break;
 						}
 
@@ -2982,6 +2989,7 @@ internal sealed partial class SceneDrawer
 
 						graphics.FillPath( sceneSettings.Engine.EditBrush, gp );
 						graphics.DrawPath( sceneSettings.Engine.EditPen, gp );
+						gp.Dispose();
 					}
 				}
 				break;
