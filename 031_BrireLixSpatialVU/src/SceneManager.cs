@@ -1226,11 +1226,17 @@ namespace BrireLix.Spatial.VU
         {
           foreach (DataRow row in (InternalDataCollectionBase) dt.Rows)
           {
+            if (row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached)
+              continue;
             int index2 = Convert.ToInt32(row[rowNoColIndex]);
             for (index1 = 0; index1 < rowRanges.Count; index1 += 2)
             {
               if (rowRanges[index1] <= index2 && rowRanges[index1 + 1] >= index2)
-                row.GetGeometry().Highlighted = false;
+              {
+                Geometry geometry = row.GetGeometry();
+                if (geometry != null)
+                  geometry.Highlighted = false;
+              }
             }
           }
         }
@@ -1500,7 +1506,7 @@ namespace BrireLix.Spatial.VU
 
     public void SetUndoRow(UndoItem.State state, DataRow dr, string desc)
     {
-      this.undoStack.Add(UndoItem.State.Ignored, dr, desc);
+      this.undoStack.Add(state, dr, desc);
     }
 
     [Browsable(false)]
@@ -1795,7 +1801,7 @@ namespace BrireLix.Spatial.VU
       }
       else
       {
-        foreach (DataRow row in (InternalDataCollectionBase) data.Rows)
+        foreach (DataRow row in data.Rows.Cast<DataRow>().ToList())
         {
           if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached && row["svu_objectstamp"] != DBNull.Value && (string) row["svu_objectstamp"] == app)
             row.Delete();
@@ -1839,53 +1845,63 @@ namespace BrireLix.Spatial.VU
 
     public string HttpPostJson(string url, string arguments, string userName, string pwd, object body)
     {
-      HttpClient httpClient = new HttpClient();
-      // This sets the protocols for the whole process, not just this client.
-      System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
-      httpClient.BaseAddress = new Uri(url);
-      httpClient.DefaultRequestHeaders.Accept.Clear();
-      httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-      // Basic authentication sends base64 of "user:pwd" encoded as ASCII. Non-ASCII characters
-      // become '?'.
-      httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.ASCII.GetBytes(userName + ":" + pwd)));
-      // arguments is resolved against url as a relative URI. The body is serialized with default
-      // System.Text.Json options. Wait blocks the calling thread, and failures surface wrapped in
-      // an AggregateException.
-      var task1 = HttpClientJsonExtensions.PostAsJsonAsync<object>(httpClient, arguments, body, (JsonSerializerOptions) null, new CancellationToken());
-      task1.Wait();
-      // On a non-success status, the response body becomes the exception message and Source is set
-      // to "HttpClient".
-      if (!task1.Result.IsSuccessStatusCode)
+      using (HttpClient httpClient = new HttpClient())
       {
-        Task<string> task2 = task1.Result.Content.ReadAsStringAsync();
-        task2.Wait();
-        throw new SpatialVUException(task2.Result){
-          Source = "HttpClient"
-        };
+        // This sets the protocols for the whole process, not just this client.
+        System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
+        httpClient.BaseAddress = new Uri(url);
+        httpClient.DefaultRequestHeaders.Accept.Clear();
+        httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+        // Basic authentication sends base64 of "user:pwd" encoded as ASCII. Non-ASCII characters
+        // become '?'.
+        httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.ASCII.GetBytes(userName + ":" + pwd)));
+        // arguments is resolved against url as a relative URI. The body is serialized with default
+        // System.Text.Json options. Wait blocks the calling thread, and failures surface wrapped in
+        // an AggregateException.
+        var task1 = HttpClientJsonExtensions.PostAsJsonAsync<object>(httpClient, arguments, body, (JsonSerializerOptions) null, new CancellationToken());
+        task1.Wait();
+        using (task1.Result)
+        {
+          // On a non-success status, the response body becomes the exception message and Source is set
+          // to "HttpClient".
+          if (!task1.Result.IsSuccessStatusCode)
+          {
+            Task<string> task2 = task1.Result.Content.ReadAsStringAsync();
+            task2.Wait();
+            throw new SpatialVUException(task2.Result){
+              Source = "HttpClient"
+            };
+          }
+          Task<string> task3 = task1.Result.Content.ReadAsStringAsync();
+          task3.Wait();
+          return task3.Result;
+        }
       }
-      Task<string> task3 = task1.Result.Content.ReadAsStringAsync();
-      task3.Wait();
-      return task3.Result;
     }
 
     public string HttpGet(string url, string arguments, string userName, string pwd)
     {
       System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
-      HttpClient httpClient = new HttpClient()
+      using (HttpClient httpClient = new HttpClient()
       {
         BaseAddress = new Uri(url)
-      };
-      httpClient.DefaultRequestHeaders.Accept.Clear();
-      httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-      httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.ASCII.GetBytes(userName + ":" + pwd)));
-      Task<HttpResponseMessage> task1 = httpClient.GetAsync(arguments);
-      task1.Wait();
-      // Unlike the POST, a non-success status here throws HttpRequestException, and the response
-      // body is not read.
-      task1.Result.EnsureSuccessStatusCode();
-      Task<string> task2 = task1.Result.Content.ReadAsStringAsync();
-      task2.Wait();
-      return task2.Result;
+      })
+      {
+        httpClient.DefaultRequestHeaders.Accept.Clear();
+        httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+        httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.ASCII.GetBytes(userName + ":" + pwd)));
+        Task<HttpResponseMessage> task1 = httpClient.GetAsync(arguments);
+        task1.Wait();
+        using (task1.Result)
+        {
+          // Unlike the POST, a non-success status here throws HttpRequestException, and the response
+          // body is not read.
+          task1.Result.EnsureSuccessStatusCode();
+          Task<string> task2 = task1.Result.Content.ReadAsStringAsync();
+          task2.Wait();
+          return task2.Result;
+        }
+      }
     }
 
     private void fireHighlightedEvent() => this.HighlightedChanged?.Invoke((object) this, EventArgs.Empty);
