@@ -236,6 +236,7 @@ namespace BrireLix.Spatial.VU
             Legend.CopySettings(scene.Legend);
             DisplayGrid = new DisplayGrid();
             DisplayGrid.Assign(scene.DisplayGrid);
+            EnableGrid = scene.EnableGrid;
             DisplayCrossHair = scene.DisplayCrossHair;
             CrossHairRadiusmm = scene.CrossHairRadiusmm;
         }
