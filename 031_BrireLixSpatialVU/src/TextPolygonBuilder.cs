@@ -81,6 +81,7 @@ internal static class TextPolygonBuilder
             // Vx and Vy.
             System.Windows.Media.PathGeometry outline = fontg.GetGlyphOutline(gid, 1, 20) as System.Windows.Media.PathGeometry;
             int figindex = 0;
+            System.Windows.Media.PathGeometry outerGeom = null;
             foreach (System.Windows.Media.PathFigure fig in outline.Figures)
             {
                 {
@@ -155,12 +156,14 @@ internal static class TextPolygonBuilder
                         }
                     }
                     currentLS.CloseInPlace();
-                    // figindex restarts at 0 for every glyph. The first figure becomes a new
-                    // polygon, and later figures become holes of that polygon. If the current line
+                    // figindex restarts at 0 for every glyph. The first figure, and any later
+                    // figure starting outside the current outer figure, becomes a new polygon;
+                    // other figures become holes of that polygon. If the current line
                     // has no polygon yet, those later figures are dropped.
-                    if (figindex == 0)
+                    if (figindex == 0 || !outerGeom.FillContains(fig.StartPoint))
                     {
                         gs.Last().Add(new BrireLix.Spatial.Polygon(currentLS));
+                        outerGeom = new System.Windows.Media.PathGeometry(new[] { fig.Clone() });
                     }
                     else
                     {
@@ -270,6 +273,7 @@ internal static class TextPolygonBuilder
                 gid = 0;
             System.Windows.Media.PathGeometry outline = fontg.GetGlyphOutline(gid, 1, 20) as System.Windows.Media.PathGeometry;
             int figindex = 0;
+            System.Windows.Media.PathGeometry outerGeom = null;
             foreach (System.Windows.Media.PathFigure fig in outline.Figures)
             {
                 {
@@ -293,7 +297,7 @@ internal static class TextPolygonBuilder
                             BrireLix.Spatial.SPoint3D adv90 = textObject.Vx3D * -dsin + textObject.Vy3D * dcos;
                             BrireLix.Spatial.ArcZ newArc = new BrireLix.Spatial.ArcZ(currentLS.VertexList[currentLS.VertexList.Count - 1],
                                 TransformGlyphPoint(textObject, arc.Point, xo, yo, baseline, 1),
-                                advX, adv90,
+                                advX * arc.Size.Width, adv90 * arc.Size.Height,
                                 arc.SweepDirection == System.Windows.Media.SweepDirection.Clockwise, arc.IsLargeArc);
                             currentLS.VertexList.AddRange(newArc.Vertices);
                             continue;
@@ -339,11 +343,13 @@ internal static class TextPolygonBuilder
                         }
                     }
                     currentLS.CloseInPlace();
-                    // The first figure of each glyph starts a polygon, and later figures become
-                    // its holes. They are dropped if the current line has no polygon.
-                    if (figindex == 0)
+                    // The first figure of each glyph, and any later figure starting outside the
+                    // current outer figure, starts a polygon; other figures become its holes.
+                    // They are dropped if the current line has no polygon.
+                    if (figindex == 0 || !outerGeom.FillContains(fig.StartPoint))
                     {
                         gs.Last().Add(new BrireLix.Spatial.PolygonZ(currentLS));
+                        outerGeom = new System.Windows.Media.PathGeometry(new[] { fig.Clone() });
                     }
                     else
                     {
