@@ -60,7 +60,7 @@ namespace BrireLix.Spatial.VU
                         }
                         else
                         {
-                            TileItem tileItem = new TileItem(null, tileX, tileY, leftImage);
+                            TileItem tileItem = new TileItem(null, tileX, tileY, leftImage.CropImage(0, 0, 256 + 1, 256 + 1));
                             tileItem.SetZoomLevel(zoomLevel);
                             tileItem.SetQuadKey(BingTileSystem.TileXYToQuadKey(tileX, tileY, zoomLevel));
                             yield return tileItem;
@@ -102,26 +102,27 @@ namespace BrireLix.Spatial.VU
             // without gaps. This moves the shared view's centre and leaves it there.
             viewScene.Center = new SPoint3D(center.X + xTileSet * worldCaptureWidth, center.Y + yTileSet * worldCaptureHeight, 0);
 
-            Image2D leftImage = viewScene.Get2DTile(imageType, tileWidth * xCaptureCount + xOverlapPixels, tileHeight * yCaptureCount + yOverlapPixels, (float)dpi, (float)dpi, srid) as Image2D;
-
-            var imageHeight = leftImage.ImageHeight;
-            for (int tileCropX = 0; tileCropX < xCaptureCount; tileCropX++)
+            using (Image2D leftImage = viewScene.Get2DTile(imageType, tileWidth * xCaptureCount + xOverlapPixels, tileHeight * yCaptureCount + yOverlapPixels, (float)dpi, (float)dpi, srid) as Image2D)
             {
-                for (int tileCropY = 0; tileCropY < yCaptureCount; tileCropY++)
+                var imageHeight = leftImage.ImageHeight;
+                for (int tileCropX = 0; tileCropX < xCaptureCount; tileCropX++)
                 {
-                    int newX = xTileSet * xCaptureCount + tileCropX;
-                    int newY = yTileSet * yCaptureCount + tileCropY;
-                    // The last row or column of capture sets may extend past the grid; crops
-                    // outside numXTiles/numYTiles are skipped.
-                    if (newX < numXTiles && newY < numYTiles)
+                    for (int tileCropY = 0; tileCropY < yCaptureCount; tileCropY++)
                     {
-                        // Rows are counted from the bottom of the capture: tileCropY 0 takes the
-                        // lowest tileHeight rows plus yOverlapPixels above them. With imageHeight
-                        // 1024, tileHeight 256 and a 4-pixel overlap, tileCropY 0 crops rows 764
-                        // to 1024.
-                        Geometry image = leftImage.CropImage(tileCropX * tileWidth, imageHeight - (tileCropY + 1) * tileHeight - yOverlapPixels, (tileCropX + 1) * tileWidth + xOverlapPixels, imageHeight - tileCropY * tileHeight);
-                        TileItem tileItem = new TileItem(this, newX, newY, image);
-                        yield return tileItem;
+                        int newX = xTileSet * xCaptureCount + tileCropX;
+                        int newY = yTileSet * yCaptureCount + tileCropY;
+                        // The last row or column of capture sets may extend past the grid; crops
+                        // outside numXTiles/numYTiles are skipped.
+                        if (newX < numXTiles && newY < numYTiles)
+                        {
+                            // Rows are counted from the bottom of the capture: tileCropY 0 takes the
+                            // lowest tileHeight rows plus yOverlapPixels above them. With imageHeight
+                            // 1024, tileHeight 256 and a 4-pixel overlap, tileCropY 0 crops rows 764
+                            // to 1024.
+                            Geometry image = leftImage.CropImage(tileCropX * tileWidth, imageHeight - (tileCropY + 1) * tileHeight - yOverlapPixels, (tileCropX + 1) * tileWidth + xOverlapPixels, imageHeight - tileCropY * tileHeight);
+                            TileItem tileItem = new TileItem(this, newX, newY, image);
+                            yield return tileItem;
+                        }
                     }
                 }
             }
