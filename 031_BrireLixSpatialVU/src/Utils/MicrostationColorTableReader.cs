@@ -55,8 +55,11 @@ namespace BrireLix.Spatial.VU.Utils
                     byte4[index % 3] = temp[index];
                     if (index % 3 == 2)
                     {
-                        aFile = new BinaryReader(new MemoryStream(byte4));
-                        var iColor = aFile.ReadInt32();
+                        int iColor;
+                        using (BinaryReader colorReader = new BinaryReader(new MemoryStream(byte4)))
+                        {
+                            iColor = colorReader.ReadInt32();
+                        }
                         colors[index / 3] = iColor;
                         var Red = 0;
                         var Green = 0;
