@@ -222,6 +222,7 @@ namespace BrireLix.SelfExtractor
 			}
 			else
 			{
+				fs.Close();
 				return null;
 			}
 		}
@@ -420,6 +421,7 @@ namespace BrireLix.SelfExtractor
 			if (cutPosition == 0)
 			{
 				// new...
+				fs.Close();
 				CreateSFX(filesToAdd, output);
 				return;
 			}
@@ -514,7 +516,7 @@ namespace BrireLix.SelfExtractor
 				{
 					if (isGZ)
 					{
-						FireProgress(fileName, (int)((gz as GZipStream).BaseStream.Position * 100 / (gz as GZipStream).BaseStream.Length));
+						FireProgress(fileName, (int)(ms.Position * 100 / ms.Length));
 					}
 
 					TargetPlatform type = (TargetPlatform)br.ReadByte();
