@@ -45,7 +45,8 @@ namespace SpatialXL
         public bool Save()
         {
             _Loader.Layer.CommandText = this.txtRange.Text;
-            _Loader.Layer.ConnectionString = ConnectionString;
+            if (connectionName != null)
+                _Loader.Layer.ConnectionString = ConnectionString;
             return true;
         }
         public bool Validate()
@@ -123,7 +124,7 @@ namespace SpatialXL
             Loader = loader;
 
             // Show the GeoColumns button only while the layer is displayed...
-            Timer tmr = new Timer();
+            Timer tmr = new Timer(this.components);
             // Polls the layer's Display flag every 300 ms, so the button follows it within about a
             // third of a second.
             tmr.Interval = 300;
@@ -203,6 +204,7 @@ namespace SpatialXL
                 frm.SetLayers(_Loader.Layer.Engine.LayerSet);
                 frm.ColumnSpecs = _Loader.Layer.ColumnSpecs;
                 frm.ShowDialog(this);
+                frm.Dispose();
             }
             finally
             {
