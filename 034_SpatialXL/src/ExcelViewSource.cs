@@ -100,7 +100,7 @@ namespace SpatialXL
                     {
                         // Goto with an R1C1 string scrolls to the saved top-left visible cell. For
                         // example, row 10 and col 3 give "R10C3".
-                        ExcelApplication.Goto( "R"+pb["row"]+"C"+pb["col"]);
+                        ExcelApplication.Goto( "R"+pb["row"]+"C"+pb["col"], true);
                     }
                 }
             }
@@ -119,6 +119,7 @@ namespace SpatialXL
                     ucSpatial.SetViewStateString(pb["spatial"], null);
                 }
             }
+            SetPosition(pos);
 
         }
 
@@ -136,6 +137,7 @@ namespace SpatialXL
             IntPtr hDC = g.GetHdc();
             PrintWindow(hwnd, hDC, 0);
             g.ReleaseHdc(hDC);
+            g.Dispose();
             return bmp;
         }
 
