@@ -219,7 +219,15 @@ namespace SpatialXL
                 // The component is added and renamed before any source is loaded, so a name clash
                 // surfaces here, before the resource is read.
                 var vbComp = proj.VBComponents.Add(Microsoft.Vbe.Interop.vbext_ComponentType.vbext_ct_StdModule);
-                vbComp.Name = newMod;
+                try
+                {
+                    vbComp.Name = newMod;
+                }
+                catch
+                {
+                    proj.VBComponents.Remove(vbComp);
+                    throw;
+                }
 
                 string moduleSource = "";
 
