@@ -4,6 +4,7 @@ using Microsoft.Office.Tools.Ribbon;
 using BrireLix.Spatial;
 using SpatialXL.Launcher;
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 
 namespace SpatialXL
@@ -19,7 +20,7 @@ namespace SpatialXL
         private void SpatialXLRibbon_Load(object sender, RibbonUIEventArgs e)
         {
             //hide tabXL for versions before 2010
-            if (!double.TryParse(ThisAddIn.ExcelApplication.Version, out double ver))
+            if (!double.TryParse(ThisAddIn.ExcelApplication.Version, NumberStyles.Float, CultureInfo.InvariantCulture, out double ver))
                 return;
 
             if (ver<14)
@@ -325,8 +326,8 @@ namespace SpatialXL
 
         private void btnErrorLog_Click(object sender, RibbonControlEventArgs e)
         {
-            SpatialXL.Error.frmErrorLog frm = new Error.frmErrorLog();
-            frm.ShowDialog();
+            using (SpatialXL.Error.frmErrorLog frm = new Error.frmErrorLog())
+                frm.ShowDialog();
         }
     }
 }

@@ -2182,7 +2182,7 @@ namespace SpatialXL
                     _Scenes.Add(wb, new TaskPaneControl() { dxScene = new BrireLix.Spatial.Presentation.dxSpatialScene() });
                     _Scenes[ExcelApplication.ActiveWorkbook].TaskPaneHost = TaskPaneHost.CreateTaskPaneHost("SpatialXL", ucSpatial, CustomTaskPanes, Properties.Resources.SpatialXLIcon, ExcelApplication.ActiveWindow, "SpatialXL - " + wb.Name);
                     _Scenes[ExcelApplication.ActiveWorkbook].IsVisible = true;
-                    if (double.TryParse(ExcelApplication.Version, out double ver))
+                    if (NumberFormatter.TryParse(ExcelApplication.Version, out double ver))
                     {
                         if (ver < 15)
                         {
