@@ -463,12 +463,17 @@ namespace SpatialXL
             string path = @"Software\SyncEngines\Providers\OneDrive";
             // Throws if the registry key is absent. Every caller wraps this in a try/catch and
             // shows the message.
-            var sk1 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path);
+            using (var sk1 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path))
+            {
             var xx = sk1.GetSubKeyNames();
             foreach (string xk in xx)
             {
-                var xv = sk1.OpenSubKey(xk).GetValue("UrlNamespace");//user customiased
-                var xv2 = sk1.OpenSubKey(xk).GetValue("MountPoint");
+                object xv, xv2;
+                using (var sk2 = sk1.OpenSubKey(xk))
+                {
+                    xv = sk2.GetValue("UrlNamespace");//user customiased
+                    xv2 = sk2.GetValue("MountPoint");
+                }
                 if (url.StartsWith(xv.ToString(), StringComparison.CurrentCultureIgnoreCase))
                 {
                     var url2 = url.Substring(xv.ToString().Length);
@@ -492,6 +497,7 @@ namespace SpatialXL
                     }
                     return localfile;
                 }
+            }
             }
             return url;
         }
@@ -556,6 +562,7 @@ namespace SpatialXL
             if (ThisAddIn.ExcelApplication.ActiveSheet == null)
             {
                 ShowMessage("There is no active sheet", MessageBoxIcon.Asterisk);
+                return;
             }
             try
             {
@@ -650,9 +657,17 @@ namespace SpatialXL
 
         void SaveDataToCustomXML(Excel.Workbook wb)
         {
-            if (ucSpatial != null)
-            { 
-                SaveCustomXML(wb);
+            _savingScene = _Scenes.TryGetValue(wb, out TaskPaneControl tpc) ? tpc.dxScene : null;
+            try
+            {
+                if (_savingScene != null)
+                { 
+                    SaveCustomXML(wb);
+                }
+            }
+            finally
+            {
+                _savingScene = null;
             }
         }
 
@@ -886,13 +901,14 @@ namespace SpatialXL
 
         /// <summary>
         /// The timer is stopped while refreshing so a slow refresh cannot overlap the next tick. If
-        /// auto refresh is off, the timer stays stopped.
+        /// auto refresh is off, the timer is restarted without refreshing.
         /// </summary>
         private void clTimer_Tick(object sender, EventArgs e)
         {
             clTimer.Stop();
             if (!_AutoRefresh)
             {
+                clTimer.Start();
                 return;
             }
             RefreshIfFilterChanged();
@@ -1738,7 +1754,7 @@ namespace SpatialXL
                 return ((char)((d - 1) + A)).ToString() + c.ToString();
             }
             b = (d - 1) % LETTERS_IN_RANGE;
-            int a = (d - 1) / LETTERS_IN_RANGE;
+            int a = (d - 1) / LETTERS_IN_RANGE - 1;
             return ((char)(a + A)).ToString() + ((char)(b + A)).ToString() + c.ToString();
         }
 
@@ -1854,14 +1870,19 @@ namespace SpatialXL
             }
         }
 
+        private BrireLix.Spatial.Presentation.dxSpatialScene _savingScene = null;
+
         /// <summary>
-        /// This resolves to the scene of the workbook that is active at the moment. It is null when
+        /// This resolves to the scene of the workbook that is active at the moment, or to the scene
+        /// of the workbook being saved while its data is written. It is null when
         /// there is no active workbook or no pane has been created for it yet.
         /// </summary>
         public BrireLix.Spatial.Presentation.dxSpatialScene ucSpatial
         {
             get
             {
+                if (_savingScene != null)
+                    return _savingScene;
                 if (ExcelApplication?.ActiveWorkbook == null || !_Scenes.ContainsKey(ExcelApplication.ActiveWorkbook))
                     return null;
                 return _Scenes[ExcelApplication.ActiveWorkbook].dxScene;
@@ -1966,8 +1987,11 @@ namespace SpatialXL
                 }
             }
             WarnExpiry();
+            if (ucSpatial == null)
+                return false;
             // The scene is made visible and UI settings are restored 500 ms later, from the timer
             // tick, after the pane has been laid out.
+            layoutTimer.Tick -= new EventHandler(LayoutTimer_Tick);
             layoutTimer.Tick += new EventHandler(LayoutTimer_Tick);
             layoutTimer.Interval = 500;
             layoutTimer.Enabled = true;
@@ -2172,6 +2196,8 @@ namespace SpatialXL
         /// </summary>
         private bool LoadControl()
         {
+            if (ExcelApplication.ActiveWorkbook == null)
+                return false;
             if (!_Scenes.ContainsKey(ExcelApplication.ActiveWorkbook))
             {
                 try
