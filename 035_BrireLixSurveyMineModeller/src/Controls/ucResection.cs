@@ -109,7 +109,10 @@ namespace BrireLix.Survey.MineModeller.Controls
 
         private void Calculate()
         {
-            if (AssignValuesToJobStructure())
+            bool assigned;
+            try { assigned = AssignValuesToJobStructure(); }
+            catch (FormatException) { assigned = false; }
+            if (assigned)
             {
                 // The result of the tolerance check is kept in calced. Save only writes the peg
                 // when this is true, so an out-of-tolerance resection can be displayed but not
@@ -129,6 +132,7 @@ namespace BrireLix.Survey.MineModeller.Controls
             }
             else
             {
+                calced = false;
                 MessageBox.Show("Could not calculate. Please check the that all values have been entered");
             }
         }
@@ -160,6 +164,12 @@ namespace BrireLix.Survey.MineModeller.Controls
             cmbTarget2.Text = job.Peg2.Name;
             cmbTarget3.Text = job.Peg3.Name;
             cmbTarget4.Text = job.Peg4.Name;
+            txtInstHeight.Text = job.InstrumentHeight.ToString();
+            txtPegPrismHeight1.Text = job.Peg1PrismHeight.ToString();
+            txtPegPrismHeight2.Text = job.Peg2PrismHeight.ToString();
+            txtPegPrismHeight3.Text = job.Peg3PrismHeight.ToString();
+            txtPegPrismHeight4.Text = job.Peg4PrismHeight.ToString();
+            cmbPegType.Text = job.NewPeg.PegType;
             cmbWorkPlace.Text = job.Workplace;
             // Any non-blank approval makes the whole panel read-only. Only the display is locked;
             // the job object itself is not changed.
@@ -224,6 +234,7 @@ namespace BrireLix.Survey.MineModeller.Controls
                     : Convert.ToDouble(txtPegPrismHeight4.Text); 
                 var peg =
                    container.LookupApprovedPeg(cmbTarget1.Text);
+                if (peg == null) return false;
                 Peg p = new Peg
                             {
                                 Name = peg.PegID,
@@ -232,6 +243,7 @@ namespace BrireLix.Survey.MineModeller.Controls
                 job.Peg1 = p;
                 var peg1 = 
                    container.LookupApprovedPeg(cmbTarget2.Text);
+                if (peg1 == null) return false;
                 Peg p1 = new Peg
                              {
                                  Name = peg1.PegID,
@@ -425,7 +437,7 @@ namespace BrireLix.Survey.MineModeller.Controls
         {
             txtAuthorised.Text = job.Approved;
             // Authorise marks the job as calculated and saved without running Calculate.
-            return saved = calced = true;
+            return saved = calced = authorised = true;
         }
 
         private void txtNewPegName_Leave(object sender, EventArgs e)
