@@ -119,17 +119,19 @@ namespace BrireLix.Survey.MineModeller.Controls
 			// Fields are copied into the job before the tolerance check, so the check and the
 			// shown coordinates always match the current entries.
 			if (this.DataFromDialog()) {
+				this.job.TolerenceMessage = null;
 				this.calcOk = this.job.AllWithinTolerance();
 				// Coordinates are shown to three decimals, e.g. 1234.56789 shows as 1234.568.
 				this.txtEasting.Text = Math.Round(this.job.NewPeg.X, 3).ToString();
 				this.txtNorthing.Text = Math.Round(this.job.NewPeg.Y, 3).ToString();
 				this.txtRl.Text = Math.Round(this.job.NewPeg.Z, 3).ToString();
-				if (!this.calcOk) {
+				if (!this.calcOk && !this.job.SurveyorComments.Contains(this.job.TolerenceMessage ?? "")) {
 					// The tolerance message is appended to the job's stored comments, not to
 					// whatever is currently typed in the box.
 					this.txtSurveyorComments.Text = this.job.SurveyorComments + this.job.TolerenceMessage;
 				}
 			} else {
+				this.calcOk = false;
 				MessageBox.Show("Some Data is missing or incorrect");
 			}
 		}
@@ -172,34 +174,41 @@ namespace BrireLix.Survey.MineModeller.Controls
 
 		private bool DataFromDialog()
 		{
-			// Only blankness is checked here. The reference pegs are resolved afterwards through
-			// the parent.
+			// Blank or non-numeric entries fail here. The reference pegs are resolved afterwards
+			// through the parent, and one that is not an approved peg fails too.
+			double d1 = 0, d2 = 0, d3 = 0, t1 = 0, t2 = 0, t3 = 0;
 			bool dataOk = ! String.IsNullOrWhiteSpace(this.txtDirectDistance1.Text) && ! String.IsNullOrWhiteSpace(this.txtDirectDistance2.Text) &&
 				! String.IsNullOrWhiteSpace(this.txtDirectDistance3.Text) && ! String.IsNullOrWhiteSpace(this.txtTransDistance1.Text) &&
 				! String.IsNullOrWhiteSpace(this.txtTransDistance2.Text) && ! String.IsNullOrWhiteSpace(this.txtTransDistance3.Text) &&
-				! String.IsNullOrWhiteSpace(txtPeg.Text);
+				! String.IsNullOrWhiteSpace(txtPeg.Text) &&
+				double.TryParse(this.txtDirectDistance1.Text, out d1) && double.TryParse(this.txtDirectDistance2.Text, out d2) &&
+				double.TryParse(this.txtDirectDistance3.Text, out d3) && double.TryParse(this.txtTransDistance1.Text, out t1) &&
+				double.TryParse(this.txtTransDistance2.Text, out t2) && double.TryParse(this.txtTransDistance3.Text, out t3);
 	
 			if (dataOk) {
-				this.job.DistanceToPeg1Direct = Convert.ToDouble(this.txtDirectDistance1.Text);
-				this.job.DistanceToPeg2Direct = Convert.ToDouble(this.txtDirectDistance2.Text);
-				this.job.DistanceToPeg3Direct = Convert.ToDouble(this.txtDirectDistance3.Text);
-				this.job.DistanceToPeg1Trans = Convert.ToDouble(this.txtTransDistance1.Text);
-				this.job.DistanceToPeg2Trans = Convert.ToDouble(this.txtTransDistance2.Text);
-				this.job.DistanceToPeg3Trans = Convert.ToDouble(this.txtTransDistance3.Text);
+				this.job.DistanceToPeg1Direct = d1;
+				this.job.DistanceToPeg2Direct = d2;
+				this.job.DistanceToPeg3Direct = d3;
+				this.job.DistanceToPeg1Trans = t1;
+				this.job.DistanceToPeg2Trans = t2;
+				this.job.DistanceToPeg3Trans = t3;
 
 				MineModellerData.PegRow p1 = this.parent.LookupApprovedPeg(this.ceRefPeg1.Text);
+				if (p1 == null) return false;
 				Peg peg = new Peg();
 				peg.Name = p1.PegID;
 				peg.Location = new SPoint3D(p1.X, p1.Y, p1.Z);
 				this.job.Peg1 = peg;
 
 				MineModellerData.PegRow p2 = this.parent.LookupApprovedPeg(this.ceRefPeg2.Text);
+				if (p2 == null) return false;
 				peg = new Peg();
 				peg.Name = p2.PegID;
 				peg.Location = new SPoint3D(p2.X, p2.Y, p2.Z);
 				this.job.Peg2 = peg;
 
 				MineModellerData.PegRow p3 = this.parent.LookupApprovedPeg(this.ceRefPeg3.Text);
+				if (p3 == null) return false;
 				peg = new Peg();
 				peg.Name = p3.PegID;
 				peg.Location = new SPoint3D(p3.X, p3.Y, p3.Z);
@@ -806,7 +815,7 @@ namespace BrireLix.Survey.MineModeller.Controls
 			// 
 			// txtSurveyor
 			// 
-			this.txtSurveyor.Enabled = false;
+			this.txtSurveyor.Enabled = true;
 			this.txtSurveyor.Location = new System.Drawing.Point(124, 117);
 			this.txtSurveyor.Margin = new System.Windows.Forms.Padding(4);
 			this.txtSurveyor.Name = "txtSurveyor";
