@@ -26,7 +26,7 @@ internal sealed class DegreeTextBox : TextBox
     private string format = "F";
     /// <summary>
     /// Seconds are always read and written with "." as the decimal mark, whatever the current
-    /// culture. Decimal mode uses the culture's own parsing and formatting instead.
+    /// culture. Decimal mode reads and writes its numbers with the same "." decimal mark.
     /// </summary>
     private System.Globalization.NumberFormatInfo numInfo = new System.Globalization.NumberFormatInfo() { NumberDecimalSeparator = "." };
     
@@ -178,7 +178,7 @@ internal sealed class DegreeTextBox : TextBox
         else
         {
             double val;
-            if (double.TryParse(text, out val))
+            if (double.TryParse(text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, numInfo, out val))
             {
                 return val;
             }
@@ -204,6 +204,7 @@ internal sealed class DegreeTextBox : TextBox
         else if (angles)
         {
             double temp = (double)value;
+            temp %= 360;
             while (temp >= 360)
             {
                 temp -= 360;
@@ -256,7 +257,7 @@ internal sealed class DegreeTextBox : TextBox
         }
         else
         {
-            return ((double)value).ToString(format);
+            return ((double)value).ToString(format, numInfo);
         }
     }
     
@@ -558,6 +559,10 @@ internal sealed class DegreeTextBox : TextBox
                     return;
                 }
             }
+            double? signOrig = getAngle(text);
+            double? signCurrent = GetValue();
+            _onValueChanged(!(signOrig.GetValueOrDefault() == signCurrent.GetValueOrDefault() &
+                (signOrig.HasValue == signCurrent.HasValue)));
         }
         else
         {
