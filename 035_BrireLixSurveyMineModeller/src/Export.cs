@@ -33,7 +33,7 @@ namespace BrireLix.Survey.MineModeller
 
             // The .xls format allows at most 65536 rows per sheet, and row 0 is taken by the
             // header, so larger grids are refused before any file is chosen.
-            if (vw.RowCount > 65534)
+            if (vw.RowCount > 65535)
             {
                 MessageBox.Show("Maximum of 65535 rows exceeded");
                 return;
@@ -131,7 +131,8 @@ namespace BrireLix.Survey.MineModeller
         /// </summary>
         public static void ExportToCsv(GridView vw)
         {
-            frmExportCsv dlg = new frmExportCsv();
+            using (frmExportCsv dlg = new frmExportCsv())
+            {
             List<GridColumn> chosen = new List<GridColumn>();
             List<string> allowedColumns = new List<string>();
             foreach (GridColumn c in vw.Columns)
@@ -154,6 +155,7 @@ namespace BrireLix.Survey.MineModeller
                 return;
 
             ExportToCsv(vw, dlg.ChosenColumns, dlg.Headers, dlg.Delimeter, dlg.FileName, false, 0, null);
+            }
         }
 
         /// <summary>
