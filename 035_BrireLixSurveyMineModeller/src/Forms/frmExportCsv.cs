@@ -111,6 +111,8 @@ namespace BrireLix.Survey.MineModeller.Forms
             {
                 fileNameTextBox.Text = dlg.FileName;
             }
+
+            dlg.Dispose();
         }
 
         void AddSelected(object sender, EventArgs e)
