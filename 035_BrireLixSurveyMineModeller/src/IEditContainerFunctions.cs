@@ -443,6 +443,7 @@ namespace BrireLix.Survey.MineModeller
                 frm.Text = description;
                 frm.RtfData = filler.GetRtfText(job);
                 frm.ShowDialog(parent);
+                frm.Dispose();
             }
             else
             {
@@ -466,6 +467,8 @@ namespace BrireLix.Survey.MineModeller
                 filler.GetDocument(job).Save(stream, Syncfusion.DocIO.FormatType.Doc);
                 frm.LoadWordDocument(stream);
                 frm.ShowDialog(parent);
+                frm.Dispose();
+                stream.Dispose();
             }
             else
             {
