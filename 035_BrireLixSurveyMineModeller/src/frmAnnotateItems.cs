@@ -83,9 +83,8 @@ namespace BrireLix.Survey.MineModeller
             {
                 comboBoxLayer.Items.Add(graphics.Layers[s].Name);
             }
-            // This overwrites the annotation layer loaded in the constructor with the
-            // surface-creation layer setting.
-            comboBoxLayer.Text = MineModeller.Properties.Settings.GetInstance().SurfaceCreationLayer;
+            // This restores the saved annotation layer after the items are replaced.
+            comboBoxLayer.Text = MineModeller.Properties.Settings.GetInstance().AnnotationLayer;
         }
 
         private void butOK_Click(object sender, EventArgs e)
@@ -190,10 +189,10 @@ namespace BrireLix.Survey.MineModeller
             {
                 foreach (MineModellerGAL.IGraphicElement ig in m_ic.Graphics.GetSelectedElements())
                 {
-                    foundSomeSelected = true;
                     Geometry gm = ig.AsGeometry();
                     if (gm != null)
                     {
+                        foundSomeSelected = true;
                         switch(Calculation)
                         {
                             case "Length": d = gm.Length(); break;
@@ -207,7 +206,7 @@ namespace BrireLix.Survey.MineModeller
                     }
                 }
             }
-            // This is true as soon as any element is selected. Elements without geometry add
+            // This is true as soon as any selected element has geometry. Elements without geometry add
             // nothing to min and max.
             return foundSomeSelected;
         }
@@ -278,7 +277,7 @@ namespace BrireLix.Survey.MineModeller
                 // Only Yes removes the row. No and Cancel both leave it.
                 if (MessageBox.Show("Are you sure you want to delete this row from the data?", "Delete this row", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    m_colours.RemoveAt(rowIndex);
+                    m_colours.RemoveAt(this.gridViewColours.GetDataSourceRowIndex(rowIndex));
                 }
             }
         }
