@@ -13,7 +13,8 @@ namespace BrireLix.Survey.MineModeller
         {
             xyzFile = new XyzFile();
             xyzFile.Open(fileName);
-
+            try
+            {
             while (xyzFile.Read())
             {
                 SPoint3D current = xyzFile.CurrentPoint;
@@ -37,6 +38,11 @@ namespace BrireLix.Survey.MineModeller
                     point = transformation.Transform3D(point);
 
                 yield return point;
+            }
+            }
+            finally
+            {
+                xyzFile.Close();
             }
         }
     }
