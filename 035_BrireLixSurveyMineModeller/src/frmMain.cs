@@ -561,6 +561,7 @@ namespace BrireLix.Survey.MineModeller
                     Cacheing.Cache.Clear();
                 }
             }
+            frm.Dispose();
             if (StopUsageTracking != null)
             {
                 StopUsageTracking("Settings");
