@@ -54,7 +54,7 @@ namespace BrireLix.Survey.MineModeller
                 // Wraps the name in square brackets inside a minimal RTF document, so a rich-text
                 // editor drop target receives it as a bracketed placeholder. Braces or backslashes
                 // in a variable name are not escaped and would change the RTF.
-                DataObject d = new DataObject(DataFormats.Rtf, @"{\rtf1\ansi\deff0\fonttbl{\f0 Times New Roman;}\f0\fs20 [" + Var + "]}");
+                DataObject d = new DataObject(DataFormats.Rtf, @"{\rtf1\ansi\deff0{\fonttbl{\f0 Times New Roman;}}\f0\fs20 [" + Var + "]}");
                 DoDragDrop(d, DragDropEffects.Copy);
             }
         }
