@@ -231,6 +231,7 @@ namespace BrireLix.Survey.MineModeller
           // Maximum.
           txtHeight.Value = (decimal)m_surveyJob.FixedHeight.Value;
         }
+        enableDisableCentreline();
       }
     }
 
@@ -331,7 +332,7 @@ namespace BrireLix.Survey.MineModeller
 
     /// <summary>
     /// Builds a CSV of the active tab's rows plus a "Total" row and puts it on the clipboard.
-    /// Length and area of the total come from the footer sums of the pillar columns.
+    /// Length and area of the total are the sums of the rows written.
     /// </summary>
     private void printResults_Click(object sender, EventArgs e)
     {
@@ -348,7 +349,12 @@ namespace BrireLix.Survey.MineModeller
       // Column indexes into dt, in the order they were added: Level, Type, ID, Length, Area.
       int[] cols = new int[] { 0, 1, 2, 3, 4 };
 
-      foreach (AreaReportJob.MeasureItem mi in getLevelItems())
+      BindingList<AreaReportJob.MeasureItem> items = getLevelItems();
+      if (items == null)
+        return;
+      double totalLength = 0, totalArea = 0;
+
+      foreach (AreaReportJob.MeasureItem mi in items)
       {
         DataRow dr = dt.NewRow();
         dr["Level"] = mi.Level;
@@ -357,14 +363,16 @@ namespace BrireLix.Survey.MineModeller
         dr["Length (m)"] = mi.Length;
         dr["Area (m^2)"] = mi.Area;
         dt.Rows.Add(dr);
+        totalLength += Convert.ToDouble(mi.Length);
+        totalArea += Convert.ToDouble(mi.Area);
       }
       // The header is written from the table's columns, before any data rows are written.
       BrireLix.Spatial.SqlServer.DataSetExtensions.WriteCSVHeader(dt, cols, sw);
 
       DataRow dr2 = dt.NewRow();
       dr2["ID"] = "Total";
-      dr2["Length (m)"] = pillarPlotLength.Summary[0].SummaryValue;
-      dr2["Area (m^2)"] = pillarPlotArea.Summary[0].SummaryValue;
+      dr2["Length (m)"] = totalLength;
+      dr2["Area (m^2)"] = totalArea;
       dt.Rows.Add(dr2);
 
       for (int j = 0; j < dt.Rows.Count; j++)
@@ -573,6 +581,7 @@ namespace BrireLix.Survey.MineModeller
       IGraphicLayer filterOnLayer = txtCentrelineLayer.SelectedIndex == -1 ? null : txtCentrelineLayer.Items[txtCentrelineLayer.SelectedIndex] as IGraphicLayer;
       IGraphicLayer textOnLayer = txtHeightLayer.SelectedIndex == -1 ? null : txtHeightLayer.Items[txtHeightLayer.SelectedIndex] as IGraphicLayer;
 
+      pillars.BeginUpdate();
       foreach (IGraphicElement n2 in all)
       {
         i++;
@@ -583,7 +592,7 @@ namespace BrireLix.Survey.MineModeller
 
         if (m_view.CheckCancel())
         {
-          perimeters.EndUpdate();
+          pillars.EndUpdate();
           OnProgress("", 0);
           return;
         }
@@ -627,6 +636,7 @@ namespace BrireLix.Survey.MineModeller
           }
         }
       }
+      pillars.EndUpdate();
       // Refreshes the results tab from the template after the lists are rebuilt, so the report
       // reflects this search.
       fillInformation();
