@@ -763,6 +763,7 @@ namespace BrireLix.Survey.MineModeller
                     // grid and header rebind to the reloaded item list.
                     job.ReadXML(xDoc.DocumentElement);
                     Job = job;
+                    indicatedNorthNumEdit.SetValue(job.AzimuthGyroIndicatedNorth);
 
                     // Results are recomputed because loading raises no cell-change events.
                     gridView_CellValueChanged();
@@ -803,8 +804,8 @@ namespace BrireLix.Survey.MineModeller
         }
         /// <summary>
         /// Column 0 is the fixed No. column and is never hidden. A VisibleIndex of -1 hides a
-        /// column. When checked, only fields ending in "Details" are shown; when unchecked, every
-        /// other field is shown.
+        /// column. When checked, every field is shown; when unchecked, fields ending in "Details"
+        /// are hidden.
         /// </summary>
         private void UpdateDetailColumns()
         {
@@ -812,8 +813,7 @@ namespace BrireLix.Survey.MineModeller
             {
                 for (int i = 1; i < gridView.Columns.Count; i++)
                 {
-                    bool visible = gridView.Columns[i].FieldName.EndsWith("Details");
-                    gridView.Columns[i].VisibleIndex = visible ? i : -1;
+                    gridView.Columns[i].VisibleIndex = i;
                 }
             }
             else
