@@ -80,8 +80,11 @@ namespace BrireLix.Survey.MineModeller
         busy = false;
 
         // Runs only after busy is cleared, so the results boxes are recomputed once from the job
-        // just assigned, including a null job.
-        CalculateResults();
+        // just assigned, when there is one.
+        if(transitGyroJob != null)
+        {
+          CalculateResults();
+        }
       }
     }
 
@@ -339,7 +342,7 @@ namespace BrireLix.Survey.MineModeller
       // Without a focused data row nothing is removed, but results are still recalculated.
       if(pos >= 0)
       {
-        transitGyroJob.Items.RemoveAt(pos);
+        transitGyroJob.Items.RemoveAt(gridView1.GetDataSourceRowIndex(pos));
       }
 
       CalculateResults();
