@@ -165,6 +165,11 @@ namespace BrireLix.Survey.MineModeller
                 // a second time.
                 if ((_columns == null) || (!_columns.Exists(c => (c.Name == name))))
                 {
+                    if (!AllColumns_comboboxCell.Items.Contains(string.Empty))
+                    {
+                        AllColumns_comboboxCell.Items.Add(string.Empty);
+                    }
+
                     dgvColumns.Rows.Add(false, name, string.Empty);
                 }
             }
@@ -223,7 +228,7 @@ namespace BrireLix.Survey.MineModeller
 
         void dgv_Parameters_DragOver(object sender, DragEventArgs e)
         {
-            e.Effect = DragDropEffects.Move;
+            e.Effect = e.Data.GetDataPresent(typeof(DataGridViewRow)) ? DragDropEffects.Move : DragDropEffects.None;
         }
 
         void dgv_Parameters_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
