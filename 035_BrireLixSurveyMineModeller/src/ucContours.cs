@@ -112,12 +112,13 @@ namespace BrireLix.Survey.MineModeller
 
         public void Print()
         {
-            // The table tab opens the grid's own ribbon preview first. Both tabs then share the
-            // same link preview.
+            // The table tab opens the grid's own ribbon preview. The profile tab uses the
+            // link preview.
             if (_tabs.SelectedTabPage == _tabTable)
             {
                 _PrintableLink.Component = _gridControl;
                 _gridControl.ShowRibbonPrintPreview();
+                return;
             }
             else if (_tabs.SelectedTabPage == _tabProfile)
             {
@@ -167,11 +168,12 @@ namespace BrireLix.Survey.MineModeller
                     count = (int)Math.Ceiling(v / UIInterval);
                 // A pick below the start level gives a negative count. The direction is reversed
                 // and the count made positive so the range extends toward the picked point. The
-                // start level itself is not recomputed.
+                // start level is negated to match the reversed direction.
                 if (count < 0)
                 {
                     FlipDirection();
-                    count = -count;
+                    UIStartLevel = -UIStartLevel;
+                    count = (int)Math.Ceiling(-v / UIInterval);
                 }
                 // A count outside 1.._iCount.Maximum is ignored, because setting it on the
                 // NumericUpDown would throw.
@@ -882,8 +884,8 @@ namespace BrireLix.Survey.MineModeller
         private void _copyChart_Click(object sender, EventArgs e)
         {
             // The chart is exported as EMF and read back as a Metafile so the clipboard gets
-            // vector output. The stream stays in a field so the Image built from it keeps a live
-            // source.
+            // vector output. The stream stays open until the Image built from it has been
+            // disposed.
             storeStream = new System.IO.MemoryStream();
             _chartProfile.ExportToImage(storeStream, ImageFormat.Emf);
             // The stream has to be rewound after export, or Image.FromStream reads from the end
@@ -891,6 +893,8 @@ namespace BrireLix.Survey.MineModeller
             storeStream.Position = 0;
             Image image = Image.FromStream(storeStream);
             PutEnhMetafileOnClipboard(this.Handle, image as Metafile);
+            image.Dispose();
+            storeStream.Dispose();
         }
 
         private void _copyTable_Click(object sender, EventArgs e)
