@@ -582,7 +582,7 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 			job.BackCheckSD = previousJob.NewTosetupSD;
 			job.BackCheckLeftVA = previousJob.Button2LeftVA;
 			job.BackCheckRightVA = previousJob.Button2RightVA;
-			job.BackCheckBtnHeight = previousJob.SetupToNewBobHt;
+			job.BackCheckBtnHeight = previousJob.NewToSetupBobHt;
 			job.SetupToNewInstHt = previousJob.SetupToNewInstHt;
 		}
 		UpdateControls(calculatedOnly: false);
