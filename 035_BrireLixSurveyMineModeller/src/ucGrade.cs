@@ -201,7 +201,11 @@ namespace BrireLix.Survey.MineModeller
                     // Slope is horizontal run per unit of rise, so the rise is HD divided by
                     // slope. With HD 20 and slope 10, the new elevation is the setup grade
                     // elevation plus 2. A null slope or a null HD leaves the new elevation null.
-                    newGradeElevation = slope == null ? (double?)null : setupGradeElevation + (horizontalDistance / slope);
+                    newGradeElevation = slope == null
+                        ? (double?)null
+                        : slope == 0
+                            ? (horizontalDistance == null ? (double?)null : setupGradeElevation)
+                            : setupGradeElevation + (horizontalDistance / slope);
                     numNewCalcElevation.WriteValue(newGradeElevation);
                     UpdateSlopeDisplays();
                     // In this mode the change is measured from the new peg elevation supplied by
@@ -409,7 +413,7 @@ namespace BrireLix.Survey.MineModeller
             // 
             ddlCalcType.DropDownStyle = ComboBoxStyle.DropDownList;
             ddlCalcType.FormattingEnabled = true;
-            ddlCalcType.Items.AddRange(new object[] { "Manual", "Offset" });
+            ddlCalcType.Items.AddRange(new object[] { "Manual", "Slope", "Offset" });
             ddlCalcType.Location = new System.Drawing.Point(150, 75);
             ddlCalcType.Name = "ddlCalcType";
             ddlCalcType.Size = new System.Drawing.Size(100, 21);
