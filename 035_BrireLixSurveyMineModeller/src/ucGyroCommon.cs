@@ -198,7 +198,7 @@ namespace BrireLix.Survey.MineModeller
             // The two pick boxes exclude each other. Unchecking the other box runs its handler,
             // which clears the point handler, so the handler for this box must be enabled after
             // that step and not before.
-            if (checkBoxPickReferenceFromPlan.Checked)
+            if (CheckBoxSetupPlanet.Checked && checkBoxPickReferenceFromPlan.Checked)
             {
                 checkBoxPickReferenceFromPlan.Checked = false;
             }
@@ -218,7 +218,7 @@ namespace BrireLix.Survey.MineModeller
         /// </summary>
         private void checkBoxPickReferenceFromPlan_CheckedChanged(object sender, EventArgs e)
         {
-            if (CheckBoxSetupPlanet.Checked)
+            if (checkBoxPickReferenceFromPlan.Checked && CheckBoxSetupPlanet.Checked)
             {
                 CheckBoxSetupPlanet.Checked = false;
             }
