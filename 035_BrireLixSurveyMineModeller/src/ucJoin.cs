@@ -746,7 +746,7 @@ namespace BrireLix.Survey.MineModeller
         {
             // Only one pick mode is active at a time. Unchecking the other box runs its handler
             // first, which turns point events off; the lines below then set them again.
-            if (endMouse.Checked) endMouse.Checked = false;
+            if (startMouse.Checked && endMouse.Checked) endMouse.Checked = false;
             if (startMouse.Checked)
             {
                 container.Graphics.EnablePointEvents("Pick start point", new PointEventDelegate(graphicsMousePointSelection), null);
@@ -759,7 +759,7 @@ namespace BrireLix.Survey.MineModeller
 
         private void endMouse_CheckedChanged(object sender, EventArgs e)
         {
-            if (startMouse.Checked) startMouse.Checked = false;
+            if (endMouse.Checked && startMouse.Checked) startMouse.Checked = false;
             if (endMouse.Checked)
             {
                 container.Graphics.EnablePointEvents("Pick end point", new PointEventDelegate(graphicsMousePointSelection), null);
@@ -793,6 +793,7 @@ namespace BrireLix.Survey.MineModeller
                 // Unchecking fires CheckedChanged, which turns point events off, so each pick
                 // takes a single click.
                 startMouse.Checked = false;
+                updateGraphics();
                 return;
             }
             if (endMouse.Checked)
@@ -802,6 +803,7 @@ namespace BrireLix.Survey.MineModeller
                 endZUpDown.Value = Convert.ToDecimal(e.Z);
                 endCbo.Text = "Click Table";
                 endMouse.Checked = false;
+                updateGraphics();
             }
         }
         #endregion
