@@ -78,7 +78,7 @@ namespace BrireLix.Survey.MineModeller
             // new SourceEntry(){Name="Oracle",Source=typeof(OracleGraphicSource),UIControl=typeof(ucOracleUI)},
             new SourceEntry(){Name="SQLServer",Source=typeof(SqlServerGraphicSource),UIControl=typeof(ucSSUI)},
             // new SourceEntry(){Name="Oracle WKB",Source=typeof(OracleWKBGraphicSource),UIControl=typeof(ucOracleUI)},
-            new SourceEntry(){Name="SQLServer",Source=typeof(SqlServerWKBGraphicSource),UIControl=typeof(ucSSUI)},
+            new SourceEntry(){Name="SQLServer WKB",Source=typeof(SqlServerWKBGraphicSource),UIControl=typeof(ucSSUI)},
             new SourceEntry(){Name="Spatial SQLServer",Source=typeof(SpatialBaseGraphicsSource),UIControl=typeof(ucSSUI)}
         };
 
@@ -151,8 +151,9 @@ namespace BrireLix.Survey.MineModeller
             // Switch off event handler
             if (_container != null)
             {
-                // Only LayersChanged is removed here.
+                // Both LayersChanged and FileChanged are removed here.
                 _container.Graphics.LayersChanged -= new EventHandler(this.OnLayersChanged);
+                _container.Graphics.FileChanged -= new EventHandler(this.OnProgress);
                 // Clearing the current editor detaches this control from the container.
                 _container.SetCurrentEditor(null);
             }
@@ -395,9 +396,7 @@ namespace BrireLix.Survey.MineModeller
             {
                 foreach (SourceEntry entry in Sources)
                 {
-                    // The comparison ignores case and the first match wins. Two entries are named
-                    // "SQLServer", so a layer with that type always gets SqlServerGraphicSource
-                    // and never reaches the WKB entry further down.
+                    // The comparison ignores case and the first match wins.
                     if (String.Compare(name, entry.Name, true) == 0)
                         return entry;
                 }
