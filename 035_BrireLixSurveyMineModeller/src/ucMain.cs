@@ -313,7 +313,7 @@ namespace BrireLix.Survey.MineModeller
                 if (pgr.IsPegGroupNameNull())
                 {
                     blankNameFound = true;
-                    cmbGroups.DropDownItems.Add("{blank name}");
+                    cmbGroups.DropDownItems.Add(pgr.PegGroupCode);
                 }
                 else
                 {
@@ -935,7 +935,7 @@ namespace BrireLix.Survey.MineModeller
         public void HandleCreateSurface()
         {
             // Builds a TIN from the selected geometries, trims long edges and adds it to the
-            // chosen layer. Any failure is ignored and the status still reports completion.
+            // chosen layer. Any failure is reported to the user.
             if (!Graphics.AreElementsSelected())
             {
                 MessageBox.Show("You must select some files to create the surface with! Cure CTRL-F");
@@ -994,13 +994,16 @@ namespace BrireLix.Survey.MineModeller
                         // this loop.
                         el.Dispose();
                     }
+
+                    StatusMsg("Surface calculated.");
                 }
-                catch
+                catch (Exception err)
                 {
+                    StatusMsg("Surface calculation failed.");
+                    MessageBox.Show("Error creating surface:" + err.Message);
                 }
                 finally
                 {
-                    StatusMsg("Surface calculated.");
                     BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.Progress -= new BrireLix.Spatial.SqlServer.Triangulation<TinZ.Vertex>.ProgressDelegate(CalculateProgress);
                 }
             }
@@ -1286,11 +1289,13 @@ namespace BrireLix.Survey.MineModeller
                     el.Dispose();
                 }
             }
-            catch
+            catch (Exception err)
             {
+                MessageBox.Show("Error creating line:" + err.Message);
+                return false;
             }
 
-            // Returns true even when an exception was swallowed during creation.
+            // Returns true once the line has been created.
             return true;
         }
 
@@ -1658,7 +1663,7 @@ namespace BrireLix.Survey.MineModeller
         {
             // Leaving the functions tab while editing is blocked when there are changes. Without
             // changes, edit mode is simply turned off.
-            if (e.Action == TabControlAction.Selecting)
+            if (e.Action == TabControlAction.Deselecting)
             {
                 if (editing)
                 {
@@ -2924,7 +2929,7 @@ namespace BrireLix.Survey.MineModeller
                     DoImportSurpacPointsFromSSD(LoadSurpacFile(SurpacFile.DataTypeEnum.Points, fileName), designLayer, out allPoints, p.ProjectionWKT);
                     break;
                 case SurpacFile.DataTypeEnum.Strings:
-                    DoImportSurpacStringsFromSSD(LoadSurpacFile(SurpacFile.DataTypeEnum.Points, fileName), designLayer, out allPoints, p.ProjectionWKT);
+                    DoImportSurpacStringsFromSSD(LoadSurpacFile(SurpacFile.DataTypeEnum.Strings, fileName), designLayer, out allPoints, p.ProjectionWKT);
                     break;
                 case SurpacFile.DataTypeEnum.MultiStrings:
                     DoImportSurpacStringsFromSSD(LoadSurpacFile(SurpacFile.DataTypeEnum.MultiStrings, fileName), designLayer, out allPoints, p.ProjectionWKT);
