@@ -577,6 +577,7 @@ namespace BrireLix.Survey.MineModeller
 					loadGroups();
 				}
 			}
+			settingsForm.Dispose();
 		}
 
 		void createSurface()
