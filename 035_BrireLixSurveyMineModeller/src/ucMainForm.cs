@@ -853,6 +853,7 @@ namespace BrireLix.Survey.MineModeller
 						Cacheing.Cache.Clear ();
 					}
 				}
+				settingsForm.Dispose ();
 				StopUsageTracking?.Invoke("Settings");
 			}
 
