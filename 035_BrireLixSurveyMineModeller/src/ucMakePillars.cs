@@ -154,6 +154,11 @@ namespace BrireLix.Survey.MineModeller
             // Signed distance of the third pick from the axis along per. Its sign sets the side
             // the grid grows on, so a pick on the other side of the axis flips the grid over.
             d = per.Dot(pickedPoints[2] - pickedPoints[1]);
+            if (d < 0)
+            {
+                per = per * -1.0d;
+                d = -d;
+            }
 
             // The ring corners sit at twice the perpendicular offset, not at the rounded grid
             // depth. They only widen the bounding box built in OnCreatePillars.
@@ -236,12 +241,12 @@ namespace BrireLix.Survey.MineModeller
 
 
         /// <summary>
-        /// Yields one rectangle for each grid cell, row by row and then roadway by roadway. It uses
-        /// the steps and row count stored by the most recent BuildPillarGeometry call, so a preview
-        /// must have been built first.
+        /// Yields one rectangle for each grid cell, row by row and then roadway by roadway. It first
+        /// rebuilds the steps and row count from the picks and the current box values.
         /// </summary>
         private IEnumerable<Geometry> GetPillarRings()
         {
+            BuildPillarGeometry();
             int roadwayCount = (int)roadwayCountBox.Value;
 
             for (int i = 0; i < rowCount; i++)
@@ -459,10 +464,9 @@ namespace BrireLix.Survey.MineModeller
                 }
 
 
-                // This reads the stored setting, not the check box. SaveSettings runs only after
-                // this point, so a change to the check box does not take effect until the next
-                // run.
-                if (Settings.GetInstance().KeepPointsAfterPillarCreation == false)
+                // This reads the check box as it is now. SaveSettings stores it only after this
+                // point.
+                if (keepPointsCheck.Checked == false)
                 {
                     foreach (IGraphicElement pillarSP in pillarSurveyPoints)
                     {
