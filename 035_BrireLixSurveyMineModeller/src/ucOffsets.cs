@@ -265,6 +265,8 @@ namespace BrireLix.Survey.MineModeller
                         // the row is gone nothing else holds its Tag.
                         IGraphicElement ge = (_job.Offsets[row].Tag as IGraphicElement);
                         DeleteGraphicElement(ref ge);
+                        IGraphicElement hge = (_job.Offsets[row].HeightTag as IGraphicElement);
+                        DeleteGraphicElement(ref hge);
 
                         _job.Offsets.RemoveAt(row);
                     }
@@ -546,6 +548,12 @@ namespace BrireLix.Survey.MineModeller
                         entry.HeightTag = null;
                     }
                 }
+                else
+                {
+                    IGraphicElement staleHeight = entry.HeightTag as IGraphicElement;
+                    DeleteGraphicElement(ref staleHeight);
+                    entry.HeightTag = null;
+                }
             }
 
             UpdateGraphicElement(ref _startMarkerFixed, StartMarkerFixedGeometry());
@@ -603,6 +611,7 @@ namespace BrireLix.Survey.MineModeller
             if (element == null)
             {
                 element = _container.Graphics.CreateElement(geometry, null);
+                _container.Graphics.AddElement(element);
                 return;
             }
 
@@ -740,7 +749,7 @@ namespace BrireLix.Survey.MineModeller
 
         bool CheckTolerance(bool showMessage)
         {
-            ErrorTolerances tolerances = _container.GetErrorTolerances();
+            ErrorTolerances tolerances = _container != null ? _container.GetErrorTolerances() : null;
             // With no tolerances set, or with the tape check turned off, every job passes.
             if (tolerances != null && tolerances.CheckTapeOffsetTolerance && _job.TapeError > tolerances.TapeOffsetTolerance)
             {
