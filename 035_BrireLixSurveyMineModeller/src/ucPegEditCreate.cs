@@ -196,6 +196,7 @@ namespace BrireLix.Survey.MineModeller
                 IEditContainerFunctions.InitJob(job, editContainer);
 			}
 			this.job.Surveyor = this.txt_surveyor.Text;
+			this.job.DateCreated = this.dtp_create_date.Value;
 
             this.job.Description = StringTable.ip(-1571742986);
             this.job.Type = StringTable.ip(-1571743076);
