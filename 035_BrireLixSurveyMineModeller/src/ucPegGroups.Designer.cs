@@ -96,7 +96,8 @@ namespace BrireLix.Survey.MineModeller
                 e.Value = "<None>";
                 if (e.Column == gridColumn3 && e.ListSourceRowIndex >= 0 && e.ListSourceRowIndex < editContainer.Data.PegGroup.Rows.Count)
                 {
-                    var row = editContainer.Data.PegGroup.Rows[e.ListSourceRowIndex] as MineModellerData.PegGroupRow;
+                    var rowView = e.Row as DataRowView;
+                    var row = rowView != null ? rowView.Row as MineModellerData.PegGroupRow : null;
                     if (row != null && row.RowState != DataRowState.Deleted)
                     {
                         string wkt = string.Empty;
