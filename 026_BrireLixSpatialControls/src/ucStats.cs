@@ -97,7 +97,8 @@ namespace BrireLix.Spatial.Controls
             stream.Position = 0;
             var image = System.Drawing.Image.FromStream(stream);
             System.Windows.Forms.Clipboard.SetImage(image);
-
+            image.Dispose();
+            stream.Dispose();
 
         }
         private void copyGridCtxMnu_Click(object sender, EventArgs e)
