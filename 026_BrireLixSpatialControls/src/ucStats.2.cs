@@ -124,7 +124,10 @@ namespace BrireLix.Spatial.Controls
 			// The stream is rewound so the image is read from the start.
 			stream.Position = 0;
 
-			Clipboard.SetImage(Image.FromStream(stream));
+			using (var image = Image.FromStream(stream))
+			{
+				Clipboard.SetImage(image);
+			}
 		}
 		/// <summary>
 		/// Copies the details to the clipboard.
@@ -171,7 +174,7 @@ namespace BrireLix.Spatial.Controls
 						Environment.NewLine + "Min: " + bucket.Minimum.ToString("#,#") +
 						Environment.NewLine + "Max: " + bucket.Maximum.ToString("#,#") +
 						Environment.NewLine + "Avg: " + bucket.Average.ToString("#,#") +
-						Environment.NewLine + "Count: ";
+						Environment.NewLine + "Count: " + bucket.Count.ToString("#,0");
 				}
 			}
 
