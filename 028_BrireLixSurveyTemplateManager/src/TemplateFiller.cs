@@ -408,7 +408,7 @@ namespace BrireLix.Survey.TemplateManager
             DocToPDFConverter converter = new DocToPDFConverter();
             WordDocument doc = GetDocument(provider);
             PdfDocument pdf = converter.ConvertToPDF(doc);
-            doc.Close();
+            doc.Dispose();
             return pdf;
         }
 
@@ -419,7 +419,7 @@ namespace BrireLix.Survey.TemplateManager
             {
                 WordDocument doc = GetDocument(provider);
                 doc.Save(stream, FormatType.Rtf);
-                doc.Close();
+                doc.Dispose();
 
                 stream.Position = 0;
 

@@ -92,8 +92,6 @@ namespace Syncfusion.DocIO.DLS
             return b.ToString();
         }
 
-        public void Close() { Doc.Dispose(); }
-
         public void Dispose() { Doc.Dispose(); }
     }
 
