@@ -170,12 +170,13 @@ public class ucPegJobs : UserControl
                 bool approve = true;
                 if (!dsj.AllWithinTolerance())
                 {
-                    // Yes approves despite the errors; No and Cancel both return here, so nothing
-                    // is recreated and approve is never set false by this branch.
-                    if (MessageBox.Show("There are some errors which are outside the tolerances. Click Yes to approve"
-                            + " or No to set up resurvey jobs", string.Empty, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
+                    // Yes approves despite the errors; No sets approve false so the peg is
+                    // recreated without approval; Cancel returns here.
+                    DialogResult answer = MessageBox.Show("There are some errors which are outside the tolerances. Click Yes to approve"
+                            + " or No to set up resurvey jobs", string.Empty, MessageBoxButtons.YesNoCancel);
+                    if (answer == DialogResult.Cancel)
                         return;
-                    approve = false;
+                    approve = answer == DialogResult.Yes;
                 }
 
                 try
@@ -215,10 +216,11 @@ public class ucPegJobs : UserControl
                 bool bap = true;
                 if (!ssj.AllWithinTolerance())
                 {
-                    if (MessageBox.Show("There are some errors which are outside the tolerances. Click Yes to approve"
-                            + " or No to set up resurvey jobs", string.Empty, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
+                    DialogResult sbdAnswer = MessageBox.Show("There are some errors which are outside the tolerances. Click Yes to approve"
+                            + " or No to set up resurvey jobs", string.Empty, MessageBoxButtons.YesNoCancel);
+                    if (sbdAnswer == DialogResult.Cancel)
                         return;
-                    bap = false;
+                    bap = sbdAnswer == DialogResult.Yes;
                 }
 
                 try
