@@ -477,9 +477,14 @@ namespace BrireLix.Survey.MineModeller
             MineModellerData.PegRow current = pegRow;
             // This walks the backsight chain from the chosen peg. The walk stops at a null or
             // blank backsight, or when the backsight is not found in the current group. A chain
-            // that loops back on itself has no stop of its own.
+            // that loops back on itself stops when it reaches a peg it has already visited.
+            HashSet<string> visitedPegIds = new HashSet<string>();
             while (current != null && !current.IsBackSightPegIDNull())
             {
+                if (!visitedPegIds.Add(current.PegID))
+                {
+                    break;
+                }
                 string backsightId = current.BackSightPegID.Trim();
                 if (backsightId == string.Empty)
                 {
