@@ -71,20 +71,26 @@ namespace BrireLix.Survey.MineModeller
 			double num = 0.0;
 			double num2 = 0.0;
 			double num3 = 0.0;
+			int count = 0;
 			foreach (int rowHandle in selectedRows)
 			{
 				DataRowView dataRowView = this.gridView1.GetRow(rowHandle) as DataRowView;
+				if (dataRowView == null)
+				{
+					continue;
+				}
+				count++;
 				num += Convert.ToDouble(dataRowView["Easting"]);
 				num2 += Convert.ToDouble(dataRowView["Northing"]);
 				num3 += Convert.ToDouble(dataRowView["Elevation"]);
 			}
 			// Guarded so an empty selection pans to the origin instead of dividing zero by zero,
 			// which would give NaN coordinates.
-			if (selectedRows.Length != 0)
+			if (count != 0)
 			{
-				num /= (double)selectedRows.Length;
-				num2 /= (double)selectedRows.Length;
-				num3 /= (double)selectedRows.Length;
+				num /= (double)count;
+				num2 /= (double)count;
+				num3 /= (double)count;
 			}
 			this.container.Graphics.PanTo(Properties.Settings.GetInstance().ActiveView, num, num2, num3);
 		}
