@@ -64,7 +64,7 @@ namespace BrireLix.Survey.MineModeller
 		private void zoomIntoPointToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			// 定义一个变量来存储选中行的数量
-			int rows = this.gridView1.GetSelectedRows().Length;
+			int rows = 0;
 			// Running sums, turned into the mean of the selected rows, e.g. Elevations 5 and 15
 			// give 10.
 			double num2 = 0.0;
@@ -76,6 +76,11 @@ namespace BrireLix.Survey.MineModeller
 			{
 				// 获取当前行数据
 				DataRowView row = this.gridView1.GetRow(num) as DataRowView;
+				if (row == null || row["Easting"] is DBNull || row["Northing"] is DBNull || row["Elevation"] is DBNull)
+				{
+					continue;
+				}
+				rows++;
 				// 累加X, Y, Z值
 				num2 += Convert.ToDouble(row["Easting"]);
 				num3 += Convert.ToDouble(row["Northing"]);
