@@ -749,7 +749,7 @@ namespace BrireLix.Survey.MineModeller
 			this.btn_Print.Text = "Print";
 			this.btn_Print.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
 			this.btn_Print.UseVisualStyleBackColor = true;
-			this.btn_Print.Click += new EventHandler(this.ucPegCreate_Leave);
+			this.btn_Print.Click += new EventHandler(this.int_Print);
 			// 
 			// polarPegMenuStrip
 			// 
@@ -1201,7 +1201,7 @@ namespace BrireLix.Survey.MineModeller
 			this.btn_Save.Text = "Save";
 			this.btn_Save.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
 			this.btn_Save.UseVisualStyleBackColor = true;
-			this.btn_Save.Click += new EventHandler(this.int_CreatePeg);
+			this.btn_Save.Click += new EventHandler(this.int_Save);
 			// 
 			// printableComponentLink1
 			// 
