@@ -135,6 +135,8 @@ namespace BrireLix.Survey.MineModeller {
         /// </summary>
         private void BuildScreen()
         {
+            if (chartControl != null)
+                chartControl.Dispose();
             this.panel2.Controls.Clear();
             chartControl = new DevExpress.XtraCharts.ChartControl();
             chartControl.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -431,11 +433,14 @@ namespace BrireLix.Survey.MineModeller {
         {
             // The stream stays in a field because an image read with Image.FromStream needs its
             // stream kept open.
+            if (memoryStream != null)
+                memoryStream.Dispose();
             memoryStream = new MemoryStream();
             chartControl.ExportToImage(memoryStream, ImageFormat.Emf);
             memoryStream.Position = 0;
             System.Drawing.Image image = System.Drawing.Image.FromStream(memoryStream);
             PutEnhMetafileOnClipboard(this.Handle, image as System.Drawing.Imaging.Metafile);
+            image.Dispose();
         }
 
         
