@@ -238,6 +238,9 @@ namespace BrireLix.Survey.MineModeller {
             try {
                 Enable(false);
                 foreach(ProfileJob.ProfileItem pi in m_job.Profiles) {
+                    System.Windows.Forms.Application.DoEvents();
+                    if(m_job.Cancelled)
+                        break;
                     IGraphicLayer layer = LayerByName(pi.Layer);
                     // A profile whose layer name matches no graphics layer is left untouched and
                     // still charted with its previous surface.
@@ -418,12 +421,14 @@ namespace BrireLix.Survey.MineModeller {
                     if (OpenClipboard(hWnd)) {
                         if (EmptyClipboard()) {
                             // Returns true only when the clipboard accepted hEMF2; on failure
-                            // hEMF2 is not deleted here.
+                            // hEMF2 is deleted below.
                             IntPtr hRes = SetClipboardData(14 /*CF_ENHMETAFILE*/, hEMF2);
                             bResult = hRes.Equals(hEMF2);
-                            CloseClipboard();
                         }
+                        CloseClipboard();
                     }
+                    if (!bResult)
+                        DeleteEnhMetaFile(hEMF2);
                 }
                 DeleteEnhMetaFile(hEMF);
             }

@@ -276,6 +276,8 @@ namespace BrireLix.Survey.MineModeller
         private void showProfile()
         {
             grpChart.Controls.Clear();
+            if (chart != null)
+                chart.Dispose();
             chart = new ChartControl();
             chart.Dock = System.Windows.Forms.DockStyle.Fill;
             chart.ContextMenuStrip = this.mnuChartPopup;
@@ -394,6 +396,9 @@ namespace BrireLix.Survey.MineModeller
                 Enable(false);
                 foreach (ProfileJob.ProfileItem pi in profile_job.Profiles)
                 {
+                    Application.DoEvents();
+                    if (profile_job.Cancelled)
+                        break;
                     IGraphicLayer layer = getGraphicLayer(pi.Layer);
                     if (layer == null)
                         continue;
@@ -594,9 +599,11 @@ namespace BrireLix.Survey.MineModeller
                             // SetClipboardData returns the handle it was given when it succeeds,
                             // so comparing the two confirms the copy was placed.
                             bResult = hRes.Equals(hEMF2);
-                            CloseClipboard();
                         }
+                        CloseClipboard();
                     }
+                    if (!bResult)
+                        DeleteEnhMetaFile(hEMF2);
                 }
                 DeleteEnhMetaFile(hEMF);
             }
@@ -609,11 +616,14 @@ namespace BrireLix.Survey.MineModeller
         /// </summary>
         private void mnuChartSaveAsImage(object sender, EventArgs e)
         {
+            if (memstream != null)
+                memstream.Dispose();
             memstream = new MemoryStream();
             chart.ExportToImage(memstream, System.Drawing.Imaging.ImageFormat.Emf);
             memstream.Position = 0;
             Image i = Image.FromStream(memstream);
             PutEnhMetafileOnClipboard(this.Handle, i as System.Drawing.Imaging.Metafile);
+            i.Dispose();
         }
 
         /// <summary>
