@@ -473,7 +473,8 @@ namespace BrireLix.Survey.MineModeller
 
             txtSurveyor.Text = _Job.Surveyor;
             txtStatus.Text = _Job.Approved;
-            this.dtpDate.Value = _Job.DateCreated;
+            if (_Job.DateCreated >= dtpDate.MinDate && _Job.DateCreated <= dtpDate.MaxDate)
+                this.dtpDate.Value = _Job.DateCreated;
             txtFieldBook.Text = _Job.FieldBook;
             txtFieldBookPage.Text = _Job.FieldBookPage;
 
@@ -761,6 +762,10 @@ namespace BrireLix.Survey.MineModeller
                     MessageBox.Show("Edit Rights required!");
                 }
             }
+            else
+            {
+                EnableDisableChildControls(true);
+            }
         }
 
         private void btnApprove_Click(object sender, EventArgs e)
@@ -809,8 +814,8 @@ namespace BrireLix.Survey.MineModeller
                 SingleSetupButtonJob j = _Job;
 
                 // After a save, _Job holds only the carried-over readings and has no location. In
-                // that case the job saved last is printed instead, while the title still comes
-                // from _Job's description and name.
+                // that case the job saved last is printed instead, and the title comes from the
+                // printed job's description and name.
                 if (!j.NewPegLocation.HasValue)
                 {
                     if (_LastJob != null)
@@ -824,7 +829,7 @@ namespace BrireLix.Survey.MineModeller
                     }
                 }
 
-                IEditContainerFunctions.PrintJobAsWordDoc(j, EditContainer, "SingleButtonSetupDirect.dotx", _Job.Description +", " + _Job.NewPeg.Name, this);
+                IEditContainerFunctions.PrintJobAsWordDoc(j, EditContainer, "SingleButtonSetupDirect.dotx", j.Description +", " + j.NewPeg.Name, this);
 
             }
             catch (Exception err)
