@@ -132,7 +132,6 @@ namespace BrireLix.Survey.MineModeller
             this.mnuProperties.Name = "ic5";
             this.mnuProperties.Size = new Size(0x98, 0x16);
             this.mnuProperties.Text = "Surface Properties";
-            this.mnuProperties.Click += new EventHandler(this.PanToSelection_Click);
             this.mnuContours.Name = "ic6";
             this.mnuContours.Size = new Size(0x98, 0x16);
             this.mnuContours.Text = "Surface Contours";
@@ -196,6 +195,7 @@ namespace BrireLix.Survey.MineModeller
             this.mnuPanTo.Name = "zoomToToolStripMenuItem";
             this.mnuPanTo.Size = new Size(0x98, 0x16);
             this.mnuPanTo.Text = "Pan To";
+            this.mnuPanTo.Click += new EventHandler(this.PanToSelection_Click);
             base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.Controls.Add(this.dgrSurface);
