@@ -688,10 +688,10 @@ namespace BrireLix.Survey.MineModeller
 					}
 				}
 				
-				// Unlike the start case, no Calculate call is made here before the grid is
+				// As in the start case, the tape set is recalculated before the grid is
 				// rebuilt.
 				tapeOnMenuItem.Checked = false;
-				
+				tapeSet.Calculate();
 				addGridData();
 				
 				gridView1.FocusedRowHandle = tapeSet.SelectGridEntryTape(tapeSet.Tapes.IndexOf(tape), -1, -1, gridSource);
@@ -857,7 +857,7 @@ namespace BrireLix.Survey.MineModeller
 		{
 			// The view transform is transposed and its third row zeroed, which drops depth so
 			// distances are measured in the screen plane only.
-			AffineTransform at = editContainer.Graphics.ViewTransform(0).Transpose();
+			AffineTransform at = editContainer.Graphics.ViewTransform(Settings.GetInstance().ActiveView).Transpose();
 			at.Rows[2] = new SPoint3D();
 			return at;
 		}
@@ -922,8 +922,8 @@ namespace BrireLix.Survey.MineModeller
 		
 		void updateGridData()
 		{
-			// Set while a row is being deleted, so list change events raised by the delete do not
-			// re-read the grid half way through.
+			// Set while a row is being deleted or the grid is cleared for a new set, so list change
+			// events raised then do not re-read the grid half way through.
 			if (cellChanged)
 				return;
 			
@@ -970,9 +970,17 @@ namespace BrireLix.Survey.MineModeller
 					tapeSet.Tapes.ListChanged -= new ListChangedEventHandler(tapeSet_Tapes_ListChanged);
 				
 				
-				// gridSource is cleared before the new set is assigned; its ListChanged handler
-				// calls updateGridData, which reads tapeSet.
-				gridSource.Clear();
+				// gridSource is cleared before the new set is assigned, with cellChanged set so its
+				// ListChanged handler does not read the old tapeSet back from the empty grid.
+				try
+				{
+					cellChanged = true;
+					gridSource.Clear();
+				}
+				finally
+				{
+					cellChanged = false;
+				}
 				tapeSet = value;
 				
 				if (tapeSet != null)
