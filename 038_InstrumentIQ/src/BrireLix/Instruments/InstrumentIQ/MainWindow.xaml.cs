@@ -550,7 +550,6 @@ namespace BrireLix.Instruments.InstrumentIQ
 					stringBuilder.Append('|');
 				}
 				stringBuilder.Append(value.Description);
-				stringBuilder.Append("(");
 				stringBuilder.Append('(');
 				stringBuilder.Append(value.FileFilter);
 				stringBuilder.Append(')');
@@ -673,6 +672,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 					if (csvSettingsFileHistory == null)
 					{
 						csvSettingsFileHistory = new StringCollection();
+						global::BrireLix.Instruments.InstrumentIQ.Properties.Settings.Default.CsvSettingsFileHistory = csvSettingsFileHistory;
 					}
 					// The history list is cleared and refilled so it matches the dialog's list,
 					// including any removals made there.
@@ -915,7 +915,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 				else
 				{
 					string text = DeviceNotifier.ReadHeader(lParam).GetVolume();
-					if (text != string.Empty)
+					if (text != string.Empty && this.AutoOpenUsbCheckItem.IsChecked.GetValueOrDefault())
 					{
 						this.OpenUsbVolume(text);
 					}
@@ -1502,7 +1502,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 				{
 				case "DMSHA":
 				case "DMSVA":
-					if (dms)
+					if (!dms)
 					{
 						gridColumn.Visible = false;
 						gridColumn.VisibleIndex = -1;
@@ -1515,7 +1515,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 					break;
 				case "HA":
 				case "VA":
-					if (dms)
+					if (!dms)
 					{
 						gridColumn.Visible = true;
 						gridColumn.VisibleIndex = num++;
