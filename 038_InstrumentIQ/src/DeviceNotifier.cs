@@ -97,6 +97,7 @@ internal sealed class DeviceNotifier
         Marshal.StructureToPtr(deviceInterfaceFilter, deviceInterfaceFilterBuffer, true);
         deviceNotificationHandle = NativeMethods.RegisterDeviceNotification(
             parentHandle, deviceInterfaceFilterBuffer, DEVICE_NOTIFY_WINDOW_HANDLE);
+        Marshal.FreeHGlobal(deviceInterfaceFilterBuffer);
     }
 
     /// <summary>
