@@ -89,6 +89,7 @@ internal sealed class MeasurementServer
         catch (Exception ex)
         {
             error = ex;
+            listener.Stop();
         }
     }
 }
