@@ -1,6 +1,7 @@
 #region Imports
 
 using System;
+using System.Globalization;
 using BrireLix.SQL.Engine;
 
 #endregion
@@ -24,9 +25,8 @@ internal sealed class AccessSqlDialect : ISQLDialect
             return "'" + ((DateTime)data).ToString(@"yyyy-MM-dd HH:mm:ss") + "'";
         if (dataType == typeof(string))
             return "'" + data.ToString().Replace("'", "''") + "'";
-        // Other types use ToString, which follows the current culture, so decimals may come out
-        // with a comma.
-        return data.ToString();
+        // Other types are formatted with the invariant culture, so decimals always use a period.
+        return Convert.ToString(data, CultureInfo.InvariantCulture);
     }
 
     /// <summary>

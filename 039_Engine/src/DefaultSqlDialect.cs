@@ -28,7 +28,7 @@ internal sealed class DefaultSqlDialect : ISQLDialect
             // Each embedded single quote is doubled, so it's becomes 'it''s'.
             return "\'" + o.ToString().Replace("\'", "\'\'") + "\'";
         }
-        return t == typeof(bool) ? ((bool)o ? "1" : "0") : o.ToString();
+        return t == typeof(bool) ? ((bool)o ? "1" : "0") : Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public char WildcardChar()

@@ -21,7 +21,7 @@ internal sealed class MicrosoftSQLDialect : ISQLDialect
             return "'" + ((DateTime)data).ToString(@"yyyy-MM-dd HH:mm:ss") + "'";
         if (dataType == typeof(string))
             return "'" + data.ToString().Replace("'", "''") + "'";
-        return data.ToString();
+        return Convert.ToString(data, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>

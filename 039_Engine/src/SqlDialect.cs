@@ -26,7 +26,7 @@ internal sealed class NoTableAliasDialect : ISQLDialect
             return "'" + ((DateTime)objValue).ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
         else if (t == typeof(string))
             return "'" + objValue.ToString().Replace("'", "''") + "'";
-        return objValue.ToString();
+        return Convert.ToString(objValue, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public char WildcardChar()
@@ -54,7 +54,7 @@ internal sealed class FlatSchemaDialect : ISQLDialect
             return "'" + ((DateTime)objValue).ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
         else if (t == typeof(string))
             return "'" + objValue.ToString().Replace("'", "''") + "'";
-        return objValue.ToString();
+        return Convert.ToString(objValue, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public char WildcardChar()
@@ -86,7 +86,7 @@ internal sealed class MinimalDialect : ISQLDialect
             return "'" + ((DateTime)objValue).ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
         else if (t == typeof(string))
             return "'" + objValue.ToString().Replace("'", "''") + "'";
-        return objValue.ToString();
+        return Convert.ToString(objValue, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public char WildcardChar()

@@ -46,9 +46,9 @@ namespace BrireLix.SQL.Engine
 				return s_ret;
 			}
 			
-			// All other values use ToString without quotes, so numbers and booleans appear as
-			// written by the current culture; a boolean, for example, becomes True or False.
-			return value.ToString();
+			// All other values are written without quotes in the invariant culture, so 1.5 keeps its
+			// period; a boolean, for example, becomes True or False.
+			return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
         /// <summary>
