@@ -32,6 +32,8 @@ namespace BrireLix.SQL.Engine
             // The dictionary add runs first, so a duplicate name throws before the list changes.
             _Dictionary.Add(item.Name, item);
             _List.Insert(index, item);
+            item.NameChanged += new NameChangedDelegate(item_NameChanged);
+            FireItemAdded(item);
         }
 
         public void RemoveAt(int index)
@@ -39,6 +41,8 @@ namespace BrireLix.SQL.Engine
             T item = _List[index];
             _List.RemoveAt(index);
             _Dictionary.Remove(item.Name);
+            item.NameChanged -= new NameChangedDelegate(item_NameChanged);
+            FireItemRemoved(item);
         }
 
         public T this[int index]
@@ -51,7 +55,17 @@ namespace BrireLix.SQL.Engine
             {
                 T old = _List[index];
                 _Dictionary.Remove(old.Name);
-                _Dictionary.Add(value.Name, value);
+                try
+                {
+                    _Dictionary.Add(value.Name, value);
+                }
+                catch
+                {
+                    _Dictionary.Add(old.Name, old);
+                    throw;
+                }
+                old.NameChanged -= new NameChangedDelegate(item_NameChanged);
+                value.NameChanged += new NameChangedDelegate(item_NameChanged);
                 _List[index] = value;
             }
         }
@@ -80,8 +94,8 @@ namespace BrireLix.SQL.Engine
 
         /// <summary>
         /// Must run before the item's Name changes, because the old entry is removed under
-        /// theItem.Name. The check is case-insensitive, so a rename that only changes case finds
-        /// the item's own key and throws.
+        /// theItem.Name. The check is case-insensitive, and a key held by the item itself does not
+        /// count as taken, so a rename that only changes case is allowed.
         /// </summary>
         void item_NameChanged(object sender, string newName)
         {
@@ -89,7 +103,8 @@ namespace BrireLix.SQL.Engine
 
             if (theItem != null)
             {
-                if (this._Dictionary.ContainsKey(newName))
+                T existing;
+                if (this._Dictionary.TryGetValue(newName, out existing) && !object.ReferenceEquals(existing, theItem))
                     throw new SQLEngineException("An item already has used this new name: " + newName);
 
                 this._Dictionary.Remove(theItem.Name);
@@ -225,6 +240,9 @@ namespace BrireLix.SQL.Engine
             }
             set
             {
+                if (!_Dictionary.Comparer.Equals(key, value.Name))
+                    throw new ArgumentException("The key must match the item's Name.", "key");
+
                 // Replacing an existing key keeps the item's position in the list and moves the
                 // rename subscription from the old item to the new one.
                 if (_Dictionary.ContainsKey(key))
@@ -241,7 +259,7 @@ namespace BrireLix.SQL.Engine
                 else
                 {
                     _List.Add(value);
-                    // A new entry is stored under the given key, which need not equal value.Name.
+                    // A new entry is stored under the given key, which matches value.Name.
                     _Dictionary[key] = value;
                     value.NameChanged += new NameChangedDelegate(item_NameChanged);
                     FireItemAdded(value);
@@ -254,13 +272,11 @@ namespace BrireLix.SQL.Engine
         #region ICollection<KeyValuePair<string,T>> Members
 
         /// <summary>
-        /// This path stores the pair's Key as given and raises no ItemAdded.
+        /// This path ignores the pair's Key, stores the entry under Value.Name and raises ItemAdded.
         /// </summary>
         public void Add(KeyValuePair<string, T> item)
         {
-            ((ICollection<KeyValuePair<string, T>>)this._Dictionary).Add(item);
-            this._List.Add(item.Value);
-            item.Value.NameChanged += new NameChangedDelegate(item_NameChanged);
+            this.Add(item.Key, item.Value);
         }
 
         public bool Contains(KeyValuePair<string, T> item)
@@ -274,7 +290,7 @@ namespace BrireLix.SQL.Engine
         }
 
         /// <summary>
-        /// This path raises no ItemRemoved.
+        /// This path raises ItemRemoved.
         /// </summary>
         public bool Remove(KeyValuePair<string, T> item)
         {
@@ -284,6 +300,7 @@ namespace BrireLix.SQL.Engine
             {
                 _List.Remove(item.Value);
                 item.Value.NameChanged -= new NameChangedDelegate(item_NameChanged);
+                FireItemRemoved(item.Value);
             }
 
             return removed;
