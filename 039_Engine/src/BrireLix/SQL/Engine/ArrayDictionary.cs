@@ -1,10 +1,10 @@
 /*
  * Keeps a collection of named items both in insertion order and by name. A list holds positions
  * and a dictionary holds keys that compare without regard to case. Every change path updates the
- * two stores together. Items added through Add or the string indexer are subscribed to their
- * NameChanged event, so the dictionary can be re-keyed when an item is renamed. ItemAdded and
- * ItemRemoved are raised by Add, Remove, Clear and the string-keyed setter. Enumerating as T
- * follows list order.
+ * two stores together. Items added through Add, Insert or the string indexer are subscribed to
+ * their NameChanged event, so the dictionary can be re-keyed when an item is renamed. ItemAdded
+ * and ItemRemoved are raised by Add, Insert, Remove, RemoveAt, Clear and the string-keyed setter.
+ * Enumerating as T follows list order.
  */
 namespace BrireLix.SQL.Engine
 {
@@ -34,6 +34,8 @@ namespace BrireLix.SQL.Engine
             // The dictionary is updated first, so a duplicate name throws before the list changes.
             this._Dictionary.Add(item.Name, item);
             this._List.Insert(index, item);
+            ((INamed) item).NameChanged += new NameChangedDelegate(this.item_NameChanged);
+            this.FireItemAdded(item);
         }
 
         public void RemoveAt(int index)
@@ -41,6 +43,8 @@ namespace BrireLix.SQL.Engine
             T local = this._List[index];
             this._List.RemoveAt(index);
             this._Dictionary.Remove(local.Name);
+            ((INamed) local).NameChanged -= new NameChangedDelegate(this.item_NameChanged);
+            this.FireItemRemoved(local);
         }
 
         public T this[int index]
@@ -52,11 +56,21 @@ namespace BrireLix.SQL.Engine
             set
             {
                 // The old item's key is removed, and the new item is keyed under its own name at
-                // the same list position.
+                // the same list position; a duplicate name puts the old key back and throws.
                 T local = this._List[index];
                 this._Dictionary.Remove(local.Name);
-                this._Dictionary.Add(value.Name, value);
+                try
+                {
+                    this._Dictionary.Add(value.Name, value);
+                }
+                catch
+                {
+                    this._Dictionary.Add(local.Name, local);
+                    throw;
+                }
                 this._List[index] = value;
+                ((INamed) local).NameChanged -= new NameChangedDelegate(this.item_NameChanged);
+                ((INamed) value).NameChanged += new NameChangedDelegate(this.item_NameChanged);
             }
         }
 
@@ -84,7 +98,8 @@ namespace BrireLix.SQL.Engine
             {
                 // The duplicate check throws SQLEngineException before anything changes. Otherwise
                 // the entry under the item's current Name is dropped and re-added under newName.
-                if (this._Dictionary.ContainsKey(newName))
+                T existing;
+                if (this._Dictionary.TryGetValue(newName, out existing) && !object.ReferenceEquals(existing, local))
                 {
                     throw new SQLEngineException("Duplicate collection item name: " + newName);
                 }
@@ -218,9 +233,11 @@ namespace BrireLix.SQL.Engine
             {
                 int index;
                 T item;
-                // For an existing key, the new value takes the old item's list position and the
-                // entry stays under the given key, even if value.Name differs. The old item is
-                // unsubscribed and reported removed before the new one is reported added.
+                if (!this._Dictionary.Comparer.Equals(key, value.Name))
+                    throw new ArgumentException("The key must match the item's Name.", "key");
+                // For an existing key, the new value takes the old item's list position under the
+                // same key. The old item is unsubscribed and reported removed before the new one is
+                // reported added.
                 if (this._Dictionary.ContainsKey(key))
                 {
                     index = this._List.IndexOf(this._Dictionary[key]);
@@ -235,7 +252,7 @@ namespace BrireLix.SQL.Engine
                 else
                 {
                     // For a new key, the value is appended to the list and stored under the given
-                    // key.
+                    // key, which matches value.Name.
                     this._List.Add(value);
                     this._Dictionary[key] = value;
                     ((INamed) value).NameChanged += new NameChangedDelegate(this.item_NameChanged);
@@ -245,13 +262,11 @@ namespace BrireLix.SQL.Engine
         }
 
         /// <summary>
-        /// The pair's Key is used as the dictionary key, and no ItemAdded event is raised here.
+        /// The pair's Key is ignored: the entry is stored under Value.Name and ItemAdded is raised.
         /// </summary>
         public void Add(KeyValuePair<string, T> item)
         {
-            ((ICollection<KeyValuePair<string, T>>)this._Dictionary).Add(item);
-            this._List.Add(item.Value);
-            ((INamed)((T)item.Value)).NameChanged += new NameChangedDelegate(this.item_NameChanged);
+            this.Add(item.Key, item.Value);
         }
 
         public bool Contains(KeyValuePair<string, T> item)
@@ -272,6 +287,7 @@ namespace BrireLix.SQL.Engine
             {
                 this._List.Remove(item.Value);
                 ((INamed)((T)item.Value)).NameChanged -= new NameChangedDelegate(this.item_NameChanged);
+                this.FireItemRemoved(item.Value);
             }
             return flag;
         }
