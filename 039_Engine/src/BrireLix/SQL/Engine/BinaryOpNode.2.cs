@@ -329,7 +329,7 @@ namespace BrireLix.SQL.Engine
 
     /// <summary>
     /// Flattens a chain of ANDs into its conjuncts; for a AND (b AND c) the list gets a, b and c.
-    /// Under an AND, only operands that are binary nodes are added.
+    /// Under an AND, binary operands are flattened further and any other operand is added as is.
     /// </summary>
     public override void ExtractAnds(IList<ParseNode> nodes)
     {
@@ -337,8 +337,12 @@ namespace BrireLix.SQL.Engine
         {
             if (leftNode.ID == ParseNodeID.BinaryOp)
                 ((BinaryOpNode)leftNode).ExtractAnds(nodes);
+            else
+                nodes.Add(leftNode);
             if (rightNode.ID == ParseNodeID.BinaryOp)
                 ((BinaryOpNode)rightNode).ExtractAnds(nodes);
+            else
+                nodes.Add(rightNode);
         }
         else
             nodes.Add(this);
