@@ -78,9 +78,12 @@ namespace BrireLix.SQL.Engine
         case OperatorCode.Divide:
         case OperatorCode.Multiply:
         case OperatorCode.Power:
-        case OperatorCode.Equals:
         case OperatorCode.LessThan:
             return CompareOperands(left, right);
+        case OperatorCode.Equals:
+
+            return left.Equals(right);
+
         case OperatorCode.GreaterThanOrEquals:
 
             object lessThan = CompareOperands(left, right);

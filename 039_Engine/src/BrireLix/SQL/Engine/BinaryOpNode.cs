@@ -119,7 +119,11 @@ namespace BrireLix.SQL.Engine
 				case OperatorCode.Divide:
 				case OperatorCode.Multiply:
 				case OperatorCode.Power:
+					return Compare(r, w);
+
 				case OperatorCode.Equals:
+					return r.Equals(w);
+
 				case OperatorCode.LessThan:
 					return Compare(r, w);
 
@@ -180,14 +184,14 @@ namespace BrireLix.SQL.Engine
 					// accepts, so 0.1 + 0.2 (0.30000000000000004) and 0.3 both become 0.3 and
 					// neither sorts before the other.
 					int decim = 15;
-					double rdouble = System.Math.Round((double)r, decim);
+					double rdouble = System.Math.Round(Convert.ToDouble(r), decim);
 					double wdouble = (double)w;
 					wdouble = System.Math.Round(wdouble, decim);
 					resl = rdouble<wdouble;
 				}
 				else if (w.GetType() == typeof(System.Boolean))
 					// Booleans are converted to integers false=0 and true=1.
-					resl = (double)r < ((bool)w ? 1 : 0);
+					resl = Convert.ToDouble(r) < ((bool)w ? 1 : 0);
 				else
 					resl = null;
 
