@@ -30,7 +30,7 @@ internal sealed class SchemaSqlDialect : ISQLDialect
 		if (t==typeof(string))
 			return @"'"+val.ToString().Replace(@"'",@"''")+@"'"; 
 
-		return val.ToString();		// Integer, Floating Point etc don't need conversion
+		return Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture);		// Integer, Floating Point etc don't need conversion
 	}
 
 	//	Return wildcard matching character (used in LIKE expression)

@@ -116,9 +116,9 @@ internal sealed class SchemaSqlDialect2 : BrireLix.SQL.Engine.ISQLDialect
             // string cannot end the literal early.
             return StringCache.Get(1497949128) + value.ToString().Replace(StringCache.Get(1497949128), StringCache.Get(1497948215)) + StringCache.Get(1497949128);
         }
-        // Numbers and other types use their default ToString, which follows the current culture;
-        // for example, 1.5 is written with that culture's decimal separator.
-        return value.ToString();
+        // Numbers and other types are formatted with the invariant culture; for example, 1.5 is
+        // written with a period as the decimal separator.
+        return System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public char WildcardChar()
@@ -583,9 +583,13 @@ internal sealed class SqlServerSourceLoader : BrireLix.SQL.Engine.ISQLSourceLoad
                     string tableName = ObjectNames.Normalize(dr[StringCache.Get(1497951353)].ToString(), source.Dialect);
                     string colName = ObjectNames.Normalize(dr[StringCache.Get(1497951304)].ToString(), source.Dialect);
                     string sqlTypeName = dr[StringCache.Get(1497951321)].ToString();
-                    // The indexer throws KeyNotFoundException for a type missing from the map,
-                    // unlike the table pass, which falls back to the raw type name.
-                    string dotNetType = source.TypeMap[sqlTypeName];
+                    // A type missing from the map falls back to the raw type name, as in the
+                    // table pass.
+                    string dotNetType;
+                    if (!source.TypeMap.TryGetValue(sqlTypeName, out dotNetType))
+                    {
+                        dotNetType = sqlTypeName;
+                    }
 
                     if (database == null
                         || database.Name != catalogName)
@@ -1069,13 +1073,14 @@ internal sealed class SqliteSourceLoader : BrireLix.SQL.Engine.ISQLSourceLoader
                             // Columns are read by the same field name the table loop uses for
                             // table names, plus a type field; each declared type name goes through
                             // Type.GetType, which returns null for names it can't resolve.
-                            Community.CsharpSqlite.SQLiteClient.SqliteDataReader columnReader = columnCommand.ExecuteReader();
-
-                            while (columnReader.Read())
+                            using (Community.CsharpSqlite.SQLiteClient.SqliteDataReader columnReader = columnCommand.ExecuteReader())
                             {
-                                string columnName = columnReader[StringCache.Get(1497950952)].ToString();
-                                string typeName = columnReader[StringCache.Get(1497950924)].ToString();
-                                table.Columns.Add(new SQLColumn(columnName, System.Type.GetType(typeName), typeName));
+                                while (columnReader.Read())
+                                {
+                                    string columnName = columnReader[StringCache.Get(1497950952)].ToString();
+                                    string typeName = columnReader[StringCache.Get(1497950924)].ToString();
+                                    table.Columns.Add(new SQLColumn(columnName, System.Type.GetType(typeName), typeName));
+                                }
                             }
                         }
                     }
