@@ -138,8 +138,8 @@ namespace BrireLix.SQL.Engine
             xw.WriteStartElement("Column");
             xw.WriteAttributeString("Name", name);
             xw.WriteAttributeString("DBType", dbTypename);
-            // Only the short type name is written, while ReadXML resolves it with Type.GetType.
-            xw.WriteAttributeString("Type", type.Name);
+            // The assembly-qualified type name is written so that ReadXML can resolve it with Type.GetType.
+            xw.WriteAttributeString("Type", type.AssemblyQualifiedName);
             xw.WriteEndElement();
         }
 
