@@ -57,9 +57,9 @@ namespace BrireLix.SQL.Engine
 		  {
 			do
 			{
-			  // Exactly two characters is a bare quote pair. It is returned as is, since stripping
-			  // it would leave no name.
-			  if (name.Length == 2)
+			  // Two characters or fewer is a bare quote pair or a lone quote. It is returned as is,
+			  // since stripping it would leave no name.
+			  if (name.Length <= 2)
 				return name;
 			  
 			  // Validate that the start char is valid.
