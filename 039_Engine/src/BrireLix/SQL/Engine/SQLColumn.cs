@@ -135,9 +135,23 @@ namespace BrireLix.SQL.Engine
       // read the attributes
       m_Name = XmlHelper.Attribute(xn, "Name", String.Empty);
       m_DBTypeName = XmlHelper.Attribute(xn, "DBTypeName", String.Empty);
-      // Type.GetType returns null for a name it cannot resolve, so Type can end up null after
-      // reading.
-      m_Type = System.Type.GetType(XmlHelper.Attribute(xn, "Type", String.Empty));
+      // A name that no loaded assembly resolves leaves Type null after reading.
+      m_Type = ResolveType(XmlHelper.Attribute(xn, "Type", String.Empty));
+    }
+
+    private static System.Type ResolveType(string name)
+    {
+      System.Type t = System.Type.GetType(name);
+      if (t == null && name.Length > 0)
+      {
+        foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+        {
+          t = a.GetType(name);
+          if (t != null)
+            break;
+        }
+      }
+      return t;
     }
 
     public void WriteXML(XmlWriter xw)
@@ -145,8 +159,9 @@ namespace BrireLix.SQL.Engine
       xw.WriteStartElement("Column");
       xw.WriteAttributeString("Name", m_Name);
       xw.WriteAttributeString("DBTypeName", m_DBTypeName);
-      // FullName is what ReadXML later hands back to Type.GetType.
-      xw.WriteAttributeString("Type", m_Type.FullName);
+      // FullName is what ReadXML later resolves; a null Type writes no attribute.
+      if (m_Type != null)
+        xw.WriteAttributeString("Type", m_Type.FullName);
       xw.WriteEndElement();
     }
   }
