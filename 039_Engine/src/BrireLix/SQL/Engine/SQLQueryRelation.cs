@@ -100,10 +100,10 @@ namespace BrireLix.SQL.Engine
       {
         // Removes the relation from the old table's list before adding it to the new one, so
         // moving a side leaves no stale entry; the right table's list is untouched.
-        if (m_LeftTable != null)
+        if (m_LeftTable != null && m_LeftTable != m_RightTable)
           m_LeftTable.Relations.Remove(this);
         m_LeftTable = value;
-        if (m_LeftTable != null)
+        if (m_LeftTable != null && m_LeftTable != m_RightTable)
           m_LeftTable.Relations.Add(this);
       }
     }
@@ -118,10 +118,10 @@ namespace BrireLix.SQL.Engine
       {
         // Same bookkeeping as LeftTable on the right side's list; assigning null detaches that
         // side only.
-        if (m_RightTable != null)
+        if (m_RightTable != null && m_RightTable != m_LeftTable)
           m_RightTable.Relations.Remove(this);
         m_RightTable = value;
-        if (m_RightTable != null)
+        if (m_RightTable != null && m_RightTable != m_LeftTable)
           m_RightTable.Relations.Add(this);
       }
     }
