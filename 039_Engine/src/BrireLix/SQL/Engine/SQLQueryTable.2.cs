@@ -133,7 +133,7 @@ namespace BrireLix.SQL.Engine
                     }
                     else
                     {
-                        return unknownTableReference.ToString();
+                        return Reference() + ".*";
                     }
                 }
                 return Alias + ".*";
@@ -146,7 +146,7 @@ namespace BrireLix.SQL.Engine
             }
             if (table.Schema.Database.Source.Dialect is PostgreSQLDialect)
             {
-                return Alias + @"." + table.Columns[index].Name + @"\\\";
+                return Alias + @"." + table.Columns[index].Name;
             }
             return Alias + "." + table.Columns[index].Name;
         }
@@ -155,7 +155,7 @@ namespace BrireLix.SQL.Engine
         {
             if (index < 0)
             {
-                return @"\\\*";
+                return "*";
             }
             return table.Columns[index].ToString();
         }
