@@ -81,7 +81,7 @@ namespace BrireLix.SQL.Engine
         public string AliasReference()
         {
             // Without an alias the full table name is the reference.
-            if (Alias == String.Empty)
+            if (String.IsNullOrEmpty(Alias))
             {
                 if (table != null)
                 {
@@ -125,7 +125,7 @@ namespace BrireLix.SQL.Engine
         {
             if (index < 0)
             {
-                if (Alias == String.Empty)
+                if (String.IsNullOrEmpty(Alias))
                 {
                     if (table != null)
                     {
@@ -164,7 +164,7 @@ namespace BrireLix.SQL.Engine
         {
             if (table != null)
             {
-                if (Alias != String.Empty)
+                if (!String.IsNullOrEmpty(Alias))
                 {
                     return Alias + " (SELECT * FROM " + table.ToString()+")";
                 }

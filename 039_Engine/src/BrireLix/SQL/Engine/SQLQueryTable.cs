@@ -122,7 +122,7 @@ namespace BrireLix.SQL.Engine
     {
       // With no alias the full table text is used, from the known table first, else from the
       // unknown reference.
-      if (Alias == string.Empty)
+      if (String.IsNullOrEmpty(Alias))
       {
         if (m_Table != null)
           return m_Table.ToString();
@@ -179,7 +179,7 @@ namespace BrireLix.SQL.Engine
       {
         // A negative index asks for all columns: with alias A this gives A.*, with a known table T
         // it gives T.*, and for an unknown table without alias the reference text alone.
-        if (Alias == string.Empty)
+        if (String.IsNullOrEmpty(Alias))
         {
           if (m_Table != null)
             return m_Table.ToString() + ".*";
@@ -233,7 +233,7 @@ namespace BrireLix.SQL.Engine
       // A ( SELECT <UNKNOWN> ).
       if (m_Table != null)
       {
-        if (Alias != string.Empty)
+        if (!String.IsNullOrEmpty(Alias))
           return Alias + " ( " + m_Table.ToString() + " )";
         else
           return m_Table.ToString();
