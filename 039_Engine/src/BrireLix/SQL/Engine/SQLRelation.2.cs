@@ -90,14 +90,14 @@ namespace BrireLix.SQL.Engine
             {
                 // Detaching from the old table first keeps each table's list consistent with the
                 // relation's sides.
-                if (left != null)
+                if (left != null && left != right)
                 {
                     left.Relations.Remove(this);
                 }
 
                 left = value;
 
-                if (left != null)
+                if (left != null && left != right)
                 {
                     left.Relations.Add(this);
                 }
@@ -115,14 +115,14 @@ namespace BrireLix.SQL.Engine
             }
             set
             {
-                if (right != null)
+                if (right != null && right != left)
                 {
                     right.Relations.Remove(this);
                 }
 
                 right = value;
 
-                if (right != null)
+                if (right != null && right != left)
                 {
                     right.Relations.Add(this);
                 }
