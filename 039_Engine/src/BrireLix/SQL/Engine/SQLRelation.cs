@@ -92,10 +92,10 @@ namespace BrireLix.SQL.Engine
             {
                 // Detaches from the previous left table before attaching to the new one; the right
                 // table's list is not affected.
-                if (m_LeftTable != null)
+                if (m_LeftTable != null && m_LeftTable != m_RightTable)
                     m_LeftTable.Relations.Remove(this);
                 m_LeftTable = value;
-                if (m_LeftTable != null)
+                if (m_LeftTable != null && m_LeftTable != m_RightTable)
                     m_LeftTable.Relations.Add(this);
             }
         }
@@ -110,10 +110,10 @@ namespace BrireLix.SQL.Engine
             {
                 // Assigning null removes the relation from the right table only; the left table
                 // still lists it.
-                if (m_RightTable != null)
+                if (m_RightTable != null && m_RightTable != m_LeftTable)
                     m_RightTable.Relations.Remove(this);
                 m_RightTable = value;
-                if (m_RightTable!=null)
+                if (m_RightTable!=null && m_RightTable != m_LeftTable)
                     m_RightTable.Relations.Add(this);
             }
         }
