@@ -140,16 +140,15 @@ namespace BrireLix.SQL.Engine {
 		public bool Matches(TableReference tr) {
 			// Table names must match ignoring case before any qualifier is considered.
 			if ( String.Compare(tr.TableName, name, true) != 0 ) return false;
-			// If either qualifier is missing, the table name match alone is accepted, so the
-			// schema comparison further down is reached only when both qualifiers are present, and
-			// then the database check returns first.
-			if ( tr.SchemaName == string.Empty || tr.DatabaseName == string.Empty ) return true;
+			// If both qualifiers are missing, the table name match alone is accepted; otherwise
+			// each qualifier that is present must match.
+			if ( tr.SchemaName == string.Empty && tr.DatabaseName == string.Empty ) return true;
 			if ( tr.DatabaseName != string.Empty ) {
-				// Requires the table to be attached to a schema; a detached table with a fully
+				// Requires the table to be attached to a schema; a detached table with a
 				// qualified reference dereferences a null schema.
-				return string.Compare(tr.DatabaseName, schema.database.Name, true) == 0;
+				if ( string.Compare(tr.DatabaseName, schema.database.Name, true) != 0 ) return false;
 			}
-			else if ( tr.SchemaName != string.Empty ) {
+			if ( tr.SchemaName != string.Empty ) {
 				return string.Compare(tr.SchemaName, schema.Name, true) == 0;
 			}
 			return true;
