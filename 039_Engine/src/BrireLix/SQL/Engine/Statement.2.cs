@@ -309,9 +309,10 @@ public sealed class Statement
 
             default:
 
-                // Plain comparisons and LIKE take a single right operand; its null result is not
-                // checked here.
+                // Plain comparisons and LIKE take a single right operand, which must be present.
                 ParseNode operand2 = ParseInExpression();
+                if ( operand2 == null )
+                    StatementParseError( "Expecting expression after comparison operator" );
                 return new BinaryOpNode( op, expr, operand2 );
         }
     }

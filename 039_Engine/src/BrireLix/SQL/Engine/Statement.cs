@@ -233,7 +233,7 @@ namespace BrireLix.SQL.Engine
 
                 if (this.mParseHelper.MatchKeyword(Strings.Get(1497953045)))
                 {
-                    ParseNode havingClause = SQLExpr();
+                    ParseNode havingClause = Or();
                     if (havingClause == null)
                         ParseError(Strings.Get(1497953126));
                     selectNode.Having = havingClause;
@@ -524,11 +524,11 @@ namespace BrireLix.SQL.Engine
             else if (this.mParseHelper.MatchText(Strings.Get(1497948985)))
             {
                 if (this.mParseHelper.MatchKeyword(Strings.Get(1497952690)))
-                    code = OperatorCode.LessThanOrEqualsAny;
+                    code = OperatorCode.LessThanAny;
                 else if (this.mParseHelper.MatchKeyword(Strings.Get(1497951583)))
-                    code = OperatorCode.LessThanOrEqualsAll;
+                    code = OperatorCode.LessThanAll;
                 else
-                    code = OperatorCode.LessThanOrEquals;
+                    code = OperatorCode.LessThan;
             }
             else if (this.mParseHelper.MatchText(Strings.Get(1497948968)))
             {
@@ -625,6 +625,8 @@ namespace BrireLix.SQL.Engine
                     // Plain comparisons and Like take one right operand, which may be a grouped
                     // full condition.
                     ParseNode otherNode = SQLExprOptParens();
+                    if (otherNode == null)
+                        ParseError("Right operand expected");
                     return new BinaryOpNode(code, node, otherNode);
             }
         }
@@ -947,6 +949,8 @@ namespace BrireLix.SQL.Engine
                         if (elseVal == null)
                             ParseError(Strings.Get(1497954834));
                         caseNode.SetElseResult(elseVal);
+                        if (! this.mParseHelper.MatchKeyword(Strings.Get(1497954873)))
+                            ParseError("End of case expression expected");
                     }
                     break;
                 }
