@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Text;
 using System.Reflection;
+using System.Globalization;
 
 namespace BrireLix.SQL.Engine
 {
@@ -210,7 +211,7 @@ public static class XmlHelper
     public static void WriteObject( XmlWriter xw, object obj, string name )
     {
         xw.WriteStartElement( name );
-        // Values are written with culture-dependent ToString, so round-tripping through ReadObject
+        // Numbers are written with culture-dependent ToString, so round-tripping through ReadObject
         // relies on the same culture being in effect.
         if ( obj == null )
         {
@@ -229,7 +230,7 @@ public static class XmlHelper
         else if ( obj is DateTime )
         {
             xw.WriteAttributeString( "type", "date" );
-            xw.WriteAttributeString( "value", obj.ToString() );
+            xw.WriteAttributeString( "value", ( (DateTime)obj ).ToString( "o", CultureInfo.InvariantCulture ) );
         }
         else if ( obj is string )
         {
@@ -270,7 +271,8 @@ public static class XmlHelper
         else if ( type == "date" )
         {
             DateTime dt;
-            if ( DateTime.TryParse( value, out dt ) )
+            if ( DateTime.TryParseExact( value, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dt ) ||
+                DateTime.TryParse( value, out dt ) )
                 return dt;
             throw new SQLEngineException( "cannot parse date: " + value );
         }
