@@ -1,6 +1,6 @@
 /*
- * Treats strings that differ only in case as equal keys, hashing their lower-cased form so that
- * equal keys share a hash.
+ * Treats strings that differ only in case as equal keys, hashing them by the same culture-aware,
+ * case-insensitive rule so that equal keys share a hash.
  */
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,6 @@ internal sealed class CaseInsensitiveComparer : IEqualityComparer<string>
 
 	public int GetHashCode(string s)
 	{
-		return s.ToLower().GetHashCode();
+		return StringComparer.CurrentCultureIgnoreCase.GetHashCode(s);
 	}
 }
