@@ -77,8 +77,6 @@ internal sealed partial class ConstantNode : ParseNode
                             sb.Append(item.ToString());
                     }
                 }
-
-                sb.Append(';');
             }
 
             return sb.ToString();
