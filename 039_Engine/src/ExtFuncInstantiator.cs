@@ -44,6 +44,9 @@ internal sealed partial class UnaryNode : ParseNode
     public override int ArgumentCount { get { return 1; } }
     public override string ToString()
     {
+        if (operatorCode == OperatorCode.Paren) return "(" + operand.ToString() + ")";
+        if (operatorCode == OperatorCode.Negate) return "-" + operand.ToString();
+        if (operatorCode == OperatorCode.Not) return "Not " + operand.ToString();
         return operatorCode.ToString() + operand.ToString();
     }
 
