@@ -102,8 +102,11 @@ internal sealed partial class LeftRightNode : ParseNode
             case SetOperator.Intersect:
                 opType = " INTERSECT ";
                 break;
+            case SetOperator.Union:
+                opType = " UNION ";
+                break;
         }
-        // Operator kinds without a case, such as Union, leave the separator empty, so the two
+        // Operator kinds without a case leave the separator empty, so the two
         // sides are printed with nothing between them.
         return left.ToString() + opType + right.ToString();
     }

@@ -9,7 +9,7 @@ using BrireLix.SQL.Engine;
 
 internal enum JoinType { Inner, Cross, Left, Right, Full, Natural }
 
-internal enum SetOperator { And, Or, Xor, Intersect }
+internal enum SetOperator { And, Or, Xor, Intersect, Union }
 
 internal sealed partial class UnionNode : ParseNode
 {
