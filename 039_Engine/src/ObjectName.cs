@@ -141,10 +141,10 @@ internal sealed class ObjectName
 					}
 				}
 
-				// The first candidate whose table parts fit decides the result: if it lacks the
-				// column, false is returned without trying later candidates.
+				// A candidate whose table parts fit but which lacks the column is passed over, and
+				// later candidates are tried.
 				if (columnIndex==-1)
-					return false;
+					continue;
 			}
 
 			queryTable=candidate;

@@ -191,10 +191,10 @@ internal sealed class QualifiedName
                         break;
                     }
                 }
-                // The first table that matches by name decides the result: if it lacks the column,
-                // the search stops with false instead of trying the later tables.
+                // A table that matches by name but lacks the column is passed over, and the later
+                // tables are tried.
                 if (columnIndex == -1)
-                    return false;
+                    continue;
             }
             source = queryTable;
             return true;
