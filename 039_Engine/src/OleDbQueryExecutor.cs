@@ -21,7 +21,7 @@ internal sealed class OleDbQueryExecutor : IDBDataQuery
 		{
 			conn.Open();
 
-			OleDbCommand	cmd=new OleDbCommand("SELECT n."+column.Name+" FROM "+column.Table.ToString(),conn);
+			OleDbCommand	cmd=new OleDbCommand("SELECT DISTINCT "+column.Name+" FROM "+column.Table.ToString(),conn);
 
 			using (OleDbDataReader r=cmd.ExecuteReader())
 			{
