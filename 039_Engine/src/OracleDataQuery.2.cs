@@ -17,7 +17,7 @@ internal sealed class OracleDataQuery : IDBDataQuery
             conn.Open();
 
             // The column and table names are pasted into the SQL text unquoted.
-            using (OracleDataReader reader = new OracleCommand("select " + column.Name + " from " + column.Table.ToString(), conn).ExecuteReader())
+            using (OracleDataReader reader = new OracleCommand("select distinct " + column.Name + " from " + column.Table.ToString(), conn).ExecuteReader())
             {
                 List<object> list = new List<object>();
 
