@@ -91,12 +91,11 @@ internal sealed class ObjectName
 
 		foreach (SQLQueryTable candidate in tables)
 		{
-			// An aliased candidate matches only a name whose table part equals the alias, ignoring
-			// case, and which has no database or schema part; a bare column name therefore skips
-			// aliased candidates.
+			// An aliased candidate matches only a name with no database or schema part whose table
+			// part is empty or equals the alias, ignoring case.
 			if (candidate.Alias!=string.Empty && candidate.Alias!=null)
 			{
-				if (_databaseName!=string.Empty || _schemaName!=string.Empty || string.Compare(_tableName,candidate.Alias,true)!=0)
+				if (_databaseName!=string.Empty || _schemaName!=string.Empty || _tableName!=string.Empty && string.Compare(_tableName,candidate.Alias,true)!=0)
 					continue;
 
 				matched=candidate.Table;

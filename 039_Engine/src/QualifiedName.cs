@@ -144,11 +144,11 @@ internal sealed class QualifiedName
         SQLTable matched = null;
         foreach (SQLQueryTable queryTable in tables)
         {
-            // An aliased table matches only an unqualified or table-qualified name whose table
+            // An aliased table matches an unqualified name, or a table-qualified name whose table
             // part equals the alias, ignoring case.
             if (queryTable.Alias != string.Empty && queryTable.Alias != null)
             {
-                if (databaseName != string.Empty || schemaName != string.Empty || string.Compare(tableName, queryTable.Alias, true) != 0)
+                if (databaseName != string.Empty || schemaName != string.Empty || tableName != string.Empty && string.Compare(tableName, queryTable.Alias, true) != 0)
                     continue;
                 matched = queryTable.Table;
             }
