@@ -153,7 +153,7 @@ internal sealed class OleDbSourceLoader : ISQLSourceLoader
             //this to map incoming data to our own type system
             foreach (System.Data.DataRow dr in cn.GetSchema("DataTypes").Rows)
             {
-                newsource.TypeMap[dr["TYPE_NAME"].ToString()] = dr["DATA_TYPE"].ToString();
+                newsource.TypeMap[dr["TypeName"].ToString()] = dr["DATA_TYPE"].ToString();
             }
 
             // An empty restriction is turned into null, so it places no limit on the schema and
@@ -346,9 +346,9 @@ internal sealed class SqlServerSourceLoader : ISQLSourceLoader
                     colname = ObjectNames.Normalize(dr["COLUMN_NAME"].ToString(), newsource.Dialect);
                     typename = dr["DATA_TYPE"].ToString();
 
-                    // The indexer throws KeyNotFoundException if a view column type is missing
-                    // from the map.
-                    string xmlsqltype = newsource.TypeMap[typename];
+                    // An unmapped view column type keeps its own name as the type string.
+                    string xmlsqltype;
+                    if (!newsource.TypeMap.TryGetValue(typename, out xmlsqltype)) xmlsqltype = typename;
 
                     if (database == null || database.Name != viewdbname)
                     {
@@ -369,6 +369,7 @@ internal sealed class SqlServerSourceLoader : ISQLSourceLoader
                             database.Schemas.Add(schema);
                             table = null;
                         }
+                        table = null;
                     }
 
                     if (table == null || table.Name != viewname)
