@@ -22,7 +22,7 @@ internal sealed class SqlQueryExecutor : IDBDataQuery
 		{
 			conn.Open();
 
-			SqlCommand	cmd=new SqlCommand("SELECT n."+column.Name+" FROM "+column.Table.ToString(),conn);
+			SqlCommand	cmd=new SqlCommand("SELECT DISTINCT "+column.Name+" FROM "+column.Table.ToString(),conn);
 
 			using (SqlDataReader r=cmd.ExecuteReader())
 			{
