@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 using BrireLix.SQL.Engine;
 
 /// <summary>
@@ -170,9 +171,9 @@ internal sealed class SqlScanner
                 ReadChar();
         }
 
-        // TryParse uses the current culture, and the substring includes the leading whitespace and
+        // TryParse uses the invariant culture, and the substring includes the leading whitespace and
         // sign. For " -1.5e3" the value is -1500.
-        if (!double.TryParse(text.Substring(savedPos, pos - savedPos), out Value))
+        if (!double.TryParse(text.Substring(savedPos, pos - savedPos), NumberStyles.Float, CultureInfo.InvariantCulture, out Value))
         {
             Restore();
             return false;
@@ -191,9 +192,10 @@ internal sealed class SqlScanner
         Save();
         SkipWhitespace();
 
-        // The minus sign is accepted at any position, so "5-3" is taken whole and then rejected by
-        // TryParse, which restores the position.
-        while ("1234567890-".IndexOf((char)PeekChar()) >= 0)
+        // An optional leading minus sign is accepted, followed by digits only.
+        if (PeekChar() == '-')
+            ReadChar();
+        while ("1234567890".IndexOf((char)PeekChar()) >= 0)
             ReadChar();
 
         if (!int.TryParse(text.Substring(savedPos, pos - savedPos), out Value))
@@ -307,9 +309,8 @@ internal sealed class SqlScanner
     public bool ReadQuotedString(ref string value)
     {
         Save();
-        // MatchKeyword requires a terminator after the opening quote, so a quote immediately
-        // followed by text does not open a string here.
-        if (!MatchKeyword("\""))
+        // The opening quote may be followed directly by the text of the string.
+        if (!MatchText("\""))
             return false;
 
         StringBuilder sb = new StringBuilder();
@@ -627,11 +628,15 @@ internal sealed class SqlScanner
         // First look for a quoting name
         if (PeekChar() == dialect.StartNameQuote()[0])
         {
-            // ReadUntil here collects from the opening bracket, so Substring(1) drops it: for "[My
-            // Col]" the result is "My Col".
+            // The opening quote is consumed first and the text between the quotes is returned: for
+            // "[My Col]" the result is "My Col".
+            int quoteStart = pos;
+            ReadChar();
             string name = ReadUntil(dialect.EndNameQuote()[0]);
             if (name != null)
-                name = name.Substring(1);
+                name = text.Substring(quoteStart + 1, pos - quoteStart - 2);
+            else
+                pos = quoteStart;
             return name;
         }
 
