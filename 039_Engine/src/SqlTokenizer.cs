@@ -233,7 +233,7 @@ internal sealed class SqlTokenizer
 	{
 		Remember();
 
-		if (!MatchKeyword(@""""))
+		if (!MatchText(@""""))
 			return false;
 
 		StringBuilder	b=new StringBuilder();
@@ -497,11 +497,15 @@ internal sealed class SqlTokenizer
 	{
 		SkipWhitespace();
 
-		// A name starting with the dialect's start quote is read with ReadUntil up to the end
-		// quote and skips the reserved-word check; SetDialect must have been called first.
+		// A name starting with the dialect's start quote is read up to the next end quote and
+		// skips the reserved-word check; SetDialect must have been called first.
 		if (PeekChar()==_dialect.StartNameQuote()[0])
 		{
-			string		s=ReadUntil(_dialect.EndNameQuote()[0]);
+			int			end=_buffer.IndexOf(_dialect.EndNameQuote()[0],_pos+1);
+			string		s=(end>=0) ? _buffer.Substring(_pos,end-_pos) : null;
+
+			if (end>=0)
+				_pos=end+1;
 
 				if (s!=null)
 					s=s.Substring(1);
