@@ -16,7 +16,7 @@ internal sealed class SqliteDataQuery : IDBDataQuery
         using (SqliteConnection conn = new SqliteConnection(dataSource))
         {
             conn.Open();
-            using (SqliteCommand comm = new SqliteCommand("select " + column.Name + " from " + column.Table.ToString(), conn))
+            using (SqliteCommand comm = new SqliteCommand("select distinct " + column.Name + " from " + column.Table.ToString(), conn))
             {
                 using (SqliteDataReader reader = comm.ExecuteReader())
                 {
