@@ -106,7 +106,8 @@ namespace BrireLix.Spatial.LayerLoaders
 		{
 			BackgroundWorker aBackgroundWorker = sender as BackgroundWorker;
 
-			Thread.CurrentThread.Name = "LayerLoader_" + this.mLayer.Description;
+			if (Thread.CurrentThread.Name == null)
+				Thread.CurrentThread.Name = "LayerLoader_" + this.mLayer.Description;
 
 			try
 			{
@@ -269,7 +270,7 @@ namespace BrireLix.Spatial.LayerLoaders
 						if (aRow.RowState == DataRowState.Deleted || aRow.RowState == DataRowState.Detached)
 							continue;
 
-						for (Int32 i = 1; i < aTable.Columns.Count; i++)
+						for (Int32 i = 0; i < aTable.Columns.Count; i++)
 						{
 							DataColumn aColumn = aTable.Columns[i];
 							object aValue = aRow[i];

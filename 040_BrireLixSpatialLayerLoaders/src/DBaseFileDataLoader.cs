@@ -181,8 +181,9 @@ namespace BrireLix.Spatial.LayerLoaders
 			// Extract true caller
 			BackgroundWorker worker = obj as BackgroundWorker;
 
-			// Name the thread
-			Thread.CurrentThread.Name = "BrireLix.Spatial.I/T/DBaseFileD " + m_source.Description;
+			// Name the thread, unless a reused pool thread already has a name
+			if (Thread.CurrentThread.Name == null)
+				Thread.CurrentThread.Name = "BrireLix.Spatial.I/T/DBaseFileD " + m_source.Description;
 			// The exception is stored instead of rethrown, so the worker always completes normally
 			// from its own point of view.
 			try
