@@ -99,16 +99,25 @@ namespace BrireLix.Spatial.LayerLoaders
 
         void _Load_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            lock (_LoadLock)
             {
-                // Cancellation is requested but never checked during the load, so a cancelled load
-                // runs through to the end.
-                Load(this._Layer);
-                this._Error = null;
-            }
-            catch (Exception x)
-            {
-                this._Error = x;
+                // Cancellation is only checked before the load starts, so a cancelled load that
+                // has already started runs through to the end before a newer one begins.
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                try
+                {
+                    Load(this._Layer);
+                    this._Error = null;
+                }
+                catch (Exception x)
+                {
+                    this._Error = x;
+                }
             }
         }
 
@@ -305,6 +314,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
         #region vars
         private BackgroundWorker _BackgroundWorker = null;
+        private readonly object _LoadLock = new object();
         private Layer _Layer = null;
         // Events
         private EventHandler _Loaded = null;
