@@ -24,6 +24,7 @@ namespace BrireLix.Spatial.LayerLoaders
         string fileName;
         List<string> usedColumns = new List<string>();
         List<int> usedColumnIndices = new List<int>();
+        object loadLock = new object();
         bool usesUDT;
         string uiSaveConnectionString;
         string uiSaveCommandText;
@@ -149,8 +150,13 @@ namespace BrireLix.Spatial.LayerLoaders
             {
                 // Errors are stored in Error and are not rethrown, so Loaded is still raised after
                 // a failed load. Handlers should check Error.
-                Load(w, e);
-                error = null;
+                // Loads and schema reads share the column lists and file name, so they run one
+                // at a time.
+                lock (loadLock)
+                {
+                    Load(w, e);
+                    error = null;
+                }
             }
             catch (Exception x)
             {
@@ -306,6 +312,10 @@ namespace BrireLix.Spatial.LayerLoaders
             // Find which columns are used.
             ParseCommandText(layer);
 
+            if (dataSource != null)
+            {
+                dataSource.Close();
+            }
             dataSource = new DBaseFile();
             dataSource.UsedColumns = usedColumns;
             dataSource.OpenRead(fileName);
@@ -533,7 +543,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void Create(SqlConnection connection, DataTable table)
         {
-            StringBuilder createStatement = new StringBuilder("CREATE TABLE");
+            StringBuilder createStatement = new StringBuilder("CREATE TABLE ");
             createStatement.Append(table.TableName);
             createStatement.Append(" (");
 
@@ -720,24 +730,27 @@ namespace BrireLix.Spatial.LayerLoaders
             // A separate reader is used, so a schema read does not disturb dataSource while a load
             // is running.
             DBaseFile schemaSource = new DBaseFile();
-            try
+            lock (loadLock)
             {
-                // Find which columns are used.
-                ParseCommandText(layer);
+                try
+                {
+                    // Find which columns are used.
+                    ParseCommandText(layer);
 
-                schemaSource.UsedColumns = usedColumns;
-                schemaSource.OpenRead(fileName);
-                CheckColumns(schemaSource);
+                    schemaSource.UsedColumns = usedColumns;
+                    schemaSource.OpenRead(fileName);
+                    CheckColumns(schemaSource);
 
-                // The table only gets columns, never rows, so its row count is zero.
-                schemaSource.AddColumns(data, usedColumnIndices.ToArray());
-                return data;
-            }
-            finally
-            {
-                // The reader is closed even when parsing or a column lookup fails. The exception
-                // still reaches the caller.
-                schemaSource.Close();
+                    // The table only gets columns, never rows, so its row count is zero.
+                    schemaSource.AddColumns(data, usedColumnIndices.ToArray());
+                    return data;
+                }
+                finally
+                {
+                    // The reader is closed even when parsing or a column lookup fails. The exception
+                    // still reaches the caller.
+                    schemaSource.Close();
+                }
             }
         }
 

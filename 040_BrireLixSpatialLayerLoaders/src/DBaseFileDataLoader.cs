@@ -66,6 +66,10 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// </summary>
 		DBaseFile                     m_reader;
 		/// <summary>
+		/// Loads and schema reads share the file name and column lists, so they run one at a time.
+		/// </summary>
+		object                        m_loadLock = new object();
+		/// <summary>
 		/// Chooses the SQL type name SaveWithSchema writes for geometry columns.
 		/// </summary>
 		bool                          m_useUDTs = false;
@@ -188,8 +192,11 @@ namespace BrireLix.Spatial.LayerLoaders
 			// from its own point of view.
 			try
 			{
-				Load (worker, e);
-				m_loadError = null;
+				lock (m_loadLock)
+				{
+					Load (worker, e);
+					m_loadError = null;
+				}
 			}
 			catch (Exception ex)
 			{
@@ -541,27 +548,30 @@ namespace BrireLix.Spatial.LayerLoaders
 
 			// Open source file
 			DBaseFile reader = new DBaseFile();
-			try
+			lock (m_loadLock)
 			{
-				// Pick up connection string parts
-				PickConnectionString (m_source);
+				try
+				{
+					// Pick up connection string parts
+					PickConnectionString (m_source);
 
-				// Open source file
-				reader.UsedColumns = m_appliedFieldList;
-				reader.OpenRead (m_file);
+					// Open source file
+					reader.UsedColumns = m_appliedFieldList;
+					reader.OpenRead (m_file);
 
-				// Pick columns
-				PickColumns (reader);
+					// Pick columns
+					PickColumns (reader);
 
-				// Add columns
-				reader.AddColumns (dt, m_appliedFields.ToArray());
-				return dt;
-			}
-			finally
-			{
-				// The reader is local, not m_reader, so it is closed here even when a column
-				// lookup throws.
-				reader.Close();
+					// Add columns
+					reader.AddColumns (dt, m_appliedFields.ToArray());
+					return dt;
+				}
+				finally
+				{
+					// The reader is local, not m_reader, so it is closed here even when a column
+					// lookup throws.
+					reader.Close();
+				}
 			}
 		}
 
