@@ -288,45 +288,57 @@ namespace BrireLix.Spatial.LayerLoaders
 			PickConnectionString (m_source);
 
 			// Open source file
-			m_reader = new DBaseFile();
-			m_reader.UsedColumns = m_appliedFieldList;
-			m_reader.OpenRead (m_file);
-
-			// Pick columns
-			PickColumns (m_reader);
-
-			// Set up data load for all columns - the array will be used later.
-			object [] data = new object [m_appliedFields.Count];
-			// Columns are added in m_appliedFields order, so data[y] lines up with column y of
-			// every row.
-			m_reader.AddColumns (dt, m_appliedFields.ToArray());
-				
-			// Read data
-			int len = m_reader.RecordCount;
-			// The filter holds a reference to the same array that each record is copied into, so
-			// its script is evaluated against the current record.
-			Layer.ArrayWrapper filter = new Layer.ArrayWrapper(dt){Array=data, Script=m_source.LoadFilterScript};
-			for (int x=0; x<len; x++)
+			DBaseFile reader = new DBaseFile();
+			m_reader = reader;
+			try
 			{
-				// Records are addressed by zero-based position; deleted records are skipped before
-				// any values are copied.
-				m_reader.RecordNumber = x;
-				if (m_reader.Deleted)
-					continue;
+				reader.UsedColumns = m_appliedFieldList;
+				reader.OpenRead (m_file);
 
-				for (int y=0; y<m_appliedFields.Count; y++)
-					data [y] = m_reader.Fields [m_appliedFields [y]].Value;
+				// Pick columns
+				PickColumns (reader);
 
-				if (!filter.EvaluateBool())
-					continue;
-				// Rows.Add copies the values out of the array, so reusing data for the next record
-				// does not alter rows already added.
-				dt.Rows.Add (data);
+				// Set up data load for all columns - the array will be used later.
+				object [] data = new object [m_appliedFields.Count];
+				// Columns are added in m_appliedFields order, so data[y] lines up with column y of
+				// every row.
+				reader.AddColumns (dt, m_appliedFields.ToArray());
+					
+				// Read data
+				int len = reader.RecordCount;
+				// The filter holds a reference to the same array that each record is copied into, so
+				// its script is evaluated against the current record.
+				Layer.ArrayWrapper filter = new Layer.ArrayWrapper(dt){Array=data, Script=m_source.LoadFilterScript};
+				for (int x=0; x<len; x++)
+				{
+					if (worker != null && worker.CancellationPending)
+					{
+						e.Cancel = true;
+						return;
+					}
+					// Records are addressed by zero-based position; deleted records are skipped before
+					// any values are copied.
+					reader.RecordNumber = x;
+					if (reader.Deleted)
+						continue;
+
+					for (int y=0; y<m_appliedFields.Count; y++)
+						data [y] = reader.Fields [m_appliedFields [y]].Value;
+
+					if (!filter.EvaluateBool())
+						continue;
+					// Rows.Add copies the values out of the array, so reusing data for the next record
+					// does not alter rows already added.
+					dt.Rows.Add (data);
+				}
 			}
-			// If reading throws, these lines are skipped and m_reader stays set until Close or
-			// Dispose closes it.
-			m_reader.Close();
-			m_reader = null;
+			finally
+			{
+				// The file is closed whether reading completes, is cancelled or throws.
+				reader.Close();
+				if (m_reader == reader)
+					m_reader = null;
+			}
 
 			// Store final table
 			dt.AcceptChanges();
