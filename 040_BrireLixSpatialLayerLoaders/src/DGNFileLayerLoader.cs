@@ -713,6 +713,16 @@ namespace BrireLix.Spatial.LayerLoaders
 
                     // Starts from the largest EntityID among added rows. GetEntityID hands out
                     // values from this counter for rows that have none.
+                    var addedRows = new List<DataRow>();
+                    foreach (DataRow row in table.Rows)
+                    {
+                        if (row.RowState == DataRowState.Added)
+                        {
+                            addedRows.Add(row);
+                        }
+                    }
+                    int addedIndex = 0;
+
                     int nextEntityID = 0;
                     foreach (DataRow row in changes.Rows)
                     {
@@ -740,7 +750,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
                             dgnAccess.AddElement(element);
                             // Writes back the ElementID that AddElement assigned to the element.
-                            row[1] = element.ElementID;
+                            addedRows[addedIndex++][1] = element.ElementID;
                         }
                         else if (row.RowState == DataRowState.Deleted)
                         {
@@ -794,16 +804,16 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Returns the row's EntityID. If it is null, it uses the counter value and advances the
-        /// counter.
+        /// Returns the row's EntityID. If it is null, it advances the counter and uses the new
+        /// value.
         /// </summary>
         private int GetEntityID(ref int NextEntityID, DataRow row)
         {
             int? id = row.Field<int?>(3);
             if (!id.HasValue)
             {
-                id = NextEntityID;
                 NextEntityID++;
+                id = NextEntityID;
             }
             return id.Value;
         }
