@@ -122,6 +122,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 try
                 {
                     type = (LoadTypeEnum)(Enum.Parse(typeof(LoadTypeEnum), pieces[1]));
+                    if (!Enum.IsDefined(typeof(LoadTypeEnum), type)) type = LoadTypeEnum.Flat;
                 }
                 catch
                 {

@@ -133,6 +133,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 try
                 {
                     _loadType = (LoadTypeEnum)Enum.Parse(typeof(LoadTypeEnum), lDWGTokens[1]);
+                    if (!Enum.IsDefined(typeof(LoadTypeEnum), _loadType)) _loadType = LoadTypeEnum.ByLayer;
                 }
                 catch { _loadType = LoadTypeEnum.ByLayer; }
             }
