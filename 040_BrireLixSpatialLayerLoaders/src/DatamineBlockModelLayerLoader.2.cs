@@ -374,6 +374,7 @@ namespace BrireLix.Spatial.LayerLoaders
 			ParseCommandText(mLayer);
 			using (DatamineAccessor da = new DatamineAccessor())
 			{
+				da.UsedColumns = mUsedColumns;
 				da.Open(mFilePath, true);
 				output.Columns.Add("Geometry", typeof(Geometry));
 				foreach (DataColumn c in da.DataTable.Columns)

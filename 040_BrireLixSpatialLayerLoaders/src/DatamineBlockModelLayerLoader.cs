@@ -337,7 +337,8 @@ namespace BrireLix.Spatial.LayerLoaders
 
         /// <summary>
         /// Builds an empty table with a Geometry column followed by the columns the accessor
-        /// reports, with their types but no expressions and no rows. UsedColumns is not set here.
+        /// reports, with their types but no expressions and no rows. UsedColumns is set as in Load,
+        /// so the schema lists the same columns.
         /// </summary>
         public object LoadSchema()
         {
@@ -347,6 +348,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
             using (var db = new DatamineAccessor())
             {
+                db.UsedColumns = _selectedFields;
                 db.Open(_filePath, true);
 
                 t.Columns.Add("Geometry", typeof(Geometry));
