@@ -38,6 +38,13 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         private List<string> _selectedFields = new List<string>();
         string _filePath;
+        private readonly object _pathLock = new object();
+
+        /// <summary>
+        /// The worker running Load on the current thread, or null when Load runs outside a worker.
+        /// </summary>
+        [ThreadStatic]
+        private static BackgroundWorker _currentWorker;
 
         public DatamineBlockModelLayerLoader()
         {
@@ -98,16 +105,25 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void bgw_DoWork(object sender, DoWorkEventArgs e)
         {
+            var worker = (BackgroundWorker)sender;
+            _currentWorker = worker;
             try
             {
-                // Every exception is caught and kept in _exception, so a failed load shows up
-                // through the Error property and not through the completion event's arguments.
+                // Every exception of a load that was not cancelled is caught and kept in
+                // _exception, so a failed load shows up through the Error property and not
+                // through the completion event's arguments.
                 Load(_layer);
-                _exception = null;
+                if (!worker.CancellationPending)
+                    _exception = null;
             }
             catch (Exception exc)
             {
-                _exception = exc;
+                if (!worker.CancellationPending)
+                    _exception = exc;
+            }
+            finally
+            {
+                _currentWorker = null;
             }
         }
 
@@ -154,9 +170,10 @@ namespace BrireLix.Spatial.LayerLoaders
             var s = layer.SubstitutedCommandText().Trim().Split(',');
             _filePath = layer.GetFullFilePath(layer.MappedConnectionString.Trim(), s[0].Trim());
 
-            _selectedFields.Clear();
+            var fields = new List<string>();
             for (int i = 1; i < s.Length; i++)
-                _selectedFields.Add(s[i].Trim().ToLower());
+                fields.Add(s[i].Trim().ToLower());
+            _selectedFields = fields;
 
         }
 
@@ -171,14 +188,21 @@ namespace BrireLix.Spatial.LayerLoaders
 
             var t = OpenDataTable();
 
-            GetPath(layer);
+            string filePath;
+            List<string> selectedFields;
+            lock (_pathLock)
+            {
+                GetPath(layer);
+                filePath = _filePath;
+                selectedFields = _selectedFields;
+            }
 
             using (var db = new DatamineAccessor())
             {
                 // Set before Open, so the accessor already holds the field list when it opens the
                 // file.
-                db.UsedColumns = _selectedFields;
-                db.Open(_filePath, true);
+                db.UsedColumns = selectedFields;
+                db.Open(filePath, true);
 
                 // Geometry is column 0 of the output table, and source column i becomes output
                 // column i + 1; the copy loop below relies on this offset.
@@ -244,6 +268,8 @@ namespace BrireLix.Spatial.LayerLoaders
 
                 for (int rr = 0; rr < db.RecordCount; rr++)
                 {
+                    if (_currentWorker != null && _currentWorker.CancellationPending)
+                        return;
                     db.RecordNumber = rr;
                     var dr = db.CurrentRow;
 
@@ -293,6 +319,8 @@ namespace BrireLix.Spatial.LayerLoaders
             t.AcceptChanges();
             // The layer receives the table only after the whole file has been read, so an
             // exception thrown earlier leaves layer.Data as it was.
+            if (_currentWorker != null && _currentWorker.CancellationPending)
+                return;
             layer.Data = t;
             _elapsedMilliseconds = sw.ElapsedMilliseconds;
         }
