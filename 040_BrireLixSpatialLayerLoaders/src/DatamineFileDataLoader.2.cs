@@ -94,18 +94,28 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         private void CancelAsync(Object sender, DoWorkEventArgs e)
         {
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            sWorker = worker;
             try
             {
                 Load(mLayer);
-                mLoadError = null;
+                lock (mSync) { if (!worker.CancellationPending) mLoadError = null; }
             }
             catch (Exception ex)
             {
-                mLoadError = ex;
+                lock (mSync) { if (!worker.CancellationPending) mLoadError = ex; }
                 // An error occured during the load procces.
                 // Store the exception for Feedback later.
             }
+            finally
+            {
+                sWorker = null;
+            }
         }
+
+        [ThreadStatic]
+        private static BackgroundWorker sWorker;            // Worker running Load on the current thread, if any.
+        private readonly object mSync = new object();
 
         /// <summary>
         /// A boolean value indicating whether an asynchronous operation is taking place.
@@ -156,7 +166,8 @@ namespace BrireLix.Spatial.LayerLoaders
             if (mCancel == null)
                 return;
 
-            mCancel.CancelAsync();
+            lock (mSync)
+                mCancel.CancelAsync();
         }
 
         /// <summary>
@@ -204,8 +215,12 @@ namespace BrireLix.Spatial.LayerLoaders
             using (DatamineAccessor da = new DatamineAccessor())
             {
                 da.Open(mFilePath, true);
+                List<int> ordinals = new List<int>();
                 foreach (DataColumn c in da.DataTable.Columns)
                 {
+                    if (mUsedColumns.Count > 0 && !mUsedColumns.Contains(c.ColumnName.ToLower()))
+                        continue;
+                    ordinals.Add(c.Ordinal);
                     // Copies name, type and MaxLength only. Expressions and constraints of the
                     // source columns are not carried over.
                     DataColumn clone = dt.Columns.Add(c.ColumnName, c.DataType);
@@ -226,10 +241,12 @@ namespace BrireLix.Spatial.LayerLoaders
 
                 for (int i = 0; i < da.RecordCount; i++)
                 {
+                    if (sWorker != null && sWorker.CancellationPending)
+                        return;
                     da.RecordNumber = i;
                     DataRow r = da.CurrentRow;
                     for (int x = 0; x < dt.Columns.Count; x++)
-                        row[x] = r[x];
+                        row[x] = r[ordinals[x]];
 
                     if (runner.EvaluateBool())
                         dt.Rows.Add(row);
@@ -240,8 +257,13 @@ namespace BrireLix.Spatial.LayerLoaders
             // Marks every loaded row Unchanged, so the layer does not treat freshly loaded data as
             // pending edits.
             dt.AcceptChanges();
-            layer.Data = dt;
-            mLoadDuration = watch.ElapsedMilliseconds;
+            lock (mSync)
+            {
+                if (sWorker != null && sWorker.CancellationPending)
+                    return;
+                layer.Data = dt;
+                mLoadDuration = watch.ElapsedMilliseconds;
+            }
         }
         /// <summary>
         /// Load the data sources from the file paths.

@@ -1,6 +1,7 @@
 /*
  * Reads a file through DatamineAccessor into a plain DataTable with no geometry column and assigns
- * that table to the layer. It copies every column with its type and maximum length, and keeps only
+ * that table to the layer. It copies every column named after the file name in the command text, or
+ * every column when none is named, with its type and maximum length, and keeps only
  * the records that pass the layer's load filter. StartLoad runs the private Load on a
  * BackgroundWorker and raises Loaded on completion, while the public Load runs it synchronously.
  * Both keep any exception in Error instead of throwing. GetPath has to run first to set the file
@@ -139,9 +140,10 @@ namespace BrireLix.Spatial.LayerLoaders
             var s = layer.SubstitutedCommandText().Trim().Split(',');
             _filePath = layer.GetFullFilePath(layer.MappedConnectionString, s[0]);
 
-            _selectedFields.Clear();
+            var fields = new List<string>();
             for (int i = 1; i < s.Length; i++)
-                _selectedFields.Add(s[i].Trim().ToLower());
+                fields.Add(s[i].Trim().ToLower());
+            _selectedFields = fields;
 
         }
 
@@ -155,6 +157,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
             using (var db = new DatamineAccessor())
             {
+                db.UsedColumns = _selectedFields;
                 db.Open(_filePath, true);
 
                 // Output columns mirror the source columns one to one, so record field c goes
@@ -232,6 +235,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
             using (var db = new DatamineAccessor())
             {
+                db.UsedColumns = _selectedFields;
                 db.Open(_filePath, true);
 
                 foreach (DataColumn column in db.DataTable.Columns)
