@@ -28,6 +28,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private EventHandler _loaded;
         private Exception _exception;
         private long _elapsedMilliseconds = 0;
+        [ThreadStatic] private static BackgroundWorker _runningWorker;
 
         /// <summary>
         /// Filled by GetPath from the lower-cased items after the first comma of the command text.
@@ -91,14 +92,22 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         private void bgw_DoWork(object sender, DoWorkEventArgs e)
         {
+            var worker = (BackgroundWorker)sender;
+            _runningWorker = worker;
             try
             {
                 Load(_layer);
-                _exception = null;
+                if (!worker.CancellationPending)
+                    _exception = null;
             }
             catch (Exception exc)
             {
-                _exception = exc;
+                if (!worker.CancellationPending)
+                    _exception = exc;
+            }
+            finally
+            {
+                _runningWorker = null;
             }
         }
 
@@ -172,6 +181,8 @@ namespace BrireLix.Spatial.LayerLoaders
                 var expr = new Layer.ArrayWrapper(t) { Array = vals, Script = _layer.LoadFilterScript };
                 for (int rr = 0; rr < db.RecordCount; rr++)
                 {
+                    if (_runningWorker != null && _runningWorker.CancellationPending)
+                        return;
                     db.RecordNumber = rr;
                     var dr = db.CurrentRow;
 
@@ -190,6 +201,8 @@ namespace BrireLix.Spatial.LayerLoaders
             // AcceptChanges marks the loaded rows as unchanged before the table is handed to the
             // layer, which happens only after the accessor is closed.
             t.AcceptChanges();
+            if (_runningWorker != null && _runningWorker.CancellationPending)
+                return;
             layer.Data = t;
             _elapsedMilliseconds = sw.ElapsedMilliseconds;
         }
