@@ -88,6 +88,7 @@ namespace BrireLix.Spatial.LayerLoaders
 		{
 			try
 			{
+				mWorker = (BackgroundWorker)sender;
 				Load(mLayer);
 				mLoadError = null;
 			}
@@ -96,6 +97,10 @@ namespace BrireLix.Spatial.LayerLoaders
 				mLoadError = ex;
 				// An error occured during the load procces.
 				// Store the exception for Feedback later.
+			}
+			finally
+			{
+				mWorker = null;
 			}
 		}
 
@@ -162,6 +167,8 @@ namespace BrireLix.Spatial.LayerLoaders
 		private string mFilePath;                   // Points to the data file being loaded
 		private List<string> mUsedColumns = new List<string>();      // The list of required columns.
 		private BackgroundWorker mCancel;       // Background worker reference.
+		[ThreadStatic]
+		private static BackgroundWorker mWorker;        // Worker running Load on the current thread.
 		private Layer mLayer;                   // Layer reference to load from.
 		private string mUISaveConnectionString;             // The name of the session connection string to use for the save operation
 		private string mUISaveCommandText;                  // The file name to save
@@ -221,8 +228,7 @@ namespace BrireLix.Spatial.LayerLoaders
 						if (cY == -1)
 							cY = c.Ordinal;
 					}
-					else if ((string.Compare(c.ColumnName, Header.RECORD, true) == 0) ||
-						(string.Compare(c.ColumnName, Header.Level, true) == 0) ||
+					else if ((string.Compare(c.ColumnName, Header.Level, true) == 0) ||
 						(string.Compare(c.ColumnName, Header.ZC, true) == 0) ||
 						(string.Compare(c.ColumnName, Header.INLEV, true) == 0))
 					{
@@ -254,6 +260,8 @@ namespace BrireLix.Spatial.LayerLoaders
 				output.BeginLoadData();
 				for (int i = 0; i < da.RecordCount; i++)
 				{
+					if ((mWorker != null) && mWorker.CancellationPending)
+						return;
 					da.RecordNumber = i;
 					var r = da.CurrentRow;
 
@@ -359,6 +367,7 @@ namespace BrireLix.Spatial.LayerLoaders
 			ParseCommandText(mLayer);
 			using (DatamineAccessor da = new DatamineAccessor())
 			{
+				da.UsedColumns = mUsedColumns;
 				da.Open(mFilePath, true);
 				output.Columns.Add("Geometry", typeof(Geometry));
 				foreach (DataColumn c in da.DataTable.Columns)

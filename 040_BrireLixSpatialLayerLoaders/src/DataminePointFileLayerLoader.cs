@@ -325,8 +325,8 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Builds an empty table with a Geometry column followed by the file's columns and their
-        /// types, without expressions or rows and without setting UsedColumns.
+        /// Builds an empty table with a Geometry column followed by the file's used columns and
+        /// their types, without expressions or rows, as Load lays them out.
         /// </summary>
         public object LoadSchema()
         {
@@ -336,6 +336,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
             using (var db = new DatamineAccessor())
             {
+                db.UsedColumns = _selectedFields;
                 db.Open(_filePath, true);
 
                 t.Columns.Add("Geometry", typeof(Geometry));
