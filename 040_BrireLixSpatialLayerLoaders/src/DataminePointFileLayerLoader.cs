@@ -28,6 +28,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private EventHandler _loaded;
         private Exception _exception;
         private long _elapsedMilliseconds = 0;
+        private readonly object _loadLock = new object();
 
         /// <summary>
         /// Lower-cased field names from the command text after the first comma; Load passes them to
@@ -94,16 +95,25 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void bgw_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            var worker = (BackgroundWorker)sender;
+            lock (_loadLock)
             {
-                // Exceptions are stored in _exception instead of propagating, so callers read
-                // Error after Loaded to learn whether the load failed.
-                Load(_layer);
-                _exception = null;
-            }
-            catch (Exception exc)
-            {
-                _exception = exc;
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                try
+                {
+                    // Exceptions are stored in _exception instead of propagating, so callers read
+                    // Error after Loaded to learn whether the load failed.
+                    Load(_layer);
+                    _exception = null;
+                }
+                catch (Exception exc)
+                {
+                    _exception = exc;
+                }
             }
         }
 
