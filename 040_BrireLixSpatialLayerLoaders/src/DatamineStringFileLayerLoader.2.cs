@@ -349,7 +349,7 @@ namespace BrireLix.Spatial.LayerLoaders
 						{
 							// Flushes the previous line before reusing the row buffer. Rows.Add
 							// copies the values, so overwriting row afterwards is allowed.
-							if (i > 0)
+							if (lineStringZ != null)
 							{
                                 dataTable.Rows.Add(row);
 							}
