@@ -35,6 +35,7 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// told to use only these.
 		/// </summary>
 		private List<string> m_fieldlist = new List<string>();
+		private readonly object m_loadLock = new object();
         #endregion
 
         public DatamineStringFileLayerLoader()
@@ -103,8 +104,8 @@ namespace BrireLix.Spatial.LayerLoaders
 		public void StartLoad()
 		{
 			// Asks any running worker to stop first. DoLoad never checks for cancellation, so the
-			// old worker runs to the end, and its completion is dropped because it is no longer
-			// m_BackgroundWorker.
+			// old worker runs to the end before the new one loads, and its completion is dropped
+			// because it is no longer m_BackgroundWorker.
 			this.Cancel();
 			m_elapsedMilliseconds = 0;
 			if (m_BackgroundWorker != null)
@@ -144,14 +145,19 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// </summary>
 		private void Backgroundworker_DoWork(object sender, DoWorkEventArgs e)
 		{
-			try
+			lock (m_loadLock)
 			{
-				this.DoLoad(m_layer);
-				m_error = null;
-			}
-			catch (Exception ex)
-			{
-				m_error = ex;
+				if (((BackgroundWorker)sender).CancellationPending)
+					return;
+				try
+				{
+					this.DoLoad(m_layer);
+					m_error = null;
+				}
+				catch (Exception ex)
+				{
+					m_error = ex;
+				}
 			}
 		}
 

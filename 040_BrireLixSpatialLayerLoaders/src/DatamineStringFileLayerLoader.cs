@@ -46,6 +46,7 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         private Exception error;
         private long elapsedMilliseconds;
+        private readonly object loadLock = new object();
 
         /// <summary>
         /// Set by ReadConnection: the resolved file path, and the lower-cased column names that
@@ -155,14 +156,19 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             // Failures are stored rather than rethrown, so the worker always completes normally
             // and Error carries the outcome.
-            try
+            lock (this.loadLock)
             {
-                this.LoadString(this.layer);
-                this.error = null;
-            }
-            catch (Exception ex)
-            {
-                this.error = ex;
+                if (((BackgroundWorker)sender).CancellationPending)
+                    return;
+                try
+                {
+                    this.LoadString(this.layer);
+                    this.error = null;
+                }
+                catch (Exception ex)
+                {
+                    this.error = ex;
+                }
             }
         }
 
@@ -349,7 +355,7 @@ namespace BrireLix.Spatial.LayerLoaders
                         {
                             // At this point the buffer still holds the previous line, so it is
                             // added before being overwritten.
-                            if (rowIndex > 0)
+                            if (current != null)
                             {
                                 // Save as a record
                                 t.Rows.Add(row);
@@ -421,14 +427,17 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         public void Load()
         {
-            try
+            lock (this.loadLock)
             {
-                this.LoadString(this.layer);
-                this.error = null;
-            }
-            catch (Exception ex)
-            {
-                this.error = ex;
+                try
+                {
+                    this.LoadString(this.layer);
+                    this.error = null;
+                }
+                catch (Exception ex)
+                {
+                    this.error = ex;
+                }
             }
         }
 
