@@ -32,6 +32,10 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// outside that method.
 		/// </summary>
 		private DatamineAccessor _gOcbOleDbAccessorPt;
+		/// <summary>
+		/// Serialises background loads so that only one worker uses the shared fields at a time.
+		/// </summary>
+		private readonly object m_loadLock = new object();
 		#endregion
 
 		public DatamineWireframeFileLayerLoader()
@@ -122,14 +126,17 @@ namespace BrireLix.Spatial.LayerLoaders
 
 		private void Backgroundworker_DoWork(object sender, DoWorkEventArgs e)
 		{
-			try
+			lock (m_loadLock)
 			{
-				this.DoLoad(m_layer);
-				m_error = null;
-			}
-			catch (Exception ex)
-			{
-				m_error = ex;
+				try
+				{
+					this.DoLoad(m_layer);
+					m_error = null;
+				}
+				catch (Exception ex)
+				{
+					m_error = ex;
+				}
 			}
 		}
 
