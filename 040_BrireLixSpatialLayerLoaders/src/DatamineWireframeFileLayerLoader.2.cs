@@ -133,6 +133,10 @@ namespace BrireLix.Spatial.LayerLoaders
 					this.DoLoad(m_layer);
 					m_error = null;
 				}
+				catch (OperationCanceledException)
+				{
+					// A cancelled load leaves Layer.Data and Error as they were.
+				}
 				catch (Exception ex)
 				{
 					m_error = ex;
@@ -320,6 +324,8 @@ namespace BrireLix.Spatial.LayerLoaders
 
 					for (int i = 0; i < accessor.RecordCount; i++)
 					{
+						if (IsCancellationPending)
+							throw new OperationCanceledException();
 						accessor.RecordNumber = i;
 						DataRow drh = accessor.CurrentRow;
 
@@ -396,16 +402,20 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// <returns></returns>
 		public static DataTable LoadAsTable(string pointPath, string trianglePath)
 		{
-			// Shares one static instance, so concurrent calls would overwrite each other's paths
-			// and point accessor.
-			if (s_loader == null)
-				s_loader = new DatamineWireframeFileLayerLoader();
-			s_loader.m_SourceFilePath_Pt = pointPath;
-			s_loader.m_SourceFilePath_Tr = trianglePath;
-			return s_loader.DoLoadAsTable();
+			// Shares one static instance, so concurrent calls take turns rather than overwrite each
+			// other's paths and point accessor.
+			lock (s_loaderLock)
+			{
+				if (s_loader == null)
+					s_loader = new DatamineWireframeFileLayerLoader();
+				s_loader.m_SourceFilePath_Pt = pointPath;
+				s_loader.m_SourceFilePath_Tr = trianglePath;
+				return s_loader.DoLoadAsTable();
+			}
 		}
 
 		private static DatamineWireframeFileLayerLoader s_loader = null;
+		private static readonly object s_loaderLock = new object();
 
 		/// <summary>
 		/// Fully load the object defined by the properties in the Layer including geometry and any other properties defined in the loader.

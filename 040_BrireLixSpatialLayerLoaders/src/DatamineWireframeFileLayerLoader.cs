@@ -62,11 +62,19 @@ namespace BrireLix.Spatial.LayerLoaders
         private string uiSaveConnectionString;
         private string uiSaveCommandText;
 
+        /// <summary>
+        /// The worker that a per-load instance created by Bw_DoWork runs on; null otherwise.
+        /// </summary>
+        private BackgroundWorker runWorker;
+
         #endregion Variables
 
         #region Static methods
         // Reusable instance for static method
         private static DatamineWireframeFileLayerLoader staticLoader;
+        private static readonly object staticLoaderLock = new object();
+        // Guards cancellation against storing a worker's result
+        private static readonly object resultLock = new object();
         #endregion
 
         #region Constructor
@@ -164,14 +172,25 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             // LoadString builds the triangle table here. Failures are stored in Error, so the
             // worker always completes normally and handlers need to read Error.
+            // Each worker reads through its own instance, so an earlier worker that is still
+            // running keeps its own paths, point accessor and ordinals.
+            DatamineWireframeFileLayerLoader run = new DatamineWireframeFileLayerLoader();
+            run.runWorker = (BackgroundWorker)sender;
+            Exception runError = null;
             try
             {
-                this.LoadString(this.layer);
-                this.error = null;
+                run.LoadString(this.layer);
             }
             catch (Exception ex)
             {
-                this.error = ex;
+                runError = ex;
+            }
+            lock (resultLock)
+            {
+                if (run.runWorker.CancellationPending)
+                    return;
+                this.error = runError;
+                this.elapsedMilliseconds = run.elapsedMilliseconds;
             }
         }
 
@@ -197,9 +216,10 @@ namespace BrireLix.Spatial.LayerLoaders
             if (this.bw == null)
                 return;
 
-            // Only sets the flag exposed by IsCancellationPending. The triangle loop does not
-            // check it.
-            this.bw.CancelAsync();
+            // Only sets the flag exposed by IsCancellationPending. The triangle loop checks it
+            // and stops, leaving Layer.Data and Error as they were.
+            lock (resultLock)
+                this.bw.CancelAsync();
         }
 
         public Exception Error
@@ -275,7 +295,12 @@ namespace BrireLix.Spatial.LayerLoaders
             // it unchanged.
             DataTable t = LoadStringAsTable();
 
-            l.Data = t;
+            lock (resultLock)
+            {
+                if (this.runWorker != null && this.runWorker.CancellationPending)
+                    throw new OperationCanceledException();
+                l.Data = t;
+            }
             this.elapsedMilliseconds = sw.ElapsedMilliseconds;
         }
 
@@ -365,6 +390,8 @@ namespace BrireLix.Spatial.LayerLoaders
 
                     for (int rowIndex = 0; rowIndex < dtt.RecordCount; rowIndex++)
                     {
+                        if (this.runWorker != null && this.runWorker.CancellationPending)
+                            throw new OperationCanceledException();
                         DataRow dataRow;
                         Object vertexAddress1; Object vertexAddress2; Object vertexAddress3;
                         dtt.RecordNumber = rowIndex;
@@ -447,11 +474,14 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         public static DataTable LoadAsTable(string pointPath, string trianglePath)
         {
-            if (DatamineWireframeFileLayerLoader.staticLoader == null)
-                DatamineWireframeFileLayerLoader.staticLoader = new DatamineWireframeFileLayerLoader();
-            staticLoader.fileNamePoints = pointPath;
-            staticLoader.fileNameTriangles = trianglePath;
-            return staticLoader.LoadStringAsTable();
+            lock (staticLoaderLock)
+            {
+                if (DatamineWireframeFileLayerLoader.staticLoader == null)
+                    DatamineWireframeFileLayerLoader.staticLoader = new DatamineWireframeFileLayerLoader();
+                staticLoader.fileNamePoints = pointPath;
+                staticLoader.fileNameTriangles = trianglePath;
+                return staticLoader.LoadStringAsTable();
+            }
         }
 
 
