@@ -35,6 +35,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private EventHandler loaded;
         private Exception error;
         private long elapsedMilliseconds;
+        private readonly object loadLock = new object();
 
         private string uiSaveConnectionString;
         private string uiSaveCommandText;
@@ -125,14 +126,22 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void Bw_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            lock (this.loadLock)
             {
-                this.FullLoad();
-                this.error = null;
-            }
-            catch (Exception ex)
-            {
-                this.error = ex;
+                if (((BackgroundWorker)sender).CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                try
+                {
+                    this.FullLoad();
+                    this.error = null;
+                }
+                catch (Exception ex)
+                {
+                    this.error = ex;
+                }
             }
         }
 
