@@ -23,6 +23,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private string fullpath;
         private string uiCS;
         private string uiCT;
+        private readonly object loadLock = new object();
 
         #endregion
 
@@ -53,8 +54,8 @@ namespace BrireLix.Spatial.LayerLoaders
 
         public void StartLoad()
         {
-            // CancelAsync only sets a flag. LoadData never checks it, so a running load still
-            // finishes; its completion is ignored by the sender check.
+            // CancelAsync only sets a flag. A worker that has not begun loading skips the load; a
+            // running load still finishes before the next begins, and its completion is ignored by the sender check.
             Cancel();
 
             elapsed = 0;
@@ -95,14 +96,20 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             // Failures are stored in Error rather than thrown, because an exception escaping
             // DoWork would only surface through the completed event args.
-            try
+            BackgroundWorker self = x.Argument as BackgroundWorker;
+            lock (loadLock)
             {
-                this.LoadData(layer);
-                error = null;
-            }
-            catch (Exception y)
-            {
-                error = y;
+                if (self != null && self.CancellationPending)
+                    return;
+                try
+                {
+                    this.LoadData(layer);
+                    error = null;
+                }
+                catch (Exception y)
+                {
+                    error = y;
+                }
             }
         }
 
