@@ -23,6 +23,9 @@ namespace BrireLix.Spatial.LayerLoaders
         private Exception error;
         private Int64 sTime;
         private String loadFilePath;
+        private readonly Object loadLock = new Object();
+        [ThreadStatic]
+        private static BackgroundWorker loadingWorker;
 
         private String sSaveConnectionString;
         private String sSaveCommandText;
@@ -61,12 +64,13 @@ namespace BrireLix.Spatial.LayerLoaders
 
             sTime = 0;
 
-            // Disposing the old worker does not stop its DoWork, which can still write layer.Data
-            // and error after the new load begins.
+            // Disposing the old worker does not stop its DoWork, but once superseded it no longer
+            // writes layer.Data or error.
             if (bw != null)
                 bw.Dispose();
 
-            bw = new BackgroundWorker();
+            lock (loadLock)
+                bw = new BackgroundWorker();
 
             bw.WorkerSupportsCancellation = true;
             bw.DoWork += new DoWorkEventHandler(bw_Event);
@@ -100,14 +104,19 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         void bw_Event(Object sender, DoWorkEventArgs ev)
         {
+            loadingWorker = (BackgroundWorker)sender;
             try
             {
                 this.Load(layer);
-                error = null;
+                lock (loadLock) { if (bw == sender) error = null; }
             }
             catch (Exception e)
             {
-                error = e;
+                lock (loadLock) { if (bw == sender) error = e; }
+            }
+            finally
+            {
+                loadingWorker = null;
             }
         }
 
@@ -186,11 +195,19 @@ namespace BrireLix.Spatial.LayerLoaders
             GPXLib gpxLib = new GPXLib();
             gpxLib.LoadFromFile(loadFilePath);
 
-            l.Data = gpxLib.LoadIntoTable();
+            var data = gpxLib.LoadIntoTable();
 
-            // Set only on success. A failed load leaves sTime at zero after StartLoad, or at the
-            // previous value after a direct Load.
-            sTime = sw.ElapsedMilliseconds;
+            lock (loadLock)
+            {
+                if (loadingWorker != null && loadingWorker != bw)
+                    return;
+
+                l.Data = data;
+
+                // Set only on success. A failed load leaves sTime at zero after StartLoad, or at the
+                // previous value after a direct Load.
+                sTime = sw.ElapsedMilliseconds;
+            }
         }
 
         /// <summary>

@@ -26,6 +26,7 @@ namespace BrireLix.Spatial.LayerLoaders
         Exception _Error;
 
         long _ElapsedMilliseconds = 0;
+        readonly object _LoadLock = new object();
 
         String fileName;
 
@@ -92,16 +93,23 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void _Worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            // A replaced worker that is still loading finishes before the next one begins, so
+            // the newest load writes Data and Error last.
+            lock (_LoadLock)
             {
-                // Runs on the worker thread, so the layer's Data is replaced off the calling
-                // thread.
-                Load(_Layer);
-                _Error = null;
-            }
-            catch (Exception ex)
-            {
-                _Error = ex;
+                if (((BackgroundWorker)sender).CancellationPending)
+                    return;
+                try
+                {
+                    // Runs on the worker thread, so the layer's Data is replaced off the calling
+                    // thread.
+                    Load(_Layer);
+                    _Error = null;
+                }
+                catch (Exception ex)
+                {
+                    _Error = ex;
+                }
             }
         }
 
