@@ -211,7 +211,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
         public bool CanSave
         {
-            get { return true; }
+            get { return false; }
         }
 
         public object LoadSchema()
