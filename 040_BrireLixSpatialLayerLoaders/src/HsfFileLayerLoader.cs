@@ -2,7 +2,7 @@
  * Reads a HOOPS HSF file named by the layer's connection settings and turns each geometry it
  * yields into one row of a single-column SHAPE table, which becomes the layer's Data. StartLoad
  * runs this on a BackgroundWorker and Load runs it on the calling thread. Both go through the
- * private Load(Layer), whose exceptions are caught and kept in Error. The Loaded event fires only
+ * private Load, whose exceptions are caught and kept in Error. The Loaded event fires only
  * for the worker currently held in _Worker. LoadSchema returns the same one-column layout, so
  * callers can see the columns without reading the file.
  */
@@ -98,14 +98,15 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             // Catches every failure, including the rejections in Load(Layer), so the completed
             // args carry no error and Error is the place to look.
+            var worker = (BackgroundWorker)sender;
             try
             {
-                Load(_Layer);
-                _Error = null;
+                Load(_Layer, worker);
+                if (!worker.CancellationPending) _Error = null;
             }
             catch (Exception ex)
             {
-                _Error = ex;
+                if (!worker.CancellationPending) _Error = ex;
             }
         }
 
@@ -157,6 +158,11 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void Load(Layer l)
         {
+            Load(l, null);
+        }
+
+        private void Load(Layer l, BackgroundWorker worker)
+        {
             
             var sw = Stopwatch.StartNew();
             if (!String.IsNullOrWhiteSpace(l.LoadFilterScript))
@@ -184,6 +190,8 @@ namespace BrireLix.Spatial.LayerLoaders
             table.EndLoadData();
             // Marks the added rows Unchanged, so the table does not show them as pending inserts.
             table.AcceptChanges();
+
+            if (worker != null && worker.CancellationPending) return;
 
             l.Data = table;
             // Set only when the whole load succeeds. A failed run leaves 0 after StartLoad, or the
