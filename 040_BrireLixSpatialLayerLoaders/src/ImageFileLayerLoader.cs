@@ -192,7 +192,16 @@ namespace BrireLix.Spatial.LayerLoaders
 		{
 			try
 			{
-				ExecuteLoad();
+				// Loads run one at a time, and a load cancelled while waiting does not start.
+				lock (this)
+				{
+					if (((BackgroundWorker)sender).CancellationPending)
+					{
+						e.Cancel = true;
+						return;
+					}
+					ExecuteLoad();
+				}
 				lastError = null;
 			}
 			catch (Exception ec)
@@ -328,13 +337,13 @@ namespace BrireLix.Spatial.LayerLoaders
 					using (Dataset ds = Gdal.Open(path, Access.GA_Update))
 					{
 						double[] gt = new double[6];
-						gt[0] = origin.X;
+						gt[0] = origin.X + yVec.X;
 						// The edge vectors span the whole image, so dividing by the pixel count
 						// gives the size of one pixel. For example, xVec.X = 1000 and a width of
 						// 500 give gt[1] = 2.
 						gt[1] = xVec.X / ds.RasterXSize;
 						gt[2] = yVec.X / ds.RasterXSize;
-						gt[3] = origin.Y;
+						gt[3] = origin.Y + yVec.Y;
 						// The Y terms are negated because the geotransform's rows run downward
 						// while the vectors point up.
 						gt[4] = -xVec.Y / ds.RasterYSize;
@@ -469,7 +478,9 @@ namespace BrireLix.Spatial.LayerLoaders
 					ih.Base = img.BasePoint3D;
 					ih.Bounds = img.Bounds();
 					ih.LoadedBounds = img.LoadedBounds();
-					SaveLocationFile(ih.Path, ref ih.Base, ref ih.VX, ref ih.VY);
+					string saveError = SaveLocationFile(ih.Path, ref ih.Base, ref ih.VX, ref ih.VY);
+					if (saveError != string.Empty)
+						lastError = new SpatialVUException(saveError);
 					return;
 				}
 			}
@@ -482,6 +493,8 @@ namespace BrireLix.Spatial.LayerLoaders
 			InitGdal();
 			// Clearing Data and the cache forces the next load to list and open the files again.
 			layer.Data = null;
+			foreach (LoadedImage ih in loadedImages)
+				ih.Dispose();
 			loadedImages.Clear();
 			layer.Dimension = 2;
 		}
@@ -842,7 +855,11 @@ namespace BrireLix.Spatial.LayerLoaders
 			{
 				foreach (string pattern in ImageFilePatterns)
 				{
-					files.AddRange(Directory.GetFiles(sourcePath, pattern));
+					foreach (string f in Directory.GetFiles(sourcePath, pattern))
+					{
+						if (!files.Contains(f))
+							files.Add(f);
+					}
 				}
 			}
 			else if (File.Exists(sourcePath))
@@ -1044,7 +1061,8 @@ namespace BrireLix.Spatial.LayerLoaders
 							values[loop] = double.NaN;
 					}
 				}
-				if (!TryReadLocationFile(sourcePath, ref p, ref vx, ref vy))
+				string recordPath = loadedImages.Count > 0 ? loadedImages[recordNumber].Path : (layer.Data as DataTable).Rows[recordNumber]["Path"].ToString();
+				if (!TryReadLocationFile(recordPath, ref p, ref vx, ref vy))
 				{
 					double[] gt = new double[6];
 					ds.GetGeoTransform(gt);
@@ -1111,11 +1129,11 @@ namespace BrireLix.Spatial.LayerLoaders
 					DataTable dtChanges = readyTable.GetChanges();
 					if (dtChanges != null)
 					{
-						foreach (DataRow row in dtChanges.Rows)
+						foreach (DataRow row in readyTable.Rows)
 						{
 							if (row.RowState == DataRowState.Modified)
 							{
-								if (row["L3D"] is Image2D img2d)
+								if (row["Image"] is Image2D img2d)
 								{
 									string fileName = InfoFile(row["Path"].ToString());
 									if (fileName != null)
@@ -1124,7 +1142,7 @@ namespace BrireLix.Spatial.LayerLoaders
 										row.AcceptChanges();
 									}
 								}
-								else if (row["L3D"] is Image3D img3d)
+								else if (row["Image"] is Image3D img3d)
 								{
 									File.WriteAllText(row["Path"] + ".svuloc", img3d.LocationFileText());
 									row.AcceptChanges();
