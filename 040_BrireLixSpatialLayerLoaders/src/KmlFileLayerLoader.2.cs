@@ -153,7 +153,7 @@ namespace BrireLix.Spatial.LayerLoaders
 		private void GetScriptItems(Layer l)
 		{
 			//line 1: filename relative to connection string a relative to data source location
-			string[] script = l.SubstitutedCommandText().Trim().Split(new string[] { "\n" }, StringSplitOptions.None);
+			string[] script = l.SubstitutedCommandText().Trim().Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
 			 
 
 			// The path resolves against _Layer, not the argument l; the two are the same object in
