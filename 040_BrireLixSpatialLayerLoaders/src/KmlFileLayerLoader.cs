@@ -221,7 +221,8 @@ namespace BrireLix.Spatial.LayerLoaders
             // DotNetZip detects an archive by the file's content, not by its extension.
             if (ZipFile.IsZipFile(_filename))
             {
-                var zipFile = ZipFile.Read(_filename);
+                using (var zipFile = ZipFile.Read(_filename))
+                {
                 // Only the first entry whose extension is .KML, in any case, is read. If there is
                 // none, kmlStr stays empty and that empty text is still passed on below.
                 var kmlFile = zipFile.FirstOrDefault(f => Path.GetExtension(f.FileName).ToUpperInvariant() == ".KML");
@@ -240,6 +241,7 @@ namespace BrireLix.Spatial.LayerLoaders
                     // References inside the KML resolve against the extraction folder for
                     // archives, or against the file's own folder otherwise.
                     Kml.WorkingFolder = extractPath;
+                }
                 }
             }
             else
