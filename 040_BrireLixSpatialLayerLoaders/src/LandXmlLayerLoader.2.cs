@@ -80,13 +80,22 @@ namespace BrireLix.Spatial.LayerLoaders
 
 		private void _Worker_DoWork(object sender, DoWorkEventArgs e)
 		{
-			try
+			BackgroundWorker worker = (BackgroundWorker)sender;
+
+			lock (_LoadLock)
 			{
-				Load(_Layer);
-				Error = null;
+				if (worker.CancellationPending) { e.Cancel = true; return; }
+
+				try
+				{
+					Load(_Layer);
+					Error = null;
+				}
+				catch (System.Exception ex) { Error = ex; }
 			}
-			catch (System.Exception ex) { Error = ex; }
 		}
+
+		readonly object _LoadLock = new object();
 
 		BackgroundWorker _Worker;
 

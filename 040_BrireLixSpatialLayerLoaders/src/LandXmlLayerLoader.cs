@@ -90,17 +90,24 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void _backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            lock (_loadLock)
             {
-                // Error is cleared only when Load returns normally.
-                Load(_layer);
-                _error = null;
-            }
-            catch (Exception ex)
-            {
-                _error = ex;
+                if (((BackgroundWorker)sender).CancellationPending) { e.Cancel = true; return; }
+
+                try
+                {
+                    // Error is cleared only when Load returns normally.
+                    Load(_layer);
+                    _error = null;
+                }
+                catch (Exception ex)
+                {
+                    _error = ex;
+                }
             }
         }
+
+        private readonly object _loadLock = new object();
 
         public bool Busy
         {
