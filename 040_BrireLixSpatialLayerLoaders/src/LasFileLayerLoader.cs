@@ -38,6 +38,8 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         private BackgroundWorker _backgroundWorker;
         private Layer _layer;
+        [ThreadStatic]
+        private static BackgroundWorker _currentWorker;
         private EventHandler _LoadedHandler;
         private Exception _error;
         private long _elapsedMilliseconds = 0;
@@ -87,15 +89,21 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void _backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
+            var worker = (BackgroundWorker)sender;
+            _currentWorker = worker;
             try
             {
                 // Error is cleared only after a successful load.
                 Load(_layer);
-                _error = null;
+                if (!worker.CancellationPending) _error = null;
             }
             catch (Exception ex)
             {
-                _error = ex;
+                if (!worker.CancellationPending) _error = ex;
+            }
+            finally
+            {
+                _currentWorker = null;
             }
         }
 
@@ -196,6 +204,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 var filter = new Layer.ArrayWrapper(dataTable) { Array = o, Script = this._layer.LoadFilterScript };
                 for (var i = 0; i < npoints; i++)
                 {
+                    if (_currentWorker != null && _currentWorker.CancellationPending) return;
                     // read_point advances one record, and get_coordinates then fills coords with
                     // x, y and z in that order.
                     reader.read_point();
@@ -221,6 +230,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 // Marks the loaded rows Unchanged so they do not count as pending additions.
                 dataTable.AcceptChanges();
 
+                if (_currentWorker != null && _currentWorker.CancellationPending) return;
                 layer.Data = dataTable;
             }
             finally
