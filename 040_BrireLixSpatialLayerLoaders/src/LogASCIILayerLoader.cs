@@ -42,6 +42,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private EventHandler _LoadedHandler;
         private Exception _error;
         private long _elapsedMilliseconds = 0;
+        private readonly object _loadLock = new object();
 
         private string _filename;
 
@@ -83,6 +84,13 @@ namespace BrireLix.Spatial.LayerLoaders
 
 		private void _backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
 		{
+            lock (_loadLock)
+            {
+            if (((BackgroundWorker)sender).CancellationPending)
+            {
+                e.Cancel = true;
+                return;
+            }
             // Cleared before the run, so only a failure during this run leaves an exception.
             _error = null;
             try
@@ -93,6 +101,7 @@ namespace BrireLix.Spatial.LayerLoaders
 			{
                 _error = ex;
 			}
+            }
 		}
 
 		public bool Busy
