@@ -158,6 +158,8 @@ namespace BrireLix.Spatial.LayerLoaders
             // null) always assigns it.
             if (p == null || !p.CancellationPending)
                 this.layer.Data = dtabl;
+            else
+                x.Cancel = true;
             // Elapsed time is stored even when the result is dropped for cancellation.
             this.ElapsedMillisecs = sw.ElapsedMilliseconds;
 		}
