@@ -17,6 +17,7 @@ namespace BrireLix.Spatial.LayerLoaders
 		private BackgroundWorker loadWorker = null;
 		private Layer layer;
 		private Exception lastError;
+		private readonly object loadLock = new object();
 		private long ElapsedMillisecs;
 		private string FileName;
 		List<string> UsedColumns = new List<string>();
@@ -42,8 +43,8 @@ namespace BrireLix.Spatial.LayerLoaders
 
 		public void StartLoad()
 		{
-			// CancelAsync only requests a stop; no wait follows, so the previous worker may still
-			// be writing layer data when the new one starts.
+			// CancelAsync only requests a stop; no wait follows, so the new worker waits in DoWork
+			// until the previous one has finished writing layer data.
 			this.Cancel();
 			ElapsedMillisecs = 0;
 			if (null != this.loadWorker) this.loadWorker.Dispose();
@@ -70,16 +71,21 @@ namespace BrireLix.Spatial.LayerLoaders
 
         void loadWorker_DoWork(object sender, DoWorkEventArgs e)
 		{
-			try
+			BackgroundWorker worker = (BackgroundWorker)sender;
+			lock (loadLock)
 			{
-				// Cancellation is never checked during the work, so a cancelled load still
-				// replaces the layer data.
-				this.LoadWork(this.layer);
-				this.lastError = null;
-			}
-			catch (Exception err)
-			{
-				this.lastError = err;
+				if (worker.CancellationPending) { e.Cancel = true; return; }
+				try
+				{
+					// Cancellation is not checked once the work has started, so a cancelled load
+					// still replaces the layer data before the next load runs.
+					this.LoadWork(this.layer);
+					this.lastError = null;
+				}
+				catch (Exception err)
+				{
+					this.lastError = err;
+				}
 			}
 		}
 
