@@ -15,6 +15,7 @@ namespace BrireLix.Spatial.LayerLoaders
 	public class ModelMakerPointFileLayerLoader : ILayerLoader
     {
 		private BackgroundWorker loadWorker = null;
+		private readonly object loadLock = new object();
 		private Layer layer;
 		private Exception lastError;
 		private long ElapsedMillisecs;
@@ -43,7 +44,8 @@ namespace BrireLix.Spatial.LayerLoaders
 
 		public void StartLoad()
 		{
-			// Only requests cancellation and does not wait, so two loads may overlap briefly.
+			// Only requests cancellation and does not wait; the new load then waits in DoWork until
+			// the old one has ended.
 			this.Cancel();
 			ElapsedMillisecs = 0;
 			if (null != this.loadWorker) this.loadWorker.Dispose();
@@ -68,14 +70,17 @@ namespace BrireLix.Spatial.LayerLoaders
         }
         void loadWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            lock (loadLock)
             {
-                this.LoadWork(this.layer);
-                this.lastError = null;
-            }
-            catch (Exception err)
-            {
-                this.lastError = err;
+                try
+                {
+                    this.LoadWork(this.layer);
+                    this.lastError = null;
+                }
+                catch (Exception err)
+                {
+                    this.lastError = err;
+                }
             }
         }
 
