@@ -106,11 +106,17 @@ namespace BrireLix.Spatial.LayerLoaders
             try
             {
                 PerformLoad(layer);
-                error = null;
+                if (sender == backgroundWorker)
+                {
+                    error = null;
+                }
             }
             catch (Exception ex)
             {
-                error = ex;
+                if (sender == backgroundWorker)
+                {
+                    error = ex;
+                }
             }
         }
 
@@ -148,9 +154,11 @@ namespace BrireLix.Spatial.LayerLoaders
 
             // Cancelling the command aborts the running Fill. CancelAsync alone only sets a flag
             // that PerformLoad never polls.
-            if (sqliteAdapter != null)
+            OleDbDataAdapter adapter = sqliteAdapter;
+            OleDbCommand command = (adapter != null) ? adapter.SelectCommand : null;
+            if (command != null)
             {
-                sqliteAdapter.SelectCommand.Cancel();
+                command.Cancel();
             }
 
             backgroundWorker.CancelAsync();
@@ -196,8 +204,8 @@ namespace BrireLix.Spatial.LayerLoaders
                 }
 
                 int l; // the number of characters to cut for the local ref marker
-                l = 1;
-                if (((index + 1) < connStr.Length) && (connStr[index + 1] == '\\'))
+                l = "[LocalRef]".Length;
+                if (((index + l) < connStr.Length) && (connStr[index + l] == '\\'))
                 {
                     l++; // cut it, because the add of the local path already ends with a (double) '\'
                 }
@@ -237,15 +245,24 @@ namespace BrireLix.Spatial.LayerLoaders
             // to Cancel for the duration of the fill.
             using (OleDbDataAdapter adapter = sqliteAdapter = new OleDbDataAdapter(cmdText, connStr))
             {
-                // Allows up to ten minutes per query, in seconds, before OLE DB times out.
-                sqliteAdapter.SelectCommand.CommandTimeout = 600;
-                DataTable data = this.loadWithAdapter();
-                sqliteAdapter.Fill(data);
-                l.Data = data;
+                try
+                {
+                    // Allows up to ten minutes per query, in seconds, before OLE DB times out.
+                    adapter.SelectCommand.CommandTimeout = 600;
+                    DataTable data = this.loadWithAdapter();
+                    adapter.Fill(data);
+                    l.Data = data;
+                }
+                finally
+                {
+                    // The field is cleared whether or not Fill succeeds, unless a later load
+                    // has already replaced it.
+                    if (sqliteAdapter == adapter)
+                    {
+                        sqliteAdapter = null;
+                    }
+                }
             }
-            // The field is cleared only on success. If Fill throws, it still refers to the
-            // disposed adapter until the next load.
-            sqliteAdapter = null;
             elapsedMilliseconds = sw.ElapsedMilliseconds;
         }
 
@@ -349,18 +366,17 @@ namespace BrireLix.Spatial.LayerLoaders
                 }
                 else if (c.DataType == typeof(string))
                 {
-                    createSql.Append("nvarchar(");
-
                     // MaxLength is -1 when no limit was set on the column.
                     if (c.MaxLength >= 0)
                     {
+                        createSql.Append("nvarchar(");
                         createSql.Append(c.MaxLength);
+                        createSql.Append(')');
                     }
                     else
                     {
-                        createSql.Append("unlimited");
+                        createSql.Append("memo");
                     }
-                    createSql.Append(')');
                 }
                 else if (c.DataType == typeof(byte[]))
                 {
@@ -386,7 +402,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 }
                 else if (c.DataType == typeof(Int16))
                 {
-                    createSql.Append("tinyint");
+                    createSql.Append("smallint");
                 }
                 else if (c.DataType == typeof(Byte))
                 {
@@ -431,7 +447,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
                 if (dt != null)
                 {
-                    using (OleDbConnection conn = new OleDbConnection(l.MappedConnectionString))
+                    using (OleDbConnection conn = new OleDbConnection(this.ReplaceLocalref(l.MappedConnectionString)))
                     {
                         conn.Open();
 
@@ -457,7 +473,12 @@ namespace BrireLix.Spatial.LayerLoaders
                         if (!tableExists)
                         {
                             dtChanges = dt.Clone();
-                            dtChanges.Merge(dt); // this does not accept changes so the table will be seen as new to the next stage and it gets everything in a single update
+                            dtChanges.Merge(dt); // rows are marked as added below, so the next stage inserts everything in a single update
+                            dtChanges.AcceptChanges();
+                            foreach (DataRow r in dtChanges.Rows)
+                            {
+                                r.SetAdded();
+                            }
                         }
                         else
                         {
@@ -512,16 +533,23 @@ namespace BrireLix.Spatial.LayerLoaders
 
                             if (tableExists)
                             {
-                                OleDbDataAdapter da = new OleDbDataAdapter(l.SubstitutedCommandText(), conn);
+                                using (OleDbDataAdapter da = new OleDbDataAdapter(l.SubstitutedCommandText(), conn))
                                 // The builder attaches itself to the adapter and generates the
                                 // insert, update and delete commands used by Update. It needs the
                                 // select query to return a key.
-                                OleDbCommandBuilder cb = new OleDbCommandBuilder(da);
-                                da.Update(dtChanges);
+                                using (OleDbCommandBuilder cb = new OleDbCommandBuilder(da))
+                                {
+                                    da.Update(dtChanges);
+                                }
                             }
                             else
                             {
                                 createTableFromDataTable(conn, dtChanges);
+                                using (OleDbDataAdapter da = new OleDbDataAdapter("select * from [" + dtChanges.TableName + "]", conn))
+                                using (OleDbCommandBuilder cb = new OleDbCommandBuilder(da))
+                                {
+                                    da.Update(dtChanges);
+                                }
                             }
                         }
 
@@ -534,20 +562,18 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Counts user tables with this name in the database's system catalogue. The positional "?"
-        /// takes the parameter by order, not by name.
+        /// Looks for a user table with this name in the provider's table list, which OLE DB gives
+        /// without reading the database's system tables.
         /// </summary>
         private static bool tableExistsInDatabase(string tablename, OleDbConnection cn)
         {
             bool f;
             f = false;
 
-            OleDbCommand cmd = new OleDbCommand("select count(*) from ms_tables where type = 1 and flags = 0 and [name] = ?", cn);
-            // A null name is sent as an empty string, because a null parameter value would not be
-            // bound.
-            cmd.Parameters.AddWithValue("@name", (object)tablename ?? string.Empty);
+            // A null name is sent as an empty string, so it matches no table instead of every one.
+            DataTable tables = cn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, tablename ?? string.Empty, "TABLE" });
 
-            if (System.Convert.ToInt32(cmd.ExecuteScalar()) > 0)
+            if (tables.Rows.Count > 0)
             {
                 f = true;
             }
@@ -561,7 +587,7 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Runs the layer query with a zero-row fill, so the returned table has the columns but no
+        /// Reads only the schema of the layer query, so the returned table has the columns but no
         /// data.
         /// </summary>
         public object LoadSchema()
@@ -573,7 +599,7 @@ namespace BrireLix.Spatial.LayerLoaders
             DataTable dt = new DataTable();
             using (OleDbDataAdapter adapter = sqliteAdapter = new OleDbDataAdapter(cmdText, connStr)) {
                 sqliteAdapter.SelectCommand.CommandTimeout = 600;
-                sqliteAdapter.Fill(0, 0, dt);
+                sqliteAdapter.FillSchema(dt, SchemaType.Source);
             }
             sqliteAdapter = null;
             return dt;
