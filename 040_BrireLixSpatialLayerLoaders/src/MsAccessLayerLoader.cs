@@ -57,6 +57,7 @@ namespace BrireLix.Spatial.LayerLoaders
         /// fill returns normally.
         /// </summary>
         OleDbDataAdapter                dataAdapter;        // keeping this so we can call cancel on it
+        readonly object                 loadLock = new object();   // serialises background loads
         string                          uISaveConnectionString;    // UI saved property (not part of serialisation
         string                          uISaveCommandText;         // UI saved property (not part of serialisation
 
@@ -159,14 +160,20 @@ namespace BrireLix.Spatial.LayerLoaders
 				{
 				// Catching here rather than letting BackgroundWorker capture the exception keeps
 				// Error as the single place to look after Loaded.
-				try
+				lock(loadLock)
 					{
-					DoLoad(layer);
-					error				= null;
-					}
-				catch (Exception ex)
-					{
-					error				= ex;
+					// A worker that a later StartLoad has replaced does not load at all.
+					if(this.worker != sender)
+						return;
+					try
+						{
+						DoLoad(layer);
+						error				= null;
+						}
+					catch (Exception ex)
+						{
+						error				= ex;
+						}
 					}
 				}
 			#endregion Properties
@@ -494,7 +501,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 else
                     throw new SpatialVUException(@"Unknown field type: " + dataType.ToString());
 
-                if(c.AllowDBNull)
+                if(!c.AllowDBNull)
                     sb.Append(@" NOT NULL");
                 if(c.AutoIncrement)
                     sb.Append(@" AUTO INCREMENT");
@@ -521,7 +528,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 DataTable fromDataTable		= layer.Data as DataTable;
 				if (fromDataTable != null)
 					{
-                    using(OleDbConnection conn	= new OleDbConnection(layer.MappedConnectionString))
+                    using(OleDbConnection conn	= new OleDbConnection(ReplaceLocalref(layer.MappedConnectionString)))
 						{
                         // Opened explicitly because TableExists and CreateTable run commands
                         // directly on this connection.
@@ -615,7 +622,16 @@ namespace BrireLix.Spatial.LayerLoaders
                                 da.Update(safeSaveDataTable);
                                 }
                             else
+                                {
                                 CreateTable(conn, safeSaveDataTable);
+                                // Every remaining row is inserted into the new table.
+                                safeSaveDataTable.AcceptChanges();
+                                foreach(DataRow dr in safeSaveDataTable.Rows)
+                                    dr.SetAdded();
+                                OleDbDataAdapter da	= new OleDbDataAdapter(@"SELECT * FROM [" + safeSaveDataTable.TableName + @"]", conn);
+                                OleDbCommandBuilder cb	= new OleDbCommandBuilder(da);
+                                da.Update(safeSaveDataTable);
+                                }
                             }
                         #endregion Bugfix
 
@@ -681,7 +697,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 {
                 dataAdapter.SelectCommand.CommandTimeout		= 600;
 
-                dataAdapter.Fill(0, 0, result);
+                dataAdapter.FillSchema(result, SchemaType.Source);
                 }
             dataAdapter		= null;
 
