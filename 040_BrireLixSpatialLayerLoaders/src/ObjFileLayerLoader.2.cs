@@ -17,6 +17,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private Layer layer;
         private EventHandler loadedEvent;
         private Exception error;
+        private readonly object loadLock = new object();
         private long elapsedMilliseconds;
         private string _LayerLoader_UISaveConnectionString;
         private string _LayerLoader_UISaveCommandText;
@@ -91,14 +92,24 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            // Loads run one at a time, and a load cancelled while waiting does not start.
+            lock (loadLock)
             {
-                PerformLoad(layer);
-                error = null;
-            }
-            catch (Exception ex)
-            {
-                error = ex;
+                if (((BackgroundWorker)sender).CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+
+                try
+                {
+                    PerformLoad(layer);
+                    error = null;
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
             }
         }
 

@@ -2,7 +2,7 @@
  * Loads a Wavefront OBJ mesh into a layer as a one-row table whose Shape column holds a single
  * TinZ. The load runs either on the caller's thread through Load or on a BackgroundWorker through
  * StartLoad. DoLoad resolves the file path from the layer, parses the file with ObjFile, copies
- * every vertex while growing a bounding box, and then adds one facet per face. Errors from both
+ * every vertex while growing a bounding box, and then fans each face into facets. Errors from both
  * paths are stored in Error instead of thrown, and Loaded fires only after an async load. Save
  * always reports NotImplementedException through Error.
  */
@@ -31,6 +31,7 @@ namespace BrireLix.Spatial.LayerLoaders
         Layer                           layer;              // the layer
         EventHandler                    onAsyncLoadFinished;// event handler to notify caller when finished loading
         Exception                       error;              // last error
+        readonly object                 loadLock = new object(); // serialises background loads
 
 		long                            elapsedMilliseconds;
 
@@ -131,14 +132,22 @@ namespace BrireLix.Spatial.LayerLoaders
 				{
 				// Catching here keeps failures out of RunWorkerCompletedEventArgs.Error; callers
 				// read the loader's Error instead.
-				try
+				lock(loadLock)
 					{
-					DoLoad(layer);
-					error				= null;
-					}
-				catch (Exception ex)
-					{
-					error				= ex;
+					if(((BackgroundWorker)sender).CancellationPending)
+						{
+						e.Cancel			= true;
+						return;
+						}
+					try
+						{
+						DoLoad(layer);
+						error				= null;
+						}
+					catch (Exception ex)
+						{
+						error				= ex;
+						}
 					}
 				}
 			#endregion Properties
@@ -280,9 +289,10 @@ namespace BrireLix.Spatial.LayerLoaders
             foreach(var facet in f.Faces)
                 {
                 // OBJ indices start at 1, hence the -1, so a face '3 4 5' becomes facet (2, 3, 4).
-                // Only the first three corners are read: a quad contributes one triangle, and a
-                // face with fewer than three corners throws.
-                tinz.AddFacet(facet.Vertices[0].Vertex-1, facet.Vertices[1].Vertex-1, facet.Vertices[2].Vertex-1);
+                // Each polygon is split into a fan of triangles around its first corner, and a
+                // face with fewer than three corners adds nothing.
+                for(int k = 1; k + 1 < facet.Vertices.Count; ++k)
+                    tinz.AddFacet(facet.Vertices[0].Vertex-1, facet.Vertices[k].Vertex-1, facet.Vertices[k+1].Vertex-1);
                 }
 
 			// Load into table
