@@ -162,10 +162,9 @@ namespace BrireLix.Spatial.LayerLoaders
 
         private string _parseTableNameFromCommandText(string commandText)
             {
-            // Takes the first word after "from", with an optional leading quote or bracket kept in
-            // the result; a closing mark is not matched, e.g. "select * from [roads]" gives
-            // "[roads".
-            Regex re = new Regex(@"from\s+((`|'|\[|"")?[\w_.]+)", RegexOptions.IgnoreCase);
+            // Takes the first word after "from", with optional enclosing quotes or brackets kept in
+            // the result, e.g. "select * from [roads]" gives "[roads]".
+            Regex re = new Regex(@"from\s+((`|'|\[|"")?[\w_.]+(`|'|\]|"")?)", RegexOptions.IgnoreCase);
             Match m = re.Match(commandText);
             // Groups.Count is fixed by the pattern, so a failed match still passes this test and
             // yields an empty name.
@@ -205,12 +204,10 @@ namespace BrireLix.Spatial.LayerLoaders
                 }
             finally
                 {
-                // The adapter is disposed even when Fill throws, but currentAdapter keeps pointing
-                // to it until the next successful load.
+                // The adapter is cleared and disposed even when Fill throws.
+                this.currentAdapter = null;
                 if (adapter != null) adapter.Dispose();
                 }
-
-            this.currentAdapter = null;
 
             // Duration is recorded only when the load succeeds; StartLoad resets it to 0 first.
             this.loadDuration = w.ElapsedMilliseconds;
@@ -305,7 +302,7 @@ namespace BrireLix.Spatial.LayerLoaders
                     }
                 else if (c.DataType == typeof(byte[]))
                     {
-                    sb.Append("VARCHAR(");
+                    sb.Append("VARBINARY(");
                     if (c.MaxLength >= 0)
                         sb.Append(c.MaxLength);
                     else
@@ -427,18 +424,28 @@ namespace BrireLix.Spatial.LayerLoaders
                                 }
                             if (fetchedTable)
                                 {
-                                OleDbDataAdapter adapter = new OleDbDataAdapter(layer.SubstitutedCommandText(), conn);
+                                using (OleDbDataAdapter adapter = new OleDbDataAdapter(layer.SubstitutedCommandText(), conn))
                                 // The command builder supplies the insert, update and delete
                                 // commands for Update from the select text; it needs a key in the
                                 // selected columns to build them.
-                                OleDbCommandBuilder cb = new OleDbCommandBuilder(adapter);
-                                adapter.Update(changed);
+                                using (OleDbCommandBuilder cb = new OleDbCommandBuilder(adapter))
+                                    {
+                                    adapter.Update(changed);
+                                    }
                                 }
                             else
                                 {
-                                // Only the table is created here; the rows in changed are not
-                                // written in this branch.
+                                // The table is created, then every remaining row in changed is
+                                // inserted into it.
                                 _create(conn, changed);
+                                changed.AcceptChanges();
+                                foreach (DataRow row in changed.Rows)
+                                    row.SetAdded();
+                                using (OleDbDataAdapter insertAdapter = new OleDbDataAdapter("select * from " + changed.TableName, conn))
+                                using (OleDbCommandBuilder insertBuilder = new OleDbCommandBuilder(insertAdapter))
+                                    {
+                                    insertAdapter.Update(changed);
+                                    }
                                 }
                             }
 
@@ -457,10 +464,16 @@ namespace BrireLix.Spatial.LayerLoaders
         static bool OLEDB_tableExists(string tableName, OleDbConnection conn)
             {
             bool answer = false;
-            //Try getting a count of objects with that name
-            int num = Convert.ToInt32((new OleDbCommand("select count(*) from " + tableName + " where 1=2", conn)).ExecuteScalar());
-            if (num > 0)
+            //The query succeeds only when a table with that name exists
+            try
+                {
+                using (OleDbCommand command = new OleDbCommand("select count(*) from " + tableName + " where 1=2", conn))
+                    Convert.ToInt32(command.ExecuteScalar());
                 answer = true;
+                }
+            catch (OleDbException)
+                {
+                }
             return answer;
             }
 
@@ -481,9 +494,8 @@ namespace BrireLix.Spatial.LayerLoaders
             try
                 {
                 this.currentAdapter.SelectCommand.CommandTimeout = 600; // enough time for big fetches
-                // Fill with a maximum of 0 records reads the column layout and keys only, with no
-                // rows.
-                this.currentAdapter.Fill(0, 0, new DataTable[] { fs });
+                // FillSchema reads the column layout and keys only, with no rows.
+                this.currentAdapter.FillSchema(fs, SchemaType.Mapped);
                 }
             finally
                 {

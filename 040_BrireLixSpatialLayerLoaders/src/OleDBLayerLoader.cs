@@ -592,7 +592,7 @@ namespace BrireLix.Spatial.LayerLoaders
 			{
 				m_da.SelectCommand.CommandTimeout = 600;
 
-				m_da.Fill(0, 0, dtl);
+				m_da.FillSchema(dtl, SchemaType.Mapped);
 			}
 			m_da = null;
 

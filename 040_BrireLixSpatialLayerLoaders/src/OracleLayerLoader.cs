@@ -1103,8 +1103,8 @@ namespace BrireLix.Spatial.LayerLoaders
             using (OracleConnection cn = new OracleConnection(Layer.MappedConnectionString))
             {
                 cn.Open();
-                // AddWithKey brings in key information, and Fill(0, 0, dt) reads no rows.
-                new OracleDataAdapter(new OracleCommand(Layer.SubstitutedCommandText(), cn) { }) { MissingSchemaAction = MissingSchemaAction.AddWithKey }.Fill(0, 0, dt);
+                // AddWithKey brings in key information, and FillSchema reads no rows.
+                new OracleDataAdapter(new OracleCommand(Layer.SubstitutedCommandText(), cn) { }) { MissingSchemaAction = MissingSchemaAction.AddWithKey }.FillSchema(dt, SchemaType.Mapped);
                 cn.Close();
             }
 

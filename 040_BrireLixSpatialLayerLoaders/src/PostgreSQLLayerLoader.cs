@@ -635,7 +635,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 using (NpgsqlDataAdapter pgLoadingQuery = SqlLoadingQuery = new NpgsqlDataAdapter(sql, layer.MappedConnectionString))
                 {
                     SqlLoadingQuery.SelectCommand.CommandTimeout = 600;
-                    SqlLoadingQuery.Fill(0, 0, schema);
+                    SqlLoadingQuery.FillSchema(schema, SchemaType.Mapped);
                 }
                 SqlLoadingQuery = null;
             }
