@@ -190,7 +190,11 @@ namespace BrireLix.Spatial.LayerLoaders
 			OleDbDataAdapter da = m_da;
 			if (da != null)
 			{
-				da.SelectCommand.Cancel();
+				OleDbCommand cmd = da.SelectCommand;
+				if (cmd != null)
+				{
+					cmd.Cancel();
+				}
 			}
 
 			// CancelAsync only sets CancellationPending, exposed through IsCancellationPending;
@@ -254,18 +258,24 @@ namespace BrireLix.Spatial.LayerLoaders
 
 			// m_da is published for Cancel for the lifetime of the fill; CommandTimeout is in
 			// seconds, so 600 allows ten minutes.
-			using (OleDbDataAdapter da = m_da = new OleDbDataAdapter(sql, layer.MappedConnectionString))
+			try
 			{
-				m_da.SelectCommand.CommandTimeout = 600;
+				using (OleDbDataAdapter da = m_da = new OleDbDataAdapter(sql, layer.MappedConnectionString))
+				{
+					m_da.SelectCommand.CommandTimeout = 600;
 
-				DataTable dtl = GetTable();
+					DataTable dtl = GetTable();
 
-				m_da.Fill(dtl);
-				dtl.TableName = TableName(sql);
+					m_da.Fill(dtl);
+					dtl.TableName = TableName(sql);
 
-				layer.Data = dtl;
+					layer.Data = dtl;
+				}
 			}
-			m_da = null;
+			finally
+			{
+				m_da = null;
+			}
 			// Only a successful load sets the time; after a failure it stays at the 0 that
 			// StartLoad set.
 			_elapsedMilliseconds = sw.ElapsedMilliseconds;
@@ -364,7 +374,7 @@ namespace BrireLix.Spatial.LayerLoaders
 				}
 				else if (column.DataType == typeof(string))
 				{
-					sb.Append("VARCHAR");
+					sb.Append("VARCHAR(");
 					// MaxLength is -1 on a DataColumn unless set, so such string columns get 50.
 					if (column.MaxLength >= 0)
 					{
@@ -378,7 +388,7 @@ namespace BrireLix.Spatial.LayerLoaders
 				}
 				else if (column.DataType == typeof(byte[]))
 				{
-					sb.Append("Binary");
+					sb.Append("Binary(");
 					if (column.MaxLength >= 0)
 					{
 						sb.Append(column.MaxLength);
@@ -429,8 +439,10 @@ namespace BrireLix.Spatial.LayerLoaders
 
 			sb.Append(")");
 
-			OleDbCommand cmd = new OleDbCommand(sb.ToString(), con);
-			cmd.ExecuteNonQuery();
+			using (OleDbCommand cmd = new OleDbCommand(sb.ToString(), con))
+			{
+				cmd.ExecuteNonQuery();
+			}
 		}
 
 		void OleDb(Layer layer)
@@ -527,12 +539,14 @@ namespace BrireLix.Spatial.LayerLoaders
 							{
 								#region UPDATE
 
-								OleDbDataAdapter da = new OleDbDataAdapter(layer.SubstitutedCommandText(), con);
+								using (OleDbDataAdapter da = new OleDbDataAdapter(layer.SubstitutedCommandText(), con))
 								// The command builder derives the insert, update and delete
 								// commands from the layer's select. It needs that select to return
 								// a primary key or a unique column.
-								OleDbCommandBuilder builder = new OleDbCommandBuilder(da); // NOTE: Do NOT remove this line, it makes it autogenerate the Insert and Update commands
-								da.Update(dt4Update);
+								using (OleDbCommandBuilder builder = new OleDbCommandBuilder(da)) // NOTE: Do NOT remove this line, it makes it autogenerate the Insert and Update commands
+								{
+									da.Update(dt4Update);
+								}
 
 								#endregion
 							}
@@ -541,6 +555,18 @@ namespace BrireLix.Spatial.LayerLoaders
 								#region INSERT
 
 								CreateTable(con, dt4Update);
+
+								// Every copied row is sent as an insert into the new table.
+								dt4Update.AcceptChanges();
+								foreach (DataRow row in dt4Update.Rows)
+								{
+									row.SetAdded();
+								}
+								using (OleDbDataAdapter da = new OleDbDataAdapter("SELECT * FROM " + dt4Update.TableName, con))
+								using (OleDbCommandBuilder builder = new OleDbCommandBuilder(da))
+								{
+									da.Update(dt4Update);
+								}
 
 								#endregion
 							}
@@ -562,14 +588,16 @@ namespace BrireLix.Spatial.LayerLoaders
 		{
 			bool exists = false;
 
-			OleDbCommand cmd = new OleDbCommand("SELECT count(*) "
+			using (OleDbCommand cmd = new OleDbCommand("SELECT count(*) "
 				+ "FROM   sqlite_master WHERE  type='table' AND name=?",
-				con);
-			cmd.Parameters.AddWithValue("@name", (object)tableName ?? DBNull.Value);
-
-			if (Convert.ToInt32(cmd.ExecuteScalar()) > 0)
+				con))
 			{
-				exists = true;
+				cmd.Parameters.AddWithValue("@name", (object)tableName ?? DBNull.Value);
+
+				if (Convert.ToInt32(cmd.ExecuteScalar()) > 0)
+				{
+					exists = true;
+				}
 			}
 
 			return exists;
