@@ -749,12 +749,12 @@ namespace BrireLix.Spatial.LayerLoaders
                 //manage primary key column?
                 if (autoincrementcolumns.Contains(c.ColumnName))
                 {
-                    sb.Append(" PRIMARY KEY ");
+                    sb.Append(" NOT NULL ");
                 }
                 else
                 {
                     //manage null checking
-                    if (c.AllowDBNull)
+                    if (!c.AllowDBNull)
                     {
                         sb.Append(" NOT NULL ");
                     }
@@ -824,10 +824,10 @@ namespace BrireLix.Spatial.LayerLoaders
 
             Match match = pattern.Match(query);
 
-            // Group 1 holds the optional opening quote or bracket, not the name itself.
-            if ((match != null) && (match.Groups.Count > 1))
+            // Group 4 holds the table name without its optional quotes or brackets.
+            if ((match != null) && match.Success && (match.Groups.Count > 4))
             {
-                return match.Groups[1].Value;
+                return match.Groups[4].Value;
             }
 
             return null;
@@ -1321,20 +1321,27 @@ namespace BrireLix.Spatial.LayerLoaders
             bool res = false;
             string[] pieces = tableName.Split('.');
 
-            // A name with no dot is queried as it is, after removing quotes and brackets.
-            if (pieces.Length == 1)
+            try
             {
-                //simple table name
-                if (Convert.ToInt32(new OracleCommand("SELECT * FROM " + tableName.Replace("\"", string.Empty).Replace("[",string.Empty).Replace("]",string.Empty)+ " WHERE ROWNUM = 1",conn).ExecuteScalar()) > 0)
+                // A name with no dot is queried as it is, after removing quotes and brackets.
+                if (pieces.Length == 1)
                 {
-                    res = true;
+                    //simple table name
+                    if (Convert.ToInt32(new OracleCommand("SELECT COUNT(*) FROM " + tableName.Replace("\"", string.Empty).Replace("[",string.Empty).Replace("]",string.Empty)+ " WHERE ROWNUM = 1",conn).ExecuteScalar()) >= 0)
+                    {
+                        res = true;
+                    }
+                }
+                else
+                {
+                    //given a table name of the form DBO.TABLE, determine if the table exists
+                    if (Convert.ToInt32(new OracleCommand("SELECT COUNT(*) FROM " + pieces[0].Replace("\"", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty) + '.' + pieces[1].Replace("\"", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty) + " WHERE ROWNUM = 1", conn).ExecuteScalar()) >= 0)
+                        res = true;
                 }
             }
-            else
+            catch (OracleException)
             {
-                //given a table name of the form DBO.TABLE, determine if the table exists
-                if (Convert.ToInt32(new OracleCommand("SELECT * FROM " + pieces[1].Replace("\"", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty) + '.' + pieces[0].Replace("\"", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty) + " WHERE ROWNUM = 1", conn).ExecuteScalar()) > 0)
-                    res = true;
+                res = false;
             }
 
             return res;

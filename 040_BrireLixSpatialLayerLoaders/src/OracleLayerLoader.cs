@@ -556,10 +556,10 @@ namespace BrireLix.Spatial.LayerLoaders
                 else
                     throw new SpatialVUException(@"Cannot save a field with type: " + column.DataType.ToString());
 
-                // A key column gets PRIMARY KEY. Any other column that allows nulls gets NULL
-                // instead.
+                // A key column gets NOT NULL, its key coming from the PRIMARY KEY clause below. Any
+                // other column that allows nulls gets NULL instead.
                 if (UniqueFields.Contains(column.ColumnName))
-                    createSql.Append(" PRIMARY KEY");
+                    createSql.Append(" NOT NULL");
                 else if (column.AllowDBNull)
                     createSql.Append(" NULL");
 
