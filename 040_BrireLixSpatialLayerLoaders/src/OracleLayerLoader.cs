@@ -142,12 +142,14 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             try
             {
-                Load(mLayer);
-                mError = null;
+                Load(mLayer, sender as BackgroundWorker);
+                if (!((BackgroundWorker)sender).CancellationPending)
+                    mError = null;
             }
             catch (Exception ex)
             {
-                mError = ex;
+                if (!((BackgroundWorker)sender).CancellationPending)
+                    mError = ex;
             }
         }
 
@@ -166,8 +168,9 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Only requests cancellation. Load never checks CancellationPending, so the query runs to
-        /// its end; callers can observe the request through IsCancellationPending.
+        /// Only requests cancellation. The query still runs to its end, but a cancelled background
+        /// load does not store its rows, error or time; callers can observe the request through
+        /// IsCancellationPending.
         /// </summary>
         public void Cancel()
         {
@@ -199,6 +202,11 @@ namespace BrireLix.Spatial.LayerLoaders
         /// succeeds.
         /// </summary>
         private void Load(Layer mlLayer)
+        {
+            Load(mlLayer, null);
+        }
+
+        private void Load(Layer mlLayer, BackgroundWorker worker)
         {
             Stopwatch sw = Stopwatch.StartNew();
 
@@ -239,6 +247,9 @@ namespace BrireLix.Spatial.LayerLoaders
                         }
                     }
                 }
+
+                if (worker != null && worker.CancellationPending)
+                    return;
 
                 mlLayer.Data = dt;
             }
@@ -605,7 +616,7 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         private string GetTableReferece(string text)
         {
-            Regex regFrom = new Regex(@"(?:\s|^)SELECT.*FROM\b\s*([""$\[\]\w\d()]+)(?:[^\w]|$)", RegexOptions.IgnoreCase);
+            Regex regFrom = new Regex(@"(?:\s|^)SELECT.*FROM\b\s*([""$\[\]\w\d().]+)(?:[^\w]|$)", RegexOptions.IgnoreCase);
             Match from = regFrom.Match(text);
             if (from != null && from.Groups.Count > 1)
                 return from.Groups[1].Value;
@@ -905,9 +916,8 @@ namespace BrireLix.Spatial.LayerLoaders
             ret.SourceColumn = columnName;
             ret.Direction = direction;
 
-            // This is an exact type comparison, so only the Geometry type itself gets the
-            // SDO_GEOMETRY object type name.
-            if (type == typeof(Geometry))
+            // Geometry and any type derived from it get the SDO_GEOMETRY object type name.
+            if (typeof(Geometry).IsAssignableFrom(type))
                 ret.UdtTypeName = @"MDSYS.SDO_GEOMETRY";
 
             if (type == typeof(decimal))
@@ -942,7 +952,8 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Types are matched exactly. Any other type, bool for example, throws, and so does every
+        /// Types are matched exactly, except that Geometry-derived types map to Object. Any other
+        /// type, bool for example, throws, and so does every
         /// command builder that binds such a column.
         /// </summary>
         private OracleDbType GetOracleDbType(Type type)
@@ -967,7 +978,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 return OracleDbType.Decimal;
             else if (type == typeof(DateTime))
                 return OracleDbType.Date;
-            else if (type == typeof(Geometry))
+            else if (typeof(Geometry).IsAssignableFrom(type))
                 return OracleDbType.Object;
 
             throw new SpatialVUException(@"SQL Type not supported with LayerLoader: ");
@@ -1013,7 +1024,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
             if (parts.Length == 1)
             {
-                OracleCommand cmd = new OracleCommand(@"SELECT COUNT(*) FROM user_tables WHERE table_name = :tableName", cn);
+                OracleCommand cmd = new OracleCommand(@"SELECT COUNT(*) FROM user_tables WHERE UPPER(table_name) = UPPER(:tableName)", cn);
                 cmd.Parameters.Add(new OracleParameter("tableName", tableReference.Replace("EXEC ", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty)));
                 if (Convert.ToInt32(cmd.ExecuteScalar()) > 0)
                     res = true;
@@ -1021,8 +1032,9 @@ namespace BrireLix.Spatial.LayerLoaders
             }
             else
             {
-                OracleCommand cmd = new OracleCommand(@"USE ['" + parts[1].Replace("EXEC ", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty) + @"']; SELECT COUNT(*) FROM user_tables WHERE table_schema = :schemaName", cn);
+                OracleCommand cmd = new OracleCommand(@"SELECT COUNT(*) FROM all_tables WHERE UPPER(owner) = UPPER(:schemaName) AND UPPER(table_name) = UPPER(:tableName)", cn);
                 cmd.Parameters.Add(new OracleParameter("schemaName", parts[0].Replace("EXEC ", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty)));
+                cmd.Parameters.Add(new OracleParameter("tableName", parts[1].Replace("EXEC ", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty)));
                 if (Convert.ToInt32(cmd.ExecuteScalar()) > 0)
                     res = true;
             }
@@ -1038,10 +1050,10 @@ namespace BrireLix.Spatial.LayerLoaders
 
 
         /// <summary>
-        /// For inserts, updates and deletes, each parameter is matched to a geometry column through
-        /// its SourceColumn and given the row's value converted to OracleGeometry. Values are
-        /// staged in arr and written only after every parameter has matched, so a row's parameters
-        /// are either all replaced or all left alone.
+        /// For inserts, updates and deletes, each parameter that matches a geometry column through
+        /// its SourceColumn is given the row's value converted to OracleGeometry. Values are
+        /// staged in arr and written only after every geometry parameter was converted; other
+        /// parameters keep the values the adapter set from the row.
         /// </summary>
         private void da_RowGeometryUpdating(object sender, OracleRowUpdatingEventArgs args, List<DataColumn> geometryUpdateColumns)
         {
@@ -1058,7 +1070,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 int src = geometryUpdateColumns.FindIndex(col => (col.ColumnName == (args.Command.Parameters[prm] as OracleParameter).SourceColumn));
 
                 if (src < 0)
-                    return;
+                    continue;
 
                 Geometry geom = args.Row[geometryUpdateColumns[src]] as Geometry;
                 BrireLix.Spatial.VU.OracleGeometryDecoder.OracleGeometry dbGeom = BrireLix.Spatial.VU.OracleGeometryDecoder.OracleGeometry.FromGeometry(geom);
@@ -1066,9 +1078,11 @@ namespace BrireLix.Spatial.LayerLoaders
             }
 
             for (int prm = 0; prm < args.Command.Parameters.Count; prm++)
-                (args.Command.Parameters[prm] as OracleParameter).Value = arr[prm];
+                if (arr[prm] != null)
+                    (args.Command.Parameters[prm] as OracleParameter).Value = arr[prm];
 
-            geometryUpdateRow = args;
+            if (Array.IndexOf(arr, null) < 0)
+                geometryUpdateRow = args;
         }
 
         /// <summary>
