@@ -31,6 +31,7 @@ namespace BrireLix.Spatial.LayerLoaders
         Runspace _runspace;
         string _UISaveConnectionString;
         string _UISaveCommandText;
+        readonly object _LoadLock = new object();
 
 
         /// <summary>
@@ -76,7 +77,7 @@ namespace BrireLix.Spatial.LayerLoaders
         public void StartLoad()
         {
             // Cancellation is only requested; the previous worker may still be running when the
-            // new one starts, and both then write to the same layer.
+            // new one starts, so loads are run one at a time under _LoadLock.
             Cancel();
             _Error = null;
             _ElapsedMilliseconds = 0;
@@ -98,6 +99,7 @@ namespace BrireLix.Spatial.LayerLoaders
             if (_Loader != sender)
                 return;
             _Loader = null;
+            _Error = e.Error;
             if (_Loaded != null)
                 _Loaded(this, e);
         }
@@ -106,11 +108,19 @@ namespace BrireLix.Spatial.LayerLoaders
         }
         /// <summary>
         /// Exceptions thrown here are not caught, so the BackgroundWorker places them in
-        /// RunWorkerCompletedEventArgs.Error; _Error stays null for asynchronous loads.
+        /// RunWorkerCompletedEventArgs.Error, from which the completion handler sets _Error.
         /// </summary>
         void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            StartLoad(_Layer);
+            lock (_LoadLock)
+            {
+                if (((BackgroundWorker)sender).CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                StartLoad(_Layer);
+            }
         }
         /// <summary>
         /// Is the LayerLoader busy loading data?
@@ -211,8 +221,7 @@ namespace BrireLix.Spatial.LayerLoaders
             }
 
             // Get the parameters.
-            if (_ScriptPathName == null || _ScriptPathName == string.Empty || _VUScript == null || _VUScript == string.Empty)
-                GetConnDetails(layer);
+            GetConnDetails(layer);
 
             Pipeline pipeline = _runspace.CreatePipeline();
 
