@@ -23,6 +23,7 @@ namespace BrireLix.Spatial.LayerLoaders
         Runspace runspace = null;
         string uiSaveConnectionString = null;
         string uiSaveCommandText = null;
+        readonly object loadLock = new object();
 
         public PSLayerLoader()
         {
@@ -91,6 +92,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 return;
             }
             worker = null;
+            error = e.Error;
 
             if (loaded != null)
             {
@@ -104,7 +106,16 @@ namespace BrireLix.Spatial.LayerLoaders
 
         void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            Load(layer);
+            BackgroundWorker bw = (BackgroundWorker)sender;
+            lock (loadLock)
+            {
+                if (bw.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                Load(layer);
+            }
         }
 
         public bool Busy
@@ -203,10 +214,7 @@ namespace BrireLix.Spatial.LayerLoaders
             }
 
 
-            if (scriptFileName == null || scriptFileName == string.Empty || scriptCommand == null || scriptCommand == string.Empty)
-            {
-                GetFeatureInfo(layer);
-            }
+            GetFeatureInfo(layer);
 
             using (Pipeline pipeline = runspace.CreatePipeline())
             {
@@ -217,7 +225,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 }
                 if (scriptCommand != null && scriptCommand.Trim() != string.Empty)
                 {
-                    script = script + " " + scriptCommand;
+                    script = script + Environment.NewLine + scriptCommand;
                 }
 
                 pipeline.Commands.AddScript(script);
@@ -231,13 +239,13 @@ namespace BrireLix.Spatial.LayerLoaders
                 {
                     layer.Data = null;
                 }
-                else if (Result.Count == 1 && Result[0].BaseObject is DataTable)
+                else if (Result.Count == 1 && Result[0] != null && Result[0].BaseObject is DataTable)
                 {
                     layer.Data = Result[0].BaseObject;
                 }
                 else
                 {
-                    DataRow row = Result[0].BaseObject as DataRow;
+                    DataRow row = Result[0] != null ? Result[0].BaseObject as DataRow : null;
                     if (row != null)
                     {
                         DataTable tb = row.Table.Clone();
@@ -256,7 +264,7 @@ namespace BrireLix.Spatial.LayerLoaders
                         ArrayList geos = new ArrayList();
                         foreach (PSObject p in Result)
                         {
-                            Geometry geo = p.BaseObject as Geometry;
+                            Geometry geo = p != null ? p.BaseObject as Geometry : null;
                             if (geo != null)
                             {
                                 geos.Add(geo);
