@@ -28,6 +28,7 @@ namespace BrireLix.Spatial.LayerLoaders
         string _UISaveConnectionString = string.Empty;
         string _UISaveCommandText = string.Empty;
         NpgsqlDataAdapter _DataAdapter;
+        readonly object _LoadLock = new object();
 
 
         /// <summary>
@@ -97,17 +98,23 @@ namespace BrireLix.Spatial.LayerLoaders
         }
         void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            // Loads run one at a time, so a replaced worker finishes before the next one starts.
+            lock (_LoadLock)
             {
-                // Errors are captured in _Error here rather than surfacing through
-                // RunWorkerCompletedEventArgs.Error, so Loaded handlers must read the Error
-                // property.
-                StartLoad(_Layer);
-                _Error = null;
-            }
-            catch (Exception err)
-            {
-                _Error = err;
+                if (((BackgroundWorker)sender).CancellationPending)
+                    return;
+                try
+                {
+                    // Errors are captured in _Error here rather than surfacing through
+                    // RunWorkerCompletedEventArgs.Error, so Loaded handlers must read the Error
+                    // property.
+                    StartLoad(_Layer);
+                    _Error = null;
+                }
+                catch (Exception err)
+                {
+                    _Error = err;
+                }
             }
         }
         /// <summary>
@@ -339,8 +346,13 @@ namespace BrireLix.Spatial.LayerLoaders
                             for (int j = 0; j < geometryPropertyColumns.Count; j++)
                             {
                                 Geometry geometryObj = dr[geometryPropertyColumns[j]] as Geometry;
-                                // A null cell gives a null geometryObj, which is passed on as it
-                                // is; GeomToSQLType then dereferences it.
+                                // A null cell gives a null geometryObj, which is stored as a
+                                // database null.
+                                if (geometryObj == null)
+                                {
+                                    dr[geometryColumns[j]] = DBNull.Value;
+                                    continue;
+                                }
                                 geometryObj = this._Layer.FromSceneToLayerSource(geometryObj);
                                 object geomOrdinalObj = GeomToSQLType(geometryObj);
                                 dr[geometryColumns[j]] = geomOrdinalObj;
@@ -362,25 +374,29 @@ namespace BrireLix.Spatial.LayerLoaders
                             // The command builder derives the insert, update and delete statements
                             // from the layer's select query, so that query must read a single
                             // table that has a key.
-                            NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(_Layer.SubstitutedCommandText(), conn);
-                            NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter);
-                            // OverwriteChanges makes updates and deletes match on the key only and
-                            // ignore concurrent changes to the other columns.
-                            builder.ConflictOption = ConflictOption.OverwriteChanges;
-                            adapter.UpdateCommand = builder.GetUpdateCommand();
-                            adapter.InsertCommand = builder.GetInsertCommand();
-                            adapter.DeleteCommand = builder.GetDeleteCommand();
-                            adapter.Update(dt);
+                            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(_Layer.SubstitutedCommandText(), conn))
+                            using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder(adapter))
+                            {
+                                // OverwriteChanges makes updates and deletes match on the key only and
+                                // ignore concurrent changes to the other columns.
+                                builder.ConflictOption = ConflictOption.OverwriteChanges;
+                                using (adapter.UpdateCommand = builder.GetUpdateCommand())
+                                using (adapter.InsertCommand = builder.GetInsertCommand())
+                                using (adapter.DeleteCommand = builder.GetDeleteCommand())
+                                    adapter.Update(dt);
+                            }
                         }
                         else
                         {
                             // The table is created from dt after geometry columns have already
                             // been replaced by byte[] columns, so they become BYTEA.
                             CreateTableFromDataTable(conn, dt);
-                            NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(_Layer.SubstitutedCommandText(), conn);
-                            NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder();
-                            builder.DataAdapter = adapter;
-                            adapter.Update(dt);
+                            using (NpgsqlDataAdapter adapter = new NpgsqlDataAdapter(_Layer.SubstitutedCommandText(), conn))
+                            using (NpgsqlCommandBuilder builder = new NpgsqlCommandBuilder())
+                            {
+                                builder.DataAdapter = adapter;
+                                adapter.Update(dt);
+                            }
                         }
                     }
                 }
@@ -499,9 +515,8 @@ namespace BrireLix.Spatial.LayerLoaders
                 }
                 else if (dc.DataType == typeof(double))
                 {
-                    // Double maps to REAL, which is single precision in PostgreSQL, so precision
-                    // can be lost.
-                    sb.Append(@" REAL ");
+                    // Double maps to DOUBLE PRECISION, which keeps the full precision.
+                    sb.Append(@" DOUBLE PRECISION ");
                 }
                 else if (dc.DataType == typeof(decimal))
                 {
@@ -563,7 +578,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 }
                 if (dc.AutoIncrement)
                 {
-                    sb.Append(@" AUTO_INCREMENT ");
+                    sb.Append(@" GENERATED BY DEFAULT AS IDENTITY ");
                 }
                 if (dc.Unique)
                 {
@@ -581,9 +596,9 @@ namespace BrireLix.Spatial.LayerLoaders
         /// <returns></returns>
         public static bool TableExists(string name, NpgsqlConnection conn)
         {
-            NpgsqlCommand command = new NpgsqlCommand(@"SELECT 1 FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME=@name", conn);
-            // INFORMATION_SCHEMA.TABLES is matched on name only, across all schemas, and the match
-            // is case-sensitive against the stored lower-case names.
+            NpgsqlCommand command = new NpgsqlCommand(@"SELECT 1 FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME=@name OR TABLE_NAME=lower(@name)", conn);
+            // INFORMATION_SCHEMA.TABLES is matched on name only, across all schemas, either exactly
+            // or against the lower-case form that unquoted names are stored in.
             command.Parameters.AddWithValue("@name", (object)name ?? DBNull.Value);
             using (NpgsqlDataReader reader = command.ExecuteReader())
                 return reader.HasRows;
