@@ -61,6 +61,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private Exception error;            // exception from load
         private long elapsed = 0;           // amount of time in ms used for loading
         private SqlDataAdapter ada = null;  // reference to the sqldataadapter.
+        private readonly object loadLock = new object();    // lets only one worker load at a time
 
         // These fields are used for savings
         private SaveGeoType saveType;   // saving defined type
@@ -158,16 +159,22 @@ namespace BrireLix.Spatial.LayerLoaders
         }
         private void workerThread_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            // Loads run one at a time; a worker cancelled before its turn leaves the layer alone.
+            lock (loadLock)
             {
-                // Exceptions are kept in error rather than rethrown, because a throw here would be
-                // lost on the worker thread.
-                Load(layer);
-                error = null;
-            }
-            catch (Exception er)
-            {
-                error = er;
+                if (((BackgroundWorker)sender).CancellationPending)
+                    return;
+                try
+                {
+                    // Exceptions are kept in error rather than rethrown, because a throw here would be
+                    // lost on the worker thread.
+                    Load(layer);
+                    error = null;
+                }
+                catch (Exception er)
+                {
+                    error = er;
+                }
             }
         }
 
@@ -232,8 +239,8 @@ namespace BrireLix.Spatial.LayerLoaders
             if (lda != null)
                 if (lda.SelectCommand != null)
                     lda.SelectCommand.Cancel();
-            // CancelAsync only sets the pending flag; the DoWork handler never checks it, so the
-            // real stop comes from cancelling the select command above.
+            // CancelAsync only sets the pending flag, which the DoWork handler checks before it
+            // starts loading; a running load is stopped by cancelling the select command above.
             workerThread.CancelAsync();
         }
 
@@ -287,7 +294,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
             // Dynamic loads cap the row count at MaxDynamicRecords.
             if (aLayer.DynamicLoad)
-                cmdtext = "SELECT TOP " + aLayer.MaxDynamicRecords.ToString() + " * FROM (" + cmdtext;
+                cmdtext = "SELECT TOP " + aLayer.MaxDynamicRecords.ToString() + " * FROM (" + cmdtext + ") AS DynamicLoad";
 
             // ada is held in a field so Cancel can reach the select command while Fill runs.
             using (ada = new SqlDataAdapter(cmdtext, Connect))
@@ -679,8 +686,10 @@ namespace BrireLix.Spatial.LayerLoaders
                     using (SqlDataAdapter myAdapter = new SqlDataAdapter(layer.SubstitutedCommandText(), con))
                     {
 
-                        // Lets output values such as a new identity be copied back into the row.
-                        myAdapter.RowUpdating += new Microsoft.Data.SqlClient.SqlRowUpdatingEventHandler(myAdapter_RowUpdating);
+                        // Geometry is converted before each row is sent, and output values such as a
+                        // new identity are copied back into the row after it.
+                        myAdapter.RowUpdating += new Microsoft.Data.SqlClient.SqlRowUpdatingEventHandler(myAdapter_ConvertGeometry);
+                        myAdapter.RowUpdated += new Microsoft.Data.SqlClient.SqlRowUpdatedEventHandler(myAdapter_RowUpdated);
                         myAdapter.InsertCommand = SQLInsert(cdt);
                         myAdapter.InsertCommand.Connection = con;
                         myAdapter.UpdateCommand = SQLUpdate(cdt);
@@ -753,6 +762,8 @@ namespace BrireLix.Spatial.LayerLoaders
                     }
                     SqlBulkCopy sbc = new SqlBulkCopy(con);
                     sbc.DestinationTableName = SQLName(ct.TableName);
+                    foreach (DataColumn c in ct.Columns)
+                        sbc.ColumnMappings.Add(c.ColumnName, c.ColumnName);
                     sbc.WriteToServer(ct);
                 }
                 // Accepted only after every write succeeded, so the next save sends only later
@@ -762,21 +773,41 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Copies output and return parameters into their source columns, e.g. the identity value
-        /// of an inserted row.
+        /// Copies output and return parameters into their source columns after the command ran,
+        /// e.g. the identity value of an inserted row.
         /// </summary>
-        private void myAdapter_RowUpdating(object sender, Microsoft.Data.SqlClient.SqlRowUpdatingEventArgs e)
+        private void myAdapter_RowUpdated(object sender, Microsoft.Data.SqlClient.SqlRowUpdatedEventArgs e)
         {
-            // copy the return data into the table
+            if (e.Status != UpdateStatus.Continue || e.Command == null)
+                return;
             foreach (SqlParameter dbParameter in e.Command.Parameters)
             {
-                if (dbParameter.Direction == ParameterDirection.ReturnValue || dbParameter.Direction == ParameterDirection.Output)
+                if ((dbParameter.Direction == ParameterDirection.ReturnValue || dbParameter.Direction == ParameterDirection.Output) && !String.IsNullOrEmpty(dbParameter.SourceColumn))
                 {
-                    if (dbParameter.SourceColumn != null && dbParameter.SourceColumn != string.Empty)
-                        e.Row[dbParameter.SourceColumn] = dbParameter.Value;
+                    DataColumn dc = e.Row.Table.Columns[dbParameter.SourceColumn];
+                    bool readOnly = dc.ReadOnly;
+                    dc.ReadOnly = false;
+                    try { e.Row[dc] = dbParameter.Value; }
+                    finally { dc.ReadOnly = readOnly; }
                 }
             }
-
+        }
+        /// <summary>
+        /// Converts geometry parameter values to the stored format before the command runs; an
+        /// empty geometry cell (Geometry.Null) is sent as a database null.
+        /// </summary>
+        private void myAdapter_ConvertGeometry(object sender, Microsoft.Data.SqlClient.SqlRowUpdatingEventArgs e)
+        {
+            foreach (SqlParameter dbParameter in e.Command.Parameters)
+            {
+                Geometry geom = dbParameter.Value as Geometry;
+                if (geom != null)
+                {
+                    dbParameter.Value = geom.IsNull ? (object)DBNull.Value : SaveGeoData(layer.FromSceneToLayerSource(geom));
+                    if (dbParameter.SqlDbType == SqlDbType.Udt)
+                        dbParameter.UdtTypeName = "geometry";
+                }
+            }
         }
         /// <summary>
         /// Creates and SQlCommand used to insert values to the database.
@@ -830,9 +861,9 @@ namespace BrireLix.Spatial.LayerLoaders
             {
                 // Appended after VALUES so the same batch returns the identity column into the
                 // output parameter.
-                sb.Append("SELECT ");
+                sb.Append("; SELECT ");
                 sb.Append(SQLParameter(autoIncrement.ColumnName));
-                sb.Append(";");
+                sb.Append(" = SCOPE_IDENTITY();");
             }
             // The connection is left unset; the caller assigns it.
             SqlCommand ret = new SqlCommand(sb.ToString());
@@ -1011,8 +1042,8 @@ namespace BrireLix.Spatial.LayerLoaders
         private static bool TableExists(string p, SqlConnection x)
         {
             // Single quotes are doubled so the name stays inside the string literal; the bracketed
-            // name from SQLName is what is compared with TABLE_NAME.
-            using (SqlCommand cmd = new SqlCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = '" + SQLName(p).Replace("'", "''") + "'", x))
+            // name from SQLName is resolved with OBJECT_ID and compared with each listed table.
+            using (SqlCommand cmd = new SqlCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE OBJECT_ID(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)) = OBJECT_ID('" + SQLName(p).Replace("'", "''") + "')", x))
             {
                 bool ret = false;
                 if (Convert.ToInt32(cmd.ExecuteScalar()) > 0)
@@ -1050,7 +1081,7 @@ namespace BrireLix.Spatial.LayerLoaders
             if (cmdtext.Trim() != string.Empty)
             {
                 // TOP 0 returns the columns and key without any rows.
-                cmdtext = "SELECT TOP 0 * FROM (" + cmdtext;
+                cmdtext = "SELECT TOP 0 * FROM (" + cmdtext + ") AS SchemaLoad";
 
                 using (ada = new SqlDataAdapter(cmdtext, Connect))
                 {
