@@ -123,11 +123,11 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         void bckGround_DoWork(object sender, DoWorkEventArgs e)
         {
-            bckGround = sender as BackgroundWorker;
+            BackgroundWorker worker = sender as BackgroundWorker;
             System.Threading.Thread.CurrentThread.Name = "Dynamic load for layer " + lyr.Description;
             try
             {
-                doLoad(bckGround, e);
+                doLoad(worker, e);
                 this.error = null;
             }
             catch (Exception ex)
