@@ -124,7 +124,8 @@ namespace BrireLix.Spatial.LayerLoaders
         void bckGround_DoWork(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = sender as BackgroundWorker;
-            System.Threading.Thread.CurrentThread.Name = "Dynamic load for layer " + lyr.Description;
+            if (System.Threading.Thread.CurrentThread.Name == null)
+                System.Threading.Thread.CurrentThread.Name = "Dynamic load for layer " + lyr.Description;
             try
             {
                 doLoad(worker, e);

@@ -111,7 +111,8 @@ namespace BrireLix.Spatial.LayerLoaders
         private void OnDoWork(object sender, DoWorkEventArgs e)
         {
             this._bw = sender as BackgroundWorker;
-            Thread.CurrentThread.Name = z.El(Y.LoadThreadNamePrefix) + this._Layer.Description;
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = z.El(Y.LoadThreadNamePrefix) + this._Layer.Description;
             try
             {
                 this.LoadData(_bw, e);
