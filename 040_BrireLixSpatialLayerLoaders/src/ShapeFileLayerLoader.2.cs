@@ -135,7 +135,8 @@ namespace BrireLix.Spatial.LayerLoaders
             try
             {
                 BackgroundWorker worker = sender as BackgroundWorker;
-                System.Threading.Thread.CurrentThread.Name = "Dynamic load for layer " + lyr.Description;
+                if (System.Threading.Thread.CurrentThread.Name == null)
+                    System.Threading.Thread.CurrentThread.Name = "Dynamic load for layer " + lyr.Description;
                 doLoad(worker, e);
                 error = null;
             }
@@ -263,8 +264,16 @@ namespace BrireLix.Spatial.LayerLoaders
             }
             else
             {
-                doStaticLoad(dataTable
-                    );
+                clearCaches();
+                try
+                {
+                    doStaticLoad(dataTable
+                        );
+                }
+                finally
+                {
+                    clearCaches();
+                }
             }
             if (bckGround ==null || !bckGround.CancellationPending)
             lyr.Data = dataTable; 
@@ -300,7 +309,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 {
                     // Ratio of file size to the static limit, rounded up. For example, a 250 MB
                     // file against a 100 MB limit gives 3.
-                    double estimatedDensitySizeRatio = Math.Ceiling((double)sf.FileLength / (double)Settings.Default.ShapeFileMaxStaticLoadSizeBytes);
+                    double estimatedDensitySizeRatio = Math.Ceiling((double)sf.FileLength / (double)shapeFileMaxStaticLoadSizeBytes);
                     //calc the current size and area of the layer
                     double scaleSize = sf.Bounds.Size() * CoordinateTransformation.GetInfo(lyr.ProjectionWKT).GetInputScalefactor() / estimatedDensitySizeRatio / Settings.Default.AvgScreenSizeMetres;
                     //we want a sensible number
@@ -428,6 +437,7 @@ namespace BrireLix.Spatial.LayerLoaders
             if (dbase == null || dbase.IsClosed()
                 || shp == null || shp.IsClosed())
             {
+                clearCaches();
                 extractFileName();
               
                 dbase = new DBaseFile();
