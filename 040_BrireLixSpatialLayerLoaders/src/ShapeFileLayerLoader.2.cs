@@ -190,14 +190,15 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Waits up to half a second for the worker to stop, then returns anyway. The bounds are
-        /// cleared because a cancelled load covers no area.
+        /// Waits until the worker has stopped. The bounds are cleared because a cancelled load
+        /// covers no area.
         /// </summary>
         public void Cancel()
         {
             if (bckGround == null) return;
             bckGround.CancelAsync();
-            complete.WaitOne(500);
+            complete.WaitOne();
+            complete.Set();
             if (lyr != null)
             {
                 lyr.CurrentlyCoveredBounds = BoundingBox.Null;

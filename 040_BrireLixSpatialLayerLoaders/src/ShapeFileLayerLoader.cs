@@ -39,8 +39,8 @@ namespace BrireLix.Spatial.LayerLoaders
         private ShapeFile _ShapeFile;
         private DBaseFile _DBaseFile;
         /// <summary>
-        /// Reset by StartLoad and set in OnDoWork's finally block. Cancel waits on it for up to 500
-        /// ms so the worker has a chance to stop first.
+        /// Reset by StartLoad and set in OnDoWork's finally block. Cancel waits on it until the
+        /// worker has stopped.
         /// </summary>
         private AutoResetEvent _Waiter = new AutoResetEvent(false);
         private EventHandler _Loaded;
@@ -89,7 +89,7 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         public void StartLoad()
         {
-            // Cancel may block for up to 500 ms while the previous worker stops. The waiter is
+            // Cancel may block while the previous worker stops. The waiter is
             // reset after that, so the next Cancel waits on the new worker.
             this.Cancel();
             this._Waiter.Reset();
@@ -128,7 +128,8 @@ namespace BrireLix.Spatial.LayerLoaders
             try
             {
                 System.ComponentModel.BackgroundWorker worker = sender as System.ComponentModel.BackgroundWorker;
-                Thread.CurrentThread.Name = z.El(Y.LoadThreadNamePrefix) + this._Layer.Description;
+                if (Thread.CurrentThread.Name == null)
+                    Thread.CurrentThread.Name = z.El(Y.LoadThreadNamePrefix) + this._Layer.Description;
                 this.LoadData(worker, e);
                 _Error = null;
             }
@@ -186,14 +187,15 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// Requests a stop and waits for up to 500 ms. The covered bounds are then reset even if
-        /// the worker has not finished yet.
+        /// Requests a stop and waits until the worker has finished. The covered bounds are then
+        /// reset.
         /// </summary>
         public void Cancel()
         {
             if (this._bw == null) return;
             this._bw.CancelAsync();
-            _Waiter.WaitOne(500);
+            _Waiter.WaitOne();
+            _Waiter.Set();
 
             if (this._Layer != null)
                 this._Layer.CurrentlyCoveredBounds = BoundingBox.Null;
@@ -304,10 +306,9 @@ namespace BrireLix.Spatial.LayerLoaders
 
                 if (sf.FileLength > _MaximumStaticLoad)
                 {
-                    // The size threshold uses the static field, but this divisor is read straight
-                    // from settings.
+                    // The size threshold and this divisor both use the static field.
                     double parts = Math.Ceiling(sf.FileLength / (double)
-                            BrireLix.Spatial.VU.Properties.Settings.Default.ShapeFileMaxStaticLoadSizeBytes);
+                            _MaximumStaticLoad);
                     double avgMetersPerScreenInch = BrireLix.Spatial.VU.Properties.Settings.Default.AvgScreenSizeMetres;
                     double screenScaleDenominator = (sf.Bounds.Size() *
                         CoordinateTransformation.GetInfo(this._Layer.ProjectionWKT).GetInputScalefactor())
@@ -341,6 +342,7 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             this.ParseCommandText();
 
+            this.CloseFiles();
             this._DBaseFile = new DBaseFile();
             this._DBaseFile.UsedColumns = this._RequiredColumns;
             this._DBaseFile.OpenRead(Path.ChangeExtension(this._UIFilePath, z.El(Y.DBF)));
@@ -350,7 +352,15 @@ namespace BrireLix.Spatial.LayerLoaders
 
             // Throws before any rows are read if a named column is missing from the attribute
             // file.
-            this.ResolveRequiredColumns(this._DBaseFile);
+            try
+            {
+                this.ResolveRequiredColumns(this._DBaseFile);
+            }
+            catch
+            {
+                this.CloseFiles();
+                throw;
+            }
 
             this.EnsureProjection();
 
@@ -689,7 +699,7 @@ namespace BrireLix.Spatial.LayerLoaders
         }
 
         /// <summary>
-        /// May block for up to 500 ms in Cancel before releasing the files. Dispose calls this.
+        /// May block in Cancel before releasing the files. Dispose calls this.
         /// </summary>
         public void Close()
         {
