@@ -742,7 +742,7 @@ namespace BrireLix.Spatial.LayerLoaders
                         if (dr.RowState != DataRowState.Deleted)
                             for (int j = 0; j < geomcols.Count; j++)
                             {
-                                Geometry old = dr[geomcols[j]] as Geometry;
+                                Geometry old = dr[geomcols[j].ColumnName] as Geometry;
                                 // Null geometry stays DBNull in the temporary column.
                                 if (old != null)
                                 {
@@ -757,7 +757,7 @@ namespace BrireLix.Spatial.LayerLoaders
                     // names.
                     for (int i = 0; i < geomcols.Count; i++)
                     {
-                        ct.Columns.Remove(geomcols[i]);
+                        ct.Columns.Remove(geomcols[i].ColumnName);
                         columnChanges[i].ColumnName = geomcols[i].ColumnName;
                     }
                     SqlBulkCopy sbc = new SqlBulkCopy(con);
@@ -1007,6 +1007,10 @@ namespace BrireLix.Spatial.LayerLoaders
                 return SqlDbType.Real;
             else if (p == typeof(decimal))
                 return SqlDbType.Decimal;
+            else if (p == typeof(DateTime))
+                return SqlDbType.DateTime;
+            else if (p == typeof(bool))
+                return SqlDbType.Bit;
 
             else if (p == typeof(Geometry))
             {

@@ -703,7 +703,7 @@ namespace BrireLix.Spatial.LayerLoaders
                         if (r.RowState == DataRowState.Deleted) continue;
                         for (int i = 0; i < spatialColumns.Count; i++)
                         {
-                            Geometry g = r[spatialColumns[i]] as Geometry;
+                            Geometry g = r[spatialColumns[i].ColumnName] as Geometry;
                             // Each geometry is converted from scene coordinates to the layer's
                             // source coordinates before it is encoded.
                             g = _layer.FromSceneToLayerSource(g);
@@ -713,7 +713,7 @@ namespace BrireLix.Spatial.LayerLoaders
 
                     for (int i = 0; i < spatialColumns.Count; i++)
                     {
-                        sql.Columns.Remove(spatialColumns[i]);
+                        sql.Columns.Remove(spatialColumns[i].ColumnName);
                         // After the original geometry column is removed, the staging column takes
                         // its name, so the bulk copy columns match the created table's names.
                         targetGeometryColumns[i].ColumnName = spatialColumns[i].ColumnName;
@@ -743,7 +743,7 @@ namespace BrireLix.Spatial.LayerLoaders
             {
                 foreach (DataColumn c in e.Row.Table.Columns)
                 {
-                    if (e.Row[c] is Geometry)
+                    if (e.Row[c] is Geometry && e.Command.Parameters.Contains(QuoteName(c.ColumnName)))
                     {
                         var g = e.Row[c] as Geometry;
                         g = _layer.FromSceneToLayerSource(g);
@@ -934,6 +934,8 @@ namespace BrireLix.Spatial.LayerLoaders
             if (type == typeof(double)) return SqlDbType.Float;
             if (type == typeof(float)) return SqlDbType.Real;
             if (type == typeof(decimal)) return SqlDbType.Decimal;
+            if (type == typeof(DateTime)) return SqlDbType.DateTime;
+            if (type == typeof(bool)) return SqlDbType.Bit;
             if (type == typeof(Geometry))
             {
                 switch (SaveType)
@@ -968,9 +970,9 @@ namespace BrireLix.Spatial.LayerLoaders
         private static bool TableExists(string p, SqlConnection x)
         {
             bool result = false;
-            // Counts rows in INFORMATION_SCHEMA.TABLES whose TABLE_NAME equals the given name
-            // after QuoteIdentifier; any count above zero means the table exists.
-            var command = new SqlCommand("Select Count(*) From INFORMATION_SCHEMA.TABLES Where TABLE_NAME = @tableName", x);
+            // Counts rows in INFORMATION_SCHEMA.TABLES whose object id equals that of the given
+            // name after QuoteIdentifier; any count above zero means the table exists.
+            var command = new SqlCommand("Select Count(*) From INFORMATION_SCHEMA.TABLES Where OBJECT_ID(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)) = OBJECT_ID(@tableName)", x);
             command.Parameters.AddWithValue("@tableName", QuoteIdentifier(p));
             int count = Convert.ToInt32(command.ExecuteScalar());
             if (count > 0)
