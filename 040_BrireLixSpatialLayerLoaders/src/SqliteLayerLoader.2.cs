@@ -116,7 +116,8 @@ namespace BrireLix.Spatial.LayerLoaders
             }
             catch (Exception ex)
             {
-                _error = ex;
+                if (sender == loadWorker)
+                    _error = ex;
             }
         }
 
@@ -507,6 +508,8 @@ namespace BrireLix.Spatial.LayerLoaders
         private object ToDBValue(Geometry aGeometry)
         {
             // Geometries are stored as well-known binary that includes the SRID, as a byte array.
+            if (aGeometry == null)
+                return DBNull.Value;
             var result = aGeometry.AsBinaryWithSRID().Buffer;
             return result;
         }
@@ -663,7 +666,7 @@ namespace BrireLix.Spatial.LayerLoaders
             var sql = new StringBuilder();
             command.Parameters.Clear();
 
-            sql.Append("insert into " + tableName + " [");
+            sql.Append("insert into " + tableName + " (");
 
             for (int fieldIdx = 0; fieldIdx < nonExpressionFields.Count; fieldIdx++)
             {
@@ -672,7 +675,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 sql.Append(nonExpressionFields[fieldIdx]);
             }
 
-            sql.Append("] values (");
+            sql.Append(") values (");
 
             for (int fieldIdx = 0; fieldIdx < nonExpressionFields.Count; fieldIdx++)
             {
@@ -713,14 +716,16 @@ namespace BrireLix.Spatial.LayerLoaders
                     sqlText = "@" + nonExpressionFields[fieldIdx];
                     object vlu = rows[rowIdx][nonExpressionFields[fieldIdx]];
 
-                    if (tb.Columns[fieldIdx].DataType == typeof(int))
+                    if (vlu == DBNull.Value)
+                        command.Parameters[sqlText].Value = DBNull.Value;
+                    else if (tb.Columns[fieldIdx].DataType == typeof(int))
                         command.Parameters[sqlText].Value = (int)vlu;
                     else if (tb.Columns[fieldIdx].DataType == typeof(Int64))
                         command.Parameters[sqlText].Value = (Int64)vlu;
                     else if (tb.Columns[fieldIdx].DataType == typeof(string))
                         command.Parameters[sqlText].Value = (string)rows[rowIdx][nonExpressionFields[fieldIdx]];
                     else if (tb.Columns[fieldIdx].DataType == typeof(double) || tb.Columns[fieldIdx].DataType == typeof(float))
-                        command.Parameters[sqlText].Value = (double)vlu;
+                        command.Parameters[sqlText].Value = Convert.ToDouble(vlu);
                     else if (tb.Columns[fieldIdx].DataType == typeof(decimal))
                         command.Parameters[sqlText].Value = (decimal)vlu;
                     else if (tb.Columns[fieldIdx].DataType == typeof(DateTime))
@@ -865,7 +870,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 var srcTable = layer.Data as DataTable;
                 if (srcTable != null)
                 {
-                    var dbConn = new SqliteConnection(layer.MappedConnectionString);
+                    var dbConn = new SqliteConnection(ReplaceLocalref(layer.MappedConnectionString));
 
                     try
                     {
@@ -896,6 +901,9 @@ namespace BrireLix.Spatial.LayerLoaders
                             // source into the copy.
                             changes = srcTable.Clone();
                             changes.Merge(srcTable);
+                            changes.AcceptChanges();
+                            foreach (DataRow r in changes.Rows)
+                                r.SetAdded();
                         }
                         else
                             changes = srcTable.GetChanges();

@@ -158,8 +158,9 @@ namespace BrireLix.Spatial.LayerLoaders
 			}
 			catch (Exception ex)
 			{
-				// Failures are stored, not rethrown, so the worker always completes normally.
-				loadError			= ex;
+				// Failures are stored, not rethrown, so the worker always completes normally. A
+				// worker replaced by StartLoad (its query cancelled) leaves Error to the current one.
+				if (sender == worker) loadError = ex;
 			}
 		}
 
@@ -624,7 +625,8 @@ namespace BrireLix.Spatial.LayerLoaders
 		private object GetBinaryValueFromGeometry(Geometry geom)
 		{
 			// Returns the raw buffer of the geometry's binary form with its SRID. A null geometry
-			// throws NullReferenceException here.
+			// is stored as NULL.
+			if (geom == null) return DBNull.Value;
 			return geom.AsBinaryWithSRID().Buffer;
 		}
 
@@ -1066,7 +1068,7 @@ namespace BrireLix.Spatial.LayerLoaders
 				DataTable source = this.layer.Data as DataTable;
 				if (source != null)
 				{
-					using (SqliteConnection conn = new SqliteConnection(layer.MappedConnectionString))
+					using (SqliteConnection conn = new SqliteConnection(ReplaceLocalref(layer.MappedConnectionString)))
 					{
 						conn.Open();
 
@@ -1096,12 +1098,16 @@ namespace BrireLix.Spatial.LayerLoaders
 						// determine if any changes need to be saved
 						DataTable dt;
 						// For a new table, Clone copies the schema and Merge copies every row of
-						// source. For an existing table, GetChanges keeps only added, modified and
-						// deleted rows, and returns null when nothing changed.
+						// source, each marked Added so that all are inserted. For an existing table,
+						// GetChanges keeps only added, modified and deleted rows, and returns null
+						// when nothing changed.
 						if (!exists)
 						{
 							dt = source.Clone();
 							dt.Merge(source);
+							dt.AcceptChanges();
+							foreach (DataRow r in dt.Rows)
+								r.SetAdded();
 						}
 						else
 						{
