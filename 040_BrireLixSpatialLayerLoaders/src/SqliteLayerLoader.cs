@@ -279,8 +279,8 @@ namespace BrireLix.Spatial.LayerLoaders
 
 				// A backslash right after the marker position is consumed too, since the inserted
 				// directory already ends with one.
-				int skipChars	= 1;
-				if ((localRefIndex+1) < connStr.Length && connStr[localRefIndex+1] == '\\')
+				int skipChars	= "LOCALREF".Length;
+				if ((localRefIndex+skipChars) < connStr.Length && connStr[localRefIndex+skipChars] == '\\')
 				{
 					skipChars++;
 				}
@@ -475,12 +475,12 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// <param name="uniqueColumns">An extra list of columns that should be made unique</param>
 		private void CreateSqliteTable(SqliteConnection conn, DataTable dt, IList<string> uniqueColumns)
 		{
-			// Builds a single statement, "create virtual table <name> using rtree(...)". It holds
+			// Builds a single statement, "create table <name>(...)". It holds
 			// the column definitions, an optional key clause and the closing parenthesis, and runs
 			// on the caller's already open connection.
-			StringBuilder sb = new StringBuilder("create virtual table ");
+			StringBuilder sb = new StringBuilder("create table ");
 			sb.Append(dt.TableName);
-			sb.Append(" using rtree(");
+			sb.Append("(");
 
 			#region Add each column to create statement
 			for (int i = 0 ; i < dt.Columns.Count ; i++)
@@ -524,15 +524,15 @@ namespace BrireLix.Spatial.LayerLoaders
 				else if (col.DataType == typeof(System.String))
 				{
 					sb.Append("varchar(");
-					// MaxLength is -1 when unset, which gives varchar(MAX); a MaxLength of 50
-					// gives varchar(50).
+					// MaxLength is -1 when unset, which gives the largest length (SQLite knows no
+					// MAX); a MaxLength of 50 gives varchar(50).
 					if (col.MaxLength >= 0)
 					{
 						sb.Append(col.MaxLength);
 					}
 					else
 					{
-						sb.Append("MAX");
+						sb.Append(int.MaxValue);
 					}
 					sb.Append(')');
 				}
@@ -547,7 +547,6 @@ namespace BrireLix.Spatial.LayerLoaders
 						sb.Append(col.MaxLength);
 						sb.Append(')');
 					}
-					sb.Append(')');
 				}
 				else if (col.DataType == typeof(System.DateTime))
 				{
@@ -724,12 +723,15 @@ namespace BrireLix.Spatial.LayerLoaders
 							if (field.PrimaryKey)
 							{
 								primaryKeyColumns.Add(field.TargetField);
-								// Each key field gets its own column-level PRIMARY KEY.
-								sb.Append(" PRIMARY KEY");
+								// Key fields are declared together in one table-level PRIMARY KEY below.
 							}
 
 							// add it to the table
 							newTable.Columns.Add(field.TargetField, field.Type);
+						}
+						if (primaryKeyColumns.Count > 0)
+						{
+							sb.Append(",PRIMARY KEY(" + string.Join(",", primaryKeyColumns) + ")");
 						}
 						sb.Append(')');
 
@@ -876,6 +878,7 @@ namespace BrireLix.Spatial.LayerLoaders
 			adapter.CommandText = sb.ToString();
 
 			// insert each new row
+			Exception firstInsertError = null;
 			for (int r = 0 ; r < numNewRows ; r++)
 			{
 				// populate parameters
@@ -885,7 +888,11 @@ namespace BrireLix.Spatial.LayerLoaders
 					object val		= newRows[r][insertableColumns[i]];
 					
 					// set the column data type for the parameter list
-					if (dt.Columns[i].DataType == typeof(Int32))
+					if (val == DBNull.Value)
+					{
+						adapter.Parameters[colName].Value	= DBNull.Value;
+					}
+					else if (dt.Columns[i].DataType == typeof(Int32))
 					{
 						adapter.Parameters[colName].Value	= (int)val;
 					}
@@ -899,7 +906,7 @@ namespace BrireLix.Spatial.LayerLoaders
 					}
 					else if (dt.Columns[i].DataType == typeof(System.Double) || dt.Columns[i].DataType == typeof(System.Single))
 					{
-						adapter.Parameters[colName].Value	= (double)val;
+						adapter.Parameters[colName].Value	= Convert.ToDouble(val);
 					}
 					else if (dt.Columns[i].DataType == typeof(System.Decimal))
 					{
@@ -915,7 +922,8 @@ namespace BrireLix.Spatial.LayerLoaders
 					}
 				}
 
-				// A failing insert is caught per row, so the remaining rows are still attempted.
+				// A failing insert is caught per row, so the remaining rows are still attempted; the
+				// first failure is thrown once all are tried.
 				try
 				{
 					adapter.ExecuteNonQuery();
@@ -923,8 +931,10 @@ namespace BrireLix.Spatial.LayerLoaders
 				catch (Exception exc)
 				{
 					string foo = exc.Message;
+					if (firstInsertError == null) firstInsertError = exc;
 				}
 			}
+			if (firstInsertError != null) throw firstInsertError;
 		}
 
 		/// <summary>Saves all modified datarows of the specified DataTable</summary>
