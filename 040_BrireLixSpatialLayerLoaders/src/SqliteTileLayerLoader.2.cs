@@ -218,8 +218,8 @@ namespace BrireLix.Spatial.LayerLoaders
             }
             try
             {
-                OnBWDo(w, e);
                 this.error = null;
+                OnBWDo(w, e);
             }
             catch (Exception ex)
             {
@@ -473,7 +473,6 @@ namespace BrireLix.Spatial.LayerLoaders
                 lock (data) // so other threads can't access while in transition
                 {
                     // first acknowledge that tiles not in cached area any more by deleting those that don't exist
-                    data.Clear();
                     foreach (DataRow dataRow in data.Rows)
                     {
                         // e and backgroundWorker are null when called from Load, so cancellation
@@ -487,9 +486,9 @@ namespace BrireLix.Spatial.LayerLoaders
                             return;
                         }
                         int rowTY = Convert.ToInt32(dataRow["TileY"]);
-                        Convert.ToInt32(dataRow["TileX"]);
+                        int rowTX = Convert.ToInt32(dataRow["TileX"]);
 
-                        if ((rowTY < tlX) || (rowTY > brX))
+                        if ((rowTX < tlX) || (rowTX > brX))
                         {
                             // no longer in screen area
                             dataRow.Delete();
@@ -497,7 +496,7 @@ namespace BrireLix.Spatial.LayerLoaders
                         }
 
                         int rowZoomLevel = Convert.ToInt32(dataRow["ZoomLevel"]);
-                        if ((rowZoomLevel < tlY) || (rowZoomLevel > brY))
+                        if ((rowTY < tlY) || (rowTY > brY))
                         {
                             // no longer in screen area
                             dataRow.Delete();
@@ -564,7 +563,7 @@ namespace BrireLix.Spatial.LayerLoaders
                         {
                             while (dr.Read())
                             {
-                                data.Rows.Add(Geometry.FromBinary(dr[0] as byte[]), Convert.ToInt32(dr[1]), Convert.ToInt32(dr[2]), Convert.ToInt32(dr[3]), dr[4].ToString());
+                                data.Rows.Add(Geometry.FromBinary(dr[0] as byte[]), Convert.ToInt32(dr[1]), Convert.ToInt32(dr[2]), Convert.ToInt32(dr[4]), dr[3].ToString());
                             }
                         }
                         data.AcceptChanges();
