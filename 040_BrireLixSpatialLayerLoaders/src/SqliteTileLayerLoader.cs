@@ -168,8 +168,9 @@ namespace BrireLix.Spatial.LayerLoaders
         void ldworker_DoWork(object sender, DoWorkEventArgs e)
         {
             var worker = sender as BackgroundWorker;
-            System.Threading.Thread.CurrentThread.Name = "INIS:{Kp" + lyr.Description;
-            try { LoadSynchronous(worker, e); error = null; }
+            if (System.Threading.Thread.CurrentThread.Name == null)
+                System.Threading.Thread.CurrentThread.Name = "INIS:{Kp" + lyr.Description;
+            try { error = null; LoadSynchronous(worker, e); }
             catch (Exception x)
             {
                 error = x;
@@ -401,8 +402,6 @@ namespace BrireLix.Spatial.LayerLoaders
 
                 lock (dt)
                 {
-                    dt.Clear();
-
                     foreach (DataRow dr in dt.Rows)
                     {
                         if (worker != null && worker.CancellationPending)
@@ -413,11 +412,11 @@ namespace BrireLix.Spatial.LayerLoaders
                         var z = Convert.ToInt32(dr["TileY"]);
                         var x = Convert.ToInt32(dr["TileX"]);
 
-                        if (z < minx || z > maxx)
+                        if (x < minx || x > maxx)
                             dr.Delete();
                         else
                         {
-                            var y = Convert.ToInt32(dr["ZoomLevel"]);
+                            var y = Convert.ToInt32(dr["TileY"]);
 
                             if (y < miny || y > maxy)
                                 dr.Delete();
