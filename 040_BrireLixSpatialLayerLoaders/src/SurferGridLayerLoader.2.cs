@@ -30,6 +30,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private string fileName;
         private List<string> fieldNames = new List<string>();
         private List<int> maxInstancesFilterFields = new List<int>();
+        private readonly object loadLock = new object();
 
         private string uiSaveConnectionString;
         private string uiSaveCommandText;
@@ -110,15 +111,23 @@ namespace BrireLix.Spatial.LayerLoaders
 
         void OnBWStart(object sender, DoWorkEventArgs e)
         {
-            try
+            lock (loadLock)
             {
-                // error is cleared only when the load completes without throwing.
-                OnBWDo();
-                error = null;
-            }
-            catch (Exception ex)
-            {
-                error = ex;
+                if (bw != sender)
+                {
+                    return; // superceded
+                }
+
+                try
+                {
+                    // error is cleared only when the load completes without throwing.
+                    OnBWDo();
+                    error = null;
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
             }
         }
 
