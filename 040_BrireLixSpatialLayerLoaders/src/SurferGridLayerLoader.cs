@@ -68,6 +68,9 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         BackgroundWorker worker;
 
+        // Serialises background loads so a replaced worker cannot interleave with the current one.
+        readonly object loadLock = new object();
+
         
 
         /// <summary>
@@ -126,8 +129,12 @@ namespace BrireLix.Spatial.LayerLoaders
         void worker_DoWork(object sender, DoWorkEventArgs e)
         {
             // A successful load clears the error left by any earlier one.
-            try { LoadSynchronous(); error = null; }
-            catch (Exception x) { error = x; }
+            lock (loadLock)
+            {
+                if (((BackgroundWorker)sender).CancellationPending) { e.Cancel = true; return; }
+                try { LoadSynchronous(); error = null; }
+                catch (Exception x) { error = x; }
+            }
         }
 
         /// <summary>
