@@ -17,6 +17,7 @@ namespace BrireLix.Spatial.LayerLoaders
 		private SurpacFile surpacFile;
 		private System.EventHandler OnLoaded;
 		private Exception FError;
+		private readonly object loadLock = new object();
 
 		// Surpac parameters
 		private string cFileName;
@@ -97,14 +98,19 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// </summary>
 		void bw_DoWork(object p, DoWorkEventArgs x)
 		{
-			try
+			lock (loadLock)
 			{
-				LoadData(layer);
-				FError = null;
-			}
-			catch (System.Exception ex)
-			{
-				FError = ex;
+				// A worker replaced by a later StartLoad does not load.
+				if (!object.ReferenceEquals(bw, p)) return;
+				try
+				{
+					LoadData(layer);
+					FError = null;
+				}
+				catch (System.Exception ex)
+				{
+					FError = ex;
+				}
 			}
 		}
 
@@ -183,6 +189,7 @@ namespace BrireLix.Spatial.LayerLoaders
 			cFileName = m.GetFullFilePath(m.MappedConnectionString, arr[0]);
 			// Cleared on every call so repeated loads do not pile up columns.
 			descriptionColumns.Clear();
+			dataType = SurpacFile.DataTypeEnum.Points;
 
 			if (arr.Length > 1)
 			{
