@@ -56,6 +56,16 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         SurpacFile _surpacFile;
 
+        /// <summary>
+        /// Held for the whole of a load so only one load uses the shared fields at a time.
+        /// </summary>
+        readonly object _loadLock = new object();
+
+        /// <summary>
+        /// Worker running the load that holds _loadLock; null for a synchronous load.
+        /// </summary>
+        BackgroundWorker _activeWorker;
+
         EventHandler _Loaded;
 
         private Exception _Error;
@@ -147,14 +157,28 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         void _load_DoWork(object sender, DoWorkEventArgs e)
         {
-            try
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            lock (_loadLock)
             {
-                LoadIntoDataTable(_layer);
-                _Error = null;
-            }
-            catch (Exception ex)
-            {
-                _Error = ex;
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                _activeWorker = worker;
+                try
+                {
+                    LoadIntoDataTable(_layer);
+                    _Error = null;
+                }
+                catch (Exception ex)
+                {
+                    _Error = ex;
+                }
+                finally
+                {
+                    _activeWorker = null;
+                }
             }
         }
         #endregion
@@ -374,6 +398,9 @@ namespace BrireLix.Spatial.LayerLoaders
                 surpacFile?.Dispose();
             }
 
+            if (_activeWorker != null && _activeWorker.CancellationPending)
+                return;
+
             p.Data = t;
             // Reached only after a successful load; if a step above throws, the previous value
             // stays, which is 0 after StartLoad.
@@ -388,14 +415,17 @@ namespace BrireLix.Spatial.LayerLoaders
         /// </summary>
         public void Load()
         {
-            try
+            lock (_loadLock)
             {
-                LoadIntoDataTable(_layer);
-                _Error = null;
-            }
-            catch (Exception ex)
-            {
-                _Error = ex;
+                try
+                {
+                    LoadIntoDataTable(_layer);
+                    _Error = null;
+                }
+                catch (Exception ex)
+                {
+                    _Error = ex;
+                }
             }
         }
         #endregion
