@@ -400,9 +400,9 @@ namespace BrireLix.Spatial.LayerLoaders
                // Return resuting Image
                if (!args.ContentType.Equals(retriever.Format))
                {
-                  if (ValidateFormat(retriever.Format))
+                  if (ValidateFormat(args.ContentType))
                   {
-                     retriever.Format = args.contentType;
+                     retriever.Format = args.ContentType;
                   }
                   else
                   {
@@ -707,8 +707,8 @@ namespace BrireLix.Spatial.LayerLoaders
          // Each tile row and column is a quarter of the requested width after truncation. For
          // example, static width 100 and requested width 30 gives (int)(3.33) * 4 = 12 tiles per
          // side, each 8.33 wide. A requested width larger than the static width truncates to 0,
-         // which makes deltaX and deltaY infinite or NaN.
-         int tileCount = (int)(staticBounds.Width() / bounds.Width()) * 4;
+         // which is raised to 1, giving 4 tiles per side.
+         int tileCount = Math.Max(1, (int)(staticBounds.Width() / bounds.Width())) * 4;
          double deltaX = staticBounds.Width() / tileCount;
          // Rows use the same count as columns, so tiles keep the aspect ratio of the static
          // bounds, not a square shape.

@@ -435,7 +435,7 @@ namespace BrireLix.Spatial.LayerLoaders
                     {
                         if (!e.ContentType.Equals(pmr.Format))
                         {
-                            if (ValidateFormat(pmr.Format))
+                            if (ValidateFormat(e.ContentType))
                                 pmr.Format = e.ContentType;
                             else
                             {
