@@ -63,10 +63,10 @@ namespace BrireLix.Spatial.LayerLoaders
                 boundsToCover = wmsServerBBox;
             }
             // Sets the cells per axis to the integer part of server width over requested width,
-            // times four, and uses it for both axes. Example: a server extent of 0 to 100 on both
+            // but at least 1, times four, and uses it for both axes. Example: a server extent of 0 to 100 on both
             // axes and a request of 20 to 45 by 30 to 55 give (int)(100/25)*4 = 16, so cells are
             // 6.25 wide and 6.25 high.
-            int loopCount = (int)(wmsServerBBox.Width() / boundsToCover.Width())*4;
+            int loopCount = Math.Max(1, (int)(wmsServerBBox.Width() / boundsToCover.Width()))*4;
             double lowerX = wmsServerBBox.Lower.X;
             double widthX = wmsServerBBox.Width()/loopCount;
             double lowerY = wmsServerBBox.Lower.Y;
