@@ -33,6 +33,7 @@ namespace BrireLix.Spatial.LayerLoaders
         private string uiSaveCommandText;
         private WMSScaleData selectedChunk;
         private WMSScaleData[] chunkedData;
+        private readonly object retrieverLock = new object();
 
         #endregion
 
@@ -293,6 +294,8 @@ namespace BrireLix.Spatial.LayerLoaders
                 return;
             }
 
+            lock (retrieverLock)
+            {
             if (mapRetriever == null)
             {
                 string tempFileDirectory = sourceLayer.Description;
@@ -315,6 +318,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 mapRetriever.AddMessageHandler(new WmsTileLoader.MessageHandler(ErrorOccurred));
                 mapRetriever.RemoveImageReadyHandler(new WmsTileLoader.ImageReadyHandler(LoadResponseReceived));
                 mapRetriever.AddImageReadyHandler(new WmsTileLoader.ImageReadyHandler(LoadResponseReceived));
+            }
             }
 
             // The bands cover 0 to double.MaxValue, so a negative, NaN or infinite ViewScale gives
@@ -558,6 +562,9 @@ namespace BrireLix.Spatial.LayerLoaders
             if (mapRetriever != null)
             {
                 mapRetriever.ClearImages();
+                mapRetriever.RemoveMessageHandler(new WmsTileLoader.MessageHandler(ErrorOccurred));
+                mapRetriever.RemoveImageReadyHandler(new WmsTileLoader.ImageReadyHandler(LoadResponseReceived));
+                mapRetriever.Dispose();
                 // Dropping the loader makes the next load create a new one with the current
                 // credentials.
                 mapRetriever = null;
@@ -657,6 +664,10 @@ namespace BrireLix.Spatial.LayerLoaders
 
         public void Dispose()
         {
+            if (sourceLayer != null)
+            {
+                sourceLayer.Engine.OnViewChanged -= Engine_OnViewChanged;
+            }
             if (mapRetriever != null)
             {
                 mapRetriever.Dispose();

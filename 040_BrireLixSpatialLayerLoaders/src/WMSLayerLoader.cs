@@ -54,6 +54,7 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// load builds a new one with the current credentials.
 		/// </summary>
 		private WMSImageRetriever retriever;
+		private readonly object retrieverLock = new object();
 		private int layerOpacity;
 		/// <summary>
 		/// The string that separates the connection url from the WMS Url.
@@ -361,7 +362,8 @@ namespace BrireLix.Spatial.LayerLoaders
 				return;
 			}
 
-			if (retriever == null)
+			// A worker of an earlier StartLoad may still be here, so one at a time builds the retriever.
+			lock (retrieverLock) if (retriever == null)
 			{
 				//create image retriever.
 				var desc = layer.Description;
@@ -681,6 +683,7 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// </summary>
 		public void Dispose()
 		{
+			if (layer != null) layer.Engine.OnViewChanged -= Engine_ViewChanged;
 			if (retriever != null) retriever.Dispose();
 			retriever = null;
 			if (scaleData != null)
