@@ -241,7 +241,7 @@ namespace BrireLix.Spatial.LayerLoaders
 			var caller = sender as BackgroundWorker;
 			// The layer must be set before a load starts, because this line runs outside the try
 			// block.
-			Thread.CurrentThread.Name = "WMS layer loader :: " + layer.Description;
+			if (Thread.CurrentThread.Name == null) Thread.CurrentThread.Name = "WMS layer loader :: " + layer.Description;
 
 			//attempt background loading operation
 			try
@@ -595,6 +595,9 @@ namespace BrireLix.Spatial.LayerLoaders
 				// Dropping the retriever makes LoadWMS build a new one that picks up the current
 				// credentials.
 				retriever.Clear();
+				retriever.DownloadProgressChanged -= new WMSImageRetriever.ImageEventHandler(retriever_DownloadProgressChanged);
+				retriever.ErrorDownloading -= new WMSImageRetriever.ErrorEventHandler(retriever_ErrorDownloading);
+				retriever.Dispose();
 				retriever = null;
 			}
 			if (scaleData != null)
