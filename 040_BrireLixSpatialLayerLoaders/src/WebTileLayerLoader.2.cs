@@ -289,6 +289,7 @@ namespace BrireLix.Spatial.LayerLoaders
             catch (WebException we)
             {
                 var responseStatus = (we.Response as HttpWebResponse)?.StatusCode;
+                we.Response?.Close();
                 // Cancelled requests, protocol errors and HTTP 500 or 400 responses are ignored,
                 // so a single bad tile does not fail the layer.
                 if (we.Status != WebExceptionStatus.RequestCanceled && we.Status != WebExceptionStatus.ProtocolError && responseStatus != HttpStatusCode.InternalServerError && responseStatus != HttpStatusCode.BadRequest) _LoadException = we;
@@ -350,8 +351,10 @@ namespace BrireLix.Spatial.LayerLoaders
                     if (webRquxs.Count > _MaxTilesToLoad) { _LoadException = new Exception("Max Tile Count Exceeded"); return; }
                     if (bw != null && bw.CancellationPending) { if (e != null) e.Cancel = true; return; }
                     var quadKey = BingTileSystem.TileXYToQuadKey(x, y, activeLOD.LOD);
-                    // Tiles already in the cache are not requested again.
-                    if (tileTable.Rows.Find(quadKey) == null)
+                    // Tiles already in the cache are not requested again. The callbacks add rows
+                    // meanwhile, so the table is read under their lock.
+                    bool missing; lock (tileTable) { missing = tileTable.Rows.Find(quadKey) == null; }
+                    if (missing)
                     {
                         TileRequest req = null;
                         try

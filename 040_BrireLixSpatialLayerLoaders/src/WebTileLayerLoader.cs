@@ -412,9 +412,9 @@ namespace BrireLix.Spatial.LayerLoaders
 			if (URISchema1 != null && URISchema1 != string.Empty)
 				this.uriFormat = URISchema1;
 			string strProxyAuth = cp.PassString(',');
-			// A missing flag field also turns proxy authentication on, and any other text turns it
-			// off.
-			if (strProxyAuth == null || string.Compare(strProxyAuth, "UseProxyAuth", true) == 0)
+			// Only the UseProxyAuth flag turns proxy authentication on; a missing field or any other
+			// text turns it off.
+			if (strProxyAuth != null && string.Compare(strProxyAuth, "UseProxyAuth", true) == 0)
 				useProxyAuth = true;
 			else
 				useProxyAuth = false;
@@ -457,8 +457,11 @@ namespace BrireLix.Spatial.LayerLoaders
 			try
 			{
 				var webRequest = requestState.GetRequest();
-				var webResponse = webRequest.EndGetResponse(asyncResult);
-				var strm = webResponse.GetResponseStream();
+				using var webResponse = webRequest.EndGetResponse(asyncResult);
+				var strm = new MemoryStream();
+				using (var responseStream = webResponse.GetResponseStream())
+					responseStream.CopyTo(strm);
+				strm.Position = 0;
 				var image = Image.FromStream(strm);
 				double dlatm, dlonm, dsizeLon, dsizeLat;
 				BingTileSystem.QuadKeyToTopLeftLatLong(requestState.GetQuadKey(), out dlatm, out dlonm, out dsizeLon, out dsizeLat);
@@ -493,6 +496,7 @@ namespace BrireLix.Spatial.LayerLoaders
 				// in load1 still issuing requests.
 				if (e.Status != WebExceptionStatus.RequestCanceled && e.Status != WebExceptionStatus.ProtocolError && (e.Response as HttpWebResponse)?.StatusCode != HttpStatusCode.InternalServerError && (e.Response as HttpWebResponse)?.StatusCode != HttpStatusCode.BadRequest)
 					error = e;
+				e.Response?.Close();
 			}
 			catch (Exception e)
 			{
@@ -600,13 +604,16 @@ namespace BrireLix.Spatial.LayerLoaders
 					var quadkey = BingTileSystem.TileXYToQuadKey(tyj, tyi, zoom);
 
 					// Only tiles missing from this level's table are requested.
-					if (spec.Table().Rows.Find(quadkey) == null)
+					bool missing;
+					lock (spec.Table())
+						missing = spec.Table().Rows.Find(quadkey) == null;
+					if (missing)
 					{
 						HttpWebRequest? webRequest = null;
 						AsyncRequestState? requestState = null;
 						try
 						{
-							webRequest = WebRequest.Create(this.GetURI(quadkey, zoom, tyj, tyi, serverNum)) as HttpWebRequest;
+							webRequest = WebRequest.Create(this.GetURI(quadkey, tyj, tyi, zoom, serverNum)) as HttpWebRequest;
 							webRequest.UserAgent = "SpatialVU";
 							// The proxy string must then hold an absolute URI, or new Uri throws
 							// and the catch below ends the load with that error.
