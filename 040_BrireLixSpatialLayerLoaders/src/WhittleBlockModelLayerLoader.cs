@@ -23,6 +23,7 @@ namespace BrireLix.Spatial.LayerLoaders
 		/// Replaced on every StartLoad, and set back to null when that worker completes.
 		/// </summary>
 		private BackgroundWorker? backgroundWorker1;
+		private readonly object loadGate = new object();
 		Layer layer;
 		EventHandler loaded;
 		private Exception error;
@@ -102,14 +103,23 @@ namespace BrireLix.Spatial.LayerLoaders
 
 		void load1_DoWork(object sender, DoWorkEventArgs e)
 		{
-			try
+			BackgroundWorker worker = (BackgroundWorker)e.Argument;
+			lock (loadGate)
 			{
-				load1();
-				error = null;
-			}
-			catch (Exception e2)
-			{
-				error = e2;
+				if (worker.CancellationPending)
+				{
+					e.Cancel = true;
+					return;
+				}
+				try
+				{
+					load1();
+					error = null;
+				}
+				catch (Exception e2)
+				{
+					error = e2;
+				}
 			}
 		}
 
