@@ -117,6 +117,8 @@ internal sealed partial class WmsTileLoader : IDisposable
 				{
 					if (DateTime.Now > this.images[keyValuePair.Key].GetTimestamp().AddHours(1.0))
 					{
+						if (this.images[keyValuePair.Key].GetImage() != null)
+							this.images[keyValuePair.Key].GetImage().Dispose();
 						this.images.Remove(keyValuePair.Key);
 						this.cache.Remove(keyValuePair.Key);
 					}
@@ -164,6 +166,7 @@ internal sealed partial class WmsTileLoader : IDisposable
 					// busy stays true here; OnRetrieverDone clears it.
 					return;
 				}
+				this.busy = false;
 			}
 			else
 			{
@@ -236,13 +239,13 @@ internal sealed partial class WmsTileLoader : IDisposable
 			}
 			finally
 			{
-				// The retriever is disposed even when handling throws; the next tile is requested
-				// only if no exception escaped.
+				// The retriever is disposed and busy cleared even when handling throws; the next
+				// tile is requested only if no exception escaped.
 				if (tileRetriever != null)
 					tileRetriever.Dispose();
+				this.retriever = null;
+				this.busy = false;
 			}
-			this.retriever = null;
-			this.busy = false;
 			// With no owning control, the chain stops here.
 			if (control != null)
 				this.ProcessTiles(control);
