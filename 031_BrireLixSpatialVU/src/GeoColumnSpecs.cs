@@ -681,29 +681,6 @@ namespace BrireLix.Spatial.VU
 
 				case GeoTypeEnum.Triangle:
 				case GeoTypeEnum.TrianglePolygon:
-
-					if (!VerifyColumn("triangle first point X component", dt, ref this.tri1IXIndex, this.tri1XColumn)) return false;
-					if (!VerifyColumn("triangle first point Y component", dt, ref this.tri1IYIndex, this.tri1YColumn)) return false;
-					if (!VerifyColumn("triangle first point Z component", dt, ref this.tri1IZIndex, this.tri1ZColumn))
-					{
-						SetError(null);
-					}
-
-					if (!VerifyColumn("triangle second X component", dt, ref this.tri2IXIndex, this.tri2XColumn)) return false;
-					if (!VerifyColumn("triangle second Y component", dt, ref this.tri2IYIndex, this.tri2YColumn)) return false;
-					if (!VerifyColumn("triangle second Z component", dt, ref this.tri2IZIndex, this.tri2ZColumn))
-					{
-						SetError(null);
-					}
-
-					if (!VerifyColumn("triangle third X component", dt, ref this.tri3IXIndex, this.tri3XColumn)) return false;
-					if (!VerifyColumn("triangle third Y component", dt, ref this.tri3IYIndex, this.tri3YColumn)) return false;
-					if (!VerifyColumn("triangle third Z component", dt, ref this.tri3IZIndex, this.tri3ZColumn))
-					{
-						SetError(null);
-					}
-					break;
-
 				case GeoTypeEnum.TriangleLineString:
 
 					if (!VerifyColumn("triangle first point X component", dt, ref this.tri1IXIndex, this.tri1XColumn)) return false;
@@ -1249,29 +1226,6 @@ namespace BrireLix.Spatial.VU
 
 				case GeoTypeEnum.Triangle:
 				case GeoTypeEnum.TrianglePolygon:
-
-					if (!VerifyColumn("triangle first point X component", table, ref this.tri1IXIndex, this.tri1XColumn)) return false;
-					if (!VerifyColumn("triangle first point Y component", table, ref this.tri1IYIndex, this.tri1YColumn)) return false;
-					if (!VerifyColumn("triangle first point Z component", table, ref this.tri1IZIndex, this.tri1ZColumn))
-					{
-						SetError(null);
-					}
-
-					if (!VerifyColumn("triangle second X component", table, ref this.tri2IXIndex, this.tri2XColumn)) return false;
-					if (!VerifyColumn("triangle second Y component", table, ref this.tri2IYIndex, this.tri2YColumn)) return false;
-					if (!VerifyColumn("triangle second Z component", table, ref this.tri2IZIndex, this.tri2ZColumn))
-					{
-						SetError(null);
-					}
-
-					if (!VerifyColumn("triangle third X component", table, ref this.tri3IXIndex, this.tri3XColumn)) return false;
-					if (!VerifyColumn("triangle third Y component", table, ref this.tri3IYIndex, this.tri3YColumn)) return false;
-					if (!VerifyColumn("triangle third Z component", table, ref this.tri3IZIndex, this.tri3ZColumn))
-					{
-						SetError(null);
-					}
-					break;
-
 				case GeoTypeEnum.TriangleLineString:
 
 					if (!VerifyColumn("triangle first point X component", table, ref this.tri1IXIndex, this.tri1XColumn)) return false;

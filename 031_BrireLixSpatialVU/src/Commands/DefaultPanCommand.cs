@@ -54,16 +54,16 @@ namespace BrireLix.Spatial.VU.Commands {
           var deltaX = e.X - (int)screenx;
           var deltaY = e.Y - (int)screeny;
           // Fills the strips uncovered by the image offset, in X and then in Y.
-          using (var brush = new SolidBrush(Manager.ActiveScene.BackColor)) {
-            if (deltaX > 0)
-              g.FillRectangle(brush, 0, 0, deltaX, Manager.ActiveScene.Height);
-            else if (deltaX < 0)
-              g.FillRectangle(brush, Manager.ActiveScene.Width + deltaX, 0, -deltaX, Manager.ActiveScene.Height);
-            if (deltaY > 0)
-              g.FillRectangle(brush, 0, 0, Manager.ActiveScene.Width, deltaY);
-            else
-              g.FillRectangle(brush, 0, Manager.ActiveScene.Height + deltaY, Manager.ActiveScene.Width, -deltaY);
-          }
+          var brush = new SolidBrush(Manager.ActiveScene.BackColor);
+          if (deltaX > 0)
+            g.FillRectangle(brush, 0, 0, deltaX, Manager.ActiveScene.Height);
+          else if (deltaX < 0)
+            g.FillRectangle(brush, Manager.ActiveScene.Width + deltaX, 0, -deltaX, Manager.ActiveScene.Height);
+          if (deltaY > 0)
+            g.FillRectangle(brush, 0, 0, Manager.ActiveScene.Width, deltaY);
+          else
+            g.FillRectangle(brush, 0, Manager.ActiveScene.Height + deltaY, Manager.ActiveScene.Width, -deltaY);
+          brush.Dispose();
           g.DrawImage(img, deltaX, deltaY, img.Width, img.Height);
         }
       }
