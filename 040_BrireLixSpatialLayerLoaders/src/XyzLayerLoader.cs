@@ -111,18 +111,29 @@ namespace BrireLix.Spatial.LayerLoaders
 
         void _worker_DoWork(object sender, DoWorkEventArgs e)
         {
+            var worker = (BackgroundWorker)sender;
+            _currentWorker = worker;
             try
             {
                 // Exceptions are kept in Error rather than rethrown; a successful load clears any
                 // earlier error.
                 Load(_layer);
-                _error = null;
+                if (!worker.CancellationPending)
+                    _error = null;
             }
             catch (Exception x)
             {
-                _error = x;
+                if (!worker.CancellationPending)
+                    _error = x;
+            }
+            finally
+            {
+                _currentWorker = null;
             }
         }
+
+        [ThreadStatic]
+        private static BackgroundWorker _currentWorker;
 
         private BackgroundWorker _worker;
         public bool Busy
@@ -198,6 +209,8 @@ namespace BrireLix.Spatial.LayerLoaders
                 ret.BeginLoadData();
                 while (xyzReader.Read())
                 {
+                    if (_currentWorker != null && _currentWorker.CancellationPending)
+                        return;
                     an[0] = new PointZ(xyzReader.CurrentPoint);
                     // A point is kept only when the layer's load filter script returns true for
                     // it.
@@ -208,6 +221,8 @@ namespace BrireLix.Spatial.LayerLoaders
                 // Accepting changes marks the loaded rows as unchanged, so they do not show as
                 // pending additions.
                 ret.AcceptChanges();
+                if (_currentWorker != null && _currentWorker.CancellationPending)
+                    return;
                 layer.Data = ret;
             }
             // Elapsed time covers opening, filtering and building the table; it is not set if
