@@ -111,7 +111,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 				// cleared afterwards so that loading SQL from outside counts as a clean state.
 				this.txtSQL.Text = value;
 				ParseSQL_Handler(txtSQL.Text);
-				_dirty = false;
+				Dirty = false;
 			}
 		}
 
@@ -310,7 +310,9 @@ namespace BrireLix.SQL.QueryBuilderControls
 			{
 				surface.Refresh();
                 GenerateSQL_Handler();
+				Dirty = true;
 			}
+			f.Dispose();
 				
 		}
 
@@ -592,14 +594,14 @@ namespace BrireLix.SQL.QueryBuilderControls
 									{
 										AggregateNode agg = bin.Left as AggregateNode;
 
-										int pos = queryDesignGrid1.FindColumn(bin.Left.ToString(), agg.AggregateType);
+										int pos = queryDesignGrid1.FindColumn(agg.Node.ToString(), agg.AggregateType);
 										if (pos >= 0)
 											row = this.queryDesignGrid1.Items[pos];
 										else
 										{
 											row = new QueryDesignGrid.QueryRow();
 											row.Aggregate = agg.AggregateType;
-											row.Expression = bin.Left.ToString();
+											row.Expression = agg.Node.ToString();
 											this.queryDesignGrid1.Items.Add(row);
 										}
 									}
@@ -686,7 +688,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 			if (xn.Name != "QueryBuilder")
 				throw new SQLEngineException("Invalid xml");
 
-			XmlNodeList nl = xn.SelectNodes("DataBase");
+			XmlNodeList nl = xn.SelectNodes("DataBase | Sources/DataBase");
 			if (nl != null && nl.Count > 0)
 			{
 				// Existing sources are cleared only when the XML holds at least one DataBase
@@ -811,6 +813,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 			f.Text = "SQL Results";
 
 			f.ShowDialog();
+			f.Dispose();
 		}
 
 
