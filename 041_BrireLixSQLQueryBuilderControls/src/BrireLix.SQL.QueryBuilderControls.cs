@@ -312,7 +312,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 			{
 				if ( node.Tag != null )
 				{
-					if ( node.Tag.GetType() == type )
+					if ( node.Tag.GetType() == type && node.ImageKey != "tables" )
 					{
 						node.ContextMenuStrip = cm;
 					}
