@@ -334,7 +334,8 @@ namespace BrireLix.SQL.QueryBuilderControls {
 					// Disabled children are skipped completely, so the first enabled child gets no
 					// joining operator even if it is not the first in the list.
 					for (int i = 0; i < children.Count; i++) {
-						if (children[i].FilterEnabled) {
+						string childClause = children[i].GetSQLClause();
+						if (children[i].FilterEnabled && childClause.Length > 0) {
 							if (subCount > 0) {
 								// The child's own operator picks the join: And and AndNot join
 								// with AND, while Or and OrNot join with OR.
@@ -344,7 +345,7 @@ namespace BrireLix.SQL.QueryBuilderControls {
 									sbChildren.Append(" OR ");
 								}
 							}
-							sbChildren.Append( children[i].GetSQLClause() );
+							sbChildren.Append( childClause );
 							subCount++;
 						}
 					}
@@ -376,7 +377,9 @@ namespace BrireLix.SQL.QueryBuilderControls {
         private void children_ListChanged(object sender, EventArgs e) {
             // Controls that are no longer in the list are detached before new children are
             // attached, so the panel mirrors the list.
-            foreach (Filter child in flpChildren.Controls) {
+            Control[] currentControls = new Control[flpChildren.Controls.Count];
+            flpChildren.Controls.CopyTo(currentControls, 0);
+            foreach (Filter child in currentControls) {
                 if (!children.Contains(child)) {
                     child.Parent = null;
                 }
@@ -465,7 +468,11 @@ namespace BrireLix.SQL.QueryBuilderControls {
             SetLogicalOperators(parent);
             chkEnabled.Visible = isLeaf;
             lblFilter.Visible = isLeaf;
-            lblFilter.Font = new Font(lblFilter.Font, filterVisible ? FontStyle.Regular : FontStyle.Italic);
+            Font oldFilterFont = lblFilter.Font;
+            lblFilter.Font = new Font(oldFilterFont, filterVisible ? FontStyle.Regular : FontStyle.Italic);
+            if (oldFilterFont != pnlHeader.Font) {
+                oldFilterFont.Dispose();
+            }
             comparison.Visible = isLeaf && NodeOpen;
             // The "empty" prompt appears only on a root that has no children.
             lblEmpty.Visible = parent == null && children.Count == 0;
