@@ -49,7 +49,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 
 				// prepend not operator
 				if ( this.LogicalOperator == LogicalOperatorType.AndNot || this.LogicalOperator == LogicalOperatorType.OrNot)
-					result.Append( " not");
+					result.Append( " not ");
 
 				// write column name
 				result.Append( m_column.Name);
@@ -127,7 +127,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 						// Only the not half of this group's operator is written here, since the
 						// and/or half is emitted by the parent when it joins this clause.
 						if ( this.LogicalOperator == LogicalOperatorType.AndNot || this.LogicalOperator == LogicalOperatorType.OrNot)
-							result.Append( " not");	// and/or gets prepended by the parent
+							result.Append( " not ");	// and/or gets prepended by the parent
 						// add parentheses if more than one child
 						if ( activeChildren > 1)
 							result.Append( '(');
@@ -170,7 +170,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 			}
 		}
 
-		bool? m_designTime = true;
+		bool? m_designTime = null;
 		public bool DesignTime
 		{	get
 			{	if ( m_designTime != null)
@@ -451,7 +451,9 @@ namespace BrireLix.SQL.QueryBuilderControls
 
 			m_chkFilterOn.Visible = m_isLeaf;
 			m_lblCaption.Visible = m_isLeaf;
-			m_lblCaption.Font = new Font( m_lblCaption.Font, m_visible ? FontStyle.Regular : FontStyle.Italic );
+			FontStyle captionStyle = m_visible ? FontStyle.Regular : FontStyle.Italic;
+			if ( m_lblCaption.Font.Style != captionStyle)
+				m_lblCaption.Font = new Font( m_lblCaption.Font, captionStyle );
 
 			// A leaf shows its comparison editor only while open, so a closed leaf shows just its
 			// header row.
@@ -492,7 +494,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 			if ( m_isLeaf)
 			{	m_cboLogicalControl.Items.Clear();
 				if ( parent != null && parent.Children.IndexOf( this) > 0)
-				{	m_cboLogicalControl.Items.AddRange( new object[] { "and", "and not", "or", "or not"});
+				{	m_cboLogicalControl.Items.AddRange( new object[] { "and", "or", "and not", "or not"});
 					m_cboLogicalControl.SelectedIndex = (int)m_logicalControl;
 				}
 				else
@@ -506,7 +508,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 			{	// not leaf, node - initial caption - and, and not
 				m_cboLogicalControl.Items.Clear();
 				if ( parent != null && parent.Children.IndexOf( this) > 0)
-				{	m_cboLogicalControl.Items.AddRange( new object[] { "And", "And Not", "Or", "Or Not"});
+				{	m_cboLogicalControl.Items.AddRange( new object[] { "And", "Or", "And Not", "Or Not"});
 					m_cboLogicalControl.SelectedIndex = (int)m_logicalControl;
 				}
 				else
@@ -590,6 +592,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 				m_filter.ToValue = frm.ToValue;
 				m_filter.Operator = frm.Operator;
 			}
+			frm.Dispose();
 		}
 
 		private void mnuInsertFilter_Click( object sender, EventArgs e)
@@ -620,6 +623,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 					this.NodeOpen = true;
 				}
 			}
+			frm.Dispose();
 		}
 
 		/// <summary>
@@ -729,7 +733,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 			{	m_isLeaf = XmlHelper.AttributeBool( xn, "leaf", true);
 
 				if ( m_isLeaf)
-				{	m_logicalControl = (LogicalOperatorType)Enum.Parse( typeof( LogicalOperatorType), XmlHelper.Attribute( xn, "logicalcontrol", "and"));
+				{	m_logicalControl = (LogicalOperatorType)Enum.Parse( typeof( LogicalOperatorType), XmlHelper.Attribute( xn, "logicalcontrol", "and"), true);
 					m_filter.Operator = (FilterComparisonValue.OperatorType)Enum.Parse( typeof( FilterComparisonValue.OperatorType), XmlHelper.Attribute( xn, "op", "in"));
 					m_editable = XmlHelper.AttributeBool( xn, "editable", true);
 					m_visible = XmlHelper.AttributeBool( xn, "visible", true);
@@ -767,7 +771,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 				else
 				{	m_children.Clear();
 
-					m_logicalControl = (LogicalOperatorType)Enum.Parse( typeof( LogicalOperatorType), XmlHelper.Attribute( xn, "logicalcontrol", "and"));
+					m_logicalControl = (LogicalOperatorType)Enum.Parse( typeof( LogicalOperatorType), XmlHelper.Attribute( xn, "logicalcontrol", "and"), true);
 					this.NodeOpen = XmlHelper.AttributeBool( xn, "nodeopen", true);
 
 					foreach ( XmlNode subNode in xn.SelectNodes( "filter"))
