@@ -141,9 +141,15 @@ namespace BrireLix.SQL.QueryBuilderControls
             // The relations are cleared so that no lines to the removed table are drawn or
             // hit-tested.
             tc.SQLTable.Relations.Clear();
+            foreach (SQLQueryTable other in Tables)
+                foreach (SQLQueryRelation rel in new List<SQLQueryRelation>(other.Relations))
+                    if (rel.LeftTable == table || rel.RightTable == table)
+                        other.Relations.Remove(rel);
+            highlightedRelation = null;
 
             if (tableRemovedHandlers != null)
                 tableRemovedHandlers(table);
+            tc.Dispose();
             this.Refresh();
         }
 
@@ -158,7 +164,11 @@ namespace BrireLix.SQL.QueryBuilderControls
                     tableRemovedHandlers(tab);
             }
 
+            List<Table> tables = new List<Table>(EnumerateTables());
             this.Controls.Clear();
+            foreach (Table tc in tables)
+                tc.Dispose();
+            highlightedRelation = null;
         }
 
         public void ClearAllChecks()
@@ -492,10 +502,10 @@ namespace BrireLix.SQL.QueryBuilderControls
                 Point ptL = right.RightPosition(relation.LeftColumnIndex);
 
                 return new Point[]{
-					ptR,
-					new Point(ptR.X+lineCornerOffset, ptR.Y),
-					new Point(ptL.X+lineCornerOffset, ptL.Y),
 					ptL,
+					new Point(ptL.X+lineCornerOffset, ptL.Y),
+					new Point(ptR.X+lineCornerOffset, ptR.Y),
+					ptR,
 				};
             }
 
@@ -583,17 +593,26 @@ namespace BrireLix.SQL.QueryBuilderControls
 
             // AllLeft and AllRight mark the ends with a 10 px dot, centred vertically on the
             // endpoint. In the mirrored layout pts[0] belongs to the right table.
-            if (rel.AllLeft)
+            bool mirrored = IsMirrored(rel);
+            if (mirrored ? rel.AllRight : rel.AllLeft)
                 g.FillEllipse(markerBrush, pts[0].X, pts[0].Y - 5, 10, 10);
 
 
-            if (rel.AllRight)
+            if (mirrored ? rel.AllLeft : rel.AllRight)
                 g.FillEllipse(markerBrush, pts[pts.Length - 1].X - 10, pts[pts.Length - 1].Y - 5, 10, 10);
 
 
             g.DrawLines(linePen, pts);
         }
 
+
+        private bool IsMirrored(SQLQueryRelation rel)
+        {
+            Table tcLeft = rel.LeftTable.Tag as Table;
+            Table right = rel.RightTable.Tag as Table;
+            return tcLeft != null && right != null && tcLeft != right &&
+                right.Location.X + right.Width < tcLeft.Location.X;
+        }
 
         private void HandlePaint(object sender, PaintEventArgs e)
         {
@@ -623,11 +642,12 @@ namespace BrireLix.SQL.QueryBuilderControls
                 // relation loops above must run before this block.
                 Point[] pts = highlightedRelation.Tag as Point[];
 
-                if (highlightedRelation.AllLeft)
+                bool mirrored = IsMirrored(highlightedRelation);
+                if (mirrored ? highlightedRelation.AllRight : highlightedRelation.AllLeft)
                     e.Graphics.FillEllipse(highlightedMarkerBrush, pts[0].X, pts[0].Y - 5, 10, 10);
 
 
-                if (highlightedRelation.AllRight)
+                if (mirrored ? highlightedRelation.AllLeft : highlightedRelation.AllRight)
                     e.Graphics.FillEllipse(highlightedMarkerBrush, pts[pts.Length - 1].X - 10, pts[pts.Length - 1].Y - 5, 10, 10);
 
                 if (highlightedRelation.LeftTable != null &&
