@@ -98,13 +98,13 @@ namespace BrireLix.Spatial.RoutingDB
             // Runs before the transaction starts, so the version query is not enlisted. It sets
             // the major version that LoadUDTS uses to decide about unlimited-size types.
             checkSqlVersion(conn);
+            InstallInit(conn);
 
             _transaction = conn.BeginTransaction();
             try
             {
                 // install functions
                 InstallFunctions(conn);
-                InstallInit(conn);
                 // install aggregates
                 InstallUserDefinedAggregates(conn);
                 // install sqlsystem-types
@@ -134,10 +134,10 @@ namespace BrireLix.Spatial.RoutingDB
             {
                 // remove aggregates
                 UninstallUserDefinedAggregates(conn);
-                // remove systemtypes
-                UninstallSystemtypes(conn);
                 // remove udt
                 UninstallUDT(conn);
+                // remove systemtypes
+                UninstallSystemtypes(conn);
                 // remove functions
                 UninstallFunctions(conn);
                 
@@ -328,7 +328,7 @@ namespace BrireLix.Spatial.RoutingDB
                                 pName = SqlTypeName;
                             }
                             //add this type tho the systypes (so we can use it in the definition of funcs and properties
-                            _sysTypes.Add(typeinfo, "gg_route_analyzer.[" + pName + "]");
+                            _sysTypes[typeinfo] = "gg_route_analyzer.[" + pName + "]";
                             // replace tokens
                             cmd.CommandText = createUDTCommand;
                             cmd.CommandText = cmd.CommandText.Replace("%pname", pName);
@@ -414,13 +414,20 @@ namespace BrireLix.Spatial.RoutingDB
         private void UnloadFunctionsAggregates(SqlConnection coon)
         {
             // command
-            string dropAggCommand = "DROP AGGREGATE gg_route_analyzer.[%name]";
+            string dropAggCommand = "IF OBJECT_ID(N'gg_route_analyzer.[%name]') IS NOT NULL DROP AGGREGATE gg_route_analyzer.[%name]";
 
             if (coon != null)
             {
-                SqlCommand cmd = CreateCommand(dropAggCommand, coon);
+                SqlCommand cmd = CreateCommand(string.Empty, coon);
                 // drop aggregates
-                cmd.ExecuteNonQuery();
+                foreach (Type typeinfo in Assembly.GetExecutingAssembly().GetTypes())
+                {
+                    if (typeinfo.GetCustomAttributes(typeof(SqlUserDefinedAggregateAttribute), true).GetLength(0) > 0)
+                    {
+                        cmd.CommandText = dropAggCommand.Replace("%name", typeinfo.Name);
+                        cmd.ExecuteNonQuery();
+                    }
+                }
             }
         }
 
@@ -515,13 +522,23 @@ namespace BrireLix.Spatial.RoutingDB
 
         private void UnloadFunctions(SqlConnection coon)
         {
-            string dropFunctionCommand = "DROP FUNCTION gg_route_analyzer.[%name]";
+            string dropFunctionCommand = "IF OBJECT_ID(N'gg_route_analyzer.[%name]') IS NOT NULL DROP FUNCTION gg_route_analyzer.[%name]";
 
             if (coon != null)
             {
-                SqlCommand cmd = CreateCommand(dropFunctionCommand, coon);
+                SqlCommand cmd = CreateCommand(string.Empty, coon);
                 // drop functions
-                cmd.ExecuteNonQuery();
+                foreach (Type typeinfo in Assembly.GetExecutingAssembly().GetTypes())
+                {
+                    foreach (MethodInfo minfo in typeinfo.GetMethods())
+                    {
+                        if (minfo.IsStatic && minfo.GetCustomAttributes(typeof(SqlMethodAttribute), true).GetLength(0) > 0)
+                        {
+                            cmd.CommandText = dropFunctionCommand.Replace("%name", minfo.Name);
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+                }
             }
         }
 
@@ -673,13 +690,23 @@ namespace BrireLix.Spatial.RoutingDB
 
         private void UnloadSqlFunctions(SqlConnection coon)
         {
-            string dropFunctionCommand = "DROP FUNCTION gg_route_analyzer.[%name]";
+            string dropFunctionCommand = "IF OBJECT_ID(N'gg_route_analyzer.[%name]') IS NOT NULL DROP FUNCTION gg_route_analyzer.[%name]";
 
             if (coon != null)
             {
-                SqlCommand cmd = CreateCommand(dropFunctionCommand, coon);
+                SqlCommand cmd = CreateCommand(string.Empty, coon);
                 // drop functions
-                cmd.ExecuteNonQuery();
+                foreach (Type typeinfo in Assembly.GetExecutingAssembly().GetTypes())
+                {
+                    foreach (MethodInfo minfo in typeinfo.GetMethods())
+                    {
+                        if (minfo.IsStatic && minfo.GetCustomAttributes(typeof(SqlFunctionAttribute), true).GetLength(0) > 0)
+                        {
+                            cmd.CommandText = dropFunctionCommand.Replace("%name", minfo.Name);
+                            cmd.ExecuteNonQuery();
+                        }
+                    }
+                }
             }
         }
         #endregion
