@@ -8,5 +8,6 @@ namespace BrireLix.Spatial.Indexing
         public float Left { get; set; }
         public float Bottom { get; set; }
         public float Right { get; set; }
+        public float Top { get; set; }
     }
 }
