@@ -80,7 +80,7 @@ namespace BrireLix.Spatial.RoutingDB.QVRW;
         /// </summary>
         public string Pool(string clusname)
         {
-            ReIndex();
+            ReIndex(true);
             Cluster clus;
             if (_index.TryGetValue(clusname, out clus))
             {
