@@ -681,7 +681,7 @@ namespace BrireLix.Spatial.ViewRenderer
             {
 	            // When compression is on, every item goes through gzip, so the receiver has to
 	            // decompress the whole stream before it can read any item.
-	            __currentWriter = new BinaryWriter(new GZipStream(__BR, CompressionMode.Compress));
+	            __currentWriter = new BinaryWriter(new GZipStream(__BR, CompressionMode.Compress, true));
             }
             else
             {
@@ -716,7 +716,13 @@ namespace BrireLix.Spatial.ViewRenderer
             // Flushing pushes buffered bytes into the stream. The writer is then dropped, so no
             // out* call may run until the next StartDraw.
             __currentWriter.Flush();
+            if (__currentWriter.BaseStream is GZipStream)
+            {
+                // Closing the gzip stream writes its final block; the output stream stays open.
+                __currentWriter.BaseStream.Dispose();
+            }
             __currentWriter = null;
+            __drawCancelled = false;
         }
 
         /// <summary>
@@ -736,7 +742,7 @@ namespace BrireLix.Spatial.ViewRenderer
         /// <param name="g">The geometry feature to be rendered</param>
         public void Draw(Geometry g)
         {
-	        // Once cancelled, every later Draw returns at once. No code here clears the flag.
+	        // Once cancelled, every later Draw returns at once until EndDraw clears the flag.
 	        if(__drawCancelled)
 	        {
 		        return;
@@ -1156,6 +1162,8 @@ namespace BrireLix.Spatial.ViewRenderer
                 // One marker after each polygon's rings separates the member polygons.
                 outMarker();
             }
+
+            outMarker();
         }
 
         /// <summary>
@@ -1455,7 +1463,16 @@ namespace BrireLix.Spatial.ViewRenderer
 
         public void Dispose()
         {
-            ;
+            if (gfx != null)
+            {
+                gfx.Dispose();
+                gfx = null;
+            }
+            if (dummy != null)
+            {
+                dummy.Dispose();
+                dummy = null;
+            }
         }
 
         public bool ValidateRenderer()
@@ -1545,7 +1562,7 @@ namespace BrireLix.Spatial.ViewRenderer
             {
                 dummy = new Bitmap(1, 1);
                 // The measuring Graphics is created once and reused for every MeasureString call.
-                gfx = Graphics.FromImage(new Bitmap(1, 1));
+                gfx = Graphics.FromImage(dummy);
             }
         }
 
