@@ -309,10 +309,9 @@ namespace BrireLix.Spatial.ViewRenderer {
                 }
                 viewRenderer.ProjectionTransform = proj;
 
-                // With both sizes 0 this is skipped and the screen-to-world mapping keeps its old
-                // values. With just one of them 0, the divide below yields an infinite or NaN step
-                // on that axis.
-                if (pixelWidth != 0 || pixelHeight != 0) {
+                // With either size 0 this is skipped and the screen-to-world mapping keeps its old
+                // values.
+                if (pixelWidth != 0 && pixelHeight != 0) {
                     this._ScreenToWorld.C =
                         this.View.Center
                         - (right2 * (extentX * this.View.ViewScaleMetresPerPixel() / this.UnitsPerMeter * 0.5))
@@ -345,8 +344,8 @@ namespace BrireLix.Spatial.ViewRenderer {
                     screen.X33 = 1.0;
 
                     // From here Transform maps world to pixels (view, then projection, then
-                    // screen). It is only rebuilt when a size is given, so a 0 x 0 call leaves the
-                    // world-to-pixel part unapplied.
+                    // screen). It is only rebuilt when both sizes are given, so a call with a 0 size
+                    // leaves the world-to-pixel part unapplied.
                     this.Transform.Assign(this.Transform * (proj * screen));
                 }
 
