@@ -289,7 +289,7 @@ namespace BrireLix.Spatial.ViewRenderer
 
 		private void Write(float f)
 		{
-			Write(f.ToString());
+			Write(f.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 		
 		private void Write(int i)
@@ -411,7 +411,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			// With compression on, the gzip stream wraps the output stream, so bytes only reach
 			// OutputStream through the compressor.
 			if (m_useCompression)
-				m_writer = new BinaryWriter(new System.IO.Compression.GZipStream(m_outputStream, System.IO.Compression.CompressionMode.Compress));
+				m_writer = new BinaryWriter(new System.IO.Compression.GZipStream(m_outputStream, System.IO.Compression.CompressionMode.Compress, true));
 			else
 				m_writer = new BinaryWriter(m_outputStream);
 			// The clip area is the four control corners mapped to world coordinates. The ring is
@@ -432,7 +432,10 @@ namespace BrireLix.Spatial.ViewRenderer
 
 		public void EndDraw()
 		{
-			m_writer.Flush();			
+			if (m_writer.BaseStream is System.IO.Compression.GZipStream)
+				m_writer.Close();
+			else
+				m_writer.Flush();
 			m_writer = null;
 		}
 
@@ -604,14 +607,15 @@ namespace BrireLix.Spatial.ViewRenderer
 			double lw = this.m_renderAttributes.Width;
 			System.Drawing.PointF[] pw = m_renderProperties.WorldCoordsToScreenF(ls.VertexList);
 			Color col = CurrentDrawColor;
-			Write("<Polyline Points=\"");
+			Write("<Path Data=\"M ");
 			Write(pw[0]);
 			Write("L ");
 			Write(pw, 1);
 			Write("\" Stroke=");
 			col = Write(col);
-			WriteQuoted((int)lw);				
-			Write("\" />");				
+			Write(" StrokeThickness=");
+			WriteQuoted((int)lw);
+			Write(" />");
 		}
 
 		private void DrawPolygon(Geometry g)
@@ -626,19 +630,19 @@ namespace BrireLix.Spatial.ViewRenderer
 
 			Color col = CurrentDrawColor;
 
-			Write("<Polygon Points=\"");
+			Write("<Path Data=\"M ");
 			
 			System.Drawing.Point[] ps = m_renderProperties.WorldCoordsToScreen(p.OuterRing.VertexList);
 			Write(ps[0]);
 			Write("L ");
 			Write(ps, 1);
 
-			// Interior rings are appended to the same Points list, separated by a space.
+			// Interior rings are added to the same Data as further subpaths, each starting with M.
 			int ifrm = p.NumInteriorRings();
 			for (int ii = 0; ii < ifrm; ii++)
 			{
 				ps = m_renderProperties.WorldCoordsToScreen(p.InteriorRings[ii].VertexList);
-				Write(" ");
+				Write(" M ");
 				Write(ps[0]);
 				Write("L ");
 				Write(ps, 1);
@@ -721,7 +725,7 @@ namespace BrireLix.Spatial.ViewRenderer
 
 			Color col = CurrentDrawColor;
 
-			Write("<Polygon Points=\"");
+			Write("<Path Data=\"M ");
 			
 			System.Drawing.Point[] ps = m_renderProperties.WorldCoordsToScreen(p.OuterRing.VertexList);
 			Write(ps[0]);
@@ -732,7 +736,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			for (int ii = 0; ii < ifrm; ii++)
 			{
 				ps = m_renderProperties.WorldCoordsToScreen(p.InteriorRings[ii].VertexList);
-				Write(" ");
+				Write(" M ");
 				Write(ps[0]);
 				Write("L ");
 				Write(ps, 1);
@@ -808,14 +812,15 @@ namespace BrireLix.Spatial.ViewRenderer
 			System.Drawing.Point[] p = m_renderProperties.WorldCoordsToScreen(ls.VertexList);
 
 			Color col = CurrentDrawColor;
-			Write("<Polyline Points=\"");
+			Write("<Path Data=\"M ");
 			Write(p[0]);
 			Write("L ");
 			Write(p, 1);
 			Write("\" Stroke=");
 			col = Write(col);
-			WriteQuoted((int)lw);				
-			Write("\" />");				
+			Write(" StrokeThickness=");
+			WriteQuoted((int)lw);
+			Write(" />");
 		}
 
 		private void DrawMultiLineStringZ(Geometry g)
@@ -841,8 +846,9 @@ namespace BrireLix.Spatial.ViewRenderer
 			Write("\" Stroke=");
 			Write(col);
 			double lw = this.m_renderAttributes.Width;				
+			Write(" StrokeThickness=");
 			WriteQuoted((int)lw);
-			Write("\" />");
+			Write(" />");
 		}
 
 		private void DrawMultiLineString(Geometry g)
@@ -866,8 +872,9 @@ namespace BrireLix.Spatial.ViewRenderer
 			Write("\" Stroke=");
 			Write(col);
 			double lw = this.m_renderAttributes.Width;				
+			Write(" StrokeThickness=");
 			WriteQuoted((int)lw);
-			Write("\" />");
+			Write(" />");
 		}
 
 		private void DrawAbstractGeometry(Geometry a)
@@ -880,6 +887,16 @@ namespace BrireLix.Spatial.ViewRenderer
 
 		public void Dispose()
 		{
+			if (m_annDrawingSurface != null)
+			{
+				m_annDrawingSurface.Dispose();
+				m_annDrawingSurface = null;
+			}
+			if (m_annBit != null)
+			{
+				m_annBit.Dispose();
+				m_annBit = null;
+			}
 		}
 
 		#endregion
@@ -956,7 +973,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			if (m_annDrawingSurface == null)
 			{
 				m_annBit = new Bitmap(1, 1);
-				m_annDrawingSurface = Graphics.FromImage(new Bitmap(1,1));					
+				m_annDrawingSurface = Graphics.FromImage(m_annBit);
 			}
 		}
 
@@ -981,10 +998,11 @@ namespace BrireLix.Spatial.ViewRenderer
 				if ((bp.X < 0) | (bp.Y < 0)
 					| (bp.X > m_renderProperties.Control.Width) | (bp.Y > m_renderProperties.Control.Height))	
 					return;								
-			// Text is escaped so it cannot end the attribute or open a tag. '<' is broken up,
-			// double quotes become apostrophes, and line breaks are indented to match the element
+			// Text is escaped so it cannot end the attribute or open a tag. '&' and '<' become
+			// entities, double quotes become apostrophes, and line breaks are indented to match the element
 			// layout.
-			text = text.Replace(@"<", "<!-- -->");
+			text = text.Replace("&", "&amp;");
+			text = text.Replace(@"<", "&lt;");
 			text = text.Replace("\"", "'");
 			text = text.Replace("\r\n", "\r\n          ");
 			// Reversed line-break pairs are normalised to CRLF with the same indent.
@@ -1006,7 +1024,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			Write(font.Bold ? "Bold" : "Normal");
 			Write("\"\r\n");
 			Write("          Foreground=");
-			Prvt_Write(color);
+			Write(color);
 			Write("\r\n");
 			Write("          Canvas.Left=\"");
 			Write(bp.X);
@@ -1040,15 +1058,20 @@ namespace BrireLix.Spatial.ViewRenderer
 		
 		public void DrawLine(System.Drawing.Pen pen, System.Drawing.PointF pfa, System.Drawing.PointF pfb)
 		{
-			// X1 receives both coordinates of pfa in "x,y " form, and pfb follows in the same
-			// form.
+			// X1 and Y1 receive the coordinates of pfa, and X2 and Y2 those of pfb.
 			Write("<Line X1=\"");
-			Write(pfa);
+			Write(pfa.X);
 			Write("\" Y1=\"");
-			Write(pfb);
+			Write(pfa.Y);
+			Write("\" X2=\"");
+			Write(pfb.X);
+			Write("\" Y2=\"");
+			Write(pfb.Y);
+			Write("\" Stroke=");
 			Write(pen.Color);
+			Write(" StrokeThickness=");
 			WriteQuoted((int)pen.Width);
-			Write("\" />");
+			Write(" />");
 		}
 
 		public void DrawRectangle(System.Drawing.Pen pen, System.Drawing.Rectangle rect)
