@@ -852,8 +852,8 @@ namespace BrireLix.Spatial.ViewRenderer
 
             // The bitmap covers the whole clip area at the print DPI, so it lines up with the page
             // when drawn over ClipBounds.
-            Image i = CreateTinImage((int)_graphics.ClipBounds.Width, (int)_graphics.ClipBounds.Height, _graphics.Dpi, _graphics.Dpi, _ra, t);
-            _graphics.DrawImage(i, _graphics.ClipBounds);
+            using (Image i = CreateTinImage((int)_graphics.ClipBounds.Width, (int)_graphics.ClipBounds.Height, _graphics.Dpi, _graphics.Dpi, _ra, t))
+                _graphics.DrawImage(ToDXImage(i), _graphics.ClipBounds);
 
         }
 
@@ -991,7 +991,7 @@ namespace BrireLix.Spatial.ViewRenderer
 
                     gr.DrawImage(
                     src,
-                    gpTarget,
+                    screen,
                     new Rectangle(0, 0, src.Width, src.Height),
                     GraphicsUnit.Pixel,
                     m);
@@ -1023,11 +1023,10 @@ namespace BrireLix.Spatial.ViewRenderer
             {
                 if (Transparency == 0)
                 {
-                    // Only the opaque path goes through the intermediate bitmap; the transparent
-                    // path draws with a colour matrix that scales alpha by 1 - Transparency.
-                    Image rendered = RenderUsingAffine(image, gpTarget);
-
-                    _graphics.DrawImage(ToDXImage(rendered), new RectangleF(gpTarget[0].X, gpTarget[0].Y, (float)rendered.Width, (float)rendered.Height));
+                    // Both paths go through the intermediate bitmap; with transparency the bitmap
+                    // is drawn with a colour matrix that scales alpha by 1 - Transparency.
+                    using (Image rendered = RenderUsingAffine(image, gpTarget))
+                        _graphics.DrawImage(ToDXImage(rendered), new RectangleF(gpTarget[0].X, gpTarget[0].Y, (float)rendered.Width, (float)rendered.Height));
                 }
                 else
                 {
@@ -1045,12 +1044,8 @@ namespace BrireLix.Spatial.ViewRenderer
 
                     m.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
-                    System.Drawing.Graphics.FromHdc(new IntPtr(0)).DrawImage(
-                    image,
-                    gpTarget,
-                    new Rectangle(0, 0, image.Width, image.Height),
-                    GraphicsUnit.Pixel,
-                    m);
+                    using (Image rendered = RenderUsingAffine(image, gpTarget))
+                        _graphics.DrawImage(ToDXImage(rendered), new RectangleF(gpTarget[0].X, gpTarget[0].Y, (float)rendered.Width, (float)rendered.Height));
                 }
             }
             catch { }
@@ -1781,6 +1776,7 @@ namespace BrireLix.Spatial.ViewRenderer
             // channel.
             MemoryStream ms = new MemoryStream();
             a.Save(ms, ImageFormat.Png);
+            ms.Position = 0;
             return DXImage.FromStream(ms);
         }
 
