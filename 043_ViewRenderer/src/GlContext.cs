@@ -19,6 +19,8 @@ sealed class GlContext : IDisposable
     int glWindowDC;
     int glContext;
     int glWindowHandle;
+    Graphics glGraphics;
+    static bool glInitPending;
 
     public GlContext(Control control, byte colorDepth, byte depthBufferBits,byte stencilBufferBits)
     {
@@ -27,14 +29,17 @@ sealed class GlContext : IDisposable
 	// The window handle is narrowed to int to match the int-based native signatures.
 	glWindowHandle = (int)control.Handle;
 
-	// The GL library is loaded only once per process. Only the context that loads it runs
-	// GlNative.Initialize afterwards.
+	// The GL library is loaded only once per process. GlNative.Initialize runs once after it
+	// loads, in the first context that becomes current.
 	if(GlNative.LibraryHandle== 0) 
 	{
 	    GlNative.LibraryHandle=NativeMethods.LoadLibrary(NameCache.GetString(1723563337));
 	    success=true;
+	    glInitPending=true;
 	}
 	glWindowDC = NativeMethods.GetDC(glWindowHandle);
+	try
+	{
 	PixelFormatDescriptor  pdf = new PixelFormatDescriptor();
 	pdf.ColorBits = colorDepth;
 	pdf.DepthBits = depthBufferBits;
@@ -53,10 +58,17 @@ sealed class GlContext : IDisposable
 
 	// The context must be current before GlNative.Initialize runs below.
 	MakeCurrent();
+	}
+	catch
+	{
+	    Dispose();
+	    throw;
+	}
 
-    	if(success)
+    	if(glInitPending)
     	{
             GlNative.Initialize();
+            glInitPending=false;
         }
     }
 
@@ -70,10 +82,12 @@ sealed class GlContext : IDisposable
 	{
 	    GlNative.LibraryHandle=NativeMethods.LoadLibrary(NameCache.GetString(1723563337));
 	    success=true;
+	    glInitPending=true;
 	}
 	// The HDC comes from the Graphics object and no window handle is kept, so glWindowHandle stays
 	// 0.
 	glWindowDC = graphics.GetHdc().ToInt32();
+	glGraphics = graphics;
 
 	PixelFormatDescriptor  pdf = new PixelFormatDescriptor();
 	pdf.ColorBits = colorDepth;
@@ -115,9 +129,10 @@ sealed class GlContext : IDisposable
 
 	MakeCurrent();
 
-    	if(success)
+    	if(glInitPending)
     	{
             GlNative.Initialize();
+            glInitPending=false;
         }
 
     }
@@ -154,10 +169,16 @@ sealed class GlContext : IDisposable
 	    GlNative2.DeleteContext(glContext);
 
 	if (glWindowDC != 0)
-	    NativeMethods.ReleaseDC(glWindowHandle,glWindowDC);
+	{
+	    if (glGraphics != null)
+		glGraphics.ReleaseHdc();
+	    else
+		NativeMethods.ReleaseDC(glWindowHandle,glWindowDC);
+	}
 	
 	glContext = 0;
 	glWindowDC = 0;
+	glGraphics = null;
 
     }
 }
