@@ -147,6 +147,10 @@ internal sealed class GlNative
 	public static FourIntAction fourIntActionProc;
 	public static IntTripleIntArrayAction intTripleIntArrayActionProc;
 	public static IntCallback intCallbackProc;
+	private static GCHandle colorPointerHandle;
+	private static GCHandle normalPointerHandle;
+	private static GCHandle texCoordPointerHandle;
+	private static GCHandle vertexPointerHandle;
 
 	/// <summary>
 	/// Every extern below binds to OPENGL32.DLL by exact entry point name. The parameter types must
@@ -492,7 +496,7 @@ internal sealed class GlNative
 	public static extern void GenTexture(int p0, ref uint p1);
 
 	[DllImport("OPENGL32.DLL", EntryPoint = "glGetBooleanv")]
-	public static extern void GetBooleanv(int p0, bool[] p1);
+	public static extern void GetBooleanv(int p0, [In, Out, MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.I1)] bool[] p1);
 
 	[DllImport("OPENGL32.DLL", EntryPoint = "glGetClipPlane")]
 	public static extern void GetClipPlane(int p0, double[] p1);
@@ -1081,10 +1085,12 @@ internal sealed class GlNative
 	public static extern void TexCoordPointer(int p0, int p1, int p2, int p3);
 
 	/// <summary>
-	/// This overload marshals the float[] only for the duration of the call.
+	/// This overload goes through the Array helper, which keeps the float[] pinned until the next call.
 	/// </summary>
-	[DllImport("OPENGL32.DLL", EntryPoint = "glTexCoordPointer")]
-	public static extern void TexCoordPointer(int p0, int p1, int p2, float[] p3);
+	public static void TexCoordPointer(int p0, int p1, int p2, float[] p3)
+	{
+		TexCoordPointer(p0, p1, p2, (Array)p3);
+	}
 
 	[DllImport("OPENGL32.DLL", EntryPoint = "glTexEnvf")]
 	public static extern void TexEnvf(int p0, int p1, float p2);
@@ -1227,8 +1233,10 @@ internal sealed class GlNative
 	[DllImport("OPENGL32.DLL", EntryPoint = "glVertexPointer")]
 	public static extern void VertexPointer(int p0, int p1, int p2, IntPtr p3);
 
-	[DllImport("OPENGL32.DLL", EntryPoint = "glVertexPointer")]
-	public static extern void VertexPointer(int p0, int p1, int p2, float[] p3);
+	public static void VertexPointer(int p0, int p1, int p2, float[] p3)
+	{
+		VertexPointer(p0, p1, p2, (Array)p3);
+	}
 
 	[DllImport("OPENGL32.DLL", EntryPoint = "glVertexPointer")]
 	public static extern void VertexPointer(int p0, int p1, int p2, int p3);
@@ -1260,8 +1268,8 @@ internal sealed class GlNative
 		System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(path);
 		try
 		{
-			// The upload always uses these fixed arguments.
-			LoadTextureFromBitmap(3553, 0, 32856, 0, bitmap);
+			// The upload uses the caller's arguments.
+			LoadTextureFromBitmap(target, level, internalFormat, border, bitmap);
 		}
 		finally
 		{
@@ -1278,8 +1286,8 @@ internal sealed class GlNative
 		System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
 		try
 		{
-			// The upload always uses these fixed arguments.
-			LoadTextureFromBitmap(3553, 0, 32856, 0, bitmap);
+			// The upload uses the caller's arguments.
+			LoadTextureFromBitmap(target, level, internalFormat, border, bitmap);
 		}
 		finally
 		{
@@ -1322,12 +1330,14 @@ internal sealed class GlNative
 	}
 
 	/// <summary>
-	/// Managed-array form of the color array call. The array is pinned for the length of this call
-	/// only.
+	/// Managed-array form of the color array call. The array stays pinned until the next call
+	/// replaces it.
 	/// </summary>
 	public static void ColorPointer(int size, int type, int stride, Array pointer)
 	{
 		GCHandle handle = GCHandle.Alloc(pointer, GCHandleType.Pinned);
+		GCHandle previous = colorPointerHandle;
+		colorPointerHandle = handle;
 		try
 		{
 			// Resolves to the IntPtr overload, not back to this method, because the pinned address
@@ -1336,7 +1346,10 @@ internal sealed class GlNative
 		}
 		finally
 		{
-			handle.Free();
+			if (previous.IsAllocated)
+			{
+				previous.Free();
+			}
 		}
 	}
 
@@ -1347,6 +1360,8 @@ internal sealed class GlNative
 	public static void NormalPointer(int type, int stride, Array pointer)
 	{
 		GCHandle handle = GCHandle.Alloc(pointer, GCHandleType.Pinned);
+		GCHandle previous = normalPointerHandle;
+		normalPointerHandle = handle;
 		try
 		{
 			// Resolves to the IntPtr overload because the argument is typed IntPtr.
@@ -1354,17 +1369,22 @@ internal sealed class GlNative
 		}
 		finally
 		{
-			handle.Free();
+			if (previous.IsAllocated)
+			{
+				previous.Free();
+			}
 		}
 	}
 
 	/// <summary>
-	/// Managed-array form of the texture coordinate array call. The array is pinned only while the
-	/// call runs.
+	/// Managed-array form of the texture coordinate array call. The array stays pinned until the
+	/// next call replaces it.
 	/// </summary>
 	public static void TexCoordPointer(int size, int type, int stride, Array pointer)
 	{
 		GCHandle handle = GCHandle.Alloc(pointer, GCHandleType.Pinned);
+		GCHandle previous = texCoordPointerHandle;
+		texCoordPointerHandle = handle;
 		try
 		{
 			// The IntPtr argument selects the IntPtr extern, not the float[] one and not this
@@ -1373,7 +1393,10 @@ internal sealed class GlNative
 		}
 		finally
 		{
-			handle.Free();
+			if (previous.IsAllocated)
+			{
+				previous.Free();
+			}
 		}
 	}
 
@@ -1384,6 +1407,8 @@ internal sealed class GlNative
 	public static void VertexPointer(int size, int type, int stride, Array pointer)
 	{
 		GCHandle handle = GCHandle.Alloc(pointer, GCHandleType.Pinned);
+		GCHandle previous = vertexPointerHandle;
+		vertexPointerHandle = handle;
 		try
 		{
 			// The IntPtr argument selects the IntPtr extern overload.
@@ -1391,7 +1416,10 @@ internal sealed class GlNative
 		}
 		finally
 		{
-			handle.Free();
+			if (previous.IsAllocated)
+			{
+				previous.Free();
+			}
 		}
 	}
 
