@@ -12,11 +12,16 @@ sealed class GlNative2
 	public static extern int GetProcAddress(int proc);
 
 	/// <summary>
-	/// wglGetProcAddress returns a function pointer, so it is taken as a long to keep the full
-	/// 64-bit value.
+	/// wglGetProcAddress returns a function pointer, so it is read as a pointer-sized value and
+	/// widened to a long.
 	/// </summary>
+	public static long GetProcAddressByName(String lpszProc)
+	{
+		return GetProcAddressByNameNative(lpszProc).ToInt64();
+	}
+
 	[DllImport("OPENGL32.DLL", EntryPoint = "wglGetProcAddress")]
-	public static extern long GetProcAddressByName(String lpszProc);
+	private static extern IntPtr GetProcAddressByNameNative(String lpszProc);
 
 	[DllImport("OPENGL32.DLL", EntryPoint = "wglCreateContext")]
 	public static extern int CreateContext(int dc);
