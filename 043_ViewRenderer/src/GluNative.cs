@@ -29,19 +29,19 @@ sealed class GluNative
 	}
 
 	/// <summary>
-	/// Same conversion as ReadGluString, but it goes through the int-argument gluOrtho2D import
-	/// declared below.
+	/// Same conversion as ReadGluString, reading the string through the gluGetString import
+	/// declared above.
 	/// </summary>
 	public static String ReadGluStringFromHandle(int errorCode)
 	{
-		IntPtr p = GluOrtho2DHandle(errorCode);
+		IntPtr p = GluGetString(errorCode);
 		String s = Marshal.PtrToStringAnsi(p);
 		return s;
 	}	
 
 	/// <summary>
-	/// Second import of gluOrtho2D with a different signature. It is kept private and used only by
-	/// ReadGluStringFromHandle.
+	/// Second import of gluOrtho2D with a different signature. It is kept private and is not
+	/// called from this class.
 	/// </summary>
 	[DllImport("GLU32.DLL", EntryPoint = "gluOrtho2D")]
 	private static extern IntPtr GluOrtho2DHandle(int code);
@@ -88,7 +88,7 @@ sealed class GluNative
 	/// <summary>
 	///  Scale an image to an arbitrary size
 	/// </summary>
-	[DllImport("GLU32.DLL")]
+	[DllImport("GLU32.DLL", EntryPoint = "gluScaleImage")]
     public static extern void ScaleImage(int format, int widthin, int heightin, int typein, IntPtr datain, 
 		int widthout, int heightout, int typeout, IntPtr dataout);
 
