@@ -511,7 +511,7 @@ namespace BrireLix.Spatial.Presentation
             }
             else if (viewKey.StartsWith("Details"))
             {
-                string key = viewKey.Substring(6);
+                string key = viewKey.Substring(8);
                 Layer layer = MainScene.Engine.LayerSet.Lookup(key);
                 if (layer == null)
                     return "Deleted Grid";
@@ -525,7 +525,7 @@ namespace BrireLix.Spatial.Presentation
             }
             else if(viewKey.StartsWith("Stats"))
             {
-                string key = viewKey.Substring(5);
+                string key = viewKey.Substring(6);
                 Layer layer = MainScene.Engine.LayerSet.Lookup(key);
                 
                 if (layer == null)
@@ -568,7 +568,7 @@ namespace BrireLix.Spatial.Presentation
                 }
                 else if (viewType.StartsWith("Details"))
                 {
-                    viewType = viewType.Substring(6);
+                    viewType = viewType.Substring(8);
                     var layer = MainScene.Engine.LayerSet.Lookup(viewType);
 
                     if (layer != null)
