@@ -1,4 +1,5 @@
 using System;
+using System.Drawing.Imaging;
 using System.Windows.Forms;
 using BrireLix.Spatial.Controls.Forms.Draw;
 using BrireLix.Spatial.VU.Commands;
@@ -39,11 +40,20 @@ namespace BrireLix.Spatial.Presentation.Commands
                 var bmp = Manager.FocusedScene.GetPicture(width, height, dpiForm.DPI, dpiForm.DPI);
                 try
                 {
-                    bmp.Save(saveFileDialog.FileName);
+                    var ext = System.IO.Path.GetExtension(saveFileDialog.FileName).ToLowerInvariant();
+                    var format = ext == ".bmp" ? ImageFormat.Bmp
+                               : ext == ".gif" ? ImageFormat.Gif
+                               : ext == ".jpg" || ext == ".jpeg" ? ImageFormat.Jpeg
+                               : ImageFormat.Png;
+                    bmp.Save(saveFileDialog.FileName, format);
                 }
                 catch (Exception x)
                 {
                     System.Windows.Forms.MessageBox.Show("Error saving file: " + x.Message);
+                }
+                finally
+                {
+                    bmp.Dispose();
                 }
             }
 
