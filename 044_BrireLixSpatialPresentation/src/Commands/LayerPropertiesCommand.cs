@@ -73,26 +73,28 @@ namespace BrireLix.Spatial.Presentation.Commands
             {
                 try
                 {
-                    var frmdLayerProps = new frmLayerProperties
+                    using (var frmdLayerProps = new frmLayerProperties
                     {
                         Layer                = layer,
                         CurrentTabPageName   = tabPageName,
                         CurrentSubTabPageName = tabSubPageName
-                    };
-                    // The title gets the layer description appended, e.g. "<title>:
-                    // <description>".
-                    frmdLayerProps.Text = frmdLayerProps.Text + @": " + layer.Description;
-
-                    // Show as a Dialog
-                    if (frmdLayerProps.ShowDialog(Manager.FocusedScene) == DialogResult.OK)
+                    })
                     {
-                        // Only runs when the dialog is confirmed. Visibility is updated first so
-                        // the theme update and scene refresh below work on the new state.
-                        BrireLix.Spatial.VU.Filtering.Manager.UpdateLayerVisibility(layer);
+                        // The title gets the layer description appended, e.g. "<title>:
+                        // <description>".
+                        frmdLayerProps.Text = frmdLayerProps.Text + @": " + layer.Description;
 
-                        // Do a refresh on the screen
-                        layer.UpdateTheme();
-                        Manager.RefreshScenes();
+                        // Show as a Dialog
+                        if (frmdLayerProps.ShowDialog(Manager.FocusedScene) == DialogResult.OK)
+                        {
+                            // Only runs when the dialog is confirmed. Visibility is updated first so
+                            // the theme update and scene refresh below work on the new state.
+                            BrireLix.Spatial.VU.Filtering.Manager.UpdateLayerVisibility(layer);
+
+                            // Do a refresh on the screen
+                            layer.UpdateTheme();
+                            Manager.RefreshScenes();
+                        }
                     }
                 }
                 catch (Exception x)
@@ -108,6 +110,7 @@ namespace BrireLix.Spatial.Presentation.Commands
                     }
 
                     MessageBox.Show($"An unexpected exception occurred while showing Layer properties. {sb}");
+                    FireOnEnded();
                     return;
                 }
             }
