@@ -44,7 +44,7 @@ namespace BrireLix.Spatial.Presentation.Commands
                 // without ending itself.
                 if (layer.Path == null || layer.Path == string.Empty)
                 {
-                    Manager.CurrentCommand = new SaveLayerFileAsCommand();
+                    Manager.CurrentCommand = new SaveLayerFileAsCommand { ucScene = ucScene };
                     return;
                 }
                 else
