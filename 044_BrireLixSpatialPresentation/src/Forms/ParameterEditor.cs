@@ -33,6 +33,7 @@ namespace BrireLix.Spatial.Presentation.Forms
         {
              ParameterEditor pe = new ParameterEditor(){Text = title, Mapper = mapper, Names = names};
              pe.ShowDialog();
+             pe.Dispose();
          }
 
         #region Accessors
@@ -121,8 +122,7 @@ namespace BrireLix.Spatial.Presentation.Forms
 
         private void ParameterEditor_Validating(object sender, CancelEventArgs e)
         {
-            // Index i addresses both mapper and the grid rows. These line up only when names lists
-            // every parameter in mapper order.
+            // Index i addresses mapper; the matching grid row is looked up by field name.
             for (int i = 0; i < mapper.Count; i++)
             {
                 string s = mapper[i].Validate();
@@ -130,7 +130,10 @@ namespace BrireLix.Spatial.Presentation.Forms
                 if (!string.IsNullOrEmpty(s))
                 {
                     MessageBox.Show("The value of " + mapper[i].Name + " is invalid: " + s);
-                    grid.FocusedRow = grid.Rows[i];
+                    e.Cancel = true;
+                    BaseRow row = grid.Rows.GetRowByFieldName(mapper[i].Name);
+                    if (row != null)
+                        grid.FocusedRow = row;
                 }
             }
         }
