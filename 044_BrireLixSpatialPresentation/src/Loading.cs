@@ -88,8 +88,8 @@ namespace BrireLix.Spatial.Presentation {
                     // it matches the end of a full path such as C:\data\roads.shp, and case is
                     // ignored.
                     string pattern =
-                        s.Pattern.Replace(".", "[.]").Replace("*", "[\\w. ]*")
-                         .Replace(';', '|') + "$";
+                        "(?:" + s.Pattern.Replace(".", "[.]").Replace("*", "[\\w. ]*")
+                         .Replace(';', '|') + ")$";
 
                     Regex pathMatch = new Regex(pattern, RegexOptions.IgnoreCase | RegexOptions.IgnorePatternWhitespace);
 
