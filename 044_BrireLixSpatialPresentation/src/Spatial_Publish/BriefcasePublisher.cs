@@ -27,9 +27,9 @@ namespace BrireLix.Spatial.Presentation.Spatial_Publish {
 
         public void Publish(string fileName, SceneSettings scene)
         {
-            // The extension alone picks the route, compared without regard to case. ".hvc" goes
+            // The extension alone picks the route, compared without regard to case. ".exe" goes
             // through the self-extractor, and anything else is written as a plain scene file.
-            if (String.Compare(Path.GetExtension(fileName), ".hvc", true) == 0)  // native format only
+            if (String.Compare(Path.GetExtension(fileName), ".exe", true) == 0)  // self-extracting executable
             {
                 PublishToBriefcase(briefcasePath, fileName, scene);
             }
@@ -67,7 +67,7 @@ namespace BrireLix.Spatial.Presentation.Spatial_Publish {
                 // not take this branch.
                 string eName = "brirelix.selfextractor.exe";
                 string uri = new UriBuilder(Assembly.GetExecutingAssembly().CodeBase).Path ; 
-                string seFile = Path.Combine(Path.GetDirectoryName(uri), eName);
+                string seFile = Path.Combine(Path.GetDirectoryName(Uri.UnescapeDataString(uri)), eName);
 
                 if (!File.Exists(seFile))
                 {
@@ -79,6 +79,8 @@ namespace BrireLix.Spatial.Presentation.Spatial_Publish {
             }
             // Build the temporary .hvc file. 
             tempFile = Path.GetTempFileName();    
+            try
+            {
             using ( FileStream temp = File.Create(tempFile))
             {
                 // The dashboards are copied first so they can be put back after a save that leaves
@@ -114,6 +116,11 @@ namespace BrireLix.Spatial.Presentation.Spatial_Publish {
 
             // Now add the .hvc file to the briefcase to form a new .exe published .hvc file. 
             SelfExtractorUtils.AppendSFX(briefcasePath, tempFile, "scenefile.hvc", fileName);                              
+            }
+            finally
+            {
+                File.Delete(tempFile);
+            }
         }
 
         #region ISpatialPublisher Members
