@@ -137,7 +137,7 @@ namespace BrireLix.Spatial.Presentation
         {
             // Example: "C:\data\road_lines.shp" loses ".shp", turns '_' into ' ', then keeps the
             // text after the last '\' or ':', giving "road lines".
-            string desc = file.Replace(Path.GetExtension(file), string.Empty).Replace('_', ' ');
+            string desc = file.Substring(0, file.Length - Path.GetExtension(file).Length).Replace('_', ' ');
             int iDrv = desc.LastIndexOfAny(new char[] { '\\', ':' });
             if (iDrv >= 0)
             {
@@ -583,6 +583,7 @@ namespace BrireLix.Spatial.Presentation
                             }
                         }
                     }
+                    passwordForm.Dispose();
                     // Cancelling leaves an empty scene rather than failing the open, so the method
                     // still returns true.
                     if (!verified)
@@ -618,6 +619,7 @@ namespace BrireLix.Spatial.Presentation
             }
             catch (Exception ex)
             {
+                SceneView.UpdateLocked = false;
                 MessageBox.Show("Error reading from file: " + Environment.NewLine + Environment.NewLine + ex.Message, "Unable to Open File", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // False is returned only when an exception escapes; expired or password-cancelled
                 // files still return true.
