@@ -49,7 +49,7 @@ namespace BrireLix.Spatial.Presentation
             {
                 if (key != null)
                 {
-                    RegistryKey rk2 = rk.OpenSubKey(key);
+                    using (RegistryKey rk2 = rk.OpenSubKey(key))
                     if (rk2 != null)
                     {
                         // A missing Location reads as an empty string, and blank locations are
@@ -707,9 +707,9 @@ namespace BrireLix.Spatial.Presentation
                 }
 
                 string dockingLayout;
-                // The docking layout from the engine settings is applied only when its text
-                // contains "localhost"; otherwise the current docking stays.
-                if (MainScene.Engine.UISettings.TryGetValue("DockingLayout", out dockingLayout) && !string.IsNullOrWhiteSpace(dockingLayout) && dockingLayout.IndexOf("localhost") >= 0)
+                // The docking layout from the engine settings is applied only when it is
+                // present and not blank; otherwise the current docking stays.
+                if (MainScene.Engine.UISettings.TryGetValue("DockingLayout", out dockingLayout) && !string.IsNullOrWhiteSpace(dockingLayout))
                 {
                     MemoryStream dStream = new MemoryStream();
                     StreamWriter dWriter = new StreamWriter(dStream);
@@ -754,6 +754,7 @@ namespace BrireLix.Spatial.Presentation
             MainRibbon.SaveLayoutToXml(tempPath);
             string ribbonSave = File.ReadAllText(tempPath);    
             Properties.Settings.Default.RibbonLayout = ribbonSave;
+            File.Delete(tempPath);
 
             MemoryStream qtStream = new MemoryStream();
             MainRibbon.Toolbar.SaveLayoutToStream(qtStream);
@@ -811,6 +812,10 @@ namespace BrireLix.Spatial.Presentation
                         MainRibbon.RestoreLayoutFromXml(tempPath);
                     }
                     catch { }
+                    finally
+                    {
+                        File.Delete(tempPath);
+                    }
                 }
 
                 if (!string.IsNullOrWhiteSpace(Properties.Settings.Default.QuickToolbarLayout))
@@ -821,6 +826,11 @@ namespace BrireLix.Spatial.Presentation
                     qtWriter.Write(qToolbarRestore);
                     qtWriter.Flush();
                     qtStream.Position = 0;
+                    try
+                    {
+                        MainRibbon.Toolbar.RestoreLayoutFromStream(qtStream);
+                    }
+                    catch { }
                 }
             }
 
@@ -953,7 +963,8 @@ namespace BrireLix.Spatial.Presentation
         public bool HasRegistryLayout()
         {
             // True when the current layout key exists under HKEY_CURRENT_USER.
-            return Registry.CurrentUser.OpenSubKey(GetCurrentLayoutRegistryKey()) != null;
+            using (RegistryKey layoutKey = Registry.CurrentUser.OpenSubKey(GetCurrentLayoutRegistryKey()))
+                return layoutKey != null;
         }
 
         ///<summary>
@@ -961,8 +972,8 @@ namespace BrireLix.Spatial.Presentation
         ///</summary>
         public void ClearSavedRegistryLayout()
         {
-            // DeleteSubKey throws when the key is missing or still has subkeys.
-            Registry.CurrentUser.DeleteSubKey(GetCurrentLayoutRegistryKey());
+            // DeleteSubKeyTree removes the key with its subkeys and throws when the key is missing.
+            Registry.CurrentUser.DeleteSubKeyTree(GetCurrentLayoutRegistryKey());
         }
 
         #endregion

@@ -212,7 +212,7 @@ namespace DevExpress.XtraBars.Ribbon
         public bool Minimized { get => tabs.Height < 40; set { Height = value ? 28 : 110; } }
         public RibbonControl MergedRibbon { get; private set; }
         public string AutoSaveLayoutToXmlPath { get; set; }
-        public RibbonQuickToolbar Toolbar => toolbar ?? (toolbar = new RibbonQuickToolbar(QuickToolbarItemLinks));
+        public RibbonQuickToolbar Toolbar => toolbar ?? (toolbar = new RibbonQuickToolbar(QuickToolbarItemLinks) { Find = n => Items.FirstOrDefault(i => (i.Name ?? i.Caption ?? "") == n) });
         RibbonQuickToolbar toolbar;
         public void SetCurrentLayoutAsDefault() { }
         /// <summary>Saves which pages, groups and items are visible.</summary>
@@ -285,6 +285,9 @@ namespace DevExpress.XtraBars.Ribbon
         System.Collections.Generic.IEnumerable<System.Xml.Linq.XElement> Entries() => ItemLinks.Select(l => new System.Xml.Linq.XElement("Link", new System.Xml.Linq.XAttribute("Item", l.Item.Name ?? l.Item.Caption ?? ""), new System.Xml.Linq.XAttribute("BeginGroup", l.BeginGroup)));
         public void SaveLayoutToStream(System.IO.Stream s) => LayoutStore.Save(s, "QuickToolbar", Entries());
         public void SaveLayoutToRegistry(string path) => LayoutStore.SaveRegistry(path, "QuickToolbar", Entries());
+        internal Func<string, BarItem> Find;
+        /// <summary>Links again the items a saved layout names, in its order; a layout that does not read leaves the toolbar as it is.</summary>
+        public void RestoreLayoutFromStream(System.IO.Stream s) { var saved = LayoutStore.Load(s).ToList(); if (saved.Count == 0) return; ItemLinks.Clear(); foreach (var e in saved) { var i = Find?.Invoke(LayoutStore.Attr(e, "Item")); if (i != null) ItemLinks.Add(i, LayoutStore.BoolAttr(e, "BeginGroup", false)); } }
     }
     internal class RibbonBarManager : BarManager { }
 
