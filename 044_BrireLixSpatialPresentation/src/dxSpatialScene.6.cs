@@ -62,7 +62,7 @@ namespace BrireLix.Spatial.Presentation
 
         private void OnSecondSidePanelVisibilityChanged(object sender, VisibilityChangedEventArgs e)
         {
-            if (dockPanel6.Visibility == DockVisibility.Visible)
+            if (e.Visibility == DockVisibility.Visible)
             {
                 SceneView.Engine.FocusedScene = orthoScene;
                 SceneView.Engine.ActiveScene = orthoScene;
@@ -229,11 +229,13 @@ namespace BrireLix.Spatial.Presentation
             {
                 foreach (IViewState host in OpenViews)
                 {
-                    System.Drawing.Image thumbnail = host.GetThumbnail(true);
-                    WindowPosition position = host.GetPosition();
-                    // Window Left and Top are used as fractions of the screen size. For example,
-                    // Left 0.25 on a 1920-pixel-wide screen draws the thumbnail at x = 480.
-                    graphics.DrawImageUnscaled(thumbnail, (int)(position.Left * bounds.Width), (int)(position.Top * bounds.Height));
+                    using (System.Drawing.Image thumbnail = host.GetThumbnail(true))
+                    {
+                        WindowPosition position = host.GetPosition();
+                        // Window Left and Top are used as fractions of the screen size. For example,
+                        // Left 0.25 on a 1920-pixel-wide screen draws the thumbnail at x = 480.
+                        graphics.DrawImageUnscaled(thumbnail, (int)(position.Left * bounds.Width), (int)(position.Top * bounds.Height));
+                    }
                 }
             }
             return bitmap;
