@@ -61,12 +61,12 @@ namespace BrireLix.Spatial.Presentation {
                 // also shown as 2D.
                 if (pt.Z != 0) {
                     StatusItem.Caption = String.Format(
-                        "Location_Information_3D_X_Y_Z",
+                        "X: {0}, Y: {1}, Z: {2}",
                         pt.X, pt.Y, pt.Z);
                 }
                 else {
                     StatusItem.Caption = String.Format(
-                        "Location_Information_2D_X_Y",
+                        "X: {0}, Y: {1}",
                         pt.X, pt.Y);
                 }
             }
@@ -247,32 +247,32 @@ namespace BrireLix.Spatial.Presentation {
         /// </summary>
         private ICommandHandler CreateDraw2DPointCommand() {
             return new Draw2DPoint() {
-                AutoEnd = !AutoEndDrawing
+                AutoEnd = AutoEndDrawing
             };
         }
         private ICommandHandler CreateDraw2DLineCommand() {
             return new Draw2DLineString() {
-                AutoEnd = !AutoEndDrawing
+                AutoEnd = AutoEndDrawing
             };
         }
         private ICommandHandler CreateDraw2DPolygonCommand() {
             return new Draw2DPolygon() {
-                AutoEnd = !AutoEndDrawing
+                AutoEnd = AutoEndDrawing
             };
         }
         private ICommandHandler CreateDraw3DPointCommand() {
             return new Draw3DPoint() {
-                AutoEnd = !AutoEndDrawing
+                AutoEnd = AutoEndDrawing
             };
         }
         private ICommandHandler CreateDraw3DLineCommand() {
             return new Draw3DLineString() {
-                AutoEnd = !AutoEndDrawing
+                AutoEnd = AutoEndDrawing
             };
         }
         private ICommandHandler CreateDraw3DPolygonCommand() {
             return new Draw3DPolygon() {
-                AutoEnd = !AutoEndDrawing
+                AutoEnd = AutoEndDrawing
             };
         }
         /// <summary>
