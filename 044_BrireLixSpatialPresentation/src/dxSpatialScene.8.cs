@@ -98,11 +98,11 @@ namespace BrireLix.Spatial.Presentation
     {
       get
       {
-        // SymbolVisibility >= 1 matches > 0 only for integer values; a fractional value between 0
-        // and 1 would be shown by the digitizer view and dropped here.
+        // Any SymbolVisibility above 0 counts as visible, fractional values included, matching
+        // the digitizer view.
         Layer imsi = MainScene.Engine.CurrentLayer;
         if (imsi != null)
-          foreach (Geometry ims in imsi.AllGeometries.Where(t => t.SymbolVisibility >= 1))
+          foreach (Geometry ims in imsi.AllGeometries.Where(t => t.SymbolVisibility > 0))
             yield return ims;
       }
     }
