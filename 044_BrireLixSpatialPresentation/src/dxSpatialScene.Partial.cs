@@ -165,6 +165,10 @@ namespace BrireLix.Spatial.Presentation
       {
         MessageBox.Show(StringLookup.oh(1294272455) + ex.Message);
       }
+      finally
+      {
+        editForm.Dispose();
+      }
 
       return context.Geometry.Tag as System.Data.DataRow;
     }
@@ -468,18 +472,20 @@ namespace BrireLix.Spatial.Presentation
       Loading.SourceEntry chosen;
       if (matches.Count > 1)
       {
-        frmChooseLoadType chooser = new frmChooseLoadType
+        using (frmChooseLoadType chooser = new frmChooseLoadType
         {
           Entries = matches,
-          Location = layerSetControl.PointToScreen(layerSetControl.Location)
-        };
-        if (chooser.ShowDialog(layerSetControl) == DialogResult.OK)
+          Location = layerSetControl.PointToScreen(System.Drawing.Point.Empty)
+        })
         {
-          chosen = chooser.SelectedItem;
-        }
-        else
-        {
-          return;
+          if (chooser.ShowDialog(layerSetControl) == DialogResult.OK)
+          {
+            chosen = chooser.SelectedItem;
+          }
+          else
+          {
+            return;
+          }
         }
       }
       else
