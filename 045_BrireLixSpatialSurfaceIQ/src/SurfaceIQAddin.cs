@@ -168,7 +168,7 @@ namespace BrireLix.Spatial.SurfaceIQ
 
             var s6 = m_Host.AddToolBarButton("Surfaces", "Edit", "Copy Connected Facets", Resources.GetBitmap("copyconnected16x16"), 
                 m_Host_EditSurfaceCopyConnectedFacets);
-            s.SuperTip = SuperToolTip("Delete Connected Facets", "Delete facets and connected facets by clicking");
+            s6.SuperTip = SuperToolTip("Copy Connected Facets", "Copy facets and connected facets by clicking");
 
         }
 
