@@ -209,7 +209,7 @@ namespace BrireLix.Spatial.SurfaceIQ
 
             public int Add(object value)
             {
-                __Items.Add(new DumpDataItem());
+                __Items.Add(value as DumpDataItem);
                 OnListChanged(ListChangedType.ItemAdded, __Items.Count - 1);
                 return __Items.Count - 1;
             }
@@ -512,7 +512,8 @@ namespace BrireLix.Spatial.SurfaceIQ
                 {
                     sp[i] = scene.WorldCoordsToScreenF(__DumpData[i].Vertex);
                 }
-                graphics.DrawLines(new Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3.0F), sp);
+                using (var pen = new Pen(System.Drawing.Color.FromArgb(192, System.Drawing.Color.Gray), 3.0F))
+                    graphics.DrawLines(pen, sp);
             }
         }
 
