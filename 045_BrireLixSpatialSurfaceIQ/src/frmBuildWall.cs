@@ -156,7 +156,9 @@ namespace BrireLix.Spatial.SurfaceIQ
                     points[n]=sender.WorldCoordsToScreenF(mWallData[n].Vertex);
                 }
                 // The preview needs at least two points, because DrawLines requires two or more.
-                g.DrawLines(new Pen(Color.FromArgb(192,Color.Gray),3),points);
+                using (var pen=new Pen(Color.FromArgb(192,Color.Gray),3)) {
+                    g.DrawLines(pen,points);
+                }
             }
         }
 
@@ -166,6 +168,7 @@ namespace BrireLix.Spatial.SurfaceIQ
         /// </summary>
         void frmBuildWall_ResetUIRequested(object sender,SceneManager.ResetUIEventArgs e) {
             if (e.Requestor!=this) {
+                chkDrawBaseline.Checked=false;
                 this.mainform.SceneManager.DrawDynamics-=frmBuildWall_DrawDynamics;
                 mainform.SceneManager.EnableContextMenu(true);
 				SetStatusText("");
@@ -181,13 +184,13 @@ namespace BrireLix.Spatial.SurfaceIQ
             if (chkDrawBaseline.Checked) {
                 this.mainform.SceneManager.DrawDynamics+=frmBuildWall_DrawDynamics;
                 mainform.SceneManager.EnableContextMenu(false);
-				SetStatusText("Draw wall baseline");
                 mWallData.Clear();
                 mWallData.Add(new WallDataItem() { 
                                     CrestWidth=Properties.Settings.Default.CrestWidth,
                                     LeftSlope=Properties.Settings.Default.DefaultLeftSlope,
                                     RightSlope=Properties.Settings.Default.DefaultRightSlope
                 });
+				SetStatusText("Draw wall baseline");
             }
             else {
                 this.mainform.SceneManager.DrawDynamics-=frmBuildWall_DrawDynamics;
