@@ -52,6 +52,7 @@ namespace BrireLix.Spatial.SurfaceIQ
             }
             else
             {
+                pgMain.Maximum = max;
                 pgMain.Value = value;
             }
             Application.DoEvents();
@@ -112,7 +113,7 @@ namespace BrireLix.Spatial.SurfaceIQ
                     // 3...".
                     await Task.Run(() =>
                     {
-                        for (; _current < surfaces.Count;)
+                        for (; _current < surfaces.Count && !_cancelled;)
                         {
                             surfaces[_current].Cleanup(1E-07, 250, 0.0, false, false, false, false);
                             _current++;
@@ -139,7 +140,7 @@ namespace BrireLix.Spatial.SurfaceIQ
 
         public bool Busy
         {
-            get { return !pgMain.Visible; }
+            get { return pgMain.Visible; }
         }
 
         public void Enable(bool enable)
@@ -159,7 +160,7 @@ namespace BrireLix.Spatial.SurfaceIQ
                 cmdClean.Text = "Cancel";
             }
 
-            pgMain.Visible = enable;
+            pgMain.Visible = !enable;
             if (enable)
             {
                 timer1.Stop();
@@ -246,6 +247,7 @@ namespace BrireLix.Spatial.SurfaceIQ
             //
             pgMain.Name = "pgMain";
             pgMain.Size = new System.Drawing.Size(100, 16);
+            pgMain.Visible = false;
 
             //
             // timer1
