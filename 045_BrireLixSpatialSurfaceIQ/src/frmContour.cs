@@ -142,11 +142,12 @@ namespace BrireLix.Spatial.SurfaceIQ
                 count = (int)Math.Ceiling(len / Interval);
             }
             // A negative count means the end lies behind the start along Direction. The direction
-            // is reversed and the count's sign is dropped. StartLevel is not recomputed for the
+            // is reversed and the count's sign is dropped. StartLevel is negated to match the
             // flipped direction.
             if (count < 0)
             {
                 Flip();
+                StartLevel = -StartLevel;
                 count = -count;
             }
             // Counts outside 1..numCount.Maximum (1000) are ignored and the previous Count stays.
@@ -416,6 +417,8 @@ namespace BrireLix.Spatial.SurfaceIQ
         {
             if( disposing )
             {
+                if (host != null)
+                    host.SceneManager.MouseClick -= new EventHandler<MouseEventArgs>(OnMouseClick);
                 if(components != null)
                     components.Dispose();
             }
