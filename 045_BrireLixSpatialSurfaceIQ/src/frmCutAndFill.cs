@@ -145,6 +145,7 @@ namespace BrireLix.Spatial.SurfaceIQ
 			try
 			{
 				System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
+				Enable(false);
 
 				// clear last results
 				gdResults.DataSource = null;
@@ -248,7 +249,6 @@ namespace BrireLix.Spatial.SurfaceIQ
 
 				// show results
 				gdResults.DataSource = dt;
-				Enable(false);
 				SetStatus("Cut and fill complete");
 			}
 			catch (Exception exc)
@@ -315,6 +315,7 @@ namespace BrireLix.Spatial.SurfaceIQ
 			cmdClearBase.Enabled = enable;
 			cmdClearNew.Enabled = enable;
 			cmdCreateLayer.Enabled = enable;
+			cmdCutAndFill.Enabled = enable;
 		}
 		
 		/// <summary>
