@@ -20,6 +20,8 @@ namespace BrireLix.Spatial.SurfaceIQ
     public class frmManualSplit : Form
     {
         private double _planeZ;
+        private SPoint3D _planeNormal;
+        private bool _planeSet;
         private readonly ISpatialUIHost _host;
 
         private IContainer components = null;
@@ -73,7 +75,9 @@ namespace BrireLix.Spatial.SurfaceIQ
                 // The plane is stored as offset d = click · n along the view Y vector n, so later
                 // splits reuse the last clicked point. Example: n = (0,0,1) and a click at
                 // (5,2,12) gives d = 12, the plane z = 12.
-                _planeZ = _host.SceneManager.MouseWorldLocation().Dot(GetSplitOrientation());
+                _planeNormal = GetSplitOrientation();
+                _planeZ = _host.SceneManager.MouseWorldLocation().Dot(_planeNormal);
+                _planeSet = true;
                 // Negating both the normal and the offset describes the same plane seen from the
                 // other side, so "below" that flipped plane is the volume above the original one.
                 VolumeAbove = surface[0].VolumeBelowPlane(GetSplitOrientation() * -1, -_planeZ);
@@ -128,6 +132,12 @@ namespace BrireLix.Spatial.SurfaceIQ
                 return;
             }
 
+            if (!_planeSet)
+            {
+                _host.ShowMessage("Please click in the scene to place the split plane.", MessageBoxIcon.Warning);
+                return;
+            }
+
             // Turning off volume updates stops further clicks from moving the plane while the
             // split runs.
             chkShowVolumesOnClick.Checked = false;
@@ -139,13 +149,12 @@ namespace BrireLix.Spatial.SurfaceIQ
             {
                 PerformingSplit(true);
 
-                // Clipping uses the stored _planeZ, not a fresh click; if no click happened since
-                // the window opened, the plane has offset 0 along the current view Y vector, which
-                // may have changed since the click.
-                Geometry bottom = surfaceTin.ClipPlane(GetSplitOrientation(), _planeZ);
+                // Clipping uses the stored _planeZ and the normal captured with it at the last
+                // click, so the cut matches the plane whose volumes were shown.
+                Geometry bottom = surfaceTin.ClipPlane(_planeNormal, _planeZ);
                 // Same plane flip as for the volume: the negated normal and offset keep the upper
                 // part.
-                Geometry top = surfaceTin.ClipPlane(GetSplitOrientation() * -1, -_planeZ);
+                Geometry top = surfaceTin.ClipPlane(_planeNormal * -1, -_planeZ);
 
                 // Replace takes priority over Keep for each part; with Replace checked the part
                 // goes into the surface's own layer and the active layer is not used for it.
