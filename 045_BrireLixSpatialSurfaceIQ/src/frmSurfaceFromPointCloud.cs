@@ -85,6 +85,7 @@ namespace BrireLix.Spatial.SurfaceIQ
                 if (pData == System.IntPtr.Zero)
                 {
                     MessageBox.Show("Triangulation error: " + (TriangulateError() ?? "Unspecified"));
+                    return;
                 }
 
                 try
