@@ -28,6 +28,7 @@ namespace BrireLix.Spatial.SurveyXL.Commands
                 Manager.Parameters["username"] = login.Username;
                 Manager.Parameters["password"] = login.Password;
             }
+            login.Dispose();
 			FireOnEnded();
 		}
 	}
