@@ -31,6 +31,7 @@ namespace BrireLix.Spatial.SurveyXL.Commands
 			{
 				System.Windows.Forms.MessageBox.Show("Failed to open Instrument Interface Link" + ex.Message);
 			}
+			FireOnEnded();
 		}
 
 		public ISpatialUIHost Host
