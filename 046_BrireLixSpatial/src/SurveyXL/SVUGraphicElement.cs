@@ -412,7 +412,8 @@ namespace BrireLix.Spatial.SurveyXL
             {
                 // The element may have no data row. A missing row or a DBNull description both
                 // read as null.
-                object val = _sourceGeometry.GetData()?["DESCRIPTION"];
+                DataRow row = _sourceGeometry.GetData();
+                object val = (row != null && row.Table.Columns.Contains("DESCRIPTION")) ? row["DESCRIPTION"] : null;
                 if (val == DBNull.Value || val == null)
                 {
                     return null;
