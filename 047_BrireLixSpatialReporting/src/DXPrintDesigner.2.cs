@@ -32,11 +32,11 @@ namespace BrireLix.Spatial.Reporting
                     return px;
 
                 case ReportUnit.Pixels:
-                    return px / 96;
+                    return px;
 
                 case ReportUnit.TenthsOfAMillimeter:
-                    // For example, 1000 px gives (int)(1000 * 25.5 / 100.0) = 255.
-                    return (int)(px * 25.5 / 100.0);
+                    // For example, 1000 px gives (int)(1000 * 25.4 / 10.0) = 2540.
+                    return (int)(px * 25.4 / 10.0);
 
                 default:
                     return 0;
