@@ -82,7 +82,7 @@ namespace BrireLix.Spatial.Reporting
             }
             else
             {
-                PrintableComponent = new Label() { Text = $"Grid layer required", ForeColor = Color.Red, Size = SizeF.ToSize(), Font = new Font("Wingdings", 4) };
+                PrintableComponent = new Label() { Text = $"Grid layer required", ForeColor = Color.Red, Size = SizeF.ToSize(), Font = SystemFonts.DefaultFont };
             }
         }
 
