@@ -79,6 +79,10 @@ namespace BrireLix.Spatial.Reporting
 
                 // Show our drop down list box
                 service.DropDownControl(bmpList);
+                if (bmpList.SelectedIndex < 0)
+                {
+                    return value;
+                }
                 (context.Instance as Grid).LayerKey = _myLayers[bmpList.SelectedIndex].Key;
 
                 // Return our selected value
@@ -100,7 +104,7 @@ namespace BrireLix.Spatial.Reporting
             {
                 for (int i = 0; i < _myLayers.Count; i++)
                 {
-                    if (_myLayers[i].Key == e.Value.ToString())
+                    if (_myLayers[i].Key == e.Value.ToString() || _myLayers[i].Description == e.Value.ToString())
                     {
                         pos = i;
                         break;
@@ -109,7 +113,10 @@ namespace BrireLix.Spatial.Reporting
             }
 
             e.Graphics.FillRectangle(SystemBrushes.AppWorkspace, e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
-            e.Graphics.DrawString(_myLayers[pos].Description, SystemFonts.DialogFont, SystemBrushes.ControlText, new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height));
+            if (_myLayers.Count > 0)
+            {
+                e.Graphics.DrawString(_myLayers[pos].Description, SystemFonts.DialogFont, SystemBrushes.ControlText, new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height));
+            }
         }
 
         public override bool GetPaintValueSupported(ITypeDescriptorContext context)
