@@ -359,13 +359,20 @@ namespace BrireLix.Spatial.Reporting
             }
             else
             {
-                gr.DrawString("Należy wybrać scenę!", new Font("Arial", 14), new SolidBrush(Color.Red), drawingRect);
+                using (Font font = new Font("Arial", 14))
+                using (SolidBrush brush = new SolidBrush(Color.Red))
+                {
+                    gr.DrawString("Należy wybrać scenę!", font, brush, drawingRect);
+                }
             }
             if (brick.BorderWidth > 0)
             {
                 // The border is sized from the legend's measured width and height, not from the
                 // brick rectangle.
-                gr.DrawRectangle(new Pen(brick.BorderColor, (float)brick.BorderWidth), new Rectangle((int)rect.Location.X, (int)rect.Location.Y, (int)legend.LegendWidth, (int)legend.LengendHeight));
+                using (Pen pen = new Pen(brick.BorderColor, (float)brick.BorderWidth))
+                {
+                    gr.DrawRectangle(pen, new Rectangle((int)rect.Location.X, (int)rect.Location.Y, (int)legend.LegendWidth, (int)legend.LengendHeight));
+                }
             }
 
             // Unlike the print path, this path detaches the legend from its scene after drawing.
@@ -397,6 +404,10 @@ namespace BrireLix.Spatial.Reporting
 
             settings.RenderProps.DrawingOriginX = (int)rect.Left;
             settings.RenderProps.DrawingOriginY = (int)rect.Top;
+            if (brick.Legend.Scene != null)
+            {
+                settings.SetViewState(brick.Legend.Scene.View);
+            }
 
             RectangleF drawingRect = rect;
             drawingRect.Inflate(-brick.BorderWidth, -brick.BorderWidth);
