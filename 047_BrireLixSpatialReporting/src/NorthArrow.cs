@@ -186,7 +186,7 @@ namespace BrireLix.Spatial.Reporting
 
                 if (edSvc != null)
                 {
-                    var listBox = new ComboBox();
+                    using var listBox = new ComboBox();
                     listBox.DropDownStyle = ComboBoxStyle.DropDownList;
 
                     listBox.Items.AddRange(SymbolsList);
@@ -195,7 +195,8 @@ namespace BrireLix.Spatial.Reporting
 
                     // Uses the first family of the private font; if the font file failed to load,
                     // Families is empty and this line throws.
-                    listBox.Font = new Font(NorthArrowBrickExporter.FontCollection.Families[0], 32.0F);
+                    using var listFont = new Font(NorthArrowBrickExporter.FontCollection.Families[0], 32.0F);
+                    listBox.Font = listFont;
 
                     listBox.MaxDropDownItems = 10;
                     listBox.DropDownHeight = 300;
