@@ -109,21 +109,27 @@ namespace BrireLix.Spatial.Reporting
 
                     gr.Transform = t;
                 }
-                else
+                else if (FontCollection.Families.Length > 0)
                 {
                     // The glyph height follows the control width: a width of 300 units gives a
-                    // 1-inch font. Here the Families count is not checked first.
-                    var font = new Font(FontCollection.Families[0], rect.Width / 300, GraphicsUnit.Inch);
-                    var symbol = new string(brick().NorthArrow.Symbol, 1);
-                    gr.DrawString(symbol, font, new SolidBrush(brick().NorthArrow.ForeColor), rect.Location);
+                    // 1-inch font. Nothing is drawn when no family was loaded.
+                    using (var font = new Font(FontCollection.Families[0], rect.Width / 300, GraphicsUnit.Inch))
+                    using (var brush = new SolidBrush(brick().NorthArrow.ForeColor))
+                    {
+                        var symbol = new string(brick().NorthArrow.Symbol, 1);
+                        gr.DrawString(symbol, font, brush, rect.Location);
+                    }
                 }
             }
             else
             {
-                gr.DrawString("No Scene selected.", new Font("Microsoft Sans Serif", 14), new SolidBrush(System.Drawing.Color.Red), r);
+                using (var font = new Font("Microsoft Sans Serif", 14))
+                using (var brush = new SolidBrush(System.Drawing.Color.Red))
+                    gr.DrawString("No Scene selected.", font, brush, r);
             }
             if (brick().BorderWidth > 0)
-                gr.DrawRectangle(new Pen(brick().BorderColor, brick().BorderWidth), System.Drawing.Rectangle.Round(r));
+                using (var pen = new Pen(brick().BorderColor, brick().BorderWidth))
+                    gr.DrawRectangle(pen, System.Drawing.Rectangle.Round(r));
         }
 
         /// <summary>
@@ -134,6 +140,7 @@ namespace BrireLix.Spatial.Reporting
         {
             var stream = new System.IO.MemoryStream();
             img.Save(stream, img.RawFormat);
+            stream.Position = 0;
 
             return DXImage.FromStream(stream);
         }
