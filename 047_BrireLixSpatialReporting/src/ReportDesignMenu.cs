@@ -90,7 +90,7 @@ internal sealed class ReportDesignMenu : DevExpress.XtraReports.UserDesigner.IMe
     }
     private void UpdateCaptureViewStatus(object sender, System.EventArgs e) {
         bool enabled = false;
-        object[] selected = ribbonController.XRDesignPanel.GetSelectedComponents();
+        object[] selected = ribbonController.XRDesignPanel == null ? new object[0] : ribbonController.XRDesignPanel.GetSelectedComponents();
         if (selected.Length == 1 && selected[0] is BrireLix.Spatial.Reporting.Scene) {
             enabled = true;
         }
