@@ -315,10 +315,16 @@ namespace BrireLix.Spatial.Reporting
             }
             else
             {
-                gr.DrawString("No Scene specified", new Font("Arial", 14), new SolidBrush(Color.Red), renderRect);
+                using (var font = new Font("Arial", 14))
+                using (var brush = new SolidBrush(Color.Red))
+                {
+                    gr.DrawString("No Scene specified", font, brush, renderRect);
+                }
             }
 
             sb.Scene = null;
+            sb.BorderPen.Dispose();
+            sb.BarPen.Dispose();
             // The origin and view state are restored in the reverse order they were changed.
             view.RenderProps.DrawingOriginX = xOrigin;
             view.RenderProps.DrawingOriginY = yOrigin;
@@ -341,11 +347,11 @@ namespace BrireLix.Spatial.Reporting
             var brick = BRICK();
 
             var view = Scene.SceneManager.GetByIndexOrActive(BRICK().ScaleBar.Scene?.ViewIndex ?? 0).SceneSettings;
+            var viewState = view.GetViewState();
 
             int xOrigin = view.RenderProps.DrawingOriginX;
             int yOrigin = view.RenderProps.DrawingOriginY;
-            // Only the drawing origin is changed here, so only the origin is restored at the end.
-            // The view state is left untouched.
+            // The drawing origin and view state are changed here, and both are restored at the end.
             view.RenderProps.DrawingOriginX = (int)rect.Left;
             view.RenderProps.DrawingOriginY = (int)rect.Top;
 
@@ -353,6 +359,11 @@ namespace BrireLix.Spatial.Reporting
             RectangleF renderRect;
             renderRect = rect;
             renderRect.Inflate(-brick.BorderWidth, -brick.BorderWidth);
+
+            if (brick.ScaleBar.Scene != null)
+            {
+                view.SetViewState(brick.ScaleBar.Scene.View);
+            }
 
             BrireLix.Spatial.VU.ScaleBar sb = GetScaleBar();
             sb.PrintAreaSize = Rectangle.Round(renderRect).Size;
@@ -371,10 +382,13 @@ namespace BrireLix.Spatial.Reporting
             }
 
             sb.Scene = null;
+            sb.BorderPen.Dispose();
+            sb.BarPen.Dispose();
             // Puts the shared view's origin back so later rendering of the same view is not
             // offset.
             view.RenderProps.DrawingOriginX = xOrigin;
             view.RenderProps.DrawingOriginY = yOrigin;
+            view.SetViewState(viewState);
         }
     }
 }
