@@ -92,12 +92,16 @@ namespace BrireLix.Spatial.Reporting
             }
             else
             {
-                gr.DrawString("No Scene Selected", new Font("Microsoft Sans Serif", 14), new SolidBrush(System.Drawing.Color.Red), r);
+                using (var font = new Font("Microsoft Sans Serif", 14))
+                using (var textBrush = new SolidBrush(System.Drawing.Color.Red))
+                    gr.DrawString("No Scene Selected", font, textBrush, r);
             }
 
 
             // Releases the renderer's reference to the scene before the settings are restored.
             scaleBar.Scene = null;
+            scaleBar.BorderPen.Dispose();
+            scaleBar.BarPen.Dispose();
 
             props.DrawingOriginX = origX;
             props.DrawingOriginY = origY;
@@ -115,6 +119,7 @@ namespace BrireLix.Spatial.Reporting
 
             var settings = Scene.SceneManager.GetByIndexOrActive(brick().ScaleBar.Scene?.ViewIndex ?? 0).SceneSettings;
             var props = settings.RenderProps;
+            var origState = settings.GetViewState();
 
 
             var origX = props.DrawingOriginX;
@@ -122,6 +127,9 @@ namespace BrireLix.Spatial.Reporting
 
             props.DrawingOriginX = (int)rect.Left;
             props.DrawingOriginY = (int)rect.Top;
+
+            if (brick().ScaleBar.Scene != null)
+                settings.SetViewState(brick().ScaleBar.Scene.View);
 
             System.Drawing.RectangleF r = rect;
             r.Inflate(-brick().BorderWidth, -brick().BorderWidth);
@@ -146,10 +154,13 @@ namespace BrireLix.Spatial.Reporting
 
 
             scaleBar.Scene = null;
+            scaleBar.BorderPen.Dispose();
+            scaleBar.BarPen.Dispose();
 
-            // This path never changes the view state, so only the origin needs to be restored.
+            // The origin and view state are restored.
             props.DrawingOriginX = origX;
             props.DrawingOriginY = origY;
+            settings.SetViewState(origState);
         }
 
 
