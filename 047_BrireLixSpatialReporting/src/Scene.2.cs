@@ -382,7 +382,8 @@ namespace BrireLix.Spatial.Reporting
             // only because the lookup returns the same shared object.
             SceneFunctions.PrintScene(gr, Rectangle.Round(inflated), RendererType.PDFOutput, Scene.SceneManager.GetByIndexOrActive(Brick_().Scene.ViewIndex).SceneSettings);
             if (brick.BorderWidth > 0)
-                gr.DrawRectangle(new Pen(brick.BorderColor, brick.BorderWidth), Rectangle.Round(rect));
+                using (var pen = new Pen(brick.BorderColor, brick.BorderWidth))
+                    gr.DrawRectangle(pen, Rectangle.Round(rect));
 
             // This puts back the view captured at the start, so the on-screen scene is not left at
             // the report's zoom.
