@@ -233,6 +233,7 @@ namespace BrireLix.Spatial.Reporting
 
       [
       Category("Spatial"),
+      XtraSerializableProperty,
       ]
       public double ViewDepth
       {
@@ -641,10 +642,13 @@ namespace BrireLix.Spatial.Reporting
          // area.
          if (brick.BorderWidth > 0)
          {
-            gr.DrawRectangle(
-               new System.Drawing.Pen(brick.BorderColor, brick.BorderWidth),
-               System.Drawing.Rectangle.Round(rect)
-               );
+            using (System.Drawing.Pen borderPen = new System.Drawing.Pen(brick.BorderColor, brick.BorderWidth))
+            {
+               gr.DrawRectangle(
+                  borderPen,
+                  System.Drawing.Rectangle.Round(rect)
+                  );
+            }
          }
 
          // Puts back the view saved before this draw. Without it, the next row or the on-screen
