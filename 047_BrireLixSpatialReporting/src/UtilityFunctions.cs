@@ -276,8 +276,10 @@ namespace BrireLix.Spatial.Reporting
 
                     // Select item in value
                     lb.SelectedItem = value.ToString();
-                    // Indexes the first loaded family, so at least one font file must have loaded.
-                    lb.Font= new Font(NorthArrowBrickExporter.FontCollection.Families[0], 32);
+                    // Uses the first loaded family when at least one font file has loaded.
+                    Font symbolFont = NorthArrowBrickExporter.FontCollection.Families.Length > 0 ? new Font(NorthArrowBrickExporter.FontCollection.Families[0], 32) : null;
+                    if (symbolFont != null)
+                        lb.Font = symbolFont;
                     lb.MaxDropDownItems = 10;
                     lb.DropDownHeight = 300;
                     // Blocks until the drop-down closes.
@@ -286,7 +288,10 @@ namespace BrireLix.Spatial.Reporting
                     // The property is a char, so only the first character of the chosen item is
                     // returned. With no selection it falls back to the first entry, which is a
                     // space, and a space selects image drawing.
-                    return (lb.SelectedItem ?? symbolNames[0]).ToString()[0];
+                    char selected = (lb.SelectedItem ?? symbolNames[0]).ToString()[0];
+                    lb.Dispose();
+                    symbolFont?.Dispose();
+                    return selected;
                 }
 
                 return value;
@@ -502,23 +507,32 @@ namespace BrireLix.Spatial.Reporting
                 {                    // Symbol version
                     // The em size scales with the rect width, e.g. a width of 300 gives a 1-inch
                     // symbol and 150 gives half an inch.
-                    var font = new Font(FontCollection.Families[0], rect.Width / 300f, GraphicsUnit.Inch);
-                    string symbol = new String(brick.NorthArrow.Symbol, 1);
-                    // Drawn from the top-left corner. ViewRotation is not applied to the symbol.
-                    gr.DrawString(symbol, font, new SolidBrush(brick.NorthArrow.ForeColor), rect.Location);
+                    if (FontCollection.Families.Length > 0)
+                    {
+                        using (var font = new Font(FontCollection.Families[0], rect.Width / 300f, GraphicsUnit.Inch))
+                        using (var brush = new SolidBrush(brick.NorthArrow.ForeColor))
+                        {
+                            string symbol = new String(brick.NorthArrow.Symbol, 1);
+                            // Drawn from the top-left corner. ViewRotation is not applied to the symbol.
+                            gr.DrawString(symbol, font, brush, rect.Location);
+                        }
+                    }
                 }
             }
             else
             {
                 // Placeholder so an unlinked arrow is visible in the designer and in output.
-                gr.DrawString("No Scene specified", new Font("Arial", 14), new SolidBrush(Color.Red), renderRect);
+                using (var font = new Font("Arial", 14))
+                using (var brush = new SolidBrush(Color.Red))
+                    gr.DrawString("No Scene specified", font, brush, renderRect);
             }
 
             // Draw the border
             if (brick.BorderWidth > 0)
             {
                 // Rectangle.Round snaps the inset rect to whole units for the border.
-                gr.DrawRectangle(new System.Drawing.Pen(brick.BorderColor, brick.BorderWidth), Rectangle.Round(renderRect));
+                using (var pen = new System.Drawing.Pen(brick.BorderColor, brick.BorderWidth))
+                    gr.DrawRectangle(pen, Rectangle.Round(renderRect));
             }
         }
 
