@@ -68,7 +68,7 @@ namespace BrireLix.Spatial.Reporting
             new DevExpress.Drawing.Printing.DXPaperSize("B0", 2780, 3940),
             new DevExpress.Drawing.Printing.DXPaperSize("B1", 2830, 4020),
             new DevExpress.Drawing.Printing.DXPaperSize("B2", 1970, 2780),
-            new DevExpress.Drawing.Printing.DXPaperSize("B2", 2050, 2830),
+            new DevExpress.Drawing.Printing.DXPaperSize("B3", 2050, 2830),
             new DevExpress.Drawing.Printing.DXPaperSize("B4", 1390, 1970),
             new DevExpress.Drawing.Printing.DXPaperSize("B5", 980, 1390),
             new DevExpress.Drawing.Printing.DXPaperSize("B6", 690, 980),
