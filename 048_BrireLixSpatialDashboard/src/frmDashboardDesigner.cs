@@ -142,7 +142,7 @@ namespace BrireLix.Spatial.Dashboard
             }
             foreach (Layer layer in sceneManager.AllLayers)
             {
-                if (layer.Data != null)
+                if (layer.Data != null && layer.Description != null)
                 {
                     var tn = SanitizeKey(layer.Description);
                     DashboardObjectDataSource dsLayer;
