@@ -210,8 +210,8 @@ namespace BrireLix.QubeXL.Objects
             ModelType = (ModelTypeEnum)br.ReadInt32();
             MaxTimeSeconds = br.ReadUInt32();
             OutputColumn = br.ReadString();
-            // AddRange appends to the existing list, so input columns already present stay in
-            // front of the loaded ones.
+            // Input columns already present are replaced by the loaded ones.
+            inputColumns.Clear();
             inputColumns.AddRange(br.ReadString().Split(','));
             docs = br.ReadString();
             ReadOnly = br.ReadBoolean();
@@ -306,10 +306,10 @@ namespace BrireLix.QubeXL.Objects
                     this.Model = regExperimentResult.BestRun.Model;
                     // A best run with a mean absolute error of exactly zero is replaced. The
                     // replacement is the run with the lowest nonzero error among the runs listed
-                    // before the first zero-error run.
+                    // before the first zero-error run. If there is no such run, the best run is kept.
                     if (regExperimentResult.BestRun.ValidationMetrics.MeanAbsoluteError == 0.0)
                     {
-                        Model = regExperimentResult.RunDetails.TakeWhile(x => x.ValidationMetrics.MeanAbsoluteError != 0).OrderBy(x => x.ValidationMetrics.MeanAbsoluteError).FirstOrDefault().Model;
+                        Model = regExperimentResult.RunDetails.TakeWhile(x => x.ValidationMetrics.MeanAbsoluteError != 0).OrderBy(x => x.ValidationMetrics.MeanAbsoluteError).FirstOrDefault()?.Model ?? Model;
                     }
                     break;
                 case ModelTypeEnum.BinaryClassification:
@@ -402,6 +402,8 @@ namespace BrireLix.QubeXL.Objects
                         c2.Assign(resultColumn, estimation);
                     }
                 }
+                c1.Dispose();
+                c2?.Dispose();
                 // A handler sets cancel to stop the loop. Rows already written stay written.
                 progress?.Invoke($"{idx}. pass...", ref cancel);
                 if (cancel)
@@ -451,6 +453,8 @@ namespace BrireLix.QubeXL.Objects
                         result.Items.Add(item);
                     }
                 }
+                c1.Dispose();
+                c2?.Dispose();
                 progress?.Invoke($"{idx}. pass...", ref cancel);
                 if (cancel)
                 {
