@@ -68,7 +68,7 @@ namespace BrireLix.QubeXL.Objects
    Annotations clone = new Annotations(_Owner);
    foreach (string key in this.Keys )
    {
-    clone.Add(key, this[key]);
+    ((Dictionary<string, string>)clone).Add(key, this[key]);
    }
    return clone;
   }
