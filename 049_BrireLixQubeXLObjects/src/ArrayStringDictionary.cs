@@ -117,6 +117,8 @@ namespace BrireLix.QubeXL.Objects
   T item = _List[index];
   _List.RemoveAt(index);
   _Dictionary.Remove(item.Name);
+  item.NameChanged -= item_NameChanged;
+  if (ItemRemoved != null) { ItemRemoved(item); }
  }
 
  public T this[int index]
@@ -130,7 +132,9 @@ namespace BrireLix.QubeXL.Objects
    T item = _List[index];
    _Dictionary.Remove(item.Name);
    _Dictionary.Add(value.Name, value);
+   item.NameChanged -= item_NameChanged;
    _List[index] = value;
+   value.NameChanged += item_NameChanged;
   }
  }
 
@@ -155,9 +159,6 @@ namespace BrireLix.QubeXL.Objects
   try
   {
    _List.Add(item);
-
-   item.NameChanged += new NameChangedDelegate(item_NameChanged);
-   if (ItemAdded != null) { ItemAdded(item); }
   }
   catch (Exception e)
   {
@@ -424,8 +425,6 @@ namespace BrireLix.QubeXL.Objects
    {
     _List.Add(value);
     _Dictionary[key] = value;
-    value.NameChanged += item_NameChanged;
-    if (ItemAdded != null) { ItemAdded(value); }
    }
   }
  }
@@ -437,7 +436,6 @@ namespace BrireLix.QubeXL.Objects
  {
   _Dictionary.Add(item.Key, item.Value);
   _List.Add(item.Value);
-  item.Value.NameChanged += item_NameChanged;
  }
 
  public bool Contains(KeyValuePair<string, T> item)
@@ -476,14 +474,12 @@ namespace BrireLix.QubeXL.Objects
  }
 
  /// <summary>
- /// AddNew needs T to be creatable by the binding list; the new item has no handler until it is
- /// subscribed here.
+ /// AddNew needs T to be creatable by the binding list; the new item is subscribed by the list's
+ /// ItemAdded event.
  /// </summary>
  public object AddNew()
  {
   T myObj = ((IBindingList)_List).AddNew() as T;
-  myObj.NameChanged += item_NameChanged;
-  if (ItemAdded != null) { ItemAdded(myObj);}
   return myObj;
  }
 
@@ -519,8 +515,6 @@ namespace BrireLix.QubeXL.Objects
   T myObj = value as T;
   _Dictionary.Add(myObj.Name, myObj);
   _List.Add(myObj);
-  myObj.NameChanged += item_NameChanged;
-  if (ItemAdded != null) { ItemAdded(myObj); }
   return _List.Count - 1;
  }
 
