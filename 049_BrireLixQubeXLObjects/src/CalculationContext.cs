@@ -52,6 +52,8 @@ namespace BrireLix.QubeXL.Objects
         throw new System.Exception("Circular Reference : " + item.Name + " in " + item.FullParentName);
       else
         _CurrentDependencyObjectIndex.Push(item.Index); // add to top of stack                  
+      if (item.Index >= 0 && _Model.CalculationList != null && item.Index < _Model.CalculationList.Count && _Model.CalculationList[item.Index] == item)
+        _CalculatingIndex.Add(item.Index); // only an item listed at its index owns that index
     }
 
     public void AddDependencyToCurrent(IDependencyItem item)
