@@ -274,7 +274,8 @@ namespace BrireLix.QubeXL.Objects
                 for (int i = 0; i < len; i++)
                 {
                     var val = this[i] as Geometry;
-                    _geoIndex.Add(val.Bounds(), new RowNumber(i));
+                    if (val != null)
+                        _geoIndex.Add(val.Bounds(), new RowNumber(i));
                 }
             }
         }
@@ -537,7 +538,7 @@ namespace BrireLix.QubeXL.Objects
             else if (clrType == typeof(short))
                 newCol = DataFrameColumn.Create(col, dataColumn.Data.Cast<short>());
             else if (clrType == typeof(sbyte))
-                newCol = DataFrameColumn.Create(col, dataColumn.Data.Cast<short>());
+                newCol = DataFrameColumn.Create(col, dataColumn.Data.Cast<sbyte>());
             else if (clrType == typeof(long))
                 newCol = DataFrameColumn.Create(col, dataColumn.Data.Cast<long>());
             else if (clrType == typeof(bool))
@@ -1011,8 +1012,7 @@ namespace BrireLix.QubeXL.Objects
             }
             finally
             {
-                // ExecuteStep can exit the monitor when a row fails, so it is released here only
-                // while still held.
+                // The monitor is released here only while still held.
                 if (lockTaken && System.Threading.Monitor.IsEntered(_script))
                 {
                     System.Threading.Monitor.Exit(_script);
@@ -1064,10 +1064,6 @@ namespace BrireLix.QubeXL.Objects
                 ex = new ColumnCalculationException($"Failed to calculate row {i + 1}: {ex.Message}",
                                       ex, i + 1);
                 _exception = ex;
-
-                // release the lock
-                if (System.Threading.Monitor.IsEntered(_script))
-                    System.Threading.Monitor.Exit(_script);
             }
             return ctx;
         }
@@ -1268,7 +1264,7 @@ namespace BrireLix.QubeXL.Objects
                 else if (_dataFrameColumn is Int16DataFrameColumn)
                     _columnIndex?.Write(w, typeof(short));
                 else if (_dataFrameColumn is SByteDataFrameColumn)
-                    _columnIndex?.Write(w, typeof(byte));
+                    _columnIndex?.Write(w, typeof(sbyte));
                 else if (_dataFrameColumn is Int64DataFrameColumn)
                     _columnIndex?.Write(w, typeof(long));
                 else if (_dataFrameColumn is DecimalDataFrameColumn)
@@ -1278,7 +1274,7 @@ namespace BrireLix.QubeXL.Objects
                 else if (_dataFrameColumn is SingleDataFrameColumn)
                     _columnIndex?.Write(w, typeof(float));
                 else if (_dataFrameColumn is BooleanDataFrameColumn)
-                    _columnIndex?.Write(w, typeof(float));
+                    _columnIndex?.Write(w, typeof(bool));
                 else if (_dataFrameColumn is StringDataFrameColumn)
                     _columnIndex?.Write(w, typeof(string));
                 else if (_dataFrameColumn is CharDataFrameColumn)
@@ -1367,7 +1363,10 @@ namespace BrireLix.QubeXL.Objects
             // An empty index is created here and filled from the stream further down.
             if (indexed)
             {
-                _columnIndex = new ColumnIndex(Type);
+                if (Type == typeof(Geometry))
+                    _geoIndex = new BinarySerializableOctree<RowNumber>(new BoundingBox { Empty = true });
+                else
+                    _columnIndex = new ColumnIndex(Type);
             }
             // Before version 19, the cell values were stored inline with a presence flag per
             // value, followed by that column's index. From 19 onward only the index is stored
