@@ -40,6 +40,14 @@ namespace BrireLix.QubeXL.Objects
             }
             else if (e.ListChangedType == ListChangedType.ItemDeleted)
             {
+                foreach (var old in _dictionary.Values)
+                {
+                    if (!Contains(old))
+                    {
+                        old.NameChanged -= _nameChanged;
+                    }
+                }
+
                 ReIndex();
             }
             else if (e.ListChangedType == ListChangedType.ItemAdded)
@@ -56,6 +64,11 @@ namespace BrireLix.QubeXL.Objects
         private void _addingNew(object sender, AddingNewEventArgs e)
         {
             TValue v = e.NewObject as TValue;
+
+            if (v == null)
+            {
+                return;
+            }
 
             v.NameChanged += _nameChanged;
 
@@ -171,6 +184,8 @@ namespace BrireLix.QubeXL.Objects
 
         public new void Clear()
         {
+            foreach (var v in this)
+                v.NameChanged -= _nameChanged;
             _dictionary.Clear();
 
             base.Clear();
