@@ -761,6 +761,7 @@ namespace BrireLix.QubeXL.Objects
         public void Calculate(IDependencyItem itemToCalc = null, bool recalculate = true, bool resume = false)
         {
             int done = 0;
+            bool timingStarted = false;
 
             try
             {
@@ -775,6 +776,7 @@ namespace BrireLix.QubeXL.Objects
                 mCalculateDependencies = recalculate && !resume;
                 NotifyProgress("Regenerating Dependency information", 0);
                 StartTiming("Calculating");
+                timingStarted = true;
                 if (mCalculateDependencies || (mCalculationList==null))
                 {
                     GenerateNewDependencies();
@@ -870,7 +872,8 @@ namespace BrireLix.QubeXL.Objects
                 if (mAfterCalculate != null)
                     mAfterCalculate(this, EventArgs.Empty);
             }
-            EndTiming($"Calculated {done} items");
+            if (timingStarted)
+                EndTiming($"Calculated {done} items");
             NotifyProgress($"Calculated {done} itmes in {mLastCalculateMilliseconds} ms", 0);
         }
 
@@ -1077,7 +1080,7 @@ namespace BrireLix.QubeXL.Objects
             else if (fileName.EndsWith(QubeXLScriptFileExtension, StringComparison.CurrentCultureIgnoreCase))
                 using (TextReader r = File.OpenText(fileName))
                 {
-                    mScript.Code = r.ReadToEnd();
+                    mScript.Code = mScriptCodeField = r.ReadToEnd();
                     r.Close();
                 }
             else using (FileStream fs = new FileStream(fileName, FileMode.Open))
@@ -1242,7 +1245,7 @@ namespace BrireLix.QubeXL.Objects
             w.Write(mNameField);
             mMyAnnotations.Write(w);    // no version needed, just write
             Security.Write(w);          // no version needed, just write
-            w.Write(24);
+            w.Write(Index);
 
             w.Write(mUniqueIdField.ToString());
             w.Write(CreatedBy);
@@ -1781,7 +1784,7 @@ namespace BrireLix.QubeXL.Objects
                                         additional.Add(t1.Filter);
                                 foreach (IDependencyItem formdep in col.Script.ExeContext.ItemsDependedOn)
                                     additional.Add(formdep);
-                                foreach (IDependencyItem addl in additional)
+                                foreach (IDependencyItem addl in additional.ToArray())
                                 {
                                     if (addl is ScriptVariable)
                                         additional.Remove(addl); // remove all the dependencies that are not script variables
@@ -1944,7 +1947,7 @@ namespace BrireLix.QubeXL.Objects
         /// </summary>
         public void Calculate(bool resume=false)
         {
-            Calculate(null, true, resume);
+            Calculate(null, !resume, resume);
         }
         public void Calculate()
         {
