@@ -93,9 +93,9 @@ namespace BrireLix.QubeXL.Objects
 			foreach (XmlElement xe in xd.DocumentElement.SelectNodes("Model"))
 			{
 				Model mod = new Model();
-				// Only the file name is read back; Name stays unset here, unlike models found by
-				// Scan.
+				// Only the file name is read back; Name is derived from it the same way Scan does.
 				mod.FileName = xe.GetAttribute("fileName");
+				mod.Name = ModelNameFromPath(mod.FileName);
 				this.Add(mod);
 			}
 		}
