@@ -199,7 +199,7 @@ namespace BrireLix.QubeXL.Objects
 			while (true)
 			{
 				int p = offset;
-				while (p < text.Length && text[p] != '=' && text[p] != ',' && text[p] != '}') p++;
+				while (p < text.Length && text[p] != '=' && text[p] != ',' && text[p] != '}' && text[p] != '&') p++;
 				if (p == offset)
 					throw new Exception(MakeParseExpression("name is missing from name=value pattern match (or open a property voice bracket unintentionally)", text, offset));
 				NameValueMatch m = new NameValueMatch();
@@ -213,7 +213,7 @@ namespace BrireLix.QubeXL.Objects
 					offset++;
 					p = offset;
 					while (p < text.Length && text[p] != '\'') p++;
-					if (p > text.Length)
+					if (p >= text.Length)
 						throw new Exception(MakeParseExpression("value is missing close quote from name=value pattern match", text, offset));
 					m.SetValuePattern(text.Substring(offset, p - offset));
 					// Skips past the closing quote.
