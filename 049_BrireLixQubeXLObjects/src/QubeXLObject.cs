@@ -94,6 +94,8 @@ namespace BrireLix.QubeXL.Objects
                 {
                     name = value;
                 }
+                cachedFullName = string.Empty;
+                foreach (QubeXLObject d in Descendents) d.cachedFullName = string.Empty;
             }
         }
 
@@ -152,9 +154,9 @@ namespace BrireLix.QubeXL.Objects
         /// <returns></returns>
         public string FullName()
         {
-            // An empty string marks the cache as not yet computed. It is cleared only when this
-            // object's Parent is assigned. Example: for a root "M" with child "A" and grandchild
-            // "B", B gets "M.A.B".
+            // An empty string marks the cache as not yet computed. It is cleared when this
+            // object's Parent is assigned or its own or an ancestor's Name changes. Example: for a
+            // root "M" with child "A" and grandchild "B", B gets "M.A.B".
             if (cachedFullName == string.Empty)
             {
                 var sb = new StringBuilder();
@@ -197,7 +199,7 @@ namespace BrireLix.QubeXL.Objects
             set
             {
                 parent = value;
-                if (parent != null && !parent.Children.Contains(value.Name))
+                if (parent != null && !parent.Children.Contains(Name))
                     parent.Children.Add(this);
                 cachedFullName = string.Empty;
             }
@@ -566,7 +568,7 @@ namespace BrireLix.QubeXL.Objects
             var o = new QubeXLObject(newName);
             o._Annotations = _Annotations.Clone();
             o._Security = _Security.Clone();
-            o._Model = _Model;
+            o.Model = _Model;
 
             // Assigning the same parent adds the clone to the parent's Children when its new name
             // is free there.
@@ -593,7 +595,7 @@ namespace BrireLix.QubeXL.Objects
             var o = new QubeXLObject(newName);
             o._Annotations = _Annotations.Clone();
             o._Security = _Security.Clone();
-            o._Model = _Model;
+            o.Model = _Model;
 
             o.Parent = newParent;
             foreach (QubeXLObject child in Children)
@@ -755,6 +757,8 @@ namespace BrireLix.QubeXL.Objects
             // Locking on the script serialises calculations of the same object across threads.
             lock (objectScript)
             {
+                if (Script.CalculationState == Script.CalculationStateEnum.Calculated)
+                    return;
                 try
                 {
 
