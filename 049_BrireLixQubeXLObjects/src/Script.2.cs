@@ -59,12 +59,13 @@ public partial class Script
 
         foreach (var child in this._compiledScript.Value.Program.ChildNodes)
         {
-            if (child is not FunctionDeclaration fd)
+            if (child is not VariableDeclaration vd)
                 continue;
 
-            // Every top-level function declaration is yielded, with an empty string when it has no
-            // identifier.
-            yield return fd.Id?.Name ?? string.Empty;
+            // Every top-level variable declarator whose target is a plain identifier is yielded.
+            foreach (var decl in vd.Declarations)
+                if (decl.Id is Identifier id)
+                    yield return id.Name;
         }
     }
 }
