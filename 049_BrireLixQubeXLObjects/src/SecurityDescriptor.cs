@@ -133,7 +133,7 @@ namespace BrireLix.QubeXL.Objects
             foreach ( ACL acl in acls )
                 s += acl.ToString() + "; ";
 
-            return s;
+            return s + "}";
         }
 
         /// <summary>
@@ -143,7 +143,8 @@ namespace BrireLix.QubeXL.Objects
         /// </summary>
         SecurableAccess ComputeAccess()
         {
-            WindowsIdentity user = System.Security.Principal.WindowsIdentity.GetCurrent();
+            using (WindowsIdentity user = System.Security.Principal.WindowsIdentity.GetCurrent())
+            {
 
             // An owner or creator can literally do anything they want with an object
             if (CurrentUser.InGroup(ownerSid))
@@ -173,6 +174,7 @@ namespace BrireLix.QubeXL.Objects
                 bits = SecurableAccess.NONE;
 
             return bits;
+            }
         }
 
         /// <summary>
