@@ -63,8 +63,8 @@ namespace BrireLix.QubeXL.Objects
         }
 
         static Regex regSpaceEOL = new Regex(@"[\s]*", RegexOptions.Compiled | RegexOptions.Multiline);
-        static Regex regComment2 = new Regex(@"/\*((\*[^/])|[^\*])*(\*/|$)", RegexOptions.Compiled | RegexOptions.Multiline);
-        static Regex quoteRegexp = new Regex("\"(\\\\.|[^\\\\\"])*(\"|$)", RegexOptions.Compiled | RegexOptions.Multiline);
+        static Regex regComment2 = new Regex(@"\G/\*((\*[^/])|[^\*])*(\*/|$)", RegexOptions.Compiled | RegexOptions.Multiline);
+        static Regex quoteRegexp = new Regex("\\G\"(\\\\.|[^\\\\\"])*(\"|$)", RegexOptions.Compiled | RegexOptions.Multiline);
 
         /// <summary>
         /// Current Line
@@ -100,9 +100,12 @@ namespace BrireLix.QubeXL.Objects
             // kept and new text is appended after it, so currOffset restarts at 0.
             if (context.Length - currOffset < maxContext)
             {
-                int charsRead = inputText.Read(buffer, 0, 2 * maxContext);
-                // A short read is taken as end of stream, so a reader that returns partial blocks
-                // before its real end stops the input early.
+                int charsRead = 0;
+                int n;
+                while (charsRead < 2 * maxContext && (n = inputText.Read(buffer, charsRead, 2 * maxContext - charsRead)) > 0)
+                    charsRead += n;
+                // The buffer is filled until the reader is exhausted, so a short total marks end of
+                // stream.
                 if (charsRead < 2 * maxContext)
                     eos = true;
 
@@ -295,9 +298,10 @@ namespace BrireLix.QubeXL.Objects
             if (quoted == null)
                 return quoted;
 
-            // The quote pattern also accepts a string with no closing quote, and in that case the
-            // last character is dropped as if it were the quote.
-            return quoted.Substring(1, quoted.Length - 2);
+            // The quote pattern also accepts a string with no closing quote, and in that case only
+            // the opening quote is dropped.
+            bool closed = quoteRegexp.Match(quoted).Groups[2].Length > 0;
+            return quoted.Substring(1, quoted.Length - (closed ? 2 : 1));
         }
 
         /// <summary>
