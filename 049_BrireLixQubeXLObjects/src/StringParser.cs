@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 namespace BrireLix.QubeXL.Objects
 {
@@ -146,7 +147,7 @@ namespace BrireLix.QubeXL.Objects
         {
             PassSpace();
             Match match = reg.Match(str, iPos);
-            return match.Length;
+            return match.Index == iPos ? match.Length : 0;
         }
 
         /// <summary>
@@ -181,7 +182,7 @@ namespace BrireLix.QubeXL.Objects
             PassSpace();
             Match match = reg.Match(str, iPos);
 
-            if (match.Length == 0)
+            if (match.Length == 0 || match.Index != iPos)
                 return null;
 
             iPos += match.Length;
@@ -239,9 +240,10 @@ namespace BrireLix.QubeXL.Objects
 
                 // Skip comments
                 Match match = regComment2.Match(str, iPos);
-                iPos += match.Length;
+                int commentLength = match.Index == iPos ? match.Length : 0;
+                iPos += commentLength;
 
-                inspace |= (match.Length > 0);
+                inspace |= (commentLength > 0);
             }
         }
 
@@ -256,9 +258,10 @@ namespace BrireLix.QubeXL.Objects
             if (quoted == null)
                 return quoted;
 
-            // An unterminated quote matched up to the end of the text loses its final character
+            // An unterminated quote matched up to the end of the text keeps its final character
             // here.
-            return quoted.Substring(1, quoted.Length - 2);
+            int closing = quoteRegexp.Match(quoted).Groups[2].Length;
+            return quoted.Substring(1, quoted.Length - 1 - closing);
         }
 
         /// <summary>
@@ -324,10 +327,10 @@ namespace BrireLix.QubeXL.Objects
             while ( test.IndexOf((char)this.CurrChar()) >= 0)
                 this.NextChar();
 
-            // Parsing uses the current culture, so in cultures where '.' is not the decimal
-            // separator the text may be rejected or misread. An empty run fails to parse and the
+            // Parsing uses the invariant culture, so '.' is always the decimal
+            // separator. An empty run fails to parse and the
             // position is restored.
-            if ( ! double.TryParse(str.Substring(backupPos, iPos - backupPos), out result ) )
+            if ( ! double.TryParse(str.Substring(backupPos, iPos - backupPos), NumberStyles.Float, CultureInfo.InvariantCulture, out result ) )
             {
                 Restore();
                 return false;
