@@ -77,7 +77,7 @@ namespace BrireLix.QubeXL.Objects
             _script.CodeChanged += Script_CodeChanged;
         }
 
-        private static readonly Regex cubeColumnPattern = new Regex(@"\.?(\d+)");
+        private static readonly Regex cubeColumnPattern = new Regex(@"^\.?(-?\d+)$");
 
         /// <summary>
         /// Gets or sets the name of <see cref="Table"/>
@@ -188,7 +188,7 @@ namespace BrireLix.QubeXL.Objects
             tableString.Append(FullParentName);
             tableString.Append("[");
             tableString.Append(Name);
-            tableString.Append("[");
+            tableString.Append("]");
             tableString.Append("{");
             foreach (var col in _columns)
             {
@@ -251,7 +251,7 @@ namespace BrireLix.QubeXL.Objects
         {
             HashSet<int> ix = new HashSet<int>(indices);
             // Returns the first row index that is not in the cleared set, or -1 if every row is
-            // cleared. This value is passed to NewFrameColumn.
+            // cleared.
             int FirstNotCleared(DataFrameColumn col)
             {
                 for (int i = 0; i < col.Length; i++)
@@ -264,7 +264,11 @@ namespace BrireLix.QubeXL.Objects
             List<DataFrameColumn> newFrameColumns = new List<DataFrameColumn>();
             foreach (var column in _columns)
             {
-                var newFrameColumn = column.NewFrameColumn(FirstNotCleared(column.FrameColumn));
+                var oldFrameColumn = column.FrameColumn;
+                var newFrameColumn = column.NewFrameColumn((int) (oldFrameColumn.Length - ix.Count(r => r >= 0 && r < oldFrameColumn.Length)));
+                for (int i = 0, j = 0; i < oldFrameColumn.Length; i++)
+                    if (!ix.Contains(i))
+                        newFrameColumn[j++] = oldFrameColumn[i];
                 newFrameColumns.Add(newFrameColumn);
                 column.FrameColumn = newFrameColumn;
                 column.ReIndex();
@@ -627,9 +631,9 @@ namespace BrireLix.QubeXL.Objects
 
             try
             {
-                // Entries with a null key are left out of the frame append. The index loop below
+                // Entries with a null or empty key are left out of the frame append. The index loop below
                 // also skips empty keys.
-                _frame.Append(items.Where(kv => kv.Key != null), true);
+                _frame.Append(items.Where(kv => !string.IsNullOrEmpty(kv.Key)), true);
             }
             catch (Exception e)
             {
@@ -1223,8 +1227,8 @@ namespace BrireLix.QubeXL.Objects
         {
             try
             {
-                Parent.Model.DiagnosticTrace(this, "Ended");
-                Parent.Model.ModelUpdating(this, _name);
+                Parent?.Model.DiagnosticTrace(this, "Ended");
+                Parent?.Model.ModelUpdating(this, _name);
 
                 // The write order here is the file format: ReadAsync reads the same fields in the
                 // same order, so a field added, removed or moved here must be matched there behind
@@ -1257,7 +1261,7 @@ namespace BrireLix.QubeXL.Objects
                 // The frame is written as a length-prefixed block, and a length of 0 means no data
                 // follows. ReadAsync reads this length first and copies exactly that many bytes,
                 // so the prefix must equal the byte count written after it.
-                if (Parent.Model.SerializeData && RowCount > 0)
+                if ((Parent?.Model.SerializeData ?? true) && RowCount > 0)
                 {
                     // WRITE THE DATAFRAME
                     // Geometry columns are written in their string form
@@ -1342,7 +1346,7 @@ namespace BrireLix.QubeXL.Objects
             }
             finally
             {
-                Parent.Model.DiagnosticTrace(this);
+                Parent?.Model.DiagnosticTrace(this);
             }
         }
 
@@ -1927,7 +1931,7 @@ namespace BrireLix.QubeXL.Objects
                     ? new Spatial.Tabular.ExcelRowItem(csv.DataTable.Columns.Count)
                     : new Spatial.Tabular.ExcelRowItem(targetColMap.Count, keyColMap.Count, 0);
 
-                string[] keys = keyColMap.Select(k => k.Key).ToArray();
+                string[] keys = keyColMap.Select(k => k.Value).ToArray();
 
                 int rowIx = 0;
                 DataRow row;
@@ -2148,7 +2152,7 @@ namespace BrireLix.QubeXL.Objects
             MemoryStream mem = new MemoryStream();
             _frame.WriteAsync(mem).Wait();
             mem.Position = 0;
-            using (FileStream fs = File.OpenWrite(filename))
+            using (FileStream fs = File.Create(filename))
             {
                 mem.CopyTo(fs);
                 fs.Close();
@@ -2160,7 +2164,7 @@ namespace BrireLix.QubeXL.Objects
             MemoryStream mem = new MemoryStream();
             await _frame.WriteAsync(mem);
             mem.Position = 0;
-            using (FileStream fs = File.OpenWrite(filename))
+            using (FileStream fs = File.Create(filename))
             {
                 await mem.CopyToAsync(fs);
                 fs.Close();
@@ -2195,12 +2199,12 @@ namespace BrireLix.QubeXL.Objects
         /// <remarks>If the number of rows in the target table is zero then new columns will be created from the source column information</remarks>
         public void LoadSql(string providerName, string connectionString, string sql, string[] keys, bool insertNew)
         {
-            DbConnection connection = CreateDbConnection(providerName, connectionString);
+            using DbConnection connection = CreateDbConnection(providerName, connectionString);
             connection.Open();
 
-            DbCommand command = connection.CreateCommand();
+            using DbCommand command = connection.CreateCommand();
             command.CommandText = sql;
-            DbDataReader reader = command.ExecuteReader();
+            using DbDataReader reader = command.ExecuteReader();
 
             for (int i = 0; i < reader.FieldCount; i++)
             {
@@ -2211,8 +2215,7 @@ namespace BrireLix.QubeXL.Objects
                 else
                 {
                     // New columns are created from the reader schema only while the table is
-                    // empty; otherwise extra fields are ignored for column creation but still read
-                    // below.
+                    // empty; otherwise extra fields are ignored.
                     if (RowCount == 0)
                     {
                         var col = AddColumn(reader.GetName(i), reader.GetFieldType(i));
@@ -2228,7 +2231,8 @@ namespace BrireLix.QubeXL.Objects
             {
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
-                    items[reader.GetName(i)] = null;
+                    if (Columns.ContainsKey(reader.GetName(i)))
+                        items[reader.GetName(i)] = null;
                 }
             }
             else
@@ -2239,7 +2243,7 @@ namespace BrireLix.QubeXL.Objects
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
                     string rfn = reader.GetName(i);
-                    if (!hs.Contains(rfn))
+                    if (!hs.Contains(rfn) && Columns.ContainsKey(rfn))
                         items[rfn] = null;
                 }
             }
