@@ -100,7 +100,7 @@ namespace BrireLix.QubeXL.Objects
 
         public void Calculate()
         {
-            _CalculationException = null;
+            lock (_Script) _CalculationException = null;
 
             if (!HasScript) return;
             // This early check, taken without the lock, and the one repeated under the lock both
@@ -235,8 +235,7 @@ namespace BrireLix.QubeXL.Objects
             }
             finally
             {
-                // Monitor.IsEntered guards against a second exit on this thread, because the
-                // per-row handler may already have released the lock.
+                // Monitor.IsEntered guards against exiting a lock this thread does not hold.
                 if (_ && Monitor.IsEntered(_Script))
                     Monitor.Exit(_Script);
             }
@@ -269,7 +268,6 @@ namespace BrireLix.QubeXL.Objects
                 e = new ColumnCalculationException(
                     String.Format("Exception on row {0}: {1} Column \"{2}\"", i + 1, e.Message, _CalculationGroup), e, (int)i + 1);
                 _CalculationException = e;
-                if (Monitor.IsEntered(_Script)) Monitor.Exit(_Script);
             }
             return ccontext;
         }
