@@ -358,7 +358,7 @@ Bentley.MstnPlatformNET.WPF
 
         public override Int32 GetHashCode ()
             {
-            Int32 ret = m_levelId.GetHashCode ();
+            Int32 ret = (null == m_DisplayName) ? 0 : m_DisplayName.GetHashCode ();
             GC.KeepAlive (this);
             return ret;
             }
