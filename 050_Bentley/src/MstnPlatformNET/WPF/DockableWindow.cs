@@ -288,7 +288,7 @@ namespace Bentley.MstnPlatformNET.WPF
             {
             get
                 {
-                return this.m_dockableAdapter;
+                return (null != this.m_adapter) ? this.m_adapter : this.m_dockableAdapter;
                 }
             set
                 {
