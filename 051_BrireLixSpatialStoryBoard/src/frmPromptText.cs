@@ -35,8 +35,8 @@ namespace BrireLix.Spatial.StoryBoard
         public static string GetText(System.Drawing.Point location, Control parent, string title, string prompt, string value, bool allowEmpty)
         {
             string result = null;
-            // The form is not disposed after ShowDialog, so its text box can still be read
-            // afterwards.
+            // The form is disposed only after ShowDialog returns and its text box has been
+            // read.
             frmPromptText form = new frmPromptText();
             if(location.IsEmpty)
                 form.StartPosition = FormStartPosition.CenterParent;
@@ -52,6 +52,7 @@ namespace BrireLix.Spatial.StoryBoard
 
             if (form.ShowDialog(parent) == System.Windows.Forms.DialogResult.OK)
                 result = form.txtText.Text;
+            form.Dispose();
             return result;
         }
         
