@@ -154,6 +154,8 @@ namespace BrireLix.Spatial.StoryBoard
 
             // Cleared before the diagrams are cleaned up, so nothing here reaches the host after
             // closing.
+            if (vm != null)
+                vm.ViewsChanged -= vm_ViewsChanged;
             vm = null;
 
             foreach (TabFormPage page in TabFormControl.Pages)
