@@ -481,7 +481,7 @@ namespace BrireLix.Spatial.StoryBoard
 
             DevExpress.XtraDiagram.DiagramContainer container = new DevExpress.XtraDiagram.DiagramContainer();
             // The new item is placed at the document point under the centre of this control.
-            Point p = diagramControl.PointToClient(new Point(Width / 2, Height / 2));
+            Point p = diagramControl.PointToClient(PointToScreen(new Point(Width / 2, Height / 2)));
             DevExpress.Utils.PointFloat pf = this.diagramControl.PointToDocument(new DevExpress.Utils.PointFloat(p.X, p.Y));
             container.X = pf.X;
             container.Y = pf.Y;
@@ -797,8 +797,9 @@ namespace BrireLix.Spatial.StoryBoard
 
 		void OnBackgroundLayoutChanged(object sender, EventArgs e)
 		{
-			// A null edit value becomes an empty string, which Enum.Parse rejects with an
-			// exception.
+			// A null edit value is ignored and leaves the current layout in place.
+			if (backgroundLayoutEditor.EditValue == null)
+				return;
 			ImageLayout layout = (ImageLayout)Enum.Parse(typeof(ImageLayout), ((object)backgroundLayoutEditor.EditValue ?? string.Empty).ToString());
 
 			storyBoard.BackgroundImageLayout = layout;
@@ -826,12 +827,12 @@ namespace BrireLix.Spatial.StoryBoard
 				e.Graphics.DrawImage(storyBoard.BackgroundImage, e.ViewportBounds.Location);
 				return;
 			case ImageLayout.Zoom:
-				// The division is in float because the viewport bounds are float. Max takes the
-				// larger scale, so the image covers the viewport and may run past it: for a
-				// 1000x500 viewport and a 500x500 image the scale is 2, giving 1000x1000.
+				// The division is in float because the viewport bounds are float. Min takes the
+				// smaller scale, so the image fits inside the viewport: for a 1000x500 viewport
+				// and a 500x500 image the scale is 1, giving 500x500.
 				float x = e.ViewportBounds.Width / storyBoard.BackgroundImage.Width;
 				float y = e.ViewportBounds.Height / storyBoard.BackgroundImage.Height;
-				float scale = Math.Max(x, y);
+				float scale = Math.Min(x, y);
 				
 				e.Graphics.DrawImage(storyBoard.BackgroundImage, new Rectangle((int)e.ViewportBounds.Left, (int)e.ViewportBounds.Top, (int)(scale * storyBoard.BackgroundImage.Width), (int)(scale * storyBoard.BackgroundImage.Height)));
 				return;
