@@ -43,16 +43,16 @@ namespace MineModeller
                     var c = new Configurator();
                     if (c.UpdateUserSettings())
                     {
-                        Console.WriteLine($"Succeeded:\r {c.Message}");
+                        Console.WriteLine($"Succeeded:\r\n {c.Message}");
                     }
                     else
                     {
-                        Console.WriteLine($"Failed:\r {c.ErrorCode}");
+                        Console.WriteLine($"Failed:\r\n {c.ErrorCode}");
                     }
                 }
                 else
                 {
-                    Console.WriteLine("Usage:\r MineModeller [configure]");
+                    Console.WriteLine("Usage:\r\n MineModeller [configure]");
                 }
             }
         }
