@@ -118,6 +118,7 @@ namespace BrireLix.Schedule.Core
 					// Unsubscribes from the old calendar first so that it no longer resizes this
 					// object's values.
 					cg.PropertyChanged -= cj;
+					cg.PropertyChanged -= ck;
 				}
 
 				cg = value;
