@@ -152,9 +152,16 @@ namespace BrireLix.Schedule.Core
 				return false;
 			}
 
-			// A field that parses but is out of range, such as month 13, throws here instead of
-			// returning false.
-			result = new DateTime(n0, n1, n2, n3, n4, n5);
+			// A field that parses but is out of range, such as month 13, returns false.
+			try
+			{
+				result = new DateTime(n0, n1, n2, n3, n4, n5);
+			}
+			catch (ArgumentOutOfRangeException)
+			{
+				return false;
+			}
+
 			return true;
 		}
 
