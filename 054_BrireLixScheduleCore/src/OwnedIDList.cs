@@ -43,6 +43,9 @@ namespace BrireLix.Schedule.Core
         public void ReplaceList(List<T> replacement)
         {
             _list = replacement;
+            _index.Clear();
+            foreach (T item in replacement)
+                _index[item.ID] = item;
         }
 
         public int IndexOf(T item)
@@ -87,9 +90,8 @@ namespace BrireLix.Schedule.Core
 
         public void Insert(int index, T item)
         {
-            // Unlike Add, the indexer assignment replaces any entry already keyed by this ID
-            // rather than throwing.
-            _index[item.ID] = item;
+            // Like Add, a duplicate ID throws before the list is touched.
+            _index.Add(item.ID, item);
             _list.Insert(index, item);
             _ChangedIndicesForward(ListChangedType.ItemAdded, index);
         }
@@ -125,9 +127,9 @@ namespace BrireLix.Schedule.Core
             get { return _list[index]; }
             set
             {
-                // The index keeps the old item's ID as the key, so value is stored under that ID
-                // rather than its own.
-                _index[_list[index].ID] = value;
+                // The old item's ID leaves the index and value is stored under its own ID.
+                _index.Remove(_list[index].ID);
+                _index[value.ID] = value;
                 _list[index] = value;
                 _ChangedIndicesForward(ListChangedType.ItemChanged, index);
             }
@@ -136,7 +138,7 @@ namespace BrireLix.Schedule.Core
         public T this[string id]
         {
             get { return _index[id]; }
-            // An unknown ID appends the value and reports ItemChanged at the last position. A
+            // An unknown ID appends the value and reports ItemAdded at the last position. A
             // known ID replaces the item in place at its current list position.
             set
             {
@@ -145,7 +147,7 @@ namespace BrireLix.Schedule.Core
                 {
                     _index[id] = value;
                     _list.Add(value);
-                    _ChangedIndicesForward(ListChangedType.ItemChanged, _list.Count-1);
+                    _ChangedIndicesForward(ListChangedType.ItemAdded, _list.Count-1);
                 }
                 else
                 {
@@ -356,7 +358,7 @@ namespace BrireLix.Schedule.Core
         object IList.this[int i]
         {
             get { return _list[i]; }
-            set { _list[i] = value as T; }
+            set { this[i] = value as T; }
         }
 
         #endregion
