@@ -336,8 +336,8 @@ namespace BrireLix.Schedule.Core
             xw.WriteStartElement("Resource");
             xw.WriteAttributeString("ID", this.id);
             xw.WriteAttributeString("DefaultApplication", this.application.ToString());
-            // The rate is written with the current culture's number format.
-            xw.WriteAttributeString("MaximumRate", this.maximumRate.ToString());
+            // The rate is written with the fixed number format that ReadXml parses.
+            xw.WriteAttributeString("MaximumRate", NumberFormatter.ToString(this.maximumRate));
             xw.WriteStartElement("Description");
             xw.WriteValue(this.description ?? string.Empty);
             xw.WriteEndElement();
@@ -372,6 +372,7 @@ namespace BrireLix.Schedule.Core
             this.application = (ResourceApplication)Enum.Parse(typeof(ResourceApplication), XmlHelper.Attribute(elt, "DefaultApplication", string.Empty));
             this.Description = XmlHelper.InnerText(elt, "Description", string.Empty);
             this.durationScript = XmlHelper.InnerText(elt, "DriverScript", string.Empty);
+            this.program = null;
         
             var availabilityNode = elt.SelectSingleNode("CalendarAvailability");
             this.availability = new CalendarValues(pjt.ProjectCalendar);
