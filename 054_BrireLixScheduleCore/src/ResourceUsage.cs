@@ -114,10 +114,11 @@ namespace BrireLix.Schedule.Core
                 return this.driverType;
             }
 
-            // No change event fires for this property.
+            // A change event fires for this property.
             set
             {
                 this.driverType = value;
+                this.Notify(nameof(Application));
             }
         }
 
