@@ -363,7 +363,7 @@ namespace BrireLix.Schedule.Core
 		{
 			// Colour is not part of the binary form; only ReadXml restores it.
 			w.Write(this.mq);
-			w.Write(this.ms);
+			w.Write(this.ms ?? string.Empty);
 			w.Write(this.mv);
 			w.Write(this.mw);
 			w.Write(this.mx.Count);
