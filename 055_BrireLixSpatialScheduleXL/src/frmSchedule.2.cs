@@ -329,10 +329,9 @@ namespace BrireLix.Spatial.ScheduleXL
             using (MemoryStream ms = new MemoryStream())
             {
                 gridView.SaveLayoutToStream(ms);
-                // GetBuffer returns the whole internal buffer, which can be longer than the
-                // written length, so the stored text may carry trailing zero bytes after the
+                // ToArray copies only the written bytes, so the stored text holds just the
                 // layout data.
-                project.Properties[GetLayoutKey(gridView)] = System.Convert.ToBase64String(ms.GetBuffer());
+                project.Properties[GetLayoutKey(gridView)] = System.Convert.ToBase64String(ms.ToArray());
             }
         }
         private string GetColumnFormatsKey(GridView gridView)
@@ -435,7 +434,7 @@ namespace BrireLix.Spatial.ScheduleXL
             using (MemoryStream ms = new MemoryStream())
             {
                 ganttControl.SaveLayoutToStream(ms);
-                project.Properties[StringTable.cg(1265943669)] = System.Convert.ToBase64String(ms.GetBuffer());
+                project.Properties[StringTable.cg(1265943669)] = System.Convert.ToBase64String(ms.ToArray());
             }
             SaveGridLayout(calendarGridView);
             SaveGridLayout(resourceView);
