@@ -442,7 +442,7 @@ namespace BrireLix.Spatial.ScheduleXL
                         break;
                     }
             }
-            saveFrm = new SaveFileDialog { Title = titleCaption, DefaultExt = defaultExtension, Filter = titleFilter + cvsFilter };
+            saveFrm = new SaveFileDialog { Title = titleCaption, DefaultExt = defaultExtension, Filter = titleFilter + " (*." + defaultExtension + ")|*." + defaultExtension + "|" + cvsFilter };
             if (saveFrm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 try
