@@ -254,6 +254,7 @@ namespace BrireLix.Spatial.ScheduleXL
 			// unchanged.
 			if ( Form.ShowDialog() == DialogResult.OK )
 				Form.SetResource( ActiveTasks ) ;
+			Form.Dispose() ;
 		}
 
 
@@ -287,6 +288,7 @@ namespace BrireLix.Spatial.ScheduleXL
 			Form.Project          = project ;
 			if ( Form.ShowDialog() == DialogResult.OK )
 				Form.UpdateResource( ActiveTasks ) ;
+			Form.Dispose() ;
 		}
 		
 
@@ -345,6 +347,7 @@ namespace BrireLix.Spatial.ScheduleXL
 			Form.Project = project ;
 			Form.Task    = task ;
 			Form.ShowDialog( this ) ;
+			Form.Dispose() ;
 		}
 
 
@@ -373,6 +376,7 @@ namespace BrireLix.Spatial.ScheduleXL
 							} ;
 
 			Form.ShowDialog() ;
+			Form.Dispose() ;
 		}
 
 
@@ -393,6 +397,7 @@ namespace BrireLix.Spatial.ScheduleXL
 			var Form = new frmTimeScript( project, cr )
 						{ Text = "Editing script for '" + cr.ID + "'" } ;
 			Form.ShowDialog() ;
+			Form.Dispose() ;
 		}
 		
 		
