@@ -369,6 +369,14 @@ namespace BrireLix.Spatial.ScheduleXL
             get => project;
             set
             {
+                if (project != null)
+                {
+                    project.TaskTypes.ListChanged -= OnTaskTypesChanged;
+                    project.PropertyChanged -= HandlePropertyChanged;
+                    project.DiscountFactorsSet.ListChanged -= OnResourceListChanged;
+                    project.Schedules.ListChanged -= OnScheduleListChanged;
+                    project.Resources.ListChanged -= HandleListChanged;
+                }
                 project = value;
 
                 // The project stores only a reference to its layer; the live DataTable is resolved
@@ -461,9 +469,11 @@ namespace BrireLix.Spatial.ScheduleXL
                 RebuildResourceGrid();
                 UpdateSummaryCaption();
 
-                // These two subscriptions are not removed first. Assigning a project again adds
-                // another handler, and the handler then runs once per assignment.
+                // These two subscriptions are removed first, so assigning a project again keeps
+                // one handler attached.
+                project.DiscountFactorsSet.ListChanged -= OnResourceListChanged;
                 project.DiscountFactorsSet.ListChanged += OnResourceListChanged;
+                project.Schedules.ListChanged -= OnScheduleListChanged;
                 project.Schedules.ListChanged += OnScheduleListChanged;
 
                 // Null-conditional access yields null when there is no current schedule. project
