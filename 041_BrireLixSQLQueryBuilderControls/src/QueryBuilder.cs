@@ -133,13 +133,13 @@ namespace BrireLix.SQL.QueryBuilderControls {
                 return textBoxSQL.Text;
             }
             // Assigning text also parses it into surface tables and grid rows, then clears
-            // DirtyFlag so the loaded query counts as unchanged; the filter's own dirty flag is
-            // not touched here. The text is passed untrimmed, and the parse path trims it only to
+            // Dirty, the filter's flag with it, so the loaded query counts as unchanged. The
+            // text is passed untrimmed, and the parse path trims it only to
             // test for emptiness.
             set {
                 textBoxSQL.Text = value;
                 textBoxSQL_TextChanged(textBoxSQL.Text);
-                DirtyFlag = false;
+                Dirty = false;
             }
         }
         #region Event Handlers
@@ -342,7 +342,9 @@ namespace BrireLix.SQL.QueryBuilderControls {
             if (rp.ShowDialog(this) == DialogResult.OK) {
                 _designSurface.Refresh();
                 ReGenerateSQL();
+                Dirty = true;
             }
+            rp.Dispose();
         }
         #endregion
 
@@ -593,13 +595,13 @@ namespace BrireLix.SQL.QueryBuilderControls {
                                     QueryDesignGrid.QueryRow r = null;
                                     if (op.Left.ID == ParseNode.ParseNodeID.Aggregate) {
                                         AggregateNode apply = op.Left as AggregateNode;
-                                        int existing = _designGrid.FindColumn(op.Left.ToString(), apply.AggregateType);
+                                        int existing = _designGrid.FindColumn(apply.Node.ToString(), apply.AggregateType);
                                         if (existing >= 0) {
                                             r = _designGrid.Items[existing];
                                         } else {
                                             r = new QueryDesignGrid.QueryRow();
                                             r.Aggregate = apply.AggregateType;
-                                            r.Expression = op.Left.ToString();
+                                            r.Expression = apply.Node.ToString();
                                             _designGrid.Items.Add(r);
                                         }
                                     } else {
@@ -831,6 +833,7 @@ namespace BrireLix.SQL.QueryBuilderControls {
             form.DBDataQuery = source.ValueQuery;
             form.Text = "Query Results";
             form.ShowDialog();
+            form.Dispose();
         }
 
 
