@@ -111,14 +111,15 @@ namespace BrireLix.SQL.QueryBuilderControls
 					// child's operator never picks and or or; enabled children A, B (Or) and C
 					// (And) give (A OR B AND C).
 					for ( int i = 0; i < m_children.Count; i++)
-					{	if ( m_children[i].FilterEnabled)
+					{	string childClause = m_children[i].GetSQLClause();
+						if ( m_children[i].FilterEnabled && childClause.Length > 0)
 						{	if ( activeChildren > 0)
 							{	if ( m_children[i].LogicalOperator == LogicalOperatorType.AndNot || m_children[i].LogicalOperator == LogicalOperatorType.And)
 									child.Append(" AND ");
 								else
 									child.Append(" OR ");
 							}
-							child.Append( m_children[i].GetSQLClause());
+							child.Append( childClause);
 							activeChildren++;
 						}
 					}
@@ -350,7 +351,9 @@ namespace BrireLix.SQL.QueryBuilderControls
 		/// change which child is first.
 		/// </summary>
 		void m_children_ListChanged( object sender, System.EventArgs e)
-		{	foreach ( Control c in m_tableLayoutPanel2.Controls)
+		{	Control[] current = new Control[ m_tableLayoutPanel2.Controls.Count];
+			m_tableLayoutPanel2.Controls.CopyTo( current, 0);
+			foreach ( Control c in current)
 			{	if ( ! m_children.Contains( c as Filter))
 					c.Parent = null;
 			}
