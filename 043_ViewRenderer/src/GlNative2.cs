@@ -23,10 +23,10 @@ sealed class GlNative2
 	[DllImport("OPENGL32.DLL", EntryPoint = "wglGetProcAddress")]
 	private static extern IntPtr GetProcAddressByNameNative(String lpszProc);
 
-	[DllImport("OPENGL32.DLL", EntryPoint = "wglCreateContext")]
+	[DllImport("OPENGL32.DLL", EntryPoint = "wglCreateContext", SetLastError = true)]
 	public static extern int CreateContext(int dc);
 
-	[DllImport("OPENGL32.DLL", EntryPoint = "wglMakeCurrent")]
+	[DllImport("OPENGL32.DLL", EntryPoint = "wglMakeCurrent", SetLastError = true)]
 	public static extern int MakeCurrent(int dc, int glrc);
 
 	[DllImport("OPENGL32.DLL", EntryPoint = "wglDeleteContext")]
