@@ -363,12 +363,11 @@ namespace BrireLix.Spatial.ViewRenderer
         }
 
         /// <summary>
-        /// float.ToString() follows the current thread culture, so the decimal separator in the
-        /// output depends on it.
+        /// Written in the invariant culture, so the decimal separator is always a point.
         /// </summary>
         private void Print(float a)
         {
-            Print(a.ToString());
+            Print(a.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         private void PrintInt(int i)
@@ -532,7 +531,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			{
 				// A new writer is wrapped around the same stream on every StartDraw. The output is
 				// compressed only when UseCompression was set before this call.
-				m_bw = new BinaryWriter(new GZipStream(m_OutputStream, CompressionMode.Compress));
+				m_bw = new BinaryWriter(new GZipStream(m_OutputStream, CompressionMode.Compress, true));
 			}
 			else
 			{
@@ -566,7 +565,11 @@ namespace BrireLix.Spatial.ViewRenderer
 			// The stream is flushed but not closed, so the caller keeps ownership of it. Any Print
 			// call after this throws until the next StartDraw.
 			m_bw.Flush();
+			// Closing the gzip stream writes its final block; the output stream stays open.
+			if (m_bw.BaseStream is GZipStream)
+				m_bw.BaseStream.Dispose();
 			m_bw = null;
+			m_bCancelDraw = false;
 		}
 		/// <summary>
 		/// Drawing status indicator. Must be asynchronously settable.
@@ -586,8 +589,8 @@ namespace BrireLix.Spatial.ViewRenderer
 		/// <param name="g">The g.</param>
         public void Draw(Geometry g)
         {
-            // Once CancelDraw has run, every later Draw returns at once; nothing in this class
-            // clears the flag.
+            // Once CancelDraw has run, every later Draw returns at once until EndDraw clears the
+            // flag.
             if (m_bCancelDraw)
                 return;
 
@@ -1166,7 +1169,13 @@ namespace BrireLix.Spatial.ViewRenderer
         /// Releases unmanaged resources and performs other cleanup operations before the
         /// <see cref="IViewRenderer"/> is reclaimed by garbage collection.
         /// </summary>
-		public void Dispose() { }
+		public void Dispose()
+		{
+			m_gMeasureString?.Dispose();
+			m_tempStringBitmap?.Dispose();
+			m_gMeasureString = null;
+			m_tempStringBitmap = null;
+		}
 
         #endregion
         #region IViewRenderer Members
@@ -1302,7 +1311,7 @@ namespace BrireLix.Spatial.ViewRenderer
             if(m_gMeasureString == null)
             {
                 m_tempStringBitmap = new Bitmap(1, 1);
-                m_gMeasureString = Graphics.FromImage(new Bitmap(1, 1));
+                m_gMeasureString = Graphics.FromImage(m_tempStringBitmap);
             }
         }
 
@@ -1368,8 +1377,7 @@ namespace BrireLix.Spatial.ViewRenderer
             Print("'");
             Print(" ");
             Print("FontSize ='");
-            // Font.Size is in the font's own unit, and it is printed through the culture-dependent
-            // float formatter.
+            // Font.Size is in the font's own unit.
             Print(font.Size);
             Print("'");
             Print(" ");
