@@ -504,14 +504,16 @@ namespace BrireLix.Spatial.Presentation
                     // exactly one source it is used directly.
                     if (entries.Count > 1)
                     {
-                        frmChooseLoadType dlg = new frmChooseLoadType() { Text = "Choose loading options to add " + GetLayerDisplayName(file) + " as layer", Entries = entries, Location = layerSetControl.PointToScreen(layerSetControl.Location) };
-                        if (dlg.ShowDialog(layerSetControl) != System.Windows.Forms.DialogResult.OK)
+                        using (frmChooseLoadType dlg = new frmChooseLoadType() { Text = "Choose loading options to add " + GetLayerDisplayName(file) + " as layer", Entries = entries, Location = layerSetControl.PointToScreen(System.Drawing.Point.Empty) })
                         {
-                            // Cancelling the chooser stops the whole loop, so the remaining files
-                            // are not added either.
-                            break;
+                            if (dlg.ShowDialog(layerSetControl) != System.Windows.Forms.DialogResult.OK)
+                            {
+                                // Cancelling the chooser stops the whole loop, so the remaining files
+                                // are not added either.
+                                break;
+                            }
+                            use = dlg.SelectedItem;
                         }
-                        use = dlg.SelectedItem;
                     }
                     else
                     {
