@@ -500,11 +500,8 @@ namespace BrireLix.Spatial.SurfaceIQ
                 get { throw new NotSupportedException(); }
             }
 
-            /// <summary>
-            /// The passed value is ignored and a blank item is appended in its place.
-            /// </summary>
             public int Add(object value) {
-                mData.Add(new WallDataItem());
+                mData.Add(value as WallDataItem);
                 OnListChanged(ListChangedType.ItemAdded,mData.Count-1);
                 return mData.Count-1;
             }
