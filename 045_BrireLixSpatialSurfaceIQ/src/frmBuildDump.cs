@@ -392,6 +392,7 @@ namespace BrireLix.Spatial.SurfaceIQ
         {
             if (s.Requestor != this)
             {
+                chkDrawBaseline.Checked = false;
                 __Host.SceneManager.DrawDynamics -= LocalDrawDynamics;
                 __Host.SceneManager.EnableContextMenu(true);
                 SetStatusText("");
@@ -523,10 +524,10 @@ namespace BrireLix.Spatial.SurfaceIQ
             {
                 __Host.SceneManager.DrawDynamics += new SceneManager.DrawDynamicsDelegate(LocalDrawDynamics);
                 __Host.SceneManager.EnableContextMenu(false);
-                SetStatusText("Draw dump baseline");
 
                 __DumpData.Clear();
                 __DumpData.Add(new DumpDataItem() { Vertex = new SPoint3D() });
+                SetStatusText("Draw dump baseline");
             }
             else
             {
