@@ -382,7 +382,8 @@ namespace BrireLix.QubeXL.Objects {
             var i = xd.Columns.IndexOf(column);
             foreach (var row in this) {
                 var geometry = row.Item[i] as Geometry;
-                whole = whole.Union(geometry.Bounds());
+                if (geometry != null)
+                    whole = whole.Union(geometry.Bounds());
             }
             return whole;
         }
