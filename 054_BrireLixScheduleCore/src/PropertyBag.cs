@@ -35,7 +35,7 @@ namespace BrireLix.Schedule.Core
         /// <param name="state">The state.</param>
         public PropertyBag(string state)
         {
-            // The raw text is hashed as the baseline, so IsModified stays false until the contents
+            // The parsed contents are hashed as the baseline, so IsModified stays false until the contents
             // change.
             FromString(state);
         }
@@ -56,7 +56,10 @@ namespace BrireLix.Schedule.Core
         /// <returns></returns>
         byte[] ComputeHash(string i)
         {
-            return (new System.Security.Cryptography.MD5CryptoServiceProvider()).ComputeHash(Encoding.UTF8.GetBytes(i));
+            using (var md5 = new System.Security.Cryptography.MD5CryptoServiceProvider())
+            {
+                return md5.ComputeHash(Encoding.UTF8.GetBytes(i));
+            }
         }
 
         /// <summary>
@@ -156,8 +159,8 @@ namespace BrireLix.Schedule.Core
         {
             // Existing entries are dropped first, so the bag holds only what the string contains.
             this.Clear();
-            // The baseline is the hash of the input text, not of the text ToString would rebuild.
-            // Input with different spacing or order can therefore read as modified at once.
+            // The baseline starts as the hash of the input text and is replaced by the hash of the
+            // rebuilt text once parsing succeeds, so spacing or repeated keys in the input do not matter.
             this.syncStart = this.ComputeHash(str);
             this.current = this.syncStart;
             StringParser p = new StringParser(str);
@@ -195,6 +198,7 @@ namespace BrireLix.Schedule.Core
                 throw new SpatialVUException("Expected ,");
             }
 
+            this.SetUnModified();
             return this;
         }
     }
