@@ -631,7 +631,7 @@ namespace BrireLix.Schedule.Core
 			// ParentID is written, so a linked parent's current ID is saved rather than the stored
 			// text.
 			w.Write(ParentID);
-			w.Write(_description);
+			w.Write(_description ?? string.Empty);
 			w.Write(_startUnitNo);
 			w.Write(_duration);
 			w.Write(_effort);
