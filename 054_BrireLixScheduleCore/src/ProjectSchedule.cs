@@ -787,9 +787,9 @@ namespace BrireLix.Schedule.Core
             xw.WriteStartElement("Schedule");
             xw.WriteAttributeString("ID", id);
             xw.WriteAttributeString("DiscountID", DiscountID);
-            // Value and fractions are written with the current culture's number format. ReadXml
-            // parses with the same default.
-            xw.WriteAttributeString("Value", this.value.ToString());
+            // Value is written with the fixed number format and fractions with the current
+            // culture's; ReadXml parses each the same way.
+            xw.WriteAttributeString("Value", NumberFormatter.ToString(this.value));
 
             xw.WriteStartElement("Description");
             xw.WriteValue(description);
