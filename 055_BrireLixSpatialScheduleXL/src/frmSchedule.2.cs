@@ -740,6 +740,7 @@ namespace BrireLix.Spatial.ScheduleXL
                 ganttControl.ChartFinishDate = project.ProjectCalendar.EndDate;
                 ganttControl.SetTimelineVisibleRange(project.ProjectCalendar.StartDate, project.ProjectCalendar.EndDate);
             }
+            frm.Dispose();
         }
         #endregion
     }
