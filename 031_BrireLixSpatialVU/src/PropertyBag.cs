@@ -26,8 +26,8 @@ namespace BrireLix.Spatial.VU {
 		/// IsModified.
 		/// </summary>
 		private byte[] dis(string a) {
-			System.Security.Cryptography.MD5 md5hash = new System.Security.Cryptography.MD5CryptoServiceProvider();
-			return md5hash.ComputeHash(Encoding.UTF8.GetBytes(a));
+			using (System.Security.Cryptography.MD5 md5hash = new System.Security.Cryptography.MD5CryptoServiceProvider())
+				return md5hash.ComputeHash(Encoding.UTF8.GetBytes(a));
 		}
 
 		byte[] baseHash;
@@ -85,8 +85,8 @@ namespace BrireLix.Spatial.VU {
 		}
 
 		public PropertyBag FromString(string str) {
-			// The fingerprint is taken from the input text, so a string that re-serializes
-			// differently (spacing, order, duplicates) reports modified right after loading.
+			// The fingerprint is taken from the input text and replaced by that of the rebuilt text once
+			// parsing succeeds, so spacing or duplicates in the input do not read as modified.
 			Clear();
 			baseHash = dis(str);
 			hash = baseHash;
@@ -113,6 +113,7 @@ namespace BrireLix.Spatial.VU {
 			if (!sp.EOS) {
 				throw new SpatialVUException(StringTable.apa(-488123033));
 			}
+			SetUnModified();
 			return this;
 		}
 	}
