@@ -20,11 +20,12 @@ namespace BrireLix.Tests.Presentation
     // the scene licence: the tool reads the selection and writes the layers through the host's SceneManager only. Its buttons are
     // pressed through their handlers, as a failing click would otherwise stop on a message box.
     [Collection("WinForms")]
-    public class SurfaceIQBuildToolsTests
+    public partial class SurfaceIQBuildToolsTests
     {
         sealed class PresentationTestHost : ISpatialUIHost
         {
             public readonly List<string> Messages = new List<string>();
+            public Action<string> OnStatus = s => { };
             public SceneManager SceneManager { get; } = new SceneManager();
             public DialogResult ShowMessage(string msg, MessageBoxIcon icon = MessageBoxIcon.Asterisk) { Messages.Add(msg); return DialogResult.OK; }
             public DialogResult ShowMessage(string msg, MessageBoxButtons buttons, MessageBoxIcon icon = MessageBoxIcon.Warning) { Messages.Add(msg); return DialogResult.OK; }
@@ -34,7 +35,7 @@ namespace BrireLix.Tests.Presentation
             public BarManager BarManager => null;
             public DockManager DockManager => null;
             public object ExternalHost => null;
-            public void StatusMessage(string text) { Messages.Add(text); }
+            public void StatusMessage(string text) { Messages.Add(text); OnStatus(text); }
             public IList<AddinEntry> Addins { get; } = new List<AddinEntry>();
             public bool AddLayer(Layer layer, Layer associated = null, bool addUnder = false, bool prompt = true, bool addBottom = false)
             {

@@ -20,51 +20,17 @@ using Xunit;
 
 namespace BrireLix.Tests.Presentation
 {
-    // 045's SurfaceIQ tools on a host made here, and 046's SurveyXL graphics: what another tool, a queued click or a layer of
+    // 045's SurfaceIQ tools on the host of SurfaceIQBuildToolsTests.cs, and 046's SurveyXL graphics: what another tool, a queued click or a layer of
     // the scene does to them while they run.
-    [Collection("WinForms")]
-    public class SurfaceIQSurveyXLMendTests
+    public partial class SurfaceIQBuildToolsTests
     {
-        sealed class SurfaceIQMendHost : ISpatialUIHost
-        {
-            public readonly List<string> Messages = new List<string>();
-            public Action<string> OnStatus = s => { };
-            public SceneManager SceneManager { get; } = new SceneManager();
-            public DialogResult ShowMessage(string msg, MessageBoxIcon icon = MessageBoxIcon.Asterisk) { Messages.Add(msg); return DialogResult.OK; }
-            public DialogResult ShowMessage(string msg, MessageBoxButtons buttons, MessageBoxIcon icon = MessageBoxIcon.Warning) { Messages.Add(msg); return DialogResult.OK; }
-            public void SetProgressPercentage(int perc) { }
-            public string HostName { get; set; }
-            public ucLayerSet LayerControl => null;
-            public BarManager BarManager => null;
-            public DockManager DockManager => null;
-            public object ExternalHost => null;
-            public void StatusMessage(string text) { Messages.Add(text); OnStatus(text); }
-            public IList<AddinEntry> Addins { get; } = new List<AddinEntry>();
-            public bool AddLayer(Layer layer, Layer associated = null, bool addUnder = false, bool prompt = true, bool addBottom = false) => true;
-            public BarManagerCategory AddBarManagerCategory(string name) => null;
-            public void AddRibbonPage(string pageName, int pageIndex, string groupName, int groupIndex) { }
-            public Bar AddToolBar(string name, BarDockStyle dock = BarDockStyle.Top) => null;
-            public BarButtonItem AddToolBarButton(Bar tb, string category, string caption, Image glyph, string script) => null;
-            public BarButtonItem AddToolBarButton(string pageName, string category, string caption, Image glyph, ItemClickEventHandler handler) => null;
-            public BarButtonItem AddSubItemButton(BarSubItem tb, string category, string caption, Image glyph, ItemClickEventHandler handler) => null;
-            public BarCheckItem AddToolBarCheckItem(string pageName, string category, string caption, Image glyph, ItemClickEventHandler handler) => null;
-            public BarCheckItem AddSubItemCheckItem(BarSubItem tb, string category, string caption, Image glyph, ItemClickEventHandler handler) => null;
-            public void AddItemToRibbonPage(string pageName, string groupName, BarItem item) { }
-            public void AddItemToRibbonQuickToolbar(BarItem item) { }
-            public void InsertItemToRibbonQuickToolbar(BarItem item, int position) { }
-            public string LayoutRegistryKey => string.Empty;
-        }
-
         static T SurfaceIQMendField<T>(object form, string name) =>
             (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
-        static object SurfaceIQMendInvoke(object form, string method, params object[] args) =>
-            form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
 
         [Fact]
         public void CleanSurfaceCancelledAtItsStartCleansNothingAndItsBarTakesMoreThanAHundredSurfaces()
         {
-            var host = new SurfaceIQMendHost();
+            var host = new PresentationTestHost();
             var tin = new TinZ();
             tin.AddFacet(new SPoint3D(0, 0, 0), new SPoint3D(1, 0, 0), new SPoint3D(1, 1, 0));
             tin.AddFacet(new SPoint3D(10, 0, 0), new SPoint3D(11, 0, 0), new SPoint3D(10, 1, 0));
@@ -79,8 +45,8 @@ namespace BrireLix.Tests.Presentation
             using (var form = new frmCleanSurface(host))
             {
                 // The user presses the button again (now Cancel) while the clean's status text pumps the queued click.
-                host.OnStatus = s => { if (s == "Cleaning surfaces...") SurfaceIQMendInvoke(form, "cmdClean_Click", null, EventArgs.Empty); };
-                SurfaceIQMendInvoke(form, "cmdClean_Click", null, EventArgs.Empty);
+                host.OnStatus = s => { if (s == "Cleaning surfaces...") PresentationInvoke(form, "cmdClean_Click", null, EventArgs.Empty); };
+                PresentationInvoke(form, "cmdClean_Click", null, EventArgs.Empty);
                 var watch = System.Diagnostics.Stopwatch.StartNew();
                 while (!host.Messages.Contains("Ready") && watch.Elapsed < TimeSpan.FromSeconds(20))
                 {
@@ -99,7 +65,7 @@ namespace BrireLix.Tests.Presentation
         [Fact]
         public void ContourEndLevelPickedBehindTheStartFlipsTheDirectionAndKeepsTheStartPoint()
         {
-            var host = new SurfaceIQMendHost();
+            var host = new PresentationTestHost();
             using (var form = new frmContour(host) { Direction = new SPoint3D(0, 0, 1), StartLevel = 10, Interval = 2 })
             {
                 // Pick End Level, then a click in the scene at z = 0 (the scene manager's point with no active scene).
@@ -116,7 +82,7 @@ namespace BrireLix.Tests.Presentation
         [Fact]
         public void AnotherToolsResetStopsWallAndDumpBaselineDrawing()
         {
-            var host = new SurfaceIQMendHost();
+            var host = new PresentationTestHost();
             using (var wall = new frmBuildWall(host))
             using (var dump = new frmBuildDump(host))
             {
@@ -163,7 +129,7 @@ namespace BrireLix.Tests.Presentation
                 var clearNew = SurfaceIQMendField<Button>(form, "cmdClearNew");
                 form.BeginInvoke((Action)(() => clearNew.PerformClick()));
 
-                SurfaceIQMendInvoke(form, "cmdCutAndFill_Click", null, EventArgs.Empty);
+                PresentationInvoke(form, "cmdCutAndFill_Click", null, EventArgs.Empty);
 
                 Assert.Equal("Cut and fill complete", SurfaceIQMendField<ToolStripStatusLabel>(form, "stsLabelMain").Text);
                 var results = (DataTable)SurfaceIQMendField<DevExpress.XtraGrid.GridControl>(form, "gdResults").DataSource;

@@ -11,30 +11,8 @@ namespace BrireLix.Tests.QubeXL
     /// Issue 86: the named collections of the QubeXL model engine (049) kept in step on renames, model sets read
     /// back from XML, indexed columns saved and loaded with their table, and model script files.
     /// </summary>
-    public class QubeXLModelDictionaryMendTests : IDisposable
+    public partial class QubeXLObjectsTests
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "qubexl-mend-" + Guid.NewGuid().ToString("N"));
-
-        public QubeXLModelDictionaryMendTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-
-        private static Table QubeXLTable(string name)
-        {
-            var model = new Model { Name = "Test" };
-            var obj = new QubeXLObject("Mine");
-            model.Objects.Add(obj);
-            var table = new Table(name);
-            obj.Tables.Add(table);
-            return table;
-        }
-
         /// <summary>Written as the model writes a table and read back as a table of a loaded file.</summary>
         private static Table SavedAndLoaded(Table table)
         {
@@ -50,7 +28,7 @@ namespace BrireLix.Tests.QubeXL
         [Fact]
         public void LearningModelDraggedToAnotherTableIsFoundThereUnderItsNewName()
         {
-            var ore = QubeXLTable("Ore");
+            var ore = QubeXLTable("Ore", out _);
             var waste = new Table("Waste");
             ore.Parent.Tables.Add(waste);
             var grade = new ALModel(ore) { Name = "grade" };
@@ -99,7 +77,7 @@ namespace BrireLix.Tests.QubeXL
         [Fact]
         public void IndexedSignedByteColumnIsSavedAndLoadedWithItsIndex()
         {
-            var ore = QubeXLTable("Ore");
+            var ore = QubeXLTable("Ore", out _);
             ore.AddColumn("bench", typeof(sbyte));
             ore.AddColumn("t", typeof(double));
             ore.Add(new object[] { (sbyte)-3, 100.0 });
@@ -114,7 +92,7 @@ namespace BrireLix.Tests.QubeXL
         [Fact]
         public void IndexedGeometryColumnWithAnEmptyCellIsSavedAndLoadedWithItsIndex()
         {
-            var pits = QubeXLTable("Pits");
+            var pits = QubeXLTable("Pits", out _);
             pits.AddColumn("t", typeof(double));
             pits.Add(new object[] { 100.0 });
             pits.Add(new object[] { 250.0 });

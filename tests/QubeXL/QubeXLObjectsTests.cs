@@ -12,7 +12,7 @@ namespace BrireLix.Tests.QubeXL
     /// column scripts and exported. Model.Calculate begins with the licence check,
     /// so these tests calculate the tables and columns behind it, as the model's calculation list does.
     /// </summary>
-    public class QubeXLObjectsTests : IDisposable
+    public partial class QubeXLObjectsTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "qubexl-" + Guid.NewGuid().ToString("N"));
 

@@ -14,20 +14,8 @@ namespace BrireLix.Tests.QubeXL
     /// Issue 86: QubeXL tables (rows cleared, Parquet saved and reloaded, CSV and Excel loads, binary
     /// write), the object tree and the script string parser.
     /// </summary>
-    public class QubeXLTableParserMendTests : IDisposable
+    public partial class QubeXLObjectsTests
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "qubexl86-" + Guid.NewGuid().ToString("N"));
-
-        public QubeXLTableParserMendTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-
         /// <summary>Mine.Ore with pit (indexed) and t: A 100, B 250, C 10.</summary>
         private static Table Ore()
         {

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BrireLix.SQL.Engine;
@@ -13,54 +11,17 @@ using Xunit;
 namespace BrireLix.Tests.QueryBuilder
 {
     /// <summary>
-    /// The query builder over a SQLite file made here: a HAVING on a listed aggregate and a saved filter tree read back
-    /// and turned into SQL; then the routing node index's box search and a cluster's pool after its key is edited.
+    /// The query builder of QueryBuilderTests.cs: a HAVING on a listed aggregate and a saved filter tree read back
+    /// and turned into SQL.
     /// </summary>
-    [Collection("ControlsWindows")]
-    public class QueryBuilderRoutingMendTests : IDisposable
+    public partial class QueryBuilderTests
     {
-        private readonly string file = Path.Combine(Path.GetTempPath(), "brirelix-qbm-" + Guid.NewGuid().ToString("N") + ".db");
-        private readonly string cs;
-        private readonly Form form = new Form();
-        private readonly BrireLix.SQL.QueryBuilderControls.QueryBuilder qb = new BrireLix.SQL.QueryBuilderControls.QueryBuilder { Dock = DockStyle.Fill };
-
-        public QueryBuilderRoutingMendTests()
-        {
-            cs = "Data Source=" + file;
-            IDBDataQuery q = ValueQueries.List[Constants.Sqlite];
-            q.ExecuteNonQuery(cs, "CREATE TABLE parcel (id INTEGER PRIMARY KEY, name TEXT, area REAL)");
-            q.ExecuteNonQuery(cs, "INSERT INTO parcel (name, area) VALUES ('north', 12.5), ('south', 7.25), ('east', 3.0)");
-            form.Size = new System.Drawing.Size(900, 700);
-            form.Controls.Add(qb);
-            form.Show();
-            SQLSource src = DBLoader.List[Constants.Sqlite].Load(cs, "test", string.Empty);
-            src.Databases[0].Name = string.Empty;
-            qb.SourceTree.AddSource(src);
-        }
-
-        public void Dispose()
-        {
-            form.Dispose();
-            File.Delete(file);
-        }
-
-        private static IEnumerable<T> Descendants<T>(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                if (child is T t)
-                    yield return t;
-                foreach (T d in Descendants<T>(child))
-                    yield return d;
-            }
-        }
-
         [Fact]
         public void HavingOnTheListedAggregateKeepsOneRowAndLoadsClean()
         {
             qb.SQL = "select parcel.name, sum(parcel.area) from parcel group by parcel.name having sum(parcel.area) > 5";
 
-            var rows = Descendants<QueryDesignGrid>(qb).Single().Items;
+            var rows = QbDescendants<QueryDesignGrid>(qb).Single().Items;
             Assert.Equal(new[] { "parcel.name", "parcel.area" }, rows.Select(r => r.Expression));
             Assert.Equal(">5", rows[1].Or0);
             Assert.False(qb.Dirty);
@@ -84,7 +45,7 @@ namespace BrireLix.Tests.QueryBuilder
 
             // The user picks "and not" in the second condition's operator box.
             Filter second = qb.Filter.Children[1];
-            ComboBox op = Descendants<ComboBox>(second).Single(c => !(c.Parent is FilterComparisonValue));
+            ComboBox op = QbDescendants<ComboBox>(second).Single(c => !(c.Parent is FilterComparisonValue));
             op.SelectedItem = "and not";
 
             string clause = qb.Filter.GetSQLClause();
@@ -92,7 +53,13 @@ namespace BrireLix.Tests.QueryBuilder
             var data = ValueQueries.List[Constants.Sqlite].Execute(cs, "select name from parcel as parcel where " + clause, 100);
             Assert.Equal(3, data.Rows.Count);
         }
+    }
 
+    /// <summary>
+    /// The routing node index's box search and a cluster's pool after its key is edited.
+    /// </summary>
+    public class RoutingIndexMendTests
+    {
         [Fact]
         public void NodeIndexBoxSearchReturnsTheNodesInsideTheBox()
         {

@@ -18,7 +18,7 @@ namespace BrireLix.Tests.QueryBuilder
     /// shown, so these run in one collection with the other window tests.
     /// </summary>
     [Collection("ControlsWindows")]
-    public class QueryBuilderTests : IDisposable
+    public partial class QueryBuilderTests : IDisposable
     {
         private readonly string file = Path.Combine(Path.GetTempPath(), "brirelix-qb-" + Guid.NewGuid().ToString("N") + ".db");
         private readonly string cs;
