@@ -60,7 +60,7 @@ namespace BrireLix.Survey.MineModeller
 
 		/// <summary>
 		/// Pans the active view to the average Easting, Northing and Elevation of the selected
-		/// rows. Each row must be a DataRowView with numeric values in those columns.
+		/// rows; a row that is not a DataRowView is skipped.
 		/// </summary>
 		private void zoomIntoPointToolStripMenuItem_Click(object sender, EventArgs e)
 		{

@@ -58,8 +58,8 @@ namespace BrireLix.Survey.MineModeller
 		}
 		
 		/// <summary>
-		/// Pans the active view to the average position of the selected rows. Each row must be a
-		/// DataRowView with numeric Easting, Northing and Elevation.
+		/// Pans the active view to the average position of the selected rows; a row that is not a
+		/// DataRowView or lacks Easting, Northing or Elevation is skipped.
 		/// </summary>
 		private void zoomIntoPointToolStripMenuItem_Click(object sender, EventArgs e)
 		{

@@ -417,8 +417,7 @@ namespace BrireLix.Spatial.SurfaceIQ
         {
             if( disposing )
             {
-                if (host != null)
-                    host.SceneManager.MouseClick -= new EventHandler<MouseEventArgs>(OnMouseClick);
+                host.SceneManager.MouseClick -= new EventHandler<MouseEventArgs>(OnMouseClick);
                 if(components != null)
                     components.Dispose();
             }

@@ -250,17 +250,6 @@ namespace BrireLix.QubeXL.Objects
         public void ClearRows(IEnumerable<int> indices)
         {
             HashSet<int> ix = new HashSet<int>(indices);
-            // Returns the first row index that is not in the cleared set, or -1 if every row is
-            // cleared.
-            int FirstNotCleared(DataFrameColumn col)
-            {
-                for (int i = 0; i < col.Length; i++)
-                    if (!ix.Contains(i))
-                        return i;
-
-                return -1;
-            }
-
             List<DataFrameColumn> newFrameColumns = new List<DataFrameColumn>();
             foreach (var column in _columns)
             {

@@ -469,11 +469,9 @@ namespace BrireLix.Spatial.ScheduleXL
                 RebuildResourceGrid();
                 UpdateSummaryCaption();
 
-                // These two subscriptions are removed first, so assigning a project again keeps
-                // one handler attached.
-                project.DiscountFactorsSet.ListChanged -= OnResourceListChanged;
+                // The previous project's handlers were removed at the top of the setter, so
+                // assigning a project again keeps one handler attached.
                 project.DiscountFactorsSet.ListChanged += OnResourceListChanged;
-                project.Schedules.ListChanged -= OnScheduleListChanged;
                 project.Schedules.ListChanged += OnScheduleListChanged;
 
                 // Null-conditional access yields null when there is no current schedule. project

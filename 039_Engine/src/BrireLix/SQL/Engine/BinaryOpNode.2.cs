@@ -338,14 +338,8 @@ namespace BrireLix.SQL.Engine
     {
         if (operatorCode == OperatorCode.And)
         {
-            if (leftNode.ID == ParseNodeID.BinaryOp)
-                ((BinaryOpNode)leftNode).ExtractAnds(nodes);
-            else
-                nodes.Add(leftNode);
-            if (rightNode.ID == ParseNodeID.BinaryOp)
-                ((BinaryOpNode)rightNode).ExtractAnds(nodes);
-            else
-                nodes.Add(rightNode);
+            leftNode.ExtractAnds(nodes);
+            rightNode.ExtractAnds(nodes);
         }
         else
             nodes.Add(this);
