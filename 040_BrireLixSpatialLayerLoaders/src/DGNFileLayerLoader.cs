@@ -712,8 +712,6 @@ namespace BrireLix.Spatial.LayerLoaders
                         return;
                     }
 
-                    // Starts from the largest EntityID among added rows. GetEntityID hands out
-                    // values from this counter for rows that have none.
                     var addedRows = new List<DataRow>();
                     foreach (DataRow row in table.Rows)
                     {
@@ -724,6 +722,8 @@ namespace BrireLix.Spatial.LayerLoaders
                     }
                     int addedIndex = 0;
 
+                    // Starts from the largest EntityID among added rows. GetEntityID hands out
+                    // values from this counter for rows that have none.
                     int nextEntityID = 0;
                     foreach (DataRow row in changes.Rows)
                     {

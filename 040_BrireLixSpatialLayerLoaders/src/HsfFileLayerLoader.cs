@@ -156,11 +156,6 @@ namespace BrireLix.Spatial.LayerLoaders
             this.fileName = l.GetFullFilePath(l.MappedConnectionString, l.SubstitutedCommandText());
         }
 
-        private void Load(Layer l)
-        {
-            Load(l, null);
-        }
-
         private void Load(Layer l, BackgroundWorker worker)
         {
             
@@ -203,7 +198,7 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             try
             {
-                Load(_Layer);
+                Load(_Layer, null);
                 _Error = null;
             }
             catch (Exception Excep)
