@@ -14,22 +14,8 @@ namespace BrireLix.Tests.LayerLoaders
 	/// 040's dBase, Avro and Datamine loaders on plain files: a failed load's file handle, the Avro save's first column and
 	/// the Datamine column list after the file name.
 	/// </summary>
-	public class DBaseDatamineMendTests : IDisposable
+	public partial class LayerLoaderTests
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "dbdm-" + Guid.NewGuid().ToString("N"));
-
-		public DBaseDatamineMendTests() { Directory.CreateDirectory(dir); }
-
-		public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
-
-		private static Layer LoaderLayer(ILayerLoader loader, string connection, string command)
-		{
-			var manager = new SceneManager();
-			var layer = new Layer(manager, "dbdm", manager.LayerSet, true) { Loader = loader, ConnectionString = connection, CommandText = command };
-			loader.Layer = layer;
-			return layer;
-		}
-
 		private void WriteDbf(string name)
 		{
 			using (var dbf = new DBaseFile())

@@ -14,17 +14,8 @@ namespace BrireLix.Tests.LayerLoaders
 	/// The database loaders of 040 (PostgreSQL, PowerShell) as the viewer runs them: a background load that is
 	/// started again, the schema that the layer editor reads, and a background load that fails.
 	/// </summary>
-	public class DatabaseLoadersMendTests
+	public partial class LayerLoaderTests
 	{
-		private static Layer LoaderLayer(ILayerLoader loader, string connection, string command)
-		{
-			var manager = new SceneManager();
-			var layer = new Layer(manager, "l040", manager.LayerSet, true) { ConnectionString = connection, CommandText = command };
-			layer.Loader = loader;
-			loader.Layer = layer;
-			return layer;
-		}
-
 		/// <summary>Runs StartLoad and waits for Loaded.</summary>
 		private static void StartAndWait(ILayerLoader loader)
 		{

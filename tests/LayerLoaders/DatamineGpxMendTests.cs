@@ -13,25 +13,8 @@ namespace BrireLix.Tests.LayerLoaders
 	/// Issue 84: the Datamine string loader's rows and the Datamine point loader's schema, read from
 	/// files written through the accessor, as the viewer loads them.
 	/// </summary>
-	public class DatamineGpxMendTests : IDisposable
+	public partial class LayerLoaderTests
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "m84-" + Guid.NewGuid().ToString("N"));
-
-		public DatamineGpxMendTests() { Directory.CreateDirectory(dir); }
-
-		public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
-
-		private Layer LoaderLayer(ILayerLoader loader, string command)
-		{
-			var manager = new SceneManager();
-			var layer = new Layer(manager, "m84", manager.LayerSet, true);
-			layer.Loader = loader;
-			loader.Layer = layer;
-			layer.ConnectionString = dir;
-			layer.CommandText = command;
-			return layer;
-		}
-
 		private void WriteDatamine(string name, string columns, params object[][] records)
 		{
 			using (var dm = new DatamineAccessor())
@@ -53,7 +36,7 @@ namespace BrireLix.Tests.LayerLoaders
 				new object[] { DBNull.Value, 0.0, 0.0, 1.0 },
 				new object[] { 1.0, 2.0, 3.0, 1.0 }, new object[] { 4.0, 5.0, 6.0, 1.0 }, new object[] { 7.0, 8.0, 9.0, 2.0 });
 			var loader = new DatamineStringFileLayerLoader();
-			Layer layer = LoaderLayer(loader, "str.dm");
+			Layer layer = LoaderLayer(loader, dir, "str.dm");
 
 			loader.Load();
 
@@ -68,7 +51,7 @@ namespace BrireLix.Tests.LayerLoaders
 		{
 			WriteDatamine("pts.dm", "X;Y;Z;AU", new object[] { 100.0, 200.0, 50.0, 1.25 });
 			var loader = new DataminePointFileLayerLoader();
-			Layer layer = LoaderLayer(loader, "pts.dm, x, y, z");
+			Layer layer = LoaderLayer(loader, dir, "pts.dm, x, y, z");
 
 			var schema = Assert.IsType<DataTable>(loader.LoadSchema());
 			loader.Load();

@@ -10,6 +10,7 @@ using BrireLix.Spatial.VU.Saving;
 using BrireLix.Tests.SpatialVU;
 using Community.CsharpSqlite.SQLiteClient;
 using Xunit;
+using static BrireLix.Tests.LayerLoaders.LayerLoaderTests;
 
 namespace BrireLix.Tests.LayerLoaders
 {
@@ -26,14 +27,6 @@ namespace BrireLix.Tests.LayerLoaders
 		public GridShapeWmsMendTests() { Directory.CreateDirectory(dir); }
 
 		public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
-
-		private static Layer LoaderLayer(ILayerLoader loader, string connection, string command, SceneManager manager = null)
-		{
-			manager = manager ?? new SceneManager();
-			var layer = new Layer(manager, "l040", manager.LayerSet, true) { Loader = loader, ConnectionString = connection, CommandText = command };
-			loader.Layer = layer;
-			return layer;
-		}
 
 		private static void Execute(string cs, string sql)
 		{

@@ -12,29 +12,14 @@ namespace BrireLix.Tests.LayerLoaders
 	/// Issue 84: the image loader saves a moved image's placement, and the Access loader resolves its
 	/// local reference marker.
 	/// </summary>
-	public class ImageModelMakerAccessMendTests : IDisposable
+	public partial class LayerLoaderTests
 	{
-		private readonly string dir = Path.Combine(Path.GetTempPath(), "mend84-" + Guid.NewGuid().ToString("N"));
-
-		public ImageModelMakerAccessMendTests() { Directory.CreateDirectory(dir); }
-
-		public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
-
-		private static Layer LoaderLayer(ILayerLoader loader)
-		{
-			var manager = new SceneManager();
-			var layer = new Layer(manager, "mend84", manager.LayerSet, true);
-			layer.Loader = loader;
-			loader.Layer = layer;
-			return layer;
-		}
-
 		[Fact]
 		public void MovedImageRowIsSavedToItsLocationFileOnce()
 		{
 			string image = Path.Combine(dir, "pit.png");
 			var loader = new ImageFileLayerLoader();
-			Layer layer = LoaderLayer(loader);
+			Layer layer = LoaderLayer(loader, string.Empty, string.Empty);
 			var table = new DataTable();
 			table.Columns.Add("Image", typeof(Geometry));
 			table.Columns.Add("Path", typeof(string));
@@ -58,7 +43,7 @@ namespace BrireLix.Tests.LayerLoaders
 		public void AccessLocalReferenceMarkerIsCutWhole()
 		{
 			var loader = new MsAccessLayerLoader();
-			LoaderLayer(loader);
+			LoaderLayer(loader, string.Empty, string.Empty);
 
 			string connection = loader.ReplaceLocalref(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=[LocalRef]\roads.mdb");
 

@@ -21,7 +21,7 @@ namespace BrireLix.Tests.LayerLoaders
 	/// layer's connection string (a folder or a database) and command text (a file or a query) say what
 	/// to read, and Load fills the layer's Data or keeps the failure in Error.
 	/// </summary>
-	public class LayerLoaderTests : IDisposable
+	public partial class LayerLoaderTests : IDisposable
 	{
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "l040-" + Guid.NewGuid().ToString("N"));
 
@@ -30,9 +30,9 @@ namespace BrireLix.Tests.LayerLoaders
 		public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
 
 		/// <summary>A layer with the loader joined both ways, as the loader editor does.</summary>
-		private static Layer LoaderLayer(ILayerLoader loader, string connection, string command)
+		internal static Layer LoaderLayer(ILayerLoader loader, string connection, string command, SceneManager manager = null)
 		{
-			var manager = new SceneManager();
+			manager = manager ?? new SceneManager();
 			var layer = new Layer(manager, "l040", manager.LayerSet, true);
 			layer.Loader = loader;
 			loader.Layer = layer;

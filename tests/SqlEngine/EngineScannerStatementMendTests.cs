@@ -9,17 +9,8 @@ using Xunit;
 
 namespace BrireLix.Tests.SqlEngine
 {
-    public class EngineScannerStatementMendTests
+    public partial class SqlEngineTests
     {
-        static SelectNode Parse(string sql, ISQLDialect dialect = null)
-        {
-            Statement st = new Statement(sql);
-            if (dialect != null)
-                st.Dialect = dialect;
-            st.ParseStatement();
-            return (SelectNode)st.ParseNode;
-        }
-
         [Fact]
         public void ScannerReadsSameCharQuotedNamesQuotedAliasesAndDottedNumbersInAnyCulture()
         {
@@ -82,12 +73,7 @@ namespace BrireLix.Tests.SqlEngine
         public void FilterDateValueKeepsItsMilliseconds()
         {
             DateTime when = new DateTime(2024, 3, 5, 15, 4, 5, 250);
-            StringBuilder sb = new StringBuilder();
-            using (XmlWriter xw = XmlWriter.Create(sb))
-                XmlHelper.WriteObject(xw, when, "value");
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(sb.ToString());
-            Assert.Equal(when, XmlHelper.ReadObject(doc.DocumentElement));
+            Assert.Equal(when, XmlHelper.ReadObject(SaveAndLoad(xw => XmlHelper.WriteObject(xw, when, "value"))));
         }
     }
 }

@@ -12,7 +12,7 @@ namespace BrireLix.Tests.SqlEngine
 {
     using TableReference = BrireLix.SQL.Engine.TableReference;
 
-    public class EngineTablesMendTests
+    public partial class SqlEngineTests
     {
         static SQLTable Table(string dialectName, string schemaName, string tableName)
         {
@@ -30,8 +30,8 @@ namespace BrireLix.Tests.SqlEngine
         [Fact]
         public void EqualsComparesValuesAndEveryDialectWritesNumbersWithAPeriod()
         {
-            Assert.Equal(true, Where("select a from t where 3 = 3"));
-            Assert.Equal(false, Where("select a from t where 2 = 3"));
+            Assert.Equal(true, Parse("select a from t where 3 = 3").WhereClause.Evaluate());
+            Assert.Equal(false, Parse("select a from t where 2 = 3").WhereClause.Evaluate());
 
             CultureInfo saved = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
@@ -45,13 +45,6 @@ namespace BrireLix.Tests.SqlEngine
                 Thread.CurrentThread.CurrentCulture = saved;
             }
             Assert.Equal("\"", ObjectNames.Normalize("\"", Dialects.List[Constants.PostgreSQL]));
-        }
-
-        static object Where(string sql)
-        {
-            Statement st = new Statement(sql);
-            st.ParseStatement();
-            return ((SelectNode)st.ParseNode).WhereClause.Evaluate();
         }
 
         [Fact]
@@ -126,16 +119,6 @@ namespace BrireLix.Tests.SqlEngine
             back.ReadXML(SaveAndLoad(untyped.WriteXML));
             Assert.Equal("blob", back.DBTypeName);
             Assert.Null(back.Type);
-        }
-
-        static XmlNode SaveAndLoad(Action<XmlWriter> write)
-        {
-            StringBuilder sb = new StringBuilder();
-            using (XmlWriter xw = XmlWriter.Create(sb))
-                write(xw);
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(sb.ToString());
-            return doc.DocumentElement;
         }
     }
 }

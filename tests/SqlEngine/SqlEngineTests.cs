@@ -13,11 +13,13 @@ namespace BrireLix.Tests.SqlEngine
     // 041 holds an internal TableReference in the global namespace, which the test assembly sees.
     using TableReference = BrireLix.SQL.Engine.TableReference;
 
-    public class SqlEngineTests
+    public partial class SqlEngineTests
     {
-        static SelectNode Parse(string sql)
+        static SelectNode Parse(string sql, ISQLDialect dialect = null)
         {
             Statement st = new Statement(sql);
+            if (dialect != null)
+                st.Dialect = dialect;
             st.ParseStatement();
             return (SelectNode)st.ParseNode;
         }
