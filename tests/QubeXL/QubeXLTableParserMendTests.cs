@@ -16,14 +16,10 @@ namespace BrireLix.Tests.QubeXL
     /// </summary>
     public partial class QubeXLObjectsTests
     {
-        /// <summary>Mine.Ore with pit (indexed) and t: A 100, B 250, C 10.</summary>
+        /// <summary>Sales.Ore with pit (indexed) and t: A 100, B 250, C 10.</summary>
         private static Table Ore()
         {
-            var model = new Model { Name = "Test" };
-            var mine = new QubeXLObject("Mine");
-            model.Objects.Add(mine);
-            var ore = new Table("Ore");
-            mine.Tables.Add(ore);
+            var ore = QubeXLTable("Ore", out _);
             ore.AddColumn("pit", typeof(string));
             ore.AddColumn("t", typeof(double));
             ore.Add(new object[] { "A", 100.0 });
@@ -104,12 +100,8 @@ namespace BrireLix.Tests.QubeXL
             var table = new Table("Loose");
             table.AddColumn("t", typeof(double));
             table.Add(new object[] { 5.0 });
-            var stream = new MemoryStream();
-            table.Write(new BinaryWriter(stream));
 
-            stream.Position = 0;
-            var read = new Table("Read");
-            read.Read(new BinaryReader(stream));
+            var read = SavedAndLoaded(table);
             Assert.Equal("Loose", read.Name);
             Assert.Equal(new[] { "5" }, Cells(read, "t"));
         }

@@ -127,5 +127,19 @@ namespace BrireLix.Tests.Reporting
 					Assert.Equal(new[] { "Site Plan", "New Page" }, form.TabFormControl.Pages.Select(p => p.Text));
 			}
 		}
+
+		[Fact]
+		public void ClearingTheLayoutBoxLeavesThePageLayout()
+		{
+			using (var workspace = new frmQubeXLWorkSpace())
+			using (frmStoryBoard form = OpenStoryBoard(workspace))
+			{
+				ucDiagram uc = Diagram(form);
+				var layout = (BarEditItem)RibbonItem(uc, "Layout");
+				layout.EditValue = ImageLayout.Stretch;
+				layout.EditValue = null;
+				Assert.Equal(ImageLayout.Stretch, uc.StoryBoard.BackgroundImageLayout);
+			}
+		}
 	}
 }

@@ -2,13 +2,8 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
-using System.Windows.Forms;
-using BrireLix.QubeXL.Windows.Forms.Forms;
 using BrireLix.Schedule.Core;
-using BrireLix.Spatial.StoryBoard;
-using DevExpress.XtraBars;
 using Xunit;
 using Task = BrireLix.Schedule.Core.Task;
 
@@ -114,39 +109,6 @@ namespace BrireLix.Tests.Schedule
 			Assert.False(NumberFormatter.TryParse("2024/13/01 00:00:00", out DateTime _));
 			Assert.True(NumberFormatter.TryParse("2024/12/01 00:00:00", out DateTime d));
 			Assert.Equal(new DateTime(2024, 12, 1), d);
-		}
-	}
-
-	/// <summary>
-	/// Issue 86 mends of the story board window, opened from the QubeXL workspace's own button with the workspace as its
-	/// application.
-	/// </summary>
-	[Collection("WinForms")]
-	public class StoryBoardMendTests
-	{
-		private static T Field<T>(frmQubeXLWorkSpace workspace, string name) =>
-			(T)typeof(frmQubeXLWorkSpace).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(workspace);
-
-		private static BarItem RibbonItem(ucDiagram uc, string caption) =>
-			uc.Controls.OfType<DevExpress.XtraBars.Ribbon.RibbonControl>().Single().Pages.SelectMany(p => p.Groups).SelectMany(g => g.ItemLinks).Select(l => l.Item).First(i => i.Caption == caption);
-
-		[Fact]
-		public void ClearingTheLayoutBoxLeavesThePageLayout()
-		{
-			using (var workspace = new frmQubeXLWorkSpace())
-			{
-				workspace.Show();
-				Field<BarButtonItem>(workspace, "AboutButton").PerformClick();
-				Application.DoEvents();
-				using (frmStoryBoard form = Field<frmStoryBoard>(workspace, "StoryBoardForm"))
-				{
-					var uc = (ucDiagram)form.TabFormControl.SelectedPage.ContentContainer.Controls[0];
-					var layout = (BarEditItem)RibbonItem(uc, "Layout");
-					layout.EditValue = ImageLayout.Stretch;
-					layout.EditValue = null;
-					Assert.Equal(ImageLayout.Stretch, uc.StoryBoard.BackgroundImageLayout);
-				}
-			}
 		}
 	}
 }
