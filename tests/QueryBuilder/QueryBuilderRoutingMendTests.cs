@@ -3,9 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using BrireLix.SQL.Engine;
 using BrireLix.SQL.QueryBuilderControls;
-using BrireLix.Spatial.Indexing;
-using BrireLix.Spatial.RoutingDB;
-using BrireLix.Spatial.RoutingDB.QVRW;
 using Xunit;
 
 namespace BrireLix.Tests.QueryBuilder
@@ -52,36 +49,6 @@ namespace BrireLix.Tests.QueryBuilder
             Assert.Equal("(parcel.area Is Not Null AND  not parcel.name Is Null)", clause);
             var data = ValueQueries.List[Constants.Sqlite].Execute(cs, "select name from parcel as parcel where " + clause, 100);
             Assert.Equal(3, data.Rows.Count);
-        }
-    }
-
-    /// <summary>
-    /// The routing node index's box search and a cluster's pool after its key is edited.
-    /// </summary>
-    public class RoutingIndexMendTests
-    {
-        [Fact]
-        public void NodeIndexBoxSearchReturnsTheNodesInsideTheBox()
-        {
-            var r = new Router { MapIds = true };
-            r.Add("A", 0, 0); r.Add("B", 100, 0); r.Add("C", 200, 0); r.Add("D", 300, 0); r.Add("E", 100, 100);
-            r.ReIndexNodes();
-
-            var found = r.Indexer.Within(new Boundary { Left = 150, Bottom = -10, Right = 250, Top = 10 }).ToList();
-            Assert.Equal(new[] { 200f }, found.Select(n => n.X));
-        }
-
-        [Fact]
-        public void EditedClusterKeyFindsItsPool()
-        {
-            var set = new ClusterSet { ColumnCount = 1 };
-            var cluster = new Cluster { Key = "north", Pool = "trucks" };
-            set.Add(cluster);
-            Assert.Equal("trucks", set.Pool("north"));
-
-            cluster.Key = "south";
-            Assert.Equal("trucks", set.Pool("south"));
-            Assert.Equal(string.Empty, set.Pool("north"));
         }
     }
 }

@@ -17,7 +17,7 @@ namespace BrireLix.Tests.Reporting
 	/// view, checked here.
 	/// </summary>
 	[Collection("WinForms")]
-	public class PrintTemplateTests
+	public partial class PrintTemplateTests
 	{
 		/// <summary>The template saved and opened as the designer does it (DXPrintDesigner.DesignerXml: SaveLayout, then its panel's OpenReport).</summary>
 		private static XtraReport ReportingReload(XtraReport report)
@@ -37,7 +37,7 @@ namespace BrireLix.Tests.Reporting
 		{
 			var report = new XtraReport { DisplayName = "Pit plan" };
 			var detail = report.Bands.OfType<DetailBand>().First();
-			var scene = new Scene { Name = "planView", ViewScale = 2500, ViewRotation = 30, ViewCenterX = 1200, ViewCenterY = 800, ViewIndex = 0 };
+			var scene = new Scene { Name = "planView", ViewScale = 2500, ViewRotation = 30, ViewCenterX = 1200, ViewCenterY = 800, ViewIndex = 0, ViewDepth = 250, UseDepth = true };
 			var scaleBar = new ScaleBar { Name = "bar", SceneName = "planView", ScaleBarWidthMM = 40 };
 			var arrow = new NorthArrow { Name = "arrow", SceneName = "planView", Symbol = ' ' };
 			var legend = new Legend { Name = "legend", SceneName = "planView", LegendTitle = "Pits" };
@@ -49,6 +49,8 @@ namespace BrireLix.Tests.Reporting
 			var scene2 = reloaded.AllControls<Scene>().Single();
 			Assert.Equal(new[] { 2500d, 1200d, 800d }, new[] { scene2.ViewScale, scene2.ViewCenterX, scene2.ViewCenterY });
 			Assert.Equal(30, scene2.ViewRotation, 6);
+			Assert.True(scene2.UseDepth);
+			Assert.Equal(250, scene2.ViewDepth);
 			var bar2 = reloaded.AllControls<ScaleBar>().Single();
 			var arrow2 = reloaded.AllControls<NorthArrow>().Single();
 			Assert.Equal(40, bar2.ScaleBarWidthMM);

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Design;
-using System.IO;
 using System.Linq;
 using BrireLix.Spatial.Reporting;
 using BrireLix.Spatial.VU;
@@ -12,33 +11,11 @@ using Scene = BrireLix.Spatial.Reporting.Scene;
 namespace BrireLix.Tests.Reporting
 {
 	/// <summary>
-	/// The print template's pieces as the designer and the screen preview use them: the scene picture's saved view, the grid's
-	/// layer cell in the property grid, and a north arrow drawn on screen.
+	/// The print template's pieces as the designer and the screen preview use them: the grid's layer cell in the property grid
+	/// and a north arrow drawn on screen.
 	/// </summary>
-	[Collection("WinForms")]
-	public class ReportingMendTests
+	public partial class PrintTemplateTests
 	{
-		/// <summary>The template with these controls, saved and opened as the designer opens it.</summary>
-		static XtraReport Opened(params XRControl[] controls)
-		{
-			var report = new XtraReport();
-			report.Bands.OfType<DetailBand>().First().Controls.AddRange(controls);
-			var layout = new MemoryStream();
-			report.SaveLayout(layout);
-			layout.Position = 0;
-			var opened = new XtraReport();
-			opened.LoadLayout(layout);
-			return opened;
-		}
-
-		[Fact]
-		public void ScenePictureKeepsItsViewDepthWhenTheTemplateIsSavedAndOpened()
-		{
-			Scene scene = Opened(new Scene { Name = "section", ViewDepth = 250, UseDepth = true }).AllControls<Scene>().Single();
-			Assert.True(scene.UseDepth);
-			Assert.Equal(250, scene.ViewDepth);
-		}
-
 		static int[] Paint(LayerSelectEditor editor, object value)
 		{
 			using (var cell = new Bitmap(120, 16))
@@ -71,7 +48,9 @@ namespace BrireLix.Tests.Reporting
 		[Fact]
 		public void DefaultNorthArrowIsDrawnOnScreenWithoutItsSymbolFont()
 		{
-			NorthArrow arrow = Opened(new Scene { Name = "planView" }, new NorthArrow { Name = "arrow", SceneName = "planView" }).AllControls<NorthArrow>().Single();
+			var report = new XtraReport();
+			report.Bands.OfType<DetailBand>().First().Controls.AddRange(new XRControl[] { new Scene { Name = "planView" }, new NorthArrow { Name = "arrow", SceneName = "planView" } });
+			NorthArrow arrow = ReportingReload(report).AllControls<NorthArrow>().Single();
 			var saved = Scene.SceneManager;
 			try
 			{

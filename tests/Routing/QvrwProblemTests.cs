@@ -97,5 +97,18 @@ namespace BrireLix.Tests.Routing
             p.HandleAsManyAsPossible = true;
             Assert.Equal(2, p.Solve(customers, p.GetPoolSet(string.Empty)).Count(r => r.PointIndex != 0));
         }
+
+        [Fact]
+        public void EditedClusterKeyFindsItsPool()
+        {
+            var set = new ClusterSet { ColumnCount = 1 };
+            var cluster = new Cluster { Key = "north", Pool = "trucks" };
+            set.Add(cluster);
+            Assert.Equal("trucks", set.Pool("north"));
+
+            cluster.Key = "south";
+            Assert.Equal("trucks", set.Pool("south"));
+            Assert.Equal(string.Empty, set.Pool("north"));
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using BrireLix.Spatial.Indexing;
 using BrireLix.Spatial.RoutingDB;
 using BrireLix.Spatial.SqlServer;
 using Xunit;
@@ -42,6 +43,16 @@ namespace BrireLix.Tests.Routing
             var table = r.ToDataTable();
             Assert.Equal(8, table.Rows.Count);
             Assert.Contains(table.Rows.Cast<DataRow>(), row => (string)row["FROM"] == "B" && (string)row["TO"] == "E" && (float)row["Distance"] == 10f);
+        }
+
+        [Fact]
+        public void NodeIndexBoxSearchReturnsTheNodesInsideTheBox()
+        {
+            var r = SmallNetwork();
+            r.ReIndexNodes();
+
+            var found = r.Indexer.Within(new Boundary { Left = 150, Bottom = -10, Right = 250, Top = 10 }).ToList();
+            Assert.Equal(new[] { 200f }, found.Select(n => n.X));
         }
 
         [Fact]
