@@ -800,13 +800,11 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             foreach (SqlParameter dbParameter in e.Command.Parameters)
             {
+                if (dbParameter.SqlDbType == SqlDbType.Udt)
+                    dbParameter.UdtTypeName = "geometry";
                 Geometry geom = dbParameter.Value as Geometry;
                 if (geom != null)
-                {
                     dbParameter.Value = geom.IsNull ? (object)DBNull.Value : SaveGeoData(layer.FromSceneToLayerSource(geom));
-                    if (dbParameter.SqlDbType == SqlDbType.Udt)
-                        dbParameter.UdtTypeName = "geometry";
-                }
             }
         }
         /// <summary>

@@ -170,7 +170,7 @@ namespace BrireLix.Spatial.LayerLoaders
             var worker = sender as BackgroundWorker;
             if (System.Threading.Thread.CurrentThread.Name == null)
                 System.Threading.Thread.CurrentThread.Name = "INIS:{Kp" + lyr.Description;
-            try { error = null; LoadSynchronous(worker, e); }
+            try { LoadSynchronous(worker, e); }
             catch (Exception x)
             {
                 error = x;

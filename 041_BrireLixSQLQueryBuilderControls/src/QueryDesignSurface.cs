@@ -608,8 +608,8 @@ namespace BrireLix.SQL.QueryBuilderControls
 
         private bool IsMirrored(SQLQueryRelation rel)
         {
-            Table tcLeft = rel.LeftTable.Tag as Table;
-            Table right = rel.RightTable.Tag as Table;
+            Table tcLeft = rel.LeftTable?.Tag as Table;
+            Table right = rel.RightTable?.Tag as Table;
             return tcLeft != null && right != null && tcLeft != right &&
                 right.Location.X + right.Width < tcLeft.Location.X;
         }

@@ -525,7 +525,7 @@ namespace BrireLix.Spatial.Presentation
             }
             else if(viewKey.StartsWith("Stats"))
             {
-                string key = viewKey.Substring(6);
+                string key = new PropertyList().FromString(viewKey.Substring(6))[0];
                 Layer layer = MainScene.Engine.LayerSet.Lookup(key);
                 
                 if (layer == null)

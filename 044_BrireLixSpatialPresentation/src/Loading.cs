@@ -84,7 +84,7 @@ namespace BrireLix.Spatial.Presentation {
                 // file.
                 if (s.Pattern != "*.*")   // don't allow this.
                 {
-                    // For example, "*.shp" becomes "[\w. ]*[.]shp$". There is no start anchor, so
+                    // For example, "*.shp" becomes "(?:[\w. ]*[.]shp)$". There is no start anchor, so
                     // it matches the end of a full path such as C:\data\roads.shp, and case is
                     // ignored.
                     string pattern =

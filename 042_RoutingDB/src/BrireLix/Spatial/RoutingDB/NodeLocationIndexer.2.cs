@@ -11,8 +11,8 @@ namespace BrireLix.Spatial.RoutingDB
         {
             // Maps the boundary to an inclusive range of grid cells; nodes are yielded cell by
             // cell, so some may lie outside the exact boundary.
-            Coords(boundary.Left, boundary.Bottom, 0, out int x0, out int y0, out _, out _);
-            Coords(boundary.Right, boundary.Top, 0, out _, out _, out int x1, out int y1);
+            Coords(boundary.Left, boundary.Bottom, out int x0, out int y0);
+            Coords(boundary.Right, boundary.Top, out int x1, out int y1);
             for (int x = x0; x <= x1; x++)
             {
                 for (int y = y0; y <= y1; y++)

@@ -755,7 +755,7 @@ namespace BrireLix.Spatial.ViewRenderer
 			for (int i = 0; i < ni; i++)
 			{
 				PolygonZ pp = mp[i];
-				// Unlike MultiPolygon, each member is written as its own Polygon element. MakeSame
+				// Unlike MultiPolygon, each member is written as its own Path element. MakeSame
 				// is used to give it the collection's form first.
 				DrawPolygonZ(mp.MakeSame(pp));
 			}

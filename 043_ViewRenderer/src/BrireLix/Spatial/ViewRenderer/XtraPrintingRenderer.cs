@@ -1021,32 +1021,10 @@ namespace BrireLix.Spatial.ViewRenderer
         {
             try
             {
-                if (Transparency == 0)
-                {
-                    // Both paths go through the intermediate bitmap; with transparency the bitmap
-                    // is drawn with a colour matrix that scales alpha by 1 - Transparency.
-                    using (Image rendered = RenderUsingAffine(image, gpTarget))
-                        _graphics.DrawImage(ToDXImage(rendered), new RectangleF(gpTarget[0].X, gpTarget[0].Y, (float)rendered.Width, (float)rendered.Height));
-                }
-                else
-                {
-                    ImageAttributes m = new ImageAttributes();
-                    float a = 1f - Transparency;
-
-                    float[][] colorMatrixElements = {
-                                                   new float[] {1,  0,  0,  0, 0},        // red
-                                                   new float[] {0,  1,  0,  0, 0},        // green
-                                                   new float[] {0,  0,  1,  0, 0},        // blue
-                                                   new float[] {0,  0,  0,  a, 0},        // alpha
-                                                   new float[] {0,  0,  0,  0, 1}};        // three translations
-
-                    ColorMatrix colorMatrix = new ColorMatrix(colorMatrixElements);
-
-                    m.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
-
-                    using (Image rendered = RenderUsingAffine(image, gpTarget))
-                        _graphics.DrawImage(ToDXImage(rendered), new RectangleF(gpTarget[0].X, gpTarget[0].Y, (float)rendered.Width, (float)rendered.Height));
-                }
+                // The intermediate bitmap already carries the transparency: RenderUsingAffine(Image,
+                // PointF[]) scales its alpha by 1 - Transparency.
+                using (Image rendered = RenderUsingAffine(image, gpTarget))
+                    _graphics.DrawImage(ToDXImage(rendered), new RectangleF(gpTarget[0].X, gpTarget[0].Y, (float)rendered.Width, (float)rendered.Height));
             }
             catch { }
         }
