@@ -506,7 +506,7 @@ namespace BrireLix.Spatial.SqlServer
         {
 
             MAX_TOSTRING_SIZE = 1000;
-            // The defaults of the other copy of this class (Parameters.2.cs): the edge indexers merge
+            // The defaults of the other copy of this class (Parameters.LicenceDecoding.cs): the edge indexers merge
             // vertices closer than TOLERANCE2D * 10000 in their unit square, so 0.001 merged them all.
             TOLERANCE2D = 1E-09;
             TOLERANCE3D = 1E-06;
