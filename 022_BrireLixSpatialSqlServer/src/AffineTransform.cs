@@ -142,29 +142,29 @@ namespace BrireLix.Spatial.SqlServer
 			// Copies the values into a fresh instance so that writing the rows never changes the
 			// shared Identity.
 			affineTransform.AssignFrom(Identity);
-			double num = Math.Cos(angle);
-			double num2 = Math.Sin(angle);
+			double cos = Math.Cos(angle);
+			double sin = Math.Sin(angle);
 			switch (axis)
 			{
 			case 0:
 				// Rows[i] is an SPoint3D array element, so this indexer writes into the array
 				// element itself rather than into a copy.
-				affineTransform.Rows[1][2] = num2;
-				affineTransform.Rows[1][1] = num;
-				affineTransform.Rows[2][1] = 0.0 - num2;
-				affineTransform.Rows[2][2] = num;
+				affineTransform.Rows[1][2] = sin;
+				affineTransform.Rows[1][1] = cos;
+				affineTransform.Rows[2][1] = 0.0 - sin;
+				affineTransform.Rows[2][2] = cos;
 				break;
 			case 1:
-				affineTransform.Rows[0][2] = num2;
-				affineTransform.Rows[0][0] = num;
-				affineTransform.Rows[2][0] = 0.0 - num2;
-				affineTransform.Rows[2][2] = num;
+				affineTransform.Rows[0][2] = sin;
+				affineTransform.Rows[0][0] = cos;
+				affineTransform.Rows[2][0] = 0.0 - sin;
+				affineTransform.Rows[2][2] = cos;
 				break;
 			case 2:
-				affineTransform.Rows[0][1] = num2;
-				affineTransform.Rows[0][0] = num;
-				affineTransform.Rows[1][0] = 0.0 - num2;
-				affineTransform.Rows[1][1] = num;
+				affineTransform.Rows[0][1] = sin;
+				affineTransform.Rows[0][0] = cos;
+				affineTransform.Rows[1][0] = 0.0 - sin;
+				affineTransform.Rows[1][1] = cos;
 				break;
 			}
 			return affineTransform;
@@ -627,13 +627,13 @@ namespace BrireLix.Spatial.SqlServer
 
 		public static AffineTransform LeastSquaresFit4ParameterGeo(Geometry input, Geometry output)
 		{
-			IVertexEnumerable2D iVertexEnumerable2D = input.BaseObject() as IVertexEnumerable2D;
-			IVertexEnumerable2D iVertexEnumerable2D2 = output.BaseObject() as IVertexEnumerable2D;
-			if (iVertexEnumerable2D == null || iVertexEnumerable2D2 == null)
+			IVertexEnumerable2D inputVertices = input.BaseObject() as IVertexEnumerable2D;
+			IVertexEnumerable2D outputVertices = output.BaseObject() as IVertexEnumerable2D;
+			if (inputVertices == null || outputVertices == null)
 			{
 				throw new SpatialVUException("Helmert 4 Parameter expects two 2D point sets");
 			}
-			return LeastSquaresFit4Parameter(new System.Collections.Generic.List<SPoint2D>(iVertexEnumerable2D.Vertices2D), new System.Collections.Generic.List<SPoint2D>(iVertexEnumerable2D2.Vertices2D));
+			return LeastSquaresFit4Parameter(new System.Collections.Generic.List<SPoint2D>(inputVertices.Vertices2D), new System.Collections.Generic.List<SPoint2D>(outputVertices.Vertices2D));
 		}
 
 		/// <summary>
@@ -650,20 +650,20 @@ namespace BrireLix.Spatial.SqlServer
 			{
 				throw new SpatialVUException("Point count insufficient. Specify two or more");
 			}
-			SPoint2D sPoint2D = default(SPoint2D);
+			SPoint2D inputCentroid = default(SPoint2D);
 			foreach (SPoint2D item in input)
 			{
 				// The centroids of both point sets are needed, because the rotation and scale are
 				// solved about them.
-				sPoint2D += item;
+				inputCentroid += item;
 			}
-			sPoint2D /= (double)input.Count;
-			SPoint2D sPoint2D2 = default(SPoint2D);
+			inputCentroid /= (double)input.Count;
+			SPoint2D outputCentroid = default(SPoint2D);
 			foreach (SPoint2D item2 in output)
 			{
-				sPoint2D2 += item2;
+				outputCentroid += item2;
 			}
-			sPoint2D2 /= (double)output.Count;
+			outputCentroid /= (double)output.Count;
 			double num = 0.0;
 			double num2 = 0.0;
 			double num3 = 0.0;
@@ -674,24 +674,24 @@ namespace BrireLix.Spatial.SqlServer
 			double num8 = 0.0;
 			for (int i = 0; i < input.Count; i++)
 			{
-				SPoint2D sPoint2D3 = input[i];
-				double x = sPoint2D3.X;
-				double num9 = x - sPoint2D.X;
-				double y = sPoint2D3.Y;
-				double num10 = y - sPoint2D.Y;
+				SPoint2D inputPoint = input[i];
+				double x = inputPoint.X;
+				double dx = x - inputCentroid.X;
+				double y = inputPoint.Y;
+				double dy = y - inputCentroid.Y;
 				// These sums are the covariance terms between the input coordinates and the
 				// centered coordinates of each set.
-				num += x * num9;
-				num7 += x * num10;
-				num8 += y * num9;
-				num2 += y * num10;
-				SPoint2D sPoint2D4 = output[i];
-				double num11 = sPoint2D4.X - sPoint2D2.X;
-				double num12 = sPoint2D4.Y - sPoint2D2.Y;
-				num3 += x * num11;
-				num5 += x * num12;
-				num6 += y * num11;
-				num4 += y * num12;
+				num += x * dx;
+				num7 += x * dy;
+				num8 += y * dx;
+				num2 += y * dy;
+				SPoint2D outputPoint = output[i];
+				double outDx = outputPoint.X - outputCentroid.X;
+				double outDy = outputPoint.Y - outputCentroid.Y;
+				num3 += x * outDx;
+				num5 += x * outDy;
+				num6 += y * outDx;
+				num4 += y * outDy;
 			}
 			// The sum is the input spread about its centroid; when it is zero, as with all input
 			// points identical, the scale cannot be solved.
@@ -702,16 +702,16 @@ namespace BrireLix.Spatial.SqlServer
 			double z = (0.0 - num3 - num4) * (num + num2) - (num7 - num8) * (num6 - num5);
 			// Angle of the best-fit rotation; Atan2 keeps the quadrant correct across the full
 			// circle.
-			double num13 = Math.Atan2((num7 - num8) * (num3 + num4) - (num + num2) * (num6 - num5), z);
-			double num14 = Math.Cos(num13);
-			double num15 = Math.Sin(num13);
+			double angle = Math.Atan2((num7 - num8) * (num3 + num4) - (num + num2) * (num6 - num5), z);
+			double cos = Math.Cos(angle);
+			double sin = Math.Sin(angle);
 			// Least-squares scale for the angle just found.
-			double num16 = (num3 * num14 + num6 * num15 - num5 * num15 + num4 * num14) / (num + num2);
-			SPoint3D rowX = new SPoint3D(num16 * num14, num16 * num15, 0.0);
-			SPoint3D rowY = new SPoint3D(0.0 - num16 * num15, num16 * num14, 0.0);
+			double scale = (num3 * cos + num6 * sin - num5 * sin + num4 * cos) / (num + num2);
+			SPoint3D rowX = new SPoint3D(scale * cos, scale * sin, 0.0);
+			SPoint3D rowY = new SPoint3D(0.0 - scale * sin, scale * cos, 0.0);
 			AffineTransform affineTransform = new AffineTransform(rowX, rowY, SPoint3D.ZAxis);
 			// The translation carries the input centroid onto the output centroid.
-			affineTransform.Offset = sPoint2D2.Project3D() - affineTransform.Apply(sPoint2D.Project3D());
+			affineTransform.Offset = outputCentroid.Project3D() - affineTransform.Apply(inputCentroid.Project3D());
 			return affineTransform;
 		}
 
