@@ -811,7 +811,7 @@ namespace BrireLix.Spatial.SqlServer {
             BoundingBox				c = new BoundingBox(a, b.Project3D());
 
             Int32					cnt = 0;
-            Int32					num = 0;
+            Int32					crossings = 0;
             Double					iPt = 0.0;
             foreach (Edge2D edge2d in _upTree.TouchingBounds(c)) {
                 if (edge2d == ignoreEdge) {
@@ -821,11 +821,11 @@ namespace BrireLix.Spatial.SqlServer {
                     continue;
                 }
                 iPt = 0.0;
-                num  = SPoint2D.HorIntersect(pt.X, pt.Y, edge2d.V1.Position.X, edge2d.V1.Position.Y, edge2d.V2.Position.X, edge2d.V2.Position.Y, ref iPt, _vertexTol);
-                cnt += num;
+                crossings  = SPoint2D.HorIntersect(pt.X, pt.Y, edge2d.V1.Position.X, edge2d.V1.Position.Y, edge2d.V2.Position.X, edge2d.V2.Position.Y, ref iPt, _vertexTol);
+                cnt += crossings;
                 // A crossing within tolerance of the start point means the point lies on the
                 // boundary, and callers treat that count as unreliable.
-                if (!HitBoundary && num != 0 && Math.Abs(iPt) < _vertexTol) {
+                if (!HitBoundary && crossings != 0 && Math.Abs(iPt) < _vertexTol) {
                     _hitBoundary = true;
                 }
             }
@@ -847,7 +847,7 @@ namespace BrireLix.Spatial.SqlServer {
             BoundingBox				c = new BoundingBox(a, b.Project3D());
 
             Int32					cnt = 0;
-            Int32					num = 0;
+            Int32					crossings = 0;
             Double					iPt = 0.0;
             foreach (Edge2D edge2d in _upTree.TouchingBounds(c)) {
                 if (edge2d == ignoreEdge) {
@@ -857,9 +857,9 @@ namespace BrireLix.Spatial.SqlServer {
                     continue;
                 }
                 iPt = 0.0;
-                num  = SPoint2D.HorIntersect(pt.Y, pt.X, edge2d.V1.Position.Y, edge2d.V1.Position.X, edge2d.V2.Position.Y, edge2d.V2.Position.X, ref iPt, _vertexTol);
-                cnt += num;
-                if (!HitBoundary && num != 0 && Math.Abs(iPt) < _vertexTol) {
+                crossings  = SPoint2D.HorIntersect(pt.Y, pt.X, edge2d.V1.Position.Y, edge2d.V1.Position.X, edge2d.V2.Position.Y, edge2d.V2.Position.X, ref iPt, _vertexTol);
+                cnt += crossings;
+                if (!HitBoundary && crossings != 0 && Math.Abs(iPt) < _vertexTol) {
                     _hitBoundary = true;
                 }
             }
@@ -1163,16 +1163,16 @@ namespace BrireLix.Spatial.SqlServer {
                 // The first search looks for an existing edge with the same start and end. The
                 // second looks for one running the opposite way. Either one becomes Other, and the
                 // last match found wins.
-                Int32 num = V1.Edges.Count;
-                for (Int32 x = 0; x < num; x++) {
+                Int32 edgeCount = V1.Edges.Count;
+                for (Int32 x = 0; x < edgeCount; x++) {
                     if (V1.Edges[x].V2 == V2) {
                         V1.Edges[x].Other = this;
                         Other = V1.Edges[x];
                     }
                 }
                 if (Other == null) {
-                    num = V2.Edges.Count;
-                    for (Int32 y = 0; y < num; y++) {
+                    edgeCount = V2.Edges.Count;
+                    for (Int32 y = 0; y < edgeCount; y++) {
                         if (V2.Edges[y].V2 == V1) {
                             V2.Edges[y].Other = this;
                             Other = V2.Edges[y];
