@@ -186,11 +186,11 @@ namespace BrireLix.Spatial.SqlServer
                         int off =  offsetNavigator.Value(n, i, 0, cntStart - 1);
                         int cntLen = countNavigator.Value(fieldValueNavigator.FindFirst(objectNavigator.FindFirst(n)),0);
 
-                        int num = 0;
+                        int valueCount = 0;
 
                         foreach (Node vn in fieldValueNavigator.NavigateMulti(valueNode, 0))
                         {
-                            num++;
+                            valueCount++;
                         }
                     }
                 }
@@ -221,7 +221,7 @@ namespace BrireLix.Spatial.SqlServer
 
                 NodeNavigator fieldValueNavigator = new NodeNavigator("P@F=\"Values\"?/P@F=\"Item\"?@V");
 
-                int num = 0;
+                int fieldNumber = 0;
                 foreach (Node n in fieldNavigator.NavigateMulti(ds.Root))
                 {
                     if (indexValueNavigator.FindFirst(n) != null)
@@ -230,9 +230,9 @@ namespace BrireLix.Spatial.SqlServer
                         // The first value node must have a child, or this throws.
                         int len = valueNode.Child.ContentBits.Length;
 
-                        dt.Columns.Add(new DataColumn(num.ToString(), typeof(string)));
+                        dt.Columns.Add(new DataColumn(fieldNumber.ToString(), typeof(string)));
                         // Each indexed field adds a row, more are added as needed, and SetField
-                        // writes value i of field num into row i of that field's column, which
+                        // writes value i of field fieldNumber into row i of that field's column, which
                         // follows the _Index column.
                         dt.Rows.Add();
                         int i = -1;
@@ -243,10 +243,10 @@ namespace BrireLix.Spatial.SqlServer
                             {
                                 dt.Rows.Add();
                             }
-                            dt.SetField(i,num + 1,vn.GetAttribute("V"));
+                            dt.SetField(i,fieldNumber + 1,vn.GetAttribute("V"));
 
                         }
-                        num++;
+                        fieldNumber++;
                     }
                 }
                 dt.EndLoadData();
