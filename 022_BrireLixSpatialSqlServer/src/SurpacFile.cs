@@ -363,18 +363,18 @@ namespace BrireLix.Spatial.SqlServer
                             trisoFile.Write(i.ToString());
                             trisoFile.Write(", ");
                             // Write out the indices to the vertices...
-                            int num = tinz.Vertices.IndexOf(facet.Vertex1) + p; trisoFile.Write(num.ToString()); //Indices begin at 1
+                            int index = tinz.Vertices.IndexOf(facet.Vertex1) + p; trisoFile.Write(index.ToString()); //Indices begin at 1
                             trisoFile.Write(", ");
-                            num = tinz.Vertices.IndexOf(facet.Vertex2) + p; trisoFile.Write(num.ToString());
+                            index = tinz.Vertices.IndexOf(facet.Vertex2) + p; trisoFile.Write(index.ToString());
                             trisoFile.Write(", ");
-                            num = tinz.Vertices.IndexOf(facet.Vertex3) + p; trisoFile.Write(num.ToString());
+                            index = tinz.Vertices.IndexOf(facet.Vertex3) + p; trisoFile.Write(index.ToString());
                             trisoFile.Write(", ");
                             // Now write out the triangle index to the other side of each edge...
-                            num = fiFindEdgeIdx(tinz, facet.Edge1); trisoFile.Write(num.ToString());
+                            index = fiFindEdgeIdx(tinz, facet.Edge1); trisoFile.Write(index.ToString());
                             trisoFile.Write(", ");
-                            num = fiFindEdgeIdx(tinz, facet.Edge2); trisoFile.Write(num.ToString());
+                            index = fiFindEdgeIdx(tinz, facet.Edge2); trisoFile.Write(index.ToString());
                             trisoFile.Write(", ");
-                            num = fiFindEdgeIdx(tinz, facet.Edge3); trisoFile.Write(num.ToString());
+                            index = fiFindEdgeIdx(tinz, facet.Edge3); trisoFile.Write(index.ToString());
                             trisoFile.WriteLine();
                             i++;
                         }
