@@ -1716,19 +1716,19 @@ namespace BrireLix.Spatial.SqlServer
                         // overflow int silently.
                         int mul = 1;
                         int div = 0;
-                        int num = 0;
+                        int id = 0;
                         foreach (var cn in colNames)
                         {
                             var dc = perColDictionary[div];
                             int cv;
                             if ( dc.TryGetValue(dr[cn], out cv))
                             {
-                                num += mul * cv;
+                                id += mul * cv;
                                 mul *= dc.Count;
                             }
                             div++;
                         }
-                        dr[idColumn] = num;
+                        dr[idColumn] = id;
                     }
                 }
             }
