@@ -583,7 +583,7 @@ namespace BrireLix.Spatial.SqlServer
 
                 while (true)
                 {
-                    bool flag = false;
+                    bool removedLine = false;
 
                     if ((lines.Count > 0) && (erecs.Count > 0))
                     {
@@ -601,9 +601,9 @@ namespace BrireLix.Spatial.SqlServer
                                 lines[0].Start = firstErec;
                             }
                         }
-                        // flag is still false at this point, so this continue never fires. The end
+                        // removedLine is still false at this point, so this continue never fires. The end
                         // trimming and interior passes run in the same iteration.
-                        if (flag) continue;
+                        if (removedLine) continue;
                     }
                     if ((lines.Count > 0) && (erecs.Count > 0))
                     {
@@ -618,14 +618,14 @@ namespace BrireLix.Spatial.SqlServer
                                 lines[lines.Count - 1].End = lastErec;
                             }
                         }
-                        if (flag) continue;
+                        if (removedLine) continue;
                     }
 
                     for (int i = 1; i < lines.Count - 1; i++)
                     {
                         if ((lines[i].Compare(erecs[i - 1], erecs[i])) <= 0.0)
                         {
-                            flag = true;
+                            removedLine = true;
                             erecs[i - 1] = lines[i - 1].ClosestPoint(lines[i + 1]).Value;
 
                             lines.RemoveAt(i);
@@ -633,7 +633,7 @@ namespace BrireLix.Spatial.SqlServer
                             break;
                         }
                     }
-                    if (!flag) break;
+                    if (!removedLine) break;
                 }
                 if (lines.Count > 0)
                 {
