@@ -118,8 +118,8 @@ namespace BrireLix.Spatial {
             int version = r.ReadInt32();
             _Name = r.ReadString();
             _Parameters.Clear();
-            int num = r.ReadInt32();
-            for (int i = 0; i < num; i++) {
+            int count = r.ReadInt32();
+            for (int i = 0; i < count; i++) {
                 ParameterDefinition pd = new ParameterDefinition();
                 pd.Read(r);
                 _Parameters.Add(pd);
@@ -457,11 +457,11 @@ namespace BrireLix.Spatial {
 
         public void Read(BinaryReader r) {
             int version = r.ReadInt32();
-            int num = r.ReadInt32();
+            int count = r.ReadInt32();
             // Cleared after reading the header, so a stream that fails on its first ints leaves
             // the existing items in place.
             this.Clear();
-            for (int i = 0; i < num; i++) {
+            for (int i = 0; i < count; i++) {
                 Scriptlet item = new Scriptlet();
                 item.Read(r);
                 // Add throws on a duplicate name, leaving the list partially loaded.
