@@ -7,7 +7,7 @@ using BrireLix.MineModeller.Connect.Forms.About;
 using BrireLix.Spatial;
 using Xunit;
 
-namespace BrireLix.Tests.Connect2
+namespace BrireLix.Tests.Connect
 {
     /// <summary>
     /// The MicroStation add-in as the host loads it. Its Run, licence check (AddinApp.LicenseCheck) and main window all reach WPF,
