@@ -16,7 +16,7 @@ using BrireLix.Spatial.VU;
 using Xunit;
 using Task = BrireLix.Schedule.Core.Task;
 
-namespace BrireLix.Tests.ScheduleXL2
+namespace BrireLix.Tests.ScheduleXL
 {
 	/// <summary>
 	/// The schedule add-in as the viewer loads it: Startup docks the schedule list in the host's dock manager and adds its
@@ -29,7 +29,7 @@ namespace BrireLix.Tests.ScheduleXL2
 		[Fact]
 		public void StartupDocksTheScheduleListOnceAndItsToggleHidesIt()
 		{
-			var host = new ScheduleXL2TestHost(new SceneManager());
+			var host = new ScheduleXLTestHost(new SceneManager());
 			var addin = new ScheduleXLAddin();
 
 			Assert.True(addin.Startup(host));
@@ -54,18 +54,18 @@ namespace BrireLix.Tests.ScheduleXL2
 		[Fact]
 		public void TheListOpensAProjectInTheScheduleWindowShowingItsTasks()
 		{
-			var host = new ScheduleXL2TestHost(new SceneManager());
+			var host = new ScheduleXLTestHost(new SceneManager());
 			var addin = new ScheduleXLAddin();
 			addin.Startup(host);
 			var list = host.DockManager.Panels.SelectMany(p => p.Controls.OfType<UcSchedules>()).Single();
 			list.AddProjectAsync().Wait();
-			var project = ScheduleXL2Data.LinkedProject(host.SceneManager, addin.ProjectList.Single());
+			var project = ScheduleXLData.LinkedProject(host.SceneManager, addin.ProjectList.Single());
 
 			list.OpenProjectAsync().Wait();
 			using (var form = Application.OpenForms.OfType<frmSchedule>().Single())
 			{
 				Assert.Same(project, form.Project);
-				var chart = ScheduleXL2Data.Descendants(form).OfType<GanttControl>().Single();
+				var chart = ScheduleXLData.Descendants(form).OfType<GanttControl>().Single();
 				Assert.Equal(project.Tasks.Count, chart.AllNodesCount);
 				Assert.Equal(new[] { "K1_Dig", "K2_Dig", "K3_Dig" }, chart.NodesIterator.All.Select(n => project.Tasks[(int)chart.GetDataRecordByNode(n)].ID));
 			}
@@ -76,8 +76,8 @@ namespace BrireLix.Tests.ScheduleXL2
 		{
 			var manager = new SceneManager();
 			var addin = new ScheduleXLAddin();
-			addin.Startup(new ScheduleXL2TestHost(manager));
-			var project = ScheduleXL2Data.LinkedProject(manager, new Project());
+			addin.Startup(new ScheduleXLTestHost(manager));
+			var project = ScheduleXLData.LinkedProject(manager, new Project());
 			using (var form = new frmSchedule { Addin = addin, Project = project })
 			{
 				var geos = project.DataTable.Rows.Cast<DataRow>().Select(r => r.GetGeometry()).ToList();
@@ -95,7 +95,7 @@ namespace BrireLix.Tests.ScheduleXL2
 		[Fact]
 		public void TasksForTheSelectedRecordsAreGeneratedWhileAnUnselectedOneNamesAPredecessor()
 		{
-			var project = ScheduleXL2Data.LinkedProject(new SceneManager(), new Project());
+			var project = ScheduleXLData.LinkedProject(new SceneManager(), new Project());
 			DataTable table = project.DataTable;
 			table.Columns.Add("After", typeof(string));
 			table.Rows[1]["After"] = "K1";
@@ -109,7 +109,7 @@ namespace BrireLix.Tests.ScheduleXL2
 		}
 	}
 
-	internal static class ScheduleXL2Data
+	internal static class ScheduleXLData
 	{
 		/// <summary>A layer of three keyed records and the project over it: one task type, one task per record.</summary>
 		internal static Project LinkedProject(SceneManager manager, Project project)
@@ -143,9 +143,9 @@ namespace BrireLix.Tests.ScheduleXL2
 	}
 
 	/// <summary>The viewer's side of the add-in contract: its scene manager, a dock manager with one root panel, the ribbon.</summary>
-	internal sealed class ScheduleXL2TestHost : ISpatialUIHost
+	internal sealed class ScheduleXLTestHost : ISpatialUIHost
 	{
-		public ScheduleXL2TestHost(SceneManager manager) { SceneManager = manager; DockManager.AddPanel(DockingStyle.Left); }
+		public ScheduleXLTestHost(SceneManager manager) { SceneManager = manager; DockManager.AddPanel(DockingStyle.Left); }
 		public List<(string Page, string Group, BarItem Item)> RibbonItems { get; } = new List<(string, string, BarItem)>();
 		public SceneManager SceneManager { get; }
 		public DockManager DockManager { get; } = new DockManager();
