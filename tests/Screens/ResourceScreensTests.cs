@@ -81,8 +81,8 @@ namespace BrireLix.Tests.Screens
             finally { File.Delete(unreadable); }
 
             // SpatialXL's ribbon: Create Macro Module adds the module to the active workbook (the add-in started once, shared).
-            var addIn = ((Lazy<global::SpatialXL.ThisAddIn>)typeof(SpatialXL2.AddinStartTests)
-                .GetField("SpatialXL2AddIn", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Value;
+            var addIn = ((Lazy<global::SpatialXL.ThisAddIn>)typeof(BrireLix.Tests.SpatialXL.AddinStartTests)
+                .GetField("SharedAddIn", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Value;
             global::SpatialXL.ThisAddIn.ExcelApplication = addIn.Application;
             var book = addIn.Application.Workbooks.Add();
             typeof(global::SpatialXL.SpatialXLRibbon).GetMethod("btnCreateMacroModule_Click", BindingFlags.NonPublic | BindingFlags.Instance)

@@ -7,7 +7,7 @@ using Xunit;
 using Office = Microsoft.Office.Core;
 using Xl = Microsoft.Office.Interop.Excel;
 
-namespace BrireLix.Tests.SpatialXL2
+namespace BrireLix.Tests.SpatialXL
 {
     /// <summary>
     /// The add-in as VSTO starts it on the Excel stand-in. Its map (044's viewer) is made only after the licence check, which
@@ -17,7 +17,7 @@ namespace BrireLix.Tests.SpatialXL2
     public class AddinStartTests
     {
         // VSTO loads an add-in once per process (its Globals take one add-in and one factory): the tests share it.
-        private static readonly System.Lazy<ThisAddIn> SpatialXL2AddIn = new System.Lazy<ThisAddIn>(() =>
+        private static readonly System.Lazy<ThisAddIn> SharedAddIn = new System.Lazy<ThisAddIn>(() =>
         {
             var excel = new Xl.Application();
             var services = new ServiceContainer();
@@ -38,37 +38,37 @@ namespace BrireLix.Tests.SpatialXL2
             return addIn;
         });
 
-        private static ThisAddIn SpatialXL2StartedAddIn(out Xl.Application excel)
+        private static ThisAddIn StartedAddIn(out Xl.Application excel)
         {
-            ThisAddIn addIn = SpatialXL2AddIn.Value;
+            ThisAddIn addIn = SharedAddIn.Value;
             // Startup pointed the add-in's static at its Excel; other areas' tests point it at theirs meanwhile.
             excel = ThisAddIn.ExcelApplication = addIn.Application;
             return addIn;
         }
 
-        private static string[] SpatialXL2Captions(Xl.Application excel, string bar) =>
+        private static string[] MenuCaptions(Xl.Application excel, string bar) =>
             excel.CommandBars[bar].Controls.Cast<Office.CommandBarControl>().Where(c => c.Tag == "SpatialXL").Select(c => c.Caption).ToArray();
 
         [Fact]
         public void EachOpenedWorkbookRebuildsTheAddinsRightClickMenusOnce()
         {
-            ThisAddIn addIn = SpatialXL2StartedAddIn(out Xl.Application excel);
+            ThisAddIn addIn = StartedAddIn(out Xl.Application excel);
             Assert.Same(addIn, ThisAddIn.SpatialAddin);
 
             excel.RaiseWorkbookOpen(excel.Workbooks.Add());
             excel.RaiseWorkbookOpen(excel.Workbooks.Add());
 
-            string[] cell = SpatialXL2Captions(excel, "Cell");
+            string[] cell = MenuCaptions(excel, "Cell");
             Assert.Equal(9, cell.Length);
             Assert.Equal("SpatialXL: Add Excel layer", cell[0]);
-            Assert.Equal(cell.Skip(1), SpatialXL2Captions(excel, "Row"));
-            Assert.Equal(cell.Skip(1), SpatialXL2Captions(excel, "Column"));
+            Assert.Equal(cell.Skip(1), MenuCaptions(excel, "Row"));
+            Assert.Equal(cell.Skip(1), MenuCaptions(excel, "Column"));
         }
 
         [Fact]
         public void WorksheetFunctionsMeasureTheWktHeldInCells()
         {
-            SpatialXL2StartedAddIn(out Xl.Application excel);
+            StartedAddIn(out Xl.Application excel);
             var sheet = (Xl.Worksheet)excel.Workbooks.Add().ActiveSheet;
             sheet.Range["A1:A3"].Value2 = new object[,] { { "POLYGON((0 0,4 0,4 3,0 3,0 0))" }, { "LINESTRING(0 0,3 4,3 10)" }, { "POINT(1 1)" } };
             var functions = new Functions();

@@ -5,13 +5,13 @@ using SpatialXL;
 using Xunit;
 using Xl = Microsoft.Office.Interop.Excel;
 
-namespace BrireLix.Tests.SpatialXL2
+namespace BrireLix.Tests.SpatialXL
 {
     /// <summary>The layer menu's "Move to worksheet": a layer not read from Excel copied to a sheet of the workbook (Excel stand-in).</summary>
     [Collection("ExcelWinForms")]
     public class MoveToWorksheetTests
     {
-        private static frmMoveToWorksheet SpatialXL2MoveForm(out Xl.Workbook book)
+        private static frmMoveToWorksheet MoveForm(out Xl.Workbook book)
         {
             book = new Xl.Application().Workbooks.Add();
             var manager = new SceneManager();
@@ -28,7 +28,7 @@ namespace BrireLix.Tests.SpatialXL2
         [Fact]
         public void LayerRecordsAreWrittenToANewSheetUnderTheTypedName()
         {
-            using (var frm = SpatialXL2MoveForm(out Xl.Workbook book))
+            using (var frm = MoveForm(out Xl.Workbook book))
             {
                 Assert.True(frm.CopyToSheet("Drill [holes]", name => false));
 
@@ -42,7 +42,7 @@ namespace BrireLix.Tests.SpatialXL2
         [Fact]
         public void SheetHoldingDataIsLeftAsItWasWhenOverwriteIsRefused()
         {
-            using (var frm = SpatialXL2MoveForm(out Xl.Workbook book))
+            using (var frm = MoveForm(out Xl.Workbook book))
             {
                 var sheet = (Xl.Worksheet)book.Worksheets[1];
                 sheet.Range["A1"].Value2 = "keep";
