@@ -5,7 +5,7 @@ using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.IssueJobs
+namespace BrireLix.Tests.Viewer
 {
 	/// <summary>
 	/// The layer panel's picture of a line layer (Layer.GenerateThumbnail): a line style with images repeats them along the

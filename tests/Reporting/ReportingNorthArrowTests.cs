@@ -8,7 +8,7 @@ using DevExpress.XtraPrinting.BrickExporters;
 using DevExpress.XtraReports.UI;
 using Xunit;
 
-namespace BrireLix.Tests.IssueJobs
+namespace BrireLix.Tests.Reporting
 {
 	/// <summary>
 	/// The print template's north arrow as the printing system draws it: its brick's exporter (named by the brick's

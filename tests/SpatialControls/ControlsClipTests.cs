@@ -9,7 +9,7 @@ using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.IssueJobs
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>
 	/// 026's clip (LayerOperations.ClipLayer, as the layer panel's menu starts it) on a SceneManager made here: the scene stays
@@ -18,7 +18,7 @@ namespace BrireLix.Tests.IssueJobs
 	[Collection("WinForms")]
 	public class ControlsClipTests
 	{
-		private static Layer IssueJobsLayer(SceneManager manager, string key, params string[] wkt)
+		private static Layer NewLayer(SceneManager manager, string key, params string[] wkt)
 		{
 			var table = new DataTable(key);
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -32,8 +32,8 @@ namespace BrireLix.Tests.IssueJobs
 		public void ClipKeepsOnlyThePartsOfTheLayerInsideTheHighlightedPolygon()
 		{
 			var manager = new SceneManager();
-			Layer roads = IssueJobsLayer(manager, "roads", "LINESTRING(0 0,20 0)", "LINESTRING(30 30,40 30)");
-			Layer zone = IssueJobsLayer(manager, "zone", "POLYGON((-1 -1,10 -1,10 1,-1 1,-1 -1))");
+			Layer roads = NewLayer(manager, "roads", "LINESTRING(0 0,20 0)", "LINESTRING(30 30,40 30)");
+			Layer zone = NewLayer(manager, "zone", "POLYGON((-1 -1,10 -1,10 1,-1 1,-1 -1))");
 			zone.AllGeometries.Single().Highlighted = true;
 
 			new LayerOperations { Layer = roads, Manager = manager }.ClipLayer();
