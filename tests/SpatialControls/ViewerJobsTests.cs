@@ -11,7 +11,7 @@ using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls4
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>
 	/// The viewer's commands and windows of 026 that 044's viewer control starts (thin, add record, line/polygon from points,
@@ -20,9 +20,9 @@ namespace BrireLix.Tests.SpatialControls4
 	/// the windows open without an owner.
 	/// </summary>
 	[Collection("WinForms")]
-	public class SpatialControls4ViewerJobsTests
+	public class ViewerJobsTests
 	{
-		private static Layer SpatialControls4Layer(SceneManager manager, string key, params string[] wkt)
+		private static Layer NewLayer(SceneManager manager, string key, params string[] wkt)
 		{
 			var table = new DataTable(key);
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -31,24 +31,24 @@ namespace BrireLix.Tests.SpatialControls4
 			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key, AllowGraphicEditing = true };
 		}
 
-		private static T SpatialControls4Field<T>(object owner, string name)
+		private static T Field<T>(object owner, string name)
 			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
-		private static void SpatialControls4Click(object owner, string handler)
+		private static void InvokeHandler(object owner, string handler)
 			=> owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { owner, EventArgs.Empty });
 
 		[Fact]
 		public void ThinCommandOpensItsWindowWhichThinsTheHighlightedLine()
 		{
 			var manager = new SceneManager();
-			Layer roads = SpatialControls4Layer(manager, "roads", "LINESTRING(0 0,1 0.01,2 0,3 0.01,4 0,5 0.01,6 0)");
+			Layer roads = NewLayer(manager, "roads", "LINESTRING(0 0,1 0.01,2 0,3 0.01,4 0,5 0.01,6 0)");
 			roads.AllGeometries.Single().Highlighted = true;
 			manager.CurrentCommand = new ThinCommand();
 			using (var form = Application.OpenForms.OfType<frmThin>().Single())
 			{
 				Assert.Same(manager, form.Manager);
-				SpatialControls4Field<NumericUpDown>(form, "numDistance").Value = 0.5m;
-				SpatialControls4Click(form, "cmdFilter_Click");
+				Field<NumericUpDown>(form, "numDistance").Value = 0.5m;
+				InvokeHandler(form, "cmdFilter_Click");
 			}
 			Assert.Equal("LINESTRING(0 0,6 0)", roads.AllGeometries.Single().ToString());
 		}
@@ -71,8 +71,8 @@ namespace BrireLix.Tests.SpatialControls4
 			manager.CurrentCommand = new ThinCommand();
 			using (var form = Application.OpenForms.OfType<frmThin>().Single())
 			{
-				SpatialControls4Field<NumericUpDown>(form, "numDistance").Value = 0.5m;
-				SpatialControls4Click(form, "cmdFilter_Click");
+				Field<NumericUpDown>(form, "numDistance").Value = 0.5m;
+				InvokeHandler(form, "cmdFilter_Click");
 			}
 			var thinned = (TinZ)surfaces.AllGeometries.Single();
 			Assert.Equal(new[] { 2, 4 }, new[] { thinned.Facets.Count, thinned.VertexCount });
@@ -83,21 +83,21 @@ namespace BrireLix.Tests.SpatialControls4
 		public void TessellationCutsTheHighlightedSquareIntoTheFourNamedCellsItMeets()
 		{
 			var manager = new SceneManager { ProjectionWKT = CoordinateTransformation.WorldMercatorWKT };
-			Layer squares = SpatialControls4Layer(manager, "squares", "POLYGON((5 5,15 5,15 15,5 15,5 5))");
+			Layer squares = NewLayer(manager, "squares", "POLYGON((5 5,15 5,15 15,5 15,5 5))");
 			squares.AllGeometries.Single().Highlighted = true;
 			using (var form = new BrireLix.Spatial.Controls.Forms.Draw.TessellationForm { Manager = manager })
 			{
 				Assert.NotEqual(IntPtr.Zero, form.Handle);
 				// Rectangle, 10 x 10 cells from (0,0) on the plan axes.
 				foreach (string axis in new[] { "XAxisXNumericUpDown", "YAxisYNumericUpDown", "ZAxisZNumericUpDown" })
-					SpatialControls4Field<NumericUpDown>(form, axis).Value = 1;
-				SpatialControls4Field<NumericUpDown>(form, "WidthNumericUpDown").Value = 10;
-				SpatialControls4Field<NumericUpDown>(form, "HeightNumericUpDown").Value = 10;
-				SpatialControls4Click(form, "DrawTessellationButton_Click");
-				Layer cells = SpatialControls4Field<Layer>(form, "_TesselationLayer");
+					Field<NumericUpDown>(form, axis).Value = 1;
+				Field<NumericUpDown>(form, "WidthNumericUpDown").Value = 10;
+				Field<NumericUpDown>(form, "HeightNumericUpDown").Value = 10;
+				InvokeHandler(form, "DrawTessellationButton_Click");
+				Layer cells = Field<Layer>(form, "_TesselationLayer");
 				for (DateTime until = DateTime.Now.AddSeconds(20); !manager.LayerSet.Contains(cells) && DateTime.Now < until;)
 					Application.DoEvents();
-				SpatialControls4Click(form, "CancelButton_Click");
+				InvokeHandler(form, "CancelButton_Click");
 				Assert.Equal(new[] { "A0", "A1", "B0", "B1" }, ((DataTable)cells.Data).Rows.Cast<DataRow>().Select(r => (string)r["ID"]));
 				Assert.All(cells.AllGeometries, g => Assert.Equal(100.0, g.Area(), 6));
 			}
@@ -107,8 +107,8 @@ namespace BrireLix.Tests.SpatialControls4
 		public void AddRecordMovesTheHighlightedFeatureIntoTheCurrentLayer()
 		{
 			var manager = new SceneManager();
-			Layer holes = SpatialControls4Layer(manager, "holes", "POINT(1 2)", "POINT(3 4)");
-			Layer picked = SpatialControls4Layer(manager, "picked");
+			Layer holes = NewLayer(manager, "holes", "POINT(1 2)", "POINT(3 4)");
+			Layer picked = NewLayer(manager, "picked");
 			holes.AllGeometries.First().Highlighted = true;
 			manager.CurrentLayer = picked;
 			manager.CurrentCommand = new AddRecordCommand { Keep = false };
@@ -120,9 +120,9 @@ namespace BrireLix.Tests.SpatialControls4
 		public void PointsBecomeOnePolygonPerGroupOnTheNewObjectLayer()
 		{
 			var manager = new SceneManager();
-			Layer corners = SpatialControls4Layer(manager, "corners", "POINT(0 0)", "POINT(10 0)", "POINT(10 10)", "POINT(0 10)");
+			Layer corners = NewLayer(manager, "corners", "POINT(0 0)", "POINT(10 0)", "POINT(10 10)", "POINT(0 10)");
 			foreach (Geometry g in corners.AllGeometries) g.Highlighted = true;
-			Layer made = SpatialControls4Layer(manager, "made");
+			Layer made = NewLayer(manager, "made");
 			manager.NewObjectlayer = made;
 			var command = new LineOrPolyFromPointsCommand { Type = LineOrPolyFromPointsCommand.GeoType.Polygon };
 			manager.CurrentCommand = command;
@@ -136,16 +136,16 @@ namespace BrireLix.Tests.SpatialControls4
 		public void PolygonFromPointsOutlinesTheSelectedPoints()
 		{
 			var manager = new SceneManager();
-			Layer corners = SpatialControls4Layer(manager, "corners", "POINT(0 0)", "POINT(10 0)", "POINT(10 10)", "POINT(0 10)", "POINT(5 5)");
+			Layer corners = NewLayer(manager, "corners", "POINT(0 0)", "POINT(10 0)", "POINT(10 10)", "POINT(0 10)", "POINT(5 5)");
 			foreach (Geometry g in corners.AllGeometries) g.Highlighted = true;
-			Layer made = SpatialControls4Layer(manager, "made");
+			Layer made = NewLayer(manager, "made");
 			manager.NewObjectlayer = made;
 			manager.CurrentCommand = new PolygonFromPointsCommand();
 			using (var form = Application.OpenForms.OfType<frmPolyFromPoints>().Single())
 			{
 				// Every edge kept: the outline of the points' triangulation.
-				SpatialControls4Field<DevExpress.XtraEditors.ZoomTrackBarControl>(form, "trackEdgeLimit").Value = 100;
-				SpatialControls4Click(form, "btnMakePolygons_Click");
+				Field<DevExpress.XtraEditors.ZoomTrackBarControl>(form, "trackEdgeLimit").Value = 100;
+				InvokeHandler(form, "btnMakePolygons_Click");
 			}
 			var outline = Assert.IsType<MultiPolygon>(made.AllGeometries.Single());
 			Assert.Equal(100.0, outline.Area(), 6);
@@ -159,13 +159,13 @@ namespace BrireLix.Tests.SpatialControls4
 			manager.CurrentCommand = new SetViewCenterCommand();
 			using (var form = Application.OpenForms.OfType<frmSetViewCenter>().Single())
 			{
-				SpatialControls4Field<TextBox>(form, "_txtX").Text = "12 30 45";
-				SpatialControls4Field<TextBox>(form, "_txtY").Text = "45 15 0";
-				SpatialControls4Click(form, "_btnSetCenter_Click");
+				Field<TextBox>(form, "_txtX").Text = "12 30 45";
+				Field<TextBox>(form, "_txtY").Text = "45 15 0";
+				InvokeHandler(form, "_btnSetCenter_Click");
 				Assert.Equal(12.5125, scene.Center.X, 6);
 				Assert.Equal(45.25, scene.Center.Y, 6);
-				SpatialControls4Field<TextBox>(form, "_txtX").Text = "-12 30 0";
-				SpatialControls4Click(form, "_btnSetCenter_Click");
+				Field<TextBox>(form, "_txtX").Text = "-12 30 0";
+				InvokeHandler(form, "_btnSetCenter_Click");
 				Assert.Equal(-12.5, scene.Center.X, 6);
 			}
 		}
@@ -174,14 +174,14 @@ namespace BrireLix.Tests.SpatialControls4
 		public void LayerPropertiesDialogOpensOnTheAskedPageAndWritesItsPagesOnOk()
 		{
 			var manager = new SceneManager();
-			Layer holes = SpatialControls4Layer(manager, "holes", "POINT(1 2)");
+			Layer holes = NewLayer(manager, "holes", "POINT(1 2)");
 			using (var dialog = new frmLayerProperties { Layer = holes, CurrentTabPageName = "Them" })
 			{
 				dialog.Show();
 				Application.DoEvents();
 				Assert.StartsWith("Them", dialog.CurrentTabPageName);
-				var pages = SpatialControls4Field<ucLayerProperties>(dialog, "ucLayerProperties1");
-				SpatialControls4Field<TextBox>(pages, "txtDescription").Text = "drill holes";
+				var pages = Field<ucLayerProperties>(dialog, "ucLayerProperties1");
+				Field<TextBox>(pages, "txtDescription").Text = "drill holes";
 				dialog.AcceptButton.PerformClick();
 				Assert.Equal(DialogResult.OK, dialog.DialogResult);
 			}
@@ -196,8 +196,8 @@ namespace BrireLix.Tests.SpatialControls4
 			{
 				form.Show();
 				Application.DoEvents();
-				SpatialControls4Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridViewScripts").FocusedRowHandle = 1;
-				var editor = SpatialControls4Field<Control>(form, "scriptEdit");
+				Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridViewScripts").FocusedRowHandle = 1;
+				var editor = Field<Control>(form, "scriptEdit");
 				Assert.Equal("var b = 2;", editor.Text);
 				editor.Text = "var b = 3;";
 			}
@@ -218,8 +218,8 @@ namespace BrireLix.Tests.SpatialControls4
 			{
 				form.Show();
 				Application.DoEvents();
-				SpatialControls4Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridViewScripts").FocusedRowHandle = 1;
-				Assert.StartsWith("Last Error: ", SpatialControls4Field<DevExpress.XtraBars.BarStaticItem>(form, "barStaticItemInfo").Caption);
+				Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridViewScripts").FocusedRowHandle = 1;
+				Assert.StartsWith("Last Error: ", Field<DevExpress.XtraBars.BarStaticItem>(form, "barStaticItemInfo").Caption);
 			}
 		}
 
@@ -227,7 +227,7 @@ namespace BrireLix.Tests.SpatialControls4
 		public void PivotCommandOpensOnePivotWindowOverTheCurrentLayersData()
 		{
 			var manager = new SceneManager();
-			Layer holes = SpatialControls4Layer(manager, "holes", "POINT(1 2)", "POINT(3 4)");
+			Layer holes = NewLayer(manager, "holes", "POINT(1 2)", "POINT(3 4)");
 			manager.CurrentLayer = holes;
 			manager.CurrentCommand = new ViewLayerPivotCommand();
 			using (var pivot = Application.OpenForms.OfType<BrireLix.Spatial.Controls.Forms.frmPivot>().Single())
