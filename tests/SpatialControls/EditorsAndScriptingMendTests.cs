@@ -5,7 +5,6 @@ using BrireLix.Spatial.Controls.Scripting;
 using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.Scripting;
 using BrireLix.Spatial.VU;
-using BrireLix.Tests.SpatialControls5;
 using Xunit;
 
 namespace BrireLix.Tests.SpatialControls
@@ -23,7 +22,7 @@ namespace BrireLix.Tests.SpatialControls
 		[Fact]
 		public void OracleSavePanelReadsServerUserAndPasswordOfEachSavedConnection()
 		{
-			Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(new SceneManager(), "holes");
+			Layer layer = LayerPropertiesTests.NewLayer(new SceneManager(), "holes");
 			var loader = new OracleLayerLoader { Layer = layer, UISaveConnectionString = "Data Source=orcl;User Id=scott;Password=tiger" };
 			using (var panel = (Control)LayerLoaderUIMaps.GetSaveUI(loader))
 			{

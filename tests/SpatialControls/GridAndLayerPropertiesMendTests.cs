@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using BrireLix.Spatial.Controls;
 using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
-using BrireLix.Tests.SpatialControls5;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
@@ -117,7 +116,7 @@ namespace BrireLix.Tests.SpatialControls
 				form.Show();
 				list.Items = items;
 				Application.DoEvents();
-				var view = SpatialControls5LayerPropertiesTests.SpatialControls5Field<GridView>(list, "_gridView");
+				var view = LayerPropertiesTests.Field<GridView>(list, "_gridView");
 				view.ClearSelection();
 				view.SelectRow(0);
 				view.SelectRow(1);
@@ -135,7 +134,7 @@ namespace BrireLix.Tests.SpatialControls
 			try
 			{
 				var manager = new SceneManager();
-				Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "grades");
+				Layer layer = LayerPropertiesTests.NewLayer(manager, "grades");
 				layer.HeatMapColours.Add(new LayerThemeItem(layer) { Color = Color.Blue });
 				int colours = layer.HeatMapColours.Count;
 				using (var pages = new ucLayerProperties())
@@ -164,7 +163,7 @@ namespace BrireLix.Tests.SpatialControls
 		public void SavingAChangeOverEditedDataOfALayerWithoutLoaderAsksAndKeepsTheData()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "sketch");
+			Layer layer = LayerPropertiesTests.NewLayer(manager, "sketch");
 			// The loader was taken off at an earlier save (a blank loader box); the data was edited since.
 			layer.Loader = null;
 			layer.SetModified();
@@ -173,7 +172,7 @@ namespace BrireLix.Tests.SpatialControls
 			using (var pages = new ucLayerProperties())
 			{
 				pages.Layer = layer;
-				SpatialControls5LayerPropertiesTests.SpatialControls5Field<CheckBox>(pages, "chkDisplay").Checked = !display;
+				LayerPropertiesTests.Field<CheckBox>(pages, "chkDisplay").Checked = !display;
 				// The question is answered with a close: the save stops.
 				var answer = new Timer { Interval = 50 };
 				answer.Tick += (s, e) =>

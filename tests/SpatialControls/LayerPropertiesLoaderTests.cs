@@ -1,7 +1,6 @@
 using BrireLix.Spatial.Controls;
 using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.VU;
-using BrireLix.Tests.SpatialControls5;
 using Xunit;
 
 namespace BrireLix.Tests.SpatialControls
@@ -14,7 +13,7 @@ namespace BrireLix.Tests.SpatialControls
 		public void GrdLayerKeepsItsLoaderWhenItsPropertiesAreSaved()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "grid");
+			Layer layer = LayerPropertiesTests.NewLayer(manager, "grid");
 			var loader = new GRDFileLayerLoader { Layer = layer };
 			layer.Loader = loader;
 			using (var pages = new ucLayerProperties())

@@ -9,7 +9,6 @@ using BrireLix.Spatial.Controls.UserControls;
 using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
-using BrireLix.Tests.SpatialControls5;
 using DevExpress.Utils.Menu;
 using Xunit;
 
@@ -19,7 +18,7 @@ namespace BrireLix.Tests.SpatialControls
 	[Collection("WinForms")]
 	public class LoaderPanelsAndConnectionsMendTests
 	{
-		private static T Field<T>(object owner, string name) => SpatialControls5LayerPropertiesTests.SpatialControls5Field<T>(owner, name);
+		private static T Field<T>(object owner, string name) => LayerPropertiesTests.Field<T>(owner, name);
 
 		[Fact]
 		public void SqlitePanelSavesATableOfTheSecondDatabasePicked()
@@ -64,7 +63,7 @@ namespace BrireLix.Tests.SpatialControls
 		public void AggregationSkipsARowWithNoLayerChosenAndSumsTheOthers()
 		{
 			var manager = new SceneManager();
-			var holes = new ucDynamicAggregation.LayerAggregation { Layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "holes") };
+			var holes = new ucDynamicAggregation.LayerAggregation { Layer = LayerPropertiesTests.NewLayer(manager, "holes") };
 			holes.Columns[0].ColumnName = "Grade";
 			// The first row is the grid's new-item row, left without a layer.
 			var set = new ucDynamicAggregation.LayerAggregationSet { new ucDynamicAggregation.LayerAggregation(), holes };

@@ -3,7 +3,6 @@ using System.IO;
 using BrireLix.Spatial.Controls.LayerLoaders;
 using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.VU;
-using BrireLix.Tests.SpatialControls5;
 using DevExpress.Spreadsheet;
 using Xunit;
 
@@ -18,7 +17,7 @@ namespace BrireLix.Tests.SpatialControls
 		{
 			var manager = new SceneManager();
 			manager.LayerSet.ConnectionStrings["site"] = "/data/site";
-			Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "points");
+			Layer layer = LayerPropertiesTests.NewLayer(manager, "points");
 			layer.ConnectionString = "site";
 			layer.CommandText = "holes.csv";
 			var loader = new CsvLayerLoader { Layer = layer };

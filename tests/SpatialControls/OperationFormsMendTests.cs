@@ -9,7 +9,6 @@ using BrireLix.Spatial.Controls.Commands;
 using BrireLix.Spatial.Controls.UserControls;
 using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
-using BrireLix.Tests.SpatialControls5;
 using Xunit;
 
 namespace BrireLix.Tests.SpatialControls
@@ -22,7 +21,7 @@ namespace BrireLix.Tests.SpatialControls
 	[Collection("WinForms")]
 	public class OperationFormsMendTests
 	{
-		private static T Field<T>(object owner, string name) => SpatialControls5LayerPropertiesTests.SpatialControls5Field<T>(owner, name);
+		private static T Field<T>(object owner, string name) => LayerPropertiesTests.Field<T>(owner, name);
 
 		/// <summary>Answers Yes to every message box the job shows.</summary>
 		private static void AnsweringYes(Action job)
@@ -82,7 +81,7 @@ namespace BrireLix.Tests.SpatialControls
 		public void DeletingTwoInstructionsRemovesTheTwoSelected()
 		{
 			var manager = new SceneManager();
-			manager.NewObjectlayer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "survey");
+			manager.NewObjectlayer = LayerPropertiesTests.NewLayer(manager, "survey");
 			manager.NewObjectlayer.AllowGraphicEditing = true;
 			new ExcavationInstructionCommand().Manager = manager;
 			var form = Application.OpenForms.OfType<frmExcavationInstructions>().Single();

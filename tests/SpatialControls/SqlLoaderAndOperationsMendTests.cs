@@ -8,7 +8,6 @@ using BrireLix.Spatial.Controls.LayerLoaders;
 using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
-using BrireLix.Tests.SpatialControls5;
 using Xunit;
 
 namespace BrireLix.Tests.SpatialControls
@@ -17,13 +16,13 @@ namespace BrireLix.Tests.SpatialControls
 	[Collection("WinForms")]
 	public class SqlLoaderAndOperationsMendTests
 	{
-		private static T Field<T>(object owner, string name) => SpatialControls5LayerPropertiesTests.SpatialControls5Field<T>(owner, name);
+		private static T Field<T>(object owner, string name) => LayerPropertiesTests.Field<T>(owner, name);
 
 		[Fact]
 		public void SqlSavePanelHandsTheLoaderTheStoredIntegratedLoginAndTrust()
 		{
 			var manager = new SceneManager();
-			var loader = new SqlLayerLoader { Layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "pits") };
+			var loader = new SqlLayerLoader { Layer = LayerPropertiesTests.NewLayer(manager, "pits") };
 			loader.UISaveConnectionString = "server=gis;database=mine;Integrated Security=SSPI;TrustServerCertificate=true";
 			using (var panel = (Control)LayerLoaderUIMaps.GetSaveUI(loader))
 			{
@@ -68,7 +67,7 @@ namespace BrireLix.Tests.SpatialControls
 		public void ScriptOnTheSelectionMakesALayerOfUnselectedCopies()
 		{
 			var manager = new SceneManager();
-			Layer holes = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "holes");
+			Layer holes = LayerPropertiesTests.NewLayer(manager, "holes");
 			Geometry picked = holes.AllGeometries.First();
 			picked.Highlighted = true;
 			new LayerOperations { Layer = holes, Manager = manager }.NewLayerFromOperation();
@@ -87,7 +86,7 @@ namespace BrireLix.Tests.SpatialControls
 		public void ContoursFromAboveTheirEndAreRefused()
 		{
 			var manager = new SceneManager();
-			Layer holes = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "holes");
+			Layer holes = LayerPropertiesTests.NewLayer(manager, "holes");
 			new LayerOperations { Layer = holes, Manager = manager }.ContourAVariable();
 			string message = null;
 			var reader = new Timer { Interval = 100 };

@@ -10,16 +10,16 @@ using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls5
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>
 	/// 026's layer property pages (ucLayerProperties, the pages frmLayerProperties shows) on a SceneManager and a layer
 	/// made here: the scene stays behind its licence check.
 	/// </summary>
 	[Collection("WinForms")]
-	public class SpatialControls5LayerPropertiesTests
+	public class LayerPropertiesTests
 	{
-		internal static Layer SpatialControls5Layer(SceneManager manager, string key)
+		internal static Layer NewLayer(SceneManager manager, string key)
 		{
 			var table = new DataTable(key);
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -30,24 +30,24 @@ namespace BrireLix.Tests.SpatialControls5
 			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key };
 		}
 
-		internal static T SpatialControls5Field<T>(object owner, string name)
+		internal static T Field<T>(object owner, string name)
 			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
 		[Fact]
 		public void PropertyPagesWriteTheEditedDescriptionColourAndTransparencyOntoTheLayer()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5Layer(manager, "holes");
+			Layer layer = NewLayer(manager, "holes");
 			using (var form = new Form())
 			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
 			{
 				form.Controls.Add(pages);
 				pages.Layer = layer;
-				Assert.Equal("holes", SpatialControls5Field<TextBox>(pages, "txtDescription").Text);
+				Assert.Equal("holes", Field<TextBox>(pages, "txtDescription").Text);
 
-				SpatialControls5Field<TextBox>(pages, "txtDescription").Text = "drill holes";
-				SpatialControls5Field<DevExpress.XtraEditors.ColorPickEdit>(pages, "cpDefault").Color = Color.FromArgb(255, 200, 10, 30);
-				SpatialControls5Field<DevExpress.XtraEditors.ZoomTrackBarControl>(pages, "zcTransparency").Value = 4;
+				Field<TextBox>(pages, "txtDescription").Text = "drill holes";
+				Field<DevExpress.XtraEditors.ColorPickEdit>(pages, "cpDefault").Color = Color.FromArgb(255, 200, 10, 30);
+				Field<DevExpress.XtraEditors.ZoomTrackBarControl>(pages, "zcTransparency").Value = 4;
 
 				Assert.True(pages.SaveChanges());
 				Assert.Equal("drill holes", layer.Description);
@@ -60,18 +60,18 @@ namespace BrireLix.Tests.SpatialControls5
 		public void PropertyPagesRefuseANumberThemeWithoutAColourColumn()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5Layer(manager, "grades");
+			Layer layer = NewLayer(manager, "grades");
 			layer.NumberColourMapper.Items.Add(new LayerThemeItem(layer) { NumberMapped = 1, Colour = SVUColor.FromArgb(0, 0, 255) });
 			using (var pages = new ucLayerProperties())
 			{
 				pages.Layer = layer;
-				SpatialControls5Field<TextBox>(pages, "txtDescription").Text = "changed";
+				Field<TextBox>(pages, "txtDescription").Text = "changed";
 				// The warning box is closed by the test guard; nothing is written.
 				Assert.False(pages.SaveChanges());
 				Assert.Equal("grades", layer.Description);
 			}
 		}
-		private const string SpatialControls5Wgs84 =
+		private const string Wgs84 =
 			"GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563,AUTHORITY[\"EPSG\",\"7030\"]],AUTHORITY[\"EPSG\",\"6326\"]]," +
 			"PRIMEM[\"Greenwich\",0,AUTHORITY[\"EPSG\",\"8901\"]],UNIT[\"degree\",0.0174532925199433,AUTHORITY[\"EPSG\",\"9122\"]],AUTHORITY[\"EPSG\",\"4326\"]]";
 
@@ -81,23 +81,23 @@ namespace BrireLix.Tests.SpatialControls5
 			var saved = BrireLix.Spatial.Controls.Properties.Settings.Default.StandardProjectionWKTs;
 			var kept = new string[saved?.Count ?? 0];
 			saved?.CopyTo(kept, 0);
-			BrireLix.Spatial.Controls.Properties.Settings.Default.StandardProjectionWKTs = new System.Collections.Specialized.StringCollection { "4326;" + SpatialControls5Wgs84 };
+			BrireLix.Spatial.Controls.Properties.Settings.Default.StandardProjectionWKTs = new System.Collections.Specialized.StringCollection { "4326;" + Wgs84 };
 			try
 			{
 				var manager = new SceneManager();
-				manager.LayerSet.Projections["site grid"] = SpatialControls5Wgs84;
-				Layer layer = SpatialControls5Layer(manager, "survey");
+				manager.LayerSet.Projections["site grid"] = Wgs84;
+				Layer layer = NewLayer(manager, "survey");
 				using (var pages = new ucLayerProperties())
 				{
 					pages.Layer = layer;
-					var page = SpatialControls5Field<ucLayerProjection>(pages, "projMain");
-					var known = SpatialControls5Field<ComboBox>(page, "cboExistingProjections");
+					var page = Field<ucLayerProjection>(pages, "projMain");
+					var known = Field<ComboBox>(page, "cboExistingProjections");
 					Assert.Equal(new object[] { "site grid" }, known.Items.Cast<object>().ToArray());
 
 					known.SelectedIndex = 0;
 					page.GetType().GetMethod("btnApply_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty });
 					Assert.True(pages.SaveChanges());
-					Assert.Equal(SpatialControls5Wgs84.Replace(" ", ""), layer.ProjectionWKT);
+					Assert.Equal(Wgs84.Replace(" ", ""), layer.ProjectionWKT);
 					Assert.Equal(4326, layer.SRID);
 				}
 			}
@@ -113,7 +113,7 @@ namespace BrireLix.Tests.SpatialControls5
 		public void LoaderWithoutItsOwnEditorIsEditedInTheDefaultEditorAndKeepsItsSettings()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5Layer(manager, "points");
+			Layer layer = NewLayer(manager, "points");
 			var loader = new BrireLix.Spatial.LayerLoaders.CsvLayerLoader { Layer = layer };
 			layer.Loader = loader;
 			layer.SetBaseline(false);
@@ -121,7 +121,7 @@ namespace BrireLix.Tests.SpatialControls5
 			using (var pages = new ucLayerProperties())
 			{
 				pages.Layer = layer;
-				var host = SpatialControls5Field<Control>(pages, "gbLoaderProperties");
+				var host = Field<Control>(pages, "gbLoaderProperties");
 				var editor = Assert.IsType<BrireLix.Spatial.Controls.LayerLoaders.DefaultLayerLoaderUICtl>(host.Controls[0]);
 				editor.CommandText = "holes.csv";
 				editor.ConnectionString = "/data/site";
@@ -136,17 +136,17 @@ namespace BrireLix.Tests.SpatialControls5
 		public void NumberThemeIsFilledFromTheColourColumnAndSwitchedToSteps()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5Layer(manager, "assays");
+			Layer layer = NewLayer(manager, "assays");
 			using (var form = new Form { Size = new Size(700, 600) })
 			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
 			{
 				form.Controls.Add(pages);
 				form.Show();
 				pages.Layer = layer;
-				SpatialControls5Field<BrireLix.Spatial.Controls.UserControls.ucDataExpressionEdit>(pages, "ctlDataExpressionColourColumn").Value = "Grade";
-				SpatialControls5Field<NumericUpDown>(pages, "numAutoFillNumberCount").Value = 3;
+				Field<BrireLix.Spatial.Controls.UserControls.ucDataExpressionEdit>(pages, "ctlDataExpressionColourColumn").Value = "Grade";
+				Field<NumericUpDown>(pages, "numAutoFillNumberCount").Value = 3;
 				// Mono's DataGridView (under the grid stand-in) adds rows of its own when a bound empty list fills: the grid is unbound here.
-				SpatialControls5Field<DevExpress.XtraGrid.GridControl>(pages, "gcNumberTheme").DataSource = null;
+				Field<DevExpress.XtraGrid.GridControl>(pages, "gcNumberTheme").DataSource = null;
 				pages.GetType().GetMethod("cmdAutoFillNumbers_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pages, new object[] { pages, EventArgs.Empty });
 
 				NumberThemeList stops = layer.NumberColourMapper.Items;
@@ -155,18 +155,18 @@ namespace BrireLix.Tests.SpatialControls5
 				Assert.NotEqual((int)stops.Values[0].Colour, (int)layer.NumberColourMapper.Map(4));
 
 				// The step map keeps the stops; a value takes the colour of the stop below it, unblended.
-				SpatialControls5Field<ComboBox>(pages, "cbMapType").SelectedIndex = 1;
+				Field<ComboBox>(pages, "cbMapType").SelectedIndex = 1;
 				Assert.IsType<StepColourMapper>(layer.NumberColourMapper);
 				Assert.Same(stops, layer.NumberColourMapper.Items);
 				Assert.Equal((int)stops.Values[0].Colour, (int)layer.NumberColourMapper.Map(4));
-				SpatialControls5Field<ComboBox>(pages, "cmbThemeNumberFormat").Text = "0,0.0";
+				Field<ComboBox>(pages, "cmbThemeNumberFormat").Text = "0,0.0";
 				Assert.True(pages.SaveChanges());
 				Assert.Equal("Grade", layer.ColourColumn);
 				Assert.Equal(6.0.ToString("0,0.0") + " < Number <= " + 10.0.ToString("0,0.0"), stops.Values[1].Description);
 			}
 		}
 		/// <summary>9 points with Grade 1..9.</summary>
-		private static Layer SpatialControls5Grades(SceneManager manager)
+		private static Layer GradesLayer(SceneManager manager)
 		{
 			var table = new DataTable("grades");
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -177,14 +177,14 @@ namespace BrireLix.Tests.SpatialControls5
 		}
 
 		/// <summary>The pages shown on the layer, colour column Grade, Auto fill 3.</summary>
-		private static void SpatialControls5AutoFill(Form form, ucLayerProperties pages, Layer layer)
+		private static void AutoFill(Form form, ucLayerProperties pages, Layer layer)
 		{
 			form.Controls.Add(pages);
 			form.Show();
 			pages.Layer = layer;
-			SpatialControls5Field<BrireLix.Spatial.Controls.UserControls.ucDataExpressionEdit>(pages, "ctlDataExpressionColourColumn").Value = "Grade";
-			SpatialControls5Field<NumericUpDown>(pages, "numAutoFillNumberCount").Value = 3;
-			SpatialControls5Field<DevExpress.XtraGrid.GridControl>(pages, "gcNumberTheme").DataSource = null;
+			Field<BrireLix.Spatial.Controls.UserControls.ucDataExpressionEdit>(pages, "ctlDataExpressionColourColumn").Value = "Grade";
+			Field<NumericUpDown>(pages, "numAutoFillNumberCount").Value = 3;
+			Field<DevExpress.XtraGrid.GridControl>(pages, "gcNumberTheme").DataSource = null;
 			pages.GetType().GetMethod("cmdAutoFillNumbers_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(pages, new object[] { pages, EventArgs.Empty });
 		}
 
@@ -192,12 +192,12 @@ namespace BrireLix.Tests.SpatialControls5
 		public void NumberRangesInTheDefaultFormatGiveEachGradeItsRange()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5Grades(manager);
+			Layer layer = GradesLayer(manager);
 			using (var form = new Form { Size = new Size(700, 600) })
 			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
 			{
-				SpatialControls5AutoFill(form, pages, layer);
-				SpatialControls5Field<ComboBox>(pages, "cbMapType").SelectedIndex = 1;
+				AutoFill(form, pages, layer);
+				Field<ComboBox>(pages, "cbMapType").SelectedIndex = 1;
 
 				// The theme's own number format is shown and applied as it is.
 				Assert.True(pages.SaveChanges());
@@ -211,11 +211,11 @@ namespace BrireLix.Tests.SpatialControls5
 		public void LinearNumberThemeDrawsAGradeBlendedBetweenTheStopsAroundIt()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5Grades(manager);
+			Layer layer = GradesLayer(manager);
 			using (var form = new Form { Size = new Size(700, 600) })
 			using (var pages = new ucLayerProperties { Dock = DockStyle.Fill })
 			{
-				SpatialControls5AutoFill(form, pages, layer);
+				AutoFill(form, pages, layer);
 				Assert.True(pages.SaveChanges());
 				Geometry[] points = layer.AllGeometries.ToArray();
 				SVUColor one = layer.RenderAttributesFor(points[0]).Colour, three = layer.RenderAttributesFor(points[2]).Colour;
@@ -235,8 +235,8 @@ namespace BrireLix.Tests.SpatialControls5
 			try
 			{
 				var manager = new SceneManager();
-				Layer roads = SpatialControls5Layer(manager, "roads");
-				Layer rivers = SpatialControls5Layer(manager, "rivers");
+				Layer roads = NewLayer(manager, "roads");
+				Layer rivers = NewLayer(manager, "rivers");
 				roads.DefaultColour = SVUColor.FromArgb(255, 180, 20, 20);
 				using (var pages = new ucLayerProperties())
 				{

@@ -3,18 +3,18 @@ using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls5
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's loader panels as the layer property pages find them (LayerLoaderUIMaps), on a layer made here.</summary>
 	[Collection("WinForms")]
-	public class SpatialControls5LoaderPanelTests
+	public class LoaderPanelTests
 	{
 		[Fact]
 		public void DgnPanelReadsAndWritesTheLoadTypeInTheLoadersCommandForm()
 		{
 			var manager = new SceneManager();
 			manager.LayerSet.ConnectionStrings["drawings"] = "/data/dgn";
-			Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "plan");
+			Layer layer = LayerPropertiesTests.NewLayer(manager, "plan");
 			layer.CommandText = "site.dgn|ByLayer";
 			layer.ConnectionString = "drawings";
 			var loader = new DGNFileLayerLoader { Layer = layer };
@@ -39,7 +39,7 @@ namespace BrireLix.Tests.SpatialControls5
 		public void GrdLoaderGetsTheGrdPanelWhichKeepsTheLayersGridType()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls5LayerPropertiesTests.SpatialControls5Layer(manager, "grades");
+			Layer layer = LayerPropertiesTests.NewLayer(manager, "grades");
 			layer.CommandText = "model.grd,Polygons,Grade";
 			var loader = new GRDFileLayerLoader { Layer = layer };
 
