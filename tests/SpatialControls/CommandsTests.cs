@@ -10,16 +10,16 @@ using BrireLix.Spatial.VU;
 using BrireLix.Spatial.VU.Commands;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls6
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>
 	/// 026's geometry and data commands started as the viewer starts them (the command is handed the scene manager), on a
 	/// SceneManager and layers made here: the scene stays behind its licence check, so the windows they open have no owner.
 	/// </summary>
 	[Collection("WinForms")]
-	public class SpatialControls6CommandsTests
+	public class CommandsTests
 	{
-		private static Layer SpatialControls6Layer(SceneManager manager, string key, params string[] wkt)
+		private static Layer NewLayer(SceneManager manager, string key, params string[] wkt)
 		{
 			var table = new DataTable(key);
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -27,18 +27,18 @@ namespace BrireLix.Tests.SpatialControls6
 			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key, AllowGraphicEditing = true };
 		}
 
-		private static IEnumerable<Control> SpatialControls6All(Control c)
+		private static IEnumerable<Control> AllControls(Control c)
 		{
 			foreach (Control child in c.Controls)
 			{
 				yield return child;
-				foreach (Control d in SpatialControls6All(child)) yield return d;
+				foreach (Control d in AllControls(child)) yield return d;
 			}
 		}
 
 		/// <summary>Starts the command on the manager, clicks the named button of the window it opened and closes the window.
 		/// Message boxes the click shows are closed and their texts returned.</summary>
-		private static List<string> SpatialControls6Run<TForm>(CommandHandlerBase command, SceneManager manager, string button, Action<TForm> setUp = null, Func<TForm, bool> done = null) where TForm : Form
+		private static List<string> RunCommand<TForm>(CommandHandlerBase command, SceneManager manager, string button, Action<TForm> setUp = null, Func<TForm, bool> done = null) where TForm : Form
 		{
 			var messages = new List<string>();
 			var closer = new Timer { Interval = 50 };
@@ -61,7 +61,7 @@ namespace BrireLix.Tests.SpatialControls6
 				{
 					setUp?.Invoke(form);
 					// Clicked as a user would, also when its tab page is not the one showing (PerformClick skips hidden buttons).
-					Control target = SpatialControls6All(form).Single(c => c.Name == button);
+					Control target = AllControls(form).Single(c => c.Name == button);
 					typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(target, new object[] { EventArgs.Empty });
 					Application.DoEvents();
 					// A job run on a worker thread: its window is pumped until it is done (10 s at most).
@@ -85,48 +85,48 @@ namespace BrireLix.Tests.SpatialControls6
 			return messages;
 		}
 
-		private static bool SpatialControls6Is3D(Geometry g) => (int)g.BaseObject().GeometryCode > 1000;
+		private static bool Is3D(Geometry g) => (int)g.BaseObject().GeometryCode > 1000;
 
-		private static T SpatialControls6Field<T>(Form form, string name) =>
+		private static T Field<T>(Form form, string name) =>
 			(T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
 
 		[Fact]
 		public void ConvertTo2DFlattensOnlyTheHighlightedEditableGeometries()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls6Layer(manager, "survey", "LINESTRING Z (0 0 5,10 0 6)", "LINESTRING Z (0 5 7,10 5 8)");
+			Layer layer = NewLayer(manager, "survey", "LINESTRING Z (0 0 5,10 0 6)", "LINESTRING Z (0 5 7,10 5 8)");
 			Geometry first = layer.AllGeometries.First();
 			first.Highlighted = true;
 
-			SpatialControls6Run<frmConvertTo2D>(new ConvertTo2DCommand(), manager, "cmdConvert");
+			RunCommand<frmConvertTo2D>(new ConvertTo2DCommand(), manager, "cmdConvert");
 
 			List<Geometry> after = layer.AllGeometries.ToList();
 			Assert.Equal(2, after.Count);
-			Assert.Single(after, g => SpatialControls6Is3D(g));
-			Assert.Contains(after, g => !SpatialControls6Is3D(g) && g.Bounds().Center().Y == 0);
+			Assert.Single(after, g => Is3D(g));
+			Assert.Contains(after, g => !Is3D(g) && g.Bounds().Center().Y == 0);
 		}
 
 		[Fact]
 		public void ConvertTo2DWithNothingHighlightedSaysSoAndChangesNothing()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls6Layer(manager, "survey", "LINESTRING Z (0 0 5,10 0 6)");
+			Layer layer = NewLayer(manager, "survey", "LINESTRING Z (0 0 5,10 0 6)");
 
-			List<string> messages = SpatialControls6Run<frmConvertTo2D>(new ConvertTo2DCommand(), manager, "cmdConvert");
+			List<string> messages = RunCommand<frmConvertTo2D>(new ConvertTo2DCommand(), manager, "cmdConvert");
 
 			Assert.Contains(messages, m => m.Contains("No editable geometries selected"));
-			Assert.True(SpatialControls6Is3D(layer.AllGeometries.Single()));
+			Assert.True(Is3D(layer.AllGeometries.Single()));
 		}
 
 		[Fact]
 		public void FilterDistanceDropsTheVerticesCloserThanThePrecision()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls6Layer(manager, "roads", "LINESTRING(0 0,0.1 0,0.2 0,10 0,10.05 0,20 0)");
+			Layer layer = NewLayer(manager, "roads", "LINESTRING(0 0,0.1 0,0.2 0,10 0,10.05 0,20 0)");
 			layer.AllGeometries.Single().Highlighted = true;
 
-			SpatialControls6Run<frmFilterDistance>(new FilterDistanceCommand(), manager, "cmdDone",
-				form => SpatialControls6Field<NumericUpDown>(form, "nudPrecision").Value = 1);
+			RunCommand<frmFilterDistance>(new FilterDistanceCommand(), manager, "cmdDone",
+				form => Field<NumericUpDown>(form, "nudPrecision").Value = 1);
 
 			var line = (LineString)layer.AllGeometries.Single().BaseObject();
 			Assert.Equal(3, line.LineVertices.Count);
@@ -136,11 +136,11 @@ namespace BrireLix.Tests.SpatialControls6
 		public void FilterDistanceKeepsTheEndOfA3DLine()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls6Layer(manager, "roads", "LINESTRING Z(0 0 0,1 0 0,1.5 0 0)");
+			Layer layer = NewLayer(manager, "roads", "LINESTRING Z(0 0 0,1 0 0,1.5 0 0)");
 			layer.AllGeometries.Single().Highlighted = true;
 
-			SpatialControls6Run<frmFilterDistance>(new FilterDistanceCommand(), manager, "cmdDone",
-				form => SpatialControls6Field<NumericUpDown>(form, "nudPrecision").Value = 1);
+			RunCommand<frmFilterDistance>(new FilterDistanceCommand(), manager, "cmdDone",
+				form => Field<NumericUpDown>(form, "nudPrecision").Value = 1);
 
 			var line = (LineStringZ)layer.AllGeometries.Single().BaseObject();
 			Assert.Equal(new[] { 0, 1, 1.5 }, line.LineVertices.Select(v => v.X));
@@ -152,13 +152,13 @@ namespace BrireLix.Tests.SpatialControls6
 		public void ExtrapolateSurveyGivesEachAreaTheMeanOfItsRegion()
 		{
 			var manager = new SceneManager();
-			Layer areas = SpatialControls6Layer(manager, "areas", "POINT(0 0)", "POINT(1 0)", "POINT(2 0)");
+			Layer areas = NewLayer(manager, "areas", "POINT(0 0)", "POINT(1 0)", "POINT(2 0)");
 			var area = (DataTable)areas.Data;
 			area.Columns.Add("Area", typeof(string));
 			area.Columns.Add("Region", typeof(string));
 			area.Columns.Add("Au", typeof(double));
 			foreach (var (row, key, region) in new[] { (0, "B", "north"), (1, "A", "south"), (2, "C", "north") }) { area.Rows[row]["Area"] = key; area.Rows[row]["Region"] = region; }
-			Layer survey = SpatialControls6Layer(manager, "survey", "POINT(0 0)", "POINT(1 0)");
+			Layer survey = NewLayer(manager, "survey", "POINT(0 0)", "POINT(1 0)");
 			var samples = (DataTable)survey.Data;
 			samples.Columns.Add("Area", typeof(string));
 			samples.Columns.Add("Au", typeof(double));
@@ -177,15 +177,15 @@ namespace BrireLix.Tests.SpatialControls6
 					started = true;
 					form.SurveyLayer = survey;
 					form.ExtrapolationLayer = areas;
-					SpatialControls6Field<ComboBox>(form, "cbSurveyAreaKey").SelectedItem = "Area";
-					SpatialControls6Field<ComboBox>(form, "cbExtrapolationAreaKey").SelectedItem = "Area";
-					var values = SpatialControls6Field<CheckedListBox>(form, "clbValueColumns");
+					Field<ComboBox>(form, "cbSurveyAreaKey").SelectedItem = "Area";
+					Field<ComboBox>(form, "cbExtrapolationAreaKey").SelectedItem = "Area";
+					var values = Field<CheckedListBox>(form, "clbValueColumns");
 					values.SetItemChecked(values.Items.IndexOf("Au"), true);
-					var segments = SpatialControls6Field<CheckedListBox>(form, "cbSegmentationColumns");
+					var segments = Field<CheckedListBox>(form, "cbSegmentationColumns");
 					segments.SetItemChecked(segments.Items.IndexOf("Region"), true);
-					SpatialControls6Field<Button>(form, "cmdExtrapolate").PerformClick();
+					Field<Button>(form, "cmdExtrapolate").PerformClick();
 				}
-				else if (SpatialControls6Field<System.Threading.Tasks.Task>(form, "task") == null)
+				else if (Field<System.Threading.Tasks.Task>(form, "task") == null)
 				{
 					fill.Stop();
 					form.Close();
@@ -203,7 +203,7 @@ namespace BrireLix.Tests.SpatialControls6
 		public void CreateIdsNumbersTheRowsByTheCheckedColumn()
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls6Layer(manager, "wells", "POINT(0 0)", "POINT(1 1)", "POINT(2 2)");
+			Layer layer = NewLayer(manager, "wells", "POINT(0 0)", "POINT(1 1)", "POINT(2 2)");
 			var table = (DataTable)layer.Data;
 			table.Columns.Add("Owner", typeof(string));
 			table.Columns.Add("ID", typeof(int));
@@ -212,7 +212,7 @@ namespace BrireLix.Tests.SpatialControls6
 			table.Rows[2]["Owner"] = "b";
 			manager.CurrentLayer = layer;
 
-			SpatialControls6Run<frmCreateIDs>(new CreateIDCommand(), manager, "cmdOK", form => form.SelectedColumns = new[] { "Owner" });
+			RunCommand<frmCreateIDs>(new CreateIDCommand(), manager, "cmdOK", form => form.SelectedColumns = new[] { "Owner" });
 
 			Assert.Equal(new object[] { 1, 0, 1 }, table.Rows.Cast<DataRow>().Select(r => r["ID"]).ToArray());
 		}
@@ -221,12 +221,12 @@ namespace BrireLix.Tests.SpatialControls6
 		public void CopyOffsetAddsShiftedCopiesToTheNewObjectsLayer()
 		{
 			var manager = new SceneManager();
-			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(1 2)", "POINT(5 5)");
-			Layer drawn = SpatialControls6Layer(manager, "drawn");
+			Layer wells = NewLayer(manager, "wells", "POINT(1 2)", "POINT(5 5)");
+			Layer drawn = NewLayer(manager, "drawn");
 			manager.NewObjectlayer = drawn;
 			wells.AllGeometries.First().Highlighted = true;
 
-			SpatialControls6Run<frmCopyOffset>(new CopyOffsetCommand(), manager, "cmdCopy", form =>
+			RunCommand<frmCopyOffset>(new CopyOffsetCommand(), manager, "cmdCopy", form =>
 			{
 				form.IsShiftTransform = true;
 				form.ShiftXForm = new AffineTransform(10, 20, 0);
@@ -242,14 +242,14 @@ namespace BrireLix.Tests.SpatialControls6
 		public void ProjectOutDrawsOneOffsetLinePerRowOnTheNewObjectsLayer()
 		{
 			var manager = new SceneManager();
-			Layer drawn = SpatialControls6Layer(manager, "drawn");
+			Layer drawn = NewLayer(manager, "drawn");
 			manager.NewObjectlayer = drawn;
 			Geometry crest = Geometry.Parse("LINESTRING Z (0 0 100,100 0 100)");
 
-			SpatialControls6Run<frmProjectOut>(new ProjectOutCommand(), manager, "cmdDrawAsLines", form =>
+			RunCommand<frmProjectOut>(new ProjectOutCommand(), manager, "cmdDrawAsLines", form =>
 			{
 				form.BaseGeometry = crest;
-				var rows = SpatialControls6Field<frmProjectOut.ProjectEntries>(form, "entries");
+				var rows = Field<frmProjectOut.ProjectEntries>(form, "entries");
 				((frmProjectOut.ProjectEntry)rows.AddNew()).Hor = 5;
 				var second = (frmProjectOut.ProjectEntry)rows.AddNew();
 				second.Hor = 5;
@@ -266,17 +266,17 @@ namespace BrireLix.Tests.SpatialControls6
 		public void AutoClusterNumbersNearbyFeaturesTogether()
 		{
 			var manager = new SceneManager();
-			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(0 0)", "POINT(10 10)", "POINT(0.01 0)", "POINT(10.01 10)");
+			Layer wells = NewLayer(manager, "wells", "POINT(0 0)", "POINT(10 10)", "POINT(0.01 0)", "POINT(10.01 10)");
 			var table = (DataTable)wells.Data;
 			table.Columns.Add("Cluster", typeof(int));
 			table.Columns.Add("Weight", typeof(double));
 
-			SpatialControls6Run<frmAutoCluster>(new AutoClusterCommand(), manager, "cmdCompute", form =>
+			RunCommand<frmAutoCluster>(new AutoClusterCommand(), manager, "cmdCompute", form =>
 			{
 				form.SelectedLayer = wells;
-				SpatialControls6Field<ComboBox>(form, "cbField").SelectedItem = table.Columns["Cluster"];
+				Field<ComboBox>(form, "cbField").SelectedItem = table.Columns["Cluster"];
 				// Count: each feature weighs one, at most two a cluster.
-				SpatialControls6Field<ComboBox>(form, "cbAggregation").SelectedIndex = 1;
+				Field<ComboBox>(form, "cbAggregation").SelectedIndex = 1;
 				form.AggregationLimit = 2;
 			});
 
@@ -291,20 +291,20 @@ namespace BrireLix.Tests.SpatialControls6
 		public void AutoClusterNumbersNewClustersAfterTheHighestExistingOne()
 		{
 			var manager = new SceneManager();
-			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(0 0)", "POINT(0.01 0)", "POINT(10 10)", "POINT(10.01 10)", "POINT(20 20)", "POINT(20.01 20)");
+			Layer wells = NewLayer(manager, "wells", "POINT(0 0)", "POINT(0.01 0)", "POINT(10 10)", "POINT(10.01 10)", "POINT(20 20)", "POINT(20.01 20)");
 			var table = (DataTable)wells.Data;
 			table.Columns.Add("Cluster", typeof(int));
 			table.Columns.Add("Weight", typeof(double));
 			for (int i = 0; i < 4; i++) table.Rows[i]["Cluster"] = i / 2;
 			foreach (Geometry g in wells.AllGeometries.Skip(4)) g.Highlighted = true;
 
-			SpatialControls6Run<frmAutoCluster>(new AutoClusterCommand(), manager, "cmdCompute", form =>
+			RunCommand<frmAutoCluster>(new AutoClusterCommand(), manager, "cmdCompute", form =>
 			{
 				form.SelectedLayer = wells;
-				SpatialControls6Field<ComboBox>(form, "cbField").SelectedItem = table.Columns["Cluster"];
-				SpatialControls6Field<ComboBox>(form, "cbAggregation").SelectedIndex = 1;
+				Field<ComboBox>(form, "cbField").SelectedItem = table.Columns["Cluster"];
+				Field<ComboBox>(form, "cbAggregation").SelectedIndex = 1;
 				form.AggregationLimit = 2;
-				SpatialControls6Field<CheckBox>(form, "chkSelected").Checked = true;
+				Field<CheckBox>(form, "chkSelected").Checked = true;
 			});
 
 			Assert.Equal(new object[] { 0, 0, 1, 1, 2, 2 }, table.Rows.Cast<DataRow>().Select(r => r["Cluster"]).ToArray());
@@ -314,7 +314,7 @@ namespace BrireLix.Tests.SpatialControls6
 		public void ReverseAndLineToPolygonChangeTheHighlightedLinesInPlace()
 		{
 			var manager = new SceneManager();
-			Layer roads = SpatialControls6Layer(manager, "roads", "LINESTRING(0 0,10 0,10 10,0 10,0 0)", "LINESTRING(5 5,6 6)");
+			Layer roads = NewLayer(manager, "roads", "LINESTRING(0 0,10 0,10 10,0 10,0 0)", "LINESTRING(5 5,6 6)");
 			Geometry ring = roads.AllGeometries.First();
 			ring.Highlighted = true;
 
@@ -332,7 +332,7 @@ namespace BrireLix.Tests.SpatialControls6
 		public void MoveGeometriesTakesTheHighlightedFeaturesToTheTypedPoint()
 		{
 			var manager = new SceneManager();
-			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(1 2)", "POINT(3 2)", "POINT(50 50)");
+			Layer wells = NewLayer(manager, "wells", "POINT(1 2)", "POINT(3 2)", "POINT(50 50)");
 			foreach (Geometry g in wells.AllGeometries.Take(2)) g.Highlighted = true;
 
 			new MoveGeometries { Manager = manager };
@@ -353,7 +353,7 @@ namespace BrireLix.Tests.SpatialControls6
 		public void ViewRelationsKeepsTheRelationMadeInItsDialog()
 		{
 			var manager = new SceneManager();
-			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(0 0)");
+			Layer wells = NewLayer(manager, "wells", "POINT(0 0)");
 			((DataTable)wells.Data).Columns.Add("ID", typeof(int));
 			var samples = new Layer(manager, "samples", wells.Children, true) { Description = "samples", Data = new DataTable("samples") };
 			((DataTable)samples.Data).Columns.Add("WellID", typeof(int));
@@ -369,12 +369,12 @@ namespace BrireLix.Tests.SpatialControls6
 				fill.Stop();
 				try
 				{
-					var buttons = SpatialControls6All(dialog).OfType<Button>().ToList();
+					var buttons = AllControls(dialog).OfType<Button>().ToList();
 					buttons.Single(b => b.Text == "Add").PerformClick();
-					var combos = SpatialControls6All(dialog).OfType<ComboBox>().ToList();
+					var combos = AllControls(dialog).OfType<ComboBox>().ToList();
 					combos.Single(c => c.Name == "cbParent").SelectedItem = wells;
 					combos.Single(c => c.Name == "cbChild").SelectedItem = samples;
-					SpatialControls6All(dialog).OfType<DataGridView>().Single().Rows.Add("ID", "WellID");
+					AllControls(dialog).OfType<DataGridView>().Single().Rows.Add("ID", "WellID");
 					buttons.Single(b => b.Text == "OK").PerformClick();
 				}
 				finally
@@ -396,17 +396,17 @@ namespace BrireLix.Tests.SpatialControls6
 		public void AggregateLayersSumsThePointsInsideEachBlock()
 		{
 			var manager = new SceneManager();
-			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(1 1)", "POINT(2 2)", "POINT(20 20)");
+			Layer wells = NewLayer(manager, "wells", "POINT(1 1)", "POINT(2 2)", "POINT(20 20)");
 			var source = (DataTable)wells.Data;
 			source.Columns.Add("Tonnes", typeof(double));
 			for (int i = 0; i < 3; i++) source.Rows[i]["Tonnes"] = new[] { 2.0, 3.0, 100.0 }[i];
-			Layer blocks = SpatialControls6Layer(manager, "blocks", "POLYGON((0 0,10 0,10 10,0 10,0 0))", "POLYGON((15 15,30 15,30 30,15 30,15 15))");
+			Layer blocks = NewLayer(manager, "blocks", "POLYGON((0 0,10 0,10 10,0 10,0 0))", "POLYGON((15 15,30 15,30 30,15 30,15 15))");
 
-			SpatialControls6Run<AggregateLayersForm>(new AggregateLayersCommand(), manager, "AggregateButton", form =>
+			RunCommand<AggregateLayersForm>(new AggregateLayersCommand(), manager, "AggregateButton", form =>
 			{
-				SpatialControls6Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "LayerFromComboBox").SelectedLayer = wells;
-				SpatialControls6Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "LayerToComboBox").SelectedLayer = blocks;
-				var rows = SpatialControls6Field<System.ComponentModel.BindingList<BrireLix.Spatial.VU.Aggregation.AggregationDataField>>(form, "_GridDataFields");
+				Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "LayerFromComboBox").SelectedLayer = wells;
+				Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "LayerToComboBox").SelectedLayer = blocks;
+				var rows = Field<System.ComponentModel.BindingList<BrireLix.Spatial.VU.Aggregation.AggregationDataField>>(form, "_GridDataFields");
 				rows.Clear();
 				rows.Add(new BrireLix.Spatial.VU.Aggregation.AggregationDataField { Field = "Tonnes", Aggregation = BrireLix.Spatial.VU.Aggregation.AggregationEnum.Sum, NewName = "TotalTonnes" });
 			}, form => !form.Visible);
@@ -420,13 +420,13 @@ namespace BrireLix.Tests.SpatialControls6
 		{
 			// The match measures distances on the earth: the scene needs its projection (here WGS 84, unprojected).
 			var manager = new SceneManager { ProjectionWKT = "GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]]" };
-			Layer wells = SpatialControls6Layer(manager, "wells", "POINT(0 0)", "POINT(1 1)");
+			Layer wells = NewLayer(manager, "wells", "POINT(0 0)", "POINT(1 1)");
 			var input = (DataTable)wells.Data;
 			input.Columns.Add("Name", typeof(string));
 			input.Rows[0]["Name"] = "North Shaft";
 			input.Rows[1]["Name"] = "South Pit";
 			// Within the 500 m search radius (in degrees here) of the first well lie two records; only one shares its words.
-			Layer register = SpatialControls6Layer(manager, "register", "POINT(0.002 0)", "POINT(0.001 0)", "POINT(1.001 1)");
+			Layer register = NewLayer(manager, "register", "POINT(0.002 0)", "POINT(0.001 0)", "POINT(1.001 1)");
 			var reference = (DataTable)register.Data;
 			reference.Columns.Add("Title", typeof(string));
 			reference.Rows[0]["Title"] = "Quarry East";
@@ -434,13 +434,13 @@ namespace BrireLix.Tests.SpatialControls6
 			reference.Rows[2]["Title"] = "Pit South";
 			DataTable results = null;
 
-			List<string> messages = SpatialControls6Run<frmMatchPoints>(new MatchPointsCommand(), manager, "cmdMatch", form =>
+			List<string> messages = RunCommand<frmMatchPoints>(new MatchPointsCommand(), manager, "cmdMatch", form =>
 			{
-				SpatialControls6Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "cbLayerToMatchFrom").SelectedLayer = wells;
-				SpatialControls6Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "cbUsingBaseLayer").SelectedLayer = register;
-				SpatialControls6Field<System.ComponentModel.BindingList<frmMatchPoints.MatchItem>>(form, "items")
+				Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "cbLayerToMatchFrom").SelectedLayer = wells;
+				Field<BrireLix.Spatial.Controls.UserControls.ucLayerChoices>(form, "cbUsingBaseLayer").SelectedLayer = register;
+				Field<System.ComponentModel.BindingList<frmMatchPoints.MatchItem>>(form, "items")
 					.Add(new frmMatchPoints.MatchItem { InMatchColumns = "Name", BaseMatchColumns = "Title" });
-			}, form => (results = SpatialControls6Field<DevExpress.XtraGrid.GridControl>(form, "gdResults").DataSource as DataTable) != null);
+			}, form => (results = Field<DevExpress.XtraGrid.GridControl>(form, "gdResults").DataSource as DataTable) != null);
 
 			Assert.True(results != null, string.Join(" | ", messages));
 			Assert.Equal(new[] { "shaft north", "Pit South" }, results.Rows.Cast<DataRow>().Select(r => (string)r["Title"]).ToArray());
@@ -463,8 +463,8 @@ namespace BrireLix.Tests.SpatialControls6
 				press.Stop();
 				try
 				{
-					Assert.Contains("samples", SpatialControls6All(dialog).OfType<ListBox>().Single().Items.Cast<object>());
-					SpatialControls6All(dialog).OfType<Button>().Single(b => b.Text == "Load").PerformClick();
+					Assert.Contains("samples", AllControls(dialog).OfType<ListBox>().Single().Items.Cast<object>());
+					AllControls(dialog).OfType<Button>().Single(b => b.Text == "Load").PerformClick();
 				}
 				finally
 				{
@@ -486,11 +486,11 @@ namespace BrireLix.Tests.SpatialControls6
 		public void CompareStringsReportsTheRouteDeviationOfTheActualLineFromThePlan(string actual, string expected)
 		{
 			var manager = new SceneManager();
-			Layer layer = SpatialControls6Layer(manager, "haul", new[] { "LINESTRING(0 0,100 0)", actual, "POLYGON((0 0,1 0,1 1,0 0))" }.Where(w => w != null).ToArray());
+			Layer layer = NewLayer(manager, "haul", new[] { "LINESTRING(0 0,100 0)", actual, "POLYGON((0 0,1 0,1 1,0 0))" }.Where(w => w != null).ToArray());
 			foreach (Geometry g in layer.AllGeometries) g.Highlighted = true;
 			Label result = null;
 
-			SpatialControls6Run<frmCompareStrings>(new CompareStringsCommand(), manager, "cmdCompare", form => result = SpatialControls6All(form).OfType<Label>().Single());
+			RunCommand<frmCompareStrings>(new CompareStringsCommand(), manager, "cmdCompare", form => result = AllControls(form).OfType<Label>().Single());
 
 			Assert.Contains(expected, result.Text);
 		}
