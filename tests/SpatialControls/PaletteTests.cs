@@ -7,13 +7,13 @@ using BrireLix.Spatial.VU.Colours;
 using DevExpress.XtraTab;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls7
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's palette window (frmColours over ucColourList): the user's palettes outlive the window through the part's settings.</summary>
 	[Collection("WinForms")]
-	public class SpatialControls7PaletteTests
+	public class PaletteTests
 	{
-		private const BindingFlags SpatialControls7Private = BindingFlags.Instance | BindingFlags.NonPublic;
+		private const BindingFlags NonPublicInstance = BindingFlags.Instance | BindingFlags.NonPublic;
 
 		[Fact]
 		public void PaletteEditedInTheWindowIsThereAgainWhenTheWindowReopens()
@@ -28,14 +28,14 @@ namespace BrireLix.Tests.SpatialControls7
 					first.Show();
 					var palette = new ColorSet { Name = "Survey" };
 					palette.Add(Color.FromArgb(255, 10, 20, 30));
-					typeof(frmColours).GetMethod("AddPalette", SpatialControls7Private).Invoke(first, new object[] { palette, "" });
-					typeof(frmColours).GetMethod("insertColourToolStripMenuItem_Click", SpatialControls7Private).Invoke(first, new object[] { null, EventArgs.Empty });
+					typeof(frmColours).GetMethod("AddPalette", NonPublicInstance).Invoke(first, new object[] { palette, "" });
+					typeof(frmColours).GetMethod("insertColourToolStripMenuItem_Click", NonPublicInstance).Invoke(first, new object[] { null, EventArgs.Empty });
 					first.Close();
 				}
 				using (var second = new frmColours())
 				{
 					second.Show();
-					var tabs = (XtraTabControl)typeof(frmColours).GetField("xtraTabPalettes", SpatialControls7Private).GetValue(second);
+					var tabs = (XtraTabControl)typeof(frmColours).GetField("xtraTabPalettes", NonPublicInstance).GetValue(second);
 					XtraTabPage page = tabs.TabPages.Cast<XtraTabPage>().Single(p => p.Text == "Survey");
 					Assert.Same(page, tabs.SelectedTabPage);
 					Assert.Equal(new[] { Color.FromArgb(255, 10, 20, 30).ToArgb(), Color.White.ToArgb() }, second.CurrentList.Colors.Select(c => c.ToArgb()));

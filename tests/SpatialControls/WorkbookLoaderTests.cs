@@ -7,11 +7,11 @@ using BrireLix.Spatial.VU;
 using DevExpress.Spreadsheet;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls7
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's workbook layer panel over 040's ExternalExcelLayerLoader, on a layer and a workbook made here.</summary>
 	[Collection("WinForms")]
-	public class SpatialControls7WorkbookLoaderTests
+	public class WorkbookLoaderTests
 	{
 		[Fact]
 		public void RangeChosenInThePanelIsLoadedAsTheLayersRecords()

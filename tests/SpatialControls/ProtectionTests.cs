@@ -11,13 +11,13 @@ using BrireLix.Spatial.VU;
 using BrireLix.Spatial.VU.Saving;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls7
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's file protection page and the SVU file loader panel, on a SceneManager and layers made here (the scene stays behind its licence check).</summary>
 	[Collection("WinForms")]
-	public class SpatialControls7ProtectionTests
+	public class ProtectionTests
 	{
-		private static Layer SpatialControls7SvuLayer(SceneManager manager, string key, string folder)
+		private static Layer SvuLayer(SceneManager manager, string key, string folder)
 		{
 			var table = new DataTable(key);
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -36,7 +36,7 @@ namespace BrireLix.Tests.SpatialControls7
 			Directory.CreateDirectory(folder);
 			try
 			{
-				Layer source = SpatialControls7SvuLayer(manager, "holes", folder);
+				Layer source = SvuLayer(manager, "holes", folder);
 				var fields = new FieldList { DataSource = source };
 				using (var page = new ucFileProtection { TargetFields = fields })
 				{
@@ -82,7 +82,7 @@ namespace BrireLix.Tests.SpatialControls7
 			Directory.CreateDirectory(folder);
 			try
 			{
-				Layer source = SpatialControls7SvuLayer(manager, "holes", folder);
+				Layer source = SvuLayer(manager, "holes", folder);
 				new SVUFileLayerLoader { Layer = source }.Save(folder, null, "holes");
 				Layer opened = new Layer(manager, "opened", manager.LayerSet, true) { ConnectionString = folder, CommandText = "holes.svu" };
 				var loader = new SVUFileLayerLoader { Layer = opened };

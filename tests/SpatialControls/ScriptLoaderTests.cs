@@ -3,11 +3,11 @@ using BrireLix.Spatial.Controls.LayerLoaders;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls7
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's JavaScript layer panel over 031's JSLayerLoader, on a layer made here (the scene stays behind its licence check).</summary>
 	[Collection("WinForms")]
-	public class SpatialControls7ScriptLoaderTests
+	public class ScriptLoaderTests
 	{
 		[Fact]
 		public void ScriptWrittenInThePanelLoadsTheTableItReturnsIntoTheLayer()
