@@ -3,11 +3,11 @@ using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls8
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's SQLite layer panel SqlLayerEditor4 over 040's SqliteLayerLoader, on a layer made here (the scene stays behind its licence check).</summary>
 	[Collection("WinForms")]
-	public class SpatialControls8SqliteEditorTests
+	public class SqliteEditorTests
 	{
 		[Fact]
 		public void PanelShowsTheLayersDatabaseAndSavesItWithTheEditedQuery()

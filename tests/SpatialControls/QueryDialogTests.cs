@@ -8,11 +8,11 @@ using BrireLix.SQL.Engine;
 using BrireLix.SQL.QueryBuilderControls;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls8
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's query dialog (the SQL layer editors' query builder) over a SQLite file made here, with the provider its caller names.</summary>
 	[Collection("WinForms")]
-	public class SpatialControls8QueryDialogTests
+	public class QueryDialogTests
 	{
 		[Fact]
 		public void DialogListsTheFilesTablesAndHandsBackTheQueryMadeOnThem()

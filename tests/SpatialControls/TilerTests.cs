@@ -7,7 +7,7 @@ using BrireLix.Spatial.Controls.Commands;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls8
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>
 	/// The map tilers (031 Tiler/MultiTiler, TileItem) and 026's tile window. A tile's extent and image come from the capture scene the
@@ -15,7 +15,7 @@ namespace BrireLix.Tests.SpatialControls8
 	/// scales, the window's own checks).
 	/// </summary>
 	[Collection("WinForms")]
-	public class SpatialControls8TilerTests
+	public class TilerTests
 	{
 		[Fact]
 		public void TilesAreNumberedByTheQuadKeyOfTheirZoomLevel()

@@ -2,11 +2,11 @@ using BrireLix.Spatial.LayerLoaders;
 using BrireLix.Spatial.VU;
 using Xunit;
 
-namespace BrireLix.Tests.SpatialControls8
+namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's file layer panel FileLayerEditor2 ("table , method[ , extra]"), on a layer made here (the scene stays behind its licence check).</summary>
 	[Collection("WinForms")]
-	public class SpatialControls8FileEditorTests
+	public class FileEditorTests
 	{
 		[Fact]
 		public void PanelSplitsTheCommandIntoTableMethodAndExtraAndSavesTheMethodsDimension()
