@@ -10,7 +10,7 @@ using Xunit;
 namespace BrireLix.Tests.LayerLoaders
 {
 	/// <summary>
-	/// Issue 84: the Datamine string loader's rows and the Datamine point loader's schema, read from
+	/// The Datamine string loader's rows and the Datamine point loader's schema, read from
 	/// files written through the accessor, as the viewer loads them.
 	/// </summary>
 	public partial class LayerLoaderTests

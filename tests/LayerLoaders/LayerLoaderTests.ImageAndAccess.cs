@@ -9,7 +9,7 @@ using Xunit;
 namespace BrireLix.Tests.LayerLoaders
 {
 	/// <summary>
-	/// Issue 84: the image loader saves a moved image's placement, and the Access loader resolves its
+	/// The image loader saves a moved image's placement, and the Access loader resolves its
 	/// local reference marker.
 	/// </summary>
 	public partial class LayerLoaderTests

@@ -15,16 +15,16 @@ using static BrireLix.Tests.LayerLoaders.LayerLoaderTests;
 namespace BrireLix.Tests.LayerLoaders
 {
 	/// <summary>
-	/// 040's SQLite, SQLite tile, shapefile and WMS loaders on the inputs their mends are about: saving to a table that does
+	/// 040's SQLite, SQLite tile, shapefile and WMS loaders on awkward inputs: saving to a table that does
 	/// not exist yet, exporting keyed and empty fields, panning cached tiles, a shapefile that names a missing field, and a
 	/// WMS view wider than the server's extent.
 	/// </summary>
 	[Collection("WinForms")]
-	public class GridShapeWmsMendTests : IDisposable
+	public class GridShapeWmsTests : IDisposable
 	{
 		private readonly string dir = Path.Combine(Path.GetTempPath(), "l040m-" + Guid.NewGuid().ToString("N"));
 
-		public GridShapeWmsMendTests() { Directory.CreateDirectory(dir); }
+		public GridShapeWmsTests() { Directory.CreateDirectory(dir); }
 
 		public void Dispose() { try { Directory.Delete(dir, true); } catch (IOException) { } }
 
