@@ -15,7 +15,7 @@ using Xunit;
 namespace BrireLix.Tests.MineModellerScreens
 {
     /// <summary>The free station screens, the angle box and the area report, Schuler means, annotate and XYZ import screens.</summary>
-    public class ControlsExportMendTests
+    public class ControlsExportTests
     {
         static T Field<T>(object owner, string name) where T : class
         {

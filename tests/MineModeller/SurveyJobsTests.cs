@@ -10,8 +10,8 @@ using Xunit;
 
 namespace BrireLix.Tests.MineModeller
 {
-    /// <summary>Issue 82: the survey jobs (027) and the template filler (028) as the Mine Modeller joins them.</summary>
-    public class SurveyJobsMendTests
+    /// <summary>The survey jobs (027) and the template filler (028) as the Mine Modeller joins them.</summary>
+    public class SurveyJobsTests
     {
         static T Reload<T>(T job) where T : SurveyJob, new()
         {

@@ -12,7 +12,7 @@ namespace BrireLix.Tests.MineModellerScreens
 {
     /// <summary>The peg, polar peg and tape screens: their buttons, the backsight walk and a change of job.</summary>
     [Collection("WinForms")]
-    public class PegsPointsTapesMendTests
+    public class PegsPointsTapesTests
     {
         [Fact]
         public void PolarPegSaveButtonStoresTheNewPeg()

@@ -13,7 +13,7 @@ namespace BrireLix.Tests.MineModellerScreens
 {
     /// <summary>Mine Modeller screens driven as the main control opens them: their pick boxes, picks and calculations.</summary>
     [Collection("WinForms")]
-    public class ScreensMendTests
+    public class ScreenPicksTests
     {
         /// <summary>The handler a screen armed through EnablePointEvents for the next click on the drawing.</summary>
         static PointEventDelegate Armed(IGraphics graphics) => (PointEventDelegate)graphics.GetType().GetField("clickHandler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(graphics);

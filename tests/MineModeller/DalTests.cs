@@ -8,9 +8,9 @@ using Xunit;
 
 namespace BrireLix.Tests.MineModeller
 {
-	/// <summary>Issue 78: the Mine Modeller's data access layer (025) as the program joins it.</summary>
+	/// <summary>The Mine Modeller's data access layer (025) as the program joins it.</summary>
 	[Collection("WinForms")]
-	public class DalMendTests
+	public class DalTests
 	{
 		/// <summary>The Oracle insert that Update sends for a table with a database-made key (peg jobs): every placeholder it
 		/// names is a parameter of the command.</summary>
