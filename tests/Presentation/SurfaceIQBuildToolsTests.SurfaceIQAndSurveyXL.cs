@@ -24,7 +24,7 @@ namespace BrireLix.Tests.Presentation
     // the scene does to them while they run.
     public partial class SurfaceIQBuildToolsTests
     {
-        static T SurfaceIQMendField<T>(object form, string name) =>
+        static T Field<T>(object form, string name) =>
             (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
         [Fact]
@@ -57,7 +57,7 @@ namespace BrireLix.Tests.Presentation
 
                 // The timer's progress for 150 of 200 surfaces.
                 form.SetProgress(150, 200);
-                var bar = SurfaceIQMendField<ToolStripProgressBar>(form, "pgMain");
+                var bar = Field<ToolStripProgressBar>(form, "pgMain");
                 Assert.Equal(new[] { 150, 200 }, new[] { bar.Value, bar.Maximum });
             }
         }
@@ -69,7 +69,7 @@ namespace BrireLix.Tests.Presentation
             using (var form = new frmContour(host) { Direction = new SPoint3D(0, 0, 1), StartLevel = 10, Interval = 2 })
             {
                 // Pick End Level, then a click in the scene at z = 0 (the scene manager's point with no active scene).
-                SurfaceIQMendField<CheckBox>(form, "chkPickEndLevel").Checked = true;
+                Field<CheckBox>(form, "chkPickEndLevel").Checked = true;
                 host.SceneManager.RaiseMouseClick(host.SceneManager, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 
                 Assert.Equal(-1, form.Direction.Z);
@@ -86,7 +86,7 @@ namespace BrireLix.Tests.Presentation
             using (var wall = new frmBuildWall(host))
             using (var dump = new frmBuildDump(host))
             {
-                var boxes = new[] { SurfaceIQMendField<CheckBox>(wall, "chkDrawBaseline"), SurfaceIQMendField<CheckBox>(dump, "chkDrawBaseline") };
+                var boxes = new[] { Field<CheckBox>(wall, "chkDrawBaseline"), Field<CheckBox>(dump, "chkDrawBaseline") };
                 foreach (var box in boxes)
                     box.Checked = true;
 
@@ -120,21 +120,21 @@ namespace BrireLix.Tests.Presentation
                     var square = new TinZ();
                     square.AddFacet(new SPoint3D(0, 0, z), new SPoint3D(10, 0, z), new SPoint3D(10, 10, z));
                     square.AddFacet(new SPoint3D(0, 0, z), new SPoint3D(10, 10, z), new SPoint3D(0, 10, z));
-                    SurfaceIQMendField<ucGeometryCollection>(form, list).Items.Add(square);
+                    Field<ucGeometryCollection>(form, list).Items.Add(square);
                 }
-                SurfaceIQMendField<NumericUpDown>(form, "numCellSize").Value = 1m;
+                Field<NumericUpDown>(form, "numCellSize").Value = 1m;
                 form.Show();
-                SurfaceIQMendField<DevExpress.XtraTab.XtraTabControl>(form, "tabMain").SelectedTabPage = SurfaceIQMendField<DevExpress.XtraTab.XtraTabPage>(form, "tpNew");
+                Field<DevExpress.XtraTab.XtraTabControl>(form, "tabMain").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(form, "tpNew");
                 // A click on Clear queued behind the run, reached by the run's status updates.
-                var clearNew = SurfaceIQMendField<Button>(form, "cmdClearNew");
+                var clearNew = Field<Button>(form, "cmdClearNew");
                 form.BeginInvoke((Action)(() => clearNew.PerformClick()));
 
                 PresentationInvoke(form, "cmdCutAndFill_Click", null, EventArgs.Empty);
 
-                Assert.Equal("Cut and fill complete", SurfaceIQMendField<ToolStripStatusLabel>(form, "stsLabelMain").Text);
-                var results = (DataTable)SurfaceIQMendField<DevExpress.XtraGrid.GridControl>(form, "gdResults").DataSource;
+                Assert.Equal("Cut and fill complete", Field<ToolStripStatusLabel>(form, "stsLabelMain").Text);
+                var results = (DataTable)Field<DevExpress.XtraGrid.GridControl>(form, "gdResults").DataSource;
                 Assert.Equal(162.0, (double)results.Rows[0]["Volume"], 6);
-                Assert.Single(SurfaceIQMendField<ucGeometryCollection>(form, "ctlNewSurfaces").Items);
+                Assert.Single(Field<ucGeometryCollection>(form, "ctlNewSurfaces").Items);
             }
         }
 

@@ -11,7 +11,7 @@ using Xunit;
 namespace BrireLix.Tests.QubeXL
 {
     /// <summary>
-    /// Issue 86: QubeXL tables (rows cleared, Parquet saved and reloaded, CSV and Excel loads, binary
+    /// QubeXL tables (rows cleared, Parquet saved and reloaded, CSV and Excel loads, binary
     /// write), the object tree and the script string parser.
     /// </summary>
     public partial class QubeXLObjectsTests

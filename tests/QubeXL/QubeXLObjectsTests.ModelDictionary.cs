@@ -8,7 +8,7 @@ using Xunit;
 namespace BrireLix.Tests.QubeXL
 {
     /// <summary>
-    /// Issue 86: the named collections of the QubeXL model engine (049) kept in step on renames, model sets read
+    /// The named collections of the QubeXL model engine (049) kept in step on renames, model sets read
     /// back from XML, indexed columns saved and loaded with their table, and model script files.
     /// </summary>
     public partial class QubeXLObjectsTests
