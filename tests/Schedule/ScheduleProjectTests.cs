@@ -10,9 +10,9 @@ using Task = BrireLix.Schedule.Core.Task;
 namespace BrireLix.Tests.Schedule
 {
 	/// <summary>
-	/// Issue 86 mends of the schedule core: saving and reloading a project, its ID lists and its property bag.
+	/// The schedule core: saving and reloading a project, its ID lists and its property bag.
 	/// </summary>
-	public class ScheduleMendTests
+	public class ScheduleProjectTests
 	{
 		/// <summary>A one-day calendar from Monday 1 January 2024, a crew (duration script "task.Value", rate 1.5) and a task A
 		/// of value 0.5 on it, scheduled; the task and the task type "Ore" are given no description.</summary>
