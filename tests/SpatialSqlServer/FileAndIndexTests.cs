@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialSqlServer
 {
-    public class FileAndIndexMendTests
+    public class FileAndIndexTests
     {
         [Fact]
         public void DegreesMinutesSecondsKeepTheSignBelowOneDegreeAndCarryFullSeconds()

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialSqlServer
 {
-    public class PointPolygonAndShellMendTests
+    public class PointPolygonAndShellTests
     {
         [Fact]
         public void PointsOutsideAPolygonSurviveItsUnionAndDifference()

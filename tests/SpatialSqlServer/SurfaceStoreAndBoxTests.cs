@@ -6,11 +6,11 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialSqlServer
 {
-    public class SurfaceStoreAndBoxMendTests : IDisposable
+    public class SurfaceStoreAndBoxTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "spatialsql-" + Guid.NewGuid().ToString("N"));
 
-        public SurfaceStoreAndBoxMendTests() { Directory.CreateDirectory(dir); }
+        public SurfaceStoreAndBoxTests() { Directory.CreateDirectory(dir); }
 
         public void Dispose() { Directory.Delete(dir, true); }
 

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialSqlServer
 {
-    public class ImportAndCollectionMendTests
+    public class ImportAndCollectionTests
     {
         [Fact]
         public void AreaPortionBelowAPlaneTakesEveryPolygonAndEveryLeg()

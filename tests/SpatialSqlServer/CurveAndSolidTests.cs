@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialSqlServer
 {
-    public class CurveAndSolidMendTests
+    public class CurveAndSolidTests
     {
         [Fact]
         public void ArcsKeepTheirShapeWhenDrawnThroughThreePointsAndWhenMoved()
@@ -45,7 +45,7 @@ namespace BrireLix.Tests.SpatialSqlServer
         [Fact]
         public void DatamineTableKeepsBlankAndFullPrecisionGrades()
         {
-            string path = Path.Combine(Path.GetTempPath(), "mends-" + Guid.NewGuid().ToString("N") + ".dm");
+            string path = Path.Combine(Path.GetTempPath(), "curves-" + Guid.NewGuid().ToString("N") + ".dm");
             try
             {
                 using (var dm = new DatamineAccessor())

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialSqlServer
 {
-    public class GeometryOpsMendTests
+    public class GeometryOpsTests
     {
         [Fact]
         public void LinesJoinInOrderAndExtrudedPolygonHoldsItsInside()

@@ -10,11 +10,11 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialSqlServer
 {
-    public class SurfaceTailMendTests : IDisposable
+    public class SurfaceAndMiningFormatTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "surfacetail-" + Guid.NewGuid().ToString("N"));
 
-        public SurfaceTailMendTests() { Directory.CreateDirectory(dir); }
+        public SurfaceAndMiningFormatTests() { Directory.CreateDirectory(dir); }
 
         public void Dispose() { Directory.Delete(dir, true); }
 

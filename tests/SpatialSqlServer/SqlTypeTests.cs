@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialSqlServer
 {
-    public class SqlTypeMendTests
+    public class SqlTypeTests
     {
         // SQL Server loads a stored value as done here: the parameterless constructor, then Read
         // over the bytes that Write stored.
