@@ -14,7 +14,7 @@ namespace BrireLix.Tests.SpatialVU
 	/// colour table reader, begun behind the scene licence check as in SceneTrackingTests.
 	/// </summary>
 	[Collection("WinForms")]
-	public class SceneManagerDrawerMendTests
+	public class SceneManagerDrawerTests
 	{
 		static Layer PointsLayer(SceneManager manager)
 		{

@@ -13,7 +13,7 @@ namespace BrireLix.Tests.SpatialVU
 	/// A viewer layer's themes saved and read back, its theme list, its key and the tables it takes in as data,
 	/// begun behind the scene licence check (a SceneManager with no scene).
 	/// </summary>
-	public class LayerThemeMendTests
+	public class LayerThemeTests
 	{
 		private static byte[] Wkb(string wkt) => Geometry.FromWKT(wkt).AsBinary().Value;
 

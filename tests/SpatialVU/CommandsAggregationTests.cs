@@ -23,7 +23,7 @@ namespace BrireLix.Tests.SpatialVU
 	/// a scene begun behind its licence check as SceneTrackingTests does (20 px a unit round (5, 5)).
 	/// </summary>
 	[Collection("WinForms")]
-	public class CommandsAggregationMendTests
+	public class CommandsAggregationTests
 	{
 		static Layer Shapes(SceneManager manager, string key, params string[] wkt)
 		{

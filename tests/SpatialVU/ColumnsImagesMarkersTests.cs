@@ -18,11 +18,11 @@ namespace BrireLix.Tests.SpatialVU
 	/// <summary>
 	/// The viewer's column specifications, computed values, colour mappers, image helpers and Oracle decoder, each fed plain input.
 	/// </summary>
-	public class ColumnsImagesMarkersMendTests : IDisposable
+	public class ColumnsImagesMarkersTests : IDisposable
 	{
-		readonly string dir = Path.Combine(Path.GetTempPath(), "vumend-" + Guid.NewGuid().ToString("N"));
+		readonly string dir = Path.Combine(Path.GetTempPath(), "vucolumns-" + Guid.NewGuid().ToString("N"));
 
-		public ColumnsImagesMarkersMendTests() { Directory.CreateDirectory(dir); }
+		public ColumnsImagesMarkersTests() { Directory.CreateDirectory(dir); }
 
 		public void Dispose() { Directory.Delete(dir, true); }
 

@@ -16,7 +16,7 @@ namespace BrireLix.Tests.Viewer
 	/// <summary>
 	/// The stream renderers (binary and markup) as a scene hands them a view, and the printing renderer drawing an image onto a page.
 	/// </summary>
-	public class ViewRendererMendTests
+	public class ViewRendererTests
 	{
 		private static readonly Polygon Square = new Polygon(new LineString(new[] { new SPoint2D(0, 0), new SPoint2D(10, 0), new SPoint2D(10, 10), new SPoint2D(0, 10), new SPoint2D(0, 0) }));
 
