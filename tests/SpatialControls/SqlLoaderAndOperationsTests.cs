@@ -14,7 +14,7 @@ namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's SQL Server save panel (as LayerLoaderUIMaps gives it) and the layer operations window (as the layer menu starts it).</summary>
 	[Collection("WinForms")]
-	public class SqlLoaderAndOperationsMendTests
+	public class SqlLoaderAndOperationsTests
 	{
 		private static T Field<T>(object owner, string name) => LayerPropertiesTests.Field<T>(owner, name);
 

@@ -19,7 +19,7 @@ namespace BrireLix.Tests.SpatialControls
 	/// the orientation window without a scene.
 	/// </summary>
 	[Collection("WinForms")]
-	public class OperationFormsMendTests
+	public class OperationFormsTests
 	{
 		private static T Field<T>(object owner, string name) => LayerPropertiesTests.Field<T>(owner, name);
 

@@ -10,7 +10,7 @@ namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's loader panels, as LayerLoaderUIMaps builds them for a layer's loader, keep what the layer stored.</summary>
 	[Collection("WinForms")]
-	public class LoaderUiMendTests
+	public class LoaderUiTests
 	{
 		[Fact]
 		public void DefaultPanelSavesTheNamedConnectionNotItsText()
@@ -29,7 +29,7 @@ namespace BrireLix.Tests.SpatialControls
 		[Fact]
 		public void WorkbookPanelWithQueryingOnKeepsTheStoredSheetAndRange()
 		{
-			string path = Path.Combine(Path.GetTempPath(), "mend-" + Guid.NewGuid().ToString("N") + ".xlsx");
+			string path = Path.Combine(Path.GetTempPath(), "loaderui-" + Guid.NewGuid().ToString("N") + ".xlsx");
 			var settings = BrireLix.Spatial.Controls.Properties.Settings.Default;
 			bool kept = settings.AutoQueryExcel;
 			try

@@ -9,9 +9,9 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialControls
 {
-	/// <summary>Issue 78: 026's Oracle save panel (as LayerLoaderUIMaps gives it) and the script window.</summary>
+	/// <summary>026's Oracle save panel (as LayerLoaderUIMaps gives it) and the script window.</summary>
 	[Collection("WinForms")]
-	public class EditorsAndScriptingMendTests
+	public class EditorsAndScriptingTests
 	{
 		private static T Field<T>(object owner, string name)
 			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);

@@ -6,7 +6,7 @@ namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's SQL layer panels read a layer's saved connection string into their boxes and write it back on save.</summary>
 	[Collection("WinForms")]
-	public class SqlLayerEditorsMendTests
+	public class SqlLayerEditorsTests
 	{
 		private static Layer NewLayer(string connectionString)
 		{

@@ -17,12 +17,12 @@ namespace BrireLix.Tests.SpatialControls
 	/// on a SceneManager made here (no SpatialVUScene, which stays behind its licence check).
 	/// </summary>
 	[Collection("WinForms")]
-	public class LayerSetAndPlacementMendTests
+	public class LayerSetAndPlacementTests
 	{
-		private static T MendField<T>(object owner, string name)
+		private static T Field<T>(object owner, string name)
 			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
-		private static void MendCall(object owner, string name, params object[] args)
+		private static void CallPrivate(object owner, string name, params object[] args)
 			=> owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
 
 		[Fact]
@@ -41,7 +41,7 @@ namespace BrireLix.Tests.SpatialControls
 				form.Show();
 				Application.DoEvents();
 				Clipboard.SetText("name,x,y\r\nCafé Ñandú,1,2\r\n");
-				MendCall(panel, "toolStripPasteLayer_Click", panel, EventArgs.Empty);
+				CallPrivate(panel, "toolStripPasteLayer_Click", panel, EventArgs.Empty);
 				Layer pasted = manager.LayerSet.Single(l => l.Description == "Pasted layer");
 				Assert.Equal("Café Ñandú", ((DataTable)pasted.Data).Rows[0]["name"]);
 			}
@@ -56,7 +56,7 @@ namespace BrireLix.Tests.SpatialControls
 				data.Columns.Add("Pit");
 				data.Columns.Add("Month");
 				data.Columns.Add("Tonnes", typeof(double));
-				MendField<PivotGridControl>(designer, "ultPivotGridControl1").DataSource = data;
+				Field<PivotGridControl>(designer, "ultPivotGridControl1").DataSource = data;
 				designer.CommandText = "RowArea=Pit;ColumnArea=Month;FilterArea=DataArea=Tonnes;";
 				Assert.Equal("RowArea=Pit;ColumnArea=Month;FilterArea=DataArea=Tonnes;", designer.CommandText);
 			}
@@ -67,8 +67,8 @@ namespace BrireLix.Tests.SpatialControls
 		{
 			using (var panel = new ucPlacePoint())
 			{
-				var pickBase = MendField<CheckBox>(panel, "chkPickBase");
-				var pickCoordinates = MendField<CheckBox>(panel, "chkPickCoordinates");
+				var pickBase = Field<CheckBox>(panel, "chkPickBase");
+				var pickCoordinates = Field<CheckBox>(panel, "chkPickCoordinates");
 				pickBase.Checked = true;
 				pickCoordinates.Checked = true;
 				Assert.True(pickCoordinates.Checked);
@@ -83,9 +83,9 @@ namespace BrireLix.Tests.SpatialControls
 			{
 				Geometry well = Geometry.Parse("POINT(5 5)");
 				panel.SetEditedGeometry(well, -1);
-				MendField<CheckBox>(panel, "chkPickCoordinates").Checked = true;
+				Field<CheckBox>(panel, "chkPickCoordinates").Checked = true;
 				// With no scene the manager's mouse location is the origin.
-				MendCall(panel, "_Scene_MouseClick", panel, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+				CallPrivate(panel, "_Scene_MouseClick", panel, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 				Assert.Equal(0.0, well.Bounds().Center().X, 6);
 			}
 		}
@@ -97,7 +97,7 @@ namespace BrireLix.Tests.SpatialControls
 			{
 				Geometry well = Geometry.Parse("POINT(1.234 5.678)");
 				panel.SetEditedGeometry(well, -1);
-				MendCall(panel, "txtCoordinates_Validating", panel, new System.ComponentModel.CancelEventArgs());
+				CallPrivate(panel, "txtCoordinates_Validating", panel, new System.ComponentModel.CancelEventArgs());
 				Assert.Equal(1.234, well.Bounds().Center().X, 6);
 				Assert.Equal(5.678, well.Bounds().Center().Y, 6);
 			}
@@ -110,7 +110,7 @@ namespace BrireLix.Tests.SpatialControls
 			{
 				panel.Element = new GraphicText("Pit A", new SPoint2D(0, 0), 10) { FontName = FontFamily.Families.First().Name };
 				panel.Element = new GraphicText("Pit B", new SPoint2D(0, 0), 10) { FontName = "" };
-				Assert.Equal("Pit B", MendField<TextBox>(panel, "edText").Text);
+				Assert.Equal("Pit B", Field<TextBox>(panel, "edText").Text);
 			}
 		}
 
@@ -119,10 +119,10 @@ namespace BrireLix.Tests.SpatialControls
 		{
 			using (var panel = new TableLayerLoaderPanel(null))
 			{
-				MendCall(panel, "cbTableService_DropDown", panel, EventArgs.Empty);
-				MendCall(panel, "cbTablename_DropDown", panel, EventArgs.Empty);
-				Assert.Empty(MendField<ComboBox>(panel, "cbTableService").Items);
-				Assert.Empty(MendField<ComboBox>(panel, "cbTablename").Items);
+				CallPrivate(panel, "cbTableService_DropDown", panel, EventArgs.Empty);
+				CallPrivate(panel, "cbTablename_DropDown", panel, EventArgs.Empty);
+				Assert.Empty(Field<ComboBox>(panel, "cbTableService").Items);
+				Assert.Empty(Field<ComboBox>(panel, "cbTablename").Items);
 			}
 		}
 	}

@@ -16,14 +16,14 @@ namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's database table panel (as LayerLoaderUIMaps gives it), the aggregation sums and the layer operation's column menu.</summary>
 	[Collection("WinForms")]
-	public class LoaderPanelsAndConnectionsMendTests
+	public class LoaderPanelsAndConnectionsTests
 	{
 		private static T Field<T>(object owner, string name) => LayerPropertiesTests.Field<T>(owner, name);
 
 		[Fact]
 		public void SqlitePanelSavesATableOfTheSecondDatabasePicked()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "mend-" + Guid.NewGuid().ToString("N"));
+			string dir = Path.Combine(Path.GetTempPath(), "loaderpanels-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			try
 			{

@@ -20,9 +20,9 @@ namespace BrireLix.Tests.SpatialControls
 	/// column and its settings, a removal takes the rows picked, and a preset or a save keeps the data it does not cover.
 	/// </summary>
 	[Collection("WinForms")]
-	public class GridAndLayerPropertiesMendTests
+	public class GridAndLayerPropertiesTests
 	{
-		private static Layer MendWells(SceneManager manager)
+		private static Layer WellsLayer(SceneManager manager)
 		{
 			var wells = new DataTable("wells");
 			wells.Columns.Add("Name", typeof(string));
@@ -36,7 +36,7 @@ namespace BrireLix.Tests.SpatialControls
 		/// Runs a column command of the grid while its dialog is answered: the first showing by fill, each later one with
 		/// Cancel; the failure message is closed.
 		/// </summary>
-		private static void MendColumnCommand(Layer layer, string method, string field, Action<frmEditColumn> fill)
+		private static void RunColumnCommand(Layer layer, string method, string field, Action<frmEditColumn> fill)
 		{
 			int dialogs = 0;
 			bool answered = false;
@@ -80,9 +80,9 @@ namespace BrireLix.Tests.SpatialControls
 		public void AddingAColumnUnderATakenNameKeepsTheColumnThatHasIt()
 		{
 			var manager = new SceneManager();
-			Layer layer = MendWells(manager);
+			Layer layer = WellsLayer(manager);
 			layer.ColumnProperties["Depth"].Format = "0.000";
-			MendColumnCommand(layer, "AddColumn", null, dialog => dialog.ColumnName = "Depth");
+			RunColumnCommand(layer, "AddColumn", null, dialog => dialog.ColumnName = "Depth");
 
 			var wells = (DataTable)layer.Data;
 			Assert.Equal(new[] { "Name", "Depth" }, wells.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
@@ -94,10 +94,10 @@ namespace BrireLix.Tests.SpatialControls
 		public void AFailedColumnEditKeepsTheColumnsStoredSettings()
 		{
 			var manager = new SceneManager();
-			Layer layer = MendWells(manager);
+			Layer layer = WellsLayer(manager);
 			layer.ColumnProperties["Depth"].Format = "0.000";
 			// A column that holds data cannot take another type: the edit fails and is then cancelled.
-			MendColumnCommand(layer, "EditColumn", "Depth", dialog => dialog.DataType = typeof(string));
+			RunColumnCommand(layer, "EditColumn", "Depth", dialog => dialog.DataType = typeof(string));
 
 			Assert.Equal(typeof(double), ((DataTable)layer.Data).Columns["Depth"].DataType);
 			Assert.True(layer.ColumnProperties.ContainsColumn("Depth"));

@@ -20,9 +20,9 @@ namespace BrireLix.Tests.SpatialControls
 	/// best reference row, saved work keeps its rules, and a finished measurement stays drawn.
 	/// </summary>
 	[Collection("WinForms")]
-	public class StatsMatchAndMeasureMendTests
+	public class StatsMatchAndMeasureTests
 	{
-		private static Layer MendLayer(SceneManager manager, string key, string column, params (string wkt, object value)[] rows)
+		private static Layer NewLayer(SceneManager manager, string key, string column, params (string wkt, object value)[] rows)
 		{
 			var table = new DataTable(key);
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -31,7 +31,7 @@ namespace BrireLix.Tests.SpatialControls
 			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key };
 		}
 
-		private static T MendField<T>(object owner, string name)
+		private static T Field<T>(object owner, string name)
 			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
 		/// <summary>Opens the match window for a North Shaft well and a register whose first record near it has no title.</summary>
@@ -39,13 +39,13 @@ namespace BrireLix.Tests.SpatialControls
 		{
 			// The match measures distances on the earth, so the scene has a projection (WGS 84, unprojected).
 			var manager = new SceneManager { ProjectionWKT = BrireLix.Spatial.CoordinateTransformation.LatLongWKT };
-			Layer wells = MendLayer(manager, "wells", "Name", ("POINT(0 0)", "North Shaft"));
-			Layer register = MendLayer(manager, "register", "Title", ("POINT(0.001 0)", null), ("POINT(0.002 0)", "shaft north"));
+			Layer wells = NewLayer(manager, "wells", "Name", ("POINT(0 0)", "North Shaft"));
+			Layer register = NewLayer(manager, "register", "Title", ("POINT(0.001 0)", null), ("POINT(0.002 0)", "shaft north"));
 			new MatchPointsCommand().Manager = manager;
 			var form = Application.OpenForms.OfType<frmMatchPoints>().Single();
-			MendField<ucLayerChoices>(form, "cbLayerToMatchFrom").SelectedLayer = wells;
-			MendField<ucLayerChoices>(form, "cbUsingBaseLayer").SelectedLayer = register;
-			MendField<System.ComponentModel.BindingList<frmMatchPoints.MatchItem>>(form, "items")
+			Field<ucLayerChoices>(form, "cbLayerToMatchFrom").SelectedLayer = wells;
+			Field<ucLayerChoices>(form, "cbUsingBaseLayer").SelectedLayer = register;
+			Field<System.ComponentModel.BindingList<frmMatchPoints.MatchItem>>(form, "items")
 				.Add(new frmMatchPoints.MatchItem { InMatchColumns = "Name", BaseMatchColumns = "Title", IgnoreChars = "-" });
 			return form;
 		}
@@ -59,7 +59,7 @@ namespace BrireLix.Tests.SpatialControls
 				typeof(frmMatchPoints).GetMethod("cmdMatch_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
 				DataTable results = null;
 				var watch = System.Diagnostics.Stopwatch.StartNew();
-				while ((results = MendField<DevExpress.XtraGrid.GridControl>(form, "gdResults").DataSource as DataTable) == null && watch.Elapsed < TimeSpan.FromSeconds(10))
+				while ((results = Field<DevExpress.XtraGrid.GridControl>(form, "gdResults").DataSource as DataTable) == null && watch.Elapsed < TimeSpan.FromSeconds(10))
 				{
 					Application.DoEvents();
 					System.Threading.Thread.Sleep(10);

@@ -12,9 +12,9 @@ using Xunit;
 
 namespace BrireLix.Tests.SpatialControls
 {
-	/// <summary>Issue 78: 026's commands and panels as the viewer starts them, on a SceneManager and layers made here.</summary>
+	/// <summary>026's commands and panels as the viewer starts them, on a SceneManager and layers made here.</summary>
 	[Collection("WinForms")]
-	public class CommandsMendTests
+	public class CommandsAndPanelsTests
 	{
 		private static Layer PolygonLayer(SceneManager manager, string key, string wkt)
 		{

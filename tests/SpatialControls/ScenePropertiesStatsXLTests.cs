@@ -18,7 +18,7 @@ namespace BrireLix.Tests.SpatialControls
 	/// add-in names a selection's columns past ZZ as Excel does.
 	/// </summary>
 	[Collection("WinForms")]
-	public class ScenePropertiesStatsXLMendTests
+	public class ScenePropertiesStatsXLTests
 	{
 		[Fact]
 		public void SceneSettingsKeepTheTooltipDelaySet()

@@ -21,9 +21,9 @@ namespace BrireLix.Tests.SpatialControls
 	/// DGN panel's load type.
 	/// </summary>
 	[Collection("WinForms")]
-	public class FormsAndCommandsMendTests
+	public class FormsAndCommandsTests
 	{
-		private static Layer MendLayer(SceneManager manager, string key, params string[] wkt)
+		private static Layer NewLayer(SceneManager manager, string key, params string[] wkt)
 		{
 			var table = new DataTable(key);
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -31,16 +31,16 @@ namespace BrireLix.Tests.SpatialControls
 			return new Layer(manager, key, manager.LayerSet, true) { Data = table, Description = key, AllowGraphicEditing = true };
 		}
 
-		private static T MendField<T>(object owner, string name)
+		private static T Field<T>(object owner, string name)
 			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
 		[Fact]
 		public void PointsOfMixedDimensionMakeAPolygonOfTheirZPoints()
 		{
 			var manager = new SceneManager();
-			Layer corners = MendLayer(manager, "corners", "POINT Z(0 0 1)", "POINT Z(10 0 1)", "POINT Z(10 10 1)", "POINT Z(0 10 1)", "POINT(5 5)");
+			Layer corners = NewLayer(manager, "corners", "POINT Z(0 0 1)", "POINT Z(10 0 1)", "POINT Z(10 10 1)", "POINT Z(0 10 1)", "POINT(5 5)");
 			foreach (Geometry g in corners.AllGeometries) g.Highlighted = true;
-			Layer made = MendLayer(manager, "made");
+			Layer made = NewLayer(manager, "made");
 			manager.NewObjectlayer = made;
 			manager.CurrentCommand = new LineOrPolyFromPointsCommand { Type = LineOrPolyFromPointsCommand.GeoType.Polygon };
 			Geometry polygon = made.AllGeometries.Single();
@@ -52,7 +52,7 @@ namespace BrireLix.Tests.SpatialControls
 		public void MoveEndedByAnotherCommandLeavesNoHiddenWindow()
 		{
 			var manager = new SceneManager();
-			MendLayer(manager, "wells", "POINT(1 2)").AllGeometries.Single().Highlighted = true;
+			NewLayer(manager, "wells", "POINT(1 2)").AllGeometries.Single().Highlighted = true;
 			manager.CurrentCommand = new MoveGeometries();
 			Assert.Single(Application.OpenForms.OfType<frmPlacePoint>());
 			manager.CurrentCommand = null;
@@ -66,8 +66,8 @@ namespace BrireLix.Tests.SpatialControls
 			manager.CurrentCommand = new ShowDrawRectangleCommand();
 			var form = Application.OpenForms.OfType<frmDrawRectangle>().Single();
 			// Lock is off, so the length box is off too.
-			Assert.False(MendField<NumericUpDown>(form, "numLength").Enabled);
-			MendField<CheckBox>(form, "chkDraw").Checked = true;
+			Assert.False(Field<NumericUpDown>(form, "numLength").Enabled);
+			Field<CheckBox>(form, "chkDraw").Checked = true;
 			Assert.IsType<DrawRectangleCommand>(manager.CurrentCommand);
 			form.Close();
 			Assert.IsNotType<DrawRectangleCommand>(manager.CurrentCommand);
@@ -93,7 +93,7 @@ namespace BrireLix.Tests.SpatialControls
 		public void DgnPanelKeepsTheLoadTypeOfALayerWithNoFileYet()
 		{
 			var manager = new SceneManager();
-			Layer layer = MendLayer(manager, "plan");
+			Layer layer = NewLayer(manager, "plan");
 			layer.CommandText = "|ByLayer";
 			using (var panel = Assert.IsType<DGNFileLayerLoaderUICtl>(LayerLoaderUIMaps.GetUI(new DGNFileLayerLoader { Layer = layer })))
 			{

@@ -16,18 +16,18 @@ using Xunit;
 namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>
-	/// Issue 80: 026's XML browser window loading one file after another, and the auto cluster and circle windows as their
+	/// 026's XML browser window loading one file after another, and the auto cluster and circle windows as their
 	/// commands open them on a SceneManager and layers made here.
 	/// </summary>
 	[Collection("WinForms")]
-	public class XmlBrowserAndClusterMendTests
+	public class XmlBrowserAndClusterTests
 	{
-		private static T MendField<T>(object owner, string name)
+		private static T Field<T>(object owner, string name)
 			=> (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
 		/// <summary>Opens the auto cluster window with its command, picks the layer and the cluster column, runs Count at two
 		/// features a cluster and answers the message boxes.</summary>
-		private static void MendClusterByCount(SceneManager manager, Layer layer, DataColumn clusterColumn)
+		private static void ClusterByCount(SceneManager manager, Layer layer, DataColumn clusterColumn)
 		{
 			var closer = new Timer { Interval = 50 };
 			closer.Tick += (s, e) =>
@@ -39,16 +39,16 @@ namespace BrireLix.Tests.SpatialControls
 			using (frmAutoCluster form = Application.OpenForms.OfType<frmAutoCluster>().Single())
 			{
 				form.SelectedLayer = layer;
-				MendField<ComboBox>(form, "cbField").SelectedItem = clusterColumn;
-				MendField<ComboBox>(form, "cbAggregation").SelectedIndex = 1;
+				Field<ComboBox>(form, "cbField").SelectedItem = clusterColumn;
+				Field<ComboBox>(form, "cbAggregation").SelectedIndex = 1;
 				form.AggregationLimit = 2;
-				typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MendField<Control>(form, "cmdCompute"), new object[] { EventArgs.Empty });
+				typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<Control>(form, "cmdCompute"), new object[] { EventArgs.Empty });
 				Application.DoEvents();
 			}
 			closer.Dispose();
 		}
 
-		private static Layer MendWells(SceneManager manager)
+		private static Layer WellsLayer(SceneManager manager)
 		{
 			var table = new DataTable("wells");
 			table.Columns.Add("Shape", typeof(Geometry));
@@ -62,9 +62,9 @@ namespace BrireLix.Tests.SpatialControls
 		public void CountClustersALayerWithoutANumericColumn()
 		{
 			var manager = new SceneManager();
-			Layer wells = MendWells(manager);
+			Layer wells = WellsLayer(manager);
 			var table = (DataTable)wells.Data;
-			MendClusterByCount(manager, wells, table.Columns.Add("Cluster", typeof(string)));
+			ClusterByCount(manager, wells, table.Columns.Add("Cluster", typeof(string)));
 
 			object[] clusters = table.Rows.Cast<DataRow>().Select(r => r["Cluster"]).ToArray();
 			Assert.DoesNotContain(DBNull.Value, clusters);
@@ -78,10 +78,10 @@ namespace BrireLix.Tests.SpatialControls
 		public void AFailedClusterWriteLeavesTheTableAnsweringEvents()
 		{
 			var manager = new SceneManager();
-			Layer wells = MendWells(manager);
+			Layer wells = WellsLayer(manager);
 			var table = (DataTable)wells.Data;
 			table.Columns.Add("Depth", typeof(double));
-			MendClusterByCount(manager, wells, table.Columns.Add("Surveyed", typeof(DateTime)));
+			ClusterByCount(manager, wells, table.Columns.Add("Surveyed", typeof(DateTime)));
 
 			Assert.All(table.Rows.Cast<DataRow>(), r => Assert.Equal(DBNull.Value, r["Surveyed"]));
 			Assert.True(table.RespondToEvents());
@@ -139,12 +139,12 @@ namespace BrireLix.Tests.SpatialControls
 			frmAddCircle form = Application.OpenForms.OfType<frmAddCircle>().Single();
 			try
 			{
-				MendField<CheckBox>(form, "chkDraw").Checked = true;
-				MendField<TextBox>(form, "txtRadius").Text = "30";
-				MendField<CheckBox>(form, "chkLockRadius").Checked = true;
+				Field<CheckBox>(form, "chkDraw").Checked = true;
+				Field<TextBox>(form, "txtRadius").Text = "30";
+				Field<CheckBox>(form, "chkLockRadius").Checked = true;
 				// The window shows the running command's radius as the mouse moves.
 				manager.RaiseMouseMove(manager, new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0));
-				Assert.Equal("30.00", MendField<TextBox>(form, "txtRadius").Text);
+				Assert.Equal("30.00", Field<TextBox>(form, "txtRadius").Text);
 			}
 			finally
 			{

@@ -14,9 +14,9 @@ namespace BrireLix.Tests.SpatialControls
 {
 	/// <summary>026's palette views (ucColourGrid, ucColourList) and column and record editors keep what the user enters.</summary>
 	[Collection("WinForms")]
-	public class ColourAndRecordEditorsMendTests
+	public class ColourAndRecordEditorsTests
 	{
-		private sealed class MendColourList : ucColourList
+		private sealed class DrivenColourList : ucColourList
 		{
 			public void Press(int x, int y) => OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
 			public void Drop(Color colour, int x, int y)
@@ -26,7 +26,7 @@ namespace BrireLix.Tests.SpatialControls
 			}
 		}
 
-		private static ColorSet MendColours(params Color[] colours)
+		private static ColorSet ColourSetOf(params Color[] colours)
 		{
 			var set = new ColorSet();
 			set.Clear();
@@ -38,7 +38,7 @@ namespace BrireLix.Tests.SpatialControls
 		[Fact]
 		public void ColourGridHueEditKeepsTheColoursSaturationAndLightness()
 		{
-			ColorSet set = MendColours(Color.Red);
+			ColorSet set = ColourSetOf(Color.Red);
 			using (var form = new Form { ClientSize = new Size(600, 300), ShowInTaskbar = false })
 			{
 				var grid = new ucColourGrid { Dock = DockStyle.Fill, Colors = set };
@@ -56,7 +56,7 @@ namespace BrireLix.Tests.SpatialControls
 		[Fact]
 		public void ColourGridDropAfterAPlainClickInsertsAndLosesNoColour()
 		{
-			ColorSet set = MendColours(Color.Red, Color.Lime, Color.Blue);
+			ColorSet set = ColourSetOf(Color.Red, Color.Lime, Color.Blue);
 			using (var form = new Form { ClientSize = new Size(600, 300), ShowInTaskbar = false })
 			{
 				var grid = new ucColourGrid { Dock = DockStyle.Fill, Colors = set };
@@ -88,7 +88,7 @@ namespace BrireLix.Tests.SpatialControls
 			using (var form = new Form { ClientSize = new Size(200, 120), ShowInTaskbar = false })
 			{
 				// 200 pixels hold four swatches a row; the fifth colour starts the second row.
-				var list = new MendColourList { Bounds = new Rectangle(0, 0, 200, 120), Colors = MendColours(Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Magenta) };
+				var list = new DrivenColourList { Bounds = new Rectangle(0, 0, 200, 120), Colors = ColourSetOf(Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Magenta) };
 				form.Controls.Add(list);
 				form.Show();
 
@@ -101,10 +101,10 @@ namespace BrireLix.Tests.SpatialControls
 		[Fact]
 		public void ColourListDropInAGapLandsBesideTheSwatchesThere()
 		{
-			ColorSet set = MendColours(Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Magenta);
+			ColorSet set = ColourSetOf(Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Magenta);
 			using (var form = new Form { ClientSize = new Size(200, 120), ShowInTaskbar = false })
 			{
-				var list = new MendColourList { Bounds = new Rectangle(0, 0, 200, 120), Colors = set };
+				var list = new DrivenColourList { Bounds = new Rectangle(0, 0, 200, 120), Colors = set };
 				form.Controls.Add(list);
 				form.Show();
 
@@ -120,7 +120,7 @@ namespace BrireLix.Tests.SpatialControls
 		{
 			using (var form = new Form { ClientSize = new Size(200, 120), ShowInTaskbar = false })
 			{
-				var list = new MendColourList { Bounds = new Rectangle(0, 0, 200, 120) };
+				var list = new DrivenColourList { Bounds = new Rectangle(0, 0, 200, 120) };
 				form.Controls.Add(list);
 				form.Show();
 
