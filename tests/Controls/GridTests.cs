@@ -16,9 +16,9 @@ namespace BrireLix.Tests.Controls
 	/// used), shown under Xvfb as the viewer's grid window hosts it.
 	/// </summary>
 	[Collection("ControlsWindows")]
-	public class Forms2GridTests
+	public class GridTests
 	{
-		private static DataTable Forms2Wells()
+		private static DataTable WellsTable()
 		{
 			var wells = new DataTable("wells");
 			wells.Columns.Add("Name", typeof(string));
@@ -33,7 +33,7 @@ namespace BrireLix.Tests.Controls
 		public void GridShowsTheLayersRowsAndReloadsWhenItsColumnsChange()
 		{
 			var manager = new SceneManager();
-			var wells = Forms2Wells();
+			var wells = WellsTable();
 			var layer = new Layer(manager, "wells", manager.LayerSet, true) { Data = wells, Description = "wells" };
 
 			using (var form = new Form())
@@ -63,7 +63,7 @@ namespace BrireLix.Tests.Controls
 		public void AddedColumnIsComputedFromItsExpressionAndAWrongExpressionIsRolledBack()
 		{
 			var manager = new SceneManager();
-			var wells = Forms2Wells();
+			var wells = WellsTable();
 			var layer = new Layer(manager, "wells", manager.LayerSet, true) { Data = wells, Description = "wells" };
 			int dialogs = 0;
 			bool answered = false;

@@ -14,7 +14,7 @@ namespace BrireLix.Tests.Controls
 	/// writes to the layer are the ones the loader then reads the rows by. Needs BRIRELIX_PG (skipped without it).
 	/// </summary>
 	[Collection("PanelsWinForms")]
-	public class LoaderUi2PostgreSqlTests
+	public class LoaderUiPostgreSqlTests
 	{
 		[Fact]
 		public void PostgreSqlPanelSettingsLoadTheQueriedRows()

@@ -13,9 +13,9 @@ namespace BrireLix.Tests.Controls
 	/// The script editors' parser (ScriptEditHelpers.GetJSParser, as the column expression and event script editors make it):
 	/// completion offers the members of the host objects the editor registers, through the TypeScript service (014).
 	/// </summary>
-	public class Forms2ScriptEditorTests
+	public class ScriptEditorTests
 	{
-		public class Forms2Survey
+		public class SurveyObject
 		{
 			public double Depth { get; set; }
 
@@ -33,7 +33,7 @@ namespace BrireLix.Tests.Controls
 			if (File.Exists(native) && !File.Exists(Path.Combine(shadow, Path.GetFileName(native))))
 				File.Copy(native, Path.Combine(shadow, Path.GetFileName(native)));
 
-			using (var parser = ScriptEditHelpers.GetJSParser(new Dictionary<string, object> { { "survey", new Forms2Survey() } }))
+			using (var parser = ScriptEditHelpers.GetJSParser(new Dictionary<string, object> { { "survey", new SurveyObject() } }))
 			{
 				var args = new CodeCompletionArgs();
 				parser.CodeCompletion("var d = 1;\nsurvey.", null, new System.Drawing.Point(7, 1), args);

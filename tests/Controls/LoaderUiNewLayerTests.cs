@@ -11,7 +11,7 @@ namespace BrireLix.Tests.Controls
 	/// are the layer's definition, Save writes them back, and the loader then makes the layer's empty table from them.
 	/// </summary>
 	[Collection("PanelsWinForms")]
-	public class LoaderUi2NewLayerTests
+	public class LoaderUiNewLayerTests
 	{
 		[Fact]
 		public void NewLayerPanelColumnsBecomeTheLayersTable()
