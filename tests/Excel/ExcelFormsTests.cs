@@ -102,7 +102,7 @@ namespace BrireLix.Tests.Excel
         [Fact]
         public void ColourChosenForExcelIsRememberedForTheNextTime()
         {
-            var settings = SpatialXL.Properties.Settings.Default;
+            var settings = global::SpatialXL.Properties.Settings.Default;
             var (colour, none) = (settings.LastColourInExcel, settings.LastColourInExcelNone);
             try
             {
