@@ -1,7 +1,7 @@
 namespace Brirelix_Spatial.Properties
 {
     /// <summary>
-    /// C026E: the resource strings frmNewColumnName reads from the Brirelix_Spatial resources, which are not in the sources:
+    /// the resource strings frmNewColumnName reads from the Brirelix_Spatial resources, which are not in the sources:
     /// each text is its resource name (as Gstr and 031's Properties.Resources do).
     /// </summary>
     internal static class Resources
