@@ -5,7 +5,7 @@ namespace BrireLix.Spatial.Controls
     public partial class frmDrape
     {
         /// <summary>
-        /// C026E: "Add Selected Surfaces" (its handler exists nowhere): adds the scene's selected TIN surfaces to the base
+        /// "Add Selected Surfaces" (its handler exists nowhere): adds the scene's selected TIN surfaces to the base
         /// surfaces, which the drape merges as TINs.
         /// </summary>
         private void cmdAddBaseSelected_Click(object sender, EventArgs e)
