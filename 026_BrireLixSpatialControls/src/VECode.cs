@@ -1,4 +1,4 @@
-// C026G: VECode and VEConstants (named by SqlLayerEditor4 only, defined nowhere). VECode's two texts are resource strings of the
+// VECode and VEConstants (named by SqlLayerEditor4 only, defined nowhere). VECode's two texts are resource strings of the
 // command-text editor's file menu, which no resource file holds: each text is its name (as the part's other resource stand-ins);
 // VEConstants are the line-break characters a connection string may carry, which the editor strips in this order.
 internal static class VECode
