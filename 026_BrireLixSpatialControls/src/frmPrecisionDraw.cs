@@ -316,22 +316,22 @@ namespace BrireLix.Spatial.Controls
 		{
 			SPoint3D val = manager.BaseWorldLocation.Value;
 			SPoint3D offset = e - val;
-			double num = offset.BearingDegrees();
-			double num2 = offset.DipDegrees();
-			double num3 = offset.Length();
+			double bearing = offset.BearingDegrees();
+			double dip = offset.DipDegrees();
+			double distance = offset.Length();
 			if (numRelPolarBearing.Locked)
 			{
-				num = numRelPolarBearing.Value;
+				bearing = numRelPolarBearing.Value;
 			}
 			if (numRelPolarDip.Locked)
 			{
-				num2 = numRelPolarDip.Value;
+				dip = numRelPolarDip.Value;
 			}
 			if (numRelPolarDistance.Locked)
 			{
-				num3 = numRelPolarDistance.Value;
+				distance = numRelPolarDistance.Value;
 			}
-			e = val + SPoint3D.FromBearingDipDegrees(num, num2, num3);
+			e = val + SPoint3D.FromBearingDipDegrees(bearing, dip, distance);
 			return e;
 		}
 
@@ -344,14 +344,14 @@ namespace BrireLix.Spatial.Controls
 		{
 			SPoint3D viewZVector = manager.ActiveScene.ViewZVector;
 			SPoint3D val = SPoint3D.FromBearingDipDegrees(numPlaneBearing.Value, numPlaneDip.Value, 1d);
-			double num = viewZVector.Dot(val);
+			double viewDotNormal = viewZVector.Dot(val);
 			// When the view runs nearly parallel to the plane, the dot product is close to zero
 			// and dividing by it would throw the point far away, so the point is returned
 			// unchanged.
-			if (Math.Abs(num) > Parameters.TheParameters.TOLERANCE3D)
+			if (Math.Abs(viewDotNormal) > Parameters.TheParameters.TOLERANCE3D)
 			{
-				double num2 = (new SPoint3D(numPlaneX.Value, numPlaneY.Value, numPlaneZ.Value) - e).Dot(val) / num;
-				e += viewZVector * num2;
+				double t = (new SPoint3D(numPlaneX.Value, numPlaneY.Value, numPlaneZ.Value) - e).Dot(val) / viewDotNormal;
+				e += viewZVector * t;
 			}
 			return e;
 		}
@@ -1208,22 +1208,22 @@ namespace BrireLix.Spatial.Controls
 		/// </summary>
 		private SPoint3D SnapPolar(SPoint3D e)
 		{
-			double num = e.BearingDegrees();
-			double num2 = e.DipDegrees();
-			double num3 = e.Length();
+			double bearing = e.BearingDegrees();
+			double dip = e.DipDegrees();
+			double distance = e.Length();
 			if (numPolarBearing.Locked)
 			{
-				num = numPolarBearing.Value;
+				bearing = numPolarBearing.Value;
 			}
 			if (numPolarDip.Locked)
 			{
-				num2 = numPolarDip.Value;
+				dip = numPolarDip.Value;
 			}
 			if (numPolarDistance.Locked)
 			{
-				num3 = numPolarDistance.Value;
+				distance = numPolarDistance.Value;
 			}
-			return SPoint3D.FromBearingDipDegrees(num, num2, num3);
+			return SPoint3D.FromBearingDipDegrees(bearing, dip, distance);
 		}
 
 		/// <summary>
