@@ -57,10 +57,10 @@ namespace BrireLix.Spatial.Controls
 
 			
 			// Get the input params
-			global::System.Double num = (double)m_UpDownMaxDelta.Value;
+			global::System.Double maxDelta = (double)m_UpDownMaxDelta.Value;
 		    // The Order control's minimum is 2 and its value starts at 10; the max-delta control
 		    // runs from 0 to 1 in steps of 0.1 with four decimals.
-		    global::System.Int32 num2 = (Int32)m_Order.Value;
+		    global::System.Int32 order = (Int32)m_Order.Value;
 
 			try
 			{
@@ -71,7 +71,7 @@ namespace BrireLix.Spatial.Controls
 				foreach(Geometry g2 in list)
 				{                    
 					// Smooth each Geometry in place
-					g2.SmoothInPlace(num,num2);
+					g2.SmoothInPlace(maxDelta,order);
 
 					// Check if this geom is linked to a row as we need to update the row
 					global::System.Data.DataRow dataRow = g2.Tag as global::System.Data.DataRow;
