@@ -58,9 +58,9 @@ namespace BrireLix.Spatial.Controls
                 {
                     string item = this.clbCols.Items[index].ToString();
                     bool isChecked = false;
-                    foreach (string str2 in value)
+                    foreach (string column in value)
                     {
-                        if (string.Compare(str2, item, true) == 0)
+                        if (string.Compare(column, item, true) == 0)
                         {
                             isChecked = true;
                             break;
