@@ -241,7 +241,7 @@ namespace BrireLix.Spatial.Controls
             // With an empty list, neither the header nor any items are added.
             if (bookmarks.Count != 0)
             {
-                int num = 0;
+                int itemCount = 0;
                 menu.AddItem(new DevExpress.XtraBars.BarHeaderItem
                 {
                     Caption = "BOOKMARKS"
@@ -271,7 +271,7 @@ namespace BrireLix.Spatial.Controls
                     };
                     item.Tag = bookmark;
                     menu.AddItem(item);
-                    num++;
+                    itemCount++;
                 }
             }
         }
@@ -279,23 +279,23 @@ namespace BrireLix.Spatial.Controls
         private void AddLayerBookmarks(DevExpress.XtraBars.PopupMenu menu)
         {
             string caption;
-            int num = 0;
+            int bookmarkCount = 0;
             // A first pass counts bookmarks so the header appears only when at least one layer has
             // a bookmark.
             foreach (Layer layer in this.scene.Engine.LayerSet.ItemsPlusDescendentsReverse)
             {
-                num += layer.Bookmarks.Count;
+                bookmarkCount += layer.Bookmarks.Count;
             }
-            if (num > 0)
+            if (bookmarkCount > 0)
             {
                 menu.AddItem(new DevExpress.XtraBars.BarHeaderItem
                 {
                     Caption = "ALL BOOKMARKS"
                 });
             }
-            foreach (Layer layer2 in this.scene.Engine.LayerSet.ItemsPlusDescendentsReverse)
+            foreach (Layer layer in this.scene.Engine.LayerSet.ItemsPlusDescendentsReverse)
             {
-                foreach (LocationBookmark bookmark in layer2.Bookmarks)
+                foreach (LocationBookmark bookmark in layer.Bookmarks)
                 {
                     caption = bookmark.Name;
                     if (string.IsNullOrWhiteSpace(caption))
@@ -308,7 +308,7 @@ namespace BrireLix.Spatial.Controls
                     }
                     // Layer captions are prefixed with the layer description, e.g. "Roads :: Home
                     // : North gate".
-                    caption = layer2.Description + " :: " + caption;
+                    caption = layer.Description + " :: " + caption;
                     DevExpress.XtraBars.BarButtonItem item = new DevExpress.XtraBars.BarButtonItem
                     {
                         Caption = caption
