@@ -211,22 +211,22 @@ namespace BrireLix.Spatial.Controls
 
         private void cmdAddCopy_Click(object sender, EventArgs e)
         {
-            // Appends copies of the last num rows in their original order; numCopy is limited to
-            // 1..5 by the designer and num is capped by the row count. With rows A, B, C and num
-            // 2, sources are indices 1 and 2, so B and C are appended.
-            int num = Math.Min(entries.Count, (int)numCopy.Value);
-            if (num > 0)
+            // Appends copies of the last copyCount rows in their original order; numCopy is limited
+            // to 1..5 by the designer and copyCount is capped by the row count. With rows A, B, C and
+            // copyCount 2, sources are indices 1 and 2, so B and C are appended.
+            int copyCount = Math.Min(entries.Count, (int)numCopy.Value);
+            if (copyCount > 0)
             {
                 // The count is captured before the loop so the newly appended rows do not shift
                 // which source rows are read.
                 int count = entries.Count;
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < copyCount; i++)
                 {
                     // Hor and Vert are set while the new entry is still detached, so they fire no
                     // item events; the single Add fires ListChanged and rebuilds once per copied
                     // row.
                     ProjectEntry pe = new ProjectEntry();
-                    ProjectEntry src = entries[count - num + i];
+                    ProjectEntry src = entries[count - copyCount + i];
                     pe.Vert = src.Vert;
                     pe.Hor = src.Hor;
                     entries.Add(pe);
