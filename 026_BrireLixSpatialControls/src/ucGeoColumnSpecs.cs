@@ -426,8 +426,8 @@ namespace BrireLix.Spatial.Controls
                     // The linked layer is stored by its Key. An empty string is written when no
                     // layer is selected, and SetCBLayerChoice then finds no match when the specs
                     // are loaded again.
-                    Layer sbh = cbBHCollarLayer.SelectedItem as Layer;
-                    if (sbh != null) _ColumnSpecs.LinkedLayer = sbh.Key;
+                    Layer collarLayer = cbBHCollarLayer.SelectedItem as Layer;
+                    if (collarLayer != null) _ColumnSpecs.LinkedLayer = collarLayer.Key;
                     else _ColumnSpecs.LinkedLayer = "";
                     break;
                 case GeoColumnSpecs.GeoTypeEnum.SegmentExtraction:
@@ -438,8 +438,8 @@ namespace BrireLix.Spatial.Controls
                     _ColumnSpecs.DepthToCalculated = cbSegDepthLength.SelectedIndex == 1 ? true : false;
                     _ColumnSpecs.DepthColumn = cbSegDepth.Text;
                     _ColumnSpecs.DepthToColumn = cbSegDepthTo.Text;
-                    Layer sbh3 = cbSegLinkedLayer.SelectedItem as Layer;
-                    if (sbh3 != null) _ColumnSpecs.LinkedLayer = sbh3.Key;
+                    Layer segmentLinkedLayer = cbSegLinkedLayer.SelectedItem as Layer;
+                    if (segmentLinkedLayer != null) _ColumnSpecs.LinkedLayer = segmentLinkedLayer.Key;
                     else _ColumnSpecs.LinkedLayer = "";
                     break;
                 case GeoColumnSpecs.GeoTypeEnum.RadialLines:
@@ -448,8 +448,8 @@ namespace BrireLix.Spatial.Controls
                     _ColumnSpecs.PointXColumn = cbRadialX.Text;
                     _ColumnSpecs.PointYColumn = cbRadialY.Text;
                     _ColumnSpecs.PointZColumn = cbRadialZ.Text;
-                    Layer sbh2 = cbRadialLinkedLayer.SelectedItem as Layer;
-                    if (sbh2 != null) _ColumnSpecs.LinkedLayer = sbh2.Key;
+                    Layer radialLinkedLayer = cbRadialLinkedLayer.SelectedItem as Layer;
+                    if (radialLinkedLayer != null) _ColumnSpecs.LinkedLayer = radialLinkedLayer.Key;
                     else _ColumnSpecs.LinkedLayer = "";
                     break;
                 case GeoColumnSpecs.GeoTypeEnum.Block:
