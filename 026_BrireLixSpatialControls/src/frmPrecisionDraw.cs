@@ -228,15 +228,15 @@ namespace BrireLix.Spatial.Controls
 				}
 				else if ((object)tabControl.SelectedTabPage == (object)tabRelativePolar)
 				{
-					SPoint3D? baseWorldLocation2 = manager.BaseWorldLocation;
-					if (baseWorldLocation2.HasValue)
+					SPoint3D? baseWorldLocation = manager.BaseWorldLocation;
+					if (baseWorldLocation.HasValue)
 					{
-						SPoint3D val = e - baseWorldLocation2.Value;
+						SPoint3D offset = e - baseWorldLocation.Value;
 						// This tab shows BearingDegrees, the same angle SnapRelativePolar uses to
 						// rebuild the point.
-						SetValueIfUnlocked(numRelPolarBearing, val.BearingDegrees());
-						SetValueIfUnlocked(numRelPolarDip, val.DipDegrees());
-						SetValueIfUnlocked(numRelPolarDistance, val.Length());
+						SetValueIfUnlocked(numRelPolarBearing, offset.BearingDegrees());
+						SetValueIfUnlocked(numRelPolarDip, offset.DipDegrees());
+						SetValueIfUnlocked(numRelPolarDistance, offset.Length());
 					}
 				}
 			}
