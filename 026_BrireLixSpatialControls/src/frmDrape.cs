@@ -231,10 +231,10 @@ namespace BrireLix.Spatial.Controls
             var viewZ = Manager.ActiveScene.ViewZVector;
 
             var af = new AffineTransform(Manager.ActiveScene.ViewXVector, Manager.ActiveScene.ViewYVector, Manager.ActiveScene.ViewZVector);
-            var f2 = new AffineTransform();
-            f2.Rows[0].X = 1;
-            f2.Rows[1].Y = 1;
-            af = f2 * af;
+            var flatten = new AffineTransform();
+            flatten.Rows[0].X = 1;
+            flatten.Rows[1].Y = 1;
+            af = flatten * af;
             af.Offset = Manager.ActiveScene.Center - af.Apply(Manager.ActiveScene.Center);
 
             var lst = new List<Geometry>(Manager.HighlightedEditableGeometries().Where(g => g as TinZ == null));
