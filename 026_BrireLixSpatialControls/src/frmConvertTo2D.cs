@@ -36,13 +36,13 @@ namespace BrireLix.Spatial.Controls
                 int converted = 0;
                 foreach (var geo in lst)
                 {
-                    var geo2 = geo.Project2D();
+                    var geo2D = geo.Project2D();
                     // A geometry with no layer is skipped and is not counted in the status below,
                     // which reports only the replaced items.
                     Layer layer = Layer.FromObject(geo);
                     if (layer != null)
                     {
-                        layer.ReplaceGeometry(geo, geo2);
+                        layer.ReplaceGeometry(geo, geo2D);
                         converted++;
                     }
                 }
