@@ -229,13 +229,13 @@ namespace BrireLix.Spatial.Controls
             }
             else
             {
-                var record1 = gvControl.GetDataSourceRowIndex(gridHitInfo.RowHandle);
-                var record2 = gvControl.GetDataSourceRowIndex(downHitInfo.RowHandle);
-                _Colors.RemoveAt(record1);
+                var sourceIndex = gvControl.GetDataSourceRowIndex(gridHitInfo.RowHandle);
+                var targetIndex = gvControl.GetDataSourceRowIndex(downHitInfo.RowHandle);
+                _Colors.RemoveAt(sourceIndex);
                 // Adjust target index because we removed a source item:
-                if (record1 < record2) record2--;
+                if (sourceIndex < targetIndex) targetIndex--;
                 // Add it back in at  appropriate place.
-                _Colors.Insert(record2, VU.Colours.ColorSet.GetColour(e.Data));
+                _Colors.Insert(targetIndex, VU.Colours.ColorSet.GetColour(e.Data));
             }
 
         }
