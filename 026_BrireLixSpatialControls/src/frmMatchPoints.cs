@@ -1687,17 +1687,17 @@ namespace BrireLix.Spatial.Controls
                     }
                     // Clone copies only the schema. Rows are added again in the order the view
                     // presents them, so the current sort becomes the physical row order.
-                    DataTable dt2 = dt.Clone();
+                    DataTable sortedTable = dt.Clone();
                     Dictionary<DataRow, DataRow> newMap = new Dictionary<DataRow, DataRow>();
                     // RowCount counts only the rows the view lists, so rows hidden by the
                     // auto-filter row are dropped from the new table and from the map.
                     for (int i = 0; i < gvResults.RowCount; i++)
                     {
                         DataRow dr = (gvResults.GetDataRow(i) as DataRow);
-                        DataRow dr2 = dt2.Rows.Add(dr.ItemArray);
+                        DataRow newRow = sortedTable.Rows.Add(dr.ItemArray);
                         // inputRowsMap is keyed by DataRow instance, so each new row needs its own
                         // entry; the old map would match none of them.
-                        newMap[dr2] = inputRowsMap[dr];
+                        newMap[newRow] = inputRowsMap[dr];
 
                     }
 
@@ -1706,7 +1706,7 @@ namespace BrireLix.Spatial.Controls
                     // Sorting is cleared before the new table is assigned, so the grid shows the
                     // frozen order as it stands.
                     gvResults.ClearSorting();
-                    gdResults.DataSource = dt2;
+                    gdResults.DataSource = sortedTable;
                     splshMain.CloseWaitForm();
 
                 }
