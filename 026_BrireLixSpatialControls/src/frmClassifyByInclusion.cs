@@ -243,8 +243,8 @@ namespace BrireLix.Spatial.Controls
                     // Clone copies only the schema; rows are then copied one by one so the table
                     // outlives the accessor, which is disposed when the using block ends.
                     var classifier = sfa.DataTable.Clone();
-                    DataRow row2;
-                    while ((row2 = sfa.Read()) != null) classifier.Rows.Add(row2.ItemArray);
+                    DataRow row;
+                    while ((row = sfa.Read()) != null) classifier.Rows.Add(row.ItemArray);
                     return classifier;
                 }
 
