@@ -1,4 +1,4 @@
-// C026E: the relations editor ViewRelationsCommand shows for a top-level layer (exists nowhere else): the layer's relations,
+// The relations editor ViewRelationsCommand shows for a top-level layer (exists nowhere else): the layer's relations,
 // each with its name, parent and child layer (the layer itself or one of its children) and the column pairs that join
 // them. OK takes the edits into the table set again (the relations are rebuilt there); Cancel leaves them as they were.
 using System;

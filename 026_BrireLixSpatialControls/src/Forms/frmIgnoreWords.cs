@@ -1,4 +1,4 @@
-// C026E: the word list dialog frmMatchPoints opens to choose a rule's ignore words (exists nowhere else):
+// The word list dialog frmMatchPoints opens to choose a rule's ignore words (exists nowhere else):
 // one ticked line per counted word (ticked = Used); OK writes the ticks back.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// C026E: the offline synchronisation dialog that SynchronizeOfflineCommand opens is not in the sources, with nothing telling
+// The offline synchronisation dialog that SynchronizeOfflineCommand opens is not in the sources, with nothing telling
 // what it synchronises: it says so when it is made (NotSupportedException), with the member its command sets.
 using System;
 using System.Windows.Forms;

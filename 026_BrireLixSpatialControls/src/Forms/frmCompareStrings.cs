@@ -1,4 +1,4 @@
-// C026E: the string comparison window CompareStringsCommand opens (exists nowhere else). Among the line-string tools, it takes
+// The string comparison window CompareStringsCommand opens (exists nowhere else). Among the line-string tools, it takes
 // the first two highlighted line strings as the plan and the actual line (Swap exchanges them) and shows the route deviation
 // of the actual from the plan through 022's PathComparer (Geometry.RouteCompare), in plan.
 using System;

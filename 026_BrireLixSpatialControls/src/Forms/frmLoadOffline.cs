@@ -1,4 +1,4 @@
-// C026E: the dialog LoadOfflineCommand shows (exists nowhere else): it lists the layers that are not loaded automatically
+// The dialog LoadOfflineCommand shows (exists nowhere else): it lists the layers that are not loaded automatically
 // (offline layers) and loads them through SceneManager.LoadOfflineLayers, naming each layer as it goes; Stop ends the run
 // after the layer being loaded.
 using System;
