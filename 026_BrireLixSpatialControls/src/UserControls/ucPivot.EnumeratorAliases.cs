@@ -1,4 +1,4 @@
-// C026G: the names ucPivot.2.cs gives the pivot control's table and grid (ucPivot.cs holds them as layerData and pvMain).
+// The names ucPivot.Enumerators.cs gives the pivot control's table and grid (ucPivot.cs holds them as layerData and pvMain).
 using System.Data;
 
 namespace BrireLix.Spatial.Controls.UserControls
