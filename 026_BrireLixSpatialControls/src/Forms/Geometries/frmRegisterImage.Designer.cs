@@ -304,12 +304,12 @@ namespace BrireLix.Spatial.Controls.Forms.Geometries
 				return;
 			}
 			BoundingBox boundingBox = _geometry.Bounds();
-			double num = _manager.ActiveScene.WorldWidth / boundingBox.Width();
-			double num2 = _manager.ActiveScene.WorldHeight / boundingBox.Height();
-			double num3 = Math.Min(num, num2) / 3.0;
-			_geometry.BasePoint3D = _manager.ActiveScene.ViewBounds.Center() - _manager.ActiveScene.ViewXVector * num3 * boundingBox.Width() - _manager.ActiveScene.ViewYVector * num3 * boundingBox.Height();
-			_geometry.Vx3D = _manager.ActiveScene.ViewXVector * num3 * boundingBox.Width();
-			_geometry.Vy3D = _manager.ActiveScene.ViewYVector * num3 * boundingBox.Height();
+			double widthRatio = _manager.ActiveScene.WorldWidth / boundingBox.Width();
+			double heightRatio = _manager.ActiveScene.WorldHeight / boundingBox.Height();
+			double scale = Math.Min(widthRatio, heightRatio) / 3.0;
+			_geometry.BasePoint3D = _manager.ActiveScene.ViewBounds.Center() - _manager.ActiveScene.ViewXVector * scale * boundingBox.Width() - _manager.ActiveScene.ViewYVector * scale * boundingBox.Height();
+			_geometry.Vx3D = _manager.ActiveScene.ViewXVector * scale * boundingBox.Width();
+			_geometry.Vy3D = _manager.ActiveScene.ViewYVector * scale * boundingBox.Height();
 			ApplyImage(boundingBox);
 		}
 
