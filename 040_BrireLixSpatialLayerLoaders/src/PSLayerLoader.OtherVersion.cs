@@ -143,9 +143,9 @@ namespace BrireLix.Spatial.LayerLoaders
                 do
                 {
                     comparand = handler;
-                    EventHandler obj1 = (EventHandler)System.Delegate.Combine(comparand, value);
+                    EventHandler updated = (EventHandler)System.Delegate.Combine(comparand, value);
                     handler = System.Threading.Interlocked.CompareExchange<EventHandler>(
-                        ref _Loaded, obj1, comparand);
+                        ref _Loaded, updated, comparand);
                 }
                 while (handler != comparand);
             }
@@ -158,9 +158,9 @@ namespace BrireLix.Spatial.LayerLoaders
                 do
                 {
                     comparand = handler;
-                    EventHandler obj1 = (EventHandler)System.Delegate.Remove(comparand, value);
+                    EventHandler updated = (EventHandler)System.Delegate.Remove(comparand, value);
                     handler = System.Threading.Interlocked.CompareExchange<EventHandler>(
-                        ref _Loaded, obj1, comparand);
+                        ref _Loaded, updated, comparand);
                 }
                 while (handler != comparand);
             }

@@ -136,9 +136,9 @@ namespace BrireLix.Spatial.LayerLoaders
                 do
                 {
                     comparand = handler;
-                    EventHandler obj1 = (EventHandler)System.Delegate.Combine(comparand, value);
+                    EventHandler updated = (EventHandler)System.Delegate.Combine(comparand, value);
                     handler = System.Threading.Interlocked.CompareExchange<EventHandler>(
-                        ref _Loaded, obj1, comparand);
+                        ref _Loaded, updated, comparand);
                 }
                 while (handler != comparand);
             }
@@ -149,9 +149,9 @@ namespace BrireLix.Spatial.LayerLoaders
                 do
                 {
                     comparand = handler;
-                    EventHandler obj1 = (EventHandler)System.Delegate.Remove(comparand, value);
+                    EventHandler updated = (EventHandler)System.Delegate.Remove(comparand, value);
                     handler = System.Threading.Interlocked.CompareExchange<EventHandler>(
-                        ref _Loaded, obj1, comparand);
+                        ref _Loaded, updated, comparand);
                 }
                 while (handler != comparand);
             }
