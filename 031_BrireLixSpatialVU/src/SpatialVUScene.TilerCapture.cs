@@ -1,4 +1,4 @@
-// C026G: the scene and engine members the map tiler (Tiler.cs) captures its images through, which exist nowhere under these names.
+// The scene and engine members the map tiler (Tiler.cs) captures its images through, which exist nowhere under these names.
 // The scene draws its picture in one pass (GetPicture), so a scope only marks what the engine is doing, and no tile is left loading.
 using System;
 using System.Drawing;
