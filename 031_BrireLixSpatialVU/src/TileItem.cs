@@ -1,4 +1,4 @@
-// C026G: TileItem (written from its callers: it existed nowhere). One tile, or one captured block of tiles, that the map tilers
+// TileItem (written from its callers: it existed nowhere). One tile, or one captured block of tiles, that the map tilers
 // (Tiler.cs, MultiTiler.cs) hand out and 026's frmTile stores: its world extent, tile numbers, zoom level, quad key and image.
 using System.Drawing;
 
