@@ -9,7 +9,7 @@ namespace BrireLix.Spatial.ViewRenderer
 	/// <summary>
 	/// Renderer that draws geometry with GDI+ (System.Drawing) on a Graphics: points as dots,
 	/// lines with the attribute's pen, polygons filled, surfaces by their facets, and the other kinds
-	/// through the printing renderer's handlers (P047.GDIRenderer.cs). World coordinates go to pixels through the
+	/// through the printing renderer's handlers (GDIRenderer.PrintingKinds.cs). World coordinates go to pixels through the
 	/// RenderProperties transform; handlers are keyed by the geometry's exact type, as in the other
 	/// renderers.
 	/// </summary>
