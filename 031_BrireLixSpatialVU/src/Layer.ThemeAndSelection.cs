@@ -110,7 +110,7 @@ namespace BrireLix.Spatial.VU
 		public RelationList Relations => relationList ?? (relationList = new RelationList(this));
 		public AffineTransformGroup InputTransform { get => inputTransform; set => inputTransform = value; }
 		public BrireLix.Spatial.SqlServer.CoordinateTransformation CoordinateTransformation => coordinateTransform;
-		// Layer.2.2.cs's table import names the transformation field so.
+		// Layer.DataImport.cs's table import names the transformation field so.
 		private BrireLix.Spatial.SqlServer.CoordinateTransformation coordinateTransformation { get => coordinateTransform; set => coordinateTransform = value; }
 		public string ActualProjectionWKT() => string.IsNullOrEmpty(sourceProjectionWkt) ? engine?.ProjectionWKT ?? string.Empty : sourceProjectionWkt;
 		public int Count => RecordCount();
@@ -279,7 +279,7 @@ namespace BrireLix.Spatial.VU
 	}
 }
 
-// Named by Layer.2.2.cs's usings; no type of this suite stands in them.
+// Named by Layer.DataImport.cs's usings; no type of this suite stands in them.
 namespace BrireLix.Spatial.Files.Tiff { }
 
 namespace BrireLix.Spatial.VU
