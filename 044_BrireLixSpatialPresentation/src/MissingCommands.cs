@@ -1,4 +1,4 @@
-// Ribbon commands the control starts (dxSpatialScene.4 and .5) that are not in the sources. ZoomToLayerCommand is written from its
+// Ribbon commands the control starts (dxSpatialScene.RibbonCommands.cs and .ScriptsAndCommands.cs) that are not in the sources. ZoomToLayerCommand is written from its
 // name: the focused view fits the current layer. What FillInputCommand and ProjectSelectedCommand do nothing in the tree tells:
 // each says so when it is made (NotSupportedException) instead of doing a made-up job.
 using BrireLix.Spatial.VU.Commands;
