@@ -1216,7 +1216,7 @@ namespace BrireLix.Spatial.VU
 
     public void UnHighlightRanges(List<int> rowRanges, DataTable dt, int rowNoColIndex)
     {
-      int index1;
+      int rangeIndex;
       // rowRanges holds inclusive start/end pairs, so its count must be even. Example: {2,4,10,10}
       // matches row numbers 2, 3, 4 and 10.
       using (WaitCursor waitCursor = new WaitCursor((Control) null))
@@ -1228,10 +1228,10 @@ namespace BrireLix.Spatial.VU
           {
             if (row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached)
               continue;
-            int index2 = Convert.ToInt32(row[rowNoColIndex]);
-            for (index1 = 0; index1 < rowRanges.Count; index1 += 2)
+            int rowNo = Convert.ToInt32(row[rowNoColIndex]);
+            for (rangeIndex = 0; rangeIndex < rowRanges.Count; rangeIndex += 2)
             {
-              if (rowRanges[index1] <= index2 && rowRanges[index1 + 1] >= index2)
+              if (rowRanges[rangeIndex] <= rowNo && rowRanges[rangeIndex + 1] >= rowNo)
               {
                 Geometry geometry = row.GetGeometry();
                 if (geometry != null)
@@ -1259,10 +1259,10 @@ namespace BrireLix.Spatial.VU
           // throws.
           if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached)
           {
-            int index1 = Convert.ToInt32(row[rowNoColindex]);
-            for (int index2 = 0; index2 < rowRanges.Count; index2 += 2)
+            int rowNo = Convert.ToInt32(row[rowNoColindex]);
+            for (int rangeIndex = 0; rangeIndex < rowRanges.Count; rangeIndex += 2)
             {
-              if (rowRanges[index2] <= index1 && rowRanges[index2 + 1] >= index1)
+              if (rowRanges[rangeIndex] <= rowNo && rowRanges[rangeIndex + 1] >= rowNo)
               {
                 Geometry geometry = row.GetGeometry();
                 if (geometry != null)
