@@ -29,28 +29,28 @@ namespace BrireLix.Spatial.ViewRenderer
 		public DrapeItem GetDrapeItem(BoundingBox bounds, double scale)
 		{
 			DrapeItem result = null;
-			double num = 0.0;
+			double bestMatch = 0.0;
             foreach (DrapeItem item in (BindingList<DrapeItem>)this)
             {
                 // A maximum scale of 0 means the item is allowed at any scale.
                 if (item.MaximumScale >= scale || item.MaximumScale == 0.0)
 				{
-					double num2 = item.AreaMatch(bounds);
+					double match = item.AreaMatch(bounds);
 					if (result == null)
 					{
 						// The first candidate is taken only when its overlap is positive, so when
 						// nothing overlaps, null is returned; on an exact tie the earlier item is
 						// kept.
-						if (num2 > 0.0)
+						if (match > 0.0)
 						{
 							result = item;
-							num = num2;
+							bestMatch = match;
 						}
 					}
-					else if (num2 > num)
+					else if (match > bestMatch)
 					{
 						result = item;
-						num = num2;
+						bestMatch = match;
 					}
 				}
             }
