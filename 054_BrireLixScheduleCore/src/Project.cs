@@ -1150,10 +1150,10 @@ namespace BrireLix.Schedule.Core
                 type.Read(r);
                 TaskTypes.Add(type);
             }
-            int num3;
-            num3 = r.ReadInt32();
+            int taskCount;
+            taskCount = r.ReadInt32();
             Tasks.Clear();
-            for (int n = 0; n < num3; n++)
+            for (int n = 0; n < taskCount; n++)
             {
                 Task t = new Task(this)
                 {
@@ -1165,14 +1165,14 @@ namespace BrireLix.Schedule.Core
             // Write emits one link block per task, in task order. Each block is read here by first
             // taking the owning task's ID string and then reading that task's links, so
             // Links.Write must begin with that ID.
-            for (int m = 0; m < num3; m++)
+            for (int m = 0; m < taskCount; m++)
             {
                 string index = r.ReadString();
                 tasks[index].Links.Read(r);
             }
             Schedules.Clear();
-            int num5 = r.ReadInt32();
-            for (int s = 0; s < num5; s++)
+            int scheduleCount = r.ReadInt32();
+            for (int s = 0; s < scheduleCount; s++)
             {
                 ProjectSchedule schedule = new ProjectSchedule(this);
                 schedule.Read(r);
@@ -1183,7 +1183,7 @@ namespace BrireLix.Schedule.Core
             num = r.ReadInt32();
             {
                 currentSchedule = null;
-                if (num >= 0 && num < num5)
+                if (num >= 0 && num < scheduleCount)
                 {
                     currentSchedule = schedules[num];
                 }
