@@ -1594,7 +1594,7 @@ namespace BrireLix.QubeXL.Objects
         public IEnumerable<IDependencyItem> GetAllDependentItems()
         {
             int index = 0;
-            int index1 = 0;
+            int counter = 0;
             // The columns of the objects' children; the loop over the objects below lays out the objects' own tables.
             foreach (Column col in Columns.Where(c => c.Parent.Parent.Parent != null))
             {
@@ -1647,12 +1647,12 @@ namespace BrireLix.QubeXL.Objects
                                 else
                                     dep.AddExternalDependentColumn(depCol);
                             }
-                            index1 = out_GetIndex(index1, out index, dep, false);
+                            counter = out_GetIndex(counter, out index, dep, false);
                             yield return dep;
                         }
                         else
                         {
-                            index1 = out_GetIndex(index1, out index, dep, false);
+                            counter = out_GetIndex(counter, out index, dep, false);
                             yield return dep;
                         }
                     }
@@ -1665,7 +1665,7 @@ namespace BrireLix.QubeXL.Objects
                         {
                             IDependencyItem dep = dependentScript.Script.ExeContext.GetNextItem();
                             if (dep == null) break;
-                            index1 = out_GetIndex(index1, out index, dep);
+                            counter = out_GetIndex(counter, out index, dep);
                             dependentScript.AddDependent(dep);
                             yield return dep;
                         } while (true);
@@ -1686,7 +1686,7 @@ namespace BrireLix.QubeXL.Objects
                 obj.Index = index;
                 foreach (IDependencyItem node in obj.Script.ExeContext.ItemsDependedOn)
                 {
-                    index1 = out_GetIndex(index1, out index, node);
+                    counter = out_GetIndex(counter, out index, node);
                     obj.AddDependent(node);
                     if (node is Table)
                         yield return node;
@@ -1701,7 +1701,7 @@ namespace BrireLix.QubeXL.Objects
                     obj.AddDependent(tbl.Filter);
                     foreach (IDependencyItem node in tbl.Filter.Script.ExeContext.ItemsDependedOn)
                     {
-                        index1 = out_GetIndex(index1, out index, node);
+                        counter = out_GetIndex(counter, out index, node);
                         obj.AddDependent(node);
                         tbl.Filter.AddDependent(node);
                     }
@@ -1718,7 +1718,7 @@ namespace BrireLix.QubeXL.Objects
                         obj.AddDependent(col);
                         foreach (IDependencyItem node in col.Script.ExeContext.ItemsDependedOn)
                         {
-                            index1 = out_GetIndex(index1, out index, node);
+                            counter = out_GetIndex(counter, out index, node);
                             obj.AddDependent(node);
                             col.AddDependent(node);
                         }
@@ -1727,7 +1727,7 @@ namespace BrireLix.QubeXL.Objects
                         yield return col.RowDependencyTable;
                         foreach (IDependencyItem node in col.RowDependencyTable.ItemsDependedOn)
                         {
-                            index1 = out_GetIndex(index1, out index, node);
+                            counter = out_GetIndex(counter, out index, node);
                             col.RowDependencyTable.AddDependent(node);
                         }
 
@@ -1735,7 +1735,7 @@ namespace BrireLix.QubeXL.Objects
                         yield return col.ExternalDependencyTable;
                         foreach (IDependencyItem node in col.ExternalDependencyTable.ItemsDependedOn)
                         {
-                            index1 = out_GetIndex(index1, out index, node);
+                            counter = out_GetIndex(counter, out index, node);
                             col.ExternalDependencyTable.AddDependent(node);
                         }
 
@@ -1743,7 +1743,7 @@ namespace BrireLix.QubeXL.Objects
                         yield return col.ColumnDependencyTable;
                         foreach (IDependencyItem node in col.ColumnDependencyTable.ItemsDependedOn)
                         {
-                            index1 = out_GetIndex(index1, out index, node);
+                            counter = out_GetIndex(counter, out index, node);
                             col.ColumnDependencyTable.AddDependent(node);
                         }
 
@@ -1766,7 +1766,7 @@ namespace BrireLix.QubeXL.Objects
                                             dep.AddExternalDependentColumn(depCol);
                                     }
                                     index += dep.NonTableDependents;
-                                    index1 = out_GetIndex(index1, out index, dep);
+                                    counter = out_GetIndex(counter, out index, dep);
                                     yield return dep;
                                 }
                                 else yield return dep;
@@ -1797,7 +1797,7 @@ namespace BrireLix.QubeXL.Objects
                                 col.FormulaObject.Evaluate(additional, new List<decimal>());
                                 foreach (IDependencyItem item in o1.Script.ExeContext.ItemsDependedOn)
                                 {
-                                    index1 = out_GetIndex(index1, out index, item);
+                                    counter = out_GetIndex(counter, out index, item);
                                     o1.AddDependent(item);
                                 }
                                 for (int iAdditional = iObject; iAdditional < additional.Count; iAdditional++)
@@ -1805,7 +1805,7 @@ namespace BrireLix.QubeXL.Objects
                                     IDependencyItem item = additional[iAdditional];
                                     if (item is PreResult)
                                     {
-                                        index1 = out_GetIndex(index1, out index, item);
+                                        counter = out_GetIndex(counter, out index, item);
                                         item.AddDependent(o1);
                                         col.AddDependent(item);
                                         col.Parent.AddDependent(item);
