@@ -1086,10 +1086,10 @@ namespace BrireLix.Spatial.ViewRenderer
 
                 // Every interior ring follows the outer ring as its own marker-ended point list
                 // inside the same item.
-                int num = p.NumInteriorRings();
+                int ringCount = p.NumInteriorRings();
 
                 // Draw Interior Rings
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < ringCount; i++)
                 {
                     poly = __renderProperties.WorldCoordsToScreen(p.InteriorRings[i].VertexList);
                     output(poly);
@@ -1118,10 +1118,10 @@ namespace BrireLix.Spatial.ViewRenderer
             {
                 return;
             }
-            int num = mpy.NumGeometries();
+            int polygonCount = mpy.NumGeometries();
 
             // An empty multipolygon writes nothing.
-            if (num == 0)
+            if (polygonCount == 0)
             {
                 return;
             }
@@ -1231,9 +1231,9 @@ namespace BrireLix.Spatial.ViewRenderer
                 outMarker();
 
 
-                int num = p.NumInteriorRings();
+                int ringCount = p.NumInteriorRings();
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < ringCount; i++)
                 {
                     poly = __renderProperties.WorldCoordsToScreen(p.InteriorRings[i].VertexList);
                     output(poly);
@@ -1261,11 +1261,11 @@ namespace BrireLix.Spatial.ViewRenderer
                 return;
             }
 
-            int num = mpy.NumGeometries();
+            int polygonCount = mpy.NumGeometries();
 
             // Draw each polygon
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < polygonCount; i++)
             {
                 // Each member is drawn as a separate polygon, with its own FilledPath item.
                 PolygonZ p = mpy[i] as PolygonZ;
@@ -1317,9 +1317,9 @@ namespace BrireLix.Spatial.ViewRenderer
 
             bool isHotItem = multipoint.Highlighted;
 
-            int num = multipoint.NumPoints();
+            int pointCount = multipoint.NumPoints();
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < pointCount; i++)
             {
             }
         }
@@ -1339,9 +1339,9 @@ namespace BrireLix.Spatial.ViewRenderer
 
             bool isHotItem = multipoint.Highlighted;
 
-            int num = multipoint.NumPoints();
+            int pointCount = multipoint.NumPoints();
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < pointCount; i++)
             {
             }
         }
@@ -1402,9 +1402,9 @@ namespace BrireLix.Spatial.ViewRenderer
             // One Path item holds every member line, separated by markers.
             outCmd(BinaryRenderer.ItemCode.Path);
 
-            int num = mls.NumGeometries();
+            int lineCount = mls.NumGeometries();
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < lineCount; i++)
             {
                 LineString ls = mls[i];
 
@@ -1439,9 +1439,9 @@ namespace BrireLix.Spatial.ViewRenderer
 
             outCmd(BinaryRenderer.ItemCode.Path);
 
-		    int num = mls.NumGeometries();
+		    int lineCount = mls.NumGeometries();
 
-		    for(int i = 0 ; i < num ; i++)
+		    for(int i = 0 ; i < lineCount ; i++)
 		    {
 			    LineStringZ ls = mls[i];
 

@@ -1213,9 +1213,9 @@ namespace BrireLix.Spatial.ViewRenderer
             if (size <= 1)
             {
                 DXPen pen = GetPen();
-                int num = geo.NumPoints();
+                int pointCount = geo.NumPoints();
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < pointCount; i++)
                 {
                     System.Drawing.Point p = _properties.WorldCoordsToScreen(geo[i].UnderlyingPoint);
                     System.Drawing.Point e = p;
@@ -1229,9 +1229,9 @@ namespace BrireLix.Spatial.ViewRenderer
                 // to x + half instead of circles.
                 DXPen pen = GetPen(GetColour(), size);
                 int half = size / 2;
-                int num = geo.NumPoints();
+                int pointCount = geo.NumPoints();
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < pointCount; i++)
                 {
                     System.Drawing.Point p = _properties.WorldCoordsToScreen(geo[i].UnderlyingPoint);
                     System.Drawing.Point e = p;
