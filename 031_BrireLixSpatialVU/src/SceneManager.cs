@@ -207,13 +207,13 @@ namespace BrireLix.Spatial.VU
         this.enableConstraints = value;
         if (this.enableConstraints)
         {
-          foreach (Layer itemsPlusDescendent in this.LayerSet)
-            itemsPlusDescendent.Relations.ApplyToDataSet();
+          foreach (Layer layer in this.LayerSet)
+            layer.Relations.ApplyToDataSet();
         }
         else
         {
-          foreach (Layer itemsPlusDescendent in this.LayerSet)
-            itemsPlusDescendent.Relations.RemoveFromDataSet();
+          foreach (Layer layer in this.LayerSet)
+            layer.Relations.RemoveFromDataSet();
         }
       }
     }
@@ -599,9 +599,9 @@ namespace BrireLix.Spatial.VU
       // The two ends are ordered so the loop runs from the lower index to the higher one.
       if (selectedEditVertex < editHookedVertexIndex)
       {
-        int num = selectedEditVertex;
+        int lower = selectedEditVertex;
         selectedEditVertex = editHookedVertexIndex;
-        editHookedVertexIndex = num;
+        editHookedVertexIndex = lower;
       }
       IVertexEditable baseObject = this.editGeometry.BaseObject() as IVertexEditable;
       // Every pass deletes at the same lower index, because each deletion shifts the later
@@ -1277,18 +1277,18 @@ namespace BrireLix.Spatial.VU
 
     public void SelectAll()
     {
-      foreach (Layer itemsPlusDescendent in this.LayerSet.ItemsPlusDescendents)
+      foreach (Layer layer in this.LayerSet.ItemsPlusDescendents)
       {
-        if (itemsPlusDescendent.Selectable)
-          itemsPlusDescendent.SelectAll();
+        if (layer.Selectable)
+          layer.SelectAll();
       }
       this.FireHighlightedChanged();
     }
 
     public void UnSelectAll()
     {
-      foreach (Layer itemsPlusDescendent in this.LayerSet.ItemsPlusDescendents)
-        itemsPlusDescendent.UnSelectAll(false);
+      foreach (Layer layer in this.LayerSet.ItemsPlusDescendents)
+        layer.UnSelectAll(false);
       // The last-selected geometry is forgotten whenever the selection is cleared or flipped.
       this.LastSelected = (Geometry) null;
       this.FireHighlightedChanged();
@@ -1296,10 +1296,10 @@ namespace BrireLix.Spatial.VU
 
     public void FlipSelection()
     {
-      foreach (Layer itemsPlusDescendent in this.LayerSet.ItemsPlusDescendents)
+      foreach (Layer layer in this.LayerSet.ItemsPlusDescendents)
       {
-        if (itemsPlusDescendent.Selectable)
-          itemsPlusDescendent.FlipSelection();
+        if (layer.Selectable)
+          layer.FlipSelection();
       }
       this.LastSelected = (Geometry) null;
       this.FireHighlightedChanged();
@@ -1599,23 +1599,23 @@ namespace BrireLix.Spatial.VU
 
     public int HighlightedGeometriesCount()
     {
-      int num = 0;
-      foreach (Layer itemsPlusDescendent in this.LayerSet.ItemsPlusDescendents)
+      int count = 0;
+      foreach (Layer layer in this.LayerSet.ItemsPlusDescendents)
       {
         // Only effectively visible layers are counted.
-        if (itemsPlusDescendent.EffectiveVisibility)
-          num += itemsPlusDescendent.HighlightedCount;
+        if (layer.EffectiveVisibility)
+          count += layer.HighlightedCount;
       }
-      return num;
+      return count;
     }
 
     public IList<Geometry> HighlightedGeometries()
     {
       List<Geometry> geometryList = new List<Geometry>();
-      foreach (Layer itemsPlusDescendent in this.LayerSet.ItemsPlusDescendents)
+      foreach (Layer layer in this.LayerSet.ItemsPlusDescendents)
       {
-        if (itemsPlusDescendent.EffectiveVisibility)
-          geometryList.AddRange((IEnumerable<Geometry>) itemsPlusDescendent.HighlightedGeometries());
+        if (layer.EffectiveVisibility)
+          geometryList.AddRange((IEnumerable<Geometry>) layer.HighlightedGeometries());
       }
       return (IList<Geometry>) geometryList;
     }
@@ -1623,10 +1623,10 @@ namespace BrireLix.Spatial.VU
     public IList<Geometry> HighlightedEditableGeometries()
     {
       List<Geometry> geometryList = new List<Geometry>();
-      foreach (Layer itemsPlusDescendent in this.LayerSet.ItemsPlusDescendents)
+      foreach (Layer layer in this.LayerSet.ItemsPlusDescendents)
       {
-        if (itemsPlusDescendent.EffectiveVisibility && itemsPlusDescendent.AllowGraphicEditing)
-          geometryList.AddRange((IEnumerable<Geometry>) itemsPlusDescendent.HighlightedGeometries());
+        if (layer.EffectiveVisibility && layer.AllowGraphicEditing)
+          geometryList.AddRange((IEnumerable<Geometry>) layer.HighlightedGeometries());
       }
       return (IList<Geometry>) geometryList;
     }
