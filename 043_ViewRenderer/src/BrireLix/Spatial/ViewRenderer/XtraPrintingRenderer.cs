@@ -1258,9 +1258,9 @@ namespace BrireLix.Spatial.ViewRenderer
             if (size <= 1)
             {
                 DXPen pen = GetPen();
-                int num = geo.NumPoints();
+                int pointCount = geo.NumPoints();
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < pointCount; i++)
                 {
                     System.Drawing.Point p = _properties.WorldCoordsToScreen(geo[i].UnderlyingPoint);
                     System.Drawing.Point e = p;
@@ -1272,9 +1272,9 @@ namespace BrireLix.Spatial.ViewRenderer
             {
                 DXPen pen = GetPen(GetColour(), size);
                 int half = size / 2;
-                int num = geo.NumPoints();
+                int pointCount = geo.NumPoints();
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < pointCount; i++)
                 {
                     System.Drawing.Point p = _properties.WorldCoordsToScreen(geo[i].UnderlyingPoint);
                     System.Drawing.Point e = p;
@@ -1361,8 +1361,8 @@ namespace BrireLix.Spatial.ViewRenderer
             if (!a.Visible)
                 return;
 
-            int num = geo.NumGeometries();
-            for (int gi = 0; gi < num; gi++)
+            int polygonCount = geo.NumGeometries();
+            for (int gi = 0; gi < polygonCount; gi++)
             {
                 Geometry p = geo[gi];
 
@@ -1434,8 +1434,8 @@ namespace BrireLix.Spatial.ViewRenderer
             if (!a.Visible)
                 return;
 
-            int num = geo.NumGeometries();
-            for (int gi = 0; gi < num; gi++)
+            int polygonCount = geo.NumGeometries();
+            for (int gi = 0; gi < polygonCount; gi++)
             {
                 PolygonZ p = (PolygonZ)geo[gi];
 
@@ -1455,9 +1455,9 @@ namespace BrireLix.Spatial.ViewRenderer
             if (!a.Visible)
                 return;
 
-            int num = geo.NumGeometries();
+            int lineCount = geo.NumGeometries();
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < lineCount; i++)
             {
                 LineString l = (LineString)geo[i];
 
