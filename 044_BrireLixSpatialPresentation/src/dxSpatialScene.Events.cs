@@ -240,9 +240,9 @@ namespace BrireLix.Spatial.Presentation
                 {
                     // Colours are applied from the dropped item onwards and stop at whichever runs
                     // out first. For example, with 5 mapper items, the item at index 3 and a set
-                    // of 4 colours, num is min(4, 5 - 3) = 2, so items 3 and 4 change.
-                    int num = Math.Min(cs.Count, ts.Layer.StringColourMapper.Count - idx);
-                    for (int i = 0; i < num; i++)
+                    // of 4 colours, count is min(4, 5 - 3) = 2, so items 3 and 4 change.
+                    int count = Math.Min(cs.Count, ts.Layer.StringColourMapper.Count - idx);
+                    for (int i = 0; i < count; i++)
                     {
                         ts.Layer.StringColourMapper[i + idx].Color = cs[i];
                     }
@@ -252,8 +252,8 @@ namespace BrireLix.Spatial.Presentation
                     // The item was not found in the string mapper, so its position is taken from
                     // the number mapper instead.
                     idx = ts.Layer.NumberColourMapper.Items.IndexOf(ts);
-                    int num = Math.Min(cs.Count, ts.Layer.NumberColourMapper.Items.Count - idx);
-                    for (int i = 0; i < num; i++)
+                    int count = Math.Min(cs.Count, ts.Layer.NumberColourMapper.Items.Count - idx);
+                    for (int i = 0; i < count; i++)
                     {
                         ts.Layer.NumberColourMapper.Items.Values[i + idx].Color = cs[i];                        
                     }
@@ -301,8 +301,8 @@ namespace BrireLix.Spatial.Presentation
                     BrireLix.Spatial.VU.Colours.ColorSet cs = data.GetData("ColorSet") as BrireLix.Spatial.VU.Colours.ColorSet;
                     // Colours go onto the mapper from its first item, covering only as many items
                     // as both the set and the mapper have.
-                    int num = Math.Min(cs.Count, ts.StringColourMapper.Count);
-                    for (int i = 0; i < num; i++)
+                    int count = Math.Min(cs.Count, ts.StringColourMapper.Count);
+                    for (int i = 0; i < count; i++)
                     {
                         ts.StringColourMapper[i].Color = cs[i];
                     }
