@@ -47,13 +47,13 @@ public class LinearColourMapper : INumberColourMapper, IEnumerable<LayerThemeIte
 			{
 				return items.Values[i].Colour;
 			}
-			SVUColor color = items.Values[i - 1].Colour;
-			SVUColor color2 = items.Values[i].Colour;
+			SVUColor lowerColour = items.Values[i - 1].Colour;
+			SVUColor upperColour = items.Values[i].Colour;
 			double lowerKey = items.Key(i - 1).Value;
 			double upperKey = items.Key(i).Value;
 			// For example, stops 0 and 10 with a value of 2.5 give a colour 25% of the way from
 			// the lower colour to the upper one.
-			return SVUColor.Interpolate(color, color2, lowerKey, upperKey, value.Value);
+			return SVUColor.Interpolate(lowerColour, upperColour, lowerKey, upperKey, value.Value);
 		}
 		return items.Values[items.Values.Count - 1].Colour;
 	}
@@ -127,31 +127,28 @@ public class LinearColourMapper : INumberColourMapper, IEnumerable<LayerThemeIte
 		int start = 0;
 		if (items.KeyCount > 0)
 		{
-			LayerThemeItem layerThemeItem = items[items.Key(0)];
-			if (!layerThemeItem.NumberMapped.HasValue)
+			LayerThemeItem first = items[items.Key(0)];
+			if (!first.NumberMapped.HasValue)
 			{
-				layerThemeItem.Description = "<Null>";
+				first.Description = "<Null>";
 				start = 1;
 			}
 		}
 		for (int i = start; i < items.KeyCount; i++)
 		{
-			LayerThemeItem layerThemeItem2 = items[items.Key(i)];
+			LayerThemeItem item = items[items.Key(i)];
 			if (i < items.KeyCount - 1)
 			{
-				LayerThemeItem layerThemeItem3 = items[items.Key(i + 1)];
-				LayerThemeItem layerThemeItem4 = layerThemeItem2;
-				double value = layerThemeItem2.NumberMapped.Value;
-				string text = value.ToString(Layer.NumberColourMapperFormatString);
-				string text2 = " < Number <= ";
-				value = layerThemeItem3.NumberMapped.Value;
-				layerThemeItem4.Description = text + text2 + value.ToString(Layer.NumberColourMapperFormatString);
+				LayerThemeItem next = items[items.Key(i + 1)];
+				double value = item.NumberMapped.Value;
+				string lowerText = value.ToString(Layer.NumberColourMapperFormatString);
+				value = next.NumberMapped.Value;
+				item.Description = lowerText + " < Number <= " + value.ToString(Layer.NumberColourMapperFormatString);
 			}
 			else
 			{
-				LayerThemeItem layerThemeItem5 = layerThemeItem2;
-				double value = layerThemeItem2.NumberMapped.Value;
-				layerThemeItem5.Description = "Number >= " + value.ToString(Layer.NumberColourMapperFormatString);
+				double value = item.NumberMapped.Value;
+				item.Description = "Number >= " + value.ToString(Layer.NumberColourMapperFormatString);
 			}
 		}
 	}
@@ -165,24 +162,24 @@ public class LinearColourMapper : INumberColourMapper, IEnumerable<LayerThemeIte
 		int start = 0;
 		if (items.KeyCount > 0)
 		{
-			LayerThemeItem layerThemeItem = items[items.Key(0)];
-			if (!layerThemeItem.NumberMapped.HasValue)
+			LayerThemeItem first = items[items.Key(0)];
+			if (!first.NumberMapped.HasValue)
 			{
-				layerThemeItem.MakeThumbnailFromColour(layerThemeItem.Colour.Color(), 16, 16);
+				first.MakeThumbnailFromColour(first.Colour.Color(), 16, 16);
 				start = 1;
 			}
 		}
 		for (int i = start; i < items.KeyCount; i++)
 		{
-			LayerThemeItem layerThemeItem2 = items[items.Key(i)];
+			LayerThemeItem item = items[items.Key(i)];
 			if (i < items.KeyCount - 1)
 			{
-				LayerThemeItem item = items[items.Key(i + 1)];
-				layerThemeItem2.MakeThumbNailFromColourRange(layerThemeItem2.Colour.Color(), item.Colour.Color(), 16, 16);
+				LayerThemeItem next = items[items.Key(i + 1)];
+				item.MakeThumbNailFromColourRange(item.Colour.Color(), next.Colour.Color(), 16, 16);
 			}
 			else
 			{
-				layerThemeItem2.MakeThumbnailFromColour(layerThemeItem2.Colour.Color(), 16, 16);
+				item.MakeThumbnailFromColour(item.Colour.Color(), 16, 16);
 			}
 		}
 	}
@@ -193,17 +190,17 @@ public class LinearColourMapper : INumberColourMapper, IEnumerable<LayerThemeIte
 	/// </summary>
 	public void DrawThumbnail(Graphics g, int index, int left, int top, int width, int height)
 	{
-		LayerThemeItem layerThemeItem = items[items.Key(index)];
-		if (layerThemeItem.NumberMapped.HasValue && index < items.KeyCount - 1)
+		LayerThemeItem item = items[items.Key(index)];
+		if (item.NumberMapped.HasValue && index < items.KeyCount - 1)
 		{
-			LayerThemeItem layerThemeItem2 = items[items.Key(index + 1)];
+			LayerThemeItem next = items[items.Key(index + 1)];
 			Rectangle rect = new Rectangle(left, top, width, height);
-			using LinearGradientBrush brush = new LinearGradientBrush(rect, layerThemeItem.Colour.Color(), layerThemeItem2.Colour.Color(), 0f);
+			using LinearGradientBrush brush = new LinearGradientBrush(rect, item.Colour.Color(), next.Colour.Color(), 0f);
 			g.FillRectangle(brush, rect);
 		}
 		else
 		{
-			using SolidBrush solidBrush = new SolidBrush(layerThemeItem.Colour.Color());
+			using SolidBrush solidBrush = new SolidBrush(item.Colour.Color());
 			g.FillRectangle(solidBrush, new Rectangle(left, top, width, height));
 		}
 	}
