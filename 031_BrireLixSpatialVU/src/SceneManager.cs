@@ -1468,23 +1468,23 @@ namespace BrireLix.Spatial.VU
 
     public void SetUndoRows(UndoItem.State state, IEnumerable<Geometry> items, string desc)
     {
-      List<DataRow> dataRowList1 = new List<DataRow>();
-      List<DataRow> dataRowList2 = new List<DataRow>();
+      List<DataRow> keptRows = new List<DataRow>();
+      List<DataRow> ignoredRows = new List<DataRow>();
       foreach (Geometry geometry in items)
       {
         // Geometries with at least MaxUndoVertexCount vertices are recorded as Ignored. With
         // 100000, a geometry of 99999 vertices is kept and one of 100000 is ignored. Up to two
         // entries with the same description can result.
         if (geometry.VertexCount < this.maxUndoVertexCount)
-          dataRowList1.Add(geometry.Tag as DataRow);
+          keptRows.Add(geometry.Tag as DataRow);
         else
-          dataRowList2.Add(geometry.Tag as DataRow);
+          ignoredRows.Add(geometry.Tag as DataRow);
       }
-      if (dataRowList1.Count > 0)
-        this.undoStack.Add(state, (IEnumerable<DataRow>) dataRowList1, desc);
-      if (dataRowList2.Count <= 0)
+      if (keptRows.Count > 0)
+        this.undoStack.Add(state, (IEnumerable<DataRow>) keptRows, desc);
+      if (ignoredRows.Count <= 0)
         return;
-      this.undoStack.Add(UndoItem.State.Ignored, (IEnumerable<DataRow>) dataRowList2, desc);
+      this.undoStack.Add(UndoItem.State.Ignored, (IEnumerable<DataRow>) ignoredRows, desc);
     }
 
     public void SetUndoRow(UndoItem.State state, Geometry geo, string desc)
@@ -1858,23 +1858,23 @@ namespace BrireLix.Spatial.VU
         // arguments is resolved against url as a relative URI. The body is serialized with default
         // System.Text.Json options. Wait blocks the calling thread, and failures surface wrapped in
         // an AggregateException.
-        var task1 = HttpClientJsonExtensions.PostAsJsonAsync<object>(httpClient, arguments, body, (JsonSerializerOptions) null, new CancellationToken());
-        task1.Wait();
-        using (task1.Result)
+        var responseTask = HttpClientJsonExtensions.PostAsJsonAsync<object>(httpClient, arguments, body, (JsonSerializerOptions) null, new CancellationToken());
+        responseTask.Wait();
+        using (responseTask.Result)
         {
           // On a non-success status, the response body becomes the exception message and Source is set
           // to "HttpClient".
-          if (!task1.Result.IsSuccessStatusCode)
+          if (!responseTask.Result.IsSuccessStatusCode)
           {
-            Task<string> task2 = task1.Result.Content.ReadAsStringAsync();
-            task2.Wait();
-            throw new SpatialVUException(task2.Result){
+            Task<string> errorTextTask = responseTask.Result.Content.ReadAsStringAsync();
+            errorTextTask.Wait();
+            throw new SpatialVUException(errorTextTask.Result){
               Source = "HttpClient"
             };
           }
-          Task<string> task3 = task1.Result.Content.ReadAsStringAsync();
-          task3.Wait();
-          return task3.Result;
+          Task<string> bodyTask = responseTask.Result.Content.ReadAsStringAsync();
+          bodyTask.Wait();
+          return bodyTask.Result;
         }
       }
     }
@@ -1890,16 +1890,16 @@ namespace BrireLix.Spatial.VU
         httpClient.DefaultRequestHeaders.Accept.Clear();
         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.ASCII.GetBytes(userName + ":" + pwd)));
-        Task<HttpResponseMessage> task1 = httpClient.GetAsync(arguments);
-        task1.Wait();
-        using (task1.Result)
+        Task<HttpResponseMessage> responseTask = httpClient.GetAsync(arguments);
+        responseTask.Wait();
+        using (responseTask.Result)
         {
           // Unlike the POST, a non-success status here throws HttpRequestException, and the response
           // body is not read.
-          task1.Result.EnsureSuccessStatusCode();
-          Task<string> task2 = task1.Result.Content.ReadAsStringAsync();
-          task2.Wait();
-          return task2.Result;
+          responseTask.Result.EnsureSuccessStatusCode();
+          Task<string> bodyTask = responseTask.Result.Content.ReadAsStringAsync();
+          bodyTask.Wait();
+          return bodyTask.Result;
         }
       }
     }
