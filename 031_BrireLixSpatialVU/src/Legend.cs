@@ -285,20 +285,20 @@ public class Legend
 		// truncation.
 		state.Indent = (int)((double)levelIndent / 10.0 / 2.54 * scene.RenderProps.UPIX);
 		int itemWidth = (int)((double)legendItemWidth / 10.0 / 2.54 * scene.RenderProps.UPIX);
-		SizeF sizeF = vr.MeasureString(title, TitleFont);
-		titleHeight = (int)sizeF.Height;
+		SizeF titleSize = vr.MeasureString(title, TitleFont);
+		titleHeight = (int)titleSize.Height;
 		legendHeight += titleHeight;
 		// The label column starts at least as wide as the title minus the key column, so the title
 		// fits across both; it is clamped at zero when the title is narrower than the key column.
-		labelSize = new SizeF(Math.Max(sizeF.Width - (float)itemWidth, 0f), 0f);
+		labelSize = new SizeF(Math.Max(titleSize.Width - (float)itemWidth, 0f), 0f);
 		layerRows = 0;
 		CountLayers(scene.Engine.LayerSet, ref state);
 		// Four pixels of padding between the longest label and the key column.
 		labelSize.Width += 4f;
-		SizeF sizeF2 = new SizeF(labelSize.Width + (float)itemWidth, labelSize.Height * (float)layerRows + (float)titleHeight);
+		SizeF legendSize = new SizeF(labelSize.Width + (float)itemWidth, labelSize.Height * (float)layerRows + (float)titleHeight);
 		Point point = new Point(location.X + scene.RenderProps.DrawingOriginX, location.Y + scene.RenderProps.DrawingOriginY);
 		// Only the width is kept; the position is not used further here.
-		legendWidth = new Rectangle(point, sizeF2.ToSize()).Width;
+		legendWidth = new Rectangle(point, legendSize.ToSize()).Width;
 	}
 
 	/// <summary>
@@ -369,16 +369,16 @@ public class Legend
 		// checks are repeated inside the loop although the list is already filtered.
 		for (int index = list.Count - 1; index >= 0; index--)
 		{
-			Layer layer2 = list[index];
-			if (layer2.ActuallyVisible(scene))
+			Layer topLayer = list[index];
+			if (topLayer.ActuallyVisible(scene))
 			{
-				if (layer2.ShowInLegend)
+				if (topLayer.ShowInLegend)
 				{
-					DrawLayerEntry(vr, indent, itemWidth, ref rectangle, ref row, layer2);
+					DrawLayerEntry(vr, indent, itemWidth, ref rectangle, ref row, topLayer);
 				}
-				if (layer2.Children.Count > 0)
+				if (topLayer.Children.Count > 0)
 				{
-					DrawChildren(layer2, vr, indent, itemWidth, ref rectangle, ref row);
+					DrawChildren(topLayer, vr, indent, itemWidth, ref rectangle, ref row);
 				}
 			}
 		}
@@ -454,12 +454,12 @@ public class Legend
 				vr.DrawLine(borderPen, new PointF(bounds.Left, top), new PointF((float)bounds.Left + labelSize.Width + (float)indent, top));
 				vr.DrawString(value.Description, font, legendColour, 0, 0, Color.Empty, Color.Transparent, new PointF((float)bounds.Left + (float)offset, top), 0, Color.Empty);
 				rectangle.Y = top;
-				Bitmap bitmap2 = new Bitmap(rectangle.Width, rectangle.Height);
-				using (Graphics graphics = Graphics.FromImage(bitmap2))
+				Bitmap image = new Bitmap(rectangle.Width, rectangle.Height);
+				using (Graphics graphics = Graphics.FromImage(image))
 				{
 					graphics.DrawImage(value.ImageWrapper.Image, new Rectangle(0, 0, rectangle.Width, rectangle.Height));
 				}
-				vr.DrawImageUnscaled(bitmap2, rectangle.Left, rectangle.Top);
+				vr.DrawImageUnscaled(image, rectangle.Left, rectangle.Top);
 				row++;
 			}
 		}
@@ -496,17 +496,17 @@ public class Legend
 				vr.DrawLine(borderPen, new PointF(bounds.Left, top), new PointF((float)bounds.Left + labelSize.Width + (float)indent, top));
 				vr.DrawString(layerThemeItem.Description, font, legendColour, 0, 0, Color.Empty, Color.Transparent, new PointF((float)bounds.Left + (float)offset, top), 0, Color.Empty);
 				rectangle.Y = top;
-				Rectangle rectangle2 = rectangle;
-				rectangle2.X = (int)(bounds.Left + labelSize.Width);
-				rectangle2.Y = top;
-				rectangle2.Width = indent;
-				rectangle2.Height = (int)labelSize.Height;
-				rectangle2.Inflate(-2, -2);
-				Bitmap bitmap3 = new Bitmap(rectangle2.Width, rectangle2.Height);
-				using (Graphics graphics2 = Graphics.FromImage(bitmap3))
+				Rectangle thumbnailRect = rectangle;
+				thumbnailRect.X = (int)(bounds.Left + labelSize.Width);
+				thumbnailRect.Y = top;
+				thumbnailRect.Width = indent;
+				thumbnailRect.Height = (int)labelSize.Height;
+				thumbnailRect.Inflate(-2, -2);
+				Bitmap thumbnail = new Bitmap(thumbnailRect.Width, thumbnailRect.Height);
+				using (Graphics thumbnailGraphics = Graphics.FromImage(thumbnail))
 				{
-					layer.NumberColourMapper.DrawThumbnail(graphics2, i, 0, 0, rectangle2.Width, rectangle2.Height);
-					vr.DrawImageUnscaled(bitmap3, rectangle2.Left, rectangle2.Top);
+					layer.NumberColourMapper.DrawThumbnail(thumbnailGraphics, i, 0, 0, thumbnailRect.Width, thumbnailRect.Height);
+					vr.DrawImageUnscaled(thumbnail, thumbnailRect.Left, thumbnailRect.Top);
 				}
 				row++;
 			}
@@ -517,21 +517,21 @@ public class Legend
 		{
 			return;
 		}
-		foreach (ChartLegend.ChartLegendSet item2 in layer.ChartProvider.Legend().Items)
+		foreach (ChartLegend.ChartLegendSet chartSet in layer.ChartProvider.Legend().Items)
 		{
 			top = (int)((float)bounds.Top + (float)titleHeight + (float)row * labelSize.Height);
 			vr.DrawLine(borderPen, new PointF(bounds.Left, top), new PointF((float)bounds.Left + labelSize.Width + (float)indent, top));
-			vr.DrawString(item2.Name, font, legendColour, 0, 0, Color.Empty, Color.Transparent, new PointF((float)bounds.Left + (float)offset, top), 0, Color.Empty);
+			vr.DrawString(chartSet.Name, font, legendColour, 0, 0, Color.Empty, Color.Transparent, new PointF((float)bounds.Left + (float)offset, top), 0, Color.Empty);
 			row++;
-			foreach (ChartLegend.ChartLegendItem item3 in item2.Items)
+			foreach (ChartLegend.ChartLegendItem chartItem in chartSet.Items)
 			{
 				top = (int)((float)bounds.Top + (float)titleHeight + (float)row * labelSize.Height);
 				vr.DrawLine(borderPen, new PointF(bounds.Left, top), new PointF((float)bounds.Left + labelSize.Width + (float)indent, top));
-				vr.DrawString(item3.Name, font, legendColour, 0, 0, Color.Empty, Color.Transparent, new PointF((float)bounds.Left + (float)offset * 2f, top), 0, Color.Empty);
+				vr.DrawString(chartItem.Name, font, legendColour, 0, 0, Color.Empty, Color.Transparent, new PointF((float)bounds.Left + (float)offset * 2f, top), 0, Color.Empty);
 				rectangle.Y = top;
-				Rectangle rect2 = rectangle;
-				rect2.Inflate(-2, -2);
-				vr.FillRectangle(new SolidBrush(item3.Color), rect2);
+				Rectangle keyRect = rectangle;
+				keyRect.Inflate(-2, -2);
+				vr.FillRectangle(new SolidBrush(chartItem.Color), keyRect);
 				row++;
 			}
 		}
@@ -668,15 +668,15 @@ public class Legend
 				}
 				if (layer.ChartVisible && layer.ChartProvider != null)
 				{
-					foreach (ChartLegend.ChartLegendSet item2 in layer.ChartProvider.Legend().Items)
+					foreach (ChartLegend.ChartLegendSet chartSet in layer.ChartProvider.Legend().Items)
 					{
 						layerRows++;
-						MeasureLabel(state.Renderer, state.Indent * (layer.Depth() + 1), item2.Name);
+						MeasureLabel(state.Renderer, state.Indent * (layer.Depth() + 1), chartSet.Name);
 						legendHeight += labelSize.Height;
-						foreach (ChartLegend.ChartLegendItem item3 in item2.Items)
+						foreach (ChartLegend.ChartLegendItem chartItem in chartSet.Items)
 						{
 							layerRows++;
-							MeasureLabel(state.Renderer, state.Indent * (layer.Depth() + 2), item3.Name);
+							MeasureLabel(state.Renderer, state.Indent * (layer.Depth() + 2), chartItem.Name);
 							legendHeight += labelSize.Height;
 						}
 					}
