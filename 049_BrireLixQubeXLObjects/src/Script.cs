@@ -471,27 +471,27 @@ namespace BrireLix.QubeXL.Objects
         {
             add
             {
-                NameChangedDelegate handler = m_nameChangedEvent;
-                NameChangedDelegate handler2;
+                NameChangedDelegate current = m_nameChangedEvent;
+                NameChangedDelegate expected;
                 do
                 {
-                    handler2 = handler;
-                    NameChangedDelegate handler3 = (NameChangedDelegate)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref m_nameChangedEvent, handler3, handler2);
+                    expected = current;
+                    NameChangedDelegate updated = (NameChangedDelegate)System.Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref m_nameChangedEvent, updated, expected);
                 }
-                while ((object)handler != handler2);                
+                while ((object)current != expected);                
             }
             remove
             {
-                NameChangedDelegate handler = m_nameChangedEvent;
-                NameChangedDelegate handler2;
+                NameChangedDelegate current = m_nameChangedEvent;
+                NameChangedDelegate expected;
                 do
                 {
-                    handler2 = handler;
-                    NameChangedDelegate handler3 = (NameChangedDelegate)System.Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref m_nameChangedEvent, handler3, handler2);
+                    expected = current;
+                    NameChangedDelegate updated = (NameChangedDelegate)System.Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref m_nameChangedEvent, updated, expected);
                 }
-                while ((object)handler != handler2);                
+                while ((object)current != expected);                
             }
         }
 
