@@ -500,27 +500,27 @@ namespace BrireLix.Spatial.Presentation
         {
             add
             {
-                System.EventHandler handler2;
-                System.EventHandler handler = this.changeHandler;
+                System.EventHandler expected;
+                System.EventHandler current = this.changeHandler;
                 do
                 {
-                    handler2 = handler;
-                    System.EventHandler handler3 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref this.changeHandler, handler3, handler2);
+                    expected = current;
+                    System.EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref this.changeHandler, updated, expected);
                 }
-                while (handler != handler2);
+                while (current != expected);
             }
             remove
             {
-                System.EventHandler handler2;
-                System.EventHandler handler = this.changeHandler;
+                System.EventHandler expected;
+                System.EventHandler current = this.changeHandler;
                 do
                 {
-                    handler2 = handler;
-                    System.EventHandler handler3 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref this.changeHandler, handler3, handler2);
+                    expected = current;
+                    System.EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<System.EventHandler>(ref this.changeHandler, updated, expected);
                 }
-                while (handler != handler2);
+                while (current != expected);
             }
         }
 
@@ -768,10 +768,10 @@ namespace BrireLix.Spatial.Presentation
             // Basemap layers are background layers and cannot be selected.
             layer.IsBackgroundLayer = true;
             layer.Selectable = false;
-            bool isReadOnly1 = this.SceneManager.LayerSet.IsReadOnly;
+            bool wasReadOnly = this.SceneManager.LayerSet.IsReadOnly;
             this.SceneManager.LayerSet.IsReadOnly = false;
             this.SceneManager.LayerSet.Add(layer, true, true);
-            this.SceneManager.LayerSet.IsReadOnly = isReadOnly1;
+            this.SceneManager.LayerSet.IsReadOnly = wasReadOnly;
             layer.SetBaseline(false);
             this.SceneManager.RefreshScenes();
         }
@@ -799,10 +799,10 @@ namespace BrireLix.Spatial.Presentation
             layer.Loader.Layer = layer;
             layer.IsBackgroundLayer = true;
             layer.Selectable = false;
-            bool isReadOnly1 = this.SceneManager.LayerSet.IsReadOnly;
+            bool wasReadOnly = this.SceneManager.LayerSet.IsReadOnly;
             this.SceneManager.LayerSet.IsReadOnly = false;
             this.SceneManager.LayerSet.Add(layer, true, true);
-            this.SceneManager.LayerSet.IsReadOnly = isReadOnly1;
+            this.SceneManager.LayerSet.IsReadOnly = wasReadOnly;
             layer.SetBaseline(false);
             this.SceneManager.RefreshScenes();
         }
