@@ -123,18 +123,18 @@ namespace BrireLix.Spatial.Presentation
             scene.FromScene(MainScene);
             ApplyBookmarkFlags(item, scene);
             bag["sv0"] = scene.ToString();
-            SceneState state3 = new SceneState();
-            state3.FromScene(leftScene);
-            ApplyBookmarkFlags(item, state3);
-            bag["sv1"] = state3.ToString();
-            SceneState state4 = new SceneState();
-            state4.FromScene(bottomScene);
-            ApplyBookmarkFlags(item, state4);
-            bag["sv2"] = state4.ToString();
-            SceneState state5 = new SceneState();
-            state5.FromScene(orthoScene);
-            ApplyBookmarkFlags(item, state5);
-            bag["sv3"] = state5.ToString();
+            SceneState leftState = new SceneState();
+            leftState.FromScene(leftScene);
+            ApplyBookmarkFlags(item, leftState);
+            bag["sv1"] = leftState.ToString();
+            SceneState bottomState = new SceneState();
+            bottomState.FromScene(bottomScene);
+            ApplyBookmarkFlags(item, bottomState);
+            bag["sv2"] = bottomState.ToString();
+            SceneState orthoState = new SceneState();
+            orthoState.FromScene(orthoScene);
+            ApplyBookmarkFlags(item, orthoState);
+            bag["sv3"] = orthoState.ToString();
             // The layout is written to memory and then read back as text. Without rewinding to
             // position 0, the reader would start at the end and return an empty string.
             MemoryStream stream = new MemoryStream();
