@@ -326,21 +326,21 @@ namespace BrireLix.Spatial.Reporting {
             //obtain the event hooks
             EventHandlerList ehList = typeof(Form).GetMethod("get_Events", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[0]) as EventHandlerList;
 
-            FieldInfo fieldInfo = typeof(EventHandlerList).GetField("head", flags);
+            FieldInfo headField = typeof(EventHandlerList).GetField("head", flags);
 
-            result = fieldInfo.GetValue(ehList);
-            var fieldInfo2 = result.GetType().GetField("handler", flags);
-            var fieldInfo3 = result.GetType().GetField("next", flags);
+            result = headField.GetValue(ehList);
+            var handlerField = result.GetType().GetField("handler", flags);
+            var nextField = result.GetType().GetField("next", flags);
 
-            var fieldInfo4 = result.GetType().GetField("key", flags);
+            var keyField = result.GetType().GetField("key", flags);
 
             // The list is a singly linked chain; only the first entry whose key matches is
             // processed, then the loop stops.
             while (result != null)
             {
-                if (fieldInfo4.GetValue(result) == o)
+                if (keyField.GetValue(result) == o)
                 {
-                    var handler = fieldInfo2.GetValue(result);
+                    var handler = handlerField.GetValue(result);
                     var del = (handler as Delegate);
                     // A multicast entry holds every subscriber, so each one in the invocation list
                     // is unsubscribed separately.
@@ -349,7 +349,7 @@ namespace BrireLix.Spatial.Reporting {
                         FormClosing -= item;
                     break;
                 }
-                result = fieldInfo3.GetValue(result);
+                result = nextField.GetValue(result);
             }
         }
         /// <summary>

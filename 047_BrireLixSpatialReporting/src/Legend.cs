@@ -305,18 +305,18 @@ namespace BrireLix.Spatial.Reporting
             BrireLix.Spatial.VU.Legend legend = new BrireLix.Spatial.VU.Legend(
                 Scene.SceneManager.GetByIndexOrActive(GetLegendBrick().Legend.Scene?.ViewIndex ?? 0).SceneSettings
                 );
-            Legend legend1 = GetLegendBrick().Legend;
+            Legend reportLegend = GetLegendBrick().Legend;
 
-            legend.BackgroundColour = legend1.BackColor;
-            legend.BorderPen = new Pen(legend1.BorderColor, (float)legend1.BorderWidth);
-            legend.LegendColour = legend1.LegendColour;
-            legend.LegendItemWidth = legend1.LegendItemWidthMM;
-            legend.LevelIndent = legend1.LevelIndentMM;
-            legend.ThemeColour = legend1.ThemeColour;
-            legend.Title = legend1.LegendTitle;
-            legend.TitleColour = legend1.TitleColour;
-            legend.TitleFont = legend1.TitleFont;
-            legend.Font = (Font)legend1.Font;
+            legend.BackgroundColour = reportLegend.BackColor;
+            legend.BorderPen = new Pen(reportLegend.BorderColor, (float)reportLegend.BorderWidth);
+            legend.LegendColour = reportLegend.LegendColour;
+            legend.LegendItemWidth = reportLegend.LegendItemWidthMM;
+            legend.LevelIndent = reportLegend.LevelIndentMM;
+            legend.ThemeColour = reportLegend.ThemeColour;
+            legend.Title = reportLegend.LegendTitle;
+            legend.TitleColour = reportLegend.TitleColour;
+            legend.TitleFont = reportLegend.TitleFont;
+            legend.Font = (Font)reportLegend.Font;
             return legend;
         }
 
