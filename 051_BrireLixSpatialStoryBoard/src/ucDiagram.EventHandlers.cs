@@ -177,14 +177,14 @@ namespace BrireLix.Spatial.StoryBoard
                 ms = new MemoryStream();
                 dockManager.SaveLayoutToStream(ms);
                 ms.Position = 0;
-                StreamReader reader2 = new StreamReader(ms);
+                StreamReader layoutReader = new StreamReader(ms);
                 try
                 {
-                    storyBoard.Layout = reader2.ReadToEnd();
+                    storyBoard.Layout = layoutReader.ReadToEnd();
                 }
                 finally
                 {
-                    reader2.Dispose();
+                    layoutReader.Dispose();
                 }
             }
         }
