@@ -1143,8 +1143,8 @@ namespace BrireLix.QubeXL.Objects
             {
                 for (int i = numBackups; i > 0; i--)
                 {
-                    String backup1 = BackupFileName(i, destFileName);
-                    if (File.Exists(backup1))
+                    String backup = BackupFileName(i, destFileName);
+                    if (File.Exists(backup))
                     {
                         bestIndex = i;
                         if (bestIndex == numBackups)
@@ -1152,7 +1152,7 @@ namespace BrireLix.QubeXL.Objects
                             bestIndex--;
                             try
                             {
-                                File.Delete(backup1);
+                                File.Delete(backup);
                             }
                             catch
                             {
@@ -1163,9 +1163,9 @@ namespace BrireLix.QubeXL.Objects
                 }
                 for (int i = bestIndex; i > 0; i--)
                 {
-                    String backup1 = BackupFileName(i, destFileName);
-                    if (File.Exists(backup1))
-                        File.Move(backup1, BackupFileName(i + 1, destFileName));
+                    String backup = BackupFileName(i, destFileName);
+                    if (File.Exists(backup))
+                        File.Move(backup, BackupFileName(i + 1, destFileName));
                 }
                 if (numBackups > 0)
                     File.Move(destFileName, BackupFileName(1, destFileName));

@@ -779,19 +779,19 @@ namespace BrireLix.QubeXL.Objects {
                 // The status text includes at most the first 32 characters of the table name.
                 Table.Parent?.Model.NoteQueryActive(this, "Insert into " + tableName.Substring(0, Math.Min(32, tableName.Length)));
                 var factory = DbProviderFactories.GetFactory(provider);
-                var command1 = factory.CreateCommand();
+                var selectCommand = factory.CreateCommand();
                 var dataList = factory.CreateDataAdapter();
-                command1.Connection = Table.CreateDbConnection(provider, connectionString);
-                command1.CommandText = "select * from " + tableName;
+                selectCommand.Connection = Table.CreateDbConnection(provider, connectionString);
+                selectCommand.CommandText = "select * from " + tableName;
                 var builder = factory.CreateCommandBuilder();
                 builder.DataAdapter = dataList;
-                builder.DataAdapter.SelectCommand = command1;
+                builder.DataAdapter.SelectCommand = selectCommand;
                 // Each parameter is looked up by its source column, which every provider's builder
                 // sets (their parameter names differ), so every field name must match a
                 // destination column.
-                var command2 = builder.GetInsertCommand(true);
-                command2.Connection = Table.CreateDbConnection(provider, connectionString);
-                command2.Connection.Open();
+                var insertCommand = builder.GetInsertCommand(true);
+                insertCommand.Connection = Table.CreateDbConnection(provider, connectionString);
+                insertCommand.Connection.Open();
                 var j = 0;
                 foreach (var row in this) {
                     int i;
@@ -802,9 +802,9 @@ namespace BrireLix.QubeXL.Objects {
                         }
                         // Null values are sent as DBNull, since ADO.NET parameters do not treat a
                         // null Value as a database NULL.
-                        command2.Parameters.Cast<IDataParameter>().First(p => p.SourceColumn == FieldName(i)).Value = v;
+                        insertCommand.Parameters.Cast<IDataParameter>().First(p => p.SourceColumn == FieldName(i)).Value = v;
                     }
-                    command2.ExecuteNonQuery();
+                    insertCommand.ExecuteNonQuery();
                     j++;
                     // Progress is reported every NotifyRecordsInterval rows. For example, with
                     // 10000 it is reported at 10000, 20000 and so on. An interval of 0 would
