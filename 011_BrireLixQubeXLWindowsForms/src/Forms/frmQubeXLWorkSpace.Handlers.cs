@@ -11,7 +11,7 @@ using BrireLix.QubeXL.Objects;
 namespace BrireLix.QubeXL.Windows.Forms.Forms
 {
     /// <summary>
-    /// The workspace's handlers and helpers that its other parts call and the first commit lacks (written from their callers).
+    /// The workspace's handlers and helpers that its other parts call.
     /// </summary>
     public partial class frmQubeXLWorkSpace
     {
