@@ -1,4 +1,4 @@
-// The form in which MSGraphics (MSGraphics.2.cs) drives PointInputTool: Create starts a locate tool, CreateTracking a primitive
+// The form in which MSGraphics (MSGraphics.Elements.cs) drives PointInputTool: Create starts a locate tool, CreateTracking a primitive
 // tool with dynamics; AcceptPoint/MovePoint are the accepted-point and dynamics handlers; the three getters hand the last point
 // on as the x, y and z that PointEventArgs takes; DeleteGraphics ends the tool by starting the host's default command.
 using System;

@@ -1,4 +1,4 @@
-// MSGraphics' members of IGraphics that MSGraphics.2.cs lacks: panning and zooming a view (zero-based view numbers, as the
+// MSGraphics' members of IGraphics that MSGraphics.Elements.cs lacks: panning and zooming a view (zero-based view numbers, as the
 // other members take them), and the custom fonts as the other version of MSGraphics (MSGraphics.cs, left out) lists them.
 using System;
 using System.Collections.Generic;
