@@ -1449,8 +1449,8 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 		}
 		job.FieldBook = stationMeasurements.FieldBook;
 		job.FieldBookPage = stationMeasurements.FieldBookPage;
-		string text = stationMeasurements.FirstSight();
-		pegRow = container.LookupApprovedPeg(text);
+		string backSightName = stationMeasurements.FirstSight();
+		pegRow = container.LookupApprovedPeg(backSightName);
 		if (pegRow != null)
 		{
 			Peg backSightPeg = new Peg
@@ -1462,14 +1462,14 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 		}
 		else
 		{
-			MessageBox.Show(StringTable.Get(-1571729452) + text + StringTable.Get(-1571729429));
+			MessageBox.Show(StringTable.Get(-1571729452) + backSightName + StringTable.Get(-1571729429));
 		}
 		job.NewPeg.Name = stationMeasurements.SecondSight();
-		Measurement[] array = stationMeasurements.MeasurementsFor(text, true);
-		Measurement[] array2 = stationMeasurements.MeasurementsFor(text, false);
-		Measurement[] array3 = stationMeasurements.MeasurementsFor(job.NewPeg.Name, true);
-		Measurement[] array4 = stationMeasurements.MeasurementsFor(job.NewPeg.Name, false);
-		if (array.Length == 0 || array2.Length == 0 || array3.Length == 0 || array4.Length == 0)
+		Measurement[] backLeft = stationMeasurements.MeasurementsFor(backSightName, true);
+		Measurement[] backRight = stationMeasurements.MeasurementsFor(backSightName, false);
+		Measurement[] newLeft = stationMeasurements.MeasurementsFor(job.NewPeg.Name, true);
+		Measurement[] newRight = stationMeasurements.MeasurementsFor(job.NewPeg.Name, false);
+		if (backLeft.Length == 0 || backRight.Length == 0 || newLeft.Length == 0 || newRight.Length == 0)
 		{
 			MessageBox.Show(StringTable.Get(-1571729416));
 		}
@@ -1479,59 +1479,59 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 			// for it. For example, 1.450 becomes -1.450.
 			job.SetupToNewInstHt = stationMeasurements.InstrumentHeight * (double)(Settings.GetInstance().ChangeInstrumentHeightSign ? (-1) : 1);
 			job.NewToSetupInstHt = stationMeasurements.InstrumentHeight * (double)(Settings.GetInstance().ChangeInstrumentHeightSign ? (-1) : 1);
-			job.BackCheckLeftVA = array[0].VA;
-			job.BackCheckRightVA = array2[0].VA;
-			job.BackCheckSD = array[0].SD;
-			job.BackCheckBtnHeight = array[0].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
-			job.Arc1LeftToBack = array[0].HA;
-			job.Arc1LeftToNew = array3[0].HA;
-			job.Button1LeftVA = array3[0].VA;
-			job.Arc1RightToBack = array2[0].HA;
-			job.Arc1RightToNew = array4[0].HA;
-			job.Button1RightVA = array4[0].VA;
+			job.BackCheckLeftVA = backLeft[0].VA;
+			job.BackCheckRightVA = backRight[0].VA;
+			job.BackCheckSD = backLeft[0].SD;
+			job.BackCheckBtnHeight = backLeft[0].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
+			job.Arc1LeftToBack = backLeft[0].HA;
+			job.Arc1LeftToNew = newLeft[0].HA;
+			job.Button1LeftVA = newLeft[0].VA;
+			job.Arc1RightToBack = backRight[0].HA;
+			job.Arc1RightToNew = newRight[0].HA;
+			job.Button1RightVA = newRight[0].VA;
 			// The second arc is optional on import. Its fields are filled only when both the back
 			// and new sights have a second round on the same face.
-			if (array.Length > 1 && array3.Length > 1)
+			if (backLeft.Length > 1 && newLeft.Length > 1)
 			{
-				job.Arc2LeftToBack = array[1].HA;
-				job.Arc2LeftToNew = array3[1].HA;
+				job.Arc2LeftToBack = backLeft[1].HA;
+				job.Arc2LeftToNew = newLeft[1].HA;
 			}
-			if (array2.Length > 1 && array4.Length > 1)
+			if (backRight.Length > 1 && newRight.Length > 1)
 			{
-				job.Arc2RightToBack = array2[1].HA;
-				job.Arc2RightToNew = array4[1].HA;
+				job.Arc2RightToBack = backRight[1].HA;
+				job.Arc2RightToNew = newRight[1].HA;
 			}
-			job.SetupToNewSD = array3[0].SD;
-			job.SetupToNewBobHt = array3[0].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
+			job.SetupToNewSD = newLeft[0].SD;
+			job.SetupToNewBobHt = newLeft[0].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
 			// In a single setup both buttons come from this one station. The first round to the
 			// new peg is button 1 and the second round is button 2, so at least two new-peg
 			// measurements are required.
 			if (!job.IsDoubleSetup)
 			{
-				if (array3.Length < 2)
+				if (newLeft.Length < 2)
 				{
 					MessageBox.Show(StringTable.Get(-1571729479));
 					return;
 				}
-				job.Button2LeftVA = array3[1].VA;
-				if (array2.Length > 1)
+				job.Button2LeftVA = newLeft[1].VA;
+				if (backRight.Length > 1)
 				{
-					job.Arc2RightToBack = array2[1].HA;
+					job.Arc2RightToBack = backRight[1].HA;
 				}
-				if (array4.Length > 1)
+				if (newRight.Length > 1)
 				{
-					job.Button2RightVA = array4[1].VA;
+					job.Button2RightVA = newRight[1].VA;
 				}
-				job.SetupToNewBobHt = array3[0].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
+				job.SetupToNewBobHt = newLeft[0].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
 				// A reflector height of zero on the measurement counts as unrecorded. The
 				// station-level reflector height is used instead, when there is one.
 				if (job.SetupToNewBobHt == 0.0 && stationMeasurements.ReflectorHeight.HasValue)
 				{
 					job.SetupToNewBobHt = stationMeasurements.ReflectorHeight.Value * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
 				}
-				job.NewToSetupBobHt = array3[1].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
-				job.SetupToNewSD = array3[0].SD;
-				job.NewTosetupSD = array3[1].SD;
+				job.NewToSetupBobHt = newLeft[1].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
+				job.SetupToNewSD = newLeft[0].SD;
+				job.NewTosetupSD = newLeft[1].SD;
 			}
 			else
 			{
@@ -1551,24 +1551,24 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 				// Skip keeps the current station in the search. The search starts from the current
 				// station, so only a station named after the new peg matches. The first such
 				// station supplies the button 2 readings back to the setup peg.
-				StationMeasurements stationMeasurements2 = measurementSet.Skip(measurementSet.CurrentIndex).FirstOrDefault(IsNewPegStation);
-				if (stationMeasurements2 == null)
+				StationMeasurements newPegStation = measurementSet.Skip(measurementSet.CurrentIndex).FirstOrDefault(IsNewPegStation);
+				if (newPegStation == null)
 				{
 					MessageBox.Show(StringTable.Get(-1571729703));
 					return;
 				}
-				Measurement[] array5 = stationMeasurements2.MeasurementsFor(stationName, true);
-				Measurement[] array6 = stationMeasurements2.MeasurementsFor(stationName, false);
-				if (array5.Length == 0 || array6.Length == 0)
+				Measurement[] setupLeft = newPegStation.MeasurementsFor(stationName, true);
+				Measurement[] setupRight = newPegStation.MeasurementsFor(stationName, false);
+				if (setupLeft.Length == 0 || setupRight.Length == 0)
 				{
 					MessageBox.Show(StringTable.Get(-1571729735));
 					return;
 				}
-				job.Button2LeftVA = array5[0].VA;
-				job.Button2RightVA = array6[0].VA;
-				job.NewToSetupBobHt = array5[0].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
-				job.NewTosetupSD = array5[0].SD;
-				double instrumentHeight = stationMeasurements2.InstrumentHeight;
+				job.Button2LeftVA = setupLeft[0].VA;
+				job.Button2RightVA = setupRight[0].VA;
+				job.NewToSetupBobHt = setupLeft[0].ReflectorHeight * (double)(Settings.GetInstance().ChangeReflectorHeightSign ? (-1) : 1);
+				job.NewTosetupSD = setupLeft[0].SD;
+				double instrumentHeight = newPegStation.InstrumentHeight;
 				job.NewToSetupInstHt = instrumentHeight * (double)(Settings.GetInstance().ChangeInstrumentHeightSign ? (-1) : 1);
 			}
 			// Raw readings are attached only when the index falls within the original list. Sets
