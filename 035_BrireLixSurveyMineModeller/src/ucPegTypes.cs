@@ -57,9 +57,9 @@ namespace BrireLix.Survey.MineModeller
             double num = 0.0;
             double num2 = 0.0;
             double num3 = 0.0;
-            foreach (int num4 in selectedRows)
+            foreach (int rowHandle in selectedRows)
             {
-                DataRowView view = ((DevExpress.XtraGrid.Views.Base.BaseView)this.gridView).GetRow(num4) as DataRowView;
+                DataRowView view = ((DevExpress.XtraGrid.Views.Base.BaseView)this.gridView).GetRow(rowHandle) as DataRowView;
                 num += Convert.ToDouble(view[StringTable.ip(-1571688186)]);
                 num2 += Convert.ToDouble(view[StringTable.ip(-1571688142)]);
                 num3 += Convert.ToDouble(view[StringTable.ip(-1571687937)]);

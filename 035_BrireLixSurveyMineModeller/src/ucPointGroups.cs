@@ -57,31 +57,31 @@ namespace BrireLix.Survey.MineModeller
 			int rows = this.gridView1.GetSelectedRows().Length;
 			// Running sums of Easting, Northing and Elevation; after the loop they hold the mean,
 			// e.g. Eastings 100 and 300 give 200.
-			double num2 = 0.0;
-			double num3 = 0.0;
-			double num4 = 0.0;
+			double easting = 0.0;
+			double northing = 0.0;
+			double elevation = 0.0;
 			
 			// 遍历每一行数据
-			foreach (int num in this.gridView1.GetSelectedRows())
+			foreach (int rowHandle in this.gridView1.GetSelectedRows())
 			{
 				// 获取当前行数据
-				DataRowView row = this.gridView1.GetRow(num) as DataRowView;
+				DataRowView row = this.gridView1.GetRow(rowHandle) as DataRowView;
 				// 累加X, Y, Z值
-				num2 += Convert.ToDouble(row["Easting"]);
-				num3 += Convert.ToDouble(row["Northing"]);
-				num4 += Convert.ToDouble(row["Elevation"]);
+				easting += Convert.ToDouble(row["Easting"]);
+				northing += Convert.ToDouble(row["Northing"]);
+				elevation += Convert.ToDouble(row["Elevation"]);
 			}
 			// 计算平均值
 			if (rows != 0)
 			{
 				// Guarded so an empty selection pans to the origin instead of dividing zero by
 				// zero, which would give NaN coordinates.
-				num2 /= rows;
-				num3 /= rows;
-				num4 /= rows;
+				easting /= rows;
+				northing /= rows;
+				elevation /= rows;
 			}
 			// 将视图平移并定位到点组的中心
-			this.container.Graphics.PanTo(Properties.Settings.GetInstance().ActiveView, num2, num3, num4);
+			this.container.Graphics.PanTo(Properties.Settings.GetInstance().ActiveView, easting, northing, elevation);
 		}
 		
 		private void exportToExcelToolStripMenuItem_Click(object sender, EventArgs e)

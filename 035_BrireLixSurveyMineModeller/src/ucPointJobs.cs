@@ -68,9 +68,9 @@ namespace BrireLix.Survey.MineModeller
 			int[] selectedRows = this.gridView1.GetSelectedRows();
 			// Running sums, turned into the mean of the selected rows, e.g. Northings 10, 20 and
 			// 30 give 20.
-			double num = 0.0;
-			double num2 = 0.0;
-			double num3 = 0.0;
+			double easting = 0.0;
+			double northing = 0.0;
+			double elevation = 0.0;
 			int count = 0;
 			foreach (int rowHandle in selectedRows)
 			{
@@ -80,19 +80,19 @@ namespace BrireLix.Survey.MineModeller
 					continue;
 				}
 				count++;
-				num += Convert.ToDouble(dataRowView["Easting"]);
-				num2 += Convert.ToDouble(dataRowView["Northing"]);
-				num3 += Convert.ToDouble(dataRowView["Elevation"]);
+				easting += Convert.ToDouble(dataRowView["Easting"]);
+				northing += Convert.ToDouble(dataRowView["Northing"]);
+				elevation += Convert.ToDouble(dataRowView["Elevation"]);
 			}
 			// Guarded so an empty selection pans to the origin instead of dividing zero by zero,
 			// which would give NaN coordinates.
 			if (count != 0)
 			{
-				num /= (double)count;
-				num2 /= (double)count;
-				num3 /= (double)count;
+				easting /= (double)count;
+				northing /= (double)count;
+				elevation /= (double)count;
 			}
-			this.container.Graphics.PanTo(Properties.Settings.GetInstance().ActiveView, num, num2, num3);
+			this.container.Graphics.PanTo(Properties.Settings.GetInstance().ActiveView, easting, northing, elevation);
 		}
 
 		private void exportToExcelToolStripMenuItem_Click(object sender, EventArgs e)

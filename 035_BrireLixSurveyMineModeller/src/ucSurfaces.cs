@@ -44,27 +44,27 @@ namespace BrireLix.Survey.MineModeller
             // give 150. Each selected row must hold numeric MaxX, MaxY and MaxZ values for the
             // conversions to succeed.
             int[] selectedRows = this.gridView1.GetSelectedRows();
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            foreach (int num4 in selectedRows)
+            double maxY = 0.0;
+            double maxX = 0.0;
+            double maxZ = 0.0;
+            foreach (int rowHandle in selectedRows)
             {
-                DataRowView row = this.gridView1.GetRow(num4) as DataRowView;
-                num += Convert.ToDouble(row["MaxY"]);
-                num2 += Convert.ToDouble(row["MaxX"]);
-                num3 += Convert.ToDouble(row["MaxZ"]);
+                DataRowView row = this.gridView1.GetRow(rowHandle) as DataRowView;
+                maxY += Convert.ToDouble(row["MaxY"]);
+                maxX += Convert.ToDouble(row["MaxX"]);
+                maxZ += Convert.ToDouble(row["MaxZ"]);
             }
             // Guards the divisions, so an empty selection leaves all three sums at zero and the
             // view pans to the origin.
             if (selectedRows.Length > 0)
             {
-                num /= selectedRows.Length;
-                num2 /= selectedRows.Length;
-                num3 /= selectedRows.Length;
+                maxY /= selectedRows.Length;
+                maxX /= selectedRows.Length;
+                maxZ /= selectedRows.Length;
             }
             // The averages go to PanTo in the order Y, X, Z, matching the sums above. SetContainer
             // must have been called first, because ic is dereferenced here.
-            this.ic.Graphics.PanTo(Settings.GetInstance().ActiveView, num, num2, num3);
+            this.ic.Graphics.PanTo(Settings.GetInstance().ActiveView, maxY, maxX, maxZ);
         }
 
         private void mnuExportExcel_Click(object sender, EventArgs e)
