@@ -35,38 +35,38 @@ public class TopconParser : IInstrumentDataParser
 
     public MeasurementSet Parse(string data, bool fromComms)
     {
-        StringBuilder data2 = new StringBuilder();
+        StringBuilder buffer = new StringBuilder();
         if (fromComms)
         {
             // Serial data arrives in 136-character blocks; 128 payload characters are taken from
             // offset 1 of each. A partial last block is dropped.
             for (int i = 1; i + 128 < data.Length; i += 136)
             {
-                data2.Append(data, i, 128);
+                buffer.Append(data, i, 128);
             }
         }
         else
         {
-            data2.Append(data);
+            buffer.Append(data);
         }
         // Removes CAN and CR characters so they don't split or pollute field values.
-        data2 = data2.Replace("\x18", string.Empty);
-        data2 = data2.Replace("\r", string.Empty);
+        buffer = buffer.Replace("\x18", string.Empty);
+        buffer = buffer.Replace("\r", string.Empty);
 
-        string[] lines = data2.ToString().Split(['_']);
+        string[] lines = buffer.ToString().Split(['_']);
         MeasurementSet set = new();
 
 
-        foreach (string str2 in lines)
+        foreach (string recordText in lines)
         {
             // Empty records, including ones from consecutive separators, start a new station.
-            if (str2 == string.Empty) // blank line so add a new station
+            if (recordText == string.Empty) // blank line so add a new station
             {
                 set.Add(new StationMeasurements());
                 continue;
             }
 
-            char recordType = str2[0];
+            char recordType = recordText[0];
             switch (recordType)
             {
                 case '!':
@@ -91,16 +91,16 @@ public class TopconParser : IInstrumentDataParser
                     {
                         // Fields look like "@<key>@<value>"; with no second '@' the key is empty
                         // and the field is ignored.
-                        int position = str2.IndexOf('@', 1);
-                        string str7 = string.Empty;
+                        int position = recordText.IndexOf('@', 1);
+                        string key = string.Empty;
                         string value = string.Empty;
                         if (position >= 1)
                         {
-                            str7 = str2.Substring(1, position - 1);
-                            value = str2.Substring(position + 1).Trim();
+                            key = recordText.Substring(1, position - 1);
+                            value = recordText.Substring(position + 1).Trim();
                         }
                         StationMeasurements station = GetActiveStation(set);
-                        switch (str7)
+                        switch (key)
                         {
                             case "@":
                                 station.Surveyor = value;
@@ -129,9 +129,9 @@ public class TopconParser : IInstrumentDataParser
 
                             case "k":
                                 {
-                                    if (double.TryParse(value, NumberStyles.Any, NfiLocationFormatProvider, out double num9))
+                                    if (double.TryParse(value, NumberStyles.Any, NfiLocationFormatProvider, out double reflectorHeight))
                                     {
-                                        station.ReflectorHeight = new double?(num9);
+                                        station.ReflectorHeight = new double?(reflectorHeight);
                                     }
                                     break;
                                 }
@@ -141,20 +141,20 @@ public class TopconParser : IInstrumentDataParser
                         break;
                     }
                 case '\'':
-                    GetActiveStation(set).StationName = str2.Substring(1);
+                    GetActiveStation(set).StationName = recordText.Substring(1);
                     break;
 
                 case '(':
-                    GetActiveStation(set).StationCode = str2.Substring(1);
+                    GetActiveStation(set).StationCode = recordText.Substring(1);
                     break;
 
                 case ')':
                     {
                         StationMeasurements station2 = GetActiveStation(set);
-                        double num3 = 0.0;
+                        double instrumentHeight = 0.0;
                         // A bad number leaves the height at 0, not an error.
-                        double.TryParse(str2.Substring(1), NumberStyles.Any, NfiLocationFormatProvider, out num3);
-                        station2.InstrumentHeight = num3;
+                        double.TryParse(recordText.Substring(1), NumberStyles.Any, NfiLocationFormatProvider, out instrumentHeight);
+                        station2.InstrumentHeight = instrumentHeight;
                         break;
                     }
                 // Starts a new measurement; later '*', ',', ' ', and x/y/z records fill it in.
@@ -163,28 +163,28 @@ public class TopconParser : IInstrumentDataParser
                         StationMeasurements station3 = GetActiveStation(set);
                         Measurement measurement = new();
                         station3.MeasureMents.Add(measurement);
-                        measurement.PointName = str2.Substring(1);
+                        measurement.PointName = recordText.Substring(1);
                         break;
                     }
                 case '*':
-                    GetActiveLine(set).PointCode = str2.Substring(1);
+                    GetActiveLine(set).PointCode = recordText.Substring(1);
                     break;
 
                 case ',':
                     {
                         Measurement line2 = GetActiveLine(set);
-                        double num4 = 0.0;
-                        double.TryParse(str2.Substring(1), NumberStyles.Any, NfiLocationFormatProvider, out num4);
-                        line2.ReflectorHeight = num4;
+                        double reflectorHeight = 0.0;
+                        double.TryParse(recordText.Substring(1), NumberStyles.Any, NfiLocationFormatProvider, out reflectorHeight);
+                        line2.ReflectorHeight = reflectorHeight;
                         break;
                     }
                 case ' ':
                     {
                         Measurement line = GetActiveLine(set);
                         // The second character picks the layout; parsing starts after it.
-                        StringParser sp = new(str2.Substring(2));
+                        StringParser sp = new(recordText.Substring(2));
 
-                        switch (str2[1])
+                        switch (recordText[1])
                         {
                             case '?':   // Sd=?
                                 line.SD = ReadDistance(sp);
@@ -256,19 +256,19 @@ public class TopconParser : IInstrumentDataParser
                 case 'x':
                     {
                         Measurement line3 = GetActiveLine(set);
-                        line3.X = double.Parse(str2.Substring(1), NfiLocationFormatProvider) / 1000.0;
+                        line3.X = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
                         break;
                     }
                 case 'y':
                     {
                         Measurement line4 = GetActiveLine(set);
-                        line4.Y = double.Parse(str2.Substring(1), NfiLocationFormatProvider) / 1000.0;
+                        line4.Y = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
                         break;
                     }
                 case 'z':
                     {
                         Measurement line5 = GetActiveLine(set);
-                        line5.Z = double.Parse(str2.Substring(1), NfiLocationFormatProvider) / 1000.0;
+                        line5.Z = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
                         break;
                     }
                 default:
