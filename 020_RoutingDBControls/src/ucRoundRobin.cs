@@ -271,20 +271,20 @@ namespace RoutingDBControls
         {
             if (this.Router != null)
             {
-                string str = this.Router.FirstVariableName;
+                string firstCaption = this.Router.FirstVariableName;
                 if (!string.IsNullOrWhiteSpace(this.Router.FirstVariableUnits))
                 {
-                    str = str + StringTable.Get(-1931719904) + this.Router.FirstVariableUnits + StringTable.Get(-1931719895);
+                    firstCaption = firstCaption + StringTable.Get(-1931719904) + this.Router.FirstVariableUnits + StringTable.Get(-1931719895);
                 }
-                this.cbxVariableType.Items[0] = str;
-                this.grdcWeight1.Caption = str;
-                string str2 = this.Router.SecondVariableName;
+                this.cbxVariableType.Items[0] = firstCaption;
+                this.grdcWeight1.Caption = firstCaption;
+                string secondCaption = this.Router.SecondVariableName;
                 if (!string.IsNullOrWhiteSpace(this.Router.SecondVariableUnits))
                 {
-                    str2 = str2 + StringTable.Get(-1931719904) + this.Router.SecondVariableUnits + StringTable.Get(-1931719895);
+                    secondCaption = secondCaption + StringTable.Get(-1931719904) + this.Router.SecondVariableUnits + StringTable.Get(-1931719895);
                 }
-                this.cbxVariableType.Items[1] = str2;
-                this.grdcWeight2.Caption = str2;
+                this.cbxVariableType.Items[1] = secondCaption;
+                this.grdcWeight2.Caption = secondCaption;
             }
         }
 
@@ -982,9 +982,9 @@ namespace RoutingDBControls
             {
                 source.Columns.Add(StringTable.Get(-1931711304), typeof(double));
             }
-            for (int num3 = 0; num3 < data.Rows.Count; num3++)
+            for (int rowIndex = 0; rowIndex < data.Rows.Count; rowIndex++)
             {
-                DataRow row = data.Rows[num3];
+                DataRow row = data.Rows[rowIndex];
                 Point point = row[geometryColumn] as Point;
                 if (point != null)
                 {
@@ -996,11 +996,11 @@ namespace RoutingDBControls
                     }
                 }
             }
-            for (int num3 = source.Columns.Count - 1; num3 >= 0; num3--)
+            for (int columnIndex = source.Columns.Count - 1; columnIndex >= 0; columnIndex--)
             {
-                if (source.Columns[num3].DataType == typeof(Geometry))
+                if (source.Columns[columnIndex].DataType == typeof(Geometry))
                 {
-                    source.Columns.RemoveAt(num3);
+                    source.Columns.RemoveAt(columnIndex);
                 }
             }
             // An empty result is reported with a message that differs depending on whether only
@@ -1042,8 +1042,8 @@ namespace RoutingDBControls
         /// </summary>
         private void cbxLayer_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string text = this.cbxTotalColumn.Text;
-            string str2 = this.cbxGroupField.Text;
+            string totalColumn = this.cbxTotalColumn.Text;
+            string groupField = this.cbxGroupField.Text;
             this.cbxTotalColumn.Items.Clear();
             this.cbxGroupField.Items.Clear();
             this.cbxTotalColumn.Items.Add(StringTable.Get(-1931709870));
@@ -1064,8 +1064,8 @@ namespace RoutingDBControls
                     }
                 }
             }
-            this.cbxTotalColumn.SelectedItem = text;
-            this.cbxGroupField.SelectedItem = str2;
+            this.cbxTotalColumn.SelectedItem = totalColumn;
+            this.cbxGroupField.SelectedItem = groupField;
         }
 
         /// <summary>
