@@ -289,10 +289,10 @@ namespace BrireLix.Instruments.InstrumentIQ
 			deviceSettingsWindow.SetLoader(this.loader);
 			deviceSettingsWindow.Owner = this;
 			deviceSettingsWindow.SetSelectedInstrument(this.instrument);
-			bool? flag2 = deviceSettingsWindow.ShowDialog();
+			bool? dialogResult = deviceSettingsWindow.ShowDialog();
 			// Only an explicit true result from the dialog is accepted; false and null both leave
 			// the instrument unchanged.
-			if (flag2.GetValueOrDefault() == flag.GetValueOrDefault() && flag2.HasValue)
+			if (dialogResult.GetValueOrDefault() == flag.GetValueOrDefault() && dialogResult.HasValue)
 			{
 				this.SetInstrument(deviceSettingsWindow.GetSelectedInstrument());
 				if (this.GetInstrument() != null)
@@ -663,8 +663,8 @@ namespace BrireLix.Instruments.InstrumentIQ
 						}
 					}
 					promptFilePars.SetSampleText(File.ReadAllText(fileName));
-					bool? flag2 = promptFilePars.ShowDialog();
-					if (!flag2.HasValue || !flag2.Value)
+					bool? dialogResult = promptFilePars.ShowDialog();
+					if (!dialogResult.HasValue || !dialogResult.Value)
 					{
 						return;
 					}
