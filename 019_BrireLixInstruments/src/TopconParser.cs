@@ -150,19 +150,19 @@ public class TopconParser : IInstrumentDataParser
 
                 case ')':
                     {
-                        StationMeasurements station2 = GetActiveStation(set);
+                        StationMeasurements station = GetActiveStation(set);
                         double instrumentHeight = 0.0;
                         // A bad number leaves the height at 0, not an error.
                         double.TryParse(recordText.Substring(1), NumberStyles.Any, NfiLocationFormatProvider, out instrumentHeight);
-                        station2.InstrumentHeight = instrumentHeight;
+                        station.InstrumentHeight = instrumentHeight;
                         break;
                     }
                 // Starts a new measurement; later '*', ',', ' ', and x/y/z records fill it in.
                 case '+':
                     {
-                        StationMeasurements station3 = GetActiveStation(set);
+                        StationMeasurements station = GetActiveStation(set);
                         Measurement measurement = new();
-                        station3.MeasureMents.Add(measurement);
+                        station.MeasureMents.Add(measurement);
                         measurement.PointName = recordText.Substring(1);
                         break;
                     }
@@ -172,10 +172,10 @@ public class TopconParser : IInstrumentDataParser
 
                 case ',':
                     {
-                        Measurement line2 = GetActiveLine(set);
+                        Measurement line = GetActiveLine(set);
                         double reflectorHeight = 0.0;
                         double.TryParse(recordText.Substring(1), NumberStyles.Any, NfiLocationFormatProvider, out reflectorHeight);
-                        line2.ReflectorHeight = reflectorHeight;
+                        line.ReflectorHeight = reflectorHeight;
                         break;
                     }
                 case ' ':
@@ -255,20 +255,20 @@ public class TopconParser : IInstrumentDataParser
                 // Bad numbers throw and stop the whole parse.
                 case 'x':
                     {
-                        Measurement line3 = GetActiveLine(set);
-                        line3.X = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
+                        Measurement line = GetActiveLine(set);
+                        line.X = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
                         break;
                     }
                 case 'y':
                     {
-                        Measurement line4 = GetActiveLine(set);
-                        line4.Y = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
+                        Measurement line = GetActiveLine(set);
+                        line.Y = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
                         break;
                     }
                 case 'z':
                     {
-                        Measurement line5 = GetActiveLine(set);
-                        line5.Z = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
+                        Measurement line = GetActiveLine(set);
+                        line.Z = double.Parse(recordText.Substring(1), NfiLocationFormatProvider) / 1000.0;
                         break;
                     }
                 default:
