@@ -490,9 +490,9 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 		if (!Cacheing.Cache.ContainsKey(StringTable.Get(-1571684477)))
 		{
 			cboWorkplace.Properties.Sorted = false;
-			foreach (MineModellerData.WorkplaceRow item2 in ic.Data.Workplace)
+			foreach (MineModellerData.WorkplaceRow workplace in ic.Data.Workplace)
 			{
-				cboWorkplace.Properties.Items.Add(item2.WorkPlaceID.Trim());
+				cboWorkplace.Properties.Items.Add(workplace.WorkPlaceID.Trim());
 			}
 			cboWorkplace.Properties.Sorted = true;
 			Cacheing.Cache[StringTable.Get(-1571684477)] = cboWorkplace.Properties;
@@ -502,9 +502,9 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 			((RepositoryItem)cboWorkplace.Properties).Assign(Cacheing.Cache[StringTable.Get(-1571684477)] as RepositoryItem);
 		}
 		CheckNewPeg();
-		foreach (MineModellerData.PegTypeRow item3 in ic.Data.PegType)
+		foreach (MineModellerData.PegTypeRow pegType in ic.Data.PegType)
 		{
-			cboPegType.Properties.Items.Add(item3.PegTypeCode.Trim());
+			cboPegType.Properties.Items.Add(pegType.PegTypeCode.Trim());
 		}
 		cboPegType.SelectedItem = Settings.GetInstance().LastDoubleButtonSetupPegType;
 		Cursor.Current = Cursors.Default;
