@@ -270,10 +270,10 @@ namespace BrireLix.Instruments
                     }
                     else if (ft == null && sf.Trim() != string.Empty)
                     {
-                        double value; DateTime value2;
+                        double value; DateTime date;
                         if (NumberFormatter.TryParse(sf, out value))
                             types[field] = typeof(double);
-                        else if (DateTime.TryParse(sf, out value2))
+                        else if (DateTime.TryParse(sf, out date))
                             types[field] = typeof(DateTime);
                         else
                             types[field] = typeof(string);
