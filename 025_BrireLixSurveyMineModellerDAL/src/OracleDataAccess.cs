@@ -291,8 +291,8 @@ namespace BrireLix.Survey.MineModellerDAL
                 do
                 {
                     coll = handler;
-                    DALLoader.ProgressDelegate value2 = (DALLoader.ProgressDelegate)Delegate.Combine(coll, value);
-                    handler = Interlocked.CompareExchange<DALLoader.ProgressDelegate>(ref progress, value2, coll);
+                    DALLoader.ProgressDelegate combined = (DALLoader.ProgressDelegate)Delegate.Combine(coll, value);
+                    handler = Interlocked.CompareExchange<DALLoader.ProgressDelegate>(ref progress, combined, coll);
                 }
                 while (handler != coll);
             }
@@ -303,8 +303,8 @@ namespace BrireLix.Survey.MineModellerDAL
                 do
                 {
                     coll = handler;
-                    DALLoader.ProgressDelegate value2 = (DALLoader.ProgressDelegate)Delegate.Remove(coll, value);
-                    handler = Interlocked.CompareExchange<DALLoader.ProgressDelegate>(ref progress, value2, coll);
+                    DALLoader.ProgressDelegate remaining = (DALLoader.ProgressDelegate)Delegate.Remove(coll, value);
+                    handler = Interlocked.CompareExchange<DALLoader.ProgressDelegate>(ref progress, remaining, coll);
                 }
                 while (handler != coll);
             }
