@@ -531,22 +531,22 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 				return;
 			}
 		}
-		// The flag stays true only when every check is in tolerance. An out-of-tolerance peg the
+		// approve stays true only when every check is in tolerance. An out-of-tolerance peg the
 		// user chooses to keep is saved but left unapproved.
-		bool flag = true;
+		bool approve = true;
 		if (!job.AllWithinTolerance())
 		{
 			if (MessageBox.Show(StringTable.Get(-1571728616), string.Empty, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
 			{
 				return;
 			}
-			flag = false;
+			approve = false;
 		}
 		try
 		{
 			PegServices pegServices = new PegServices(container.Data, container.GetDAL());
 			pegServices.CreateOrUpdatePeg(new List<Peg> { job.NewPeg }, job, job.NewPeg.PegGroup, true);
-			if (flag)
+			if (approve)
 			{
 				pegServices.ApprovePeg(job, frmLogin.CurrentFullUserName());
 			}
