@@ -673,15 +673,15 @@ namespace BrireLix.Survey.MineModeller
                 n++;
             }
 
-            int num;
-            // The substring is all digits, so the parse fails only on overflow. num then stays 0,
+            int pageNumber;
+            // The substring is all digits, so the parse fails only on overflow. pageNumber then stays 0,
             // and the result holds 1.
-            int.TryParse(fieldbookPage.Substring(idx, n - idx + 1), out num);
+            int.TryParse(fieldbookPage.Substring(idx, n - idx + 1), out pageNumber);
 
-            num++;
+            pageNumber++;
 
             // Rebuilds the page as prefix, incremented number, suffix.
-            return fieldbookPage.Substring(0, idx) + num.ToString() + fieldbookPage.Substring(n + 1);
+            return fieldbookPage.Substring(0, idx) + pageNumber.ToString() + fieldbookPage.Substring(n + 1);
         }
 
         public bool ViewPegJob(SurveyJob job)
