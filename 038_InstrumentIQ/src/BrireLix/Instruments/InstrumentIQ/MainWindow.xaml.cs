@@ -617,21 +617,20 @@ namespace BrireLix.Instruments.InstrumentIQ
 				// filterIndex - 2.
 				if (filterIndex <= 1)
 				{
-					foreach (IInstrumentDataParser value in this.loader.ParserMap.Values)
+					foreach (IInstrumentDataParser parser in this.loader.ParserMap.Values)
 					{
-						string[] array = value.FileFilter.Split(';');
-						bool flag = false;
-						string[] array2 = array;
-						foreach (string value2 in array2)
+						string[] patterns = parser.FileFilter.Split(';');
+						bool found = false;
+						foreach (string pattern in patterns)
 						{
-							if (value2.EndsWith(extension, StringComparison.CurrentCultureIgnoreCase))
+							if (pattern.EndsWith(extension, StringComparison.CurrentCultureIgnoreCase))
 							{
-								instrumentDataParser = value;
-								flag = true;
+								instrumentDataParser = parser;
+								found = true;
 								break;
 							}
 						}
-						if (flag)
+						if (found)
 						{
 							break;
 						}
@@ -1451,12 +1450,12 @@ namespace BrireLix.Instruments.InstrumentIQ
 			{
 				// Swapping in place keeps the list instance, so the grid is rebound to show the
 				// new order and focus is put back on the moved row.
-				int num = stationMeasurements.MeasureMents.IndexOf(measurement);
-				if (num > 0)
+				int index = stationMeasurements.MeasureMents.IndexOf(measurement);
+				if (index > 0)
 				{
-					Measurement item = stationMeasurements.MeasureMents[num - 1];
-					stationMeasurements.MeasureMents[num - 1] = stationMeasurements.MeasureMents[num];
-					stationMeasurements.MeasureMents[num] = item;
+					Measurement item = stationMeasurements.MeasureMents[index - 1];
+					stationMeasurements.MeasureMents[index - 1] = stationMeasurements.MeasureMents[index];
+					stationMeasurements.MeasureMents[index] = item;
 					this.MeasurementGrid.ItemsSource = null;
 					this.MeasurementGrid.ItemsSource = stationMeasurements.MeasureMents;
 					this.MeasurementGrid.View.FocusedRow = measurement;
@@ -1469,12 +1468,12 @@ namespace BrireLix.Instruments.InstrumentIQ
 			Measurement measurement = this.MeasurementGrid.GetFocusedRow() as Measurement;
 			if (measurement != null && this.StationGrid.GetFocusedRow() is StationMeasurements stationMeasurements)
 			{
-				int num = stationMeasurements.MeasureMents.IndexOf(measurement);
-				if (num < stationMeasurements.MeasureMents.Count - 1)
+				int index = stationMeasurements.MeasureMents.IndexOf(measurement);
+				if (index < stationMeasurements.MeasureMents.Count - 1)
 				{
-					Measurement item = stationMeasurements.MeasureMents[num + 1];
-					stationMeasurements.MeasureMents[num + 1] = stationMeasurements.MeasureMents[num];
-					stationMeasurements.MeasureMents[num] = item;
+					Measurement item = stationMeasurements.MeasureMents[index + 1];
+					stationMeasurements.MeasureMents[index + 1] = stationMeasurements.MeasureMents[index];
+					stationMeasurements.MeasureMents[index] = item;
 					this.MeasurementGrid.ItemsSource = null;
 					this.MeasurementGrid.ItemsSource = stationMeasurements.MeasureMents;
 					this.MeasurementGrid.View.FocusedRow = measurement;
@@ -1488,12 +1487,12 @@ namespace BrireLix.Instruments.InstrumentIQ
 		}
 
 		/// <summary>
-		/// num gives the visible columns consecutive indexes in collection order; the angle columns
-		/// that are hidden get -1 and take no slot.
+		/// visibleIndex gives the visible columns consecutive indexes in collection order; the angle
+		/// columns that are hidden get -1 and take no slot.
 		/// </summary>
 		private void UpdateDmsColumns()
 		{
-			int num = 0;
+			int visibleIndex = 0;
 			bool dms = this.DmsCheckItem.IsChecked == true;
 			for (int i = 0; i < this.MeasurementGrid.Columns.Count; i++)
 			{
@@ -1510,7 +1509,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 					else
 					{
 						gridColumn.Visible = true;
-						gridColumn.VisibleIndex = num++;
+						gridColumn.VisibleIndex = visibleIndex++;
 					}
 					break;
 				case "HA":
@@ -1518,7 +1517,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 					if (!dms)
 					{
 						gridColumn.Visible = true;
-						gridColumn.VisibleIndex = num++;
+						gridColumn.VisibleIndex = visibleIndex++;
 					}
 					else
 					{
@@ -1527,7 +1526,7 @@ namespace BrireLix.Instruments.InstrumentIQ
 					}
 					break;
 				default:
-					gridColumn.VisibleIndex = num++;
+					gridColumn.VisibleIndex = visibleIndex++;
 					break;
 				}
 			}
@@ -1787,12 +1786,12 @@ namespace BrireLix.Instruments.InstrumentIQ
 		{
 			if (this.StationGrid.GetFocusedRow() is StationMeasurements stationMeasurements)
 			{
-				int num = this.measurementSet.IndexOf(stationMeasurements);
-				if (num > 0)
+				int index = this.measurementSet.IndexOf(stationMeasurements);
+				if (index > 0)
 				{
-					StationMeasurements stationMeasurements2 = this.measurementSet[num - 1];
-					this.measurementSet[num - 1] = this.measurementSet[num];
-					this.measurementSet[num] = stationMeasurements2;
+					StationMeasurements neighbour = this.measurementSet[index - 1];
+					this.measurementSet[index - 1] = this.measurementSet[index];
+					this.measurementSet[index] = neighbour;
 					this.StationGrid.ItemsSource = null;
 					this.StationGrid.ItemsSource = this.measurementSet;
 					this.StationGrid.View.FocusedRow = stationMeasurements;
@@ -1804,12 +1803,12 @@ namespace BrireLix.Instruments.InstrumentIQ
 		{
 			if (this.StationGrid.GetFocusedRow() is StationMeasurements stationMeasurements)
 			{
-				int num = this.measurementSet.IndexOf(stationMeasurements);
-				if (num < this.measurementSet.Count - 1)
+				int index = this.measurementSet.IndexOf(stationMeasurements);
+				if (index < this.measurementSet.Count - 1)
 				{
-					StationMeasurements stationMeasurements2 = this.measurementSet[num + 1];
-					this.measurementSet[num + 1] = this.measurementSet[num];
-					this.measurementSet[num] = stationMeasurements2;
+					StationMeasurements neighbour = this.measurementSet[index + 1];
+					this.measurementSet[index + 1] = this.measurementSet[index];
+					this.measurementSet[index] = neighbour;
 					this.StationGrid.ItemsSource = null;
 					this.StationGrid.ItemsSource = this.measurementSet;
 					this.StationGrid.View.FocusedRow = stationMeasurements;
