@@ -26,7 +26,7 @@ namespace RoutingDBControls
     public partial class QvrwClusterControl : UserControl, IRoutingControl
     {
         #region Grid
-        private void AssignFocusedPoolToSelected(object p, EventArgs x)
+        private void AssignFocusedPoolToSelected(object sender, EventArgs e)
         {
             int[] selectedRows = clusterGridView.GetSelectedRows();
             // At least two rows are required, the focused source plus one or more targets.
@@ -41,9 +41,9 @@ namespace RoutingDBControls
                 // A false result from Validate or an exception (shown) aborts the action.
                 if (!problem.Validate(false)) return;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                MessageBox.Show(e.Message ?? string.Empty, StringTable.gf(-1931727900), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message ?? string.Empty, StringTable.gf(-1931727900), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             // Every selected row, the focused one included, takes the pool of the focused cluster.
@@ -53,16 +53,16 @@ namespace RoutingDBControls
             clusterGridView.RefreshData();
         }
 
-        private void AddMissingClusters(object p, EventArgs x)
+        private void AddMissingClusters(object sender, EventArgs e)
         {
             if (MessageBox.Show(StringTable.gf(-1931727895), StringTable.gf(-1931728082), MessageBoxButtons.YesNoCancel) != DialogResult.Yes) return;
             try
             {
                 if (!problem.Validate(false)) return;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                MessageBox.Show(e.Message ?? string.Empty, StringTable.gf(-1931727900), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message ?? string.Empty, StringTable.gf(-1931727900), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             // Only keys that have no pool yet get a new cluster on the current pool, so running
@@ -79,7 +79,7 @@ namespace RoutingDBControls
             clusterGrid.DataSource = problem.Clusters;
         }
 
-        private void LoadPoolItems(object p, EventArgs x)
+        private void LoadPoolItems(object sender, EventArgs e)
         {
             chartComboRepository.Items.Clear();
             chartComboRepository.Items.AddRange(problem.GetPools());
@@ -89,13 +89,13 @@ namespace RoutingDBControls
         #region Copy/Paste
         #region Demand Table
 
-        private void CopyGridToClipboard(object p, EventArgs x)
+        private void CopyGridToClipboard(object sender, EventArgs e)
         {
             clusterGridView.OptionsClipboard.CopyColumnHeaders = DefaultBoolean.True;
             clusterGridView.CopyToClipboard();
         }
 
-        private void PasteGridFromClipboard(object p, EventArgs x)
+        private void PasteGridFromClipboard(object sender, EventArgs e)
         {
             // Append mode adds pasted rows after the existing ones instead of overwriting the
             // focused rows.
@@ -106,7 +106,7 @@ namespace RoutingDBControls
 
         #region Points
 
-        private void ImportDemandsFromClipboard(object p, ItemClickEventArgs x)
+        private void ImportDemandsFromClipboard(object sender, ItemClickEventArgs e)
         {
             var t = PasteFromClipboard(true);
             if (t == null) return;
@@ -115,13 +115,13 @@ namespace RoutingDBControls
                 problem.UpdateDemands(t);
                 SetStatus(StringTable.gf(-1931728039), 0);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                ucRoutingPresentation.ShowError(StringTable.gf(-1931728013) + e.Message);
+                ucRoutingPresentation.ShowError(StringTable.gf(-1931728013) + ex.Message);
             }
         }
 
-        private void ImportDemandsFromCsv(object p, ItemClickEventArgs x)
+        private void ImportDemandsFromCsv(object sender, ItemClickEventArgs e)
         {
             DataTable t = LoadCsv(StringTable.gf(-1931733868));
             if (t == null) return;
@@ -130,9 +130,9 @@ namespace RoutingDBControls
                 problem.UpdateDemands(t);
                 SetStatus(StringTable.gf(-1931728039), 0);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                ucRoutingPresentation.ShowError(StringTable.gf(-1931728013) + e.Message);
+                ucRoutingPresentation.ShowError(StringTable.gf(-1931728013) + ex.Message);
             }
         }
 
@@ -142,7 +142,7 @@ namespace RoutingDBControls
 
         #region ClusterMethods
 
-        private void OnAutoClusterSelected(object p, EventArgs x)
+        private void OnAutoClusterSelected(object sender, EventArgs e)
         {
             CreateAutoClusterControl();
         }
@@ -169,7 +169,7 @@ namespace RoutingDBControls
             iUi.Manager = sceneManager;
         }
 
-        private void RunAutoCluster(object p, EventArgs x)
+        private void RunAutoCluster(object sender, EventArgs e)
         {
             var state = new ClusterRunState {Owner = this};
             // Check License
@@ -223,7 +223,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void ClearClusterColumnValues(object p, EventArgs x)
+        private void ClearClusterColumnValues(object sender, EventArgs e)
         {
             if (MessageBox.Show(StringTable.gf(-1931733974), StringTable.gf(-1931733909),
                     MessageBoxButtons.YesNoCancel) != DialogResult.Yes) return;
@@ -240,15 +240,15 @@ namespace RoutingDBControls
                 // data table.
                 WriteColumnToSheet(StringTable.gf(-1931729299), name);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                MessageBox.Show(StringTable.gf(-1931717622) + e.Message);
+                MessageBox.Show(StringTable.gf(-1931717622) + ex.Message);
             }
         }
 
-        private void ToggleFormulaBarVisibility(object p, CustomHeaderButtonEventArgs x)
+        private void ToggleFormulaBarVisibility(object sender, CustomHeaderButtonEventArgs e)
         {
-            if (x.ActivePage != mainTabPage1 || x.Button.Kind != DevExpress.XtraEditors.Controls.ButtonPredefines.Close) return;
+            if (e.ActivePage != mainTabPage1 || e.Button.Kind != DevExpress.XtraEditors.Controls.ButtonPredefines.Close) return;
             // Hiding the tabs moves the spreadsheet up to fill their space; showing them resizes
             // first and then makes them visible.
             if (formulaTabs.Visible) {formulaTabs.Visible = false;
@@ -262,9 +262,9 @@ namespace RoutingDBControls
                 formulaTabs.Visible = true;
             }
         }
-        private void AddTableContextMenuItems(object p, PopupMenuShowingEventArgs x)
+        private void AddTableContextMenuItems(object sender, PopupMenuShowingEventArgs e)
         {
-            if (x.MenuType != SpreadsheetMenuType.Cell) return;
+            if (e.MenuType != SpreadsheetMenuType.Cell) return;
             {
                 var cell = spreadsheet.ActiveCell;
                 var pools = GetPointsTable();
@@ -272,15 +272,15 @@ namespace RoutingDBControls
                 // on the same worksheet.
                 if (pools == null || !ReferenceEquals(pools.DataRange.Worksheet, cell.Worksheet) ||
                     !pools.DataRange.IsIntersecting(cell)) return;
-                x.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuHeaderItem()
+                e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuHeaderItem()
                     {Caption = StringTable.gf(-1931733622)});
-                x.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(StringTable.gf(-1931733572), OnStepOneClick, (SvgImage)ImageResources.BytesResource04(),
+                e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(StringTable.gf(-1931733572), OnStepOneClick, (SvgImage)ImageResources.BytesResource04(),
                     DevExpress.Utils.Menu.DXMenuItemPriority.Normal));
-                x.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(StringTable.gf(-1931733586), OnStepTwoClick, (SvgImage)ImageResources.BytesResource02(),
+                e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(StringTable.gf(-1931733586), OnStepTwoClick, (SvgImage)ImageResources.BytesResource02(),
                     DevExpress.Utils.Menu.DXMenuItemPriority.Normal));
-                x.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(StringTable.gf(-1931711828), OnStepThreeClick, (SvgImage)ImageResources.BytesResource01(),
+                e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(StringTable.gf(-1931711828), OnStepThreeClick, (SvgImage)ImageResources.BytesResource01(),
                     DevExpress.Utils.Menu.DXMenuItemPriority.Normal));
-                x.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(StringTable.gf(-1931733549), OnStepFourClick, (SvgImage)ImageResources.BytesResource03(),
+                e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem(StringTable.gf(-1931733549), OnStepFourClick, (SvgImage)ImageResources.BytesResource03(),
                     DevExpress.Utils.Menu.DXMenuItemPriority.Normal));
             }
         }
@@ -291,7 +291,7 @@ namespace RoutingDBControls
                 foreach (Table table in worksheet.Tables)
                     yield return table;
         }
-        private void RefreshWithWaitForm(object p, ItemClickEventArgs x)
+        private void RefreshWithWaitForm(object sender, ItemClickEventArgs e)
         {
             try
             {
@@ -311,7 +311,7 @@ namespace RoutingDBControls
                 splashManager.CloseWaitForm();
             }
         }
-        private void RefreshWithWaitCursor(object p, ItemClickEventArgs x)
+        private void RefreshWithWaitCursor(object sender, ItemClickEventArgs e)
         {
             // Disposing the WaitCursor restores the cursor even if creating the table throws, and
             // the exception is not caught here.
@@ -322,7 +322,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void ShowAdvancedOptions(object p, ItemClickEventArgs x)
+        private void ShowAdvancedOptions(object sender, ItemClickEventArgs e)
         {
             new frmOptAdvanced {Items = problem.StrategyItems}.ShowDialog(ParentForm);
         }
@@ -367,17 +367,17 @@ namespace RoutingDBControls
             }
         }
 
-        private void SetPointLookupEditor(object p, SpreadsheetCustomCellEditEventArgs x)
+        private void SetPointLookupEditor(object sender, SpreadsheetCustomCellEditEventArgs e)
         {
             Table tablePools = GetVehicleTable();
             if (tablePools == null) return;
             // The lookup editor applies only to the start and end point columns inside the vehicle
             // table's data rows.
-            if (!ReferenceEquals(x.Cell.Worksheet, tablePools.Range.Worksheet) ||
-                !tablePools.DataRange.IsIntersecting(x.Cell)) return;
+            if (!ReferenceEquals(e.Cell.Worksheet, tablePools.Range.Worksheet) ||
+                !tablePools.DataRange.IsIntersecting(e.Cell)) return;
 
-            if (x.Cell.ColumnIndex == FindColumnIndex(tablePools,problem.StartPointColumn) ||
-                x.Cell.ColumnIndex == FindColumnIndex(tablePools,problem.EndPointColumn))
+            if (e.Cell.ColumnIndex == FindColumnIndex(tablePools,problem.StartPointColumn) ||
+                e.Cell.ColumnIndex == FindColumnIndex(tablePools,problem.EndPointColumn))
             {
                 RepositoryItemGridLookUpEdit repositoryItemLookUp = new RepositoryItemGridLookUpEdit();
                 repositoryItemLookUp.DataSource = problem.PointTable;
@@ -386,13 +386,13 @@ namespace RoutingDBControls
                 repositoryItemLookUp.ValueMember = problem.PointKeyColumn;
                 repositoryItemLookUp.DisplayMember = problem.PointKeyColumn;
 
-                x.RepositoryItem = repositoryItemLookUp;
+                e.RepositoryItem = repositoryItemLookUp;
             }
             
         }
 
         #region Save/Load GPX
-        private void ShowGpxSettingsClick(object p, ItemClickEventArgs x)
+        private void ShowGpxSettingsClick(object sender, ItemClickEventArgs e)
         {
             ShowGpxSettingsDialog();
         }
@@ -440,7 +440,7 @@ namespace RoutingDBControls
         /// <summary>
         /// Saves the GPX files.
         /// </summary>
-        private void ExportGpxRoutes(object p, ItemClickEventArgs x)
+        private void ExportGpxRoutes(object sender, ItemClickEventArgs e)
         {
             if (problem.Results == null)
             {

@@ -24,22 +24,22 @@ namespace RoutingDBControls
     {
         #region DataAccess
 
-        private void SaveProblemAs( string p )
+        private void SaveProblemAs( string fileName )
         {
             CommitPendingEdits();
-            var S = Path.GetFileName( p );
+            var shortName = Path.GetFileName( fileName );
 
             try
             {
                 splashManager.ShowWaitForm();
-                splashManager.SetWaitFormDescription( Common.RM.GetString( "SavingFileNamecolon" ) + S );
+                splashManager.SetWaitFormDescription( Common.RM.GetString( "SavingFileNamecolon" ) + shortName );
                 SaveInputsToQVRW();
 
-                problem.Save( p );
+                problem.Save( fileName );
 
-                routeStatusText = p;
+                routeStatusText = fileName;
                 SetStatus( StringTable.gf( -1931727804 ), 0 );
-                UpdateRecentFiles( p );
+                UpdateRecentFiles( fileName );
             }
             catch( Exception x )
             {
@@ -53,40 +53,40 @@ namespace RoutingDBControls
             }
         }
 
-        private bool ValidateProblem( bool p )
+        private bool ValidateProblem( bool disallowEmptyFields )
         {
             CommitPendingEdits();
 
             try
             {
-                problem.Validate( p );
+                problem.Validate( disallowEmptyFields );
                 return true;
             }
-            catch( Exception x )
+            catch( Exception ex )
             {
-                MessageBox.Show( Common.RM.GetString( "TU39" ) + x.Message );
+                MessageBox.Show( Common.RM.GetString( "TU39" ) + ex.Message );
             }
 
             return false;
         }
 
-        private void PopulateCustomColumn( object p, CustomColumnDataEventArgs x )
+        private void PopulateCustomColumn( object sender, CustomColumnDataEventArgs e )
         {
-            if( x.IsGetData )
+            if( e.IsGetData )
             {
                 if( problem?.PointTable == null )
                     return;
 
-                if( x.Row is Result vr )
+                if( e.Row is Result vr )
                 {
-                    if( x.Column.Tag != null )
+                    if( e.Column.Tag != null )
                     {
-                        var I = Convert.ToInt32( x.Column.Tag );
+                        var I = Convert.ToInt32( e.Column.Tag );
 
                         if( I >= 0 )
                         {
                             if( vr.Cluster != null && I < vr.Cluster.Length)
-                                x.Value = vr.Cluster[I];
+                                e.Value = vr.Cluster[I];
                         }
                         else
                         {
@@ -97,38 +97,38 @@ namespace RoutingDBControls
                             string[] X = problem.GetVehicleKeys( vr.VehicleIndex );
 
                             if( I >= 0 && I < X.Length )
-                                x.Value = X[I];
+                                e.Value = X[I];
                         }
                     }
-                    else if( x.Column == summaryColumn4 ) // Demand
+                    else if( e.Column == summaryColumn4 ) // Demand
                     {
                             // Demand is shown per visit: a point with demand 30 and 3 visits shows
                             // 10. A point with zero visits gives a division by zero; with
                             // floating-point values that yields infinity or NaN rather than an
                             // exception.
-                            x.Value = problem.GetDemand( vr.PointIndex ) / problem.GetPointVisits( vr.PointIndex );
+                            e.Value = problem.GetDemand( vr.PointIndex ) / problem.GetPointVisits( vr.PointIndex );
                     }
-                    else if( x.Column == summaryColumn5 ) // Delay
+                    else if( e.Column == summaryColumn5 ) // Delay
                     {
-                            x.Value = problem.GetDelay( vr.PointIndex );
+                            e.Value = problem.GetDelay( vr.PointIndex );
                     }
-                    else if( x.Column == routeColumn6 ) // Vehicle Pool
+                    else if( e.Column == routeColumn6 ) // Vehicle Pool
                     {
-                            x.Value = problem.GetVehiclePool( vr.VehicleIndex );
+                            e.Value = problem.GetVehiclePool( vr.VehicleIndex );
                     }
-                    else if( x.Column == summaryColumn2 ) // Point Key
+                    else if( e.Column == summaryColumn2 ) // Point Key
                     {
-                            x.Value = problem.GetPointKey( vr.PointIndex );
+                            e.Value = problem.GetPointKey( vr.PointIndex );
                     }
-                    else if( x.Column == routeColumn7 )
+                    else if( e.Column == routeColumn7 )
                     {
-                            x.Value = problem.GetX( vr.PointIndex );
+                            e.Value = problem.GetX( vr.PointIndex );
                     }
-                    else if( x.Column == routeColumn8 )
+                    else if( e.Column == routeColumn8 )
                     {
-                            x.Value = problem.GetY( vr.PointIndex );
+                            e.Value = problem.GetY( vr.PointIndex );
                     }
-                    else if( x.Column == summaryColumn8 ) // Distance
+                    else if( e.Column == summaryColumn8 ) // Distance
                     {
                         // Distance is the leg from the previous stop, so the first stop (sequence
                         // 1) has no value. This assumes the grid row order matches
@@ -138,8 +138,8 @@ namespace RoutingDBControls
                         {
                             // ListSourceRowIndex indexes the underlying list, not the sorted or
                             // filtered view, so the lookup still works when the grid is sorted.
-                            Result dr = problem.Results[x.ListSourceRowIndex - 1];
-                            x.Value = problem.Distances[dr.PointIndex, vr.PointIndex];
+                            Result dr = problem.Results[e.ListSourceRowIndex - 1];
+                            e.Value = problem.Distances[dr.PointIndex, vr.PointIndex];
                         }
                     }
                 }
@@ -375,59 +375,59 @@ namespace RoutingDBControls
             return problem.GetClustersTable( routerEngine.ProjectionWKT, v, problem.Results );
         }
 
-        private void OnVehicleKeyChanged( object p, EventArgs x )
+        private void OnVehicleKeyChanged( object sender, EventArgs e )
         {
             problem.VehicleKeyColumn = checkedComboBox2.EditValue?.ToString() ?? string.Empty;
             AddVehicleIDColumnsUI();
             RefreshResultColumns();
         }
 
-        private void OnEnableAnyFilter( object p, EventArgs x )
+        private void OnEnableAnyFilter( object sender, EventArgs e )
         {
             CopyGridToClipboard( vehicleGrid, true );
         }
 
-        private void OnDisableAnyFilter( object p, EventArgs x )
+        private void OnDisableAnyFilter( object sender, EventArgs e )
         {
             CopyGridToClipboard( vehicleGrid, false );
         }
 
-        private void ExportResultsCsv( object p, EventArgs x )
+        private void ExportResultsCsv( object sender, EventArgs e )
         {
             SaveCsv( problem.ResultsAsDataTable( null, false, null ), Common.RM.GetString( "TU51" ) );
         }
 
-        private void PopulateGeometryHighlight( object p, CustomColumnDataEventArgs x )
+        private void PopulateGeometryHighlight( object sender, CustomColumnDataEventArgs e )
         {
-            if( x.IsGetData && x.Column.FieldName == "Point.PointHighlighted" )
+            if( e.IsGetData && e.Column.FieldName == "Point.PointHighlighted" )
             {
-                if( problem.PointTable != null && x.ListSourceRowIndex < problem.PointTable.Rows.Count )
+                if( problem.PointTable != null && e.ListSourceRowIndex < problem.PointTable.Rows.Count )
                 {
-                    DataRow D = problem.PointTable.Rows[x.ListSourceRowIndex];
+                    DataRow D = problem.PointTable.Rows[e.ListSourceRowIndex];
 
                     if( D.RowState != DataRowState.Deleted )
                     {
                         Geometry _Geometry = D.GetGeometry();
 
                         if( _Geometry != null )
-                            x.Value = _Geometry.Highlighted;
+                            e.Value = _Geometry.Highlighted;
                     }
                 }
             }
         }
 
-        private bool IsRowVisible( int p )
+        private bool IsRowVisible( int rowIndex )
         {
-            if( p < 0 )
+            if( rowIndex < 0 )
                 return true;
 
-            // p is a zero-based offset inside the named table's data range, so it is shifted by
-            // the range's top row to reach the worksheet row. A negative index counts as visible.
+            // rowIndex is a zero-based offset inside the named table's data range, so it is shifted
+            // by the range's top row to reach the worksheet row. A negative index counts as visible.
             CellRange R = FindTableByName( Common.RM.GetString( "TU3" ) ).DataRange;
-            return R.Worksheet.Rows[R.TopRowIndex + p].Visible;
+            return R.Worksheet.Rows[R.TopRowIndex + rowIndex].Visible;
         }
 
-        private void NewDocument( object p, ItemClickEventArgs x )
+        private void NewDocument( object sender, ItemClickEventArgs e )
         {
             if( MessageBox.Show( Common.RM.GetString( "TU32" ), Application.ProductName, MessageBoxButtons.YesNoCancel ) == DialogResult.Yes )
             {
@@ -478,10 +478,10 @@ namespace RoutingDBControls
             }
         }
 
-        private void UpdateRecentFiles( string p )
+        private void UpdateRecentFiles( string fileName )
         {
             // Removing first moves an existing entry to the top instead of duplicating it.
-            RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Remove( p );
+            RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Remove( fileName );
 
             // At most one entry is trimmed, before the insert. A list already at NumMRUFiles
             // therefore keeps that length, and a list shrunk by a lowered setting only
@@ -494,13 +494,13 @@ namespace RoutingDBControls
                     RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Count - 1 );
             }
 
-            RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Insert( 0, p );
+            RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles.Insert( 0, fileName );
             RoutingDBControls.Properties.Settings.GetInstance().Save();
 
             RebuildRecentFilesMenu();
         }
 
-        private void OpenProblem( object p, ItemClickEventArgs x )
+        private void OpenProblem( object sender, ItemClickEventArgs e )
         {
             var OFD = new OpenFileDialog
             {
@@ -518,9 +518,9 @@ namespace RoutingDBControls
             }
         }
 
-        private void LoadProblemFrom( string p )
+        private void LoadProblemFrom( string fileName )
         {
-            string S = Path.GetFileName( p );
+            string shortName = Path.GetFileName( fileName );
 
             try
             {
@@ -528,9 +528,9 @@ namespace RoutingDBControls
                 // repopulated, so loading a file does not overwrite the loaded ClusterColumn.
                 isRefreshing = true;
                 splashManager.ShowWaitForm();
-                splashManager.SetWaitFormDescription( Common.RM.GetString( "OpeningFileNamecolon" ) + S );
+                splashManager.SetWaitFormDescription( Common.RM.GetString( "OpeningFileNamecolon" ) + shortName );
 
-                problem.Load( p );
+                problem.Load( fileName );
 
                 ReloadSheets();
                 LoadLayouts();
@@ -555,13 +555,13 @@ namespace RoutingDBControls
 
                 // The file path is recorded only after everything has loaded, so a failed load
                 // keeps the previous path for Save.
-                routeStatusText = p;
+                routeStatusText = fileName;
 
                 SetStatus( Common.RM.GetString( "TU15Tyvek" ), 0 );
 
                 UpdateFileCaption();
 
-                UpdateRecentFiles( p );
+                UpdateRecentFiles( fileName );
             }
             catch( Exception ex )
             {
@@ -575,7 +575,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void SaveProblem( object p, ItemClickEventArgs x )
+        private void SaveProblem( object sender, ItemClickEventArgs e )
         {
             SaveCurrentProblem();
         }
@@ -589,12 +589,12 @@ namespace RoutingDBControls
                 SaveProblemAs( routeStatusText );
         }
 
-        private void SaveProblemAsItem( object p, ItemClickEventArgs x )
+        private void SaveProblemAsItem( object sender, ItemClickEventArgs e )
         {
             DemandsExport();
         }
 
-        private void ValidateAndReport( object p, ItemClickEventArgs x )
+        private void ValidateAndReport( object sender, ItemClickEventArgs e )
         {
             if( ValidateProblem( false ) )
             {
@@ -603,7 +603,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void RunWeightCalculation( object p, ItemClickEventArgs x )
+        private void RunWeightCalculation( object sender, ItemClickEventArgs e )
         {
             // Weights need a built road network, and a router with no nodes means nothing has been
             // built yet.
@@ -636,18 +636,18 @@ namespace RoutingDBControls
             return R;
         }
 
-        private void SolveUniqueClusters( object p, ItemClickEventArgs x )
+        private void SolveUniqueClusters( object sender, ItemClickEventArgs e )
         {
             SolveForClusterSets( GetUniquePackedClusters() );
         }
 
-        private void SolveAll( object p, ItemClickEventArgs x )
+        private void SolveAll( object sender, ItemClickEventArgs e )
         {
             // A null cluster set means solve every cluster.
             SolveForClusterSets( null );
         }
 
-        private void SolveForClusterSets( IEnumerable<string> p )
+        private void SolveForClusterSets( IEnumerable<string> clusterSets )
         {
             // Solving needs the time and distance matrices to be computed first.
             if( problem.Times == null || problem.Distances == null )
@@ -661,15 +661,15 @@ namespace RoutingDBControls
 
             SetStatus( Common.RM.GetString( "TU13ColonTWO" ), 1 );
             SetBusy( true );
-            StartStatusRun( p );
+            StartStatusRun( clusterSets );
         }
 
-        private void OnSolveClicked( object p, ItemClickEventArgs x )
+        private void OnSolveClicked( object sender, ItemClickEventArgs e )
         {
             GraphicSelectionChange();
         }
 
-        private void ToggleDynamicOptimize( object p, ItemClickEventArgs x )
+        private void ToggleDynamicOptimize( object sender, ItemClickEventArgs e )
         {
             if( ribbonCheck1.Checked )
             {
@@ -726,12 +726,12 @@ namespace RoutingDBControls
             }
         }
 
-        private void OnRefreshResultsLayer( object p, ItemClickEventArgs x )
+        private void OnRefreshResultsLayer( object sender, ItemClickEventArgs e )
         {
             RefreshResultsLayer();
         }
 
-        private void ToggleResultsLayer( object p, ItemClickEventArgs x )
+        private void ToggleResultsLayer( object sender, ItemClickEventArgs e )
         {
             if( ribbonCheck3.Checked )
             {
@@ -755,7 +755,7 @@ namespace RoutingDBControls
             sceneManager?.RefreshScenes();
         }
 
-        private void ToggleClustersLayer( object p, ItemClickEventArgs x )
+        private void ToggleClustersLayer( object sender, ItemClickEventArgs e )
         {
             if( !isBusy )
             {
@@ -791,7 +791,7 @@ namespace RoutingDBControls
             return R;
         }
 
-        private void AssignSelectedToCluster( object p, ItemClickEventArgs x )
+        private void AssignSelectedToCluster( object sender, ItemClickEventArgs e )
         {
             string[] sV = GetClusterColumnValues();
 
@@ -908,7 +908,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void ClearClusters( object p, ItemClickEventArgs x )
+        private void ClearClusters( object sender, ItemClickEventArgs e )
         {
             if( variableItems.Count == 0 )
             {
@@ -945,7 +945,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void ChooseProjection( object p, ItemClickEventArgs x )
+        private void ChooseProjection( object sender, ItemClickEventArgs e )
         {
             frmChooseProjection _frmChooseProjection = new frmChooseProjection
             {
@@ -963,7 +963,7 @@ namespace RoutingDBControls
             _frmChooseProjection.Dispose();
         }
 
-        private void AddResultsLayer( object p, ItemClickEventArgs x )
+        private void AddResultsLayer( object sender, ItemClickEventArgs e )
         {
             DataTable dt = BuildResultsTable();
 
@@ -984,7 +984,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void ToggleClusterLayer( object p, ItemClickEventArgs x )
+        private void ToggleClusterLayer( object sender, ItemClickEventArgs e )
         {
             if( ribbonCheck5.Checked )
             {
@@ -1008,17 +1008,17 @@ namespace RoutingDBControls
             sceneManager?.RefreshScenes();
         }
 
-        private void OnClusterLayerChanged( object p, EventArgs x )
+        private void OnClusterLayerChanged( object sender, EventArgs e )
         {
             RefreshClusterLayer();
         }
 
-        private void OnMaxTripsChanged( object p, EventArgs x )
+        private void OnMaxTripsChanged( object sender, EventArgs e )
         {
             problem.MaxTrips = Convert.ToInt32( ribbonEditItem3.EditValue );
         }
 
-        private void OnFormClosing( object p, FormClosingEventArgs x )
+        private void OnFormClosing( object sender, FormClosingEventArgs e )
         {
             // Theme settings are captured first because they can mark the problem dirty, which
             // then triggers the save prompt.
@@ -1031,7 +1031,7 @@ namespace RoutingDBControls
                 if( MessageBox.Show( Common.RM.GetString( "TU34" ), Common.RM.GetString( "TU50" ), MessageBoxButtons.YesNo ) == DialogResult.Yes )
                 {
                     SaveCurrentProblem();
-                    x.Cancel = problem.Dirty;
+                    e.Cancel = problem.Dirty;
                 }
                 else
                 {
@@ -1085,7 +1085,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void OnParentFormChanged( object p, EventArgs x )
+        private void OnParentFormChanged( object sender, EventArgs e )
         {
             Form F = ParentForm;
 
@@ -1101,7 +1101,7 @@ namespace RoutingDBControls
 
         #region EventsCluster
 
-        private void ClearResultsOnConfirm( object p, EventArgs x )
+        private void ClearResultsOnConfirm( object sender, EventArgs e )
         {
             if( MessageBox.Show( Common.RM.GetString( "TU30" ), Common.RM.GetString( "TU46" ), MessageBoxButtons.YesNoCancel ) == DialogResult.Yes )
             {
@@ -1111,7 +1111,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void OnLoadSettings( object p, EventArgs x )
+        private void OnLoadSettings( object sender, EventArgs e )
         {
             actionComboBox1.DataSource = clusterViewMappings;
 
@@ -1121,19 +1121,19 @@ namespace RoutingDBControls
             ribbonToggleItem.Checked = RoutingDBControls.Properties.Settings.GetInstance().DeepQvrLogging;
         }
 
-        private void SaveSettings( object p, ItemClickEventArgs x )
+        private void SaveSettings( object sender, ItemClickEventArgs e )
         {
             RoutingDBControls.Properties.Settings.GetInstance().DeepQvrLogging = ribbonToggleItem.Checked;
             QvrwProblem.DeepLogging = ribbonToggleItem.Checked;
             RoutingDBControls.Properties.Settings.GetInstance().Save();
         }
 
-        private void RefreshResultsGrid( object p, EventArgs x )
+        private void RefreshResultsGrid( object sender, EventArgs e )
         {
             pointGridView.RefreshData();
         }
 
-        private void ClearMatrix( object p, ItemClickEventArgs x )
+        private void ClearMatrix( object sender, ItemClickEventArgs e )
         {
             if( MessageBox.Show( Common.RM.GetString( "ClearDistanceMatrixQuestion" ), Common.RM.GetString( "TU87" ),
                     MessageBoxButtons.YesNoCancel ) == DialogResult.Yes )
@@ -1143,7 +1143,7 @@ namespace RoutingDBControls
             }
         }
 
-        private void OnClusterColumnChanged( object p, EventArgs x )
+        private void OnClusterColumnChanged( object sender, EventArgs e )
         {
             if( isRefreshing )
                 return;
@@ -1153,37 +1153,37 @@ namespace RoutingDBControls
             RefreshClusterColumns();
         }
 
-        private void OnRowChanged( object p, RowObjectEventArgs x )
+        private void OnRowChanged( object sender, RowObjectEventArgs e )
         {
             RefreshPools();
         }
 
-        private void OnVehiclePoolChanged( object p, EventArgs x )
+        private void OnVehiclePoolChanged( object sender, EventArgs e )
         {
             problem.VehiclePoolColumn = gridComboBox7.SelectedItem?.ToString();
             RefreshPools();
         }
         #endregion
 
-        private void PopulateClusterValue( object p, CustomColumnDataEventArgs x )
+        private void PopulateClusterValue( object sender, CustomColumnDataEventArgs e )
         {
-            if( x.Row is Cluster C && x.Column.Tag != null )
+            if( e.Row is Cluster C && e.Column.Tag != null )
             {
-                int tag = Convert.ToInt32( x.Column.Tag );
+                int tag = Convert.ToInt32( e.Column.Tag );
 
                 // The tag is range-checked against this cluster's value array, because clusters
                 // may have fewer values than there are grid columns.
                 if( tag >= 0 && tag < C.Values.Length )
                 {
-                    if( x.IsGetData )
-                        x.Value = C.Values[tag];
+                    if( e.IsGetData )
+                        e.Value = C.Values[tag];
                     else
-                        C.Values[tag] = x.Value?.ToString() ?? string.Empty;
+                        C.Values[tag] = e.Value?.ToString() ?? string.Empty;
                 }
             }
         }
 
-        private void DeleteSelectedClusters( object p, EventArgs x )
+        private void DeleteSelectedClusters( object sender, EventArgs e )
         {
             if( MessageBox.Show( Common.RM.GetString( "TU36" ), Common.RM.GetString( "TU49" ), MessageBoxButtons.YesNoCancel ) != DialogResult.Yes )
                 return;
