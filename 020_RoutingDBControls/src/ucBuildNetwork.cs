@@ -277,7 +277,7 @@ namespace RoutingDBControls
         /// The router's projection changes only when the dialog returns OK. Cancelling leaves the
         /// router and the text box untouched.
         /// </summary>
-        private void loadProjectionFromGrid(object p, EventArgs x)
+        private void loadProjectionFromGrid(object sender, EventArgs e)
         {
             using (var nSimple = new frmProjection())
             {
@@ -458,7 +458,7 @@ namespace RoutingDBControls
             System.Windows.Forms.Cursor.Current = Cursors.Default;
         }
 
-        private void NetworkConnectivityAnalysis_Click(object p, EventArgs x)
+        private void NetworkConnectivityAnalysis_Click(object sender, EventArgs e)
         {
             try
             {
@@ -479,7 +479,7 @@ namespace RoutingDBControls
 
         }
 
-        private void btnReset_Click(object p, EventArgs x)
+        private void btnReset_Click(object sender, EventArgs e)
         {
             // Router.Clear runs only on an explicit Yes. Any other answer leaves the network data
             // intact.

@@ -689,7 +689,7 @@ namespace RoutingDBControls
 
         #region Save CSV
 
-        private void SaveCSVButton_Click(object x, EventArgs s)
+        private void SaveCSVButton_Click(object sender, EventArgs e)
         {
             SaveCSV();
         }

@@ -120,7 +120,7 @@ namespace RoutingDBControls {
             return Router.TheParameters.Edition.ToLower().Contains("enterprise");
         }
 
-        private async void bStartup_Click(object p, EventArgs x) {
+        private async void bStartup_Click(object sender, EventArgs e) {
             BuildMRUList();
             // Reassigning the property to itself runs its setter, which hands the current router
             // to every mode control in Table.
