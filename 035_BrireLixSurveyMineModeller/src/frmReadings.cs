@@ -485,7 +485,7 @@ namespace BrireLix.Survey.MineModeller
 		}
 		#endregion
 
-		void OnCopyToClipboardMeasurements(object p, System.EventArgs e)
+		void OnCopyToClipboardMeasurements(object sender, System.EventArgs e)
 		{
 			// CopyToClipboard copies only selected rows, so everything is selected first; the
 			// user's own selection is replaced.
@@ -493,7 +493,7 @@ namespace BrireLix.Survey.MineModeller
 			gridView1.CopyToClipboard();
 		}
 
-		void OnCopyToClipboardStationMeasurements(object p, System.EventArgs e)
+		void OnCopyToClipboardStationMeasurements(object sender, System.EventArgs e)
 		{
 			// Same as the lower grid: select all so the whole station row is copied, not just a
 			// partial selection.
