@@ -81,23 +81,23 @@ namespace RoutingDBControls
                 {
                     if( e.Column.Tag != null )
                     {
-                        var I = Convert.ToInt32( e.Column.Tag );
+                        var index = Convert.ToInt32( e.Column.Tag );
 
-                        if( I >= 0 )
+                        if( index >= 0 )
                         {
-                            if( vr.Cluster != null && I < vr.Cluster.Length)
-                                e.Value = vr.Cluster[I];
+                            if( vr.Cluster != null && index < vr.Cluster.Length)
+                                e.Value = vr.Cluster[index];
                         }
                         else
                         {
                             // A negative tag encodes a vehicle key column: -1 maps to key 0, -2 to
                             // key 1, and so on. Non-negative tags index the result's cluster
                             // values directly.
-                            I = -I - 1;
-                            string[] X = problem.GetVehicleKeys( vr.VehicleIndex );
+                            index = -index - 1;
+                            string[] vehicleKeys = problem.GetVehicleKeys( vr.VehicleIndex );
 
-                            if( I >= 0 && I < X.Length )
-                                e.Value = X[I];
+                            if( index >= 0 && index < vehicleKeys.Length )
+                                e.Value = vehicleKeys[index];
                         }
                     }
                     else if( e.Column == summaryColumn4 ) // Demand
@@ -174,10 +174,10 @@ namespace RoutingDBControls
 
                 try
                 {
-                    BindingList<Result> M;
-                    QvrwProblem.Subset Subset, poolSet;
+                    BindingList<Result> results;
+                    QvrwProblem.Subset pointSet, poolSet;
 
-                    using( var WC = new WaitCursor( (Control) null ) )
+                    using( var waitCursor = new WaitCursor( (Control) null ) )
                     {
                         // The guard is set inside the try so that the finally block always clears
                         // it, even after an early return or an exception.
@@ -186,39 +186,39 @@ namespace RoutingDBControls
                         splashManager.ShowWaitForm();
                         splashManager.SetWaitFormDescription( Common.RM.GetString( "TU13" ) );
 
-                        Subset = GetSelectedAsSubset();
+                        pointSet = GetSelectedAsSubset();
                         poolSet = problem.GetPoolSet( CurrentPool );
 
                         // Points are selected but the current pool has no vehicles, so there is
                         // nothing to solve with. The finally block still refreshes the layers and
                         // closes the wait form.
-                        if( Subset.Count > 0 && poolSet.Count == 0 )
+                        if( pointSet.Count > 0 && poolSet.Count == 0 )
                         {
                             SetInputStatus( Common.RM.GetString( "TU23" ), true );
                             return;
                         }
 
-                        if( Subset.Count > 0 && poolSet.Count > 0 )
+                        if( pointSet.Count > 0 && poolSet.Count > 0 )
                         {
-                            M = problem.Solve( Subset, poolSet );
+                            results = problem.Solve( pointSet, poolSet );
 
                             // The results list is cleared again because the solve may take a
                             // while, and this keeps problem.Results holding exactly the rows of
                             // this solve.
                             problem.Results.Clear();
 
-                            foreach( Result R in M )
-                                problem.Results.Add( R );
+                            foreach( Result result in results )
+                                problem.Results.Add( result );
 
-                            SetResults( M, problem.ToDataTable( M, null, false, null, true ) );
+                            SetResults( results, problem.ToDataTable( results, null, false, null, true ) );
 
                             WriteVehicleColumns();
 
-                            Logging.Log( string.Empty, string.Format( Common.RM.GetString( "TU28" ), M.Count ) );
+                            Logging.Log( string.Empty, string.Format( Common.RM.GetString( "TU28" ), results.Count ) );
 
                             // An empty result is reported only after the grid has been updated, so
                             // the empty grid and the message agree.
-                            if( M.Count() == 0 )
+                            if( results.Count() == 0 )
                             {
                                 SetInputStatus( Common.RM.GetString( "TU22" ), true );
                                 return;
@@ -264,30 +264,30 @@ namespace RoutingDBControls
 
         private static string FormatExceptionChain( Exception ex )
         {
-            var S = new StringBuilder();
+            var messages = new StringBuilder();
 
             // The do/while appends at least the outer message and then each inner exception,
             // giving "outer --> inner --> ". The trailing separator is kept.
             do
             {
-                S.Append( ex.Message );
-                S.Append( " --> " );
+                messages.Append( ex.Message );
+                messages.Append( " --> " );
                 ex = ex.InnerException;
             }
             while( ex != null );
 
-            return S.ToString();
+            return messages.ToString();
         }
 
         private void RefreshResultsLayer()
         {
             try
             {
-                Layer L = FindRouteLayer();
+                Layer layer = FindRouteLayer();
 
-                if( L != null )
+                if( layer != null )
                 {
-                    if( L.Data is DataTable dt )
+                    if( layer.Data is DataTable dt )
                     {
                         // The existing layer table is refilled in place rather than replaced, so
                         // its schema and any bindings held by the layer stay the same.
@@ -296,23 +296,23 @@ namespace RoutingDBControls
                         dt.BeginLoadData();
                         dt.Rows.Clear();
 
-                        DataTable T;
+                        DataTable table;
 
-                        if( ( T = BuildResultsTable() ) != null )
+                        if( ( table = BuildResultsTable() ) != null )
                         {
-                            foreach( DataRow r in T.Rows )
+                            foreach( DataRow r in table.Rows )
                                 dt.Rows.Add( r.ItemArray );
                         }
 
                         dt.EndLoadData();
                         // Reassigning the same table signals the layer that its data changed.
-                        L.Data = dt;
+                        layer.Data = dt;
                     }
                     else
                     {
                         // When the layer has no DataTable yet, or holds some other kind of data, a
                         // fresh table is attached. This may be null.
-                        L.Data = BuildResultsTable();
+                        layer.Data = BuildResultsTable();
                     }
                 }
 
@@ -326,29 +326,29 @@ namespace RoutingDBControls
 
         private void RefreshClusterLayer()
         {
-            Layer L = FindClusterLayer();
+            Layer layer = FindClusterLayer();
 
-            if( L != null )
+            if( layer != null )
             {
-                if( L.Data is DataTable dt )
+                if( layer.Data is DataTable dt )
                 {
                     dt.BeginLoadData();
                     dt.Rows.Clear();
 
-                    DataTable T;
+                    DataTable table;
 
-                    if( ( T = BuildClustersTable() ) != null )
+                    if( ( table = BuildClustersTable() ) != null )
                     {
-                        foreach( DataRow r in T.Rows )
+                        foreach( DataRow r in table.Rows )
                             dt.Rows.Add( r.ItemArray );
                     }
 
                     dt.EndLoadData();
-                    L.Data = dt;
+                    layer.Data = dt;
                 }
                 else
                 {
-                    L.Data = BuildClustersTable();
+                    layer.Data = BuildClustersTable();
                 }
             }
 
@@ -403,14 +403,14 @@ namespace RoutingDBControls
             {
                 if( problem.PointTable != null && e.ListSourceRowIndex < problem.PointTable.Rows.Count )
                 {
-                    DataRow D = problem.PointTable.Rows[e.ListSourceRowIndex];
+                    DataRow pointRow = problem.PointTable.Rows[e.ListSourceRowIndex];
 
-                    if( D.RowState != DataRowState.Deleted )
+                    if( pointRow.RowState != DataRowState.Deleted )
                     {
-                        Geometry _Geometry = D.GetGeometry();
+                        Geometry geometry = pointRow.GetGeometry();
 
-                        if( _Geometry != null )
-                            e.Value = _Geometry.Highlighted;
+                        if( geometry != null )
+                            e.Value = geometry.Highlighted;
                     }
                 }
             }
@@ -423,8 +423,8 @@ namespace RoutingDBControls
 
             // rowIndex is a zero-based offset inside the named table's data range, so it is shifted
             // by the range's top row to reach the worksheet row. A negative index counts as visible.
-            CellRange R = FindTableByName( Common.RM.GetString( "TU3" ) ).DataRange;
-            return R.Worksheet.Rows[R.TopRowIndex + rowIndex].Visible;
+            CellRange range = FindTableByName( Common.RM.GetString( "TU3" ) ).DataRange;
+            return range.Worksheet.Rows[range.TopRowIndex + rowIndex].Visible;
         }
 
         private void NewDocument( object sender, ItemClickEventArgs e )
@@ -460,21 +460,21 @@ namespace RoutingDBControls
         {
             ( (BarCustomContainerItem)ribbonSubItem ).ItemLinks.Clear();
 
-            foreach( string S in RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles )
+            foreach( string recentFile in RoutingDBControls.Properties.Settings.GetInstance().MRUQvrFiles )
             {
                 // A per-iteration copy is captured by the lambda so each menu item opens its own
                 // file.
-                string sS = S;
+                string fileName = recentFile;
 
-                var cep = new BarButtonItem
+                var item = new BarButtonItem
                 {
-                    Caption = sS,
-                    Tag = sS
+                    Caption = fileName,
+                    Tag = fileName
                 };
 
-                cep.ItemClick += ( a, b ) => LoadProblemFrom( sS );
+                item.ItemClick += ( a, b ) => LoadProblemFrom( fileName );
 
-                ( (BarCustomContainerItem)ribbonSubItem ).ItemLinks.Add( cep );
+                ( (BarCustomContainerItem)ribbonSubItem ).ItemLinks.Add( item );
             }
         }
 
@@ -502,19 +502,19 @@ namespace RoutingDBControls
 
         private void OpenProblem( object sender, ItemClickEventArgs e )
         {
-            var OFD = new OpenFileDialog
+            var openFileDialog = new OpenFileDialog
             {
                 Title = Common.RM.GetString( "TU10" ),
                 DefaultExt = Common.RM.GetString( "TU11" ),
                 Filter = Common.RM.GetString( "TU12VehicleRoutingScenarioFilesQVRDSEqualsQvrFilesAllFilesStarequalsStarpointAllF" )
             };
 
-            OFD.FileName = routeStatusText;
+            openFileDialog.FileName = routeStatusText;
 
-            if( OFD.ShowDialog() == DialogResult.OK )
+            if( openFileDialog.ShowDialog() == DialogResult.OK )
             {
-                string S = OFD.FileName;
-                LoadProblemFrom( S );
+                string fileName = openFileDialog.FileName;
+                LoadProblemFrom( fileName );
             }
         }
 
@@ -892,19 +892,19 @@ namespace RoutingDBControls
                 }
 
                 WriteClusterColumns();
-                Layer L = FindPointLayer();
+                Layer layer = FindPointLayer();
 
-                if( L != null )
-                    BrireLix.Spatial.VU.Filtering.Manager.UpdateLayerVisibility( L );
+                if( layer != null )
+                    BrireLix.Spatial.VU.Filtering.Manager.UpdateLayerVisibility( layer );
 
                 RefreshClusterLayer();
 
                 sceneManager?.FireFilteredChanged();
                 sceneManager.RefreshScenes();
             }
-            catch( Exception x1 )
+            catch( Exception ex )
             {
-                MessageBox.Show( Common.RM.GetString( "TU41" ) + x1.Message );
+                MessageBox.Show( Common.RM.GetString( "TU41" ) + ex.Message );
             }
         }
 
@@ -932,16 +932,16 @@ namespace RoutingDBControls
                 sceneManager.UnSelectAll();
                 FindPointLayer()?.RefreshSource();
 
-                Layer L = FindPointLayer();
+                Layer layer = FindPointLayer();
 
-                if( L != null )
-                    BrireLix.Spatial.VU.Filtering.Manager.UpdateLayerVisibility( L );
+                if( layer != null )
+                    BrireLix.Spatial.VU.Filtering.Manager.UpdateLayerVisibility( layer );
 
                 sceneManager.RefreshScenes();
             }
-            catch( Exception x1 )
+            catch( Exception ex )
             {
-                MessageBox.Show( Common.RM.GetString( "TU58" ) + x1.Message );
+                MessageBox.Show( Common.RM.GetString( "TU58" ) + ex.Message );
             }
         }
 
@@ -1044,41 +1044,41 @@ namespace RoutingDBControls
         {
             if( problem != null )
             {
-                Layer L1 = FindPointLayer();
+                Layer pointLayer = FindPointLayer();
 
-                if( L1 != null )
+                if( pointLayer != null )
                 {
-                    string S = L1.Themes.ToString();
+                    string themes = pointLayer.Themes.ToString();
 
-                    if( problem.PointThemeSettings != S )
+                    if( problem.PointThemeSettings != themes )
                     {
-                        problem.PointThemeSettings = S;
+                        problem.PointThemeSettings = themes;
                         problem.Dirty = true;
                     }
                 }
 
-                Layer L2 = FindRouteLayer();
+                Layer routeLayer = FindRouteLayer();
 
-                if( L2 != null )
+                if( routeLayer != null )
                 {
-                    string S = L2.Themes.ToString();
+                    string themes = routeLayer.Themes.ToString();
 
-                    if( problem.RouteThemeSettings != S )
+                    if( problem.RouteThemeSettings != themes )
                     {
-                        problem.RouteThemeSettings = S;
+                        problem.RouteThemeSettings = themes;
                         problem.Dirty = true;
                     }
                 }
 
-                Layer L3 = FindClusterLayer();
+                Layer clusterLayer = FindClusterLayer();
 
-                if( L3 != null )
+                if( clusterLayer != null )
                 {
-                    string S = L3.Themes.ToString();
+                    string themes = clusterLayer.Themes.ToString();
 
-                    if( problem.ClusterThemeSettings != S )
+                    if( problem.ClusterThemeSettings != themes )
                     {
-                        problem.ClusterThemeSettings = S;
+                        problem.ClusterThemeSettings = themes;
                         problem.Dirty = true;
                     }
                 }
@@ -1087,14 +1087,14 @@ namespace RoutingDBControls
 
         private void OnParentFormChanged( object sender, EventArgs e )
         {
-            Form F = ParentForm;
+            Form parentForm = ParentForm;
 
             // The handler is removed before it is added, so reparenting to the same form does not
             // attach it again.
-            if( F != null )
+            if( parentForm != null )
             {
-                F.FormClosing -= new FormClosingEventHandler( OnFormClosing );
-                F.FormClosing += new FormClosingEventHandler( OnFormClosing );
+                parentForm.FormClosing -= new FormClosingEventHandler( OnFormClosing );
+                parentForm.FormClosing += new FormClosingEventHandler( OnFormClosing );
             }
         }
         #endregion DataAccess
@@ -1167,18 +1167,18 @@ namespace RoutingDBControls
 
         private void PopulateClusterValue( object sender, CustomColumnDataEventArgs e )
         {
-            if( e.Row is Cluster C && e.Column.Tag != null )
+            if( e.Row is Cluster cluster && e.Column.Tag != null )
             {
                 int tag = Convert.ToInt32( e.Column.Tag );
 
                 // The tag is range-checked against this cluster's value array, because clusters
                 // may have fewer values than there are grid columns.
-                if( tag >= 0 && tag < C.Values.Length )
+                if( tag >= 0 && tag < cluster.Values.Length )
                 {
                     if( e.IsGetData )
-                        e.Value = C.Values[tag];
+                        e.Value = cluster.Values[tag];
                     else
-                        C.Values[tag] = e.Value?.ToString() ?? string.Empty;
+                        cluster.Values[tag] = e.Value?.ToString() ?? string.Empty;
                 }
             }
         }
