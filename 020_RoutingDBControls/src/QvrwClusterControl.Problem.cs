@@ -618,7 +618,7 @@ namespace RoutingDBControls
 
         private IEnumerable<string> GetUniquePackedClusters()
         {
-            HashSet<string> R = new HashSet<string>();
+            HashSet<string> packedClusters = new HashSet<string>();
 
             if( problem.PointTable != null )
             {
@@ -629,11 +629,11 @@ namespace RoutingDBControls
                     // Only visible points contribute, and duplicates of the same packed cluster
                     // values collapse in the set, so each cluster is solved once.
                     if( gA != null && gA.Visible )
-                        R.Add( QvrwProblem.Pack( problem.GetClusterValues( drA ) ) );
+                        packedClusters.Add( QvrwProblem.Pack( problem.GetClusterValues( drA ) ) );
                 }
             }
 
-            return R;
+            return packedClusters;
         }
 
         private void SolveUniqueClusters( object sender, ItemClickEventArgs e )
@@ -780,15 +780,15 @@ namespace RoutingDBControls
 
         private string[] GetClusterColumnValues()
         {
-            string[] R = new string[variableItems.Count];
+            string[] values = new string[variableItems.Count];
 
             for( int iC = 0; iC < variableItems.Count; iC++ )
             {
                 BarEditItem bi = variableItems[iC];
-                R[iC] = bi.EditValue?.ToString();
+                values[iC] = bi.EditValue?.ToString();
             }
 
-            return R;
+            return values;
         }
 
         private void AssignSelectedToCluster( object sender, ItemClickEventArgs e )
@@ -816,7 +816,7 @@ namespace RoutingDBControls
                         if( g != null && g.Highlighted && g.Visible )
                         {
                             string[] cs = problem.GetClusterValues( dr );
-                            bool b = false;
+                            bool hasBlank = false;
 
                             // A row counts as unassigned if any of its cluster values is blank.
                             // Only fully assigned rows trigger the overwrite prompt.
@@ -824,12 +824,12 @@ namespace RoutingDBControls
                             {
                                 if( string.IsNullOrWhiteSpace( cs[iA] ) )
                                 {
-                                    b = true;
+                                    hasBlank = true;
                                     break;
                                 }
                             }
 
-                            if( !b )
+                            if( !hasBlank )
                             {
                                 if( MessageBox.Show(
                                     Common.RM.GetString( "TU53" ) + QvrwProblem.Pack( cs ),
