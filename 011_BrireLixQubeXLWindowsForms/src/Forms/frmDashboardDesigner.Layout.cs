@@ -48,7 +48,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
         private sealed partial class NameFilter
         {
-            internal bool bsn(IDashboardDataSource source) => source.Name == SearchName;
+            internal bool HasSearchName(IDashboardDataSource source) => source.Name == SearchName;
         }
     }
 }

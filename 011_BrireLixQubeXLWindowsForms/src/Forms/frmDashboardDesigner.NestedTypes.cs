@@ -11,13 +11,14 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 		{
 		/// <summary>
 		/// Returns true when the designer's dashboard already has a data source that the name
-		/// filter's bsn predicate accepts. The holder is passed by ref so the struct is not copied.
+		/// filter's HasSearchName predicate accepts. The holder is passed by ref so the struct is not
+		/// copied.
 		/// </summary>
 		private static bool HasDataSource(string name, ref DashboardHolder holder)
 			{
 			NameFilter filter = new NameFilter();
 			filter.SearchName = name;
-			return holder.Dashboard3.DataSources.FirstOrDefault<IDashboardDataSource>(filter.bsn) != null;
+			return holder.Dashboard3.DataSources.FirstOrDefault<IDashboardDataSource>(filter.HasSearchName) != null;
 			}
 
 		#region Nested types
