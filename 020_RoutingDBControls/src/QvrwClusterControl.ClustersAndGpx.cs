@@ -194,7 +194,7 @@ namespace RoutingDBControls
             // The same run-state callback serves as the progress report, the timer tick and the
             // background task body, so it must tolerate being called from both the UI thread and a
             // worker thread.
-            state.ClusterControl.AutoCluster.Progress = state.boh;
+            state.ClusterControl.AutoCluster.Progress = state.ReportProgress;
             state.SecondSubset = GetSelectedAsSubset();
             // An empty subset stops the run before the timer or task is started, so the busy state
             // is never entered.
@@ -213,13 +213,13 @@ namespace RoutingDBControls
                 // The half-second timer ticks on the UI thread, giving regular refresh while the
                 // task runs in the background.
                 refreshTimer = new Timer {Interval = 500};
-                refreshTimer.Tick += state.boh;
+                refreshTimer.Tick += state.OnTimerTick;
                 refreshTimer.Start();
 
                 state.FirstSubset = null;
                 // DoEvents lets the busy state paint before the worker starts.
                 Application.DoEvents();
-                Task.Factory.StartNew(state.boh);
+                Task.Factory.StartNew(state.Run);
             }
         }
 

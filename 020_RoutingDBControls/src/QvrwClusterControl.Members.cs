@@ -147,8 +147,9 @@ namespace RoutingDBControls
         }
 
         /// <summary>
-        /// An auto-cluster run in the background over the chosen points; boh is its progress report,
-        /// its body and its timer tick. At the end the cluster column goes to the sheet and the screen.
+        /// An auto-cluster run in the background over the chosen points; ReportProgress, Run and
+        /// OnTimerTick are its progress report, its body and its timer tick. At the end the cluster
+        /// column goes to the sheet and the screen.
         /// </summary>
         private sealed class ClusterRunState
         {
@@ -163,13 +164,13 @@ namespace RoutingDBControls
             Exception error;
             volatile bool finished;
 
-            public void boh(string text, int value)
+            public void ReportProgress(string text, int value)
             {
                 status = text;
                 progress = value;
             }
 
-            public void boh()
+            public void Run()
             {
                 try
                 {
@@ -182,7 +183,7 @@ namespace RoutingDBControls
                 finished = true;
             }
 
-            public void boh(object sender, EventArgs e)
+            public void OnTimerTick(object sender, EventArgs e)
             {
                 Owner.SetStatus(status, progress);
                 if (!finished)
