@@ -8,7 +8,7 @@ namespace RoutingDBControls
         sealed partial class OptimizationContext
         {
             /// <summary>The background run of a loaded model; the results are shown on the screen's thread.</summary>
-            public void cka()
+            public void Run()
             {
                 owner.OnCancelVisible(true);
                 OptimizeTransportation.Run(depots, owner.router, useAlternateMode, costWeight, timeWeight, () => owner.cancelled);

@@ -595,7 +595,7 @@ namespace RoutingDBControls {
 
 			// The optimisation runs on a thread-pool task. Everything it needs has already been
 			// copied into the context, so the run does not read the settings controls again.
-			Task.Factory.StartNew(l.cka);
+			Task.Factory.StartNew(l.Run);
 		}
 
 		#region Serialisation		
