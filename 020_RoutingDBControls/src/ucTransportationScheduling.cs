@@ -535,8 +535,8 @@ namespace RoutingDBControls {
 		}
 
 		private void mnuRun_Click(object sender, System.EventArgs e) {
-			OptimizationContext l = new OptimizationContext();
-			l.owner = this;
+			OptimizationContext context = new OptimizationContext();
+			context.owner = this;
 
 			this.cancelled = false;
 
@@ -559,43 +559,43 @@ namespace RoutingDBControls {
 				return;
 			}
 
-			l.costWeight = System.Convert.ToDouble(this.numCostWeight.Value);
-			l.timeWeight = System.Convert.ToDouble(this.numTimeWeight.Value);
+			context.costWeight = System.Convert.ToDouble(this.numCostWeight.Value);
+			context.timeWeight = System.Convert.ToDouble(this.numTimeWeight.Value);
 
 			// Only index 1 switches the mode. Any other index, including -1, runs the first
 			// variable.
-			l.useAlternateMode = (this.cboOptimiseVariable.SelectedIndex == 1);
-			l.depots = new Depots();
-			l.depots.ShiftTime = (double) this.numShiftTime.Value;
+			context.useAlternateMode = (this.cboOptimiseVariable.SelectedIndex == 1);
+			context.depots = new Depots();
+			context.depots.ShiftTime = (double) this.numShiftTime.Value;
 
 			// Start time, user and machine are stamped on the model and shown at once. The end
 			// time is cleared until a result arrives.
-			l.depots.Started = DateTime.Now;
-			l.depots.User = Environment.UserName;
-			l.depots.Machine = Environment.MachineName;
+			context.depots.Started = DateTime.Now;
+			context.depots.User = Environment.UserName;
+			context.depots.Machine = Environment.MachineName;
 
 			this.dteEnded.EditValue = null;
-			this.dteStarted.EditValue = l.depots.Started;
-			this.txtUser.Text = l.depots.User;
-			this.txtMachine.Text = l.depots.Machine;
+			this.dteStarted.EditValue = context.depots.Started;
+			this.txtUser.Text = context.depots.User;
+			this.txtMachine.Text = context.depots.Machine;
 
 			try {
-				l.depots.Load(depotsTable, depotIdCol, depotXCol, this.GetColumnIndex(this.cboDepotField3), this.GetColumnIndex(this.cboDepotField4), this.GetColumnIndex(this.cboDepotField5), this.GetColumnIndex(this.cboDepotField6), this.GetColumnIndex(this.cboDepotField7), callPointsTable, destsIdCol, destsXCol, this.GetColumnIndex(this.cboCallPointField6), this.GetColumnIndex(this.cboCallPointField7), this.GetColumnIndex(this.cboCallPointField4), this.GetColumnIndex(this.cboCallPointField5), this.GetColumnIndex(this.cboCallPointExtra), this.GetColumnIndex(this.cboCallPointOption));
-			} catch(Exception x) {
+				context.depots.Load(depotsTable, depotIdCol, depotXCol, this.GetColumnIndex(this.cboDepotField3), this.GetColumnIndex(this.cboDepotField4), this.GetColumnIndex(this.cboDepotField5), this.GetColumnIndex(this.cboDepotField6), this.GetColumnIndex(this.cboDepotField7), callPointsTable, destsIdCol, destsXCol, this.GetColumnIndex(this.cboCallPointField6), this.GetColumnIndex(this.cboCallPointField7), this.GetColumnIndex(this.cboCallPointField4), this.GetColumnIndex(this.cboCallPointField5), this.GetColumnIndex(this.cboCallPointExtra), this.GetColumnIndex(this.cboCallPointOption));
+			} catch(Exception ex) {
 				// The message is stored on the model, so DisplayDepots shows it in the group panel
 				// and the failure log records it.
-				l.depots.Error = x.Message;
-				MessageBox.Show("An error occurred loading model: " + x.Message);
+				context.depots.Error = ex.Message;
+				MessageBox.Show("An error occurred loading model: " + ex.Message);
 
-				this.DisplayDepots(l.depots);
-				LogFailure(l.depots);
+				this.DisplayDepots(context.depots);
+				LogFailure(context.depots);
 
 				return;
 			}
 
 			// The optimisation runs on a thread-pool task. Everything it needs has already been
 			// copied into the context, so the run does not read the settings controls again.
-			Task.Factory.StartNew(l.Run);
+			Task.Factory.StartNew(context.Run);
 		}
 
 		#region Serialisation		
