@@ -1138,12 +1138,12 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 		}
 		if (cboSetupPeg.SelectedIndex >= 0)
 		{
-			string text = cboSetupPeg.SelectedItem.ToString().Trim();
+			string setupPegName = cboSetupPeg.SelectedItem.ToString().Trim();
 			// A lookup happens only when the chosen name differs from the current setup peg, so
 			// reselecting the same peg keeps the job as it is.
-			if (job.SetupPeg == null || text != job.SetupPeg.Name.Trim())
+			if (job.SetupPeg == null || setupPegName != job.SetupPeg.Name.Trim())
 			{
-				MineModellerData.PegRow pegRow = container.LookupApprovedPeg(text);
+				MineModellerData.PegRow pegRow = container.LookupApprovedPeg(setupPegName);
 				Peg setupPeg = PegServices.PegFromPegRow(pegRow);
 				job.SetupPeg = setupPeg;
 				job.NewPeg.BacksightPegID = setupPeg.Name;
@@ -1154,12 +1154,12 @@ public class ucDoubleSetupButton : UserControl, IEditorDocument
 				// peg.
 				if (!pegRow.IsBackSightPegIDNull())
 				{
-					MineModellerData.PegRow pegRow2 = container.LookupApprovedPeg(pegRow.BackSightPegID);
-					if (pegRow2 != null)
+					MineModellerData.PegRow backSightRow = container.LookupApprovedPeg(pegRow.BackSightPegID);
+					if (backSightRow != null)
 					{
 						Peg backSightPeg = new Peg();
-						backSightPeg.Name = pegRow2.PegID;
-						backSightPeg.Location = new SPoint3D(pegRow2.X, pegRow2.Y, pegRow2.Z);
+						backSightPeg.Name = backSightRow.PegID;
+						backSightPeg.Location = new SPoint3D(backSightRow.X, backSightRow.Y, backSightRow.Z);
 						job.BackSightPeg = backSightPeg;
 						cboBacksightPeg.Text = backSightPeg.Name.Trim();
 					}
