@@ -139,11 +139,11 @@ namespace BrireLix.Survey.MineModeller
         {
             BrireLix.Survey.MineModellerDAL.MineModellerData.PegTypeRow row;
             // A negative focused handle means no data row is focused, so nothing is opened.
-            int num = ((DevExpress.XtraGrid.Views.Base.ColumnView)this.gridView).FocusedRowHandle;
+            int rowHandle = ((DevExpress.XtraGrid.Views.Base.ColumnView)this.gridView).FocusedRowHandle;
             BrireLix.Survey.MineModellerDAL.MineModellerData.PegTypeDataTable dataSource = this.gridControl.DataSource as BrireLix.Survey.MineModellerDAL.MineModellerData.PegTypeDataTable;
-            if ((dataSource != null) && (num >= 0))
+            if ((dataSource != null) && (rowHandle >= 0))
             {
-                row = this.gridView.GetDataRow(num) as BrireLix.Survey.MineModellerDAL.MineModellerData.PegTypeRow;
+                row = this.gridView.GetDataRow(rowHandle) as BrireLix.Survey.MineModellerDAL.MineModellerData.PegTypeRow;
                 if (row != null)
                 {
                     IEditContainerFunctions.SetPegTypePlotPars(row, this.editContainer);
