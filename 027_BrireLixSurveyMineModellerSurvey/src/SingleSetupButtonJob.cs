@@ -320,13 +320,13 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         [TemplateFiller(RenderType=RenderType.Angle)]
         public double? Button1Mean90{
             get {
-                double num = 90;
+                double rightAngle = 90;
                 double? meanVal = this.Button1Mean;
                 if ((meanVal == null))
                 {
                     return null;
                 }
-                return (num - meanVal.Value);
+                return (rightAngle - meanVal.Value);
             }
         }
         
@@ -579,9 +579,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         public double? BackCheckMeanVA90
         {
             get {
-                double num = 90;
-                double? sum = this.ClampPlus360((num - this.BackCheckLeftVA));
-                double? sum2 = this.ClampPlus360((num + this.BackCheckRightVA));
+                double rightAngle = 90;
+                double? sum = this.ClampPlus360((rightAngle - this.BackCheckLeftVA));
+                double? sum2 = this.ClampPlus360((rightAngle + this.BackCheckRightVA));
                 double? mean = this.ClampPlusMinus180((sum + sum2));
                 double div = 2;
                 double? meanVal = (mean / div);
@@ -589,7 +589,7 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
                 {
                     return null;
                 }
-                return (num - meanVal.Value);
+                return (rightAngle - meanVal.Value);
             }
         }
         
