@@ -1,4 +1,4 @@
-// Plain stand-in for the HOOPS Visualize .NET wrapper (namespace HPS) that 007_Hoops calls.
+// Plain stand-in for the HOOPS Visualize .NET wrapper (namespace HPS) that BrireLix.Spatial.Hoops calls.
 // The native HOOPS engine can't be had: creating the World (which every HSF read or write does
 // first) says the format is unavailable. The other types only carry what 007's code hands them.
 using System;
