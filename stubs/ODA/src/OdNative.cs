@@ -1,4 +1,4 @@
-// Plain stand-in for the ODA (Open Design Alliance) DGN/DWG native SDK that 057_SpatialVUDGN wraps.
+// Plain stand-in for the ODA (Open Design Alliance) DGN/DWG native SDK that SpatialVUDGN wraps.
 // The native libraries can't be had: the types are opaque, and initialising the runtime says the format is unavailable.
 using System;
 
