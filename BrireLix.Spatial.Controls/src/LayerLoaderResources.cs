@@ -1,4 +1,4 @@
-// the resource strings FileLayerEditor2's layout lists as its conversion methods (Resources.LayerLoaders.SQLiteUI_Form_*),
+// The resource strings FileLayerEditor2's layout lists as its conversion methods (Resources.LayerLoaders.SQLiteUI_Form_*),
 // which no resource file of the part holds: each text is its resource name (as the part's other resource stand-ins).
 namespace BrireLix.Spatial.Controls.Resources
 {

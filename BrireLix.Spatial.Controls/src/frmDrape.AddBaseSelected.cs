@@ -5,7 +5,7 @@ namespace BrireLix.Spatial.Controls
     public partial class frmDrape
     {
         /// <summary>
-        /// "Add Selected Surfaces" (its handler exists nowhere): adds the scene's selected TIN surfaces to the base
+        /// "Add Selected Surfaces" (the layout names this handler; the first commit does not hold it): adds the scene's selected TIN surfaces to the base
         /// surfaces, which the drape merges as TINs.
         /// </summary>
         private void cmdAddBaseSelected_Click(object sender, EventArgs e)

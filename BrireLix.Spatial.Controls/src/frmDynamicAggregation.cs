@@ -1,4 +1,4 @@
-// the window DynamicAggregationCommand opens (exists nowhere else): the aggregation grid (ucDynamicAggregation)
+// The window DynamicAggregationCommand opens (exists nowhere else): the aggregation grid (ucDynamicAggregation)
 // on the manager, whose sums follow the view: each view change recounts the visible geometries within the view's bounds.
 using System.Windows.Forms;
 using BrireLix.Spatial.Controls.UserControls;

@@ -1,4 +1,4 @@
-// the window MoveGeometries opens (exists nowhere else): the point placer (ucPlacePoint) on the scene manager, moving
+// The window MoveGeometries opens (exists nowhere else): the point placer (ucPlacePoint) on the scene manager, moving
 // the geometries handed to it to the coordinates, direction or distance/bearing typed or picked.
 using System.Collections.Generic;
 using System.Windows.Forms;

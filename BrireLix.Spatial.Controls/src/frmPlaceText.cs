@@ -1,4 +1,4 @@
-// the window the text commands (Draw2Text, Draw3Text) open beside the scene (exists nowhere else): it edits the text
+// The window the text commands (Draw2Text, Draw3Text) open beside the scene (exists nowhere else): it edits the text
 // element being placed (its text, font, size vectors, placement) and tells the command of each change, which then
 // updates the tracked preview; every click places a copy of it.
 using System;

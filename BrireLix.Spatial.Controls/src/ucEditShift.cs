@@ -1,4 +1,4 @@
-// the shift editor that frmCopyOffset's layout names (exists nowhere else): three boxes for the offsets of the transform,
+// The shift editor that frmCopyOffset's layout names (exists nowhere else): three boxes for the offsets of the transform,
 // written as the other editors of this folder (ucEditScale, ucEditGeneralShift) are.
 using System;
 using System.Windows.Forms;
