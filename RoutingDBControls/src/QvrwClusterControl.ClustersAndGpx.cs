@@ -191,9 +191,8 @@ namespace RoutingDBControls
             state.ClusterControl.AutoCluster.ClusterColumn = actionComboBox3.SelectedItem?.ToString() ?? string.Empty;
             state.ClusterControl.AutoCluster.Pool = actionComboBox2.SelectedItem?.ToString() ?? string.Empty;
             state.ClusterControl.AutoCluster.Problem = problem;
-            // The same run-state callback serves as the progress report, the timer tick and the
-            // background task body, so it must tolerate being called from both the UI thread and a
-            // worker thread.
+            // ReportProgress is called on the worker thread and only stores the text and value;
+            // OnTimerTick shows them on the UI thread.
             state.ClusterControl.AutoCluster.Progress = state.ReportProgress;
             state.SecondSubset = GetSelectedAsSubset();
             // An empty subset stops the run before the timer or task is started, so the busy state
