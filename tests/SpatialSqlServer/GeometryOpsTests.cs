@@ -40,6 +40,17 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(t.ToString(), back.ToString());
         }
 
+        // A moved cap keeps its new place when written out and when its mesh is rebuilt.
+        [Fact]
+        public void MovedCapKeepsItsPlace()
+        {
+            Cap moved = (Cap)new Cap(new SPoint3D(0, 0, 0), new SPoint3D(1, 0, 0), new SPoint3D(0, 1, 0), new SPoint3D(0, 0, 1), 0).Transform(AffineTransform.FromOffset(10, 0, 0));
+            Assert.Equal(10.0, ((PointZ)moved.Centroid().BaseObject()).X, 6);
+            Assert.Equal(moved.Bounds().Lower.X, Cap.Parse(moved.ToString()).Bounds().Lower.X, 6);
+            moved.HorizontalSegments = 16;
+            Assert.True(moved.Bounds().Lower.X > 8.0);
+        }
+
         [Fact]
         public void GridWithFloatAndDecimalVariablesRoundTripsThroughBinary()
         {
