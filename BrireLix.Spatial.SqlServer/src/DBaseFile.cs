@@ -642,8 +642,8 @@ namespace BrireLix.Spatial.SqlServer
                         case 'F':
                             if (m_Value == DBNull.Value || string.IsNullOrEmpty(m_Value.ToString())) m_Value = "0";
                             // This uses the current culture's default number formatting, padded on
-                            // the left with zeros. A longer string is cut to the field length.
-                            string qf = Convert.ToDouble(m_Value).ToString().PadLeft(m_Length, '0');
+                            // the left with spaces. A longer string is cut to the field length.
+                            string qf = Convert.ToDouble(m_Value).ToString().PadLeft(m_Length, ' ');
                             byte[] bytesf = new byte[m_Length];
                             for (i = 0; i < m_Length; i++)
                             {

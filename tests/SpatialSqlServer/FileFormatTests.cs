@@ -36,6 +36,29 @@ namespace BrireLix.Tests.SpatialSqlServer
             r.Close();
         }
 
+        // A negative value in a float field wider than its text.
+        [Fact]
+        public void NegativeFloatInDbfReadsBack()
+        {
+            Assert.Equal(-1.5, Convert.ToDouble(DbfRoundTrip("V,F8", -1.5)));
+        }
+
+        object DbfRoundTrip(string field, object value)
+        {
+            string name = F(Guid.NewGuid().ToString("N") + ".shp");
+            var w = new ShapeFileAccessor();
+            w.Create(name, field);
+            w.CurrentRow[0] = Geometry.Parse("POINT(1 2)");
+            w.CurrentRow[1] = value;
+            w.Write();
+            w.Close();
+            var r = new ShapeFileAccessor();
+            r.Open(name);
+            object back = r.Read()[1];
+            r.Close();
+            return back;
+        }
+
         // Bounds of a shapefile of 3D points, which ShapeFile itself writes, are read from the index.
         [Fact]
         public void ShapefileOfPointZGivesItsBounds()
