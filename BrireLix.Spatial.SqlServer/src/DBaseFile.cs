@@ -609,6 +609,9 @@ namespace BrireLix.Spatial.SqlServer
                                 formatstring = new string('0', m_Length);
                             }
                             string qn = Convert.ToDouble(m_Value).ToString(formatstring);
+                            // A minus sign takes the place of the first padding zero, so a
+                            // negative value keeps its last digits.
+                            if (qn.Length > m_Length && qn.StartsWith("-0")) qn = "-" + qn.Substring(2);
                             byte[] bytesn = new byte[m_Length];
                             for (i = 0; i < m_Length; i++)
                             {

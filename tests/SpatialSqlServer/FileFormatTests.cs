@@ -43,6 +43,14 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(-1.5, Convert.ToDouble(DbfRoundTrip("V,F8", -1.5)));
         }
 
+        // Negative values in number fields, with and without decimals.
+        [Fact]
+        public void NegativeNumbersInDbfReadBack()
+        {
+            Assert.Equal(-7.0, Convert.ToDouble(DbfRoundTrip("V,N10", -7)));
+            Assert.Equal(-1.25, Convert.ToDouble(DbfRoundTrip("V,N10.2", -1.25)));
+        }
+
         object DbfRoundTrip(string field, object value)
         {
             string name = F(Guid.NewGuid().ToString("N") + ".shp");
