@@ -40,15 +40,18 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(t.ToString(), back.ToString());
         }
 
-        // A moved cap keeps its new place when written out and when its mesh is rebuilt.
+        // A moved cap or disc keeps its new place when written out and when its mesh is rebuilt.
         [Fact]
-        public void MovedCapKeepsItsPlace()
+        public void MovedCapAndDiscKeepTheirPlace()
         {
-            Cap moved = (Cap)new Cap(new SPoint3D(0, 0, 0), new SPoint3D(1, 0, 0), new SPoint3D(0, 1, 0), new SPoint3D(0, 0, 1), 0).Transform(AffineTransform.FromOffset(10, 0, 0));
-            Assert.Equal(10.0, ((PointZ)moved.Centroid().BaseObject()).X, 6);
-            Assert.Equal(moved.Bounds().Lower.X, Cap.Parse(moved.ToString()).Bounds().Lower.X, 6);
-            moved.HorizontalSegments = 16;
-            Assert.True(moved.Bounds().Lower.X > 8.0);
+            SPoint3D o = new SPoint3D(0, 0, 0), x = new SPoint3D(1, 0, 0), y = new SPoint3D(0, 1, 0), z = new SPoint3D(0, 0, 1);
+            foreach (Geometry g in new Geometry[] { new Cap(o, x, y, z, 0), new Disc(o, x, y) })
+            {
+                Geometry moved = g.Transform(AffineTransform.FromOffset(10, 0, 0));
+                Assert.Equal(10.0, ((PointZ)moved.Centroid().BaseObject()).X, 6);
+                Assert.Equal(moved.Bounds().Lower.X, Geometry.Parse(moved.ToString()).Bounds().Lower.X, 6);
+                Assert.True(moved.Clone().Bounds().Lower.X > 8.0);
+            }
         }
 
         [Fact]
