@@ -383,6 +383,11 @@ namespace BrireLix.Spatial.SqlServer
     public override void TransformInPlace(AffineTransform tx)
     {
       base.TransformInPlace(tx);
+      SPoint3D c = tx.Apply(_BasePoint);
+      _Vx = tx.Apply(_BasePoint + _Vx) - c;
+      _Vy = tx.Apply(_BasePoint + _Vy) - c;
+      _Vz = tx.Apply(_BasePoint + _Vz) - c;
+      _BasePoint = c;
     }
 
     public override Geometry Transform(AffineTransform tx)

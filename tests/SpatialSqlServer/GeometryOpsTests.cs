@@ -40,12 +40,12 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(t.ToString(), back.ToString());
         }
 
-        // A moved cap or disc keeps its new place when written out and when its mesh is rebuilt.
+        // A moved cap, disc or cone keeps its new place when written out and when its mesh is rebuilt.
         [Fact]
-        public void MovedCapAndDiscKeepTheirPlace()
+        public void MovedCapDiscAndConeKeepTheirPlace()
         {
             SPoint3D o = new SPoint3D(0, 0, 0), x = new SPoint3D(1, 0, 0), y = new SPoint3D(0, 1, 0), z = new SPoint3D(0, 0, 1);
-            foreach (Geometry g in new Geometry[] { new Cap(o, x, y, z, 0), new Disc(o, x, y) })
+            foreach (Geometry g in new Geometry[] { new Cap(o, x, y, z, 0), new Disc(o, x, y), new OpenCone(o, x, y, z, 0.5) })
             {
                 Geometry moved = g.Transform(AffineTransform.FromOffset(10, 0, 0));
                 Assert.Equal(10.0, ((PointZ)moved.Centroid().BaseObject()).X, 6);
