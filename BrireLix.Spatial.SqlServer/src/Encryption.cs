@@ -39,6 +39,7 @@ namespace BrireLix.Spatial.SqlServer
                     
                     _Key = computeKey( password, _Alg.LegalKeySizes );
                     _IV = computeKey( password, _Alg.LegalBlockSizes );
+                    _Alg.BlockSize = _IV.Length * 8;
                 }
             }
         }

@@ -42,5 +42,17 @@ namespace BrireLix.Tests.SpatialSqlServer
             chars.SetLength(kml.Length);
             Assert.Single(SqlKml.KmlTVF("name", "system", "level", "side", chars, "").Cast<object>());
         }
+
+        // No algorithm named gives the default one; a whole number of blocks comes back unpadded.
+        [Fact]
+        public void DefaultKeyEncryptsAndDecryptsBack()
+        {
+            byte[] data = Enumerable.Range(1, 32).Select(i => (byte)i).ToArray();
+            Encryption.SetEncryptionKey("", "secret");
+            byte[] encrypted = Encryption.Encrypt(new SqlBytes(data)).Value;
+            Assert.NotEqual(data, encrypted);
+            Assert.Equal(data, Encryption.Decrypt(new SqlBytes(encrypted)).Value);
+            Encryption.ClearEncryptionKey();
+        }
     }
 }
