@@ -32,10 +32,6 @@ namespace BrireLix.Instruments
         }
         public MeasurementSet Parse(string data, bool fromComms)
         {
-            // Column indexes are resolved against the table left by the previous open, so the
-            // mapping must be prepared from a file opened before this call.
-            _CsvParameters.Prepare(typeof(Measurement));
-
             CsvFile csv = _CsvParameters.CsvFile;
             csv.Close();
             // Text is encoded as ASCII, so any character outside that range reaches the parser as
@@ -44,6 +40,10 @@ namespace BrireLix.Instruments
             MeasurementSet set = new MeasurementSet();
             while (csv.Read() != null)
             {
+                // Column indexes are resolved once the first row is read, when the table holds
+                // this data's columns, with or without a header.
+                if (csv.RecordNumber == 1)
+                    _CsvParameters.Prepare(typeof(Measurement));
                 Measurement measure = new Measurement();
                 _CsvParameters.SetFromCsv(measure);
                 // A row whose point code equals SetupStationValue starts a new station and is not

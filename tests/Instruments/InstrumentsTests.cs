@@ -52,18 +52,20 @@ namespace BrireLix.Tests.Instruments
             Assert.Throws<InstrumentException>(() => loader.FromXml("<Instrument name=\"Nikon\"/>"));
         }
 
+        const string CsvSettings = "<CSVParser SetupStationValue=\"STN\"><CsvParameters HasHeader=\"True\" AllowBlankLines=\"True\">"
+            + "<CsvParameter ColumnName=\"Name\" Property=\"PointName\" IsDms=\"False\" />"
+            + "<CsvParameter ColumnName=\"Code\" Property=\"PointCode\" IsDms=\"False\" />"
+            + "<CsvParameter ColumnName=\"Ht\" Property=\"ReflectorHeight\" IsDms=\"False\" />"
+            + "<CsvParameter ColumnName=\"Hz\" Property=\"HA\" IsDms=\"True\" />"
+            + "<CsvParameter ColumnName=\"V\" Property=\"VA\" IsDms=\"False\" />"
+            + "<CsvParameter ColumnName=\"Dist\" Property=\"SD\" IsDms=\"False\" />"
+            + "</CsvParameters></CSVParser>";
+
         [Fact]
         public void CsvParserMapsColumnsAndStartsStationsOnTheSetupCode()
         {
             var parser = (CSVParser)new InstrumentLoader().Lookup("Generic CSV Data");
-            parser.Parameters = "<CSVParser SetupStationValue=\"STN\"><CsvParameters HasHeader=\"True\" AllowBlankLines=\"True\">"
-                + "<CsvParameter ColumnName=\"Name\" Property=\"PointName\" IsDms=\"False\" />"
-                + "<CsvParameter ColumnName=\"Code\" Property=\"PointCode\" IsDms=\"False\" />"
-                + "<CsvParameter ColumnName=\"Ht\" Property=\"ReflectorHeight\" IsDms=\"False\" />"
-                + "<CsvParameter ColumnName=\"Hz\" Property=\"HA\" IsDms=\"True\" />"
-                + "<CsvParameter ColumnName=\"V\" Property=\"VA\" IsDms=\"False\" />"
-                + "<CsvParameter ColumnName=\"Dist\" Property=\"SD\" IsDms=\"False\" />"
-                + "</CsvParameters></CSVParser>";
+            parser.Parameters = CsvSettings;
             string text = File.ReadAllText(Write("obs.csv", "Name,Code,Ht,Hz,V,Dist\r\nSTN1,STN,1.55,,,\r\nP01,PT,1.3,45.3000,90,12.345\r\n"));
 
             // As the program does: the settings control is shown the file first, then the file is parsed.
@@ -74,6 +76,16 @@ namespace BrireLix.Tests.Instruments
             var copy = new CSVParser { Parameters = parser.Parameters };
             Assert.Equal("STN", copy.SetupStationValue);
             Assert.Equal("Dist", copy.CsvParameters.Single(p => p.Property == "SD").ColumnName);
+        }
+
+        [Fact]
+        public void CsvParserReadsEachFileByItsOwnHeader()
+        {
+            // Parsed without the settings control: first a file with one column order, then one with another.
+            var parser = new CSVParser();
+            parser.Parameters = CsvSettings;
+            AssertOneShot(parser.Parse("Name,Code,Ht,Hz,V,Dist\r\nSTN1,STN,1.55,,,\r\nP01,PT,1.3,45.3000,90,12.345\r\n", false));
+            AssertOneShot(parser.Parse("Code,Name,Dist,V,Hz,Ht\r\nSTN,STN1,,,,1.55\r\nPT,P01,12.345,90,45.3000,1.3\r\n", false));
         }
 
         [Theory]
