@@ -91,7 +91,7 @@ public class TopconParser : IInstrumentDataParser
                     {
                         // Fields look like "@<key>@<value>"; with no second '@' the key is empty
                         // and the field is ignored.
-                        int position = recordText.IndexOf('@', 1);
+                        int position = recordText.IndexOf('@', Math.Min(2, recordText.Length));
                         string key = string.Empty;
                         string value = string.Empty;
                         if (position >= 1)

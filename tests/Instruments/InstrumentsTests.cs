@@ -142,6 +142,16 @@ namespace BrireLix.Tests.Instruments
         }
 
         [Fact]
+        public void TopconSurveyorRecordIsKeptOnTheStation()
+        {
+            var set = Parse("Topcon", Write("obs.gts", "'STN1_@@@J Smith_@f@Level 3_)1.55_+P01_*PT_,1.3_ ?12345m 0900000 0453000d_"));
+
+            var st = set.Single(s => s.MeasureMents.Count > 0);
+            Assert.Equal("J Smith", st.Surveyor);
+            Assert.Equal("Level 3", st.Location);
+        }
+
+        [Fact]
         public void MeasurementSetSnapshotRevertAndOutputs()
         {
             var set = Parse("Topcon", Write("obs.gts", "'STN1_)1.55_+P01_*PT_,1.3_ ?12345m 0900000 0453000d_x100500_y200250_z10000"));
