@@ -440,6 +440,19 @@ namespace RoutingDBControls
                         }
                     });
 
+                    // The results go into the added columns on the control's thread, which owns the
+                    // grid bound to the table. Skipped rows and rows that threw stay empty; a row with
+                    // no route gets the router's -1.
+                    Invoke(new Action(() =>
+                    {
+                        for (int i = 0; i < results.Count; i++)
+                            if (results[i] != null)
+                            {
+                                table.Rows[i][driveColumnIndex] = results[i][0].Weight;
+                                table.Rows[i][timeColumnIndex] = results[i][0].AdditionalWeight;
+                            }
+                    }));
+
                     modifyStatus("Complete - " + NumGood.ToString() + " successfully routed", 0);
                 });
         }
