@@ -9,7 +9,7 @@ namespace BrireLix.QubeXL.Objects
  /// Case-insensitive string map of notes; every change goes through the owner's access check, so
  /// only Editor level or above can modify it.
  /// </summary>
- public class Annotations : Dictionary<string, string>, IBinarySerialize
+ public class Annotations : Dictionary<string, string>, IDictionary<string, string>, System.Collections.IDictionary, IBinarySerialize
  {
   ISecurable _Owner;
 
@@ -61,6 +61,50 @@ namespace BrireLix.QubeXL.Objects
   {
    AssertCanModify();
    base.Remove(key);
+  }
+
+  public new string this[string key]
+  {
+   get { return base[key]; }
+   set { AssertCanModify(); base[key] = value; }
+  }
+
+  bool IDictionary<string, string>.Remove(string key)
+  {
+   AssertCanModify();
+   return base.Remove(key);
+  }
+
+  void ICollection<KeyValuePair<string, string>>.Add(KeyValuePair<string, string> item)
+  {
+   AssertCanModify();
+   base.Add(item.Key, item.Value);
+  }
+
+  bool ICollection<KeyValuePair<string, string>>.Remove(KeyValuePair<string, string> item)
+  {
+   AssertCanModify();
+   string value;
+   return TryGetValue(item.Key, out value) && value == item.Value && base.Remove(item.Key);
+  }
+
+  object System.Collections.IDictionary.this[object key]
+  {
+   get { string value; return key is string && TryGetValue((string)key, out value) ? value : null; }
+   set { AssertCanModify(); base[(string)key] = (string)value; }
+  }
+
+  void System.Collections.IDictionary.Add(object key, object value)
+  {
+   AssertCanModify();
+   base.Add((string)key, (string)value);
+  }
+
+  void System.Collections.IDictionary.Remove(object key)
+  {
+   AssertCanModify();
+   if (key is string)
+    base.Remove((string)key);
   }
 
   public Annotations Clone()

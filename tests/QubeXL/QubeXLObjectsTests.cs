@@ -318,5 +318,20 @@ namespace BrireLix.Tests.QubeXL
             Assert.Equal("South", read.Columns["region"].GetValue(1));
             Assert.Equal(33, QubeXLSum(read, "total"), 6);
         }
+
+        [Fact]
+        public void ReadOnlyUserCannotChangeNotesThroughTheIndexerOrDictionaryInterface()
+        {
+            var model = new Model { Name = "Test" };
+            // The current user keeps read access only: an ACL at READ, and the model owned by someone else.
+            model.Security.AddAcl(new ACL(model.Security.Owner, SecurableAccess.READ));
+            model.Security.Owner = new System.Security.Principal.SecurityIdentifier("S-1-22-1-1");
+            Assert.Equal(SecurableAccess.READ, model.Security.AccessLevel);
+
+            Assert.Throws<Exception>(() => model.Annotations["note"] = "changed");
+            Assert.Throws<Exception>(() => ((System.Collections.Generic.IDictionary<string, string>)model.Annotations).Add("note", "added"));
+            Assert.Throws<Exception>(() => ((System.Collections.IDictionary)model.Annotations)["note"] = "set");
+            Assert.Empty(model.Annotations);
+        }
     }
 }
