@@ -2306,7 +2306,12 @@ namespace BrireLix.QubeXL.Objects
                 }
             }
 
-            AddSource($"sql ({connectionString}): {sql}");
+            // The source is saved with the model, so the connection string is recorded without its
+            // password.
+            var sourceConnection = new DbConnectionStringBuilder { ConnectionString = connectionString };
+            sourceConnection.Remove("Password");
+            sourceConnection.Remove("Pwd");
+            AddSource($"sql ({sourceConnection.ConnectionString}): {sql}");
         }
 
         public Exception CalculationException => _calcException;

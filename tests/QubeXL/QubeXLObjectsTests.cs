@@ -320,6 +320,18 @@ namespace BrireLix.Tests.QubeXL
         }
 
         [Fact]
+        public void SqlSourceKeepsNoPasswordForTheSavedModel()
+        {
+            var cs = Environment.GetEnvironmentVariable("BRIRELIX_PG");
+            if (string.IsNullOrEmpty(cs)) return; // no PostgreSQL here (README: .ci/run starts it and sets BRIRELIX_PG)
+            var table = QubeXLTable("One", out _);
+            table.LoadSql("Npgsql", cs, "SELECT 1 AS one", null, false);
+
+            Assert.Equal(1, table.RowCount);
+            Assert.DoesNotContain("password", table.Source, StringComparison.OrdinalIgnoreCase);
+        }
+
+        [Fact]
         public void ReadOnlyUserCannotChangeNotesThroughTheIndexerOrDictionaryInterface()
         {
             var model = new Model { Name = "Test" };
