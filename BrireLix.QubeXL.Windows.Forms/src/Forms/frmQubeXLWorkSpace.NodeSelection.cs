@@ -508,7 +508,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 treeList.Refresh();
                 treeList.ExpandToLevel(TreeDepth);
                 ribbonControl.ApplicationDocumentCaption = Path.GetFileName(fileName);
-                ToolbarVisibleItem.Checked = StoryBoards.ShowOnOpen;
+                ToolbarVisibleItem.Checked = StoryBoards?.ShowOnOpen == true;
                 AddRecentFile(fileName);
 
                 // Script files have no diagram, so the log panel is shown for them instead.
@@ -522,10 +522,9 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 SideScriptEditor.ReadOnly = model.ReadOnly;
                 StoryBoardItems = model.StoryboardData as StoryBoardList;
 
-                // StoryboardData is cast with as, so a value that is not a StoryBoardList leaves
-                // StoryBoardItems null. That null reaches this check, and the error is reported by
-                // the catch block.
-                if (StoryBoardItems.ShowOnOpen)
+                // StoryboardData is cast with as, so missing data or a value that is not a
+                // StoryBoardList leaves StoryBoardItems null, and no story board is shown.
+                if (StoryBoardItems?.ShowOnOpen == true)
                     ShowStoryBoard(true);
             }
             catch (Exception ex)
