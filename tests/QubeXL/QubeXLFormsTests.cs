@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using BrireLix.QubeXL.Objects;
 using BrireLix.QubeXL.Windows.Forms.Forms;
@@ -36,6 +37,27 @@ namespace BrireLix.Tests.QubeXL
                 Assert.Equal("broken", view.GetRowCellValue(0, "ObjectName"));
                 Assert.Contains("missing", (string)view.GetRowCellValue(0, "Message"));
             }
+        }
+
+        [Fact]
+        public void ScratchpadGetTableLeavesOutTheFieldsNamedToSkip()
+        {
+            var model = new Model { Name = "Test" };
+            var obj = new QubeXLObject("Mine");
+            model.Objects.Add(obj);
+            var pits = new Table("Pits");
+            obj.Tables.Add(pits);
+            pits.AddColumn("pit", typeof(string));
+            pits.AddColumn("rock", typeof(string));
+            pits.AddColumn("owner", typeof(string));
+            pits.Add(new object[] { "A", "basalt", "North" });
+
+            // GETTABLE("Mine.Pits", "rock"), as a sheet cell calls it.
+            var gettable = (DevExpress.Spreadsheet.Functions.ICustomFunction)System.Activator.CreateInstance(
+                typeof(frmScratchpad).GetNestedType("CustomFunctionAdapter", BindingFlags.NonPublic), model);
+            var result = gettable.Evaluate(new DevExpress.Spreadsheet.Functions.ParameterValue[] { (DevExpress.Spreadsheet.CellValue)"Mine.Pits", (DevExpress.Spreadsheet.CellValue)"rock" }, null).ArrayValue;
+
+            Assert.Equal(new[] { "pit", "owner", "A", "North" }, result.Cast<DevExpress.Spreadsheet.CellValue>().Select(v => v.TextValue));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 
@@ -76,7 +77,8 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
                 try
                 {
 
-                    return ToParameterValue(model.Objects.Table(tableName).Rows.Values());
+                    var table = model.Objects.Table(tableName);
+                    return ToParameterValue(table.Rows.Values(table.Columns.Keys.Except(tableSkipFields, System.StringComparer.OrdinalIgnoreCase).ToArray()));
                 }
                 catch (Exception ex)
                 {
