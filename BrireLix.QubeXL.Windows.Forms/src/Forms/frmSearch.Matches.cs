@@ -56,9 +56,9 @@ public partial class frmSearch : RibbonForm
         {
             for (int i = 0; i < resultsView.RowCount; ++i)
             {
-                // Only rows currently on screen are counted. A row that is not an IDependencyItem
-                // yields null.
-                if (resultsView.IsRowVisible(i) == RowVisibleState.Visible)
+                // Only rows currently on screen are counted, also one only partly shown. A row that
+                // is not an IDependencyItem yields null.
+                if (resultsView.IsRowVisible(i) != RowVisibleState.Hidden)
                     yield return resultsView.GetRow(i) as IDependencyItem;
             }
         }
