@@ -59,5 +59,25 @@ namespace BrireLix.Tests.QubeXL
 
             Assert.Equal(new[] { "pit", "owner", "A", "North" }, result.Cast<DevExpress.Spreadsheet.CellValue>().Select(v => v.TextValue));
         }
+
+        [Fact]
+        public void ScratchpadGetTableGivesANumberCellAsItsNumber()
+        {
+            var model = new Model { Name = "Test" };
+            var obj = new QubeXLObject("Mine");
+            model.Objects.Add(obj);
+            var pits = new Table("Pits");
+            obj.Tables.Add(pits);
+            pits.AddColumn("depth", typeof(double));
+            pits.Add(new object[] { 12.5 });
+
+            // GETTABLE("Mine.Pits"): the header row, then the row's number.
+            var gettable = (DevExpress.Spreadsheet.Functions.ICustomFunction)System.Activator.CreateInstance(
+                typeof(frmScratchpad).GetNestedType("CustomFunctionAdapter", BindingFlags.NonPublic), model);
+            var result = gettable.Evaluate(new DevExpress.Spreadsheet.Functions.ParameterValue[] { (DevExpress.Spreadsheet.CellValue)"Mine.Pits" }, null).ArrayValue;
+
+            Assert.NotNull(result);
+            Assert.Equal(12.5, result[1, 0].NumericValue);
+        }
     }
 }

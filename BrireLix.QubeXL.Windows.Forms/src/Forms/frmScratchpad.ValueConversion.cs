@@ -213,7 +213,7 @@ namespace BrireLix.QubeXL.Windows.Forms.Forms
 
         static CellValue ToCellValue(dynamic value)
         {
-            if ( value == (object ) null)
+            if ( (object) value == null)
                 return CellValue.Empty;
 
             // Geometry values have no cell type and are shown as their text form.
