@@ -33,7 +33,7 @@ public sealed partial class MainForm : Form
 
 	public static List<string> searchFolders = new List<string>() { GetUpdateFolder() };
 
-	private string BriefcaseExecutableUri = @"http://downloads.example/updates/Client.exe";
+	private string BriefcaseExecutableUri = @"https://downloads.example/updates/Client.exe";
 
 	/*
 	 * The string array that is passed to this program will be passed to the invoked program's arguments.

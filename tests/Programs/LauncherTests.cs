@@ -96,6 +96,16 @@ namespace BrireLix.Tests.Programs
 			}
 		}
 
+		[Fact]
+		public void WithoutARegistryUriTheClientIsFetchedOverHttps()
+		{
+			using (var form = new MainForm())
+			{
+				var uri = (Uri)typeof(MainForm).GetMethod("GetBriefcaseDirectoryUri", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+				Assert.Equal(Uri.UriSchemeHttps, uri.Scheme);
+			}
+		}
+
 		// Without a message loop here, the download's events are raised on pool threads.
 		private static void StartDownload()
 		{
