@@ -42,7 +42,7 @@ namespace BrireLix.Spatial.Presentation
     {
       // A process-wide DevExpress setting that affects every report layout loaded after this
       // point.
-      DevExpress.XtraReports.Configuration.Settings.Default.AllowCodeDomLayoutDeserialization = true;
+      DevExpress.XtraReports.Configuration.Settings.Default.AllowCodeDomLayoutDeserialization = false;
 
       // Created and discarded, so its only effect is whatever the Geometry constructor and static
       // initialiser run.
