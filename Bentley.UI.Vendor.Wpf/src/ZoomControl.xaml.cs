@@ -279,7 +279,7 @@ namespace Bentley.UI.Vendor.Wpf
             // The popup is closed and both timers stopped before the event is raised, so handlers
             // run with the popup hidden.
             ClosePopup();
-            RaiseEvent(new RoutedEventArgs(ZoomInEvent));
+            RaiseEvent(new RoutedEventArgs(ZoomOutEvent));
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace Bentley.UI.Vendor.Wpf
         private void ZoomIn_Click(object sender, RoutedEventArgs e)
         {
             ClosePopup();
-            RaiseEvent(new RoutedEventArgs(ZoomOutEvent));
+            RaiseEvent(new RoutedEventArgs(ZoomInEvent));
         }
 
         /// <summary>
