@@ -1264,6 +1264,8 @@ namespace BrireLix.Spatial.SqlServer
                 foreach (XmlElement ptNode in rubbishCnt)
                 {
                     GeoTapePoint pt = new GeoTapePoint();
+                    pt.Set = set1;
+                    pt.ReadXml(ptNode);
                     set1.Points.Add(pt);
                 }
             }

@@ -220,5 +220,20 @@ namespace BrireLix.Tests.SpatialSqlServer
             spec.Write(new BinaryWriter(ms));
             Assert.Equal(ms.Length, spec.AsBinary().Length);
         }
+
+        // A tape in the older layout, its point straight under the tape, keeps the point's name, ties and location.
+        [Fact]
+        public void TapeXmlWithPointsUnderTheTapeKeepsThem()
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<GeoTape length='60' name='T1'><GeoTapePoint name='A' description='' location='1 2 3' dz='0'>" +
+                "<tie length='4' tapepos='5'/></GeoTapePoint></GeoTape>");
+            var tape = new GeoTape();
+            tape.ReadXml(doc.DocumentElement);
+            GeoTapePoint point = tape.FindPoint("A");
+            Assert.NotNull(point);
+            Assert.Single(point.Ties);
+            Assert.Equal(new[] { 1.0, 2, 3 }, new[] { point.LocationX, point.LocationY, point.LocationZ });
+        }
     }
 }
