@@ -615,10 +615,16 @@ namespace BrireLix.Spatial.SqlServer
 				throw new ProcessingException("Expected ',' after Z vector coordinates in GridZ representation");
 			if (!sp.PassInt(ref this._NX))
 				throw new ProcessingException("Expected NX as an integer in GridZ representation");
+			if (!sp.Pass(","))
+				throw new ProcessingException("Expected ',' after NX in GridZ representation");
 			if (!sp.PassInt(ref this._NY))
 				throw new ProcessingException("Expected NY as an integer in GridZ representation");
+			if (!sp.Pass(","))
+				throw new ProcessingException("Expected ',' after NY in GridZ representation");
 			if (!sp.PassInt(ref this._NZ))
 				throw new ProcessingException("Expected NZ as an integer in GridZ representation");
+			if (!sp.Pass(")"))
+				throw new ProcessingException("Expected ')' after NZ in GridZ representation");
 
 			//mark points as having changed
 			MakeDirty();

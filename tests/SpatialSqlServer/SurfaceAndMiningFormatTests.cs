@@ -235,5 +235,15 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Single(point.Ties);
             Assert.Equal(new[] { 1.0, 2, 3 }, new[] { point.LocationX, point.LocationY, point.LocationZ });
         }
+
+        // A grid turned to text and parsed back has the same text, also inside a collection.
+        [Fact]
+        public void GridParsedFromItsTextKeepsItsCounts()
+        {
+            var grid = new GridZ(new SPoint3D(1, 2, 3), new SPoint3D(10, 0, 0), new SPoint3D(0, 10, 0), new SPoint3D(0, 0, 5), 2, 3, 4);
+            Assert.Equal(grid.ToString(), GridZ.Parse(grid.ToString()).ToString());
+            string both = "GEOMETRYCOLLECTION(" + grid.ToString() + ",POINT(1 2))";
+            Assert.Equal(2, Geometry.Parse(both).NumGeometries());
+        }
     }
 }
