@@ -405,7 +405,8 @@ namespace BrireLix.Spatial.SqlServer
                 localCount = hb.Count;
                 if (localCount == 0) continue;
                 local = sofar + localCount;
-                if (local < needed)
+                // Once count - 1 cuts are made only Maximum is left to add.
+                if (local < needed || ret.Count == count)
                 {
                     sofar = local;
                     continue;
@@ -420,7 +421,7 @@ namespace BrireLix.Spatial.SqlServer
                     break;
                 }
 
-                while (local >= needed)
+                while (local >= needed && ret.Count < count)
                 {
                     int seg = needed - sofar;
                     targetInterval += (double)seg / (double)localCount * (hb.To - hb.From);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BrireLix.Spatial.SqlServer;
 using Xunit;
 
@@ -46,6 +47,17 @@ namespace BrireLix.Tests.SpatialSqlServer
             Geometry p = Geometry.FromWKB(wkb);
             Assert.Equal(new[] { 10.0, 20.1 }, new[] { p.Bounds().Lower.X, p.Bounds().Lower.Y });
             Assert.Equal(0, p.SRID);
+        }
+
+        [Fact]
+        public void EvenIntervalsOfFourValuesInTwoAreMinimumCutAndMaximum()
+        {
+            // Buckets 0-2, 2-4, 4-6 and 6-10 hold 1, then 2 and 3, then 4.
+            var h = new Histogram(0, 10, 4);
+            foreach (double v in new[] { 1.0, 2, 3, 4 })
+                h.Add(v);
+            Assert.Equal(new[] { 1.0, 3, 4 }, h.GetEvenIntervals(2).ToArray());
+            Assert.Equal(3.0, h.Median);
         }
     }
 }
