@@ -1012,7 +1012,23 @@ namespace BrireLix.Spatial.SqlServer {
                 return new GeometryRelation(rhs.Relation(this)).Transpose().ToString();
             }
             if (rhs.GetType() == typeof(MultiPointZ)) {
-                return new GeometryRelation(rhs.Relation(this)).Transpose().ToString();
+                // Points have no boundary, so only the interior and exterior cells are set: 0 where
+                // the sets share a point or either set has a point the other lacks.
+                MultiPointZ mpz = rhs as MultiPointZ;
+                bool shared = false, oursOnly = false, theirsOnly = false;
+                foreach (PointZ p in _Objects) {
+                    if (mpz.ContainsPoint(p._Point3D)) {
+                        shared = true;
+                    } else {
+                        oursOnly = true;
+                    }
+                }
+                foreach (PointZ p in mpz._Objects) {
+                    if (!ContainsPoint(p._Point3D)) {
+                        theirsOnly = true;
+                    }
+                }
+                return (shared ? "0" : "F") + "F" + (oursOnly ? "0" : "F") + "FFF" + (theirsOnly ? "0" : "F") + "F3";
             }
             if (rhs.GetType() == typeof(PointZ)) {
                 if (rhs.Equals(this) == 1) {

@@ -68,5 +68,14 @@ namespace BrireLix.Tests.SpatialSqlServer
                 SlopeSettingsHandler.Instance.DefaultSlope = slope;
             }
         }
+
+        [Fact]
+        public void TwoPointSetsSharingOnePointRelateWithoutRecursing()
+        {
+            Geometry a = Geometry.Parse("MULTIPOINT Z((0 0 0),(1 1 1))");
+            Assert.Equal("0F0FFF0F3", a.Relation(Geometry.Parse("MULTIPOINT Z((1 1 1),(2 2 2))")));
+            Assert.Equal("0FFFFFFF3", a.Relation(Geometry.Parse("MULTIPOINT Z((1 1 1),(0 0 0))")));
+            Assert.Equal("FF0FFF0F3", a.Relation(Geometry.Parse("MULTIPOINT Z((5 5 5))")));
+        }
     }
 }
