@@ -503,9 +503,9 @@ namespace BrireLix.Spatial.SqlServer
             // compared.
             rhs = rhs.TransformCoordinates(SRID);
 
-            // Subclasses of TinZ handle the operation themselves, with this collection as
+            // TinZ and its subclasses handle the operation themselves, with this collection as
             // the argument.
-            if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 return (rhs as TinZ).Intersection(this);
             }

@@ -623,7 +623,7 @@ namespace BrireLix.Spatial.SqlServer {
             // rhs is brought into this SRID first so that the coordinate comparisons are
             // meaningful.
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 FacetIndexer fi = new FacetIndexer(Bounds(), 8, 8, 8);
                 fi.AddSurface(rhs as TinZ, true);

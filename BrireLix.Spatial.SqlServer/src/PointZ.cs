@@ -230,9 +230,9 @@ namespace BrireLix.Spatial.SqlServer
             // comparison below uses one coordinate system.
             rhs = rhs.TransformCoordinates(SRID);
             Type type = rhs.GetType();
-            // Surface types answer the intersection themselves, and only subclasses of TinZ
-            // are tested here.
-            if (type.IsSubclassOf(typeof(TinZ)))
+            // Surface types answer the intersection themselves.
+            if (type == typeof(TinZ)
+                || type.IsSubclassOf(typeof(TinZ)))
                 return rhs.Intersection(this);
             else if (type == typeof(LineStringZ))
             {

@@ -136,5 +136,14 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(12, back.Facets.Count);
             Assert.Equal(1000, back.Volume(), 6);
         }
+
+        [Fact]
+        public void PointsAndLinesIntersectAPlainBox()
+        {
+            TinZ box = Box(0);
+            Assert.IsType<PointZ>(new PointZ(new SPoint3D(5, 5, 5)).Intersection(box).BaseObject());
+            Assert.Equal(1, Geometry.Parse("MULTIPOINT Z((5 5 5),(-20 -20 -20),(20 20 20))").Intersection(box).NumGeometries());
+            Assert.NotEqual(0, Geometry.Parse("MULTILINESTRING Z((-5 5 5,15 5 5))").BaseObject().Intersection(box).NumGeometries());
+        }
     }
 }
