@@ -652,8 +652,8 @@ namespace BrireLix.Spatial.SqlServer {
         /// <returns></returns>
         public ReverseGeocoder.LocationItem FindClosest(SPoint2D pt, double radius) {
             // The index lookup is a square of side 2 * radius around the point; a shape whose box
-            // touches the square may still lie farther than radius and is returned if it is the
-            // nearest found.
+            // touches the square may still lie farther than radius, so the nearest found is
+            // checked against radius below.
             BoundingBox search = new BoundingBox(pt.X - radius, pt.Y - radius, 0, pt.X + radius, pt.Y + radius, 0);
             Geometry geo = null;
             double closest = double.MaxValue;
@@ -667,8 +667,8 @@ namespace BrireLix.Spatial.SqlServer {
                 }
             }
 
-            // Null when no indexed shape's bounds touch the search square.
-            if (geo == null) {
+            // Null when no indexed shape lies within radius of the point.
+            if (geo == null || closest > radius) {
                 return null;
             }
 

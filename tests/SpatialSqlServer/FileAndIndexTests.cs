@@ -57,5 +57,15 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(dump.Vertices.Count, back.Vertices.Count);
             Assert.Equal(dump.Area(), back.Area(), 6);
         }
+
+        [Fact]
+        public void ClosestShapeBeyondTheRadiusIsNotFound()
+        {
+            var coder = new ReverseGeocoder(new BoundingBox(0, 0, 0, 100, 100, 0), 10, 10);
+            // The line's box holds the point, but the line itself is 90 away.
+            coder.Add(Geometry.Parse("LINESTRING(0 0,100 0,100 100)"));
+            Assert.Null(coder.FindClosest(new SPoint2D(10, 90), 5));
+            Assert.Equal(90.0, coder.FindClosest(new SPoint2D(10, 90), 100).Distance, 6);
+        }
     }
 }
