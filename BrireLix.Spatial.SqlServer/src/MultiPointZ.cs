@@ -674,8 +674,7 @@ namespace BrireLix.Spatial.SqlServer {
             else if (rhs.GetType() == typeof(MultiPointZ))
             {
                 MultiPointZ mpz = rhs as MultiPointZ;
-                // This branch builds a MultiPoint rather than a MultiPointZ.
-                MultiPoint r = new MultiPoint();
+                MultiPointZ r = new MultiPointZ();
                 foreach (PointZ p in _Objects)
                 {
                     if (mpz.ContainsPoint(p._Point3D))

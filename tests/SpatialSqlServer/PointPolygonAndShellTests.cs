@@ -77,5 +77,12 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal("0FFFFFFF3", a.Relation(Geometry.Parse("MULTIPOINT Z((1 1 1),(0 0 0))")));
             Assert.Equal("FF0FFF0F3", a.Relation(Geometry.Parse("MULTIPOINT Z((5 5 5))")));
         }
+
+        [Fact]
+        public void TwoPointSetsIntersectInTheirSharedPoint()
+        {
+            Geometry shared = Geometry.Parse("MULTIPOINT Z((0 0 0),(1 1 1))").Intersection(Geometry.Parse("MULTIPOINT Z((1 1 1),(2 2 2))"));
+            Assert.Equal("MULTIPOINT Z(1 1 1)", shared.ToString());
+        }
     }
 }
