@@ -705,13 +705,13 @@ namespace BrireLix.Spatial.SqlServer {
         public override Geometry Difference(Geometry rhs)
         {
             rhs = rhs.TransformCoordinates(SRID);
-            if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
+            if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 FacetIndexer fi = new FacetIndexer(Bounds(), 8, 8, 8);
                 fi.AddSurface(rhs as TinZ, true);
 
                 // return the points of ours that are outside the given object...
-                MultiPoint res = new MultiPoint();
+                MultiPointZ res = new MultiPointZ();
                 foreach (PointZ p in _Objects)
                 {
                     // Only a result of 0 counts as outside.
@@ -809,7 +809,7 @@ namespace BrireLix.Spatial.SqlServer {
 
                 return MakeSame(ret);
             }
-            else if (rhs.GetType().IsSubclassOf(typeof(TinZ)))
+            else if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
                 // Difference must return a MultiPointZ for these types; other types give null
                 // here.

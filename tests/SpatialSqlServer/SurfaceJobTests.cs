@@ -145,5 +145,13 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(1, Geometry.Parse("MULTIPOINT Z((5 5 5),(-20 -20 -20),(20 20 20))").Intersection(box).NumGeometries());
             Assert.NotEqual(0, Geometry.Parse("MULTILINESTRING Z((-5 5 5,15 5 5))").BaseObject().Intersection(box).NumGeometries());
         }
+
+        [Fact]
+        public void PointsOutsideABoxAreItsDifference()
+        {
+            Geometry points = Geometry.Parse("MULTIPOINT Z((5 5 5),(-20 -20 -20),(20 20 20))");
+            Assert.Equal(2, points.Difference(Box(0)).NumGeometries());
+            Assert.IsType<GeometryCollection>(points.SymmetricDifference(Box(0)));
+        }
     }
 }
