@@ -625,7 +625,7 @@ namespace BrireLix.Spatial.SqlServer {
             rhs = rhs.TransformCoordinates(SRID);
             if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
-                FacetIndexer fi = new FacetIndexer(Bounds(), 8, 8, 8);
+                FacetIndexer fi = new FacetIndexer(rhs.Bounds(), 8, 8, 8);
                 fi.AddSurface(rhs as TinZ, true);
 
                 // return the points of ours that are inside Give object...
@@ -707,7 +707,7 @@ namespace BrireLix.Spatial.SqlServer {
             rhs = rhs.TransformCoordinates(SRID);
             if (rhs.GetType() == typeof(TinZ) || rhs.GetType().IsSubclassOf(typeof(TinZ)))
             {
-                FacetIndexer fi = new FacetIndexer(Bounds(), 8, 8, 8);
+                FacetIndexer fi = new FacetIndexer(rhs.Bounds(), 8, 8, 8);
                 fi.AddSurface(rhs as TinZ, true);
 
                 // return the points of ours that are outside the given object...

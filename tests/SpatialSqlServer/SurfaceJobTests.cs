@@ -153,5 +153,14 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(2, points.Difference(Box(0)).NumGeometries());
             Assert.IsType<GeometryCollection>(points.SymmetricDifference(Box(0)));
         }
+
+        [Fact]
+        public void PointsWhoseBoundsMissPartOfABoxAreFoundInIt()
+        {
+            // The points' bounds are a line through the box, far smaller than the box.
+            Geometry points = Geometry.Parse("MULTIPOINT Z((5 5 5),(50 5 5))");
+            Assert.Equal("MULTIPOINT Z(5 5 5)", points.Intersection(Box(0)).ToString());
+            Assert.Equal("MULTIPOINT Z(50 5 5)", points.Difference(Box(0)).ToString());
+        }
     }
 }
