@@ -1030,8 +1030,14 @@ namespace BrireLix.Spatial.SqlServer {
                 return (shared ? "0" : "F") + "F" + (oursOnly ? "0" : "F") + "FFF" + (theirsOnly ? "0" : "F") + "F3";
             }
             if (rhs.GetType() == typeof(PointZ)) {
-                if (rhs.Equals(this) == 1) {
-                    // These are fixed DE-9IM strings for the equal and disjoint cases.
+                SPoint3D pt = (rhs as PointZ)._Point3D;
+                if (ContainsPoint(pt)) {
+                    // These are fixed DE-9IM strings for the equal, containing and disjoint cases.
+                    foreach (PointZ p in _Objects) {
+                        if (p._Point3D.DistanceTo(pt) > Parameters.TheParameters.TOLERANCE3D) {
+                            return "0F0FFFFF3";
+                        }
+                    }
                     return "0FFFFFFF3";
                 } else {
                     return "FF0FFF0F3";

@@ -84,5 +84,14 @@ namespace BrireLix.Tests.SpatialSqlServer
             Geometry shared = Geometry.Parse("MULTIPOINT Z((0 0 0),(1 1 1))").Intersection(Geometry.Parse("MULTIPOINT Z((1 1 1),(2 2 2))"));
             Assert.Equal("MULTIPOINT Z(1 1 1)", shared.ToString());
         }
+
+        [Fact]
+        public void APointSetRelatesToOneOfItsPointsAsContainingIt()
+        {
+            Geometry set = Geometry.Parse("MULTIPOINT Z((0 0 0),(1 1 1))");
+            Assert.Equal("0F0FFFFF3", set.Relation(Geometry.Parse("POINT Z(1 1 1)")));
+            Assert.Equal("0FFFFF0F3", Geometry.Parse("POINT Z(1 1 1)").Relation(set));
+            Assert.Equal("0FFFFFFF3", Geometry.Parse("MULTIPOINT Z((1 1 1))").Relation(Geometry.Parse("POINT Z(1 1 1)")));
+        }
     }
 }
