@@ -39,23 +39,29 @@ namespace BrireLix.Tests.QubeXL
             }
         }
 
-        [Fact]
-        public void ScratchpadGetTableLeavesOutTheFieldsNamedToSkip()
+        /// <summary>Puts the table into object "Mine" of a model and evaluates GETTABLE with the arguments over it.</summary>
+        private static DevExpress.Spreadsheet.CellValue[,] ScratchpadGetTable(Table pits, params string[] arguments)
         {
             var model = new Model { Name = "Test" };
             var obj = new QubeXLObject("Mine");
             model.Objects.Add(obj);
-            var pits = new Table("Pits");
             obj.Tables.Add(pits);
+            var gettable = (DevExpress.Spreadsheet.Functions.ICustomFunction)System.Activator.CreateInstance(
+                typeof(frmScratchpad).GetNestedType("CustomFunctionAdapter", BindingFlags.NonPublic), model);
+            return gettable.Evaluate(arguments.Select(a => (DevExpress.Spreadsheet.Functions.ParameterValue)(DevExpress.Spreadsheet.CellValue)a).ToArray(), null).ArrayValue;
+        }
+
+        [Fact]
+        public void ScratchpadGetTableLeavesOutTheFieldsNamedToSkip()
+        {
+            var pits = new Table("Pits");
             pits.AddColumn("pit", typeof(string));
             pits.AddColumn("rock", typeof(string));
             pits.AddColumn("owner", typeof(string));
             pits.Add(new object[] { "A", "basalt", "North" });
 
             // GETTABLE("Mine.Pits", "rock"), as a sheet cell calls it.
-            var gettable = (DevExpress.Spreadsheet.Functions.ICustomFunction)System.Activator.CreateInstance(
-                typeof(frmScratchpad).GetNestedType("CustomFunctionAdapter", BindingFlags.NonPublic), model);
-            var result = gettable.Evaluate(new DevExpress.Spreadsheet.Functions.ParameterValue[] { (DevExpress.Spreadsheet.CellValue)"Mine.Pits", (DevExpress.Spreadsheet.CellValue)"rock" }, null).ArrayValue;
+            var result = ScratchpadGetTable(pits, "Mine.Pits", "rock");
 
             Assert.Equal(new[] { "pit", "owner", "A", "North" }, result.Cast<DevExpress.Spreadsheet.CellValue>().Select(v => v.TextValue));
         }
@@ -63,18 +69,12 @@ namespace BrireLix.Tests.QubeXL
         [Fact]
         public void ScratchpadGetTableGivesANumberCellAsItsNumber()
         {
-            var model = new Model { Name = "Test" };
-            var obj = new QubeXLObject("Mine");
-            model.Objects.Add(obj);
             var pits = new Table("Pits");
-            obj.Tables.Add(pits);
             pits.AddColumn("depth", typeof(double));
             pits.Add(new object[] { 12.5 });
 
             // GETTABLE("Mine.Pits"): the header row, then the row's number.
-            var gettable = (DevExpress.Spreadsheet.Functions.ICustomFunction)System.Activator.CreateInstance(
-                typeof(frmScratchpad).GetNestedType("CustomFunctionAdapter", BindingFlags.NonPublic), model);
-            var result = gettable.Evaluate(new DevExpress.Spreadsheet.Functions.ParameterValue[] { (DevExpress.Spreadsheet.CellValue)"Mine.Pits" }, null).ArrayValue;
+            var result = ScratchpadGetTable(pits, "Mine.Pits");
 
             Assert.NotNull(result);
             Assert.Equal(12.5, result[1, 0].NumericValue);
