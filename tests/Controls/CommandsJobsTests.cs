@@ -1,8 +1,10 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using BrireLix.Spatial.Controls;
 using BrireLix.Spatial.Controls.Commands;
+using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
 using Xunit;
 
@@ -62,6 +64,30 @@ namespace BrireLix.Tests.Controls
 				foreach (var f in Application.OpenForms.OfType<ConsolidateLayerForm>().ToList())
 					f.Close();
 			}
+		}
+
+		[Fact]
+		public void SharedPieceOfGroupsNamedPit1AndPit10IsLabelledWithBoth()
+		{
+			var manager = new SceneManager();
+			var points = new DataTable("points");
+			points.Columns.Add("Shape", typeof(Geometry));
+			points.Columns.Add("Group", typeof(string));
+			foreach (string w in new[] { "POINT(0 0)", "POINT(10 0)", "POINT(10 10)", "POINT(0 10)" })
+				points.Rows.Add(Geometry.Parse(w), "Pit1");
+			foreach (string w in new[] { "POINT(5 5)", "POINT(15 5)", "POINT(15 15)", "POINT(5 15)" })
+				points.Rows.Add(Geometry.Parse(w), "Pit10");
+			var pits = new Layer(manager, "pits", manager.LayerSet, true) { Data = points, Description = "pits" };
+			foreach (Geometry g in pits.AllGeometries) g.Highlighted = true;
+			var made = new DataTable("made");
+			made.Columns.Add("Shape", typeof(Geometry));
+			made.Columns.Add("Description", typeof(string));
+			var layer = new Layer(manager, "made", manager.LayerSet, true) { Data = made, Description = "made", AllowGraphicEditing = true };
+			manager.NewObjectlayer = layer;
+
+			manager.CurrentCommand = new LineOrPolyFromPointsCommand { Type = LineOrPolyFromPointsCommand.GeoType.Polygon, Column = "Group", MakeDisjoint = true };
+
+			Assert.Equal(new[] { "Pit1", "Pit10", "Pit10,Pit1" }, ((DataTable)layer.Data).Rows.Cast<DataRow>().Select(r => (string)r["Description"]).OrderBy(d => d));
 		}
 	}
 }

@@ -405,14 +405,14 @@ namespace BrireLix.Spatial.Controls.Commands
             }
 
             /// <summary>
-            /// Joins two labels: if s already appears in to, found by a case-insensitive substring
-            /// test under the current culture, to is returned unchanged; otherwise s is appended
-            /// after a comma. For example, aka("A", "B") gives "B,A", and aka("A", "B,A") stays
-            /// "B,A".
+            /// Joins two labels: if s already is one of the comma-separated names in to, compared
+            /// case-insensitively under the current culture, to is returned unchanged; otherwise s
+            /// is appended after a comma. For example, aka("A", "B") gives "B,A", and
+            /// aka("A", "B,A") stays "B,A".
             /// </summary>
             internal static string aka( string s,  string to)
             {
-                if (to.IndexOf(s, StringComparison.CurrentCultureIgnoreCase) == -1)
+                if (!to.Split(',').Contains(s, StringComparer.CurrentCultureIgnoreCase))
                 {
                     return to + "," + s;
                 }
