@@ -67,6 +67,29 @@ namespace BrireLix.Tests.Controls
 		}
 
 		[Fact]
+		public void SetViewOrientationCommandEndsWhetherItOpensOrReusesItsWindow()
+		{
+			var manager = new SceneManager();
+			try
+			{
+				for (int run = 0; run < 2; run++)
+				{
+					var command = new SetViewOrientationCommand("0.00");
+					bool ended = false;
+					command.OnEnded += (s, e) => ended = true;
+					command.Manager = manager;
+					Assert.True(ended);
+				}
+				Assert.Single(Application.OpenForms.OfType<frmGetOrientation>());
+			}
+			finally
+			{
+				foreach (var f in Application.OpenForms.OfType<frmGetOrientation>().ToList())
+					f.Close();
+			}
+		}
+
+		[Fact]
 		public void SharedPieceOfGroupsNamedPit1AndPit10IsLabelledWithBoth()
 		{
 			var manager = new SceneManager();

@@ -56,6 +56,7 @@ namespace BrireLix.Spatial.Controls.Commands
             else /* Otherwise, activate it */
 
                 frm.Activate();
+            FireOnEnded();
         }
     }
 }
