@@ -14,10 +14,10 @@ internal sealed partial class FileLayerEditor2 : System.Windows.Forms.UserContro
     public FileLayerEditor2(ILayerLoader layerLoader)
     {
         InitializeComponent();
-        SetLayerLoader(layerLoader);
-        // This runs after SetLayerLoader and overrides the method it parsed, so a new panel always
-        // starts on item 3.
+        // Item 3 is only the default: SetLayerLoader runs after it, so the method parsed from the
+        // layer's command text is kept.
         ConversionMethod.SelectedIndex = 3;
+        SetLayerLoader(layerLoader);
     }
 
     public ILayerLoader GetLayerLoader() { return layerLoader; }

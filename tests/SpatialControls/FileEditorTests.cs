@@ -32,5 +32,18 @@ namespace BrireLix.Tests.SpatialControls
 				Assert.Equal((int)ShapeDimension.Line, layer.Dimension);
 			}
 		}
+
+		[Fact]
+		public void PanelKeepsTheLayersMethodWhenSavedUnchanged()
+		{
+			var manager = new SceneManager();
+			var layer = new Layer(manager, "roads", manager.LayerSet, true) { Description = "roads", ConnectionString = "/data/roads", CommandText = "roads , SQLiteUI_Form_ConversionMethod_Items" };
+			using (var panel = new FileLayerEditor2(new SqliteLayerLoader { Layer = layer }))
+			{
+				Assert.True(panel.Save());
+				Assert.Equal("roads , SQLiteUI_Form_ConversionMethod_Items", layer.CommandText);
+				Assert.Equal((int)ShapeDimension.Point, layer.Dimension);
+			}
+		}
 	}
 }
