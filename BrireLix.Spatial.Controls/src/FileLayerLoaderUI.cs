@@ -105,9 +105,8 @@ internal sealed class FileLayerLoaderUI : UserControl, ILayerLoaderUI
         // Save the Connection String.
         this.layerLoader.Layer.ConnectionString = this.ConnectionString;
 
-        // The combo index maps to a stored Dimension of 1, 0, 1 and 3. Indexes 0 and 2 both give
-        // 1, so those two choices cannot be told apart once saved. Any other index, including -1
-        // for no selection, leaves Dimension unchanged.
+        // The combo index maps to a stored Dimension of 1, 0, 2 and 3. Any other index, including
+        // -1 for no selection, leaves Dimension unchanged.
         switch (this.comboBoxDimension.SelectedIndex)
         {
             case 0:
@@ -117,7 +116,7 @@ internal sealed class FileLayerLoaderUI : UserControl, ILayerLoaderUI
                 this.layerLoader.Layer.Dimension = 0;
                 break;
             case 2:
-                this.layerLoader.Layer.Dimension = 1;
+                this.layerLoader.Layer.Dimension = 2;
                 break;
             case 3:
                 this.layerLoader.Layer.Dimension = 3;

@@ -57,6 +57,21 @@ namespace BrireLix.Tests.Controls
 		}
 
 		[Fact]
+		public void FileLoaderUiStoresTheThirdDimensionItemAsASurface()
+		{
+			var manager = new SceneManager();
+			var (layer, loader) = FolderLayer(manager);
+			layer.CommandText = "/data/maps";
+
+			using (var ui = new FileLayerLoaderUI(loader))
+			{
+				ui.Controls.OfType<ComboBox>().Single().SelectedIndex = 2;
+				Assert.True(ui.Save());
+				Assert.Equal(GeoDataDimension.Surface, layer.Dimension);
+			}
+		}
+
+		[Fact]
 		public void FolderLoaderUiWithoutLoaderShowsNothing()
 		{
 			using (var ui = new FolderLayerLoaderControl(null))
