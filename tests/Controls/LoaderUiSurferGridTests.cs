@@ -69,5 +69,21 @@ namespace BrireLix.Tests.Controls
 				Directory.Delete(folder, true);
 			}
 		}
+
+		[Fact]
+		public void SurferGridPanelStoresTheLayerAsASurface()
+		{
+			var manager = new SceneManager();
+			var loader = new SurferGridLayerLoader();
+			var layer = new Layer(manager, "dem", manager.LayerSet, true) { Loader = loader };
+			loader.Layer = layer;
+
+			using (var ui = new SurferGridLayerLoaderUICtl(loader))
+			{
+				ui.CommandText = "dem.grd";
+				Assert.True(ui.Save());
+			}
+			Assert.Equal(GeoDataDimension.Surface, layer.Dimension);
+		}
 	}
 }

@@ -36,8 +36,8 @@ namespace BrireLix.Spatial.Controls.LayerLoaders
     {
       _Loader.Layer.CommandText = txtPath.Text;
       _Loader.Layer.ConnectionString = ConnectionString;
-      // Grid layers are always saved with Dimension 0.
-      _Loader.Layer.Dimension = 0;
+      // Grid layers are always saved as surfaces, the dimension a loaded grid gives the layer.
+      _Loader.Layer.Dimension = GeoDataDimension.Surface;
       return true;
     }
 
