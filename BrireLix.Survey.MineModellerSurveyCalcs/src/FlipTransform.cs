@@ -37,9 +37,9 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
     }
 
     /// <summary>
-    /// Composition: two swaps cancel, and exactly one swap gives a swapped result. When right
-    /// swaps, left's factors pair crosswise with right's. For example, left swap (2,3) times right
-    /// swap (5,7) gives no swap with X 2*7 = 14 and Y 3*5 = 15.
+    /// Composition: right is applied first, then left. Two swaps cancel, and exactly one swap gives
+    /// a swapped result. When left swaps, left's factors pair crosswise with right's. For example,
+    /// left swap (2,3) times right swap (5,7) gives no swap with X 2*7 = 14 and Y 3*5 = 15.
     /// </summary>
     public static FlipTransform operator *(FlipTransform left, FlipTransform right)
     {
@@ -54,8 +54,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         else
         {
           result.Swap = true;
-          result.XFactor = left.XFactor * right.XFactor;
-          result.YFactor = left.YFactor * right.YFactor;
+          result.XFactor = left.XFactor * right.YFactor;
+          result.YFactor = left.YFactor * right.XFactor;
         }
       }
       else
@@ -63,8 +63,8 @@ namespace BrireLix.Survey.MineModellerSurveyCalcs
         if (right.Swap)
         {
           result.Swap = true;
-          result.XFactor = left.XFactor * right.YFactor;
-          result.YFactor = left.YFactor * right.XFactor;
+          result.XFactor = left.XFactor * right.XFactor;
+          result.YFactor = left.YFactor * right.YFactor;
         }
         else
         {

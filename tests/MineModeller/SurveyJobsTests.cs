@@ -241,6 +241,22 @@ namespace BrireLix.Tests.MineModeller
             }
         }
 
+        /// <summary>Two axis transforms joined, one swapping and one not, map a point as the right one and then the left one do.</summary>
+        [Fact]
+        public void JoinedSwappingAndPlainAxisTransformsMapAPointAsOneAfterTheOther()
+        {
+            foreach (var (leftSwaps, rightSwaps) in new[] { (true, false), (false, true) })
+            {
+                var left = new FlipTransform { Swap = leftSwaps, XFactor = 2, YFactor = 3 };
+                var right = new FlipTransform { Swap = rightSwaps, XFactor = 5, YFactor = 7 };
+                double x = right.AppliedX(1, 10), y = right.AppliedY(1, 10);
+                var joined = left * right;
+
+                Assert.Equal(left.AppliedX(x, y), joined.AppliedX(1, 10), 9);
+                Assert.Equal(left.AppliedY(x, y), joined.AppliedY(1, 10), 9);
+            }
+        }
+
         /// <summary>A job's point list is offered in the sample template, and dates are filled month/day/year with slashes.</summary>
         [Fact]
         public void TemplatesListPointsAndWriteDatesWithSlashes()
