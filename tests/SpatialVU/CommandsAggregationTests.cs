@@ -267,5 +267,33 @@ namespace BrireLix.Tests.SpatialVU
 
 			Assert.Equal(new[] { 50.0, 50.0 }, layer.AllGeometries.Select(g => Math.Round(g.Area(), 3)));
 		}
+
+		/// <summary>
+		/// A New Objects layer whose data is read-only: the excavation tool asks to make it editable, Yes is answered, and the
+		/// tool started again does not ask a second time.
+		/// </summary>
+		[Fact]
+		public void NewObjectsLayerMadeEditableIsNotAskedAboutAgain()
+		{
+			var manager = new SceneManager();
+			manager.NewObjectlayer = Shapes(manager, "survey");
+			manager.NewObjectlayer.IsDataReadOnly = true;
+			var asked = new System.Collections.Generic.HashSet<Form>();
+			try
+			{
+				using (var yes = new Timer { Interval = 50 })
+				{
+					yes.Tick += (s, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { asked.Add(box); box.DialogResult = DialogResult.Yes; } };
+					yes.Start();
+					new BrireLix.Spatial.Controls.Commands.ExcavationInstructionCommand().Manager = manager;
+					new BrireLix.Spatial.Controls.Commands.ExcavationInstructionCommand().Manager = manager;
+				}
+			}
+			finally
+			{
+				foreach (Form form in Application.OpenForms.OfType<BrireLix.Spatial.Controls.frmExcavationInstructions>().ToList()) form.Close();
+			}
+			Assert.Single(asked);
+		}
 	}
 }

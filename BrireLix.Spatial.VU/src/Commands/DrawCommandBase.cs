@@ -149,6 +149,7 @@ namespace BrireLix.Spatial.VU.Commands
                 if (result == DialogResult.Yes)
                 {
                     Manager.NewObjectlayer.AllowGraphicEditing = true;
+                    Manager.NewObjectlayer.IsDataReadOnly = false;
                     return Manager.NewObjectlayer;
                 }
                 else if (result == DialogResult.No)
