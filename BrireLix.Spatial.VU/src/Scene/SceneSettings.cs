@@ -911,11 +911,13 @@ namespace BrireLix.Spatial.VU.Scene
 			set
 			{
 				// The history is clamped to at least one entry. When it shrinks, the newest
-				// entries are dropped from the end, but mCurrentViewState is not adjusted.
+				// entries are dropped from the end, and a cursor past the end moves to the last kept
+				// entry.
 				mMaxViewStates = System.Math.Max(1, value);
 				while (mMaxViewStates < mViewStates.Count)
 				{
 					mViewStates.RemoveAt(mViewStates.Count - 1);
+					mCurrentViewState = System.Math.Min(mCurrentViewState, mViewStates.Count - 1);
 				}
 			}
 		}
