@@ -402,7 +402,7 @@ namespace BrireLix.Spatial.Controls
             this.btnOk.Size = new System.Drawing.Size(75, 23);
             this.btnOk.TabIndex = 2;
             this.btnOk.Text = "Calculate";
-            this.btnOk.Click += new System.EventHandler(this.geometryCollection1_Finished);
+            this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
             // btnCancel
             // 
