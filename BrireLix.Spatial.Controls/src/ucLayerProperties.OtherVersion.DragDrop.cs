@@ -157,10 +157,10 @@ namespace BrireLix.Spatial.Controls {
             // A fresh menu is built for every popup, so the items never accumulate across
             // openings.
             g.Menu = new GridViewMenu(drapeGridView);
-            (g.Menu as DevExpress.Utils.Menu.DXSubMenuItem).Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Add New Thematic Band", AddImageDrape, ImageResources.GetBitmap006()));
-            (g.Menu as DevExpress.Utils.Menu.DXSubMenuItem).Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Update Ranges from Values", RemoveSelectedDrapes, ImageResources.GetBitmap152()));
-            (g.Menu as DevExpress.Utils.Menu.DXSubMenuItem).Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Colour all...", ClearDrapes, ImageResources.GetBitmap042()));
-            (g.Menu as DevExpress.Utils.Menu.DXSubMenuItem).Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Reset All Colours", SaveSelectedDrape, ImageResources.GetBitmap076()));
+            (g.Menu as DevExpress.Utils.Menu.DXSubMenuItem).Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Add", AddImageDrape, ImageResources.GetBitmap006()));
+            (g.Menu as DevExpress.Utils.Menu.DXSubMenuItem).Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Remove", RemoveSelectedDrapes, ImageResources.GetBitmap152()));
+            (g.Menu as DevExpress.Utils.Menu.DXSubMenuItem).Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Clear", ClearDrapes, ImageResources.GetBitmap042()));
+            (g.Menu as DevExpress.Utils.Menu.DXSubMenuItem).Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Export", SaveSelectedDrape, ImageResources.GetBitmap076()));
         }
 
         protected override void Dispose(bool disposing) {
