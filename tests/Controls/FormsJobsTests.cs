@@ -10,6 +10,7 @@ using BrireLix.Spatial.Controls;
 using BrireLix.Spatial.Controls.Scripting;
 using BrireLix.Spatial.Controls.UserControls;
 using BrireLix.Spatial.Scripting;
+using BrireLix.Spatial.SqlServer;
 using BrireLix.Spatial.VU;
 using Xunit;
 
@@ -198,6 +199,33 @@ namespace BrireLix.Tests.Controls
 				var texts = FormsAllControls(editor).Where(c => c.DataBindings.Count > 0).Select(c => c.Text).ToList();
 				Assert.Contains("south", texts);
 				Assert.DoesNotContain("north", texts);
+			}
+		}
+
+		[Fact]
+		public void VertexPanelWithoutAGeometryStaysEmptyWhenAnEditIsRecorded()
+		{
+			var manager = new SceneManager();
+			var roads = new DataTable("roads");
+			roads.Columns.Add("Shape", typeof(Geometry));
+			roads.Rows.Add(Geometry.Parse("LINESTRING(0 0,10 10,20 0)"));
+			Layer layer = FormsTableLayer(manager, "roads", roads);
+			Geometry road = layer.AllGeometries.Single();
+
+			using (var form = new Form())
+			{
+				var editor = new ucVertexEdit { Dock = DockStyle.Fill };
+				form.Controls.Add(editor);
+				editor.SceneManager = manager;
+				form.Show();
+				Application.DoEvents();
+
+				// An edit elsewhere records its undo step while the vertex panel shows no geometry.
+				manager.SetUndoRow(UndoItem.State.Modified, road, "Move");
+				Application.DoEvents();
+
+				Assert.Null(editor.Geometry);
+				Assert.Empty((System.Collections.IList)FormsField<DevExpress.XtraGrid.GridControl>(editor, "gcView").DataSource);
 			}
 		}
 

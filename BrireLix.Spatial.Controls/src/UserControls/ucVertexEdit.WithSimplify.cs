@@ -69,9 +69,10 @@ namespace BrireLix.Spatial.Controls.UserControls
 		private void UndoStack_StateChanged(object sender, EventArgs e)
 		{
 			// Undo or redo replaces the geometry, so the grid is rebuilt from the stored data row
-			// and the focused row is put back. GeometryRow has to be set before any undo fires.
+			// and the focused row is put back. With no geometry set there is no row, and the grid
+			// stays empty.
 			var fr = gvView.FocusedRowHandle;
-			this.Geometry = GeometryRow.GetGeometry();
+			this.Geometry = GeometryRow?.GetGeometry();
 			gvView.FocusedRowHandle = fr;
 		}
 

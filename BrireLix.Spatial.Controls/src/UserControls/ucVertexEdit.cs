@@ -131,7 +131,7 @@ namespace BrireLix.Spatial.Controls.UserControls
             // The focused row position is saved before the geometry is reassigned and restored
             // after, so the same row stays focused once the rows are rebuilt.
             var focus = gvMain.FocusedRowHandle;
-            Geometry = dataRow.GetGeometry();
+            Geometry = dataRow?.GetGeometry();
             gvMain.FocusedRowHandle = focus;
         }
 
