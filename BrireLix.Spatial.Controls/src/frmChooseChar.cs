@@ -53,7 +53,7 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// The indexes follow the item order of cbUnit (mm, pt, px). The switch maps index 1 to
+        /// The indexes follow the item order of cbUnit (mm, px, pt). The switch maps index 1 to
         /// Pixel and index 2 to Point, and SetUnit uses the same pairing. Any other index,
         /// including -1 for no selection, gives Point.
         /// </summary>
@@ -415,7 +415,7 @@ namespace BrireLix.Spatial.Controls
             this.nudSize.ValueChanged += new EventHandler(this.nudSize_ValueChanged);
             this.cbUnit.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cbUnit.FormattingEnabled = true;
-            this.cbUnit.Items.AddRange(new object[] { "mm", "pt", "px" });
+            this.cbUnit.Items.AddRange(new object[] { "mm", "px", "pt" });
             this.cbUnit.Location = new Point(0x70, 0x25);
             this.cbUnit.Name = "cbUnit";
             this.cbUnit.Size = new Size(0x48, 0x15);

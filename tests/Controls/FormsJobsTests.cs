@@ -229,6 +229,24 @@ namespace BrireLix.Tests.Controls
 			}
 		}
 
+		[Fact]
+		public void CharacterChooserShowsThePixelUnitOfAPixelSpecAndWritesPointsForPt()
+		{
+			using (var form = new frmChooseChar())
+			{
+				form.Path = "Arial, 12 Pixel, 65";
+				form.Show();
+				Application.DoEvents();
+				var unit = FormsField<ComboBox>(form, "cbUnit");
+
+				Assert.Equal("px", unit.Text);
+
+				unit.SelectedIndex = unit.Items.IndexOf("pt");
+				Application.DoEvents();
+				Assert.Equal("12pt", form.Path.Split(',')[1]);
+			}
+		}
+
 		private static IEnumerable<Control> FormsAllControls(Control parent) =>
 			parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(FormsAllControls(c)));
 	}
