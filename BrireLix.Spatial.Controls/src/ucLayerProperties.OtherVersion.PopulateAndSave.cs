@@ -463,8 +463,8 @@ namespace BrireLix.Spatial.Controls
             else
                 chartTextBox.Text = string.Empty;
 
-            chartPictureOne.Image = currentLayer.SelectedImage.Image;
-            SetClampedValue(expressionSpinFive, (double)currentLayer.SelectedImage.Proportion);
+            chartPictureOne.Image = currentLayer.SelectedImage?.Image;
+            SetClampedValue(expressionSpinFive, (double)(currentLayer.SelectedImage?.Proportion ?? 1f));
 
 
             if (currentLayer.StartImage != null)
@@ -472,8 +472,8 @@ namespace BrireLix.Spatial.Controls
             else
                 chartTextBoxFive.Text = string.Empty;
 
-            chartPictureFour.Image = currentLayer.StartImage.Image;
-            SetClampedValue(expressionSpinEight, (double)currentLayer.StartImage.Proportion);
+            chartPictureFour.Image = currentLayer.StartImage?.Image;
+            SetClampedValue(expressionSpinEight, (double)(currentLayer.StartImage?.Proportion ?? 1f));
 
 
             if (currentLayer.EndImage != null)
@@ -481,8 +481,8 @@ namespace BrireLix.Spatial.Controls
             else
                 chartTextBoxFour.Text = string.Empty;
 
-            chartPictureThree.Image = currentLayer.EndImage.Image;
-            SetClampedValue(expressionSpinSeven, (double)currentLayer.EndImage.Proportion);
+            chartPictureThree.Image = currentLayer.EndImage?.Image;
+            SetClampedValue(expressionSpinSeven, (double)(currentLayer.EndImage?.Proportion ?? 1f));
 
 
             if (currentLayer.Loader == null)

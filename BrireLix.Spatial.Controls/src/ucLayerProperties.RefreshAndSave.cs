@@ -493,8 +493,8 @@ namespace BrireLix.Spatial.Controls
             {
                 txtSelectedImage.Text = "";
             }
-            pbSelectedImage.Image = _Layer.SelectedImage.Image;
-            SetNumericUpdownSafeValue(numSelImageScale, _Layer.SelectedImage.Proportion);
+            pbSelectedImage.Image = _Layer.SelectedImage?.Image;
+            SetNumericUpdownSafeValue(numSelImageScale, _Layer.SelectedImage?.Proportion ?? 1f);
 
             if (_Layer.StartImage != null)
             {
@@ -504,8 +504,8 @@ namespace BrireLix.Spatial.Controls
             {
                 txtStartImage.Text = "";
             }
-            pbStartImage.Image = _Layer.StartImage.Image;
-            SetNumericUpdownSafeValue(numStartImageScale, _Layer.StartImage.Proportion);
+            pbStartImage.Image = _Layer.StartImage?.Image;
+            SetNumericUpdownSafeValue(numStartImageScale, _Layer.StartImage?.Proportion ?? 1f);
 
             if (_Layer.EndImage != null)
             {
@@ -515,8 +515,8 @@ namespace BrireLix.Spatial.Controls
             {
                 txtEndImage.Text = "";
             }
-            pbEndImage.Image = _Layer.EndImage.Image;
-            SetNumericUpdownSafeValue(numEndImageScale, _Layer.EndImage.Proportion);
+            pbEndImage.Image = _Layer.EndImage?.Image;
+            SetNumericUpdownSafeValue(numEndImageScale, _Layer.EndImage?.Proportion ?? 1f);
 
             // cbLoader ends up showing the loader's full type name, or nothing when there is no
             // loader. SaveChanges treats blank text as removing the loader.

@@ -146,6 +146,23 @@ namespace BrireLix.Tests.Controls
 		}
 
 		[Fact]
+		public void LayerWithoutASelectedImageOpensInItsPropertyPages()
+		{
+			var manager = new SceneManager();
+			Layer layer = LayerPanelNamedLayer(manager, "wells");
+			layer.SelectedImage = null;
+
+			using (var pages = new ucLayerProperties())
+			{
+				pages.Layer = layer;
+
+				var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+				Assert.Equal("", ((System.Windows.Forms.TextBox)typeof(ucLayerProperties).GetField("txtSelectedImage", flags).GetValue(pages)).Text);
+				Assert.Null(((System.Windows.Forms.PictureBox)typeof(ucLayerProperties).GetField("pbSelectedImage", flags).GetValue(pages)).Image);
+			}
+		}
+
+		[Fact]
 		public void BackgroundLayerDefaultIsStoredAndRestored()
 		{
 			var manager = new SceneManager();
