@@ -354,7 +354,7 @@ namespace BrireLix.Spatial.Controls
 				// The row's geometry drives two things: rows whose geometry is not visible are
 				// left out, and the computed columns below read from it.
 				Geometry g = getGeometry(r);
-				if (!g.Visible)
+				if (g != null && !g.Visible)
 					continue;
 
 				for (int coli = 0; coli < columns.Count; coli++)

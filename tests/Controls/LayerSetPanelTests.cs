@@ -172,6 +172,53 @@ namespace BrireLix.Tests.Controls
 		}
 
 		[Fact]
+		public void LayerDataWithARowWithoutGeometryIsCopiedToTheClipboard()
+		{
+			var manager = new SceneManager();
+			var table = new DataTable("wells");
+			table.Columns.Add("Shape", typeof(Geometry));
+			table.Columns.Add("Name", typeof(string));
+			table.Rows.Add(Geometry.Parse("POINT(1 2)"), "north");
+			table.Rows.Add(DBNull.Value, "unsurveyed");
+			Layer wells = new Layer(manager, "wells", manager.LayerSet, true) { Data = table, Description = "wells" };
+			var messages = new List<string>();
+			using (var form = new Form())
+			{
+				var panel = new ucLayerSet { Dock = DockStyle.Fill };
+				form.Controls.Add(panel);
+				panel.Manager = manager;
+				form.Show();
+				Application.DoEvents();
+				panel.SelectedLayer = wells;
+				Assert.Same(wells, panel.SelectedLayer);
+
+				// The column chooser is accepted with all columns ticked; the closing message box is closed.
+				var answer = new Timer { Interval = 50 };
+				answer.Tick += (s, e) =>
+				{
+					foreach (var open in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+					{
+						if (open is frmChooseColumns chooser)
+							chooser.DialogResult = DialogResult.OK;
+						else if (open.GetType().Name.Contains("MessageBox"))
+						{
+							messages.Add(open.Text);
+							open.Close();
+						}
+					}
+				};
+				answer.Start();
+				typeof(ucLayerSet).GetMethod("saveLayerDataToClip_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(panel, new object[] { panel, EventArgs.Empty });
+				answer.Stop();
+			}
+
+			Assert.Single(messages);
+			string copied = Clipboard.GetText();
+			Assert.Contains("north", copied);
+			Assert.Contains("unsurveyed", copied);
+		}
+
+		[Fact]
 		public void AddinListKeepsWhichAddinsAreEnabled()
 		{
 			var entries = new[] { new AddinEntry(new LayerSetPanelAddin("Survey")) { Enabled = true }, new AddinEntry(new LayerSetPanelAddin("Mine")) };
