@@ -9,7 +9,7 @@ using BrireLix.Spatial.VU;
 namespace BrireLix.Spatial.Controls
 {
     /// <summary>
-    /// Character picker whose Path is a comma-separated spec: font name, size with a unit suffix,
+    /// Character picker whose Path is a comma-separated spec: font name, size with a unit word,
     /// character code, and, unless transparent, a colour.
     /// </summary>
     public class frmChooseChar : Form
@@ -92,8 +92,8 @@ namespace BrireLix.Spatial.Controls
         }
 
         /// <summary>
-        /// Example result: "Arial,12pt,65,Red" or "Arial,12pt,65,255,10,20,30". The colour part is
-        /// left off when Transparent is checked.
+        /// Example result: "Arial, 12 Point, 65, Red" or "Arial, 12 Point, 65, 255,10,20,30", as
+        /// ImageWrapper.Parse reads it. The colour part is left off when Transparent is checked.
         /// </summary>
         public string Path
         {
@@ -101,29 +101,29 @@ namespace BrireLix.Spatial.Controls
             {
                 StringBuilder builder = new StringBuilder();
                 builder.Append(this.dgvMapChars.Font.Name);
-                builder.Append(',');
+                builder.Append(", ");
                 builder.Append(this.nudSize.Value);
                 switch (this.GetUnit())
                 {
                     case GraphicsUnit.Pixel:
-                        builder.Append("px");
+                        builder.Append(" Pixel");
                         break;
 
                     case GraphicsUnit.Point:
-                        builder.Append("pt");
+                        builder.Append(" Point");
                         break;
 
                     case GraphicsUnit.Millimeter:
-                        builder.Append("mm");
+                        builder.Append(" Millimeter");
                         break;
                 }
-                builder.Append(',');
+                builder.Append(", ");
                 // The character code is rebuilt as row * 8 + column, the inverse of the layout in
                 // the constructor. It needs a selected cell, or SelectedCells[0] throws.
                 builder.Append((this.dgvMapChars.SelectedCells[0].RowIndex * this.dgvMapChars.Columns.Count) + this.dgvMapChars.SelectedCells[0].ColumnIndex);
                 if (!this.chkTransparent.Checked)
                 {
-                    builder.Append(',');
+                    builder.Append(", ");
                     // Named colours are written by name and all others as A,R,G,B bytes.
                     if (this.dgvMapChars.ForeColor.IsNamedColor)
                     {

@@ -230,7 +230,7 @@ namespace BrireLix.Tests.Controls
 		}
 
 		[Fact]
-		public void CharacterChooserShowsThePixelUnitOfAPixelSpecAndWritesPointsForPt()
+		public void CharacterChooserShowsThePixelUnitOfAPixelSpecAndUsesPointsForPt()
 		{
 			using (var form = new frmChooseChar())
 			{
@@ -243,7 +243,32 @@ namespace BrireLix.Tests.Controls
 
 				unit.SelectedIndex = unit.Items.IndexOf("pt");
 				Application.DoEvents();
-				Assert.Equal("12pt", form.Path.Split(',')[1]);
+				Assert.Equal(System.Drawing.GraphicsUnit.Point, FormsField<DataGridView>(form, "dgvMapChars").Font.Unit);
+			}
+		}
+
+		[Fact]
+		public void CharacterPickedInTheChooserOpensItAgainWithItsSizeAndUnit()
+		{
+			string picked;
+			using (var first = new frmChooseChar())
+			{
+				first.Path = "";
+				first.Show();
+				Application.DoEvents();
+				var grid = FormsField<DataGridView>(first, "dgvMapChars");
+				grid.CurrentCell = grid.Rows[8].Cells[1];
+				picked = first.Path;
+			}
+
+			using (var again = new frmChooseChar())
+			{
+				again.Path = picked;
+				again.Show();
+				Application.DoEvents();
+				Assert.EndsWith(", 65", picked);
+				Assert.Equal("pt", FormsField<ComboBox>(again, "cbUnit").Text);
+				Assert.Equal(12m, FormsField<NumericUpDown>(again, "nudSize").Value);
 			}
 		}
 
