@@ -42,7 +42,7 @@ namespace BrireLix.Spatial.SqlServer
         }
 
         // IBinarySerialize methods
-        public void Read(System.IO.BinaryReader r) { BaseObject.Read(r); }
+        public void Read(System.IO.BinaryReader r) { if (BaseObject == null) BaseObject = new ControlPointTransform(); BaseObject.Read(r); }
         public void Write(System.IO.BinaryWriter w) { BaseObject.Write(w); }
 
         public int Count { get { return BaseObject.Count; } }

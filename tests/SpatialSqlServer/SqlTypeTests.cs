@@ -32,6 +32,20 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(scriptlet.ToString(), Stored<SqlScriptlet>(scriptlet).ToString());
         }
 
+        [Fact]
+        public void StoredControlPointTransformLoadsBack()
+        {
+            var transform = new SqlControlPointTransform(new ControlPointTransform());
+            transform.Add(new SqlPoint3D(new SPoint3D(0, 0, 0)), new SqlPoint3D(new SPoint3D(10, 20, 0)));
+            transform.Add(new SqlPoint3D(new SPoint3D(1, 0, 0)), new SqlPoint3D(new SPoint3D(11, 20, 0)));
+            var ms = new MemoryStream();
+            transform.Write(new BinaryWriter(ms));
+            ms.Position = 0;
+            var loaded = new SqlControlPointTransform();
+            loaded.Read(new BinaryReader(ms));
+            Assert.Equal(2, loaded.Count);
+        }
+
         // A value set shorter than its buffer, which still holds more text after it.
         [Fact]
         public void KmlTableFunctionReadsTheValueOnly()
