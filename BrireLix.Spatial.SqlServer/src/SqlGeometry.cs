@@ -2129,9 +2129,12 @@ namespace BrireLix.Spatial.SqlServer {
         /// </summary>
         /// <param name="reader">XmlReader to deserialize from</param>
         public void ReadXml(XmlReader reader) {
-            // Reading needs an existing geometry, so XML sent to an empty wrapper is not consumed.
+            // An existing geometry reads into itself; an empty wrapper, as made by the
+            // parameterless constructor, takes the geometry held in the binary node.
             if (_InternalGeometry != null)
                 _InternalGeometry.ReadXml(reader);
+            else if (reader.Read() && reader.Name == "binary")
+                _InternalGeometry = Geometry.FromHex(reader.ReadString().Trim());
         }
 
         /// <summary>

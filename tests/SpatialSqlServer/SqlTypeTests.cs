@@ -2,6 +2,7 @@ using System;
 using System.Data.SqlTypes;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using BrireLix.Spatial.SqlServer;
 using Xunit;
 
@@ -44,6 +45,26 @@ namespace BrireLix.Tests.SpatialSqlServer
             var loaded = new SqlControlPointTransform();
             loaded.Read(new BinaryReader(ms));
             Assert.Equal(2, loaded.Count);
+        }
+
+        // An XML serializer makes the value with the parameterless constructor, then hands it the
+        // element that WriteXml wrote.
+        [Fact]
+        public void GeometryReadFromXmlKeepsItsShape()
+        {
+            var geometry = new SqlGeometry(Geometry.Parse("LINESTRING(0 0,3 4)"));
+            var text = new StringWriter();
+            using (var w = XmlWriter.Create(text))
+            {
+                w.WriteStartElement("SqlGeometry");
+                geometry.WriteXml(w);
+                w.WriteEndElement();
+            }
+            var reader = XmlReader.Create(new StringReader(text.ToString()));
+            reader.MoveToContent();
+            var back = new SqlGeometry();
+            back.ReadXml(reader);
+            Assert.Equal(geometry.ToString(), back.ToString());
         }
 
         // A value set shorter than its buffer, which still holds more text after it.
