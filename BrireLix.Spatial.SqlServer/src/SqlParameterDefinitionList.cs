@@ -71,12 +71,14 @@ namespace BrireLix.Spatial.SqlServer
 
         public void ReadXml(System.Xml.XmlReader reader)
         {
-            if (this.BaseObject != null) this.BaseObject.ReadXml(reader);
+            if (this.BaseObject == null) this.BaseObject = new ParameterDefinitionList();
+            this.BaseObject.ReadXml(reader);
         }
 
         public void ReadXml(System.Xml.XmlNode elt)
         {
-            if (this.BaseObject != null) this.BaseObject.ReadXml(elt);
+            if (this.BaseObject == null) this.BaseObject = new ParameterDefinitionList();
+            this.BaseObject.ReadXml(elt);
         }
 
         public void WriteXml(System.Xml.XmlWriter writer)

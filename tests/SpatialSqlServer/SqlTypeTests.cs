@@ -67,6 +67,18 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(geometry.ToString(), back.ToString());
         }
 
+        [Fact]
+        public void ParameterDefinitionListReadFromXmlKeepsItsDefinitions()
+        {
+            var list = SqlParameterDefinitionList.Parse("ParameterDefinitionList(ParameterDefinition(name=depth,type=float,value=2.5))");
+            var doc = new XmlDocument();
+            using (var w = doc.CreateNavigator().AppendChild())
+                list.WriteXml(w);
+            var back = new SqlParameterDefinitionList();
+            back.ReadXml(doc.DocumentElement);
+            Assert.Equal(list.ToString(), back.ToString());
+        }
+
         // A value set shorter than its buffer, which still holds more text after it.
         [Fact]
         public void KmlTableFunctionReadsTheValueOnly()
