@@ -10,7 +10,7 @@ namespace BrireLix.Spatial.SqlServer
     public static partial class VoronoiProcedures
     {
 #if !DOTNETCORE
-        [SqlFunction(FillRowMethodName = "VoronoiItem", TableDefinition = "VoronoiGeometry GeometryZM, VoronoiPoint GeometryZM",
+        [SqlFunction(FillRowMethodName = "VoronoiValues", TableDefinition = "VoronoiGeometry GeometryZM, VoronoiPoint GeometryZM",
             Name = "Voronoi", DataAccess = DataAccessKind.None, IsDeterministic = true, IsPrecise = true)]
         public static IEnumerable<object> Voronoi(SqlGeography shape, int srid, double shrink, double extrude)
         {
