@@ -41,20 +41,20 @@ namespace BrireLix.Spatial.SqlServer
 				return keyProperty;
 			}
 			// Changing the key rebuilds the whole map. A trace without the new property throws
-			// NullReferenceException part way through, and traces that share a key value collapse
-			// into one.
+			// NullReferenceException before the key or the map is changed, and traces that share a
+			// key value collapse into one.
 			set
 			{
 
 				if (keyProperty != value)
 				{
-					keyProperty = value;
-					var old = new List<WellTrace>(wellTraces.Values);
-					wellTraces.Clear();
-					foreach (var u in old)
+					var rebuilt = new Dictionary<string, WellTrace>(new CaseInsensitiveStringComparer());
+					foreach (var u in wellTraces.Values)
 					{
-						wellTraces[u.Properties[keyProperty].ToString()] = u;
+						rebuilt[u.Properties[value].ToString()] = u;
 					}
+					keyProperty = value;
+					wellTraces = rebuilt;
 				}
 			}
 		}

@@ -265,6 +265,21 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal("BOTTOM HOLE TEMPERATURE", second.Parameters.Single(q => q.Name == "BHT").Description);
         }
 
+        // The second file names no well, so it cannot be keyed by WELL.
+        [Fact]
+        public void LasTracesStayWhenTheKeyPropertyIsMissing()
+        {
+            const string head = "~Version\r\nVERS. 2.0 : CWLS\r\nWRAP. NO :\r\n";
+            const string tail = "~Curve\r\nDEPT.M : DEPTH\r\nGR.API : GAMMA\r\n~ASCII\r\n10.0 50\r\n";
+            File.WriteAllText(F("k1.las"), head + "~Well\r\nWELL. W1 : WELL\r\n" + tail);
+            File.WriteAllText(F("k2.las"), head + "~Well\r\nSTRT.M 10.0 : START\r\n" + tail);
+            var las = new LogAsciiStandardFile();
+            las.Open(F("k1.las"));
+            las.Open(F("k2.las"));
+            Assert.ThrowsAny<Exception>(() => las.Traces.KeyProperty = "WELL");
+            Assert.Equal(2, las.Traces.Count);
+        }
+
         [Fact]
         public void Kml()
         {
