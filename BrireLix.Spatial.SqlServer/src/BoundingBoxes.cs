@@ -173,8 +173,8 @@ namespace BrireLix.Spatial.SqlServer
         //
         public double Vertex(int n)
         {
-            // Zero gives the upper bound; every other value gives the lower bound.
-            if (n == 0)
+            // Bit 1 of n takes Upper, as for the 2D box; n of 0 is Lower and 1 is Upper.
+            if ((n & 1) != 0)
                 return Upper;
             return Lower;
         }

@@ -60,6 +60,15 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(new[] { 2.0, 1.0 }, new[] { pt[0].X, pt[1].X });
         }
 
+        // Vertex 0 is the lower corner and vertex 1 the upper one, as for a 2D box.
+        [Fact]
+        public void OneDimensionalBoxVerticesRunFromLowerToUpper()
+        {
+            var box = new BoundingBox1D(2, 7);
+            var box2D = new BoundingBox2D(new SPoint2D(2, 0), new SPoint2D(7, 0));
+            Assert.Equal(new[] { box2D.Vertex(0).X, box2D.Vertex(1).X }, new[] { box.Vertex(0), box.Vertex(1) });
+        }
+
         // SQL Server reads a stored value into an instance made by the parameterless constructor.
         [Fact]
         public void StoredTransformsReadBack()
