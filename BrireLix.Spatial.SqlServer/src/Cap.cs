@@ -287,11 +287,10 @@ namespace BrireLix.Spatial.SqlServer {
         }
         public override void TransformInPlace(AffineTransform tx) {
             base.TransformInPlace(tx);
-            SPoint3D c = tx.Apply(_Center);
-            _Vx = tx.Apply(_Center + _Vx) - c;
-            _Vy = tx.Apply(_Center + _Vy) - c;
-            _Vz = tx.Apply(_Center + _Vz) - c;
-            _Center = c;
+            tx.ApplyTo(ref _Center);
+            tx.ApplyZeroRelative(ref _Vx);
+            tx.ApplyZeroRelative(ref _Vy);
+            tx.ApplyZeroRelative(ref _Vz);
         }
         public override Geometry Transform(AffineTransform tx) {
             Geometry g = Clone();

@@ -179,10 +179,9 @@ public sealed class Disc : TinZ {
 	}
 	public override void TransformInPlace(AffineTransform tx) {
 		base.TransformInPlace(tx);
-		SPoint3D c = tx.Apply(_BasePoint);
-		_Vx = tx.Apply(_BasePoint + _Vx) - c;
-		_Vy = tx.Apply(_BasePoint + _Vy) - c;
-		_BasePoint = c;
+		tx.ApplyTo(ref _BasePoint);
+		tx.ApplyZeroRelative(ref _Vx);
+		tx.ApplyZeroRelative(ref _Vy);
 	}
 	public override Geometry Transform(AffineTransform tx) {
 		// The work is done on a clone, so this disc is left unchanged.

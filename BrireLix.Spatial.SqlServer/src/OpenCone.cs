@@ -383,11 +383,10 @@ namespace BrireLix.Spatial.SqlServer
     public override void TransformInPlace(AffineTransform tx)
     {
       base.TransformInPlace(tx);
-      SPoint3D c = tx.Apply(_BasePoint);
-      _Vx = tx.Apply(_BasePoint + _Vx) - c;
-      _Vy = tx.Apply(_BasePoint + _Vy) - c;
-      _Vz = tx.Apply(_BasePoint + _Vz) - c;
-      _BasePoint = c;
+      tx.ApplyTo(ref _BasePoint);
+      tx.ApplyZeroRelative(ref _Vx);
+      tx.ApplyZeroRelative(ref _Vy);
+      tx.ApplyZeroRelative(ref _Vz);
     }
 
     public override Geometry Transform(AffineTransform tx)
