@@ -48,11 +48,18 @@ public class frmEqualVolumeSplit : System.Windows.Forms.Form
     {
         get
         {
-            // Empty text gives the zero vector, which the split button rejects as having zero
-            // length.
+            // Empty text gives the zero vector, and text without a number or with a missing
+            // coordinate the null point, both of which the split button rejects.
             if (this.txtDirection.Text == string.Empty)
                 return new SPoint3D(0, 0, 0);
-            return SPoint3D.Parse(this.txtDirection.Text);
+            try
+            {
+                return SPoint3D.Parse(this.txtDirection.Text);
+            }
+            catch (SpatialVUException)
+            {
+                return SPoint3D.Null;
+            }
         }
         set
         {
@@ -109,7 +116,7 @@ public class frmEqualVolumeSplit : System.Windows.Forms.Form
             // this one.
             this.m_cancel = false;
             // ensure direction is correct
-            if (this.Direction.Length() == 0)
+            if (!(this.Direction.Length() > 0))
             {
                 this.m_host.ShowMessage("Please specify a valid direction for the split.", MessageBoxIcon.Warning);
                 return;

@@ -251,5 +251,18 @@ namespace BrireLix.Tests.Presentation
                 Assert.Equal(i + 2, spans[i].Upper.X, 6);
             }
         }
+
+        [Fact]
+        public void EqualVolumeSplitAsksForAValidDirectionWhenACoordinateIsMissing()
+        {
+            var host = new SurfaceIQAddinTestHost();
+            using (var form = new frmEqualVolumeSplit(host) { MaximumVolume = 1 })
+            {
+                form.Controls.Find("txtDirection", true).Single().Text = "1 x 0";
+                SurfaceIQAddinClick(form, "cmdSplit_Click", () => host.Messages.Count > 0);
+            }
+
+            Assert.Equal(new[] { "Please specify a valid direction for the split." }, host.Messages);
+        }
     }
 }
