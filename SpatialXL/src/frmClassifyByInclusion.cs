@@ -419,9 +419,9 @@ namespace SpatialXL
             try
             {
                 processCount = 0;
-                // The total is the number of rows in one pass; with several tables, processCount
-                // can pass it.
-                processTotal = _TableToClassify.Rows.Count;
+                // The total is the number of rows in one pass times the number of tables, as
+                // processCount counts each row again for each table.
+                processTotal = _TableToClassify.Rows.Count * classDtList.Count;
                 foreach (DataTable classDt in classDtList)
                 {
                     ContainsClassifier cc = new BrireLix.Spatial.ContainsClassifier();
