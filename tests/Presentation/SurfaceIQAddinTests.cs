@@ -198,6 +198,24 @@ namespace BrireLix.Tests.Presentation
         }
 
         [Fact]
+        public void BetweenClosedStringsBuildsTheBandAndLeavesASelectedOpenStringOpen()
+        {
+            var host = new SurfaceIQAddinTestHost();
+            new SurfaceIQAddin().Startup(host);
+            var open = (LineStringZ)Geometry.Parse("LINESTRING Z(2 2 0,8 2 0,8 8 0,2 8 0)");
+            SurfaceIQAddinLayer(host, "Strings", Geometry.Parse("LINESTRING Z(0 0 0,10 0 0,10 10 0,0 10 0,0 0 0)"), open);
+            Layer surfaces = SurfaceIQAddinLayer(host, "Surfaces");
+            surfaces.AllowGraphicEditing = true;
+            host.SceneManager.NewObjectlayer = surfaces;
+
+            var between = host.Items.Single(i => i.Item.Caption == "Between closed strings");
+            between.Handler(null, new ItemClickEventArgs(between.Item, null));
+
+            Assert.Equal(64, surfaces.AllGeometries.Single().Area(), 6);
+            Assert.Equal(4, open.VertexCount);
+        }
+
+        [Fact]
         public void CleanSurfaceMergesNearVerticesAndDropsASmallLoosePart()
         {
             var host = new SurfaceIQAddinTestHost();

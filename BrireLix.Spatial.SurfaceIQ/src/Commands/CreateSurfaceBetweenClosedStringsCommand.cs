@@ -50,9 +50,9 @@ namespace BrireLix.Spatial.SurfaceIQ.Commands
                 }
             }
 
-            // Closing makes an open line string usable as a polygon ring.
-            line.CloseInPlace();
-            return line;
+            // Closing makes an open line string usable as a polygon ring; a closed copy is
+            // returned, so the selected geometry is left as it was.
+            return line.Close() as LineStringZ;
         }
 
         protected override void OnStartup()
