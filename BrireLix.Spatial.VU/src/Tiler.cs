@@ -687,8 +687,9 @@ namespace BrireLix.Spatial.VU
                         double minLatitude, maxLatitude;
                         double minLongitude, maxLongitude;
 
-                        BingTileSystem.PixelXYToLatLong(x * 256, y * 256, zoomLevel, out minLatitude, out minLongitude);
-                        BingTileSystem.PixelXYToLatLong((x + xcapture) * 256, (y + ycapture) * 256, zoomLevel, out maxLatitude, out maxLongitude);
+                        // Pixel rows run from north to south, so the top row gives the larger latitude.
+                        BingTileSystem.PixelXYToLatLong(x * 256, y * 256, zoomLevel, out maxLatitude, out minLongitude);
+                        BingTileSystem.PixelXYToLatLong((x + xcapture) * 256, (y + ycapture) * 256, zoomLevel, out minLatitude, out maxLongitude);
 
                         // Blocks that reach past the Web Mercator latitude limit or the ±180
                         // longitude range, or that have no area, are skipped and yield no item.
@@ -764,8 +765,8 @@ namespace BrireLix.Spatial.VU
                             CenterZ = vscene.Center.Z,
                             XMax = maxLongitude, // extents are earth based
                             XMin = minLongitude,
-                            YMax = minLatitude, // these are backwards because of the flipped y coordinates (minLatitude will set a larger y extent).
-                            YMin = maxLatitude,
+                            YMax = maxLatitude,
+                            YMin = minLatitude,
                             XImageOverlap = 0,
                             YImageOverlap = 0,
                             TileCount = 0,
