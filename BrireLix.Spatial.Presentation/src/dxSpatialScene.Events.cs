@@ -316,9 +316,9 @@ namespace BrireLix.Spatial.Presentation
             {
                 try
                 {
-                    // Only MemoryStream content is handled; any other form of FileContents is
-                    // ignored.
-                    System.IO.MemoryStream dSimple = data.GetData("FileContents") as System.IO.MemoryStream;
+                    // The file's name comes from the group descriptor that goes with FileContents.
+                    // Only a MemoryStream descriptor is handled; any other form is ignored.
+                    System.IO.MemoryStream dSimple = data.GetData("FileGroupDescriptorW") as System.IO.MemoryStream;
                     if (dSimple != null)
                     {
                         dSimple.ReadByte();
