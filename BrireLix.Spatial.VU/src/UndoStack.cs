@@ -439,14 +439,16 @@ namespace BrireLix.Spatial.VU
         }
 
         /// <summary>
-        /// The index is left unchanged, so removing the last entry while some are undone moves
-        /// which operations the index refers to.
+        /// The last entry is the newest; when some are undone it is one of them, so the count of
+        /// undone entries drops by one with it.
         /// </summary>
         public void RemoveLastUndo()
         {
             if (_undoItems.Count > 0)
             {
                 _undoItems.RemoveAt(_undoItems.Count - 1);
+                if (_index > 0)
+                    _index--;
                 OnStateChanged();
             }
         }

@@ -38,6 +38,20 @@ namespace BrireLix.Tests.SpatialVU
 		}
 
 		[Fact]
+		public void RemovingTheLastUndoneEntryLeavesTheOthersRedoable()
+		{
+			var table = new DataTable("t");
+			table.Columns.Add("RowNo", typeof(int));
+			DataRow row = table.Rows.Add(1);
+			var stack = new UndoStack();
+			stack.Add(UndoItem.State.Ignored, row, "first");
+			stack.Add(UndoItem.State.Ignored, row, "second");
+			stack.Undo(2);
+			stack.RemoveLastUndo();
+			Assert.Equal(new[] { "first (1 items)" }, stack.GetRedoableItems());
+		}
+
+		[Fact]
 		public void ClearingTheWorkLayerForAnAppDeletesOnlyItsNewRows()
 		{
 			var manager = new SceneManager();
