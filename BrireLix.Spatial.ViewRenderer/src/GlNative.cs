@@ -282,7 +282,7 @@ internal sealed class GlNative
 	public static extern void Color4fv(float[] p0);
 
 	[DllImport("OPENGL32.DLL", EntryPoint = "glColor4i")]
-	public static extern void Scissor(int p0, int p1, int p2, int p3);
+	public static extern void Color4i(int p0, int p1, int p2, int p3);
 
 	[DllImport("OPENGL32.DLL", EntryPoint = "glColor4iv")]
 	public static extern void Color4iv(int[] p0);
