@@ -199,20 +199,26 @@ namespace BrireLix.Survey.MineModeller
 
         private void AppQuit()
         {
-            // Two questions are asked in turn. Any answer other than Yes, including Cancel, ends
-            // the method with nothing changed. Only a Yes to both reaches CloseForm, which clears
-            // ucMain's data.
+            // Two questions are asked in turn. Any answer other than Yes to the first, or Cancel
+            // to the second, ends the method with nothing changed. Yes to the save question stores
+            // ucMain's data first and No leaves it unsaved; then CloseForm clears ucMain's data
+            // and the window closes.
             if (MessageAsk("Are you sure you want to exit " + m_AppName + "?",
                            MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
             {
                 return;
             }
-            if (MessageAsk("Do you want to save?",
-                           MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
+            DialogResult save = MessageAsk("Do you want to save?", MessageBoxButtons.YesNoCancel);
+            if (save == DialogResult.Cancel)
             {
                 return;
             }
+            if (save == DialogResult.Yes)
+            {
+                ucMain.GetDAL().Update(ucMain.Data);
+            }
             CloseForm();
+            Close();
         }
 
         private void menuItemTraverse_Click(object sender, EventArgs e)

@@ -77,5 +77,46 @@ namespace BrireLix.Tests.MineModellerScreens
                 });
             }
         }
+
+        [Fact]
+        public void QuitAnsweredYesToSaveStoresTheChangesAndClosesTheWindow()
+        {
+            var settings = BrireLix.Survey.MineModeller.Properties.Settings.GetInstance();
+            string dal = settings.DAL, connection = settings.ConnectionString;
+            using (var db = new ScreensContainer())
+            using (var yes = new Timer { Interval = 100 })
+            {
+                settings.DAL = new SQLiteDataAccess().Description;
+                settings.ConnectionString = db.ConnectionString;
+                try
+                {
+                    var form = new frmMain(null);
+                    form.Show();
+                    ((Timer)MainField(form, "m_Timer")).Stop(); // the deferred start-up load is not needed here
+                    var main = (ucMain)MainField(form, "ucMain");
+                    main.LoadMetaData();
+                    var group = main.Data.PegGroup.NewPegGroupRow();
+                    group.PegGroupCode = "G2";
+                    group.PegGroupName = "Level 2";
+                    main.Data.PegGroup.AddPegGroupRow(group);
+                    // Exit is confirmed and the save question answered Yes.
+                    yes.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList().ForEach(f => f.DialogResult = DialogResult.Yes);
+                    yes.Start();
+                    form.GetType().GetMethod("AppQuit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+
+                    Assert.True(form.IsDisposed);
+                    var stored = new MineModellerData();
+                    db.GetDAL().LoadMetaData(stored);
+                    Assert.NotNull(stored.PegGroup.FindByPegGroupCode("G2"));
+                }
+                finally
+                {
+                    // The closing window saved the settings: the restored ones are saved back.
+                    settings.DAL = dal;
+                    settings.ConnectionString = connection;
+                    settings.Save();
+                }
+            }
+        }
     }
 }
