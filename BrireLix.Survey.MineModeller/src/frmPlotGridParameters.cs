@@ -267,11 +267,9 @@ namespace BrireLix.Survey.MineModeller
             double spaceBetweenChars = 0;
 
             //vertical lines
+            // The first vertical line is the first multiple of the interval at or above minx, as
+            // for the horizontal lines: with minx -25 and interval 10 it is -20.
             double x = Math.Ceiling(minx / xinterval)*xinterval;
-            // When minx is negative the first vertical line sits one interval further in than
-            // Math.Ceiling alone would put it; the horizontal loop has no such step. With minx -25
-            // and interval 10, Ceiling gives -20 and this moves it to -10.
-            if (minx < 0) x += xinterval;
             // An interval of zero would never advance x, so this loop needs a positive X interval;
             // the same holds for y below.
             while (x <= maxx)

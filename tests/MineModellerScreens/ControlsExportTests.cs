@@ -14,7 +14,7 @@ using Xunit;
 
 namespace BrireLix.Tests.MineModellerScreens
 {
-    /// <summary>The free station screens, the angle box and the area report, Schuler means, annotate and XYZ import screens.</summary>
+    /// <summary>The free station screens, the angle box and the area report, Schuler means, annotate, plot grid and XYZ import screens.</summary>
     public class ControlsExportTests
     {
         static T Field<T>(object owner, string name) where T : class
@@ -295,6 +295,40 @@ namespace BrireLix.Tests.MineModellerScreens
             {
                 settings.AnnotationLayer = annotation;
                 settings.SurfaceCreationLayer = surface;
+            }
+        }
+
+        [Fact]
+        public void PlotGridDrawsTheFirstVerticalLineOfAnAreaLeftOfTheOrigin()
+        {
+            var settings = BrireLix.Survey.MineModeller.Properties.Settings.GetInstance();
+            double xInterval = settings.PlotGridXInterval, yInterval = settings.PlotGridYInterval;
+            bool textShow = settings.PlotGridTextShow;
+            string layer = settings.PlotGridLayer;
+            settings.PlotGridXInterval = 10;
+            settings.PlotGridYInterval = 10;
+            settings.PlotGridTextShow = false;
+            settings.PlotGridLayer = "Grid";
+            try
+            {
+                IGraphics graphics = new BrireLix.Spatial.SurveyXL.SVUMineModellerGAL(new BrireLix.Tests.SurveyXL.SurveyXLTestHost(new BrireLix.Spatial.VU.SceneManager()));
+                using (var dialog = new frmPlotGridParameters(graphics))
+                {
+                    // An area from x -25 to 5: its vertical grid lines stand at -20, -10 and 0.
+                    var ring = new BrireLix.Spatial.SqlServer.LineString(new BrireLix.Spatial.SqlServer.SPoint2D(-25, 0), new BrireLix.Spatial.SqlServer.SPoint2D(5, 0),
+                        new BrireLix.Spatial.SqlServer.SPoint2D(5, 30), new BrireLix.Spatial.SqlServer.SPoint2D(-25, 30), new BrireLix.Spatial.SqlServer.SPoint2D(-25, 0));
+                    Call(dialog, "PlotGrid", graphics, new BrireLix.Spatial.SqlServer.Polygon(ring));
+                }
+
+                var vertical = graphics.GetElementsInLayer(graphics.GetGraphicsLayer("Grid")).Select(e => e.AsGeometry().Bounds()).Where(b => b.Width() < 1e-6 && b.Height() > 1);
+                Assert.Equal(new[] { -20.0, -10.0, 0.0 }, vertical.Select(b => Math.Round(b.Lower.X, 6)).OrderBy(x => x).ToArray());
+            }
+            finally
+            {
+                settings.PlotGridXInterval = xInterval;
+                settings.PlotGridYInterval = yInterval;
+                settings.PlotGridTextShow = textShow;
+                settings.PlotGridLayer = layer;
             }
         }
 
