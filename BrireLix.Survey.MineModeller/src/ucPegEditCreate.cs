@@ -238,6 +238,8 @@ namespace BrireLix.Survey.MineModeller
         private void ZoomToPegs(object sender, System.EventArgs e)
         {
             BoundingBox box = BoundingBox.Null;
+            foreach (Peg peg in this.pegList)
+                box.UnionWithSPoint3D(peg.Location);
 
             if (box.Width() == 0.0 && box.Height() == 0.0 && box.Depth() == 0.0)
                 box = box.Expand(10);
