@@ -191,7 +191,7 @@ namespace BrireLix.Survey.MineModeller
             this.gridView1.ViewCaption = "Point Jobs";
 
             this.colName.Caption = "Point Name";
-            this.colName.FieldName = "colName";
+            this.colName.FieldName = "Point Name";
             this.colName.Name = "colName";
             this.colName.Visible = true;
             this.colName.VisibleIndex = 0;

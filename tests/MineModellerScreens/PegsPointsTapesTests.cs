@@ -10,7 +10,7 @@ using static BrireLix.Tests.MineModellerScreens.JobScreenTests;
 
 namespace BrireLix.Tests.MineModellerScreens
 {
-    /// <summary>The peg, polar peg and tape screens: their buttons, the backsight walk and a change of job.</summary>
+    /// <summary>The peg, polar peg, point job and tape screens: their buttons, the backsight walk and a change of job.</summary>
     [Collection("WinForms")]
     public class PegsPointsTapesTests
     {
@@ -64,6 +64,26 @@ namespace BrireLix.Tests.MineModellerScreens
                 Assert.True(walk.Join(10000), "the backsight walk did not end");
                 Assert.Null(error);
                 Assert.Contains("'B'", view.ActiveFilterString);
+            }
+        }
+
+        [Fact]
+        public void PointJobsGridShowsThePointNames()
+        {
+            using (var form = new Form())
+            {
+                var table = new BrireLix.Survey.MineModellerDAL.MineModellerData.PointJobDataTable();
+                table.Columns.Add("Point Name");
+                var row = table.NewPointJobRow();
+                row["Point Name"] = "P1";
+                table.AddPointJobRow(row);
+                var jobs = new ucPointJobs();
+                form.Controls.Add(jobs);
+                jobs.Data = table;
+                form.Show();
+
+                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(jobs, "gridView1");
+                Assert.Equal("P1", view.GetRowCellValue(0, Field<DevExpress.XtraGrid.Columns.GridColumn>(jobs, "colName")));
             }
         }
 
