@@ -16,16 +16,14 @@ namespace BrireLix.Survey.MineModellerGAL
 
         }
         /// <summary>
-        /// Adds each root layer and, through AddAll, its whole subtree, including attachments found
-        /// below the root. Attachment layers of the root list itself are never visited.
+        /// Adds each layer of the root list only; their children and the attachment layers of the
+        /// root list are never visited.
         /// </summary>
         private static void AddTopLevels(IGraphicLayerList gl, IList<IGraphicLayer> list)
         {
             for (int i = 0; i < gl.Count; i++)
             {
                 list.Add(gl[i]);
-                //Recurse...
-                AddAll(gl[i].Children, list);
             }
 
         }

@@ -85,6 +85,18 @@ namespace BrireLix.Tests.SurveyXL
             Assert.Equal(new[] { "Survey", "Pegs" }, Enumerable.Range(0, gal.Layers.Count).Select(i => ((SVUGraphicLayer)gal.Layers[i]).Layer.Description));
         }
 
+        [Fact]
+        public void TopLevelLayersAreTheLayersOfTheRootListOnly()
+        {
+            var manager = new SceneManager();
+            IGraphics gal = new SVUMineModellerGAL(new SurveyXLTestHost(manager));
+            gal.Layers.AddLayer("Survey").Children.AddLayer("Stations");
+            gal.Layers.AddLayer("Pegs");
+
+            // This host's root list is flat: it holds the nested layer too (its name indented), so each name is listed once.
+            Assert.Equal(new[] { "Survey", "  Stations", "Pegs" }, GraphicHelpers.GetTopLevelLayers(gal).Select(l => l.Name));
+        }
+
         private static DataTable NewObjectTable()
         {
             var table = new DataTable();
