@@ -812,7 +812,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 				}
 			}
 
-			// Criteria are read by direct index up to the widest row's CriteriaCount.
+			// Criteria are read up to the widest row's CriteriaCount; a shorter row reads as empty there.
 			int maxor = GetCriteriaCount();
 			for (int index = 0; index < maxor; index++)
 			{
@@ -820,7 +820,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 
 				foreach (QueryRow row in items)
 				{
-					if (row.Criteria[index] != String.Empty)
+					if (row.GetCriteria(index) != String.Empty)
 					{
 						// When any aggregate is present, only Where rows filter here and the
 						// aggregated rows go to HAVING. Without aggregates, None and Where rows
@@ -843,13 +843,13 @@ namespace BrireLix.SQL.QueryBuilderControls
 								sb.Append('(');
 								sb.Append(row.Expression);
 								sb.Append(' ');
-								sb.Append(row.Criteria[index]);
+								sb.Append(row.GetCriteria(index));
 								sb.Append(')');
 							}
 							else
 							{
 								sb.Append('(');
-								sb.Append(row.Criteria[index]);
+								sb.Append(row.GetCriteria(index));
 								sb.Append(')');
 							}
 						}
@@ -876,7 +876,7 @@ namespace BrireLix.SQL.QueryBuilderControls
 
 				foreach (QueryRow row in items)
 				{
-					if (row.Criteria[index] != String.Empty && row.Aggregate != AggregateTypeCode.Where && row.Aggregate != AggregateTypeCode.None)
+					if (row.GetCriteria(index) != String.Empty && row.Aggregate != AggregateTypeCode.Where && row.Aggregate != AggregateTypeCode.None)
 					{
 						if (maxand > 0)
 							sb.Append(" AND ");
@@ -901,13 +901,13 @@ namespace BrireLix.SQL.QueryBuilderControls
 							if (aggregate != String.Empty)
 								sb.Append(')');
 							sb.Append(' ');
-							sb.Append(row.Criteria[index]);
+							sb.Append(row.GetCriteria(index));
 							sb.Append(')');
 						}
 						else
 						{
 							sb.Append('(');
-							sb.Append(row.Criteria[index]);
+							sb.Append(row.GetCriteria(index));
 							sb.Append(')');
 						}
 					}

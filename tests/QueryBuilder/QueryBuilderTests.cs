@@ -179,6 +179,13 @@ namespace BrireLix.Tests.QueryBuilder
             Assert.Equal("parcel.area", rows[1].Expression);
             Assert.Equal(">5", rows[1].Or0);
         }
+
+        [Fact]
+        public void WhereWithMoreOrBranchesThanGridColumnsIsWrittenBack()
+        {
+            qb.SQL = "select parcel.name from parcel where " + string.Join(" or ", Enumerable.Range(0, 18).Select(i => "parcel.area = " + i));
+            Assert.EndsWith("(parcel.area =16) OR (parcel.area =17)", QbDescendants<QueryDesignGrid>(qb).Single().GenerateWhere());
+        }
     
         [Fact]
         public void UnionIsRefusedAndBlankTextEmptiesTheSurface()
