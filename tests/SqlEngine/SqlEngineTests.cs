@@ -224,6 +224,15 @@ namespace BrireLix.Tests.SqlEngine
         }
 
         [Fact]
+        public void QueryDesignerListsEachTableOnceForAJoinOnTwoConditions()
+        {
+            SQLSource src = SourceTree();
+            IList<SQLQueryTable> tables = Parse("select p.name from parcel p inner join owner o on p.id = o.pid and p.name = o.pid").GetTables(src);
+            Assert.Equal(new[] { "parcel", "owner" }, tables.Select(t => t.Table.Name));
+            Assert.Equal(2, tables[0].Relations.Count);
+        }
+
+        [Fact]
         public void SourceTreeXmlSaveAndLoad()
         {
             SQLSource src = SourceTree();

@@ -143,8 +143,7 @@ namespace BrireLix.SQL.Engine {
 							andList.Add(criteria);
 						}
 						foreach ( ParseNode criterion in andList ) {
-							// Criteria that are not binary operations add no relation and also no
-							// tables.
+							// Criteria that are not binary operations add no relation.
 							if ( criterion.ID == ParseNode.ParseNodeID.BinaryOp ) {
 								BinaryOpNode bon = criterion as BinaryOpNode;
 								switch ( bon.Operator ) {
@@ -187,10 +186,6 @@ namespace BrireLix.SQL.Engine {
 												sqr.AllLeft = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Left);
 												sqr.AllRight = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Right);
 												sqr.ExpressionNode = bon;
-												// Tables are appended once per criterion, so a join
-												// with two ANDed conditions lists its tables twice.
-												tableList.AddRange(leftList);
-												tableList.AddRange(rightList);
 											}
 											else {
 												// Comparisons of expressions other than two column
@@ -200,8 +195,6 @@ namespace BrireLix.SQL.Engine {
 												sqr.AllLeft = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Left);
 												sqr.AllRight = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Right);
 												sqr.ExpressionNode = bon;
-												tableList.AddRange(leftList);
-												tableList.AddRange(rightList);
 											}
 										}
 										break;
@@ -210,13 +203,14 @@ namespace BrireLix.SQL.Engine {
 											sqr.AllLeft = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Left);
 											sqr.AllRight = (jn.ev() == JoinType.Full || jn.ev() == JoinType.Right);
 											sqr.ExpressionNode = bon;
-											tableList.AddRange(leftList);
-											tableList.AddRange(rightList);
 										}
 										break;
 								}
 							}
 						}
+						// Both sides' tables are listed once, however many criteria the join has.
+						tableList.AddRange(leftList);
+						tableList.AddRange(rightList);
 					}
 					break;
 			}
