@@ -86,19 +86,22 @@ internal sealed partial class ColumnReferenceNode : ParseNode
     /// <value>The <see cref="ParseNode.ParseNodeID"/> for the current node.</value>
     public override ParseNodeID ID
     {
-        // Serialization writes only this ID, so the column name is lost on a round trip.
         get { return ParseNodeID.Reference; }
     }
 
     public override void Read(BinaryReader reader)
     {
-        //No additional information
+        Column = new QualifiedName(reader.ReadString(), reader.ReadString(), reader.ReadString(), reader.ReadString());
     }
 
     public override void Write(BinaryWriter writer)
     {
         writer.Write((int)ID);
 
-        //No additional information
+        // The name's database, schema, table and column parts, which Read takes back in order.
+        writer.Write(Column.DatabaseName());
+        writer.Write(Column.SchemaName());
+        writer.Write(Column.TableName());
+        writer.Write(Column.ColumnName());
     }
 }

@@ -56,11 +56,16 @@ internal sealed class ReferenceNode : ParseNode
 
 	public override void Read(BinaryReader reader)
 	{
+		m_Ref=new ObjectName(reader.ReadString(),reader.ReadString(),reader.ReadString(),reader.ReadString());
 	}
 
 	public override void Write(BinaryWriter writer)
 	{
-		// Only the node ID is written; the name itself is not, and Read consumes nothing.
+		// The node ID, then the name's database, schema, table and column parts, which Read takes back in order.
 		writer.Write((int)ID);
+		writer.Write(m_Ref.GetDatabaseName());
+		writer.Write(m_Ref.GetSchemaName());
+		writer.Write(m_Ref.GetTableName());
+		writer.Write(m_Ref.GetColumnName());
 	}
 }

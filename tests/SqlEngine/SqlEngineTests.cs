@@ -104,6 +104,14 @@ namespace BrireLix.Tests.SqlEngine
             Assert.Equal(first, Write(back));
         }
 
+        [Fact]
+        public void ColumnReferenceKeepsItsNameThroughBinarySerialisation()
+        {
+            ParseNode where = Parse("select a from t where s.t.x > 1").WhereClause;
+            ParseNode back = ParseNode.FromBinary(new BinaryReader(new MemoryStream(Write(where[0]))));
+            Assert.Equal("s.t.x", back.ToString());
+        }
+
         static byte[] Write(ParseNode n)
         {
             MemoryStream ms = new MemoryStream();
