@@ -82,7 +82,8 @@ namespace BrireLix.Tests.SqlEngine
             Assert.Equal(parcel.ToString(), plain.ToString());
 
             SQLQueryTable unknown = new SQLQueryTable("lost", string.Empty);
-            Assert.Equal("UNKNOWN TABLE.*", unknown.ColumnReference(-1));
+            Assert.Equal("lost.*", unknown.ColumnReference(-1));
+            Assert.Equal("lost", unknown.AliasReference());
             unknown.UnknownTableReference = new TableReference("public", "lost");
             Assert.Equal(unknown.Reference() + ".*", unknown.ColumnReference(-1));
         }

@@ -53,8 +53,9 @@ namespace BrireLix.SQL.Engine
     public SQLQueryTable(string unknownTableName, string alias)
     {
       // The table stays null, so Reference and ToString fall back to UnknownTableReference, which
-      // must be assigned separately.
+      // holds the given name.
       m_Table = null;
+      m_UnknownTableReference = new TableReference(unknownTableName);
       m_Alias = alias;
       m_Relations.SetParent(this);
     }

@@ -27,6 +27,7 @@ namespace BrireLix.SQL.Engine
         public SQLQueryTable(string unknownTableName, string alias)
         {
             table = null;
+            unknownTableReference = new TableReference(unknownTableName);
             this.alias = alias;
             relations.SetParent(this);
         }
