@@ -426,9 +426,9 @@ namespace BrireLix.Spatial.LayerLoaders
 
             // Next, whether to use a proxy
             string strUseProxy = sp.PassString(',');
-            // As written, "N" or a missing field turns the proxy on and any other value turns it
-            // off.
-            if (strUseProxy == null || string.Compare(strUseProxy, "N", true) == 0)
+            // Only "True", as the loader panel writes for a ticked proxy box, turns the proxy on;
+            // a missing field or any other value leaves it off.
+            if (string.Compare(strUseProxy, "True", true) == 0)
             {
                 uiUseProxy = true;
             }

@@ -336,11 +336,11 @@ namespace BrireLix.Spatial.LayerLoaders
 
             string autoSaveString = sp.PassString(',');
             // The proxy below is applied only when autoSave is true, which here means the second
-            // field is missing or equals "false" in any case.
-            if (autoSaveString == null || string.Compare(autoSaveString, "false", true) == 0)
-                autoSave = true;
-            else
+            // field, the panel's "Use a tile server" flag, is neither empty nor "false" in any case.
+            if (string.IsNullOrEmpty(autoSaveString) || string.Compare(autoSaveString, "false", true) == 0)
                 autoSave = false;
+            else
+                autoSave = true;
 
             proxy = string.Empty;
             userName = string.Empty;

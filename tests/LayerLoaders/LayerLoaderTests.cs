@@ -535,6 +535,22 @@ namespace BrireLix.Tests.LayerLoaders
 			}
 		}
 		[Fact]
+		public void GoogleLayerWithTheProxyFlagNoRequestsTilesWithoutAProxy()
+		{
+			var loader = new GoogleLayerLoader();
+			Layer layer = LoaderLayer(loader, string.Empty, "Satellite,N");
+			layer.FrustrumToLoad = new BrireLix.Spatial.Frustrum
+			{
+				FLT = new SPoint3D(10, 50, 1), FRT = new SPoint3D(20, 50, 1), FLB = new SPoint3D(10, 40, 1), FRB = new SPoint3D(20, 40, 1),
+				BLT = new SPoint3D(10, 50, -1), BRT = new SPoint3D(20, 50, -1), BLB = new SPoint3D(10, 40, -1), BRB = new SPoint3D(20, 40, -1),
+			};
+
+			loader.Load();
+
+			// The request is built and sent (no tile comes back here); an empty proxy address made building it throw.
+			Assert.False(loader.Error is UriFormatException, loader.Error?.ToString());
+		}
+		[Fact]
 		public void AViewFaceLyingOnTheGroundGivesItsCornersAsTheGroundPoints()
 		{
 			// The tile loaders take the view's ground outline from these points; a face on Z = 0 gave NaN points too.
