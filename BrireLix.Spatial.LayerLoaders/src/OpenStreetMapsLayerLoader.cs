@@ -273,7 +273,7 @@ namespace BrireLix.Spatial.LayerLoaders
         {
             // The numbers are substituted before the subdomain letter; mirror must be 0, 1 or 2 to
             // index subdomains.
-            string result= template.Replace("x", x.ToString()).Replace("y",y.ToString()).Replace("z", zoomLevel.ToString()).Replace("h",subdomains[mirror]);
+            string result= template.Replace("x", x.ToString()).Replace("y",y.ToString()).Replace("z", zoomLevel.ToString()).Replace("//h.", "//" + subdomains[mirror] + ".");
             return result;
          }
 

@@ -551,6 +551,25 @@ namespace BrireLix.Tests.LayerLoaders
 			Assert.False(loader.Error is UriFormatException, loader.Error?.ToString());
 		}
 		[Fact]
+		public void OpenStreetMapsLayerBuildsItsTileRequestsOverHttp()
+		{
+			var manager = new SceneManager();
+			// The loader picks its zoom level from the first scene's scale: this one gives level 1.
+			BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager).ViewScale = 300000000;
+			var loader = new OpenStreetMapsLayerLoader();
+			Layer layer = LoaderLayer(loader, string.Empty, string.Empty, manager);
+			layer.FrustrumToLoad = new BrireLix.Spatial.Frustrum
+			{
+				FLT = new SPoint3D(10, 50, 1), FRT = new SPoint3D(20, 50, 1), FLB = new SPoint3D(10, 40, 1), FRB = new SPoint3D(20, 40, 1),
+				BLT = new SPoint3D(10, 50, -1), BRT = new SPoint3D(20, 50, -1), BLB = new SPoint3D(10, 40, -1), BRB = new SPoint3D(20, 40, -1),
+			};
+
+			loader.Load();
+
+			// The request is built and sent (no tile comes back here); an "attp" scheme made building it throw.
+			Assert.False(loader.Error is NotSupportedException, loader.Error?.ToString());
+		}
+		[Fact]
 		public void AViewFaceLyingOnTheGroundGivesItsCornersAsTheGroundPoints()
 		{
 			// The tile loaders take the view's ground outline from these points; a face on Z = 0 gave NaN points too.
