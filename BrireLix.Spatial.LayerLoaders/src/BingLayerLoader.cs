@@ -534,12 +534,18 @@ namespace BrireLix.Spatial.LayerLoaders
                     string qk = BingTileSystem.TileXYToQuadKey(tX, tY, lod.Level);
 
                     // The primary key on quadkey is restored if it was lost, because Rows.Find
-                    // needs it.
-                    if (console.PrimaryKey.Length == 0)
-                        console.PrimaryKey = new DataColumn[] { console.Columns["quadkey"] };
+                    // needs it. Tile callbacks add rows meanwhile, so both are done under the
+                    // table lock they take.
+                    bool cached;
+                    lock (console)
+                    {
+                        if (console.PrimaryKey.Length == 0)
+                            console.PrimaryKey = new DataColumn[] { console.Columns["quadkey"] };
+                        cached = console.Rows.Find(qk) != null;
+                    }
 
                     // Tiles already in the cache are not requested again.
-                    if (console.Rows.Find(qk) == null)
+                    if (!cached)
                     {
                         TileRequest ZThread = null;
                         try

@@ -621,24 +621,31 @@ namespace BrireLix.Spatial.LayerLoaders
 
                     string quadKey = BingTileSystem.TileXYToQuadKey(x, y, googleScale.LevelOfDetail);
 
-                    try
+                    // Tile callbacks add rows meanwhile, so the key and the cache are read under
+                    // the table lock they take.
+                    bool cached;
+                    lock (schema)
                     {
-                        // Some tables are missing this on layers that were imported before v6.0
-                        if (schema.PrimaryKey == null || schema.PrimaryKey.Length == 0)
+                        try
                         {
-                            schema.PrimaryKey = new DataColumn[] { schema.Columns["QuadKey"] };
+                            // Some tables are missing this on layers that were imported before v6.0
+                            if (schema.PrimaryKey == null || schema.PrimaryKey.Length == 0)
+                            {
+                                schema.PrimaryKey = new DataColumn[] { schema.Columns["QuadKey"] };
+                            }
                         }
-                    }
-                    catch
-                    {
-                        // If the primary key cannot be set, the load gives up and waits for a
-                        // later load to retry.
-                        return; // Merge error - try again
+                        catch
+                        {
+                            // If the primary key cannot be set, the load gives up and waits for a
+                            // later load to retry.
+                            return; // Merge error - try again
+                        }
+                        cached = schema.Rows.Find(quadKey) != null;
                     }
 
                     // Tiles already in the cache are not requested again. Only missing quad keys
                     // go to the network.
-                    if (schema.Rows.Find(quadKey) == null)
+                    if (!cached)
                     {
                         TileRequest state = null;
                         try

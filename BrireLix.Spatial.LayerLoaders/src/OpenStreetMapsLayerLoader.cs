@@ -519,10 +519,13 @@ namespace BrireLix.Spatial.LayerLoaders
                     }
 
                     // The quad key is the table's primary key, so Find tells whether this tile is
-                    // already cached.
+                    // already cached. Tile callbacks add rows meanwhile, so Find takes their lock.
                     string quadKey = BingTileSystem.TileXYToQuadKey(desiredtilexx, desiredtileyy, zoomLevel.Level);
 
-                    if (dt.Rows.Find(quadKey) == null)
+                    bool cached;
+                    lock (dt)
+                        cached = dt.Rows.Find(quadKey) != null;
+                    if (!cached)
                     {
                         TileRequest state = null;
                         try
