@@ -151,7 +151,7 @@ namespace BrireLix.Spatial.LayerLoaders
                 {
                     lReader.Open(_fullFilePath);
                     while (lReader.Read())
-                        lTable.Rows.Add(new object[] { lReader.RecordNumber, lReader.Geometry, lReader.Layer });
+                        lTable.Rows.Add(new object[] { lReader.RecordNumber, lReader.Geometry, lReader.Layer, lReader.Geometry.GeometryType });
                     lReader.Close();
                 }
                 finally

@@ -113,6 +113,23 @@ namespace BrireLix.Tests.LayerLoaders
 		}
 
 		[Fact]
+		public void DxfEntitiesLoadWithTheirType()
+		{
+			File.WriteAllLines(Path.Combine(dir, "pit.dxf"), new[] { "0", "SECTION", "2", "ENTITIES",
+				"0", "LINE", "8", "crest", "10", "0", "20", "0", "30", "5", "11", "10", "21", "0", "31", "5",
+				"0", "POINT", "8", "survey", "10", "2", "20", "3", "30", "4", "0", "ENDSEC", "0", "EOF" });
+			var loader = new DXFLayerLoader();
+			Layer layer = LoaderLayer(loader, dir, "pit.dxf");
+
+			loader.Load();
+
+			Assert.Null(loader.Error);
+			var table = Assert.IsType<DataTable>(layer.Data);
+			Assert.Equal(new[] { "crest", "survey" }, table.Rows.Cast<DataRow>().Select(r => r["Layer"].ToString()));
+			Assert.Equal(new[] { "LINESTRING Z", "POINT Z" }, table.Rows.Cast<DataRow>().Select(r => r["Type"].ToString()));
+		}
+
+		[Fact]
 		public void XyzFileWithACommentAndABlankLineLoadsThreePoints()
 		{
 			string file = Path.Combine(dir, "pts.xyz");
