@@ -156,9 +156,8 @@ namespace BrireLix.Tests.Controls
 			{
 				pages.Layer = layer;
 
-				var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-				Assert.Equal("", ((System.Windows.Forms.TextBox)typeof(ucLayerProperties).GetField("txtSelectedImage", flags).GetValue(pages)).Text);
-				Assert.Null(((System.Windows.Forms.PictureBox)typeof(ucLayerProperties).GetField("pbSelectedImage", flags).GetValue(pages)).Image);
+				Assert.Equal("", BrireLix.Tests.SpatialControls.LayerPropertiesTests.Field<System.Windows.Forms.TextBox>(pages, "txtSelectedImage").Text);
+				Assert.Null(BrireLix.Tests.SpatialControls.LayerPropertiesTests.Field<System.Windows.Forms.PictureBox>(pages, "pbSelectedImage").Image);
 			}
 		}
 

@@ -170,6 +170,46 @@ namespace BrireLix.Tests.Excel
             Assert.Equal(new object[] { "west", "east", "east" }, ((object[,])sheet.Range["D2:D4"].Value2).Cast<object>());
         }
 
+        [Fact]
+        public void ARunOverTwoZoneLayersWritesTheLastLayersZoneAndEndsItsProgressAtAHundred()
+        {
+            Xl.Worksheet sheet = ExcelLayerSheet(new object[] { "X", "Y" }, new object[] { 1.0, 1.0 }, new object[] { 5.0, 5.0 });
+            Layer points = ExcelLayer(new ExcelLayerLoader(), "Data!A1:B3");
+            var zoneLayers = new[] { "inner", "outer" }.Select(name =>
+            {
+                var zones = new DataTable();
+                zones.Columns.Add("Geometry", typeof(Geometry));
+                zones.Columns.Add("Zone", typeof(string));
+                zones.Rows.Add(Geometry.FromWKT("POLYGON((0 0, 10 0, 10 10, 0 10, 0 0))"), name);
+                return new Layer(points.Engine, name, points.Engine.LayerSet, true) { Data = zones };
+            }).ToList();
+
+            using (var form = new frmClassifyByInclusion())
+            using (var closeMessages = new Timer { Interval = 50 })
+            {
+                form.TableToClassify = (DataTable)points.Data;
+                form.SetRanges(new List<int> { 2, 3 }, 3, 3);
+                ((IList<frmClassifyByInclusion.ColumnSelection>)ExcelLayerField<DevExpress.XtraGrid.GridControl>(form, "gdColumns").DataSource).Single().Column = "Zone";
+                form.Show();
+                var layers = ExcelLayerField<CheckedListBox>(form, "cbUsingLayer");
+                foreach (Layer zoneLayer in zoneLayers)
+                    layers.SetItemChecked(layers.Items.Add(zoneLayer), true);
+                closeMessages.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) f.Close();
+                };
+                closeMessages.Start();
+
+                ExcelLayerField<Button>(form, "cmdClassify").PerformClick();
+                var until = DateTime.Now.AddSeconds(10);
+                while (sheet.Range["C3"].Value2 == null && DateTime.Now < until) Application.DoEvents();
+
+                Assert.Equal(new object[] { "outer", "outer" }, ((object[,])sheet.Range["C2:C3"].Value2).Cast<object>());
+                form.GetType().GetMethod("tmrProgress_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Equal(100, ExcelLayerField<ProgressBar>(form, "pgMain").Value);
+            }
+        }
+
         private static T ExcelLayerField<T>(object o, string name) =>
             (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     }

@@ -523,6 +523,13 @@ namespace BrireLix.Tests.LayerLoaders
 			public void Dispose() { listener.Stop(); listener.Close(); }
 		}
 
+		// A view of longitude 10..20, latitude 40..50.
+		private static BrireLix.Spatial.Frustrum TenToTwentyByFortyToFiftyView() => new BrireLix.Spatial.Frustrum
+		{
+			FLT = new SPoint3D(10, 50, 1), FRT = new SPoint3D(20, 50, 1), FLB = new SPoint3D(10, 40, 1), FRB = new SPoint3D(20, 40, 1),
+			BLT = new SPoint3D(10, 50, -1), BRT = new SPoint3D(20, 50, -1), BLB = new SPoint3D(10, 40, -1), BRB = new SPoint3D(20, 40, -1),
+		};
+
 		[Fact]
 		public void WebTileLoaderFetchesTheViewsTilesFromTheUrlTemplate()
 		{
@@ -531,11 +538,7 @@ namespace BrireLix.Tests.LayerLoaders
 				var loader = new WebTileLayerLoader();
 				Layer layer = LoaderLayer(loader, string.Empty, server.Prefix + "tiles/{zoom}/{x}/{y}.png, No Proxy");
 				// The view the scene asks for: longitude 10..20, latitude 40..50 (north-east quarter at zoom 1).
-				layer.FrustrumToLoad = new BrireLix.Spatial.Frustrum
-				{
-					FLT = new SPoint3D(10, 50, 1), FRT = new SPoint3D(20, 50, 1), FLB = new SPoint3D(10, 40, 1), FRB = new SPoint3D(20, 40, 1),
-					BLT = new SPoint3D(10, 50, -1), BRT = new SPoint3D(20, 50, -1), BLB = new SPoint3D(10, 40, -1), BRB = new SPoint3D(20, 40, -1),
-				};
+				layer.FrustrumToLoad = TenToTwentyByFortyToFiftyView();
 				var loaded = new ManualResetEventSlim();
 				loader.Loaded += (s, e) => { if ((layer.Data as DataTable)?.Rows.Count > 0) loaded.Set(); };
 
@@ -556,11 +559,7 @@ namespace BrireLix.Tests.LayerLoaders
 		{
 			var loader = new GoogleLayerLoader();
 			Layer layer = LoaderLayer(loader, string.Empty, "Satellite,N");
-			layer.FrustrumToLoad = new BrireLix.Spatial.Frustrum
-			{
-				FLT = new SPoint3D(10, 50, 1), FRT = new SPoint3D(20, 50, 1), FLB = new SPoint3D(10, 40, 1), FRB = new SPoint3D(20, 40, 1),
-				BLT = new SPoint3D(10, 50, -1), BRT = new SPoint3D(20, 50, -1), BLB = new SPoint3D(10, 40, -1), BRB = new SPoint3D(20, 40, -1),
-			};
+			layer.FrustrumToLoad = TenToTwentyByFortyToFiftyView();
 
 			loader.Load();
 
@@ -575,11 +574,7 @@ namespace BrireLix.Tests.LayerLoaders
 			BrireLix.Tests.SpatialVU.SceneTrackingTests.Scene(manager).ViewScale = 300000000;
 			var loader = new OpenStreetMapsLayerLoader();
 			Layer layer = LoaderLayer(loader, string.Empty, string.Empty, manager);
-			layer.FrustrumToLoad = new BrireLix.Spatial.Frustrum
-			{
-				FLT = new SPoint3D(10, 50, 1), FRT = new SPoint3D(20, 50, 1), FLB = new SPoint3D(10, 40, 1), FRB = new SPoint3D(20, 40, 1),
-				BLT = new SPoint3D(10, 50, -1), BRT = new SPoint3D(20, 50, -1), BLB = new SPoint3D(10, 40, -1), BRB = new SPoint3D(20, 40, -1),
-			};
+			layer.FrustrumToLoad = TenToTwentyByFortyToFiftyView();
 
 			loader.Load();
 
