@@ -168,14 +168,15 @@ namespace BrireLix.QubeXL.Objects
 				throw new Exception("Invalid name for rename operation : " + newName + ". Please use only A-Za-z0-9_.");
 			// The key is taken before the rename because FullName changes with Name.
 			string oldKey = obj.FullName();
-			// An object not in this collection is silently left alone rather than renamed.
-			if (!Contains(oldKey))
+			// An object not in this collection is silently left alone rather than renamed. So is a
+			// child's: its Name setter calls here after NameChanged has re-keyed it.
+			if (m_owner != null || !Contains(oldKey))
 				return;
-			// The name is set before the new key is built so the entry is stored under the new
-			// full name.
+			// Setting the name re-keys the entry through NameChanged, so it is stored back in its
+			// place under the new full name.
 			obj.Name = newName;
 			m_list.Remove(oldKey);
-			m_list.Add(obj.FullName(), obj);
+			m_list[obj.FullName()] = obj;
 			m_model.Dirty = true;
 			m_model.StructureChanged = true;
 		}

@@ -107,7 +107,7 @@ namespace BrireLix.Tests.QubeXL
         }
 
         [Fact]
-        public void RenamedObjectGivesItsChildrenTheNewFullName()
+        public void RenamedObjectsAreFoundOnceUnderTheirNewNamesAndGiveChildrenTheNewFullName()
         {
             var model = new Model { Name = "Test" };
             var mine = new QubeXLObject("Mine");
@@ -119,6 +119,15 @@ namespace BrireLix.Tests.QubeXL
             mine.Name = "Quarry";
             Assert.Equal("Quarry", mine.FullName());
             Assert.Equal("Quarry.Pit", pit.FullName());
+
+            // A child is found under its new name, and a model's object renamed through the model
+            // is listed once, in its place.
+            pit.Name = "Bench";
+            Assert.Same(pit, mine.Children.Item("Bench"));
+            var other = new QubeXLObject("Other");
+            model.Objects.Add(other);
+            model.RenameObject(mine, "Mine");
+            Assert.Equal(new[] { mine, other }, model.Objects);
         }
 
         [Fact]
