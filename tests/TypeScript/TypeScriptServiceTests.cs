@@ -80,6 +80,18 @@ namespace BrireLix.Tests.TypeScript
         }
 
         [Fact]
+        public void QuickInfoCarriesTheJsDocTagsNameAndText()
+        {
+            using var parser = TsCreateParserOrSkip();
+            if (parser == null) return;
+
+            parser.ReplaceDocument(FileName, "/** Adds one.\n * @param n the count\n */\nfunction add(n: number) { return n + 1; }\n");
+            var tag = Assert.Single(parser.GetQuickInfoAtPosition(FileName, new Point(9, 3)).Tags);
+            Assert.Equal("param", tag.Name);
+            Assert.Equal("n the count", string.Concat(tag.Text.Select(x => x.Text)));
+        }
+
+        [Fact]
         public void ReferencedTypeDefinitionsComeFromTheProjectFolderOrTheHostItems()
         {
             var folder = Path.Combine(Path.GetTempPath(), "ts-defs-" + Guid.NewGuid().ToString("N"));

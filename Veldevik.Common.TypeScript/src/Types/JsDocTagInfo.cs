@@ -15,10 +15,10 @@ namespace Veldevik.Common.TypeScript.Types
         }
 
         /// <summary>
-        /// Both properties are private, so the tag's content cannot be read outside this class.
+        /// The tag's name, as "param"; its text parts follow, null for a tag without text.
         /// </summary>
-        string Name { get; }
+        public string Name { get; }
 
-        IEnumerable<SymbolDisplayPart> Text { get; }
+        public IEnumerable<SymbolDisplayPart> Text { get; }
     }
 }
