@@ -734,6 +734,12 @@ namespace BrireLix.Schedule.Core
                 sequenceNumber++;
 
             }
+
+            // add any items that are cyclic anyway
+            foreach (Task t in tasks)
+                if (!t.Visited)
+                    L.Add(t);
+
             // replace the list
             tasks.ReplaceList(L);
 

@@ -150,6 +150,16 @@ namespace BrireLix.Tests.Schedule
 		}
 
 		[Fact]
+		public void WholeProjectSortKeepsTasksOnACycle()
+		{
+			Project p = ScheduleProject();
+			Task a = p.Tasks["A"], b = p.Tasks["B"];
+			a.Links.Add(new Link(a) { LinkedTask = b });
+			p.TopologicalSort();
+			Assert.Equal(new[] { "C", "A", "B" }, p.Tasks.Select(t => t.ID));
+		}
+
+		[Fact]
 		public void MonthAndHourCalendarsCountWholeUnits()
 		{
 			var p = new Project { ID = "Units" };
