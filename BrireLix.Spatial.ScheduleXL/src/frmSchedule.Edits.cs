@@ -459,7 +459,7 @@ namespace BrireLix.Spatial.ScheduleXL
 		/// </summary>
 		private void DeleteSelectedSchedules( object sender, EventArgs e )
 		{
-			int[] SelectedRows = calendarGridView.GetSelectedRows() ;
+			int[] SelectedRows = calendarGridView2.GetSelectedRows() ;
 			if ( SelectedRows.Length == 0 )
 			{
 				MessageBox.Show( "There are no rows selected to delete.  Please select a row and try again.",

@@ -93,6 +93,31 @@ namespace BrireLix.Tests.ScheduleXL
 		}
 
 		[Fact]
+		public void DeleteSchedulesRemovesTheScheduleSelectedInTheScheduleList()
+		{
+			var manager = new SceneManager();
+			var addin = new ScheduleXLAddin();
+			addin.Startup(new ScheduleXLTestHost(manager));
+			var project = ScheduleXLData.LinkedProject(manager, new Project());
+			project.Schedules.AddNew();
+			project.Schedules.AddNew();
+			var second = project.Schedules[1];
+			using (var form = new frmSchedule { Addin = addin, Project = project })
+			using (var yes = new Timer { Interval = 50 })
+			{
+				form.Show();
+				var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				((DevExpress.XtraGrid.Views.Grid.GridView)typeof(frmSchedule).GetField("calendarGridView2", flags).GetValue(form)).FocusedRowHandle = 1;
+				yes.Tick += (s, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) box.DialogResult = DialogResult.Yes; };
+				yes.Start();
+				typeof(frmSchedule).GetMethod("DeleteSelectedSchedules", flags).Invoke(form, new object[] { null, EventArgs.Empty });
+
+				Assert.Equal(2, project.Schedules.Count);
+				Assert.DoesNotContain(second, project.Schedules);
+			}
+		}
+
+		[Fact]
 		public void TasksForTheSelectedRecordsAreGeneratedWhileAnUnselectedOneNamesAPredecessor()
 		{
 			var project = ScheduleXLData.LinkedProject(new SceneManager(), new Project());
