@@ -178,12 +178,12 @@ namespace BrireLix.Spatial.LayerLoaders
 
 		public void Load()
 		{
+			// Error is cleared before a call that catches its own exceptions, so a failure in
+			// this path is kept in Error.
+			Error = null;
 			try
 			{
 				Load(_Layer);
-				// Error is cleared after a call that catches its own exceptions, so a failure in
-				// this path leaves Error null.
-				Error = null;
 			}
 			catch (System.Exception e) { Error = e; }
 		}
