@@ -307,7 +307,19 @@ namespace BrireLix.Spatial.RoutingDB.SqlServer
 		public static System.Collections.IEnumerable RouteAStarCache(string fromNodeID, string toNodeID, bool optimizeAdditionalWeight, float weightDistanceFactor)
 		{
 			LoadCacheFromDefault();
-			return _Cache.router.RouteAStar(fromNodeID, toNodeID, optimizeAdditionalWeight, false);
+			// The factor steers this route's heuristic, for whichever weight it optimizes; the cached network's own
+			// factors are put back after it.
+			float weightFactor = _Cache.router.WeightDistanceFactor, additionalWeightFactor = _Cache.router.AdditionalWeightDistanceFactor;
+			_Cache.router.WeightDistanceFactor = _Cache.router.AdditionalWeightDistanceFactor = weightDistanceFactor;
+			try
+			{
+				return _Cache.router.RouteAStar(fromNodeID, toNodeID, optimizeAdditionalWeight, false);
+			}
+			finally
+			{
+				_Cache.router.WeightDistanceFactor = weightFactor;
+				_Cache.router.AdditionalWeightDistanceFactor = additionalWeightFactor;
+			}
 		}
 
 		/// <summary>
