@@ -61,6 +61,22 @@ namespace BrireLix.Spatial.Tabular
             e.NewObject = table.Rows[(int)table.RowCount - 1];
         }
 
+        /// <summary>
+        /// A cancelled new grid row (Escape) leaves the list, and its empty row, still the table's
+        /// last, leaves the table, which keeps its source.
+        /// </summary>
+        public override void CancelNew(int itemIndex)
+        {
+            int count = Count;
+            string source = table.Source;
+            base.CancelNew(itemIndex);
+            if (Count < count)
+            {
+                table.ClearRows(new[] { (int)table.RowCount - 1 });
+                table.Source = source;
+            }
+        }
+
         private class MyPropertyDescriptor : PropertyDescriptor
         {
             private int colIndex;

@@ -244,6 +244,8 @@ namespace BrireLix.Spatial.Tabular
 
         IRowSet Rows { get; }
 
+        string Source { get; set; }
+
         UniqueId UniqueId { get; }
 
         object Tag { get; set; }
@@ -271,6 +273,8 @@ namespace BrireLix.Spatial.Tabular
         void Calculate(int start = 0, int count = 0);
 
         void ClearRows();
+
+        void ClearRows(IEnumerable<int> indices);
 
         void Compile();
 

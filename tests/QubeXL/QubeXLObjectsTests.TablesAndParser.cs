@@ -43,6 +43,20 @@ namespace BrireLix.Tests.QubeXL
         }
 
         [Fact]
+        public void GridRowStartedAndCancelledLeavesNoRowInTheTable()
+        {
+            var ore = Ore();
+            ore.Source = "csv ore.csv";
+            var rows = new BrireLix.Spatial.Tabular.BindableTable(ore);
+            rows.AddNew();
+            rows.CancelNew(rows.Count - 1);
+
+            Assert.Equal(3, rows.Count);
+            Assert.Equal(new[] { "A", "B", "C" }, Cells(ore, "pit"));
+            Assert.Equal("csv ore.csv", ore.Source);
+        }
+
+        [Fact]
         public void ParquetSavedOverALargerFileReloadsTheNewRows()
         {
             var file = Path.Combine(_dir, "ore.parquet");
