@@ -157,9 +157,9 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
                     case MsdFontType.msdFontTypeWindowsTrueType:
                         return elm.TextStyle.Font.Name;
                     case MsdFontType.msdFontTypeMicroStation:
-                        return "Shx:" + elm.TextStyle.Font.Name;
+                        return "MicroStation:" + elm.TextStyle.Font.Name;
                     case MsdFontType.msdFontTypeSHX:
-                        return "TrueType:" + elm.TextStyle.Font.Name;
+                        return "Shx:" + elm.TextStyle.Font.Name;
                     default:
                         return elm.TextStyle.Font.Name;
                 }
@@ -186,10 +186,10 @@ internal sealed partial class MicroStationElement : IGraphicElement, IDisposable
                         switch (type)
                         {
                             case "Shx":
-                                elm.TextStyle.Font = MP.InteropServices.Utilities.ComApp.ActiveDesignFile.Fonts.Find(MsdFontType.msdFontTypeMicroStation, value.Substring(idx + 1), null);
-                                break;
-                            case "TrueType":
                                 elm.TextStyle.Font = MP.InteropServices.Utilities.ComApp.ActiveDesignFile.Fonts.Find(MsdFontType.msdFontTypeSHX, value.Substring(idx + 1), null);
+                                break;
+                            case "MicroStation":
+                                elm.TextStyle.Font = MP.InteropServices.Utilities.ComApp.ActiveDesignFile.Fonts.Find(MsdFontType.msdFontTypeMicroStation, value.Substring(idx + 1), null);
                                 break;
                         }
                     }

@@ -126,6 +126,14 @@ namespace BrireLix.Tests.MicroStation
         }
 
         [Fact]
+        public void MicroStationElementNamesAnShxFontAsShx()
+        {
+            var text = new MicroStationElement(new SPoint3D(1, 2, 3), "AB", AffineTransform.Identity);
+            ((TextElement)text.GetElement()).TextStyle.Font = new Font { Name = "romans", Type = MsdFontType.msdFontTypeSHX };
+            Assert.Equal("Shx:romans", text.FontFamily);
+        }
+
+        [Fact]
         public void ProjectionLongerThanOneBlockIsSplitIntoDesignFilePropertiesAndJoinedBack()
         {
             var graphics = NewGraphics();
