@@ -82,6 +82,17 @@ namespace BrireLix.Tests.Spatial
             Assert.Equal(stream.Length, stream.Position);
         }
 
+        // The plan point (5, 1) lies off the actual path's vertices, so a helper node is put into the actual path;
+        // the actual points read back are still the path's own.
+        [Fact]
+        public void PathComparerKeepsTheActualPointsAfterInsertingAHelperNode()
+        {
+            var actual = new[] { new SPoint2D(0, 0), new SPoint2D(10, 0) };
+            var c = new BrireLix.Spatial.PathComparer(new[] { new SPoint2D(0, 0), new SPoint2D(5, 1), new SPoint2D(10, 0) }, actual);
+            Assert.Equal(actual, c.ActualPoints);
+            Assert.Equal(1, c.MaxRouteDeviation, 6);
+        }
+
         // An edge crossing the verticals x = 2 and x = 4 in one band splits it where it crosses them, at y = 1 and y = 3.
         [Fact]
         public void SweepSplitsABandWhereANewEdgeCrossesItsItems()

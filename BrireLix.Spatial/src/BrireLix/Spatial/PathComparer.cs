@@ -147,7 +147,7 @@ namespace BrireLix.Spatial
 
                         node.Node = new PathNode
                         {
-                            Index = index,
+                            Index = -1,
                             Point = ptIndex,
                             Deviation = node.Deviation,
                             Node = node
