@@ -620,7 +620,7 @@ namespace BrireLix.Spatial.SqlServer
 
             if (dc.DataType == typeof(Decimal))
             {
-                return "NUMERIC";
+                return "NUMERIC(38,19)";
             }
 
 

@@ -401,7 +401,7 @@ namespace BrireLix.Spatial {
             if (dc.DataType == typeof(double))
                 return "FLOAT";
             if (dc.DataType == typeof(decimal))
-                return "NUMERIC";
+                return "NUMERIC(38,19)";
             if (dc.DataType == typeof(byte[]))
 
                 if (dc.MaxLength == 0 || dc.MaxLength == -1)
