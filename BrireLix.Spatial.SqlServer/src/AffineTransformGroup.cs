@@ -259,9 +259,9 @@ namespace BrireLix.Spatial.SqlServer
 			}
 			for (int i = 0; i < Count; i++)
 			{
-				// This compares references, because AffineTransform defines no == operator, so
-				// equal but distinct transforms count as different.
-				if (_Items[i] != affineTransformGroup.Items[i])
+				// Items are compared by value through AffineTransform.Equals, so equal but distinct
+				// transforms count as the same.
+				if (!Equals(_Items[i], affineTransformGroup.Items[i]))
 				{
 					return false;
 				}

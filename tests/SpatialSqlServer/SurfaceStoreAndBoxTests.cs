@@ -89,6 +89,17 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(1, back.Count);
         }
 
+        // Two groups built separately from the same transforms are equal.
+        [Fact]
+        public void GroupsWithTheSameTransformsAreEqual()
+        {
+            var a = new AffineTransformGroup();
+            a.Add(AffineTransform.FromOffset(1, 2, 3));
+            var b = new AffineTransformGroup();
+            b.Add(AffineTransform.FromOffset(1, 2, 3));
+            Assert.True(a.Equals(b));
+        }
+
         // The default slope survives the text form that SQL Server and saved settings use.
         [Fact]
         public void SlopeRegionSetKeepsItsDefaultSlope()
