@@ -197,10 +197,10 @@ namespace BrireLix.Spatial.SqlServer {
         }
 
         /// <summary>
-        /// A cap never reports null, not even a default one with zero vectors.
+        /// A cap with all three axis vectors zero, such as Null, reports null.
         /// </summary>
         public override bool IsNull {
-            get { return false;}
+            get { return _Vx == SPoint3D.Zero && _Vy == SPoint3D.Zero && _Vz == SPoint3D.Zero; }
         }
         // -----------------------------------------------------------------------
         // Geometry: Text Output/Input Methods

@@ -47,6 +47,13 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.Equal(2, loaded.Count);
         }
 
+        // The null cap reaches the database as SQL NULL.
+        [Fact]
+        public void NullCapIsSqlNull()
+        {
+            Assert.True(new SqlGeometry(Cap.Null).IsNull);
+        }
+
         // An XML serializer makes the value with the parameterless constructor, then hands it the
         // element that WriteXml wrote.
         [Fact]
