@@ -86,7 +86,7 @@ namespace BrireLix.Spatial.SqlServer
         /// </summary>
         public override int IsEmpty()
         {
-            // IsNull is always false for a Cone, so this always returns 0.
+            // Returns 1 only for a null cone, one with all three vectors zero such as Null.
             return (IsNull ? 1 : 0);
         }
 
@@ -355,7 +355,7 @@ namespace BrireLix.Spatial.SqlServer
 
         public override bool IsNull
         {
-            get { return false; }
+            get { return _Vx == SPoint3D.Zero && _Vy == SPoint3D.Zero && _Vz == SPoint3D.Zero; }
         }
 
         /// <summary>

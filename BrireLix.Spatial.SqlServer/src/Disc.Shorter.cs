@@ -29,7 +29,7 @@ public sealed class Disc : TinZ {
 	//! Geometry Overrides
 	public override int Dimension { get { return 2; } }
 	/// <summary>
-	/// IsNull is always false for a disc, so this always returns 0.
+	/// Returns 1 only for a null disc, one with both radius vectors zero such as Null.
 	/// </summary>
 	public override int IsEmpty() { return IsNull ? 1 : 0; }
 	public override int IsSimple() { return 1; }
@@ -127,7 +127,7 @@ public sealed class Disc : TinZ {
 		_Vx.Write(w);
 		_Vy.Write(w);
 	}
-	public override bool IsNull { get { return false; } }
+	public override bool IsNull { get { return _Vx == SPoint3D.Zero && _Vy == SPoint3D.Zero; } }
 	public override void FromString(StringParser sp) {
 		// The expected text is the type code, then "(", centre, ",", vx, ",", vy, ")". Each token
 		// that is missing raises an exception naming the part it expected.

@@ -35,7 +35,7 @@ namespace BrireLix.Spatial.SqlServer
 		}
 
 		/// <summary>
-		/// IsNull is always false here, so this always returns 0.
+		/// Returns 1 only for a null disc, one with both radius vectors zero such as Null.
 		/// </summary>
 		public override int IsEmpty()
 		{
@@ -209,7 +209,7 @@ namespace BrireLix.Spatial.SqlServer
 
 		public override bool IsNull
 		{
-			get { return false; }
+			get { return _Vx == SPoint3D.Zero && _Vy == SPoint3D.Zero; }
 		}
 
 		/// <summary>

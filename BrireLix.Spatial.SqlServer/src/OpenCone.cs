@@ -280,9 +280,9 @@ namespace BrireLix.Spatial.SqlServer
     }
 
     /// <summary>
-    /// An OpenCone is never null
+    /// An OpenCone with all three vectors zero, such as Null, is null
     /// </summary>
-    public override bool IsNull => false;
+    public override bool IsNull => _Vx == SPoint3D.Zero && _Vy == SPoint3D.Zero && _Vz == SPoint3D.Zero;
 
 
     /// <summary>

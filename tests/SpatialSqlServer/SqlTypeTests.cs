@@ -54,6 +54,16 @@ namespace BrireLix.Tests.SpatialSqlServer
             Assert.True(new SqlGeometry(Cap.Null).IsNull);
         }
 
+        // So do the null disc, cone and open cone; the viewer's null cone reads as null too.
+        [Fact]
+        public void NullDiscAndConesAreSqlNull()
+        {
+            Assert.True(new SqlGeometry(Disc.Null).IsNull);
+            Assert.True(new SqlGeometry(Cone.Null).IsNull);
+            Assert.True(new SqlGeometry(OpenCone.Null).IsNull);
+            Assert.True(BrireLix.Spatial.Cone.Null.IsNull);
+        }
+
         // An XML serializer makes the value with the parameterless constructor, then hands it the
         // element that WriteXml wrote.
         [Fact]

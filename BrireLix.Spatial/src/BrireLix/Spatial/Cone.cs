@@ -277,7 +277,7 @@ namespace  BrireLix.Spatial
     }
 
 
-    public override bool IsNull { get { return false; } }
+    public override bool IsNull { get { return _Vx == SPoint3D.Zero && _Vy == SPoint3D.Zero && _Vz == SPoint3D.Zero; } }
 
     #endregion
 
