@@ -172,11 +172,12 @@ namespace BrireLix.QubeXL.Objects
 			// child's: its Name setter calls here after NameChanged has re-keyed it.
 			if (m_owner != null || !Contains(oldKey))
 				return;
-			// Setting the name re-keys the entry through NameChanged, so it is stored back in its
-			// place under the new full name.
+			// Setting the name re-keys the entry through NameChanged, in this list or, for a child
+			// named by its full name, in its parent's; it is stored again only if that left it out.
 			obj.Name = newName;
 			m_list.Remove(oldKey);
-			m_list[obj.FullName()] = obj;
+			if (!Contains(obj.FullName()))
+				m_list[obj.FullName()] = obj;
 			m_model.Dirty = true;
 			m_model.StructureChanged = true;
 		}

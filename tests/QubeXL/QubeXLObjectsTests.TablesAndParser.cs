@@ -142,6 +142,9 @@ namespace BrireLix.Tests.QubeXL
             model.Objects.Add(other);
             model.RenameObject(mine, "Mine");
             Assert.Equal(new[] { mine, other }, model.Objects);
+            model.RenameObject(pit, "Face");
+            Assert.Same(pit, mine.Children.Item("Face"));
+            Assert.Equal(new[] { mine, other }, model.Objects);
         }
 
         [Fact]
